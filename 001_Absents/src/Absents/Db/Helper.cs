@@ -1,0 +1,13 @@
+using Microsoft.FSharp.Core;
+
+namespace Absents.Db
+{
+    public static class Helper
+    {
+        /// <summary>
+        /// Both None and blank or whitespace-only text become null; other text is returned
+        /// unchanged.
+        /// </summary>
+        public static string toRawString(FSharpOption<string> x) => x == null? null : (string.IsNullOrWhiteSpace(x.Value)? null : x.Value);
+    }
+}

@@ -1,0 +1,382 @@
+namespace Absents {
+  using Microsoft.FSharp.Collections;
+  using Microsoft.FSharp.Core;
+  using System;
+  using System.Diagnostics;
+  using System.Runtime.CompilerServices;
+  
+  
+  /// <summary>
+  /// An identifier for either a department or a work area, each carrying one int. Equality, hashing
+  /// and ordering look at the case first and the number second.
+  /// </summary>
+  [CompilationMapping(SourceConstructFlags.SumType)]
+  [Serializable()]
+  [DebuggerDisplay("{__DebugDisplay(),nq}")]
+  public abstract class DeparmentIdOrWorkAreaId : IEquatable<DeparmentIdOrWorkAreaId>, System.Collections.IStructuralEquatable, IComparable<DeparmentIdOrWorkAreaId>, IComparable, System.Collections.IStructuralComparable {
+    
+    /// <summary>
+    /// The constructor is internal, so code outside this assembly cannot add cases beyond
+    /// DepartmentId and WorkAreaId. The tag, equality and hash logic only handle those two.
+    /// </summary>
+    [DebuggerNonUserCode()]
+    internal DeparmentIdOrWorkAreaId() {
+    }
+    
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+    public static DeparmentIdOrWorkAreaId NewDepartmentId(int item) {
+      return new Absents.DeparmentIdOrWorkAreaId.DepartmentId(item);
+    }
+    
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    public bool IsDepartmentId {
+      [DebuggerNonUserCode()]
+      get {
+        return (this is Absents.DeparmentIdOrWorkAreaId.DepartmentId);
+      }
+    }
+    
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
+    public static DeparmentIdOrWorkAreaId NewWorkAreaId(int item) {
+      return new Absents.DeparmentIdOrWorkAreaId.WorkAreaId(item);
+    }
+    
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    public bool IsWorkAreaId {
+      [DebuggerNonUserCode()]
+      get {
+        return (this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId);
+      }
+    }
+    
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    public int Tag {
+      [DebuggerNonUserCode()]
+      get {
+        // Tag 0 is DepartmentId and 1 is WorkAreaId, matching the case indexes in
+        // CompilationMapping. CompareTo orders cases by this same number.
+        if ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId)) {
+          return 1;
+        }
+        else {
+          return 0;
+        }
+      }
+    }
+    
+    [CompilerGenerated()]
+    [DebuggerNonUserCode()]
+    internal object __DebugDisplay() {
+      // Used only by the debugger display attribute. It formats the same way as ToString but with
+      // a width and precision limit.
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Absents.DeparmentIdOrWorkAreaId, string>>(new PrintfFormat<FSharpFunc<Absents.DeparmentIdOrWorkAreaId, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+    }
+    
+    public override string ToString() {
+      // Prints the case name with its number, e.g. "DepartmentId 5".
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Absents.DeparmentIdOrWorkAreaId, string>>(new PrintfFormat<FSharpFunc<Absents.DeparmentIdOrWorkAreaId, string>, Unit, string, string, Absents.DeparmentIdOrWorkAreaId>("%+A")).Invoke(this);
+    }
+    
+    public int CompareTo(Absents.DeparmentIdOrWorkAreaId obj) {
+      // Null sorts before any value: a value compared with null gives 1, null with a value gives
+      // -1, and two nulls give 0.
+      if ((this != null)) {
+        if ((obj != null)) {
+          int tag = ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag2 = ((obj is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          if ((tag == tag2)) {
+            if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
+              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(obj));
+              int item = objTyped.item;
+              int item2 = objTyped2.item;
+              // This yields only -1, 0 or 1 instead of item - item2. The subtraction could
+              // overflow, e.g. int.MinValue - 1, and flip the sign.
+              return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
+            }
+            else {
+              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped3 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(obj));
+              int item = objTyped3.item;
+              int item2 = objTyped4.item;
+              return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
+            }
+          }
+          else {
+            // Cases differ, so the tag alone decides the order. Every DepartmentId sorts before
+            // every WorkAreaId whatever the numbers, e.g. DepartmentId 100 < WorkAreaId 1.
+            return (tag - tag2);
+          }
+        }
+        else {
+          return 1;
+        }
+      }
+      else {
+        if ((obj != null)) {
+          return -1;
+        }
+        else {
+          return 0;
+        }
+      }
+    }
+    
+    /// <summary>
+    /// The cast throws InvalidCastException for an object of any other type. A null argument passes
+    /// through and compares as greater-than (1).
+    /// </summary>
+    public int CompareTo(object obj) {
+      return this.CompareTo(((Absents.DeparmentIdOrWorkAreaId)(obj)));
+    }
+    
+    public int CompareTo(object obj, System.Collections.IComparer comp) {
+      Absents.DeparmentIdOrWorkAreaId objTyped = ((Absents.DeparmentIdOrWorkAreaId)(obj));
+      if ((this != null)) {
+        if ((((Absents.DeparmentIdOrWorkAreaId)(obj)) != null)) {
+          int tag = ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag2 = ((objTyped is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          if ((tag == tag2)) {
+            if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
+              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(objTyped));
+              int item = objTyped2.item;
+              int item2 = objTyped3.item;
+              return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
+            }
+            else {
+              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(objTyped));
+              int item = objTyped4.item;
+              int item2 = objTyped5.item;
+              return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
+            }
+          }
+          else {
+            return (tag - tag2);
+          }
+        }
+        else {
+          return 1;
+        }
+      }
+      else {
+        if ((((Absents.DeparmentIdOrWorkAreaId)(obj)) != null)) {
+          return -1;
+        }
+        else {
+          return 0;
+        }
+      }
+    }
+    
+    public int GetHashCode(System.Collections.IEqualityComparer comp) {
+      if ((this != null)) {
+        int num = 0;
+        if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
+          Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
+          num = 0;
+          // The hash is -1640531527 + item + (num * 64 + num / 4), with num 0 for DepartmentId and
+          // 1 for WorkAreaId (1 * 64 + 1 / 4 = 64). DepartmentId 5 gives -1640531522 and
+          // WorkAreaId 5 gives -1640531458. DepartmentId 69 also gives -1640531458, so two cases
+          // can share a hash. Equals still tells them apart by tag.
+          num = ((-1640531527 + objTyped.item) + (((num * 64) + (num / 4))));
+          return num;
+        }
+        else {
+          Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped2 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
+          num = 1;
+          num = ((-1640531527 + objTyped2.item) + (((num * 64) + (num / 4))));
+          return num;
+        }
+      }
+      else {
+        return 0;
+      }
+    }
+    
+    /// <summary>
+    /// This must stay consistent with Equals, because values are usable as dictionary and set keys.
+    /// Equal values share tag and item, so they always hash alike.
+    /// </summary>
+    public sealed override int GetHashCode() {
+      return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+    }
+    
+    public bool Equals(object obj, System.Collections.IEqualityComparer comp) {
+      if ((this != null)) {
+        Absents.DeparmentIdOrWorkAreaId objTyped = obj as Absents.DeparmentIdOrWorkAreaId;
+        if ((objTyped != null)) {
+          int tag = ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag2 = ((objTyped is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          if ((tag == tag2)) {
+            if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
+              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(objTyped));
+              return (objTyped2.item == objTyped3.item);
+            }
+            else {
+              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(objTyped));
+              return (objTyped4.item == objTyped5.item);
+            }
+          }
+          else {
+            return false;
+          }
+        }
+        else {
+          return false;
+        }
+      }
+      else {
+        return (obj == null);
+      }
+    }
+    
+    public bool Equals(Absents.DeparmentIdOrWorkAreaId obj) {
+      if ((this != null)) {
+        if ((obj != null)) {
+          int tag = ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag2 = ((obj is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          if ((tag == tag2)) {
+            if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
+              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped4 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(obj));
+              return (objTyped3.item == objTyped4.item);
+            }
+            else {
+              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped6 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(obj));
+              return (objTyped5.item == objTyped6.item);
+            }
+          }
+          else {
+            return false;
+          }
+        }
+        else {
+          return false;
+        }
+      }
+      else {
+        // Here two nulls are treated as equal.
+        return (obj == null);
+      }
+    }
+    
+    /// <summary>
+    /// Any non-null object of another type, and null, give false. Only this union type reaches the
+    /// typed Equals.
+    /// </summary>
+    public sealed override bool Equals(object obj) {
+      Absents.DeparmentIdOrWorkAreaId objTyped = (obj as Absents.DeparmentIdOrWorkAreaId);
+      if ((objTyped != null)) {
+        return this.Equals(objTyped);
+      }
+      else {
+        return false;
+      }
+    }
+    
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+    [Serializable()]
+    [CompilerGenerated()]
+    [DebuggerDisplay("{__DebugDisplay(),nq}")]
+    [DebuggerTypeProxy(typeof(Absents.DeparmentIdOrWorkAreaId.DepartmentIdDebugTypeProxy))]
+    public class DepartmentId : Absents.DeparmentIdOrWorkAreaId {
+      
+      /// <summary>
+      /// The field is readonly and set only in the constructor. The hash and ordering of a value
+      /// therefore never change after creation.
+      /// </summary>
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      internal readonly int item;
+      
+      [DebuggerNonUserCode()]
+      internal DepartmentId(int item) {
+        this.item = item;
+      }
+      
+      [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
+      [DebuggerNonUserCode()]
+      public int Item {
+        [DebuggerNonUserCode()]
+        get {
+          return this.item;
+        }
+      }
+    }
+    
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
+    [Serializable()]
+    [CompilerGenerated()]
+    [DebuggerDisplay("{__DebugDisplay(),nq}")]
+    [DebuggerTypeProxy(typeof(Absents.DeparmentIdOrWorkAreaId.WorkAreaIdDebugTypeProxy))]
+    public class WorkAreaId : Absents.DeparmentIdOrWorkAreaId {
+      
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      internal readonly int item;
+      
+      [DebuggerNonUserCode()]
+      internal WorkAreaId(int item) {
+        this.item = item;
+      }
+      
+      [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
+      [DebuggerNonUserCode()]
+      public int Item {
+        [DebuggerNonUserCode()]
+        get {
+          return this.item;
+        }
+      }
+    }
+    
+    /// <summary>
+    /// Lets the debugger show Item on a DepartmentId, because the backing field is hidden from
+    /// browsing.
+    /// </summary>
+    [CompilerGenerated()]
+    internal sealed class DepartmentIdDebugTypeProxy {
+      
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      internal Absents.DeparmentIdOrWorkAreaId.DepartmentId _obj;
+      
+      [DebuggerNonUserCode()]
+      public DepartmentIdDebugTypeProxy(Absents.DeparmentIdOrWorkAreaId.DepartmentId obj) {
+        this._obj = obj;
+      }
+      
+      [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
+      [DebuggerNonUserCode()]
+      public int Item {
+        [DebuggerNonUserCode()]
+        get {
+          return this._obj.item;
+        }
+      }
+    }
+    
+    [CompilerGenerated()]
+    internal sealed class WorkAreaIdDebugTypeProxy {
+      
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      internal Absents.DeparmentIdOrWorkAreaId.WorkAreaId _obj;
+      
+      [DebuggerNonUserCode()]
+      public WorkAreaIdDebugTypeProxy(Absents.DeparmentIdOrWorkAreaId.WorkAreaId obj) {
+        this._obj = obj;
+      }
+      
+      [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
+      [DebuggerNonUserCode()]
+      public int Item {
+        [DebuggerNonUserCode()]
+        get {
+          return this._obj.item;
+        }
+      }
+    }
+  }
+}

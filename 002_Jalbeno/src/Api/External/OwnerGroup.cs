@@ -1,0 +1,10 @@
+using Jalbeno.Framework.BFF;
+using Jalbeno.Ber;
+using Jalbeno.Framework.UI.Validation;
+
+namespace Jalbeno.Api.External;
+
+/// <summary>
+/// An owner group as seen by the client.
+/// </summary>
+public record OwnerGroup(int OwnerGroupId, string Name);

@@ -1,0 +1,23 @@
+using System;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Jalbeno.Data;
+using Jalbeno.Data.Models;
+using Jalbeno.Data.Permissions;
+
+namespace Jalbeno.ApiServer.Attachments
+{
+    [Microsoft.AspNetCore.Mvc.Route("api/locations/attachments")]
+    public class LocationAttachmentController : AbstractAttachmentController<Location, LocationAttachment,
+        PartialLocationAttachment>
+    {
+        private readonly UserPermissions m_pm;
+
+        public LocationAttachmentController(IServiceProvider serviceProvider, JalbenoContext ctx, UserPermissions pm,
+            FilesAndAttachmentsService fileService)
+            : base("Orders", serviceProvider, ctx, fileService)
+        {
+            m_pm = pm;
+        }
+    }
+}

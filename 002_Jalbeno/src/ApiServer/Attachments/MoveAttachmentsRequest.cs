@@ -1,0 +1,4 @@
+namespace Jalbeno.ApiServer.Attachments
+{
+    public record MoveAttachmentsRequest(int FromPersonId, int ToPersonId);
+}

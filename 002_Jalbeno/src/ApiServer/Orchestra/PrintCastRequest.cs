@@ -1,0 +1,12 @@
+namespace Jalbeno.ApiServer.Orchestra;
+
+/// <summary>
+/// Department, time range and output format for a cast printout.
+/// </summary>
+public class PrintCastRequest
+{
+    public int DepartmentId { get; set; }
+    public DateTime Start { get; set; }
+    public DateTime End { get; set; }
+    public PrintFileFormat FileFormat { get; set; }
+}

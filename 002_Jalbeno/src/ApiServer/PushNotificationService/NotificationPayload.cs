@@ -1,0 +1,3 @@
+namespace Jalbeno.ApiServer.PushNotificationService;
+
+public record NotificationPayload(string Title, string Body, string Redirect = "");

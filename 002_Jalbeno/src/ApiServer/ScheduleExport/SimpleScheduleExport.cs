@@ -1,0 +1,3 @@
+namespace Jalbeno.ApiServer.ScheduleExport;
+
+public record SimpleScheduleExport(int ScheduleExportId, string Name);

@@ -1,0 +1,65 @@
+using Common.Logging;
+using Microsoft.Extensions.Logging;
+using Jalbeno.Data;
+using Jalbeno.Data.Models;
+using Jalbeno.Dispo.Import;
+using Jalbeno.Services.BackgroundJobs.Core;
+
+namespace Jalbeno.Services.BackgroundJobs;
+
+/// <summary>
+/// The job type is always ScheduleDataImport. Settings stays on this record and is not handed to
+/// JobDto.
+/// </summary>
+public record ScheduleDataImportJobDto(
+    int JobId,
+    string Name,
+    string Description,
+    bool IsActive,
+    ScheduleDataImportJobSettings Settings,
+    TriggerSettings TriggerSettings,
+    DateTime? LastSuccessfulExecution
+) : JobDto(
+    JobId,
+    Name,
+    Description,
+    IsActive,
+    TriggerSettings,
+    AutomaticBackgroundJobType.ScheduleDataImport,
+    LastSuccessfulExecution
+);
+
+/// <summary>
+/// This class has no members, but it gives the import DTO a settings type like the other jobs.
+/// </summary>
+public class ScheduleDataImportJobSettings
+{
+}
+
+/// <summary>
+/// The logger and context go to AbstractJobService. The controller, manager and log are kept for
+/// the handover in Run.
+/// </summary>
+public class ScheduleDataImportJob(
+    ScheduleDataImportController importController,
+    IScheduleDataImportManager scheduleDataImportManager,
+    ILog log,
+    ILogger<ScheduleDataImportJob> logger,
+    JalbenoContext ctx
+) : AbstractJobService<ScheduleDataImportJob>(logger, ctx)
+{
+    private readonly ScheduleDataImportController scheduleDataImportController = importController;
+
+    private readonly IScheduleDataImportManager _scheduleDataImportManager = scheduleDataImportManager;
+    /// <summary>
+    /// The field has the same name as the parameter, and the initializer reads the constructor
+    /// parameter.
+    /// </summary>
+    private readonly ILog log = log;
+
+    /// <summary>
+    /// Run hands over by constructing the import routine's job from the stored dependencies. The
+    /// instance is not kept.
+    /// </summary>
+    protected override async Task Run(Job job) => _ = new Jalbeno.Dispo.Import.ScheduleDataImportJob(scheduleDataImportController, _scheduleDataImportManager, log);
+}

@@ -1,0 +1,15 @@
+using Microsoft.AspNetCore.Mvc;
+
+namespace Jalbeno.WCF.MasterDataService.Implementations;
+
+/// <summary>
+/// Shape returned by the countries endpoint; entities are mapped to it by the generic base
+/// controller.
+/// </summary>
+public record SimpleCountry(int CountryId, string Name, string TwoLetterCode);
+
+[ApiController]
+[Route("api/countries")]
+public class CountryReadController : GenericReadController<Data.Models.Country, SimpleCountry>
+{
+}

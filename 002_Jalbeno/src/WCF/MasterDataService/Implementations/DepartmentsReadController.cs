@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using Jalbeno;
+using Jalbeno.Data;
+using Jalbeno.Data.Permissions;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.DataClasses.Security.ts_DataPermission;
+using Jalbeno.Users;
+using Jalbeno.WCF.MasterDataService.Implementations;
+
+namespace Jalbeno.WCF.MasterDataService.Implementations;
+
+[ApiController]
+[Route("api/departments")]
+public class DepartmentsReadController
+	: GenericReadController<Jalbeno.Data.Models.Department, SimpleDepartment>
+{
+	private JalbenoContext _ctx;
+	private UserPermissions _perms;
+
+	[HttpGet("perso-list-with-roster-read-permission")]
+	public Task<List<SimpleDepartment>> GetDepartments()
+	{
+		var departs = _ctx.Departments;
+		var e = departs
+			.Where(n =>
+				_perms.GetUserGroupIds(ts_PermissionArea.CCR_RosterPersomat).Contains(n.OwnerGroupId)
+				&& (int)n.OwnerGroup.Modul == 4
+			)
+			.OrderBy(n => n.Name);
+		var e2 = e.Select(n => new { n.DepartmentId, n.Name });
+		return e2.Select(n => new SimpleDepartment(n.DepartmentId, n.Name)).ToListAsync();
+	}
+}

@@ -1,0 +1,54 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.StaticFiles;
+using Microsoft.Extensions.Logging;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Exchange.WebServices.Data;
+using Jalbeno.Absents;
+using Jalbeno.Api.Controllers;
+using Microsoft.Extensions.Configuration;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Jalbeno.Api.Services;
+using Jalbeno.Data;
+using Jalbeno.Data.Models;
+using Jalbeno.Data.Projections;
+using Jalbeno.Data.Projections.Models;
+using Microsoft.Extensions.Hosting;
+using Jalbeno.Api.Filter;
+using Jalbeno.Framework.BFF;
+using Jalbeno.Framework.BFF.Filter;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.FileProviders;
+using Jalbeno.Api;
+using Jalbeno.Api.Pagination;
+using Jalbeno.Data.Projections.Views;
+using Jalbeno.Migadu;
+using Jalbeno.UpdateService.Models;
+using Jalbeno.UpdateService;
+using Jalbeno.Api.External;
+using Jalbeno.Api.Tracker;
+using Microsoft.AspNetCore.Mvc.Formatters;
+using Microsoft.AspNetCore.Mvc.Rendering;
+using Jalbeno.Api.Authentication;
+using Microsoft.AspNetCore.Http.Features;
+using Jalbeno.Framework.TrackerDB.Sessions;
+using Jalbeno.Framework.TrackerDB.Sessions.Attachment;
+
+namespace Jalbeno.WCF.MasterDataService.Implementations;
+
+/// <summary>
+/// Read model returned by the category endpoints; it carries only the id and the display name.
+/// </summary>
+public record SimpleRoleJobStepCategory(int RoleJobStepCategoryId, string Name);
+
+/// <summary>
+/// All read behaviour comes from GenericReadController; this class only binds the entity and the
+/// output record to the route.
+/// </summary>
+[ApiController]
+[Route("api/role-job-step-categories")]
+public class RoleJobStepCategoryReadController : GenericReadController<RoleJobStepCategory, SimpleRoleJobStepCategory>
+{
+}

@@ -1,0 +1,33 @@
+using Hangfire;
+using Hangfire.SqlServer;
+
+namespace Jalbeno.AppServer.Startup;
+
+public static class ConfigureHangfireService
+{
+    public static void AddHangfire(this IServiceCollection services, string connectionString,
+        FeatureFlags featureFlags)
+    {
+        if (featureFlags.Hangfire.Enabled)
+        {
+            services.AddHangfire(config =>
+            {
+                config
+                    .SetDataCompatibilityLevel(CompatibilityLevel.Version_110)
+                    .UseSimpleAssemblyNameTypeSerializer()
+                    .UseRecommendedSerializerSettings();
+
+                if (featureFlags.Hangfire.UseSqlServer && !string.IsNullOrEmpty(connectionString))
+                    config.UseSqlServerStorage(connectionString);
+            });
+            services.AddHangfireServer();
+
+            Serilog.Log.Logger.Warning("Hangfire enabled");
+        }
+        else
+        {
+            Serilog.Log.Logger.Warning(
+                "Hangfire disabled (feature flag is off) or connection string not set");
+        }
+    }
+}

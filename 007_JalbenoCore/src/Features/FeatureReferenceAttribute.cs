@@ -1,0 +1,20 @@
+using System;
+
+namespace Jalbeno.Core.Features
+{
+    /// <summary>
+    /// This attribute should be used only for registering feature-claims declaratively from the target type of the claim.
+    /// </summary>
+    [AttributeUsage(
+        AttributeTargets.Class,
+        Inherited = false,
+        AllowMultiple = true
+    )]
+    public class FeatureReferenceAttribute : Attribute
+    {
+        /// <summary>
+        /// Unique identifier for the feature.
+        /// </summary>
+        public string FeatureId { get; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel;
+using Jalbeno.Framework.Localization;
+using Jalbeno.Framework.Tools.ts_TypeConverters;
+
+namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
+{
+    [Serializable]
+    [TypeConverter(typeof(LocalizedEnumConverter))]
+    public enum ActType
+    {
+        /// <summary>
+        /// Both = 0 is the default, so an unset value includes acts and breaks.
+        /// </summary>
+        Both = 0,
+        Act,
+        Break
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel;
+using Jalbeno.Framework.Localization;
+using Jalbeno.Framework.Tools.ts_TypeConverters;
+
+namespace Jalbeno.Core.FieldConverter.ConverterFields
+{
+    [Serializable]
+    [TypeConverter(typeof(LocalizedEnumConverter))]
+    public enum IssueDates
+    {
+        /// <summary>
+        /// Never = 0 is the default for unset settings.
+        /// </summary>
+        Never = 0,
+        WhenRequired,
+        Always
+    }
+}

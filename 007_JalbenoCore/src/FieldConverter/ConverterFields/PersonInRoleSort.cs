@@ -1,0 +1,20 @@
+using System;
+using System.ComponentModel;
+using System.Xml.Serialization;
+using Jalbeno.Framework.Localization;
+using Jalbeno.Framework.Tools.ts_TypeConverters;
+
+namespace Jalbeno.Core.FieldConverter.ConverterFields
+{
+    [Serializable]
+    [TypeConverter(typeof(LocalizedEnumConverter))]
+    public enum PersonInRoleSort
+    {
+        /// <summary>
+        /// FirstPerformance = 0 is the default; the order of members fixes the stored values.
+        /// </summary>
+        FirstPerformance = 0,
+        PerformanceCount,
+        Name
+    }
+}

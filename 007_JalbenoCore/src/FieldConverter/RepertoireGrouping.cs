@@ -1,0 +1,20 @@
+using System;
+using System.ComponentModel;
+using Jalbeno.Framework.Localization;
+using Jalbeno.Framework.Tools.ts_TypeConverters;
+
+namespace Jalbeno.Core.FieldConverter
+{
+    [Serializable]
+    [TypeConverter(typeof(LocalizedEnumConverter))]
+    [Flags]
+    public enum RepertoireGrouping
+    {
+        /// <summary>
+        /// Flags; Production = 1 is the only bit, so None and Production are the only meaningful
+        /// values.
+        /// </summary>
+        None = 0,
+        Production = 1
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Jalbeno.Core.Interfaces
+{
+	/// <summary>
+	/// Each member is a distinct bit, so checks combine with bitwise OR; for example
+	/// DirectOverlapping | Absences is 0x9.
+	/// </summary>
+	[Flags]
+	public enum OverlappingCheckTypes
+	{
+		DirectOverlapping = 0x1,
+		NightRestPeriod = 0x2,
+		RestPeriodBeforeActivity = 0x4,
+		Absences = 0x8
+	}
+}

@@ -1,0 +1,21 @@
+using System.ComponentModel;
+using Jalbeno.Framework.Localization;
+
+namespace Jalbeno.Core.Mailing
+{
+    /// <summary>
+    /// Values are implicit, 0 to 6 in declaration order, so inserting or reordering members
+    /// renumbers them.
+    /// </summary>
+    [TypeConverter(typeof(LocalizedEnumConverter))]
+    public enum EMailReason
+    {
+        RapportReceiver,
+        DutyRosterReceiver,
+        DutyRosterReleaseMailingList,
+        DutyRosterReleaseHeadOfDepartment,
+        ActivityMailMailinglist,
+        DutyRosterPrintReceiver,
+        ProductionMailingList
+    }
+}

@@ -1,0 +1,10 @@
+namespace Jalbeno.Data.Interfaces
+{
+    /// <summary>
+    /// Adds the non-nullable foreign key alongside the optional Attachment navigation.
+    /// </summary>
+    public interface IHasAttachmentAndAttachmentId : IHasAttachment
+    {
+        public int AttachmentId { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Plan;
+using Jalbeno.Framework.Annotations;
+using Res = Jalbeno.Dispo.Properties.Resources;
+
+namespace Jalbeno.Core
+{
+    /// <summary>
+    /// Overview preset for premiere rehearsals and previews, with production, performance count and
+    /// grouped activities.
+    /// </summary>
+    [UsedImplicitly]
+    public class PerformanceOverviewTemplate : IProductionPlanTemplate
+    {
+        public string Name => Res.PerformanceOverviewTemplate_Name;
+
+        public string Description => string.Empty;
+
+        public void CreateNewProductionPlan(ts_DataProductionPlan plan)
+        {
+            plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.PremiereRehearsal, ActivityTypeCategory.Preview };
+
+            ProductionPlanCreator.SetPageHeaderSettings(plan, Name);
+
+            ProductionPlanCreator.CreateProductionCol(plan);
+
+            ProductionPlanCreator.CreatePerformanceCountCol(plan);
+
+            // One grouped activity column of width 100 for category Undefined.
+            ProductionPlanCreator.CreateGroupedActivitiesColumn(plan, 100, ts_Category.Undefined);
+
+        }
+    }
+}

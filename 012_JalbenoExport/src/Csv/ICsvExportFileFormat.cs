@@ -1,0 +1,21 @@
+#region
+
+using Jalbeno.Framework.Csv;
+using Jalbeno.Framework.Csv.Reflection;
+
+#endregion
+
+namespace Jalbeno.Export.Csv
+{
+	/// <summary>
+	/// Specifies an export format.
+	/// </summary>
+	/// <remarks>Inherits from <see cref="IExportFileFormat" />.</remarks>
+	public interface ICsvExportFileFormat : IExportFileFormat
+	{
+		/// <summary>
+		/// Determines whether the export format uses a byte order mark or not.
+		/// </summary>
+		bool UseByteOrderMark { get; }
+	}
+}

@@ -1,0 +1,36 @@
+using System;
+using Jalbeno.Core.Export;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Export.Csv;
+
+namespace Jalbeno.Export.Csv1_4
+{
+  /// <summary>
+  /// One row per role and group position, with up to four people cast side by side in fixed
+  /// columns.
+  /// </summary>
+  public class BasicCastDataBuilder : CsvDataBuilder<BasicCastsByRoleGroupPosition>
+  {
+    /// <summary>
+    /// PersonId1 to PersonId4 read positions 0 to 3; a role with fewer people gets the default for
+    /// the missing slots, and people beyond the fourth are not exported.
+    /// </summary>
+    protected override Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>[] InitializeFunctions()
+    {
+      // A missing season is written as SeasonId 0 instead of failing on null.
+      return
+        new[]
+        {
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("RoleId", data => data.Role.RoleId),
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("PersonId1", data => data.GetPersonIdOrDefault(0)),
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("PersonId2", data => data.GetPersonIdOrDefault(1)),
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("PersonId3", data => data.GetPersonIdOrDefault(2)),
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("PersonId4", data => data.GetPersonIdOrDefault(3)),
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("SeasonId", data => data.Season == null ? 0 : data.Season.SeasonId),
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("Sort", data => data.GroupPosition),
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("LastModifiedOn", data => ExportHelper.GetInvariantLongDate(data.GetLastModified())),
+          new Tuple<string, Func<BasicCastsByRoleGroupPosition, object>>("LastModifiedBy", data => ExportHelper.GetUserName(data.GetLastUserModified()))
+        };
+    }
+  }
+}

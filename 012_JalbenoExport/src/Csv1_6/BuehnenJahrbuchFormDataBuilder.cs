@@ -1,0 +1,27 @@
+using System;
+using Jalbeno.Core.Export;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Export.Csv;
+
+namespace Jalbeno.Export.Csv1_6;
+
+/// <summary>
+/// Exports yearbook forms, each tied to a department through DepartmentId. Name and DisplayName are
+/// written without line-break conversion.
+/// </summary>
+public class BuehnenJahrbuchFormDataBuilder : CsvDataBuilder<ts_DataBuehnenJahrbuchForm>
+{
+    protected override Tuple<string, Func<ts_DataBuehnenJahrbuchForm, object>>[] InitializeFunctions()
+    {
+        return new Tuple<string, Func<ts_DataBuehnenJahrbuchForm, object>>[]
+        {
+            Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>("FormId", data => data.FormId),
+            Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>("DepartmentId", data => data.DepartmentId),
+            Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>("Name", data => data.Name),
+            Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>("Sort", data => data.OrderIndex),
+            Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>("DisplayName", data => data.DisplayName),
+            Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>("LastModifiedOn", data => ExportHelper.GetInvariantLongDate(data.LastModified)),
+            Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>("LastModifiedBy", data => ExportHelper.GetUserName(data.UserModified))
+        };            
+    }
+}

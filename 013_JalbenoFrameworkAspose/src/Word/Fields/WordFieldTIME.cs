@@ -1,0 +1,62 @@
+using Aspose.Words;
+using Aspose.Words.Fields;
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using System.Globalization;
+
+namespace Jalbeno.Framework.Aspose.Word.Fields
+{
+    /// <summary>
+    /// Classe per la rappresentazione di un campo di unione word TIME
+    /// </summary>
+    public class WordFieldTIME : WordField
+    {
+        private WordFieldTIME()
+        {
+        }
+
+        public WordFieldTIME(FieldStart nodoInizio)
+        {
+            m_startNode = nodoInizio;
+        }
+
+        public void Unlink(CultureInfo culture)
+        {
+            var txtCampo = RunText();
+
+            var rTime = new Regex(@"TIME\s*(\\@\s*""(?<picture>[^""]+)"")?(?<switches>(\\[lhs]\s*)+)*"
+                , RegexOptions.IgnoreCase | RegexOptions.Multiline);
+
+            if (!rTime.IsMatch(txtCampo))
+                throw new System.InvalidOperationException("Espressione non riconosciuta:" + this.RunText());
+
+            string dataFormattata;
+            
+            // formato data italiana dd mmmm yyyy
+            if (!culture.Name.ToLower().StartsWith("en-"))
+                dataFormattata = DateTime.Now.ToString("d MMMM yyyy", culture);
+            else
+                dataFormattata = DateTime.Now.ToString("MMMM d, yyyy", culture);
+
+            DocumentBuilder builder = new DocumentBuilder((Document)StartNode.Document);
+            builder.MoveTo(StartNode);
+            builder.Write(dataFormattata);
+
+            //elimina tutti i nodi del campo fino alla fine
+            Node nodo = StartNode;
+
+            while (true)
+            {
+                var nSucc = nodo.NextSibling;
+
+                nodo.Remove();
+
+                if (nodo == EndNode)
+                    break;
+
+                nodo = nSucc;
+            }
+        }
+    }
+}

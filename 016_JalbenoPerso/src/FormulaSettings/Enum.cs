@@ -1,0 +1,7 @@
+using System.Xml.Serialization;
+using Jalbeno.Framework;
+using Jalbeno.Perso.Localization;
+
+namespace Jalbeno.Perso.FormulaSettings
+{
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Jalbeno.Perso.Print.ShiftBreakColumnCountRules
+{
+    public interface IShiftBreakColumnCountRule
+    {
+        (int, int) GetColumnCount(IReadOnlyList<ShiftModel> shiftModels);
+
+        bool CountsShiftModels { get; }
+    }
+}

@@ -1,0 +1,16 @@
+#!/usr/bin/env bash
+# Starts PostgreSQL on 127.0.0.1:5432 and makes the role and database the program and the tests use
+# (PLAN.md, Decision 5). Installs Debian's postgresql package where the machine lacks it.
+set -euo pipefail
+if ! command -v pg_ctlcluster >/dev/null 2>&1 || [ -z "$(ls /usr/lib/postgresql 2>/dev/null)" ]; then
+  apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq postgresql >/dev/null
+fi
+ver=$(ls /usr/lib/postgresql | sort -n | tail -1)
+if ! pg_lsclusters -h | grep -q "^$ver main"; then pg_createcluster "$ver" main >/dev/null; fi
+pg_ctlcluster "$ver" main start 2>/dev/null || true
+for i in $(seq 1 30); do pg_isready -q -h 127.0.0.1 && break; sleep 1; done
+db=${JALBENO_DB:-jalbeno}; user=${JALBENO_DB_USER:-jalbeno}; pass=${JALBENO_DB_PASSWORD:-jalbeno}
+su postgres -c "psql -qtAc \"SELECT 1 FROM pg_roles WHERE rolname='$user'\"" | grep -q 1 \
+  || su postgres -c "psql -qc \"CREATE ROLE $user LOGIN SUPERUSER PASSWORD '$pass'\""
+su postgres -c "psql -qtAc \"SELECT 1 FROM pg_database WHERE datname='$db'\"" | grep -q 1 \
+  || su postgres -c "createdb -O $user $db"

@@ -9,7 +9,7 @@ using FsToolkit.ErrorHandling;
 namespace Jalbeno.Dashboard
 {
     [CompilationMapping(SourceConstructFlags.Module)]
-    public static class Dashboard
+    public static partial class Dashboard
     {
         /// <summary>
         /// Card content is one of two cases: RichText holding one string, or TimeTracker holding
@@ -866,13 +866,13 @@ namespace Jalbeno.Dashboard
         /// process.
         /// </summary>
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static Dashboard.DashboardConfig dashboardConfig { get; set; }
+        public static Dashboard.DashboardConfig dashboardConfig { get; set; } = Startup.Dashboard.defaultDashboardConfig;
 
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static Tuple<TsGen.ApiEndpoint, FSharpFunc<FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>> updateDefaultDashboard { get; }
+        public static Tuple<TsGen.ApiEndpoint, FSharpFunc<FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>> updateDefaultDashboard => Startup.Dashboard.updateDefaultDashboardEndpoint;
 
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static Tuple<TsGen.ApiEndpoint, FSharpFunc<FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>> getDefaultDashboard { get; }
+        public static Tuple<TsGen.ApiEndpoint, FSharpFunc<FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>> getDefaultDashboard => Startup.Dashboard.getDefaultDashboardEndpoint;
 
         /// <summary>
         /// Each element pairs a TinyTypeGen endpoint description with a Giraffe handler. The
@@ -880,13 +880,13 @@ namespace Jalbeno.Dashboard
         /// request was not handled.
         /// </summary>
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static FSharpList<Tuple<TsGen.ApiEndpoint, FSharpFunc<FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>>> endpoints { get; }
+        public static FSharpList<Tuple<TsGen.ApiEndpoint, FSharpFunc<FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>>> endpoints => Startup.Dashboard.endpointList;
 
         /// <summary>
         /// Giraffe handlers in the form ToGiraffeEndpoint produces, one per element.
         /// </summary>
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static FSharpList<FSharpFunc<FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>> giraffeEndpoints { get; }
+        public static FSharpList<FSharpFunc<FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, Task<FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>> giraffeEndpoints => Startup.Dashboard.endpointHandlers;
 
         [global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto)]
         [global::System.Runtime.CompilerServices.SpecialName]

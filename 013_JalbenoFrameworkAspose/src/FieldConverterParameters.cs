@@ -10,7 +10,6 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.FieldConverter;
-using Jalbeno.Framework.Utils;
 
 namespace Jalbeno.Framework.Aspose
 {
@@ -84,8 +83,16 @@ namespace Jalbeno.Framework.Aspose
         public string Follow { get; set; }
         public string Variant { get; set; }
 
-        [NotNull]
+        [Annotations.NotNull]
         public IDictionary<string, string> Parameters { get; private set; }
+
+        /// <summary>
+        /// The parameter's value as a number; the default when the key is missing or not a whole number.
+        /// </summary>
+        public int GetIntParameterValue(string key, int defaultValue)
+        {
+            return Parameters.TryGetValue(key, out var text) && int.TryParse(text, out var value) ? value : defaultValue;
+        }
 
         /// <summary>
         /// Extract parameters from field name. (Set fieldName to filtered fieldName)

@@ -5,14 +5,14 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
-using AbstractWorkflow;
+using static Absents.AbstractWorkflow;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Jalbeno.Absences.Config;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
-using Node = AbstractWorkflow.Node;
+using Node = Absents.AbstractWorkflow.Node;
 
 namespace Absents;
 

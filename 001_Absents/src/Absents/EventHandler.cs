@@ -18,6 +18,14 @@ public class EventHandler : BackgroundService
 {
   internal readonly IServiceProvider serviceProvider;
 
+  public EventHandler(IServiceProvider serviceProvider)
+  {
+    this.serviceProvider = serviceProvider;
+  }
+
+  /// <summary>Runs the handler loop until the host stops.</summary>
+  protected override Task ExecuteAsync(CancellationToken stoppingToken) => handle(stoppingToken);
+
   internal Task<Unit> handle(CancellationToken stoppingToken)
   {
     // The step receives this instance and the stopping token, so its work can reach

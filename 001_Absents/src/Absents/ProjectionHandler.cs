@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TinyEventStore;
 using Microsoft.EntityFrameworkCore;
-using AbstractWorkflow;
+using static Absents.AbstractWorkflow;
 using Jalbeno.DataTypes.Enums;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;

@@ -3,7 +3,7 @@ using TinyEventStore;
 using static TinyEventStore.EfEs;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.FSharp.Core;
-using AbstractWorkflow;
+using static Absents.AbstractWorkflow;
 using Absents.Db;
 using static Absents.EventStore.PureDecide;
 

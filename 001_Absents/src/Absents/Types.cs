@@ -12,10 +12,10 @@ namespace Absents
     /// </summary>
     [global::System.Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed class GraphNode<details> : global::System.IEquatable<GraphNode<details>>, global::System.Collections.IStructuralEquatable, global::System.IComparable<GraphNode<details>>, global::System.IComparable, global::System.Collections.IStructuralComparable, global::AbstractWorkflow.INode
+    public sealed class GraphNode<details> : global::System.IEquatable<GraphNode<details>>, global::System.Collections.IStructuralEquatable, global::System.IComparable<GraphNode<details>>, global::System.IComparable, global::System.Collections.IStructuralComparable, global::Absents.AbstractWorkflow.INode
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal global::AbstractWorkflow.NodeId _nodeId;
+        internal global::Absents.AbstractWorkflow.NodeId _nodeId;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal global::Microsoft.FSharp.Core.FSharpOption<string> _name;
@@ -27,10 +27,10 @@ namespace Absents
         internal details _details;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal global::AbstractWorkflow.XYPosition _position;
+        internal global::Absents.AbstractWorkflow.XYPosition _position;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public global::AbstractWorkflow.NodeId NodeId
+        public global::Absents.AbstractWorkflow.NodeId NodeId
         {
             [DebuggerNonUserCode]
             get
@@ -70,7 +70,7 @@ namespace Absents
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 4)]
-        public global::AbstractWorkflow.XYPosition Position
+        public global::Absents.AbstractWorkflow.XYPosition Position
         {
             [DebuggerNonUserCode]
             get
@@ -84,7 +84,7 @@ namespace Absents
         /// reflection-based serializers and structural printing still need.
         /// </summary>
         [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicProperties | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(global::Absents.GraphNode<>))]
-        public GraphNode(global::AbstractWorkflow.NodeId nodeId, global::Microsoft.FSharp.Core.FSharpOption<string> name, global::Microsoft.FSharp.Core.FSharpOption<string> description, details nodeDetails, global::AbstractWorkflow.XYPosition position)
+        public GraphNode(global::Absents.AbstractWorkflow.NodeId nodeId, global::Microsoft.FSharp.Core.FSharpOption<string> name, global::Microsoft.FSharp.Core.FSharpOption<string> description, details nodeDetails, global::Absents.AbstractWorkflow.XYPosition position)
         {
             this._nodeId = nodeId;
             this._name = name;
@@ -286,9 +286,9 @@ namespace Absents
         /// Name and description start as None and the position starts at (0, 0). Callers that place
         /// nodes on screen must set the position themselves.
         /// </summary>
-        public static global::Absents.GraphNode<details> New(global::AbstractWorkflow.NodeId nodeId, details nodeDetails)
+        public static global::Absents.GraphNode<details> New(global::Absents.AbstractWorkflow.NodeId nodeId, details nodeDetails)
         {
-            return new global::Absents.GraphNode<details>(nodeId, null, null, nodeDetails, new global::AbstractWorkflow.XYPosition(0, 0));
+            return new global::Absents.GraphNode<details>(nodeId, null, null, nodeDetails, new global::Absents.AbstractWorkflow.XYPosition(0, 0));
         }
 
         /// <summary>
@@ -297,14 +297,14 @@ namespace Absents
         /// </summary>
         public static global::Absents.GraphNode<details> New<T0>(details nodeDetails)
         {
-            return global::Absents.GraphNode<details>.New(global::AbstractWorkflow.NodeId.NewNodeId(global::System.Guid.NewGuid()), nodeDetails);
+            return global::Absents.GraphNode<details>.New(global::Absents.AbstractWorkflow.NodeId.NewNodeId(global::System.Guid.NewGuid()), nodeDetails);
         }
 
         /// <summary>
         /// The INode view returns the same backing fields as the public properties. Keep the two in
         /// step if either one changes.
         /// </summary>
-        global::AbstractWorkflow.NodeId global::AbstractWorkflow.INode.NodeId
+        global::Absents.AbstractWorkflow.NodeId global::Absents.AbstractWorkflow.INode.NodeId
         {
             get
             {
@@ -312,7 +312,7 @@ namespace Absents
             }
         }
 
-        global::AbstractWorkflow.XYPosition global::AbstractWorkflow.INode.Position
+        global::Absents.AbstractWorkflow.XYPosition global::Absents.AbstractWorkflow.INode.Position
         {
             get
             {
@@ -320,7 +320,7 @@ namespace Absents
             }
         }
 
-        global::Microsoft.FSharp.Core.FSharpOption<string> global::AbstractWorkflow.INode.Description
+        global::Microsoft.FSharp.Core.FSharpOption<string> global::Absents.AbstractWorkflow.INode.Description
         {
             get
             {
@@ -328,7 +328,7 @@ namespace Absents
             }
         }
 
-        global::Microsoft.FSharp.Core.FSharpOption<string> global::AbstractWorkflow.INode.Name
+        global::Microsoft.FSharp.Core.FSharpOption<string> global::Absents.AbstractWorkflow.INode.Name
         {
             get
             {
@@ -427,7 +427,7 @@ namespace Absents
         internal FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> _nodes;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpList<global::AbstractWorkflow.Edge> _edges;
+        internal FSharpList<global::Absents.AbstractWorkflow.Edge> _edges;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpList<UserId> _admins;
@@ -470,7 +470,7 @@ namespace Absents
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public FSharpList<global::AbstractWorkflow.Edge> Edges
+        public FSharpList<global::Absents.AbstractWorkflow.Edge> Edges
         {
             [DebuggerNonUserCode]
             get
@@ -518,7 +518,7 @@ namespace Absents
         }
 
         [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicProperties | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(global::Absents.AbsentApprovalConfig))]
-        public AbsentApprovalConfig(string name, FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> nodes, FSharpList<global::AbstractWorkflow.Edge> edges, FSharpList<UserId> admins, FSharpList<global::Jalbeno.DataTypes.Enums.ts_Module> modules)
+        public AbsentApprovalConfig(string name, FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> nodes, FSharpList<global::Absents.AbstractWorkflow.Edge> edges, FSharpList<UserId> admins, FSharpList<global::Jalbeno.DataTypes.Enums.ts_Module> modules)
         {
             this._name = name;
             this._nodes = nodes;
@@ -706,8 +706,8 @@ namespace Absents
                         FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> otherNodes = other._nodes;
                         if (thisNodes.Equals((object)otherNodes, comp))
                         {
-                            FSharpList<global::AbstractWorkflow.Edge> thisEdges = this._edges;
-                            FSharpList<global::AbstractWorkflow.Edge> otherEdges = other._edges;
+                            FSharpList<global::Absents.AbstractWorkflow.Edge> thisEdges = this._edges;
+                            FSharpList<global::Absents.AbstractWorkflow.Edge> otherEdges = other._edges;
                             if (thisEdges.Equals((object)otherEdges, comp))
                             {
                                 FSharpList<UserId> thisAdmins = this._admins;

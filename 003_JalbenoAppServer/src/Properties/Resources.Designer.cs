@@ -3983,6 +3983,18 @@ namespace Jalbeno.AppServer.Properties {
             }
         }
         
+        public static string TooManyRequestsRetryAfterX {
+            get {
+                return ResourceManager.GetString("TooManyRequestsRetryAfterX", resourceCulture);
+            }
+        }
+        
+        public static string TooManyRequestsRetryLater {
+            get {
+                return ResourceManager.GetString("TooManyRequestsRetryLater", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Travel.
         /// </summary>

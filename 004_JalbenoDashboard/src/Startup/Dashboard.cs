@@ -47,6 +47,6 @@ namespace Jalbeno.Dashboard.Startup {
     /// Keeps only the handler half of each pair so that routing can use it apart from the type
     /// descriptions.
     /// </summary>
-    internal static readonly FSharpList<FSharpFunc<FSharpFunc<HttpContext, Task<FSharpOption<HttpContext>>>, FSharpFunc<HttpContext, Task<FSharpOption<HttpContext>>>>> endpointHandlers = ListModule.Map(DashboardModule.EndpointHandlerSelector.Instance, DashboardModule.endpoints);
+    internal static readonly FSharpList<FSharpFunc<FSharpFunc<HttpContext, Task<FSharpOption<HttpContext>>>, FSharpFunc<HttpContext, Task<FSharpOption<HttpContext>>>>> endpointHandlers = ListModule.Map(DashboardModule.ToGiraffeEndpoint.Instance, DashboardModule.endpoints);
   }
 }

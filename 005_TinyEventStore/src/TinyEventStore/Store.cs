@@ -24,14 +24,14 @@ namespace TinyEventStore
                 var snapshotState = snapshot2.Item1;
                 // The filter keeps stream order and does not sort. Events are assumed to be stored
                 // in version order, or evolve sees them out of order.
-                var eventsToEvolve = SeqModule.Filter(FuncConvert.FromFunc((EventEnvelope<id, @event, header> x) => x.aw > snapshotVersion), oldStream.ao);
+                var eventsToEvolve = SeqModule.Filter(FuncConvert.FromFunc((EventEnvelope<id, @event, header> x) => x.Version > snapshotVersion), oldStream.Events);
                 result = new Tuple<state, IEnumerable<EventEnvelope<id, @event, header>>>(snapshotState, eventsToEvolve);
             }
             else
             {
                 // This branch sorts by version, so the head is the lowest-numbered event and the
                 // one passed to create.
-                var events = SeqModule.ToList(SeqModule.SortBy(FuncConvert.FromFunc((EventEnvelope<id, @event, header> _arg2) => _arg2.aw), oldStream.ao));
+                var events = SeqModule.ToList(SeqModule.SortBy(FuncConvert.FromFunc((EventEnvelope<id, @event, header> _arg2) => _arg2.Version), oldStream.Events));
                 if (events.TailOrNull != null)
                 {
                     var events2 = events;
@@ -60,10 +60,10 @@ namespace TinyEventStore
         /// </summary>
         internal static AppendEventsResult<id, state, @event, header> AppendEvents<id, state, @event, header>(state zero, FSharpFunc<state, FSharpFunc<EventEnvelope<id, @event, header>, state>> evolve, id e, FSharpList<Tuple<@event, header>> events, Stream<id, @event, header> oldStream)
         {
-            var tail = SeqModule.ToList(SeqModule.SortBy(FuncConvert.FromFunc((EventEnvelope<id, @event, header> _arg2) => _arg2.aw), oldStream.ao));
+            var tail = SeqModule.ToList(SeqModule.SortBy(FuncConvert.FromFunc((EventEnvelope<id, @event, header> _arg2) => _arg2.Version), oldStream.Events));
             // Keeps the version of the last event after sorting, which is the maximum. An empty
             // stream gives 0, so the first appended event gets version 1.
-            var lastEventNumber = ListModule.Fold(FuncConvert.FromFunc((uint _arg1, EventEnvelope<id, @event, header> envelope) => envelope.aw), 0u, tail);
+            var lastEventNumber = ListModule.Fold(FuncConvert.FromFunc((uint _arg1, EventEnvelope<id, @event, header> envelope) => envelope.Version), 0u, tail);
             var currentState = ListModule.Fold(evolve, zero, tail);
             var envelopes = ListModule.MapIndexed(FuncConvert.FromFunc((int i, Tuple<@event, header> _arg1) =>
             {
@@ -77,7 +77,7 @@ namespace TinyEventStore
             var newEvents = new List<EventEnvelope<id, @event, header>>(Operators.op_Append(tail, envelopes));
             // The stream version is the last appended event's version. The creation time and the
             // other fields come unchanged from the old stream.
-            var newStream = new Stream<id, @event, header>(oldStream.ak, lastEvent.aw, oldStream.am, oldStream.an, newEvents);
+            var newStream = new Stream<id, @event, header>(oldStream.Id, lastEvent.Version, oldStream.Created, oldStream.Modified, newEvents);
             return new AppendEventsResult<id, state, @event, header>(state2, newStream, envelopes, currentState, oldStream, tail);
         }
 
@@ -92,7 +92,7 @@ namespace TinyEventStore
             {
                 var e2 = _arg1.Item1;
                 var eventHeader = _arg1.Item2;
-                return EventEnvelope<id, @event, header>.createEventMetadata<command, commandHeader>(e2, eventHeader, e, (uint)(i + lastEventNumber + 1), e.bc);
+                return EventEnvelope<id, @event, header>.createEventMetadata<command, commandHeader>(e2, eventHeader, e, (uint)(i + lastEventNumber + 1), e.CorrelationId);
             });
 
             var newEnvelopes = ListModule.MapIndexed(createEventEnvelope, newEvents);
@@ -103,8 +103,8 @@ namespace TinyEventStore
             var state2 = newState;
             // A new stream takes the current UTC time as its creation time. An existing one keeps
             // its original value.
-            var createdAt = isNew ? DateTimeOffset.UtcNow : oldStream.am;
-            var lastEventNumber3 = OptionModule.Map(FuncConvert.FromFunc((EventEnvelope<id, @event, header> _arg1) => _arg1.aw), maybeLastNEvent);
+            var createdAt = isNew ? DateTimeOffset.UtcNow : oldStream.Created;
+            var lastEventNumber3 = OptionModule.Map(FuncConvert.FromFunc((EventEnvelope<id, @event, header> _arg1) => _arg1.Version), maybeLastNEvent);
             var lastEventNumber2 = lastEventNumber3;
             uint lastEventNumber1;
             // When the command produced no events, the stream version stays at lastEventNumber.
@@ -119,10 +119,10 @@ namespace TinyEventStore
             }
 
             var stream = new Stream<id, @event, header>(
-                oldStream.ak,
+                oldStream.Id,
                 lastEventNumber1,
                 createdAt,
-                oldStream.an,
+                oldStream.Modified,
                 allEnvelopes
             );
             return new CommandResult<id, state, @event, header, sideEffect>(state2, stream, newEnvelopes, sideEffects, oldState, oldStream, oldEvents);

@@ -150,6 +150,12 @@ namespace Jalbeno.Core.Properties {
             }
         }
         
+        public static string AddressTypes_DisplayName {
+            get {
+                return ResourceManager.GetString("AddressTypes_DisplayName", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Kontakt mit diesem Login ist bereits vorhanden ähnelt.
         /// </summary>
@@ -345,6 +351,12 @@ namespace Jalbeno.Core.Properties {
         public static string AuditionConverter_Role_Description {
             get {
                 return ResourceManager.GetString("AuditionConverter_Role_Description", resourceCulture);
+            }
+        }
+        
+        public static string AuditionTypes_Caption {
+            get {
+                return ResourceManager.GetString("AuditionTypes_Caption", resourceCulture);
             }
         }
         

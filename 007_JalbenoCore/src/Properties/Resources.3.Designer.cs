@@ -505,6 +505,12 @@ namespace Jalbeno.Core.Properties {
             }
         }
         
+        public static string Code {
+            get {
+                return ResourceManager.GetString("Code", resourceCulture);
+            }
+        }
+        
         public static string CollectiveOrPersonFilter_Name {
             get {
                 return ResourceManager.GetString("CollectiveOrPersonFilter_Name", resourceCulture);

@@ -388,6 +388,18 @@ namespace Jalbeno.Core.Properties {
             }
         }
 
+        public static string ProductionDepartmentInformationFieldInnerSettings_DepartmentIds_Description {
+            get {
+                return ResourceManager.GetString("ProductionDepartmentInformationFieldInnerSettings_DepartmentIds_Description", resourceCulture);
+            }
+        }
+        
+        public static string ProductionDepartmentInformationFieldInnerSettings_DepartmentIds_DisplayName {
+            get {
+                return ResourceManager.GetString("ProductionDepartmentInformationFieldInnerSettings_DepartmentIds_DisplayName", resourceCulture);
+            }
+        }
+        
         public static string ProductionFieldDataConverterFieldInnerSetting_ProductionFieldIds_DisplayName {
             get {
                 return ResourceManager.GetString("ProductionFieldDataConverterFieldInnerSetting_ProductionFieldIds_DisplayName", resourceCulture);

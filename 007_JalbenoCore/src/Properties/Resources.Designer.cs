@@ -993,5 +993,17 @@ namespace Jalbeno.Core.Properties {
                 return ResourceManager.GetString("ActivityStateTreeView_VariantsNodeText", resourceCulture);
             }
         }
+        
+        public static string ActivityTimeFlowConverterFieldInnerSetting_ContentBase_DisplayName {
+            get {
+                return ResourceManager.GetString("ActivityTimeFlowConverterFieldInnerSetting_ContentBase_DisplayName", resourceCulture);
+            }
+        }
+        
+        public static string ActivityTimeFlowConverterFieldInnerSetting_IsBreak_DisplayName {
+            get {
+                return ResourceManager.GetString("ActivityTimeFlowConverterFieldInnerSetting_IsBreak_DisplayName", resourceCulture);
+            }
+        }
     }
 }

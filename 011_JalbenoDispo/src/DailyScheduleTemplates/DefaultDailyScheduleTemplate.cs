@@ -11,7 +11,7 @@ using Jalbeno.DataTypes.Enums;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Document.TsBorder;
+using static Jalbeno.Framework.Document.TsBorder;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Tools;
 

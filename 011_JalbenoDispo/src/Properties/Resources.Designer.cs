@@ -1452,6 +1452,30 @@ namespace Jalbeno.Dispo.Properties {
             }
         }
         
+        public static string ConfirmationLetterParameter_Receiver_DisplayName {
+            get {
+                return ResourceManager.GetString("ConfirmationLetterParameter_Receiver_DisplayName", resourceCulture);
+            }
+        }
+        
+        public static string ConfirmationLetterParameter_SendAdditionalToSoloist_Description {
+            get {
+                return ResourceManager.GetString("ConfirmationLetterParameter_SendAdditionalToSoloist_Description", resourceCulture);
+            }
+        }
+        
+        public static string ConfirmationLetterParameter_SendAdditionalToSoloist_DisplayName {
+            get {
+                return ResourceManager.GetString("ConfirmationLetterParameter_SendAdditionalToSoloist_DisplayName", resourceCulture);
+            }
+        }
+        
+        public static string ConfirmationLetterParameter_Template_DisplayName {
+            get {
+                return ResourceManager.GetString("ConfirmationLetterParameter_Template_DisplayName", resourceCulture);
+            }
+        }
+        
         public static string CopyToVariantRescheduleAction_Caption {
             get {
                 return ResourceManager.GetString("CopyToVariantRescheduleAction_Caption", resourceCulture);

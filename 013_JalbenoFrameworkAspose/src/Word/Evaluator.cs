@@ -10,6 +10,8 @@ using Jalbeno.Framework.Aspose.Word.Fields;
 
 namespace Jalbeno.Framework.Aspose.Word
 {
+    using Document = global::Aspose.Words.Document;
+
     public static class Evaluator
     {
         public static FieldsList ParseWordFields(Document doc,string sourcefile)

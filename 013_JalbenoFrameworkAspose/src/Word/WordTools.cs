@@ -15,6 +15,7 @@ using Aspose.Words.MailMerging;
 using Aspose.Words.Properties;
 using Aspose.Words.Tables;
 using Jalbeno.Framework.Annotations;
+using Jalbeno.Framework.Conditions;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Enums;

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using Absents;
-using Absents.AbstractWorkflow;
+using static Absents.AbstractWorkflow;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;

@@ -353,6 +353,18 @@ namespace Jalbeno.ApiServer.Properties {
             }
         }
         
+        internal static string UserAuthenticationService_SendTotpCode_MailBody {
+            get {
+                return ResourceManager.GetString("UserAuthenticationService_SendTotpCode_MailBody", resourceCulture);
+            }
+        }
+        
+        internal static string UserAuthenticationService_SendTotpCode_MailSubject {
+            get {
+                return ResourceManager.GetString("UserAuthenticationService_SendTotpCode_MailSubject", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Recherche une chaîne localisée semblable à Work.
         /// </summary>

@@ -3,7 +3,7 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Plan;
 using static Jalbeno.Core.ProductionPlanCreator;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Document.TsBorder;
+using static Jalbeno.Framework.Document.TsBorder;
 using Res = Jalbeno.Dispo.Properties.Resources;
 
 namespace Jalbeno.Core

@@ -260,9 +260,9 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 
             // remove Bug from Aspose Framework
             var errorCheckCollection = wSheet.ErrorCheckOptions;
-            int idx = errorCheckCollection.Add();
+            int errorCheckIndex = errorCheckCollection.Add();
 
-            ErrorCheckOption errorCheckOption = errorCheckCollection[idx];
+            ErrorCheckOption errorCheckOption = errorCheckCollection[errorCheckIndex];
             errorCheckOption.SetErrorCheck(ErrorCheckType.NumberAsText, false);
 		}
 

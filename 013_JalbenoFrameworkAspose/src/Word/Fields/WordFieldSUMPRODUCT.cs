@@ -6,6 +6,8 @@ using System.Text.RegularExpressions;
 
 namespace Jalbeno.Framework.Aspose.Word.Fields
 {
+    using Document = global::Aspose.Words.Document;
+
     /// <summary>
     /// Classe per la rappresentazione di un campo di unione word SUMPRODUCT
     /// </summary>

@@ -7,6 +7,8 @@ using System.Globalization;
 
 namespace Jalbeno.Framework.Aspose.Word.Fields
 {
+    using Document = global::Aspose.Words.Document;
+
     /// <summary>
     /// Classe per la rappresentazione di un campo di unione word TIME
     /// </summary>

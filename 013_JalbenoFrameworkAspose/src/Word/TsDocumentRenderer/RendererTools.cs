@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Aspose.Words;
 using Aspose.Words.MailMerging;
+using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
 
@@ -17,6 +18,27 @@ namespace Jalbeno.Framework.Aspose.Word.TsDocumentRenderer
             targetDocument.MailMerge.FieldMergingCallback = new MergeContentFieldWithDocumentMailMergeHandler(sourceDocument);
             targetDocument.MailMerge.Execute(new EventOnlyMailMergeDataSource());
             targetDocument.MailMerge.FieldMergingCallback = null;
+        }
+
+        /// <summary>
+        /// Fills the document from the options' field converter: first each region that a child
+        /// converter fills (when MailMergeChildConverter is set), then the fields outside regions.
+        /// </summary>
+        public static void MailMergeConverters(Document document, TsDocumentMailMergeOptions options, IFieldMergingCallback fieldMergingCallback)
+        {
+            if (options?.FieldConverter == null)
+            {
+                return;
+            }
+            if (options.MailMergeChildConverter)
+            {
+                foreach (KeyValuePair<string, System.Func<IConverter>> child in options.FieldConverter.GetChildConverter())
+                {
+                    WordTools.MailMergeWithRegions(document, child.Key, () => new FieldConverterDataSource(child.Value(), child.Key), fieldMergingCallback);
+                }
+            }
+            options.FieldConverter.Reset();
+            WordTools.ExecuteMailMerge(document, new FieldConverterDataSource(options.FieldConverter, string.Empty), fieldMergingCallback);
         }
 
         public static Document GetNewDocumentFromTemplate(TsDocument doc, out IRendererFactory rendererFactory)

@@ -35,6 +35,14 @@ namespace Jalbeno.Data
         }
 
         /// <summary>
+        /// Period of nullable bounds as the models store them: a missing start or end leaves that side open.
+        /// </summary>
+        public DateOnlyPeriod(DateOnly? start, DateOnly? end)
+            : this(start ?? DateOnly.MinValue, end ?? DateOnly.MaxValue)
+        {
+        }
+
+        /// <summary>
         /// Initialisiert eine Instanz der DateOnlyPeriod Klasse.
         /// </summary>
         /// <param name="period">Wert für period.</param>

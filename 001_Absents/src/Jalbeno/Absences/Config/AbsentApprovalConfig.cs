@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using global::f.l.Config;
 using global::Absents;
-using Absents.AbstractWorkflow;
+using static Absents.AbstractWorkflow;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 

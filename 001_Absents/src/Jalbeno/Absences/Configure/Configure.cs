@@ -5,9 +5,9 @@ using HttpFunc = Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.Http
 namespace Jalbeno.Absences.Configure
 {
     [Serializable]
-    public class ApplicationBuilderExtensions
+    public static class ApplicationBuilderExtensions
     {
-        public static IApplicationBuilder AddAbsenceEndpoints(IApplicationBuilder builder)
+        public static IApplicationBuilder AddAbsenceEndpoints(this IApplicationBuilder builder)
         {
             // Giraffe gets one shared, stateless chooser that wraps the whole endpoint list as a
             // single handler.
@@ -33,8 +33,13 @@ namespace AbsenceApprovals
             public override HttpFunc Invoke(HttpFunc next)
             {
                 // Endpoints are tried in list order and the first to handle the request wins. If
-                // none does, Giraffe hands the request on to later middleware.
-                return global::Giraffe.Core.choose(global::Jalbeno.Absences.AbsenceEndpoints.giraffeEndpoints, next);
+                // none does, Giraffe hands the request on to later middleware. The default
+                // dashboard's two routes come first, ahead of the absence list's "/api/" catch-all.
+                return global::Giraffe.Core.choose(
+                    global::Microsoft.FSharp.Collections.ListModule.Append(
+                        global::Jalbeno.Dashboard.Dashboard.giraffeEndpoints,
+                        global::Jalbeno.Absences.AbsenceEndpoints.giraffeEndpoints),
+                    next);
             }
         }
     }

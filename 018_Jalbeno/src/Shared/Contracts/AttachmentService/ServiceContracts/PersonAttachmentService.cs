@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using Jalbeno.Shared.Contracts.Service;
 
 namespace Jalbeno.Shared.Contracts.AttachmentService.ServiceContracts
 {

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Jalbeno.Shared.Contracts.AttachmentService.DutyRoster
+{
+    /// <summary>
+    /// The dutyrosterperiodstatus attachment as it now stands.
+    /// </summary>
+    [DataContract]
+    public class UpdateDutyRosterPeriodStatusAttachmentDataResponse : AttachmentServiceResponse
+    {
+        [DataMember(Order = 1)]
+        public DutyRosterPeriodStatusAttachment DutyRosterPeriodStatusAttachment { get; set; }
+    }
+}

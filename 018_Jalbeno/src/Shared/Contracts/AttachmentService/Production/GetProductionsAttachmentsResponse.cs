@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Jalbeno.Shared.Contracts.AttachmentService.Production
+{
+    /// <summary>
+    /// The attachments found.
+    /// </summary>
+    [DataContract]
+    public class GetProductionsAttachmentsResponse : AttachmentServiceResponse
+    {
+        [DataMember(Order = 1)]
+        public ProductionAttachment[] ProductionAttachments { get; set; }
+    }
+}

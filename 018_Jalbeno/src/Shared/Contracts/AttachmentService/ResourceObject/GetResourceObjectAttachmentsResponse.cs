@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Jalbeno.Shared.Contracts.AttachmentService.ResourceObject
+{
+    /// <summary>
+    /// The attachments found.
+    /// </summary>
+    [DataContract]
+    public class GetResourceObjectAttachmentsResponse : AttachmentServiceResponse
+    {
+        [DataMember(Order = 1)]
+        public ResourceObjectAttachment[] ResourceObjectAttachments { get; set; }
+    }
+}

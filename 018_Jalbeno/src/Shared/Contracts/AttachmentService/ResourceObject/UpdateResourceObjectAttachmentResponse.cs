@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Jalbeno.Shared.Contracts.AttachmentService.ResourceObject
+{
+    /// <summary>
+    /// The resourceobject attachment as it now stands.
+    /// </summary>
+    [DataContract]
+    public class UpdateResourceObjectAttachmentResponse : AttachmentServiceResponse
+    {
+        [DataMember(Order = 1)]
+        public ResourceObjectAttachment ResourceObjectAttachment { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Jalbeno.Shared.Contracts.AttachmentService.Template
+{
+    /// <summary>
+    /// The template attachment as it now stands.
+    /// </summary>
+    [DataContract]
+    public class UpdateTemplateAttachmentDataResponse : AttachmentServiceResponse
+    {
+        [DataMember(Order = 1)]
+        public TemplateAttachment TemplateAttachment { get; set; }
+    }
+}

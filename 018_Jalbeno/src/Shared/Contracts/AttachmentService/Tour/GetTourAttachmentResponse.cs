@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Jalbeno.Shared.Contracts.AttachmentService.Tour
+{
+    /// <summary>
+    /// The tour attachment as it now stands.
+    /// </summary>
+    [DataContract]
+    public class GetTourAttachmentResponse : AttachmentServiceResponse
+    {
+        [DataMember(Order = 1)]
+        public TourAttachment TourAttachment { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>A row of table ActivityStatus.</summary>
+    [ts_Table("ActivityStatusId", "ActivityStatus", "ActivityStatuses")]
+    public class ts_DataActivityStatus : ts_DataBase
+    {
+        public int ActivityStatusId => Get<int>("ActivityStatusId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string PrintName { get => Get<string>("PrintName"); set => Set("PrintName", value); }
+        public short Sort { get => Get<short>("Sort"); set => Set("Sort", value); }
+        public int? ForeColor { get => Get<int?>("ForeColor"); set => Set("ForeColor", value); }
+
+        public override string ToString() => Name;
+    }
+}

@@ -1,0 +1,33 @@
+using Jalbeno.DataTypes.Enums;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>A type of activity: performance, rehearsal, ... (table ActivityTypes).</summary>
+    [ts_Table("ActivityTypeId", "ActivityTypes", "ActivityType")]
+    public class ts_DataActivityType : ts_DataBase
+    {
+        public int ActivityTypeId => Get<int>("ActivityTypeId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string ShortName { get => Get<string>("ShortName"); set => Set("ShortName", value); }
+        public string NameEn { get => Get<string>("NameEn"); set => Set("NameEn", value); }
+        public string PrintName { get => Get<string>("PrintName"); set => Set("PrintName", value); }
+        public short? Sort { get => Get<short?>("Sort"); set => Set("Sort", value); }
+        public int? BackColor { get => Get<int?>("BackColor"); set => Set("BackColor", value); }
+        public int? ForeColor { get => Get<int?>("ForeColor"); set => Set("ForeColor", value); }
+        public bool DefaultPrintStartTime { get => Get<bool>("DefaultPrintStartTime"); set => Set("DefaultPrintStartTime", value); }
+        public bool DefaultPrintEndTime { get => Get<bool>("DefaultPrintEndTime"); set => Set("DefaultPrintEndTime", value); }
+        public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
+        public ActivityTypeCategory Category { get => Get<ActivityTypeCategory>("Category"); set => Set("Category", (short)value); }
+        /// <summary>The type's colours (empty parts where none is set).</summary>
+        public Jalbeno.Framework.BackAndForeColor Colors => new Jalbeno.Framework.BackAndForeColor(
+            BackColor.HasValue ? System.Drawing.Color.FromArgb(BackColor.Value) : System.Drawing.Color.Empty,
+            ForeColor.HasValue ? System.Drawing.Color.FromArgb(ForeColor.Value) : System.Drawing.Color.Empty);
+        /// <summary>Public events: public rehearsals and everything after them in the category order.</summary>
+        public bool IsPublic => Category >= ActivityTypeCategory.PublicRehearsal;
+        public bool IsPerformance => Category >= ActivityTypeCategory.Performance;
+        /// <summary>Numbered rehearsals/performances (LfdNr).</summary>
+        public bool IsNumbered { get => Get<bool>("LfdNr"); set => Set("LfdNr", value); }
+
+        public override string ToString() => Name;
+    }
+}

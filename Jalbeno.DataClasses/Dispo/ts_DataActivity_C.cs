@@ -1,0 +1,34 @@
+using Jalbeno.DataClasses.Connection;
+using Jalbeno.DataClasses.Security;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    public class ts_DataActivity_C : ts_DataBase_C<ts_DataActivity>
+    {
+        public ts_DataActivity_C(TsDBA connection) : base(connection) { }
+        public ts_DataActivity_C(TsDBA connection, int activityId) : base(connection, activityId) { }
+        public ts_DataActivity_C(TsDBA connection, ActivityFilter filter) : base(connection, filter, null) { }
+        public ts_DataActivity_C(TsDBA connection, ActivityFilter filter, ts_DataUser userContext) : base(connection, filter, userContext) { }
+
+        /// <summary>Without ShowActivitiesWithoutRights the user sees the activities readable to it (see <see cref="ReadableCondition"/>).</summary>
+        protected override void ApplyUserContext(ts_Query query, ts_DataFilter filter)
+        {
+            if (filter is ActivityFilter { ShowActivitiesWithoutRights: true }) return;
+            query.Where(ReadableCondition(query, UserContext, query.C("ProductionId"), query.C("IsSecret")));
+        }
+
+        /// <summary>
+        /// An activity is readable when its production's owner group gives the user activity-data rights; a secret
+        /// one only when those rights include secret data.
+        /// </summary>
+        internal static string ReadableCondition(ts_Query q, ts_DataUser user, string productionIdColumn, string isSecretColumn)
+        {
+            string InGroups(System.Collections.Generic.IList<int> groups)
+                => groups.Count == 0 ? "FALSE"
+                : $"{productionIdColumn} IN (SELECT {q.C("ProductionId", "Productions", "Production")} FROM {q.T("Productions", "Production")} WHERE {q.C("OwnerGroupId", "Productions", "Production")} IN ({string.Join(", ", System.Linq.Enumerable.Select(groups, g => q.P(g)))}))";
+            var all = user.GetOwnerGroupIds(ts_DataPermission.ts_PermissionArea.ActivityData);
+            var secret = user.GetOwnerGroupIds(ts_DataPermission.ts_PermissionArea.ActivityData, o => ((ActivityDataPermissions)o).IsFlaggedWith(ActivityDataPermissions.SecretContactData));
+            return $"{InGroups(secret)} OR (NOT {isSecretColumn} AND {InGroups(all)})";
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>A person cast in a role of an activity (table Casts).</summary>
+    [ts_Table("CastId", "Casts", "Cast")]
+    public class ts_DataCast : ts_DataBase
+    {
+        public int CastId => Get<int>("CastId");
+        public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
+        public int RoleId { get => Get<int>("RoleId"); set => Set("RoleId", value); }
+        public int PersonId { get => Get<int>("PersonId"); set => Set("PersonId", value); }
+        public int? ContractId { get => Get<int?>("ContractId"); set => Set("ContractId", value); }
+        public int CastStatusID { get => Get<int>("CastStatusId"); set => Set("CastStatusId", value); }
+        public string Note { get => Get<string>("Note"); set => Set("Note", value); }
+        public bool IsCover { get => Get<bool>("IsCover"); set => Set("IsCover", value); }
+        public bool IsReplacement { get => Get<bool>("IsReplacement"); set => Set("IsReplacement", value); }
+        public bool IsSecret { get => Get<bool>("IsSecret"); set => Set("IsSecret", value); }
+        public bool IsCanceled { get => Get<bool>("IsCanceled"); set => Set("IsCanceled", value); }
+        public short CastOrderIndex { get => Get<short>("GroupPosition"); set => Set("GroupPosition", value); }
+        public short StartOffset { get => Get<short>("StartOffset"); set => Set("StartOffset", value); }
+        public short? EndOffset { get => Get<short?>("EndOffset"); set => Set("EndOffset", value); }
+        /// <summary>Shifts credited for the cast (Creditable); null means the default of the activity.</summary>
+        public double? CreditableValue { get => Get<double?>("Creditable"); set => Set("Creditable", value.HasValue ? (float?)value.Value : null); }
+        public bool IsCreditableValue => CreditableValue.HasValue;
+        /// <summary>When the cast was created (LC).</summary>
+        public DateTime CreateAt => Created;
+        /// <summary>The user the cast is edited for.</summary>
+        public ts_DataUser UserContext { get; set; }
+
+        public ts_DataActivity Activity
+        {
+            get => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
+            set => ActivityId = value.ActivityId;
+        }
+
+        public ts_DataRole Role
+        {
+            get => new ts_DataRole_C(Connection ?? ts_evt.aktConnection, RoleId).Find(_ => true);
+            set => RoleId = value.RoleId;
+        }
+
+        public ts_DataPerson Person
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId);
+            set => PersonId = value.PersonId;
+        }
+
+        public ts_DataContract Contract
+        {
+            get => ContractId == null ? null : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId.Value).Find(_ => true);
+            set => ContractId = value?.ContractId;
+        }
+
+        public ts_DataCastStatus CastStatus
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataCastStatus_C, ts_DataCastStatus>(CastStatusID);
+            set => CastStatusID = value.CastStatusId;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>A row of table Genres.</summary>
+    [ts_Table("GenreId", "Genres", "Genre")]
+    public class ts_DataGenre : ts_DataBase
+    {
+        public int GenreId => Get<int>("GenreId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public int MainGenreId { get => Get<int>("MainGenreId"); set => Set("MainGenreId", value); }
+        public short? Sort { get => Get<short?>("Sort"); set => Set("Sort", value); }
+
+        public override string ToString() => Name;
+    }
+}

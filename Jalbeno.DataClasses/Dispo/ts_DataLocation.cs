@@ -1,0 +1,17 @@
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>A stage or other location (table Locations).</summary>
+    [ts_Table("LocationId", "Locations", "Location")]
+    public class ts_DataLocation : ts_DataBase
+    {
+        public int LocationId => Get<int>("LocationId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string ShortName { get => Get<string>("ShortName"); set => Set("ShortName", value); }
+        public int Sort { get => Get<int>("Sort"); set => Set("Sort", value); }
+        public string NameEn { get => Get<string>("NameEn"); set => Set("NameEn", value); }
+        public int? LocationGroupId { get => Get<int?>("LocationGroupId"); set => Set("LocationGroupId", value); }
+        public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
+
+        public override string ToString() => Name;
+    }
+}

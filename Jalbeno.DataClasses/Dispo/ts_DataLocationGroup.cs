@@ -1,0 +1,14 @@
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>A row of table LocationGroups.</summary>
+    [ts_Table("LocationGroupId", "LocationGroups", "LocationGroup")]
+    public class ts_DataLocationGroup : ts_DataBase
+    {
+        public int LocationGroupId => Get<int>("LocationGroupId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string ShortName { get => Get<string>("ShortName"); set => Set("ShortName", value); }
+        public short? Sort { get => Get<short?>("Sort"); set => Set("Sort", value); }
+
+        public override string ToString() => Name;
+    }
+}

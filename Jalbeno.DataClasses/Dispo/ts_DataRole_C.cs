@@ -1,0 +1,11 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    public class ts_DataRole_C : ts_DataBase_C<ts_DataRole>
+    {
+        public ts_DataRole_C(TsDBA connection) : base(connection) { }
+        public ts_DataRole_C(TsDBA connection, int roleId) : base(connection, roleId) { }
+        public ts_DataRole_C(TsDBA connection, RoleFilter filter) : base(connection, filter, null) { }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Security;
+
+namespace Jalbeno.DataClasses.Perso
+{
+    /// <summary>A department of the duty roster (table Departments).</summary>
+    [ts_Table("DepartmentId", "Departments", "Department")]
+    public class ts_DataDepartment : ts_DataBase
+    {
+        public int DepartmentId => Get<int>("DepartmentId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }
+        public int? PersonId { get => Get<int?>("PersonId"); set => Set("PersonId", value); }
+
+        public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+
+        public IList<ts_DataWorkArea> WorkAreas => ts_evt.DataCache.GetMasterDataList<ts_DataWorkArea_C, ts_DataWorkArea>().Where(n => n.DepartmentId == DepartmentId).OrderBy(n => n.Sort).ToList();
+
+        public override string ToString() => Name;
+    }
+}

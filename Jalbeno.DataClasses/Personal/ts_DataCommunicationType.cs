@@ -1,0 +1,29 @@
+namespace Jalbeno.DataClasses.Personal
+{
+    /// <summary>A kind of contact entry, e.g. "Telefon privat" (table CommunicationTypes).</summary>
+    [ts_Table("CommunicationTypeId", "CommunicationTypes", "CommunicationType")]
+    public class ts_DataCommunicationType : ts_DataBase
+    {
+        /// <summary>The medium of a contact entry (CommunicationTypes.Medium; the numbers of Jalbeno.DataTypes.Enums.KomTyp).</summary>
+        public enum KomTyp
+        {
+            Phone = 0x00,
+            Telefon = Phone,
+            Mobil = 0x0A,
+            Fax = 0x14,
+            Email = 0x32,
+            EMail = Email,
+            eMail = Email,
+            Internet = 0x3C,
+            Homepage = Internet,
+            WebSite = Internet,
+        }
+
+        public int CommunicationTypeId => Get<int>("CommunicationTypeId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public KomTyp Medium { get => Get<KomTyp>("Medium"); set => Set("Medium", value); }
+        public int Sort { get => Get<int>("Sort"); set => Set("Sort", value); }
+
+        public override string ToString() => Name;
+    }
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Global;
+
+namespace Jalbeno.DataClasses.Personal
+{
+    /// <summary>A person (table Persons).</summary>
+    [ts_Table("PersonId", "Persons", "People", "Person")]
+    public class ts_DataPerson : ts_DataBase
+    {
+        private List<ts_DataContract> m_contracts;
+        private List<ts_DataPersonContactData> m_comEntries;
+
+        public int PersonId => Get<int>("PersonId");
+        public string FirstName { get => Get<string>("FirstName"); set => Set("FirstName", value); }
+        public string LastName { get => Get<string>("LastName"); set => Set("LastName", value); }
+        public string FirstNameCode { get => Get<string>("FirstNameCode"); set => Set("FirstNameCode", value); }
+        public string KeyName { get => Get<string>("KeyName"); set => Set("KeyName", value); }
+        public string MatchCode { get => Get<string>("MatchCode"); set => Set("MatchCode", value); }
+        public string CompanyName { get => Get<string>("CompanyName"); set => Set("CompanyName", value); }
+        public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }
+        public int SalutationId { get => Get<int>("SalutationId"); set => Set("SalutationId", value); }
+        public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
+
+        public string FullName => string.Join(" ", new[] { FirstName, LastName }.Where(n => !string.IsNullOrEmpty(n)));
+        public string Fullname => FullName;
+
+        /// <summary>The person's contracts, read on first use.</summary>
+        public IList<ts_DataContract> Contracts => m_contracts ??= IsNew ? new List<ts_DataContract>() : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, new ContractFilter { PersonId = PersonId }).ToList();
+
+        /// <summary>The person's contact entries (phone, e-mail, ...), read on first use.</summary>
+        public IList<ts_DataPersonContactData> ComEntries => m_comEntries ??= IsNew ? new List<ts_DataPersonContactData>() : new ts_DataPersonContactData_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        /// <summary>The person's qualifications.</summary>
+        public IList<ts_DataPersonQualification> Qualifications => IsNew ? new List<ts_DataPersonQualification>() : new ts_DataPersonQualification_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        /// <summary>"N": "First Last"; "L": "Last, First"; otherwise the full name.</summary>
+        public string ToString(string format) => format switch
+        {
+            "L" => string.Join(", ", new[] { LastName, FirstName }.Where(n => !string.IsNullOrEmpty(n))),
+            _ => FullName,
+        };
+
+        public override string ToString() => FullName;
+    }
+}

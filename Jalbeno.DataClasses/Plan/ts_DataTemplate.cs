@@ -1,0 +1,22 @@
+using Jalbeno.DataClasses.Security;
+
+namespace Jalbeno.DataClasses.Plan
+{
+    /// <summary>A document template (table Templates).</summary>
+    [ts_Table("TemplateId", "Templates", "Template")]
+    public class ts_DataTemplate : ts_DataBase
+    {
+        public int TemplateId => Get<int>("TemplateId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Filename { get => Get<string>("Filename"); set => Set("Filename", value); }
+        public string RelativePath { get => Get<string>("RelativePath"); set => Set("RelativePath", value); }
+        public string Description { get => Get<string>("Description"); set => Set("Description", value); }
+        public int Module { get => Get<int>("Module"); set => Set("Module", value); }
+        public tsReportType ReportType { get => Get<tsReportType?>("ReportType") ?? tsReportType.None; set => Set("ReportType", value); }
+        public int? MailingListId { get => Get<int?>("MailingListId"); set => Set("MailingListId", value); }
+        public string TemplateParameterData { get => Get<string>("TemplateParameterData"); set => Set("TemplateParameterData", value); }
+        public int? AttachmentId { get => Get<int?>("AttachmentId"); set => Set("AttachmentId", value); }
+
+        public override string ToString() => Name;
+    }
+}

@@ -1,0 +1,16 @@
+namespace Jalbeno.DataClasses.Security
+{
+    /// <summary>An owner group (table OwnerGroups): the unit rights are granted on.</summary>
+    [ts_Table("OwnerGroupId", "OwnerGroups", "OwnerGroup")]
+    public class ts_DataOwnerGroup : ts_DataBase
+    {
+        public int OwnerGroupId => Get<int>("OwnerGroupId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Description { get => Get<string>("Description"); set => Set("Description", value); }
+        public short Sort { get => Get<short>("Sort"); set => Set("Sort", value); }
+        public ts_Module Modul { get => Get<ts_Module>("Modul"); set => Set("Modul", (short)value); }
+        public bool IsArtistic => Modul is ts_Module.Dispo or ts_Module.OrchesterMitHrTimePlan;
+
+        public override string ToString() => Name;
+    }
+}

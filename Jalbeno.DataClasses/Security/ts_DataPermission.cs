@@ -1,0 +1,28 @@
+using Jalbeno.DataClasses.Global;
+
+namespace Jalbeno.DataClasses.Security
+{
+    /// <summary>A right of a user or group on an owner group for one area (table Permissions).</summary>
+    [ts_Table("PermissionId", "Permissions", "Permission")]
+    public class ts_DataPermission : ts_DataBase
+    {
+        /// <summary>The areas rights are granted for (Permissions.PermissionArea).</summary>
+        public enum ts_PermissionArea
+        {
+            None = 0, Dispo, Produktion, Production, Productions, ReadProductions, Roles, Cast, Besetzung, SecretCastData,
+            ActivityData, Person, Persons, PersonArea, PersonDepartment, PersonRoster, ContactData, LogicContactData,
+            BodyMeasurementListArea, Gruppenergebnisse, Contract, Department, DutyRoster, DienstplanZeft, ts_Tf_DutyRoster,
+            CCR_RosterPersomat, CanProduce, CashCommands, ChatMessageCap, JobRights, Jobs, TasksAndReminders, Tours,
+            Plan, PersonalMatrixPlan, Resources, Rights, mitarbeiter,
+        }
+
+        public int PermissionId => Get<int>("PermissionId");
+        public int UserId { get => Get<int>("UserId"); set => Set("UserId", value); }
+        public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }
+        public ts_PermissionArea PermissionArea { get => Get<ts_PermissionArea>("PermissionArea"); set => Set("PermissionArea", value); }
+        public bool HasWritePermission { get => Get<bool>("HasWritePermission"); set => Set("HasWritePermission", value); }
+        public int OptionsFlag { get => Get<int>("OptionsFlag"); set => Set("OptionsFlag", value); }
+
+        public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+    }
+}

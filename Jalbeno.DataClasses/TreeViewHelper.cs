@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Security;
+
+namespace Jalbeno.DataClasses
+{
+    /// <summary>
+    /// The selection trees of master data and the way back from selected node names to the rows. Node names are
+    /// "all" for the root and "&lt;kind&gt;:&lt;key&gt;" below it (lg: location group, l: location, og: owner group,
+    /// at: activity type, as: activity status, mg: main genre, g: genre). Selecting a node selects all below it.
+    /// The ...ByNames methods return null when no name is given (no restriction).
+    /// </summary>
+    public static class TreeViewHelper
+    {
+        public const string RootName = "all";
+
+        private static IList<T> All<TC, T>() where TC : ts_DataBase_C<T> where T : ts_DataBase, new()
+            => ts_evt.DataCache.GetMasterDataList<TC, T>();
+
+        private static bool En(string lang) => lang != null && lang.StartsWith("en", StringComparison.OrdinalIgnoreCase);
+        private static string Caption(string de, string en, string lang) => En(lang) && !string.IsNullOrEmpty(en) ? en : de;
+        private static TsTreeNode Root(string lang) => new TsTreeNode(RootName, En(lang) ? "All" : "Alle") { IsExpanded = true };
+
+        /// <summary>Keys of the given kind the names select; null when the root is selected.</summary>
+        private static HashSet<int> Keys(IEnumerable<string> names, string kind)
+        {
+            var result = new HashSet<int>();
+            foreach (var name in names)
+            {
+                if (name == RootName) return null;
+                var i = name.IndexOf(':');
+                if (i > 0 && name.Substring(0, i) == kind && int.TryParse(name.Substring(i + 1), out var key)) result.Add(key);
+            }
+            return result;
+        }
+
+        private static bool Empty(IEnumerable<string> names) => names == null || !names.Any();
+
+        #region locations
+        public static TsTreeNode GetLocationGroupNodes(string lang = "de")
+        {
+            var root = Root(lang);
+            var locations = All<ts_DataLocation_C, ts_DataLocation>().Where(n => !n.IsInactive).OrderBy(n => n.Sort).ToList();
+            if (!En(lang)) root.Caption = Properties.Resources.TreeViewHelper_GetAllStageCaption;
+            foreach (var group in All<ts_DataLocationGroup_C, ts_DataLocationGroup>().OrderBy(n => n.Sort))
+            {
+                var node = root.Add("lg:" + group.LocationGroupId, group.Name);
+                foreach (var l in locations.Where(n => n.LocationGroupId == group.LocationGroupId)) node.Add("l:" + l.LocationId, Caption(l.Name, l.NameEn, lang));
+            }
+            foreach (var l in locations.Where(n => n.LocationGroupId == null)) root.Add("l:" + l.LocationId, Caption(l.Name, l.NameEn, lang));
+            return root;
+        }
+
+        public static IList<ts_DataLocation> GetStagesByNames(IEnumerable<string> names, bool includeDeprecated = true, bool includeWithOutDepartments = true)
+        {
+            if (Empty(names)) return null;
+            var groups = Keys(names, "lg");
+            var locations = Keys(names, "l");
+            return All<ts_DataLocation_C, ts_DataLocation>()
+                .Where(n => includeDeprecated || !n.IsInactive)
+                .Where(n => groups == null || locations.Contains(n.LocationId) || n.LocationGroupId != null && groups.Contains(n.LocationGroupId.Value))
+                .ToList();
+        }
+        #endregion
+
+        #region owner groups
+        public static TsTreeNode GetOwnerGroupNodes(string lang = "de")
+        {
+            var root = Root(lang);
+            foreach (var group in All<ts_DataOwnerGroup_C, ts_DataOwnerGroup>().OrderBy(n => n.Sort).ThenBy(n => n.Name)) root.Add("og:" + group.OwnerGroupId, group.Name);
+            return root;
+        }
+
+        public static IList<ts_DataOwnerGroup> GetGroupsByNames(IEnumerable<string> names, bool includeDeprecated = true)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "og");
+            return All<ts_DataOwnerGroup_C, ts_DataOwnerGroup>().Where(n => keys == null || keys.Contains(n.OwnerGroupId)).ToList();
+        }
+        #endregion
+
+        #region activity types and states
+        public static TsTreeNode GetActivityTypeNodes(bool includeDeprecated = false, bool includeWithOutSelectableTypes = false, string lang = "de")
+        {
+            var root = Root(lang);
+            foreach (var type in All<ts_DataActivityType_C, ts_DataActivityType>().Where(n => includeDeprecated || !n.IsInactive).OrderBy(n => n.Sort).ThenBy(n => n.Name))
+                root.Add("at:" + type.ActivityTypeId, Caption(type.Name, type.NameEn, lang));
+            return root;
+        }
+
+        public static IList<ts_DataActivityType> GetAuffTypesByNames(IEnumerable<string> names, bool includeDeprecated = true, bool includeWithOutSelectableTypes = true)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "at");
+            return All<ts_DataActivityType_C, ts_DataActivityType>()
+                .Where(n => includeDeprecated || !n.IsInactive)
+                .Where(n => keys == null || keys.Contains(n.ActivityTypeId)).ToList();
+        }
+
+        public static TsTreeNode GetActivityStatusNodes()
+        {
+            var root = Root("de");
+            foreach (var status in All<ts_DataActivityStatus_C, ts_DataActivityStatus>().OrderBy(n => n.Sort)) root.Add("as:" + status.ActivityStatusId, status.Name);
+            return root;
+        }
+
+        public static IList<ts_DataActivityStatus> GetActivityStatusByNames(IEnumerable<string> names)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "as");
+            return All<ts_DataActivityStatus_C, ts_DataActivityStatus>().Where(n => keys == null || keys.Contains(n.ActivityStatusId)).ToList();
+        }
+        #endregion
+
+        #region genres
+        public static TsTreeNode GetGenreNodes()
+        {
+            var root = Root("de");
+            var genres = All<ts_DataGenre_C, ts_DataGenre>().OrderBy(n => n.Sort).ThenBy(n => n.Name).ToList();
+            foreach (var main in All<ts_DataMainGenre_C, ts_DataMainGenre>().OrderBy(n => n.Sort))
+            {
+                var node = root.Add("mg:" + main.MainGenreId, main.Name);
+                foreach (var g in genres.Where(n => n.MainGenreId == main.MainGenreId)) node.Add("g:" + g.GenreId, g.Name);
+            }
+            return root;
+        }
+
+        public static IList<ts_DataGenre> GetGenresByNames(IEnumerable<string> names)
+        {
+            if (Empty(names)) return null;
+            var mains = Keys(names, "mg");
+            var genres = Keys(names, "g");
+            return All<ts_DataGenre_C, ts_DataGenre>().Where(n => mains == null || genres.Contains(n.GenreId) || mains.Contains(n.MainGenreId)).ToList();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,61 @@
+using Jalbeno.DataTypes.Enums;
+
+namespace Jalbeno.DataClasses
+{
+    /// <summary>A configurable production field (table ProductionFieldTypes).</summary>
+    [ts_Table("ProductionFieldTypeId", "ProductionFieldTypes", "ProductionFieldType")]
+    public class ts_DataProductionFieldTypes : ts_DataBase
+    {
+        /// <summary>Where a field's value is shown.</summary>
+        public enum FieldVisibility
+        {
+            Undefined = 0,
+            Production = 1,
+            Activity = 2,
+            Both = 3,
+            OnlyActivityPage = 4,
+            OnPublicOutput = 5,
+            Web = 6,
+            Hidden = 7,
+            Invisible = Hidden,
+            ShowNowhere = 8,
+        }
+
+        /// <summary>Fields the program itself reads or fills.</summary>
+        public enum KnownFields
+        {
+            Title = 1, ProductionName, Originaltitle, AlternativeTitle, Creator, Writer, FirstWriter, KeyPerson1,
+            Gratis, INDESIGN1, INDESIGN2, PrintStart, PrintEnd, PublicStartTime, PublicEndTime, TextInsteadOfEndTime,
+        }
+
+        /// <summary>The page of the production dialog a field is shown on.</summary>
+        public enum ShowOnProductionFieldPage
+        {
+            Regie = 0,
+            ActivityPage = 1,
+        }
+
+        public enum ProductionFieldTypeDataType
+        {
+            Bool = 0,
+            Document = 1,
+        }
+
+        /// <summary>Activity categories the production fields refer to.</summary>
+        public static class ActivityCategory
+        {
+            public const ActivityTypeCategory Perfomance = ActivityTypeCategory.Performance;
+        }
+
+        public int ProductionFieldTypeId => Get<int>("ProductionFieldTypeId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Code { get => Get<string>("Code"); set => Set("Code", value); }
+        public string SectionName { get => Get<string>("SectionName"); set => Set("SectionName", value); }
+        public FieldDataType DataType { get => Get<FieldDataType>("DataType"); set => Set("DataType", value); }
+        public FieldVisibility IsVisibleIn { get => Get<FieldVisibility>("IsVisibleIn"); set => Set("IsVisibleIn", value); }
+        public KnownFields? KnownField { get => Get<KnownFields?>("KnownField"); set => Set("KnownField", value); }
+        public ShowOnProductionFieldPage ShowOnPage { get => Get<ShowOnProductionFieldPage>("ShowOnPage"); set => Set("ShowOnPage", value); }
+
+        public override string ToString() => Name;
+    }
+}

@@ -1,0 +1,18 @@
+namespace Jalbeno.DataClasses
+{
+    /// <summary>The module an owner group belongs to (OwnerGroups.Modul).</summary>
+    public enum ts_Module : short
+    {
+        None = 0,
+        Dispo = 1,
+        Personal = 2,
+        Dienstplan = 3,
+        OrchesterMitHrTimePlan = 4,
+        Kostuem = 5,
+        Maske = 6,
+        Praesentation = 7,
+        Spväd = 8,
+        TS_Modul_Aktion = 9,
+        UndefinedModule = 99,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalbeno.Framework
+{
+    public static class BooleanExtensions
+    {
+        public static bool Not(this bool value) => !value;
+    }
+}

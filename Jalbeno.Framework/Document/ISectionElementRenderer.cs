@@ -1,0 +1,6 @@
+namespace Jalbeno.Framework.Document
+{
+    public interface ISectionElementRenderer : IElementRenderer
+    {
+    }
+}

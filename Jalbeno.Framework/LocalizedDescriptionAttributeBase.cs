@@ -1,0 +1,24 @@
+using System.ComponentModel;
+using System.Resources;
+
+namespace Jalbeno.Framework
+{
+    /// <summary>
+    /// The description is the text of the resource key in the given resources, the key itself where there is none.
+    /// A part derives its own attribute passing its Resources.ResourceManager.
+    /// </summary>
+    public abstract class LocalizedDescriptionAttributeBase : DescriptionAttribute
+    {
+        private readonly string m_key;
+        private readonly ResourceManager m_resourceManager;
+
+        protected LocalizedDescriptionAttributeBase(string key, ResourceManager resourceManager)
+            : base(key)
+        {
+            m_key = key;
+            m_resourceManager = resourceManager;
+        }
+
+        public override string Description => m_resourceManager?.GetString(m_key) ?? m_key;
+    }
+}

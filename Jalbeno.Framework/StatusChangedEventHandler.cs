@@ -1,0 +1,4 @@
+namespace Jalbeno.Framework
+{
+    public delegate void StatusChangedEventHandler(object sender, StatusChangedEventArgs e);
+}

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
-using Jalbeno.AppServer.Dashboard;
 using Jalbeno.Data;
 
 namespace Jalbeno.AppServer

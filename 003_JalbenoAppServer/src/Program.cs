@@ -6,7 +6,6 @@ using Absents.Endpoints;
 using Giraffe;
 using Hangfire;
 using LazyCache;
-using LazyCache.AspNetCore;
 using Microsoft.AspNetCore.Builder;
 using Serilog;
 using Jalbeno;
@@ -56,11 +55,11 @@ public class Program
             else if (ArgsContainGenerateTypescriptClientApiCommand(args))
             {
                 Log.Logger.Information("Generate ts types and exit");
-                TypeScriptGenerator.RenderTypescriptClientApi(app, args, exitApp: true);
+                TypeScriptGenerator.RenderTypescriptClientApi(app, args, forceRender: true);
             }
             else
             {
-                TypeScriptGenerator.RenderTypescriptClientApi(app, args, exitApp: false);
+                TypeScriptGenerator.RenderTypescriptClientApi(app, args, forceRender: false);
 
                 Log.Logger.Information("Start app");
 
@@ -109,13 +108,13 @@ public class Program
     private static IConfigurationBuilder ReadConfiguration(string[] args, string environmentName)
     {
         //for local development
-        var settingsPath = Path.GetFullPath(Path.Combine("..\\","settings.json"));
+        var settingsPath = Path.GetFullPath(Path.Combine("..","settings.json"));
         var runtimeSettingsPath =
             Path.Exists(settingsPath)
                 ? settingsPath
-                : Path.GetFullPath(Path.Combine("..\\..\\","settings.json"));
+                : Path.GetFullPath(Path.Combine("..","..","settings.json"));
         var appRuntimeConfigPath =
-            Path.GetFullPath(Path.Combine("..\\..\\", "appsettings.runtime." + environmentName.ToLower()+".json"));
+            Path.GetFullPath(Path.Combine("..", "..", "appsettings.runtime." + environmentName.ToLower()+".json"));
         var appSettingsEnvironmentPath = "appsettings." + environmentName + ".json";
         
         Log.Logger.Information("Settings path: {Path}. File Exists {Exists}", runtimeSettingsPath, Path.Exists(runtimeSettingsPath));

@@ -2,7 +2,6 @@ namespace Jalbeno.AppServer
 {
     using Microsoft.AspNetCore.Http;
     using Microsoft.Extensions.Caching.Memory;
-    using TS_Dispo.Core;
     using Jalbeno.DataClasses;
     using static Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions;
 

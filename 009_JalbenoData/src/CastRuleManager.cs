@@ -57,7 +57,7 @@ namespace Jalbeno.Data
                 ? castRuleSettings.PostProcessingMinutes
                 : 0;
         }
-        public (int preparationMinutes, int postProcessingMinutes) GetLeadTimesMinutes(int activityTypeId,
+        public (int ArrivalMinutes, int DepartureMinutes) GetLeadTimesMinutes(int activityTypeId,
             int roleTypeId)
         {
             return GetCastRuleByActivityTyp().TryGetValue((activityTypeId, roleTypeId), out var castRuleSettings)

@@ -27,4 +27,8 @@ public partial class DashboardTextTileContent
     public int? Um { get; set; }
 
     public DateTime Lm { get; set; }
+
+    /// <summary>Mapped by JalbenoContext only; other contexts that share this class (DashboardDbContext) leave it out.</summary>
+    [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+    public virtual Models.DashboardTile DashboardTile { get; set; } = null!;
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Jalbeno.Data.Models;
-using Jalbeno.Data.Models.Cast;
+using static Jalbeno.Data.Models.Cast;
 
 namespace Jalbeno.Data;
 

@@ -9,7 +9,6 @@ using Jalbeno.Data.Permissions;
 using Microsoft.Extensions.Caching.Memory;
 using System.Linq;
 using Jalbeno.Data.Identity;
-using Jalbeno.DataClasses.Constants;
 using Jalbeno.Data.Services;
 using Jalbeno.DataTypes.Enums;
 
@@ -136,7 +135,7 @@ namespace Jalbeno.Data
             // take effect.
             modelBuilder.Entity<Cast>().HasQueryFilter(n => n.Activity!.Date <= _prm.SeasonPeriod.End && n.Activity.Date >= _prm.SeasonPeriod.Start
                 && (_prm.GetUserGroupIdsWithActivityDataReadPermission(true).Contains(n.Activity.Production!.OwnerGroupId) || _prm.GetUserGroupIdsWithActivityDataReadPermission(false).Contains(n.Activity.Production!.OwnerGroupId) && !n.Activity.IsSecret)
-                && n.RoleId == null || (_prm.GetUserGroupIds(telriZoPermission.ts_PermissionArea.Cast).Contains(n.Role!.OwnerGroupId) && (!n.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Role!.OwnerGroupId)))
+                && n.RoleId == null || (_prm.GetUserGroupIds(ts_DataPermission.ts_PermissionArea.Cast).Contains(n.Role!.OwnerGroupId) && (!n.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Role!.OwnerGroupId)))
                 );
             modelBuilder.Entity<JourneyTimetable>().HasQueryFilter(n => n.Activity!.Date <= _prm.SeasonPeriod.End && n.Activity.Date >= _prm.SeasonPeriod.Start
                 && (_prm.GetUserGroupIdsWithActivityDataReadPermission(true).Contains(n.Activity.Production!.OwnerGroupId) || _prm.GetUserGroupIdsWithActivityDataReadPermission(false).Contains(n.Activity.Production!.OwnerGroupId) && !n.Activity.IsSecret)
@@ -154,23 +153,23 @@ namespace Jalbeno.Data
             // the production, and Cast rights on the role's owner group.
             modelBuilder.Entity<Cast>().HasQueryFilter(n => n.Activity!.Date <= _prm.SeasonPeriod.End && n.Activity.Date >= _prm.SeasonPeriod.Start
                 && (_prm.GetUserGroupIdsWithActivityDataReadPermission(true).Contains(n.Activity.Production!.OwnerGroupId) || _prm.GetUserGroupIdsWithActivityDataReadPermission(false).Contains(n.Activity.Production!.OwnerGroupId) && !n.Activity.IsSecret)
-                && _prm.GetUserGroupIds(telriZoPermission.ts_PermissionArea.Cast).Contains(n.Role!.OwnerGroupId) && (!n.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Role!.OwnerGroupId))
+                && _prm.GetUserGroupIds(ts_DataPermission.ts_PermissionArea.Cast).Contains(n.Role!.OwnerGroupId) && (!n.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Role!.OwnerGroupId))
                 );
 
             // Cast-based rows repeat the full Cast filter through n.Cast, so a position is hidden
             // whenever its cast would be hidden.
             modelBuilder.Entity<CashCommandPosCast>().HasQueryFilter(n => n.Cast.Activity!.Date <= _prm.SeasonPeriod.End && n.Cast.Activity.Date >= _prm.SeasonPeriod.Start
                 && (_prm.GetUserGroupIdsWithActivityDataReadPermission(true).Contains(n.Cast.Activity.Production!.OwnerGroupId) || _prm.GetUserGroupIdsWithActivityDataReadPermission(false).Contains(n.Cast.Activity.Production!.OwnerGroupId) && !n.Cast.Activity.IsSecret)
-                && _prm.GetUserGroupIds(telriZoPermission.ts_PermissionArea.Cast).Contains(n.Cast.Role!.OwnerGroupId) && (!n.Cast.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Cast.Role!.OwnerGroupId))
+                && _prm.GetUserGroupIds(ts_DataPermission.ts_PermissionArea.Cast).Contains(n.Cast.Role!.OwnerGroupId) && (!n.Cast.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Cast.Role!.OwnerGroupId))
                 );
             // Same rule as CashCommandPosCast, applied through the Cast navigation.
             modelBuilder.Entity<CastBonu>().HasQueryFilter(n => n.Cast.Activity!.Date <= _prm.SeasonPeriod.End && n.Cast.Activity.Date >= _prm.SeasonPeriod.Start
                 && (_prm.GetUserGroupIdsWithActivityDataReadPermission(true).Contains(n.Cast.Activity.Production!.OwnerGroupId) || _prm.GetUserGroupIdsWithActivityDataReadPermission(false).Contains(n.Cast.Activity.Production!.OwnerGroupId) && !n.Cast.Activity.IsSecret)
-                && _prm.GetUserGroupIds(telriZoPermission.ts_PermissionArea.Cast).Contains(n.Cast.Role!.OwnerGroupId) && (!n.Cast.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Cast.Role!.OwnerGroupId))
+                && _prm.GetUserGroupIds(ts_DataPermission.ts_PermissionArea.Cast).Contains(n.Cast.Role!.OwnerGroupId) && (!n.Cast.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Cast.Role!.OwnerGroupId))
                 );
             // BasicCast has no activity, so only the role's owner group and the secret rule apply
             // here, with no season period check.
-            modelBuilder.Entity<BasicCast>().HasQueryFilter(n => _prm.GetUserGroupIds(telriZoPermission.ts_PermissionArea.Cast).Contains(n.Role!.OwnerGroupId) && (!n.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Role!.OwnerGroupId)));
+            modelBuilder.Entity<BasicCast>().HasQueryFilter(n => _prm.GetUserGroupIds(ts_DataPermission.ts_PermissionArea.Cast).Contains(n.Role!.OwnerGroupId) && (!n.IsSecret || _prm.GetSecreteCastUserGroupIds().Contains(n.Role!.OwnerGroupId)));
             // A contact record is visible if the user has a non-secret-level flag for a non-secret
             // record, or a secret-level flag for any record. In both cases the permission row must
             // be for the same person and for an owner group the user may read. A person with no

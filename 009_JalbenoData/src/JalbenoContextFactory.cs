@@ -45,15 +45,7 @@ namespace Jalbeno.Data
         public static DbContextOptionsBuilder<JalbenoContext> GetOptions(string connectionString)
         {
             return new DbContextOptionsBuilder<JalbenoContext>()
-                .UseSqlServer(
-                connectionString,
-                o =>
-                {
-                    // Level 120 makes EF Core emit SQL for that compatibility level and avoid
-                    // newer constructs.
-                    o.UseCompatibilityLevel(120);
-                }
-                );
+                .UseNpgsql(connectionString);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ public class MasterDataCache
         _cache = cache;
     }
 
-    public T? GetObjectByPrimaryKey<T>(int primaryKeyId) where T : EntityEntry
+    public T? GetObjectByPrimaryKey<T>(int primaryKeyId) where T : class
     {
 
 
@@ -48,14 +48,14 @@ public class MasterDataCache
     }
 
 
-    private static void AddToCache<T>(IMemoryCache cache, FrozenDictionary<int, T> locationDict) where T:EntityEntry
+    private static void AddToCache<T>(IMemoryCache cache, FrozenDictionary<int, T> locationDict) where T : class
     {
         using var entry = cache.CreateEntry(typeof (T));//set cache entry options
         entry.Value = locationDict;
         entry.AbsoluteExpiration = DateTime.UtcNow.AddHours(120);
     }
 
-    private static FrozenDictionary<int, T> GetDictionary<T>(JalbenoContext context) where T : EntityEntry
+    private static FrozenDictionary<int, T> GetDictionary<T>(JalbenoContext context) where T : class
     {
         Type entityType = typeof(T);
         var efEntityType = context.Model.FindEntityType(entityType);
@@ -80,18 +80,18 @@ public class MasterDataCache
         var set = context.Set<T>();
   
         // Keys come from the primary key property's original value.
-        return set.AsNoTracking().ToFrozenDictionary(x=>(int)x.Property(primaryKeyProp).OriginalValue, x=>x);
+        return set.AsNoTracking().ToFrozenDictionary(x=>(int)context.Entry(x).Property(primaryKeyProp).OriginalValue!, x=>x);
 
     }
         
-    private static FrozenDictionary<int, T> GetData<T>(JalbenoContext context) where T:EntityEntry
+    private static FrozenDictionary<int, T> GetData<T>(JalbenoContext context) where T : class
     {
         Type entityType = typeof(T);
         // Activity types are loaded with their cast rules included.
         if (entityType == typeof (Location))
-            return context.Locations.AsNoTracking().ToFrozenDictionary(n=>n.LocationId, (n)=>(T) (EntityEntry)n);
+            return context.Locations.AsNoTracking().ToFrozenDictionary(n=>n.LocationId, (n)=>(T)(object)n);
         if (entityType == typeof(ActivityType))
-            return context.ActivityTypes.AsNoTracking().Include(n=>n.CastRules).ToFrozenDictionary(n=>n.ActivityTypeId, (n)=>(T) (EntityEntry)n);
+            return context.ActivityTypes.AsNoTracking().Include(n=>n.CastRules).ToFrozenDictionary(n=>n.ActivityTypeId, (n)=>(T)(object)n);
 
         return GetDictionary<T>(context);
     }

@@ -11,5 +11,11 @@ namespace Jalbeno.Data
         Calendar = 3,
         MyAbsences = 4,
         TextTile = 5,
+        WorkingTimeBooking = 6,
+        // Names the callers use for the same kinds.
+        Calender = Calendar,
+        AbsenceApproval = AbsenceApprovals,
+        MyAbsence = MyAbsences,
+        Text = TextTile,
     }
 }

@@ -181,6 +181,7 @@ namespace AbsenceApprovalHelpers
             return new Tuple<System.DateOnly, System.TimeOnly>(date, System.TimeOnly.FromDateTime(time));
         }
         
+#if ABSENTS_OLD_DTOS // comparers of an older ActivityDto/Permission shape (fields amc.., amm..) that nothing calls: left out on purpose
         /// <summary>
         /// Fields are folded in the fixed order amj to amc. Each step shifts the running hash
         /// before adding the next field, so changing the order changes every result. The first step
@@ -318,6 +319,7 @@ namespace AbsenceApprovalHelpers
                 }
             }
         }
+#endif
         
         /// <summary>
         /// Forwards every call to Inner. A null Inner is accepted here and only throws when Invoke

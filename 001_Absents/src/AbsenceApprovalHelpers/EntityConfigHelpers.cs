@@ -11,7 +11,7 @@ namespace AbsenceApprovalHelpers
     using Microsoft.FSharp.Core;
     using Jalbeno.Absences.Config;
     using Jalbeno.DataTypes.Enums;
-    using static Absents.Db;
+    using Absents.Db;
 
     internal static class EntityConfigHelpers
     {
@@ -113,9 +113,9 @@ namespace AbsenceApprovalHelpers
             internal static void Invoke(EntityTypeBuilder<PersonStatus> entity)
             {
                 ConfigureAuditColumns(entity);
-                entity.HasKey(e => e.PersonStatusId).IsClustered(false);
+                entity.HasKey(e => e.PersonStatusId);
                 entity.ToTable("PersonStatus");
-                entity.HasIndex(e => new { e.EndDate, e.StartDate }, "IX_PersonStatus_EndDate_StartDate").IsClustered(true);
+                entity.HasIndex(e => new { e.EndDate, e.StartDate }, "IX_PersonStatus_EndDate_StartDate");
                 entity.HasIndex(e => new { e.PersonId, e.EndDate, e.StartDate }, "IX_PersonStatus_PersonId_EndDate_StartDate");
                 entity.HasIndex(e => e.ShiftTypeId, "IX_PersonStatus_ShiftTypeId");
                 entity.HasIndex(e => new { e.StartDate, e.EndDate }, "IX_PersonStatus_StartDate_EndDate");

@@ -52,6 +52,8 @@ namespace AbsenceApprovalHelpers {
       [global::System.Diagnostics.DebuggerNonUserCode]
       internal ContractTypeCategoryIdSelector ( ) { }
 
+      public override global::Microsoft.FSharp.Core.FSharpOption<short> Invoke ( Jalbeno.Data.Models.Contract contract ) => global::Microsoft.FSharp.Core.OptionModule.OfNullable ( contract.ContractType.ContractTypesCategory );
+
       internal static readonly ContractTypeCategoryIdSelector Instance = new ContractTypeCategoryIdSelector ( );
     }
 

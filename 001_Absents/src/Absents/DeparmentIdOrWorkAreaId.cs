@@ -13,39 +13,39 @@ namespace Absents {
   [CompilationMapping(SourceConstructFlags.SumType)]
   [Serializable()]
   [DebuggerDisplay("{__DebugDisplay(),nq}")]
-  public abstract class DeparmentIdOrWorkAreaId : IEquatable<DeparmentIdOrWorkAreaId>, System.Collections.IStructuralEquatable, IComparable<DeparmentIdOrWorkAreaId>, IComparable, System.Collections.IStructuralComparable {
+  public abstract class DepartmentIdOrWorkAreaId : IEquatable<DepartmentIdOrWorkAreaId>, System.Collections.IStructuralEquatable, IComparable<DepartmentIdOrWorkAreaId>, IComparable, System.Collections.IStructuralComparable {
     
     /// <summary>
     /// The constructor is internal, so code outside this assembly cannot add cases beyond
     /// DepartmentId and WorkAreaId. The tag, equality and hash logic only handle those two.
     /// </summary>
     [DebuggerNonUserCode()]
-    internal DeparmentIdOrWorkAreaId() {
+    internal DepartmentIdOrWorkAreaId() {
     }
     
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-    public static DeparmentIdOrWorkAreaId NewDepartmentId(int item) {
-      return new Absents.DeparmentIdOrWorkAreaId.DepartmentId(item);
+    public static DepartmentIdOrWorkAreaId NewDepartmentId(int item) {
+      return new Absents.DepartmentIdOrWorkAreaId.DepartmentId(item);
     }
     
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsDepartmentId {
       [DebuggerNonUserCode()]
       get {
-        return (this is Absents.DeparmentIdOrWorkAreaId.DepartmentId);
+        return (this is Absents.DepartmentIdOrWorkAreaId.DepartmentId);
       }
     }
     
     [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-    public static DeparmentIdOrWorkAreaId NewWorkAreaId(int item) {
-      return new Absents.DeparmentIdOrWorkAreaId.WorkAreaId(item);
+    public static DepartmentIdOrWorkAreaId NewWorkAreaId(int item) {
+      return new Absents.DepartmentIdOrWorkAreaId.WorkAreaId(item);
     }
     
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsWorkAreaId {
       [DebuggerNonUserCode()]
       get {
-        return (this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId);
+        return (this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId);
       }
     }
     
@@ -55,7 +55,7 @@ namespace Absents {
       get {
         // Tag 0 is DepartmentId and 1 is WorkAreaId, matching the case indexes in
         // CompilationMapping. CompareTo orders cases by this same number.
-        if ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId)) {
+        if ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId)) {
           return 1;
         }
         else {
@@ -69,25 +69,25 @@ namespace Absents {
     internal object __DebugDisplay() {
       // Used only by the debugger display attribute. It formats the same way as ToString but with
       // a width and precision limit.
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Absents.DeparmentIdOrWorkAreaId, string>>(new PrintfFormat<FSharpFunc<Absents.DeparmentIdOrWorkAreaId, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Absents.DepartmentIdOrWorkAreaId, string>>(new PrintfFormat<FSharpFunc<Absents.DepartmentIdOrWorkAreaId, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
     
     public override string ToString() {
       // Prints the case name with its number, e.g. "DepartmentId 5".
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Absents.DeparmentIdOrWorkAreaId, string>>(new PrintfFormat<FSharpFunc<Absents.DeparmentIdOrWorkAreaId, string>, Unit, string, string, Absents.DeparmentIdOrWorkAreaId>("%+A")).Invoke(this);
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Absents.DepartmentIdOrWorkAreaId, string>>(new PrintfFormat<FSharpFunc<Absents.DepartmentIdOrWorkAreaId, string>, Unit, string, string, Absents.DepartmentIdOrWorkAreaId>("%+A")).Invoke(this);
     }
     
-    public int CompareTo(Absents.DeparmentIdOrWorkAreaId obj) {
+    public int CompareTo(Absents.DepartmentIdOrWorkAreaId obj) {
       // Null sorts before any value: a value compared with null gives 1, null with a value gives
       // -1, and two nulls give 0.
       if ((this != null)) {
         if ((obj != null)) {
-          int tag = ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          int tag2 = ((obj is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag2 = ((obj is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
           if ((tag == tag2)) {
-            if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
-              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
-              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(obj));
+            if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(obj));
               int item = objTyped.item;
               int item2 = objTyped2.item;
               // This yields only -1, 0 or 1 instead of item - item2. The subtraction could
@@ -95,8 +95,8 @@ namespace Absents {
               return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
             }
             else {
-              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped3 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
-              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(obj));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped3 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(obj));
               int item = objTyped3.item;
               int item2 = objTyped4.item;
               return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
@@ -127,26 +127,26 @@ namespace Absents {
     /// through and compares as greater-than (1).
     /// </summary>
     public int CompareTo(object obj) {
-      return this.CompareTo(((Absents.DeparmentIdOrWorkAreaId)(obj)));
+      return this.CompareTo(((Absents.DepartmentIdOrWorkAreaId)(obj)));
     }
     
     public int CompareTo(object obj, System.Collections.IComparer comp) {
-      Absents.DeparmentIdOrWorkAreaId objTyped = ((Absents.DeparmentIdOrWorkAreaId)(obj));
+      Absents.DepartmentIdOrWorkAreaId objTyped = ((Absents.DepartmentIdOrWorkAreaId)(obj));
       if ((this != null)) {
-        if ((((Absents.DeparmentIdOrWorkAreaId)(obj)) != null)) {
-          int tag = ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          int tag2 = ((objTyped is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+        if ((((Absents.DepartmentIdOrWorkAreaId)(obj)) != null)) {
+          int tag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag2 = ((objTyped is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
           if ((tag == tag2)) {
-            if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
-              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
-              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(objTyped));
+            if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(objTyped));
               int item = objTyped2.item;
               int item2 = objTyped3.item;
               return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
             }
             else {
-              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
-              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(objTyped));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(objTyped));
               int item = objTyped4.item;
               int item2 = objTyped5.item;
               return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
@@ -161,7 +161,7 @@ namespace Absents {
         }
       }
       else {
-        if ((((Absents.DeparmentIdOrWorkAreaId)(obj)) != null)) {
+        if ((((Absents.DepartmentIdOrWorkAreaId)(obj)) != null)) {
           return -1;
         }
         else {
@@ -173,8 +173,8 @@ namespace Absents {
     public int GetHashCode(System.Collections.IEqualityComparer comp) {
       if ((this != null)) {
         int num = 0;
-        if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
-          Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
+        if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
+          Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
           num = 0;
           // The hash is -1640531527 + item + (num * 64 + num / 4), with num 0 for DepartmentId and
           // 1 for WorkAreaId (1 * 64 + 1 / 4 = 64). DepartmentId 5 gives -1640531522 and
@@ -184,7 +184,7 @@ namespace Absents {
           return num;
         }
         else {
-          Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped2 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
+          Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped2 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
           num = 1;
           num = ((-1640531527 + objTyped2.item) + (((num * 64) + (num / 4))));
           return num;
@@ -205,19 +205,19 @@ namespace Absents {
     
     public bool Equals(object obj, System.Collections.IEqualityComparer comp) {
       if ((this != null)) {
-        Absents.DeparmentIdOrWorkAreaId objTyped = obj as Absents.DeparmentIdOrWorkAreaId;
+        Absents.DepartmentIdOrWorkAreaId objTyped = obj as Absents.DepartmentIdOrWorkAreaId;
         if ((objTyped != null)) {
-          int tag = ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          int tag2 = ((objTyped is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag2 = ((objTyped is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
           if ((tag == tag2)) {
-            if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
-              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
-              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(objTyped));
+            if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(objTyped));
               return (objTyped2.item == objTyped3.item);
             }
             else {
-              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
-              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(objTyped));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(objTyped));
               return (objTyped4.item == objTyped5.item);
             }
           }
@@ -234,20 +234,20 @@ namespace Absents {
       }
     }
     
-    public bool Equals(Absents.DeparmentIdOrWorkAreaId obj) {
+    public bool Equals(Absents.DepartmentIdOrWorkAreaId obj) {
       if ((this != null)) {
         if ((obj != null)) {
-          int tag = ((this is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          int tag2 = ((obj is Absents.DeparmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int tag2 = ((obj is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
           if ((tag == tag2)) {
-            if ((this is Absents.DeparmentIdOrWorkAreaId.DepartmentId)) {
-              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(this));
-              Absents.DeparmentIdOrWorkAreaId.DepartmentId objTyped4 = ((Absents.DeparmentIdOrWorkAreaId.DepartmentId)(obj));
+            if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped4 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(obj));
               return (objTyped3.item == objTyped4.item);
             }
             else {
-              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(this));
-              Absents.DeparmentIdOrWorkAreaId.WorkAreaId objTyped6 = ((Absents.DeparmentIdOrWorkAreaId.WorkAreaId)(obj));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped6 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(obj));
               return (objTyped5.item == objTyped6.item);
             }
           }
@@ -270,7 +270,7 @@ namespace Absents {
     /// typed Equals.
     /// </summary>
     public sealed override bool Equals(object obj) {
-      Absents.DeparmentIdOrWorkAreaId objTyped = (obj as Absents.DeparmentIdOrWorkAreaId);
+      Absents.DepartmentIdOrWorkAreaId objTyped = (obj as Absents.DepartmentIdOrWorkAreaId);
       if ((objTyped != null)) {
         return this.Equals(objTyped);
       }
@@ -283,8 +283,8 @@ namespace Absents {
     [Serializable()]
     [CompilerGenerated()]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
-    [DebuggerTypeProxy(typeof(Absents.DeparmentIdOrWorkAreaId.DepartmentIdDebugTypeProxy))]
-    public class DepartmentId : Absents.DeparmentIdOrWorkAreaId {
+    [DebuggerTypeProxy(typeof(Absents.DepartmentIdOrWorkAreaId.DepartmentIdDebugTypeProxy))]
+    public class DepartmentId : Absents.DepartmentIdOrWorkAreaId {
       
       /// <summary>
       /// The field is readonly and set only in the constructor. The hash and ordering of a value
@@ -312,8 +312,8 @@ namespace Absents {
     [Serializable()]
     [CompilerGenerated()]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
-    [DebuggerTypeProxy(typeof(Absents.DeparmentIdOrWorkAreaId.WorkAreaIdDebugTypeProxy))]
-    public class WorkAreaId : Absents.DeparmentIdOrWorkAreaId {
+    [DebuggerTypeProxy(typeof(Absents.DepartmentIdOrWorkAreaId.WorkAreaIdDebugTypeProxy))]
+    public class WorkAreaId : Absents.DepartmentIdOrWorkAreaId {
       
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       internal readonly int item;
@@ -341,10 +341,10 @@ namespace Absents {
     internal sealed class DepartmentIdDebugTypeProxy {
       
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Absents.DeparmentIdOrWorkAreaId.DepartmentId _obj;
+      internal Absents.DepartmentIdOrWorkAreaId.DepartmentId _obj;
       
       [DebuggerNonUserCode()]
-      public DepartmentIdDebugTypeProxy(Absents.DeparmentIdOrWorkAreaId.DepartmentId obj) {
+      public DepartmentIdDebugTypeProxy(Absents.DepartmentIdOrWorkAreaId.DepartmentId obj) {
         this._obj = obj;
       }
       
@@ -362,10 +362,10 @@ namespace Absents {
     internal sealed class WorkAreaIdDebugTypeProxy {
       
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Absents.DeparmentIdOrWorkAreaId.WorkAreaId _obj;
+      internal Absents.DepartmentIdOrWorkAreaId.WorkAreaId _obj;
       
       [DebuggerNonUserCode()]
-      public WorkAreaIdDebugTypeProxy(Absents.DeparmentIdOrWorkAreaId.WorkAreaId obj) {
+      public WorkAreaIdDebugTypeProxy(Absents.DepartmentIdOrWorkAreaId.WorkAreaId obj) {
         this._obj = obj;
       }
       

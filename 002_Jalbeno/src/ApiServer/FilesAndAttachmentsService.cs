@@ -2,7 +2,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.ApiServer.Attachments;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.DataClasses;

@@ -1,5 +1,5 @@
 using Microsoft.IdentityModel.Tokens;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 
 namespace Jalbeno.ApiServer;
 

@@ -3,7 +3,7 @@ using Giraffe;
 using Microsoft.AspNetCore.Http;
 using Jalbeno.ApiServer.Persons;
 using Jalbeno.Core;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.License;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
@@ -44,6 +44,44 @@ public class PermissionHelper
 
 		_userPermissions = userPermissions;
 		_personService = new PersonService(ctx, userPermissions);
+	}
+
+	/// <summary>
+	/// For the navigation tree: public access also needs the Aac product in the verified licence file;
+	/// without a licence manager (no verified licence) it stays off.
+	/// </summary>
+	public PermissionHelper(IHttpContextAccessor contextAccessor, UserPermissions userPermissions, JalbenoContext ctx, ILicenseManager? licenseManager, bool allowPublicAccess)
+	{
+		this.allowPublicAccess = allowPublicAccess && licenseManager != null && licenseManager.HasLicenseForProductInFile(JalbenoProduct.Aac);
+		_ctx = ctx;
+		_context = contextAccessor.HttpContext;
+		_userId = _context.GetUserIdFromHttpContext(out var _);
+		_userPermissions = userPermissions;
+		_personService = new PersonService(ctx, userPermissions);
+	}
+
+	/// <summary>Whether the current user may open the page of a navigation node (and the API behind it).</summary>
+	public bool UserHasRoutePermission(eNavigationTreeNodeId nodeId)
+	{
+		var signedIn = _userId.HasValue;
+		return nodeId switch
+		{
+			eNavigationTreeNodeId.Dashboard or eNavigationTreeNodeId.DashboardUserTiles => signedIn || allowPublicAccess,
+			eNavigationTreeNodeId.Schedules => allowPublicAccess || (signedIn && AnyScheduleIsReleased()),
+			_ when !signedIn => false,
+			eNavigationTreeNodeId.DashboardAdminTiles or eNavigationTreeNodeId.AdminSettingsDashboard
+				or eNavigationTreeNodeId.AdminSettingsAbsences or eNavigationTreeNodeId.AdminSettingsInfo => UserPermissionContainsAnyRule("Konfigurieren"),
+			eNavigationTreeNodeId.AdminSettingsUsers => UserPermissionContainsAnyRule("db_securityadmin"),
+			eNavigationTreeNodeId.AdminSettings => UserPermissionContainsAnyRule("Konfigurieren", "db_securityadmin"),
+			eNavigationTreeNodeId.SelfDuty or eNavigationTreeNodeId.PrintMReports => RosterPermissionAndContractAvailable(),
+			eNavigationTreeNodeId.SelfAbsence => UserHasPerson(),
+			eNavigationTreeNodeId.ApprovalAbsence => ApproverHasAnyLeaveRequest(),
+			eNavigationTreeNodeId.Orchestra or eNavigationTreeNodeId.DutyRoster => HasDepartmentPermission() && HasAnyUserLicense(),
+			eNavigationTreeNodeId.Productions or eNavigationTreeNodeId.Activities => HasAnyArtisticUserLicense(),
+			eNavigationTreeNodeId.Calendars or eNavigationTreeNodeId.CalendarSubscriptions => HasAnyArtisticLicense(),
+			eNavigationTreeNodeId.Persons => UserHasLicenseAndPermissionForContactData(),
+			_ => false
+		};
 	}
 
 	public void EnsurePublicAccessIsAllowed()

@@ -41,10 +41,9 @@ public static class ConfigureJalbenoContextAndPermissionManager
         var compatabilityLevel = 120;
         services.AddDbContext<AbsentApprovalWorkflowDb>(options =>
             {
-                options.UseSqlServer(connectionString,
+                options.UseNpgsql(connectionString,
                     o =>
                     {
-                        o.UseCompatibilityLevel(compatabilityLevel);
                         o.MigrationsAssembly("Jalbeno.AppServer");
                     });
             }
@@ -52,10 +51,9 @@ public static class ConfigureJalbenoContextAndPermissionManager
         services.AddScoped<JalbenoContextRepository>();
         services.AddDbContext<JalbenoContext>(options =>
             {
-                options.UseSqlServer(connectionString,
+                options.UseNpgsql(connectionString,
                     b =>
                     {
-                        b.UseCompatibilityLevel(compatabilityLevel);
                         b.MigrationsAssembly("Db");
                     });
                 options.EnableSensitiveDataLogging();

@@ -1,15 +1,9 @@
 using System.Security.Claims;
 using Microsoft.AspNetCore.Mvc;
-using TS_DataTypes;
-using TS_DataClasses;
 using Jalbeno.DataClasses;
-using TS_Mailing;
-using TS_Dispo;
 using Microsoft.IdentityModel.Tokens;
 using Microsoft.Extensions.Configuration;
 using DbUtils;
-using Jalbeno.Core.Serialization;
-using Jalbeno.AppServer.Dashboard;
 
 namespace Jalbeno.AppServer.TextTileContent;
 [Route("api/[controller]")]

@@ -1,4 +1,4 @@
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Settings;
 
 namespace Jalbeno.Core.AppServer

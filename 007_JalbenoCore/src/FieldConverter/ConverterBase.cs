@@ -15,7 +15,7 @@ using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Enums;
 
 namespace Jalbeno.Core.FieldConverter {
-    public abstract class ConverterBase<T> : IConverter<T> {
+    public abstract partial class ConverterBase<T> : IConverter<T> {
         private readonly IList<T> m_dataList;
         private int m_dataIndex;
         private IDictionary<string, IConverter> m_subConverter;

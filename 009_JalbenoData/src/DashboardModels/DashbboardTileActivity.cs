@@ -49,7 +49,7 @@ public class ActivitiesTile : DashboardTile
 		get
 		{
 			// Null or empty JSON yields null; malformed JSON throws from the serializer.
-			if (!ConfigJSON.IsNullOrEmpty())
+			if (!string.IsNullOrEmpty(ConfigJSON))
 			{
 				// Case-insensitive matching, so "daysInPast" and "DaysInPast" both bind.
 				return JsonSerializer.Deserialize<ActivityTileConfig>(this.ConfigJSON!,

@@ -35,7 +35,7 @@ public class TextTile : DashboardTile
 		get
 		{
 			// Null or empty JSON yields null instead of an empty config.
-			if (!ConfigJSON.IsNullOrEmpty())
+			if (!string.IsNullOrEmpty(ConfigJSON))
 			{
 				return JsonSerializer.Deserialize<TextTileConfig>(this.ConfigJSON!,
 				new JsonSerializerOptions { PropertyNameCaseInsensitive = true })!;

@@ -5,7 +5,7 @@ namespace Jalbeno.Data.DashboardModels;
 /// <summary>
 /// Stored as a byte, so at most 256 tile types.
 /// </summary>
-public enum eTileType : byte { MyDay, Activities, AbsenceApprovals, Calendar, MyAbsences, TextTile }
+public enum eTileType : byte { MyDay, Activities, AbsenceApprovals, Calendar, MyAbsences, TextTile, Activity = Activities, AbsenceApproval = AbsenceApprovals, MyAbsence = MyAbsences, Text = TextTile }
 public abstract class DashboardTile
 {
 	public int DashboardTileId { get; init; }

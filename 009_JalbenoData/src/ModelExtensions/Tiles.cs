@@ -55,7 +55,7 @@ namespace Jalbeno.Data.ModelExtensions
             // their defaults. For example, {"daysInPast": null, "daysInFuture": 7} gives
             // DaysInPast 0 rather than failing to bind null to an int. Names match
             // case-insensitively.
-            Config = ConfigJSON.IsNullOrEmpty() ? null : JsonSerializer.Deserialize<ActivityTileConfig>(RemoveNullValuesFromJson(ConfigJSON), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
+            Config = string.IsNullOrEmpty(ConfigJSON) ? null : JsonSerializer.Deserialize<ActivityTileConfig>(RemoveNullValuesFromJson(ConfigJSON), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
         }
 
         /// <summary>

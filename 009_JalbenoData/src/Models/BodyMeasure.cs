@@ -8,7 +8,7 @@ namespace Jalbeno.Data.Models
 	public class BodyMeasure
 	{
 		[NotMapped]
-		public telriZoBodyMeasure.tsGender Gender => GenderFilter.HasValue ? GenderFilter.Value ? telriZoBodyMeasure.tsGender.Male : telriZoBodyMeasure.tsGender.Female : telriZoBodyMeasure.tsGender.Undefined; 
+		public ts_DataBodyMeasure.tsGender Gender => GenderFilter.HasValue ? GenderFilter.Value ? ts_DataBodyMeasure.tsGender.Male : ts_DataBodyMeasure.tsGender.Female : ts_DataBodyMeasure.tsGender.Undefined; 
 
 		public int BodyMeasureId { get; set; }
 		public int BodyMeasureCategoryId { get; set; }

@@ -42,13 +42,13 @@ namespace Jalbeno.Data.Models
 
             if (departureTravelMinutes.HasValue)
             {
-                result.Add(new(activity.Start.AddMinutes(departureTravelMinutes.Value), DutyTimeReason.OutwardTravel, true));
+                result.Add(new(activity.Start.AddMinutes(departureTravelMinutes.Value), DutyTimeReason.DepartureTime, true));
             }
             if (arrivalTravelMinutes.HasValue)
             {
                 // The return-travel time is added with the same OutwardTravel reason as the
                 // departure, so the two entries differ only by time.
-                result.Add(new(activity.Start.AddMinutes(arrivalTravelMinutes.Value), DutyTimeReason.OutwardTravel, true));
+                result.Add(new(activity.Start.AddMinutes(arrivalTravelMinutes.Value), DutyTimeReason.DepartureTime, true));
             }
 
             var mm = csr.GetLeadTimesMinutes(activity.ActivityTypeId, role.RoleTypeId);
@@ -64,11 +64,11 @@ namespace Jalbeno.Data.Models
                 var scene = activity.ActivityScenes.FirstOrDefault(n => n.StartOffset == startOffset);
                 if (scene != null)
                 {
-                    result.Add(new(activity.Start.AddMinutes(startOffset), DutyTimeReason.Scene, scene.StartFormatOption != ActivityTimeFormat.Disabled) { Instruction = scene.InstructionNotes });
+                    result.Add(new(activity.Start.AddMinutes(startOffset), DutyTimeReason.CastStart, scene.StartFormatOption != ActivityTimeFormat.Disabled) { Instruction = scene.InstructionNotes });
                 }
                 else
                 {
-                    result.Add(new(activity.Start.AddMinutes(startOffset), DutyTimeReason.Scene, activity.PrintStartTime));
+                    result.Add(new(activity.Start.AddMinutes(startOffset), DutyTimeReason.CastStart, activity.PrintStartTime));
                 }
             }
             else
@@ -77,14 +77,14 @@ namespace Jalbeno.Data.Models
                 var sp = GetPreparationStartOffsetMinutes(activity, role, groupPosition);
 				if (sp.HasValue)
 				{
-					result.Add(new(activity.StartTime.AddMinutes(sp.Value), DutyTimeReason.Preparation, activity.PrintStartTime));
+					result.Add(new(activity.StartTime.AddMinutes(sp.Value), DutyTimeReason.MaskTime, activity.PrintStartTime));
 				}
                 // Arrive-before is skipped when departure travel exists, since the travel time
                 // already fixes when the person must be there. Example: 30 minutes with StartTime
                 // 19:30 gives 19:00.
                 if (arriveBeforeMinutes != 0 && !departureTravelMinutes.HasValue)
                 {
-                    result.Add(new(activity.StartTime.AddMinutes(arriveBeforeMinutes * -1), DutyTimeReason.ArriveBefore, activity.PrintStartTime));
+                    result.Add(new(activity.StartTime.AddMinutes(arriveBeforeMinutes * -1), DutyTimeReason.PresenceStartTime, activity.PrintStartTime));
                 }
             }
 
@@ -92,20 +92,20 @@ namespace Jalbeno.Data.Models
             // preparation.
             if (endOffset.HasValue)
             {
-                result.Add(new(activity.Start.AddMinutes(endOffset.Value), DutyTimeReason.SceneEnd, activity.PrintEndTime));
+                result.Add(new(activity.Start.AddMinutes(endOffset.Value), DutyTimeReason.CastEnd, activity.PrintEndTime));
             }
             else
             {
                 var cu = GetCleanUpMinutes(activity, role, groupPosition);
 				if (cu.HasValue)
 				{
-					result.Add(new(activity.EndTime.AddMinutes(cu.Value), DutyTimeReason.CleanUp, activity.PrintEndTime));
+					result.Add(new(activity.EndTime.AddMinutes(cu.Value), DutyTimeReason.CleanUpEnd, activity.PrintEndTime));
 				}
 				// Dismissal is skipped when return travel exists, mirroring the arrive-before
 				// rule.
 				if (dissmisAfterMinutes != 0 && !arrivalTravelMinutes.HasValue)
                 {
-                    result.Add(new(activity.EndTime.AddMinutes(dissmisAfterMinutes), DutyTimeReason.DissmisAfter, activity.PrintEndTime));
+                    result.Add(new(activity.EndTime.AddMinutes(dissmisAfterMinutes), DutyTimeReason.PresenceEndTime, activity.PrintEndTime));
                 }
             }
 

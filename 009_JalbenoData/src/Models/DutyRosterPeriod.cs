@@ -2,7 +2,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Jalbeno.Data.Models
 {
-    public partial class DutyRosterPeriod
+    public partial class DutyRosterPeriod : Jalbeno.Data.Interfaces.IHasOptionalAttachmentAndAttachmentId
     {
         /// <summary>
         /// Start and End are both required here, so the period always has two ends, unlike Variant.

@@ -2,7 +2,7 @@ using Jalbeno.Data.Interfaces;
 
 namespace Jalbeno.Data.Models
 {
-    public partial class MeasureParticipationAttachment : IHasAttachment
+    public partial class MeasureParticipationAttachment : IHasAttachmentAndAttachmentId
     {
         /// <summary>
         /// This links a participation to an attachment. Sort orders the attachments within the

@@ -2,7 +2,7 @@ using System;
 
 namespace Jalbeno.Data.Models;
 
-public partial class MeasureTypeAttachment : Jalbeno.Data.Interfaces.IHasAttachment
+public partial class MeasureTypeAttachment : Jalbeno.Data.Interfaces.IHasAttachmentAndAttachmentId
 {
     /// <summary>
     /// Links one attachment to one MeasureType; Sort orders attachments within that type.

@@ -67,7 +67,7 @@ public partial class Person: IHasGetAttachments<PersonAttachment> {
     /// Skips entries with a null value only, so an empty string can still be returned;
     /// communication type order comes first, then the entry's own Sort.
     /// </summary>
-    public PersonContactData? GetPrimaryEmail() => PersonContactData.Where(v => v.CommunicationType.Medium == KomTyp.Email && v.DataValue != null).OrderBy(v => v.CommunicationType.Sort).ThenBy(v => v.Sort).FirstOrDefault();
+    public PersonContactData? GetPrimaryEmail() => PersonContactData.Where(v => v.CommunicationType.Medium == KomTyp.kMail && v.DataValue != null).OrderBy(v => v.CommunicationType.Sort).ThenBy(v => v.Sort).FirstOrDefault();
 
     /// <summary>
     /// Returns the live collection, so changes made through it change the person.

@@ -15,12 +15,12 @@ public partial class PersonStatus {
     /// <summary>
     /// Depends on the enum's numeric order: every value up to WaitForApproval counts as a request.
     /// </summary>
-    [NotMapped] public bool IsLikeRequest => ApprovalStatus <= eStatusStatus.WaitForApproval;
+    [NotMapped] public bool IsLikeRequest => ApprovalStatus <= eStatusStatus.request;
     /// <summary>
     /// Likewise counts every value from Declined upward as canceled; adding enum members between
     /// these changes both results.
     /// </summary>
-    [NotMapped] public bool IsLikeCanceled => ApprovalStatus >= eStatusStatus.Declined;
+    [NotMapped] public bool IsLikeCanceled => ApprovalStatus >= eStatusStatus.rejected;
 
     public DateOnly StartDate { get; set; }
 

@@ -20,6 +20,12 @@ public partial class RolePositionInfo
     /// </summary>
     public int RolePos { get; set; }
 
+    public int GroupPosition { get; set; }
+
+    public int? PreparationStartOffsetMinutes { get; set; }
+
+    public int? CleanUpMinutes { get; set; }
+
     /// <summary>
     /// Both artist references point at other Role rows, not at persons.
     /// </summary>
@@ -36,6 +42,8 @@ public partial class RolePositionInfo
     public DateTime Lm { get; set; }
 
     public int Um { get; set; }
+
+    public virtual Role Role { get; set; } = null!;
 
     public virtual Role? RoleHairStylist { get; set; }
 

@@ -9,6 +9,10 @@ public partial class RoleSeason
 
     public int RoleId { get; set; }
 
+    public int SeasonId { get; set; }
+
+    public virtual Season Season { get; set; } = null!;
+
     public int SeasonRetroProductionId { get; set; }
 
     public int SeasonRetroCastRoleId { get; set; }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Jalbeno.Data.Models;
 
-public partial class Template
+public partial class Template : Jalbeno.Data.Interfaces.IHasOptionalAttachmentAndAttachmentId
 {
     public string? Name { get; set; }
 

@@ -93,7 +93,7 @@ namespace Jalbeno.Data.Models
         /// gives null. Edits to the returned object are lost unless serialised back into
         /// ConfigJSON.
         /// </summary>
-        public ActivityTileConfig Config { get => ConfigJSON.IsNullOrEmpty() ? null : JsonSerializer.Deserialize<ActivityTileConfig>(ConfigJSON, new JsonSerializerOptions { PropertyNameCaseInsensitive = true }); }
+        public ActivityTileConfig Config { get => string.IsNullOrEmpty(ConfigJSON) ? null : JsonSerializer.Deserialize<ActivityTileConfig>(ConfigJSON, new JsonSerializerOptions { PropertyNameCaseInsensitive = true }); }
 
         public override eTileType Type { get => eTileType.Activities; }
 
@@ -173,7 +173,7 @@ namespace Jalbeno.Data.Models
         /// <summary>
         /// Same reading rules as ActivitiesTile.Config: each access deserialises again.
         /// </summary>
-        public TextTileConfig Config { get => ConfigJSON.IsNullOrEmpty() ? null : JsonSerializer.Deserialize<TextTileConfig>(ConfigJSON, new JsonSerializerOptions { PropertyNameCaseInsensitive = true }); }
+        public TextTileConfig Config { get => string.IsNullOrEmpty(ConfigJSON) ? null : JsonSerializer.Deserialize<TextTileConfig>(ConfigJSON, new JsonSerializerOptions { PropertyNameCaseInsensitive = true }); }
 
         public override eTileType Type { get => eTileType.TextTile; }
     }

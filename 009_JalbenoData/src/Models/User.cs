@@ -17,12 +17,12 @@ namespace Jalbeno.Data.Models
         [NotMapped]
         public bool IsDbo => this.UserName == "dbo";
         [NotMapped]
-        public bool IsUserGroup => this.UserType == Jalbeno.DataTypes.Enums.UserType.Group;
+        public bool IsUserGroup => this.UserType == Jalbeno.DataTypes.Enums.UserType.UserGroup;
         /// <summary>
         /// An account without its own user record still counts as a user.
         /// </summary>
         [NotMapped]
-        public bool IsUser => this.UserType == Jalbeno.DataTypes.Enums.UserType.User || this.UserType == Jalbeno.DataTypes.Enums.UserType.WindowsAccountWithoutUserRecord;
+        public bool IsUser => this.UserType == Jalbeno.DataTypes.Enums.UserType.User;
         [NotMapped]
         public bool IsDatabaseRole => this.UserType == Jalbeno.DataTypes.Enums.UserType.DatabaseRole;
         /// <summary>

@@ -3,8 +3,9 @@ using Microsoft.Extensions.Logging;
 using Jalbeno.Data.Models;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Security.ts_DataPermission;
+using static Jalbeno.DataClasses.Security.ts_DataPermission;
 using Jalbeno.DataTypes.Enums;
+using ts_Module = Jalbeno.DataClasses.ts_Module;
 using Microsoft.EntityFrameworkCore;
 
 namespace Jalbeno.Data.Permissions;
@@ -118,14 +119,14 @@ public class UserPermissions
         {
             // This set uses the default case-sensitive comparer. The non-dbo branch compares
             // case-insensitively, so ContainsRule behaves differently for the two kinds of user.
-            result.DataBaseRules = context.Users.Where(n => n.UserType == UserType.DataBaseRole).Select(n => n.UserName)
+            result.DataBaseRules = context.Users.Where(n => n.UserType == UserType.DatabaseRole).Select(n => n.UserName)
                 .ToHashSet();
         }
         else
         {
             var userAssignments = context.UserGroupMembers.Include(n => n.UserGroup).Where(n => n.UserId == userId)
                 .ToList();
-            result.DataBaseRules = userAssignments.Where(n => n.UserGroup.UserType == UserType.DataBaseRole)
+            result.DataBaseRules = userAssignments.Where(n => n.UserGroup.UserType == UserType.DatabaseRole)
                 .Select(n => n.UserGroup.UserName).ToHashSet(StringComparer.OrdinalIgnoreCase);
 
             result.MemberOfUserGroupIds = userAssignments.Where(n => n.UserGroup.UserType == UserType.UserGroup)

@@ -2,7 +2,7 @@ using LazyCache;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using Jalbeno.Data.Models;
-using UserPermissions = Jalbeno.Data.Models.UserPermissions;
+using UserPermissions = Jalbeno.Data.Permissions.UserPermissions;
 
 namespace Jalbeno.Data.Permissions
 {
@@ -74,7 +74,7 @@ namespace Jalbeno.Data.Permissions
         /// </summary>
         private Func<UserPermissions> GetDefault(int userid)
         {
-            return () => UserPermissions.GetUserPermissions(m_context, m_loggerFactory.CreateLogger<Models.UserPermissions>(), userid);
+            return () => UserPermissions.GetUserPermissions(m_context, m_loggerFactory.CreateLogger<UserPermissions>(), userid);
         }
     }
 

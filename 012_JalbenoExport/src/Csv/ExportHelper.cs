@@ -17,30 +17,30 @@ namespace Jalbeno.Export.Csv;
 /// </summary>
 public static class ExportHelper
 {
-  public static string GetUserName(Jalbeno.DataClasses.Security.ts_DataUser? user)
+  public static string GetUserName(this Jalbeno.DataClasses.Security.ts_DataUser? user)
   {
     return user == null ? string.Empty : user.UserName;
   }
 
-  public static string GetInvariantLongDate(DateTime date)
+  public static string GetInvariantLongDate(this DateTime date)
   {
     // The date format has no culture-dependent separators, so 2024-03-05 exports as "2024-03-05"
     // whatever the current culture is.
     return (date == default(DateTime)) ? string.Empty : date.ToString("yyyy-MM-dd");
   }
 
-  public static string GetInvariantLongDateTime(DateTime date)
+  public static string GetInvariantLongDateTime(this DateTime date)
   {
     // Minutes only, with a literal 'T' separator, e.g. "2024-03-05T14:30". Seconds are dropped.
     return (date == default(DateTime)) ? string.Empty : date.ToString("yyyy-MM-ddTHH:mm");
   }
 
-  public static string GetTime(DateTime date)
+  public static string GetTime(this DateTime date)
   {
     return (date == default(DateTime)) ? string.Empty : date.ToString("HH:mm");
   }
 
-  public static string ConvertBoolToString(bool value)
+  public static string ConvertBoolToString(this bool value)
   {
     // Flags export as "0"/"1" rather than culture-dependent "True"/"False".
     return (!value) ? "0" : "1";
@@ -50,24 +50,24 @@ public static class ExportHelper
   /// Returns object, not string, so a call with a DateTime? argument resolves here instead of the
   /// DateTime overload.
   /// </summary>
-  public static object GetInvariantLongDate(DateTime? date)
+  public static object GetInvariantLongDate(this DateTime? date)
   {
     return date.HasValue ? GetInvariantLongDate(date.Value) : string.Empty;
   }
 
-  public static object GetInvariantLongDateTime(DateTime? date)
+  public static object GetInvariantLongDateTime(this DateTime? date)
   {
     return date.HasValue ? GetInvariantLongDateTime(date.Value) : string.Empty;
   }
 
-  public static string GetStringValue<T>(T? data) where T : struct
+  public static string GetStringValue<T>(this T? data) where T : struct
   {
     // ToString() uses the current culture, so for a double the decimal separator depends on the
     // thread culture.
     return data.HasValue ? data.Value.ToString() : string.Empty;
   }
 
-  public static string ConvertLineBreaks(string text)
+  public static string ConvertLineBreaks(this string text)
   {
     // Null and empty input pass through unchanged, so a null text stays null.
     if (string.IsNullOrEmpty(text)) return text;

@@ -9,7 +9,7 @@ namespace Absents.Db
     /// </summary>
     public static class AbsenceDbSubject
     {
-        internal static Channel<object> channel => EntityConfigHelpers.bit;
+        internal static Channel<object> channel => EntityConfigHelpers.Outbox;
         public static async Task publish<T>(T item)
         {
             // Boxed into object; waits only if the channel is bounded and full.

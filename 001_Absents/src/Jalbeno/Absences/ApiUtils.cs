@@ -27,19 +27,19 @@ public static partial class ApiUtils
         {
             // Cases are tested in order, so an error matching none of the listed kinds falls
             // through to 403.
-            case var _ when x.IsAbsenceAlreadyExists:
+            case var _ when x.IsWorkflowConfigurationProblem:
                 code = HttpStatusCode.UnprocessableEntity;
                 break;
-            case var _ when x.IsTargetNotFound:
+            case var _ when x.IsNotFound:
                 code = HttpStatusCode.NotFound;
                 break;
-            case var _ when x.IsActionNotAllowed:
+            case var _ when x.IsDomainRuleViolation:
                 code = HttpStatusCode.UnprocessableEntity;
                 break;
-            case var _ when x.IsOperationFailed:
+            case var _ when x.IsInternalError:
                 code = HttpStatusCode.InternalServerError;
                 break;
-            case var _ when x.IsValidationError:
+            case var _ when x.IsBadRequest:
                 code = HttpStatusCode.BadRequest;
                 break;
             default:

@@ -216,11 +216,11 @@ public static partial class MessageTexts
     public static Absents.Email getApprovalRequestedEmail<a>
         (Absents.UserId approver, Absents.ApprovalAddedReason reason, a url)
     {
-        // Only the IfNotPresent reason gets the admin fallback wording; every other reason,
+        // Only the admin-fallback reason gets the admin fallback wording; every other reason,
         // including any added later, falls through to the settings text.
         var reasonText = reason switch
         {
-            { IsIfNotPresent: true } =>
+            { IsAdminFallbackNoPersonsWithUsers: true } =>
                 "da in einer Produktion keine passenden Personen, " +
                 "die genehmigen können, gefunden wurden und Sie eine Admin-Rolle innehaben",
             _ => "da Sie in den Einstellungen für die Genehmigung hinterlegt sind"

@@ -8,6 +8,8 @@ using global::Microsoft.FSharp.Core;
   public static partial class MyApprovals {
     [global::System.Serializable()]
     internal sealed partial class ExpressionConverter<t, v> : FSharpFunc<v, Expression<Func<t, bool>>> {
+      public FSharpFunc<v, Expression> func1;
+
       /// <summary>
       /// Wraps a function that builds an untyped Expression so it can be used where a typed
       /// predicate is expected.

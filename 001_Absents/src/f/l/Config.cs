@@ -184,7 +184,7 @@ namespace f.l {
     }
 
     /// <summary>
-    /// Returns true only for nodes whose details carry the ProductionRoleApprovalStep tag; every
+    /// Returns true only for trigger nodes (the graph's Triggers); every
     /// other tag gives false.
     /// </summary>
     [global::System.Serializable]
@@ -193,7 +193,7 @@ namespace f.l {
       internal RootNodeFilter ( ) { }
 
       public override bool Invoke ( Jalbeno.Absences.Config.GraphNode<Jalbeno.Absences.Config.AbsentApprovalConfigNodeDetails> x ) {
-        if (x.details.Tag == Jalbeno.Absences.Config.AbsentApprovalConfigNodeDetails.Tags.ProductionRoleApprovalStep)
+        if (x.details.IsTrigger)
           return true;
         return false;
       }

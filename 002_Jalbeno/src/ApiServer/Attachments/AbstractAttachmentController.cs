@@ -6,7 +6,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Jalbeno.Core;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Data;
 using Jalbeno.Data.Interfaces;
 using Jalbeno.Data.Models;

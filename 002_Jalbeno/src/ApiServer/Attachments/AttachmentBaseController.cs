@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using Jalbeno.Data.Models;
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data.Permissions;
-using Jalbeno.DataClasses.Security.ts_DataPermission;
+using static Jalbeno.DataClasses.Security.ts_DataPermission;
 using Jalbeno.ApiServer.HelperFunctions;
 using Jalbeno.DataTypes.Logging;
 using Microsoft.Extensions.DependencyInjection;

@@ -7,7 +7,7 @@ using Jalbeno.Chor;
 using Jalbeno.Collective;
 using Jalbeno.Core;
 using Jalbeno.Core.Documents;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Data;
 using Jalbeno.Data.CommandLogging;

@@ -5,7 +5,7 @@ using Serilog;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Serilog.Context;
-using Jalbeno.DataClasses.Security.ts_DataPermission;
+using static Jalbeno.DataClasses.Security.ts_DataPermission;
 
 namespace Jalbeno.ApiServer.OwnerGroups {
 

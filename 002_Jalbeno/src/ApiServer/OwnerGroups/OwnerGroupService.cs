@@ -2,7 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Security.ts_DataPermission;
+using static Jalbeno.DataClasses.Security.ts_DataPermission;
 
 namespace Jalbeno.ApiServer.OwnerGroups
 {

@@ -1,3 +1,11 @@
+using System.Globalization;
+using Microsoft.EntityFrameworkCore;
+using Jalbeno.ApiServer.VirtualTable;
+using Jalbeno.Data;
+using Jalbeno.Data.Models;
+using Jalbeno.Data.Permissions;
+using Jalbeno.DataClasses.Security;
+
 namespace Jalbeno.ApiServer.Persons;
 
 public class PersonService

@@ -3,7 +3,7 @@ using Jalbeno.Api.Pagination;
 using Jalbeno.ApiServer.Properties;
 using Jalbeno.ApiServer.Settings;
 using Jalbeno.ApiServer.VirtualTable;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;

@@ -10,7 +10,7 @@ using Jalbeno.ApiServer.Capabilities;
 using Jalbeno.Core;
 using Jalbeno.Core.Configuration;
 using Jalbeno.Core.Documents;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses.Global;

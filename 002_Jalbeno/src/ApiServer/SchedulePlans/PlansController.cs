@@ -12,7 +12,7 @@ using System.Security.Claims;
 using System.Threading.Tasks;
 using Jalbeno.ApiServer.Services;
 using Jalbeno.Core.Documents;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.DataClasses.Global;

@@ -1,5 +1,5 @@
 using System.Text.Json.Serialization;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 
 namespace Jalbeno.Services.BackgroundJobs;
 

@@ -1,5 +1,5 @@
 using System.Text.Json;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Data.Models;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.JobAgent.ExchangeCalendarSynchronisationJob;

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Localization;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Global;

@@ -1,7 +1,7 @@
 namespace Jalbeno.Absences.Config;
 using System;
 using System.Collections;
-using global::f.l.Config;
+using static global::f.l.Config;
 using global::Absents;
 using static Absents.AbstractWorkflow;
 using Microsoft.FSharp.Collections;

@@ -174,11 +174,11 @@ namespace Jalbeno.Absences.Config
         {
             // The debugger display and ToString use different format strings, so what the debugger
             // shows may differ from ToString output.
-            return PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<Config.AbsentApprovalConfigNodeDetails, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<Config.AbsentApprovalConfigNodeDetails, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
         }
         public override string ToString()
         {
-            return PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<Config.AbsentApprovalConfigNodeDetails, string>, Unit, string, string, Config.AbsentApprovalConfigNodeDetails>("%+A")).Invoke(this);
+            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<Config.AbsentApprovalConfigNodeDetails, string>, Unit, string, string, Config.AbsentApprovalConfigNodeDetails>("%+A")).Invoke(this);
         }
         /// <summary>
         /// Orders by case first: Trigger &lt; DepartmentOrWorkareaCondition &lt;

@@ -10,7 +10,7 @@ public static partial class AbsentApprovalConfigModule
     {
         FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> triggerNodes = ListModule.Choose(
             FuncConvert.FromFunc<GraphNode<AbsentApprovalConfigNodeDetails>, FSharpOption<GraphNode<AbsentApprovalConfigNodeDetails>>>(
-                x => x.data.IsTrigger ? FSharpOption<GraphNode<AbsentApprovalConfigNodeDetails>>.Some(x) : null),
+                x => x.details.IsTrigger ? FSharpOption<GraphNode<AbsentApprovalConfigNodeDetails>>.Some(x) : null),
             config.nodeList);
         // Exactly one trigger node passes. Two or more give one error and zero give another, so
         // the caller can tell the cases apart.
@@ -33,7 +33,7 @@ public static partial class AbsentApprovalConfigModule
         return ListModule.Choose(
             FuncConvert.FromFunc<GraphNode<AbsentApprovalConfigNodeDetails>, FSharpOption<StaticApprovalStep>>(x =>
             {
-                if (x.data is AbsentApprovalConfigNodeDetails.StaticApproval item) return FSharpOption<StaticApprovalStep>.Some(item.Item); else return null;
+                if (x.details is AbsentApprovalConfigNodeDetails.StaticApproval item) return FSharpOption<StaticApprovalStep>.Some(item.Item); else return null;
             }),
             nodes);
     }
@@ -46,11 +46,11 @@ public static partial class AbsentApprovalConfigModule
         FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> approvalNodes = ListModule.Choose(
             FuncConvert.FromFunc<GraphNode<AbsentApprovalConfigNodeDetails>, FSharpOption<GraphNode<AbsentApprovalConfigNodeDetails>>>(x =>
             {
-                switch (x.data)
+                switch (x.details)
                 {
                     case { IsStaticApproval: true }:
                         return FSharpOption<GraphNode<AbsentApprovalConfigNodeDetails>>.Some(x);
-                    case { IsMemberSelectedApproval: true }:
+                    case { IsProductionRoleApproval: true }:
                         return FSharpOption<GraphNode<AbsentApprovalConfigNodeDetails>>.Some(x);
                     default:
                         return null;

@@ -5,7 +5,7 @@ using Microsoft.FSharp.Collections;
 namespace Jalbeno.Absences.Config
 {
     [Serializable]
-    public sealed record DepartmentOrWorkareaCondition
+    public sealed partial record DepartmentOrWorkareaCondition
     {
         /// <summary>
         /// Record equality compares this field, and FSharpList compares item by item, so the same
@@ -22,7 +22,7 @@ namespace Jalbeno.Absences.Config
     }
 
     [Serializable]
-    public sealed record ContractTypeOrContractTypeCategoryCondition
+    public sealed partial record ContractTypeOrContractTypeCategoryCondition
     {
         /// <summary>
         /// As above, equality follows this list's items and their order.

@@ -1,7 +1,7 @@
 namespace Jalbeno.ApiServer.Persons.BodyMeasurements;
 
 using Microsoft.EntityFrameworkCore;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;

@@ -29,7 +29,7 @@ public class CommunicationValue
 
     }
 
-    public CommunicationValue(PersonContactData contactData, Person person)
+    public CommunicationValue(Data.Models.PersonContactData contactData, Person person)
     {
         this.CommunicationTypeId = contactData.CommunicationTypeId;
         this.PersonId = contactData.PersonId;

@@ -28,7 +28,7 @@ public class ContactDataController : ControllerBase
     public record GetIntialAddDataRequest(int PersonId);
 
     [HttpGet("inital-add-data")]
-    public async Task<ActionResult<PersonContactData>> GetIntialAddData([FromQuery] GetIntialAddDataRequest request)
+    public async Task<ActionResult<Data.Models.PersonContactData>> GetIntialAddData([FromQuery] GetIntialAddDataRequest request)
     {
         _contactDataService.CheckPermissions(request.PersonId, Jalbeno.Data.Permissions.UserPermissions.PermissionType.Write);
 

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
@@ -30,7 +30,7 @@ public class ContactDataService
         return await _context.CommunicationTypes.ToListAsync();
     }
 
-    public static PersonContactData GetInitialAddData(int personId)
+    public static Data.Models.PersonContactData GetInitialAddData(int personId)
     {
         return new PersonContactData
         {
@@ -133,7 +133,7 @@ public class ContactDataService
         await _context.SaveChangesAsync();
     }
 
-    private static List<ContactDataDto> GetContactDataList(List<PersonContactData> contactData)
+    private static List<ContactDataDto> GetContactDataList(List<Data.Models.PersonContactData> contactData)
     {
         return contactData.Select(pcd => new ContactDataDto
         {

@@ -1,6 +1,6 @@
 using System.Text;
 using Microsoft.IdentityModel.Tokens;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Settings;
 using Jalbeno.Shared.Contracts.Exceptions;
 using Jalbeno.Shared.Contracts.Settings;

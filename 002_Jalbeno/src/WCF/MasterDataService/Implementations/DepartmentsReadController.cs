@@ -8,7 +8,7 @@ using Jalbeno;
 using Jalbeno.Data;
 using Jalbeno.Data.Permissions;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Security.ts_DataPermission;
+using static Jalbeno.DataClasses.Security.ts_DataPermission;
 using Jalbeno.Users;
 using Jalbeno.WCF.MasterDataService.Implementations;
 

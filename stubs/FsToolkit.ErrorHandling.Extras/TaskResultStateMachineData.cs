@@ -5,7 +5,7 @@ using Microsoft.FSharp.Core;
 
 namespace FsToolkit.ErrorHandling
 {
-    internal struct TaskResultStateMachineData<T, TError>
+    public struct TaskResultStateMachineData<T, TError>
     {
         public FSharpResult<T, TError> Result;
         public AsyncTaskMethodBuilder<FSharpResult<T, TError>> MethodBuilder;

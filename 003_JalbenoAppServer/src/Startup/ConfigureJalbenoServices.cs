@@ -1,0 +1,125 @@
+using LazyCache;
+using Microsoft.EntityFrameworkCore;
+using Jalbeno.ApiServer;
+using Jalbeno.ApiServer.Activities;
+using Jalbeno.ApiServer.Authentication.ApiKey;
+using Jalbeno.ApiServer.Chat;
+using Jalbeno.ApiServer.Contracts;
+using Jalbeno.ApiServer.Dispo;
+using Jalbeno.ApiServer.Persons;
+using Jalbeno.ApiServer.Persons.ContactData;
+using Jalbeno.ApiServer.Persons.PersonAddresses;
+using Jalbeno.ApiServer.Persons.PersonContactData;
+using Jalbeno.ApiServer.Persons.PersonRelations;
+using Jalbeno.ApiServer.Productions;
+using Jalbeno.ApiServer.Roles;
+using Jalbeno.ApiServer.Roles.RoleJobSteps;
+using Jalbeno.ApiServer.SchoolHolidays;
+using Jalbeno.ApiServer.Updates.Client;
+using Jalbeno.ApiServer.UserAuthenticationFactors;
+using Jalbeno.ApiServer.Users;
+using Jalbeno.AppServer.Calendar;
+using Jalbeno.Core;
+using Jalbeno.Core.AppServer;
+using Jalbeno.Core.Commands;
+using Jalbeno.Core.License;
+using Jalbeno.Core.Settings;
+using Jalbeno.Data;
+using Jalbeno.Framework.Composite.Ioc;
+using Jalbeno.Framework.Converter.Interfaces;
+using Jalbeno.Security;
+using Jalbeno.Services;
+using Jalbeno.Services.BackgroundJobDefinitions;
+
+namespace Jalbeno.AppServer.Startup;
+
+public static class ConfigureJalbenoServices
+{
+    /// <summary>The services that the controllers, filters and hosted services take in their constructors.</summary>
+    public static void AddJalbenoServices(this IServiceCollection services)
+    {
+        // Settings live in the database; user settings belong to the signed-in user of the request.
+        services.AddScoped<ISettingsService>(provider => new SettingService(
+            provider.GetRequiredService<JalbenoContext>(),
+            provider.GetRequiredService<IAppCache>(),
+            provider.GetRequiredService<IHttpContextAccessor>().HttpContext?.GetUserIdFromHttpContext(out _)));
+        services.AddScoped<AppServerCoreSettingsService>();
+
+        // The licence stored in the settings, verified against the embedded public key; whatever does
+        // not verify (or is missing) counts as no licence at all.
+        services.AddScoped(provider => ReadLicense(provider.GetRequiredService<ISettingsService>(),
+            provider.GetRequiredService<ILogger<LicenseData>>()));
+
+        // The licence manager can only be made from a verified licence; without one the callers get
+        // none (null) and answer as unlicensed.
+        services.AddScoped<ISecurityService, SecurityService>();
+        services.AddScoped<ILicenseManager>(provider => CreateLicenseManager(provider.GetRequiredService<ISecurityService>(),
+            provider.GetRequiredService<ILogger<LicenseData>>()));
+
+        // The legacy services reach the program's services through these; their message boxes are
+        // Windows Forms (PLAN.md, Decision 9), so a legacy service that needs one can't be made here.
+        services.AddScoped<IContainerProvider, ContainerProvider>();
+        services.AddScoped<IConverterContext, ConverterContext>();
+        services.AddScoped<IMessageService>(_ => throw new PlatformNotSupportedException("IMessageService shows Windows Forms message boxes."));
+
+        services.AddScoped<CastRuleManager>();
+        services.AddDbContext<DashboardDbContext>((provider, options) =>
+            options.UseNpgsql(provider.GetRequiredService<IConfiguration>().GetConnectionString("Default")));
+
+        services.AddScoped<WebAuthenticationManager>();
+        services.AddScoped<ApiKeyValidator>();
+        services.AddScoped<ApiKeyAuthorizationFilter>();
+        services.AddScoped<ClientUpdateApiKeyAuthorizationFilter>();
+
+        services.AddScoped<ActivityService>();
+        services.AddScoped<AutomaticBackgroundJobService>();
+        services.AddScoped<CalendarService>();
+        services.AddScoped<CastService>();
+        services.AddScoped<ChatMemberService>();
+        services.AddScoped<ChatPostService>();
+        services.AddScoped<ClientUpdateService>();
+        services.AddScoped<ContactDataService>();
+        services.AddScoped<ContractApplicationService>();
+        services.AddScoped<PersonAddressService>();
+        services.AddScoped<PersonContactDataService>();
+        services.AddScoped<PersonRelationService>();
+        services.AddScoped<PersonService>();
+        services.AddScoped<ProductionService>();
+        services.AddScoped<RoleJobStepService>();
+        services.AddScoped<RoleService>();
+        services.AddScoped<SchoolHolidayService>();
+        services.AddScoped<UserAuthenticatiionFactorService>();
+        services.AddScoped<UserService>();
+        services.AddSingleton<PushNotificationService.PushNotificationService>();
+    }
+
+    private static ILicenseManager? CreateLicenseManager(ISecurityService securityService, ILogger logger)
+    {
+        try
+        {
+            return new LicenseManager(securityService);
+        }
+        catch (Exception e)
+        {
+            logger.LogWarning("No verified licence: {Message}", e.Message);
+            return null;
+        }
+    }
+
+    private static LicenseData ReadLicense(ISettingsService settings, ILogger logger)
+    {
+        var stored = settings.GetGlobalSetting<string>(new SettingsInfo("Application", "License"), null);
+        if (!string.IsNullOrEmpty(stored))
+        {
+            try
+            {
+                return LicenseManager.GetLicenseData(stored);
+            }
+            catch (Exception e)
+            {
+                logger.LogError(e, "The stored licence is refused");
+            }
+        }
+        return new LicenseData { ProductLicenses = new() };
+    }
+}

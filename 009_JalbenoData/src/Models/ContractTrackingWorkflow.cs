@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalbeno.Data.Models;
+
+public class ContractTrackingWorkflow
+{
+    public int ContractTrackingWorkflowId { get; set; }
+
+    public int UserId { get; set; }
+
+    public int ContractTrackingFlowsheetId { get; set; }
+
+    public DateTime Lm { get; set; }
+
+    public int? Um { get; set; }
+
+    public DateTime Lc { get; set; }
+
+    public int? Uc { get; set; }
+
+    public virtual User User { get; set; }
+
+    public virtual ContractTrackingFlowsheet ContractTrackingFlowsheet { get; set; }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalbeno.Data.Models;
+
+public class OrderTraveler
+{
+    public int OrderTravelerId { get; set; }
+
+    public int OrderId { get; set; }
+
+    public int PersonId { get; set; }
+
+    public DateTime Lm { get; set; }
+
+    public int? Um { get; set; }
+
+    public DateTime Lc { get; set; }
+
+    public int? Uc { get; set; }
+
+    public virtual Order Order { get; set; } = null!;
+
+    public virtual Person Person { get; set; }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalbeno.Data.Models;
+
+public class PersonFieldData
+{
+    public int PersonFieldDataId { get; set; }
+
+    public int PersonId { get; set; }
+
+    public int PersonFieldId { get; set; }
+
+    public string? TextValue { get; set; }
+
+    public DateTime Lm { get; set; }
+
+    public int? Um { get; set; }
+
+    public DateTime Lc { get; set; }
+
+    public int? Uc { get; set; }
+
+    public virtual Person Person { get; set; } = null!;
+
+    public virtual PersonField PersonField { get; set; }
+}

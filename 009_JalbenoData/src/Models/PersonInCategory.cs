@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalbeno.Data.Models;
+
+public class PersonInCategory
+{
+    public int PersonInCategoryId { get; set; }
+
+    public int PersonId { get; set; }
+
+    public int PersonCategoryId { get; set; }
+
+    public DateTime Lm { get; set; }
+
+    public int? Um { get; set; }
+
+    public DateTime Lc { get; set; }
+
+    public int? Uc { get; set; }
+
+    public virtual Person Person { get; set; } = null!;
+
+    public virtual PersonCategory PersonCategory { get; set; }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalbeno.Data.Models;
+
+public class ProductionDetail
+{
+    public int ProductionId { get; set; }
+
+    public DateTime Lm { get; set; }
+
+    public int? Um { get; set; }
+
+    public DateTime Lc { get; set; }
+
+    public int? Uc { get; set; }
+
+    public virtual Production Production { get; set; } = null!;
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalbeno.Data.Models;
+
+public class ProductionFieldData
+{
+    public int ProductionFieldDataId { get; set; }
+
+    public int ProductionId { get; set; }
+
+    public int ProductionFieldTypeId { get; set; }
+
+    public string? TextValue { get; set; }
+
+    public DateTime Lm { get; set; }
+
+    public int? Um { get; set; }
+
+    public DateTime Lc { get; set; }
+
+    public int? Uc { get; set; }
+
+    public virtual Production Production { get; set; } = null!;
+
+    public virtual ProductionFieldType ProductionFieldType { get; set; }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalbeno.Data.Models;
+
+public class TimeAccountUsage
+{
+    public int TimeAccountUsageId { get; set; }
+
+    public int TimeAccountId { get; set; }
+
+    public int ContractId { get; set; }
+
+    public DateTime Lm { get; set; }
+
+    public int? Um { get; set; }
+
+    public DateTime Lc { get; set; }
+
+    public int? Uc { get; set; }
+
+    public virtual TimeAccount TimeAccount { get; set; } = null!;
+
+    public virtual Contract Contract { get; set; }
+}

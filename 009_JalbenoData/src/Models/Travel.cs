@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalbeno.Data.Models;
+
+public class Travel
+{
+    public int TravelId { get; set; }
+
+    public int PersonId { get; set; }
+
+    public int OwnerGroupId { get; set; }
+
+    public int ContractId { get; set; }
+
+    public DateTime Lm { get; set; }
+
+    public int? Um { get; set; }
+
+    public DateTime Lc { get; set; }
+
+    public int? Uc { get; set; }
+
+    public virtual Person Person { get; set; }
+
+    public virtual OwnerGroup OwnerGroup { get; set; }
+
+    public virtual Contract Contract { get; set; }
+
+    public virtual ICollection<TravelStep> TravelSteps { get; set; } = new List<TravelStep>();
+}

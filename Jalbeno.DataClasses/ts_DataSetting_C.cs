@@ -65,9 +65,12 @@ namespace Jalbeno.DataClasses
         public static T GetUserSetting<T>(string section, string key, T defaultValue) => GetUserSetting(section, key, null, defaultValue);
         public static T GetUserSetting<T>(string section, string key, string context, T defaultValue)
             => Serialization.Deserialize(Find(section, key, context, CurrentUserId)?.DataValue, defaultValue);
+        public static object GetUserSetting(Type type, string section, string key, string context, object defaultValue)
+            => Serialization.Deserialize(type, Find(section, key, context, CurrentUserId)?.DataValue) ?? defaultValue;
 
         public static void SetUserSetting<T>(string section, string key, T value) => SetUserSetting(section, key, null, value);
         public static void SetUserSetting<T>(string section, string key, string context, T value) => Store(section, key, context, CurrentUserId, Serialization.Serialize(value));
+        public static void SetUserSetting(Type type, string section, string key, string context, object value) => Store(section, key, context, CurrentUserId, Serialization.Serialize(type, value));
 
         /// <summary>Deletes the global setting of that section and key (all contexts).</summary>
         public static void DeleteSetting(string section, string key)

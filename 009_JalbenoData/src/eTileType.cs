@@ -17,5 +17,6 @@ namespace Jalbeno.Data
         AbsenceApproval = AbsenceApprovals,
         MyAbsence = MyAbsences,
         Text = TextTile,
+        Activity = Activities,
     }
 }

@@ -10,5 +10,14 @@ namespace Jalbeno.Framework.Extensions
 
         public static TValue GetOrDefault<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default) =>
             ((IDictionary<TKey, TValue>)dictionary).GetOrDefault(key, defaultValue);
+
+        /// <summary>Adds the pairs of <paramref name="items"/>; a key already there takes the new value.</summary>
+        public static void AddRange<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> items)
+        {
+            if (items == null)
+                return;
+            foreach (var item in items)
+                dictionary[item.Key] = item.Value;
+        }
     }
 }

@@ -15,6 +15,8 @@ namespace Jalbeno.Framework.Tools
 
         public static string SerializeToXmlString(Type type, object value) => SerializeToXmlString(type, value, Encoding.UTF8);
 
+        public static string SerializeToXmlString(object value, Encoding encoding) => SerializeToXmlString(value?.GetType() ?? typeof(object), value, encoding);
+
         /// <summary>The XML of the value as <paramref name="type"/>, declared with the given encoding.</summary>
         public static string SerializeToXmlString(Type type, object value, Encoding encoding)
         {

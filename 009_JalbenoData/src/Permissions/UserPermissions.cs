@@ -159,6 +159,11 @@ public class UserPermissions
         return Licenses.Contains(product);
     }
 
+    public bool HasLicenseForProduct(params JalbenoProduct[] products)
+    {
+        return products.Any(Licenses.Contains);
+    }
+
     public bool ContainsAnyRule(params string[] rules)
     {
         return rules.Any(n => DataBaseRules.Contains(n));

@@ -1,0 +1,14 @@
+using System;
+using System.Reflection;
+
+namespace Jalbeno
+{
+    /// <summary>
+    /// Type helpers. In the namespace Jalbeno so that every part sees them: their callers name no single namespace.
+    /// </summary>
+    public static class TypeExtensions
+    {
+        /// <summary>The attribute of type <typeparamref name="T"/> on the type or its base types, or null.</summary>
+        public static T GetAttribute<T>(this Type type) where T : Attribute => type?.GetCustomAttribute<T>(true);
+    }
+}

@@ -5,7 +5,7 @@ using Jalbeno.ApiServer.Dispo;
 using Jalbeno.ApiServer.DutyRoster;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
-using Jalbeno.Data.Models.Cast;
+using static Jalbeno.Data.Models.Cast;
 using Jalbeno.Data.Permissions;
 
 namespace Jalbeno.AppServer.Calendar

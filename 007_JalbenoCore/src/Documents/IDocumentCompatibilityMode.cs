@@ -3,7 +3,7 @@ using Jalbeno.DataTypes;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Localization;
-using Jalbeno.Framework.Tools.ts_FileTools;
+using static Jalbeno.Framework.Tools.ts_FileTools;
 
 namespace Jalbeno.Core.Documents
 {

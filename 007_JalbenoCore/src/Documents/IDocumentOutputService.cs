@@ -6,7 +6,7 @@ using Jalbeno.DataTypes;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Document;
-using Jalbeno.Framework.Tools.ts_FileTools;
+using static Jalbeno.Framework.Tools.ts_FileTools;
 
 namespace Jalbeno.Core.Documents
 {

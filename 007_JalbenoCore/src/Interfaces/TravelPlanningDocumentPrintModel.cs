@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Tools.ts_FileTools;
+using static Jalbeno.Framework.Tools.ts_FileTools;
 
 namespace Jalbeno.Core.Interfaces
 {

@@ -1,5 +1,5 @@
 using Jalbeno.DataClasses;
-using Jalbeno.Framework.Tools.ts_FileTools;
+using static Jalbeno.Framework.Tools.ts_FileTools;
 
 namespace Jalbeno.Core.Interfaces
 {

@@ -1,5 +1,5 @@
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Dispo.ActivityFilter;
+using static Jalbeno.DataClasses.Dispo.ActivityFilter;
 using Jalbeno.DataClasses.Formulas.Formulas;
 using Jalbeno.DataClasses.Formulas.Settings;
 using Jalbeno.DataClasses.Perso;

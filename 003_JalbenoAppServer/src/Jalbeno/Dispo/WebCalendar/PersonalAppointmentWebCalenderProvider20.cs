@@ -6,7 +6,7 @@ using Jalbeno.Core.Calendar;
 using Jalbeno.Core.Export;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
-using Jalbeno.Data.Models.Cast;
+using static Jalbeno.Data.Models.Cast;
 using Jalbeno.Data.Permissions;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;

@@ -5,7 +5,7 @@ using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Global.ts_evt;
+using static Jalbeno.DataClasses.Global.ts_evt;
 using Jalbeno.DataClasses.ProjectPlaning;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Resources;
 using Aspose.Words;
 using Aspose.Words.Tables;
+using DocumentBuilder = Aspose.Words.DocumentBuilder;
 using Jalbeno.Core;
 using Jalbeno.Core.Documents;
 using Jalbeno.Core.FieldConverter.Converter.SpecialPlanConverter;

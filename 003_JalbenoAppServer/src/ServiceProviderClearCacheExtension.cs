@@ -15,7 +15,7 @@ namespace Jalbeno.AppServer
             int num = cache.Count;
             cache.Clear();
             // Both caches are cleared, so nothing stale survives in either one.
-            Global.ts_evt.ClearCache();
+            DataClasses.Global.ts_evt.ClearCache();
             return $"Es wurden {num} Items aus dem MemoryCache entfernt.";
         }
         public static Task ClearTsEvtCache(this HttpContext ctx)

@@ -268,9 +268,9 @@ namespace Jalbeno.Core
             // A right-aligned tab at 35 pushes the day number to the right edge of the cell, after
             // the holiday name.
             cell.Tabstops.Add(new Tabstop(35, TabstopAlignment.Right, FillCharacter.None));
-            if (Global.ts_evt.BasicCache.IsHoliday(cellDate) == true)
+            if (DataClasses.Global.ts_evt.BasicCache.IsHoliday(cellDate) == true)
             {
-                holidayTextElement.Text = string.Format("({0})", Global.ts_evt.BasicCache.GetHoliday(cellDate).Name);
+                holidayTextElement.Text = string.Format("({0})", DataClasses.Global.ts_evt.BasicCache.GetHoliday(cellDate).Name);
             }
             var cellText = "\t";
             // The first day of a month shows the month and day pattern ("M") instead of the plain

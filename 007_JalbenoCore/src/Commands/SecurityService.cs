@@ -17,7 +17,7 @@ namespace Jalbeno.Core.Commands
 {
 	/// <summary>
 	/// Answers permission, role and owner-group questions for the signed-in user held in
-	/// Global.ts_evt.Security, and changes role memberships, owner groups and seasons for any given
+	/// DataClasses.Global.ts_evt.Security, and changes role memberships, owner groups and seasons for any given
 	/// user.
 	/// </summary>
 	public class SecurityService : ISecurityService
@@ -46,17 +46,17 @@ namespace Jalbeno.Core.Commands
 		public bool HasPermission(string permissionName)
 		{
 			// Any level above Disabled counts as granted, whatever the read or write level is.
-			return Global.ts_evt.Security.GetPermission(permissionName.Trim()) > DBOPermission.Disabled;
+			return DataClasses.Global.ts_evt.Security.GetPermission(permissionName.Trim()) > DBOPermission.Disabled;
 		}
 
 		public bool IsMemberOf(string roleName)
 		{
-			return Global.ts_evt.Security.IsMemberInDatabaseRole(roleName);
+			return DataClasses.Global.ts_evt.Security.IsMemberInDatabaseRole(roleName);
 		}
 
 		public bool IsModuleAdmin(ts_Module? module)
 		{
-			return Global.ts_evt.Security.IsModuleAdmin(module);
+			return DataClasses.Global.ts_evt.Security.IsModuleAdmin(module);
 		}
 
 		/// <summary>
@@ -65,7 +65,7 @@ namespace Jalbeno.Core.Commands
 		/// </summary>
 		public GroupRight GetGroupRight(ts_DataOwnerGroup group, ts_DataPermission.ts_PermissionArea area)
 		{
-			ts_DataPermission userGroup = Global.ts_evt.Security.User.UserGroups
+			ts_DataPermission userGroup = DataClasses.Global.ts_evt.Security.User.UserGroups
 					.FirstOrDefault(ug => ug.PermissionArea == area && ug.OwnerGroupId == group.OwnerGroupId);
 			if (userGroup == null)
 			{
@@ -81,7 +81,7 @@ namespace Jalbeno.Core.Commands
 			if (right == GroupRight.NoRight) return true;
 			// Relies on GroupRight being ordered so that a higher right includes the lower ones,
 			// for example Write >= the requested right.
-			return Global.ts_evt.Security.User.UserGroups
+			return DataClasses.Global.ts_evt.Security.User.UserGroups
 				.Any(ug => ug.PermissionArea == area && ug.HasWritePermission >= right);
 		}
 
@@ -92,7 +92,7 @@ namespace Jalbeno.Core.Commands
 			// dropped as a SQL Server database role member.
 			if (role.UserGroup != null && user.UserType == UserType.User)
 			{
-				var req = new ts_DataUserGroupMember_C(Global.ts_evt.aktConnection, user, role.UserGroup).SingleOrDefault();
+				var req = new ts_DataUserGroupMember_C(DataClasses.Global.ts_evt.aktConnection, user, role.UserGroup).SingleOrDefault();
 				if (req != null)
 				{
 					req.Delete();
@@ -112,7 +112,7 @@ namespace Jalbeno.Core.Commands
 			// membership row, and no database role call is made.
 			if (role.UserGroup != null && user.UserType == UserType.User)
 			{
-				var req = Global.ts_evt.DataCache.GetDataNew<ts_DataUserGroupMember_C, ts_DataUserGroupMember>();
+				var req = DataClasses.Global.ts_evt.DataCache.GetDataNew<ts_DataUserGroupMember_C, ts_DataUserGroupMember>();
 				req.UserGroup = role.UserGroup;
 				req.User = user;
 				req.Save();
@@ -132,7 +132,7 @@ namespace Jalbeno.Core.Commands
 			// The stored procedures return nothing useful, so the reader is drained by an empty
 			// callback. Empty names are sent as DBNull rather than as empty strings.
 			Action<SqlDataReader> callback = reader => { };
-			Global.ts_evt.aktConnection.ExecuteReader(sql, callback, System.Data.CommandType.Text,
+			DataClasses.Global.ts_evt.aktConnection.ExecuteReader(sql, callback, System.Data.CommandType.Text,
 				new SqlParameter("@roleName", string.IsNullOrEmpty(role.Name) ? (object)DBNull.Value : role.Name),
 				new SqlParameter("@memberName", string.IsNullOrEmpty(user.UserName) ? (object)DBNull.Value : user.UserName));
 		}
@@ -150,7 +150,7 @@ namespace Jalbeno.Core.Commands
 
 			// Effective permissions can only be worked out for the signed-in user, because
 			// IS_MEMBER and the inherited rows refer to the current session or login.
-			if (effectiveOnly && user != Global.ts_evt.Security.User)
+			if (effectiveOnly && user != DataClasses.Global.ts_evt.Security.User)
 			{
 				return new List<Tuple<string, bool>>(0);
 			}
@@ -218,14 +218,14 @@ namespace Jalbeno.Core.Commands
 					permissions.Add(Tuple.Create(permissionName, isMember));
 				}
 			};
-			Global.ts_evt.aktConnection.ExecuteReader(sql, callback, System.Data.CommandType.Text, parameters.ToArray());
+			DataClasses.Global.ts_evt.aktConnection.ExecuteReader(sql, callback, System.Data.CommandType.Text, parameters.ToArray());
 			return permissions;
 		}
 
 
 		public IEnumerable<ts_DataPermission> GetOwnerGroups(ts_DataPermission.ts_PermissionArea area)
 		{
-			return Global.ts_evt.Security.User.UserGroups.Where(ug => ug.PermissionArea == area);
+			return DataClasses.Global.ts_evt.Security.User.UserGroups.Where(ug => ug.PermissionArea == area);
 		}
 
 		public IEnumerable<ts_DataUser> GetUserForRole(DatabaseRole role)
@@ -237,7 +237,7 @@ namespace Jalbeno.Core.Commands
 									WHERE dp.name = @roleName";
 			// A user can appear both as a database role member and as a group member, so Distinct
 			// removes the duplicates before loading.
-			var ruser = Global.ts_evt.aktConnection.ExecuteReaderToList(sqlStr, record => (int)record[0], System.Data.CommandType.Text,
+			var ruser = DataClasses.Global.ts_evt.aktConnection.ExecuteReaderToList(sqlStr, record => (int)record[0], System.Data.CommandType.Text,
 				new SqlParameter("@roleName", (object)role.Name ?? DBNull.Value));
 			if (role.UserGroup != null)
 			{
@@ -245,9 +245,9 @@ namespace Jalbeno.Core.Commands
 						FROM UserGroupMembers
 						WHERE UserGroupId = {role.UserGroup.UserID}";
 
-				ruser.AddRange(Global.ts_evt.aktConnection.ExecuteReaderToList(sqlStr, record => (int)record[0]));
+				ruser.AddRange(DataClasses.Global.ts_evt.aktConnection.ExecuteReaderToList(sqlStr, record => (int)record[0]));
 			}
-			return Global.ts_evt.DataCache.GetDataByPrimaryKeys<ts_DataUser_C, ts_DataUser>(ruser.Distinct());
+			return DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeys<ts_DataUser_C, ts_DataUser>(ruser.Distinct());
 
 		}
 
@@ -315,7 +315,7 @@ namespace Jalbeno.Core.Commands
 						var privUserRoles = user.UserGroupMembers.Select(n => n.UserGroup.UserName).ToList();
 						// Role names that differ only by case collapse to the first group found.
 						// An unknown name gives GetOrDefault's result to DatabaseRole.
-						var roleName = Global.ts_evt.DataCache.GetMasterDataList<ts_DataUser_C, ts_DataUser>()
+						var roleName = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataUser_C, ts_DataUser>()
 								.Where(n => n.IsGroup)
 								.GroupBy(n => n.UserName)
 								.ToDictionary(n => n.Key, n => n.First(), StringComparer.OrdinalIgnoreCase);
@@ -334,7 +334,7 @@ namespace Jalbeno.Core.Commands
 						var seasonPermission = user.SeasonUser.FirstOrDefault(n => n.SeasonID == seasonId);
 						if (seasonPermission == null)
 						{
-							seasonPermission = Global.ts_evt.DataCache.GetDataNew<ts_DataSeasonPermission_C, ts_DataSeasonPermission>();
+							seasonPermission = DataClasses.Global.ts_evt.DataCache.GetDataNew<ts_DataSeasonPermission_C, ts_DataSeasonPermission>();
 							seasonPermission.SeasonID = seasonId;
 							seasonPermission.User = user;
 							seasons++;
@@ -390,7 +390,7 @@ namespace Jalbeno.Core.Commands
 		/// </summary>
 		public static ts_DataPermission GetUserGruppe(PermissionModellData permissionModellData, ts_DataUser user)
 		{
-			var req = Global.ts_evt.DataCache.GetDataNew<ts_DataPermission_C, ts_DataPermission>();
+			var req = DataClasses.Global.ts_evt.DataCache.GetDataNew<ts_DataPermission_C, ts_DataPermission>();
 			req.User = user;
 			req.OwnerGroupId = permissionModellData.GroupId;
 			req.PermissionArea = permissionModellData.PermissionArea;

@@ -13,8 +13,8 @@ namespace Jalbeno.Core.FieldConverter
 			this.PrintDate = DateTime.Now;
 			// Author stays null when no security context exists; the converter then renders author
 			// fields as "N/A".
-			if (Global.ts_evt.Security != null) {
-				this.Author = Global.ts_evt.Security.User;
+			if (DataClasses.Global.ts_evt.Security != null) {
+				this.Author = DataClasses.Global.ts_evt.Security.User;
 			}
 		}
 

@@ -174,7 +174,7 @@ namespace Jalbeno.Core.FieldConverter
                 return new List<IMeasure>();
             }
 
-            IEnumerable<ts_DataBodyMeasure> measureMaster = Global.ts_evt.DataCache.GetMasterDataList<ts_DataBodyMeasure_C, ts_DataBodyMeasure>();
+            IEnumerable<ts_DataBodyMeasure> measureMaster = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataBodyMeasure_C, ts_DataBodyMeasure>();
             List<IMeasure> returnVal = new List<IMeasure>();
 
             // Only salutations Frau and Mann filter and sort the master list; any other salutation

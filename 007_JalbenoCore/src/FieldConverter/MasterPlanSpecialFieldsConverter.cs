@@ -62,7 +62,7 @@ namespace Jalbeno.Core.FieldConverter
             // Missing travel step lists become empty lists so ScheduleData always gets lists.
             var travelSteps = a.TravelSteps == null ? [] : a.TravelSteps.ToList();
             var productionTravelSteps = a.ProductionTravelSteps == null ? [] : a.ProductionTravelSteps.ToList();
-            return new DateInfoConverter(new ScheduleData(a.Period.Start.Date, a.Period, Global.ts_evt.BasicCache.GetCalenderDay(a.Period.Start.Date), a.StatusList, travelSteps, productionTravelSteps));
+            return new DateInfoConverter(new ScheduleData(a.Period.Start.Date, a.Period, DataClasses.Global.ts_evt.BasicCache.GetCalenderDay(a.Period.Start.Date), a.StatusList, travelSteps, productionTravelSteps));
         }
 
         public MasterPlanSpecialFieldsConverter([CanBeNull] MasterPlanData data) : base(data) { }

@@ -130,7 +130,7 @@ namespace Jalbeno.Core.FieldConverter
                     continue;
 
                 // The template's result is not checked for null before AllTasks is read.
-                var template = Global.ts_evt.DataCache.GetDataByPrimaryKey<ts_DataProductionTemplate_C, ts_DataProductionTemplate>(templateID);
+                var template = DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKey<ts_DataProductionTemplate_C, ts_DataProductionTemplate>(templateID);
 
                 foreach (var task in template.AllTasks)
                 {

@@ -26,13 +26,13 @@ namespace Jalbeno.Core.Services
 			m_planPermissionSettingsDal =
 				new Lazy<ts_DataPlanLayoutPermission_C>(() =>
 				                                        	{
-				                                        		return new ts_DataPlanLayoutPermission_C(Global.ts_evt.aktConnection, -100);
+				                                        		return new ts_DataPlanLayoutPermission_C(DataClasses.Global.ts_evt.aktConnection, -100);
 				                                        	});
 		}
 
 		public IList<ts_DataPlanLayoutPermission> GetPlanPermissionSettings(ts_DataPlanLayout plan, [CanBeNull] IEnumerable<ts_DataUser> user)
 		{
-			return new ts_DataPlanLayoutPermission_C(Global.ts_evt.aktConnection,
+			return new ts_DataPlanLayoutPermission_C(DataClasses.Global.ts_evt.aktConnection,
 			                                         new PlanPermissionSettingsFilter
 			                                         	{
 			                                         		Plan = plan,
@@ -101,13 +101,13 @@ namespace Jalbeno.Core.Services
 				return Enumerable.Empty<ts_DataPlanLayoutPermission>();
 			}
 
-			return new ts_DataPlanLayoutPermission_C(Global.ts_evt.aktConnection, new PlanPermissionSettingsFilter { Users = userGroups });
+			return new ts_DataPlanLayoutPermission_C(DataClasses.Global.ts_evt.aktConnection, new PlanPermissionSettingsFilter { Users = userGroups });
 		}
 
 		public bool IsUserAllowedToEditPlan(ts_DataUser user, ts_DataOwnerGroup group)
 		{
 			return
-				new ts_DataPermission_C(Global.ts_evt.aktConnection, user, ts_DataPermission.ts_PermissionArea.Plan)
+				new ts_DataPermission_C(DataClasses.Global.ts_evt.aktConnection, user, ts_DataPermission.ts_PermissionArea.Plan)
 					.Any(ug => ug.HasWritePermission == GroupRight.Allow && ug.OwnerGroupId == group.OwnerGroupId);
 		}
 
@@ -116,7 +116,7 @@ namespace Jalbeno.Core.Services
 			// Any right at or above UseDefaultPermissions is enough to view, whereas editing
 			// requires Allow.
 			return
-				new ts_DataPermission_C(Global.ts_evt.aktConnection, user, ts_DataPermission.ts_PermissionArea.Plan)
+				new ts_DataPermission_C(DataClasses.Global.ts_evt.aktConnection, user, ts_DataPermission.ts_PermissionArea.Plan)
 					.Any(ug => ug.HasWritePermission >= GroupRight.UseDefaultPermissions && ug.OwnerGroupId == group.OwnerGroupId
 					           && ((PlanDataPermissions) ug.OptionsFlag).HasFlag(PlanDataPermissions.CanDefinePlanPermissions));
 		}
@@ -124,7 +124,7 @@ namespace Jalbeno.Core.Services
 		public bool IsUserAllowedToEditPlanPermissions(ts_DataUser user, ts_DataOwnerGroup group)
 		{
 			return
-				new ts_DataPermission_C(Global.ts_evt.aktConnection, user, ts_DataPermission.ts_PermissionArea.Plan)
+				new ts_DataPermission_C(DataClasses.Global.ts_evt.aktConnection, user, ts_DataPermission.ts_PermissionArea.Plan)
 					.Any(ug => ug.HasWritePermission == GroupRight.Allow && ug.OwnerGroupId == group.OwnerGroupId
 					           && ((PlanDataPermissions) ug.OptionsFlag).HasFlag(PlanDataPermissions.ShouldBeRecvieEmailNotifications));
 		}

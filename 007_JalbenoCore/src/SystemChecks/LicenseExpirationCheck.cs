@@ -26,11 +26,11 @@ public class LicenseExpirationCheck : ISystemCheck
     {
         // Security admins get null here, which widens the license query to all users and leaves
         // out the call-your-admin hint.
-        var user = !Global.ts_evt.Security.IsMemberInDatabaseRole("SecurityAdmin") ? Global.ts_evt.Security.User : null;
+        var user = !DataClasses.Global.ts_evt.Security.IsMemberInDatabaseRole("SecurityAdmin") ? DataClasses.Global.ts_evt.Security.User : null;
 
         // Licenses assigned to users, counted per product, to test products against their allowed
         // count.
-        var userLicenses = new ts_DataUserLicense_C(Global.ts_evt.aktConnection)
+        var userLicenses = new ts_DataUserLicense_C(DataClasses.Global.ts_evt.aktConnection)
             .GroupBy(l => l.Product)
             .ToDictionary(g => g.Key, g => g.CountLicenses());
 

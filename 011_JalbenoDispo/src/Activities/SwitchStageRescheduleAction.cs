@@ -89,7 +89,7 @@ namespace Jalbeno.Dispo.Activities
 					Status = null,
 					WithLocked = true
 				};
-			return new ts_DataActivity_C(Global.ts_evt.aktConnection, filter, null);
+			return new ts_DataActivity_C(DataClasses.Global.ts_evt.aktConnection, filter, null);
 		}
 	}
 }

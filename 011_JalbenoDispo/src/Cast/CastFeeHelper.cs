@@ -226,7 +226,7 @@ namespace Jalbeno.Dispo.Cast
 		private void InitializeEnsemblePeriods(Zeitraum period, [CanBeNull] IEnumerable<ts_DataPerson> persons)
 		{
 			m_ensemblePeriods = new Dictionary<ts_DataPerson, Zeitraum>();
-			var tsDBA = Global.ts_evt.aktConnection;
+			var tsDBA = DataClasses.Global.ts_evt.aktConnection;
 			var c = new ts_DataContract_C(tsDBA, new ContractFilter
 			{
 				Period = period,

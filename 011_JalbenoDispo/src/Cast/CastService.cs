@@ -29,7 +29,7 @@ namespace Jalbeno.Dispo.Cast
         private readonly IHistoryService m_historyService;
 
 
-        private readonly Lazy<ts_DataCast_C> m_lazyCastDAL = new Lazy<ts_DataCast_C>(() => new ts_DataCast_C(Global.ts_evt.aktConnection));
+        private readonly Lazy<ts_DataCast_C> m_lazyCastDAL = new Lazy<ts_DataCast_C>(() => new ts_DataCast_C(DataClasses.Global.ts_evt.aktConnection));
 
         public CastService(IActivityDepartmentInformationService activityDepartmentInformationService, IHistoryService historyService)
         {
@@ -393,7 +393,7 @@ namespace Jalbeno.Dispo.Cast
                 filter.Period = new Zeitraum(period.Start.AddDays(-1), period.End.AddDays(1));
             }
 
-            ts_DataCast_C castDal = new ts_DataCast_C(Global.ts_evt.aktConnection, filter);
+            ts_DataCast_C castDal = new ts_DataCast_C(DataClasses.Global.ts_evt.aktConnection, filter);
 
             // Absences are loaded only for the unwidened date range and only with unavailable
             // status.
@@ -404,7 +404,7 @@ namespace Jalbeno.Dispo.Cast
                 AvailableStatus = AvailableStatus.Unavailable
             };
 
-            ts_DataPersStatus_C persStatusDal = new ts_DataPersStatus_C(Global.ts_evt.aktConnection, persStatusFilter);
+            ts_DataPersStatus_C persStatusDal = new ts_DataPersStatus_C(DataClasses.Global.ts_evt.aktConnection, persStatusFilter);
 
             return GetUnsavableCasts(list, castDal, persStatusDal, isWarning, checkSameActivity);
         }
@@ -771,7 +771,7 @@ namespace Jalbeno.Dispo.Cast
         /// <returns>Besetzungsstatus Orchester für Kalenderansichten, die nur Orchester zeigen</returns>
         public ts_DataCastStatus GetOrchestraCastStatusForRestrictedScheduler()
         {
-            List<ts_DataCastStatus> castStatusList = Global.ts_evt.DataCache.GetMasterDataList<ts_DataCastStatus_C, ts_DataCastStatus>().ToList();
+            List<ts_DataCastStatus> castStatusList = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataCastStatus_C, ts_DataCastStatus>().ToList();
             // The search order is Choir, then Solo, then Orchestra. The exception is thrown only
             // when none of them exists.
             ts_DataCastStatus orchestra = castStatusList.FirstOrDefault(c => c.CastStatus == ts_DataCastStatus.CastStatusTyp.Choir);
@@ -800,7 +800,7 @@ namespace Jalbeno.Dispo.Cast
         /// <returns>Orchesterheitstatus</returns>
         public ts_DataCastStatus GetOrchestraCastStatusForScheduler()
         {
-            ts_DataCastStatus orchestra = Global.ts_evt.DataCache.GetMasterDataList<ts_DataCastStatus_C, ts_DataCastStatus>().Where(c => c.CastStatus == ts_DataCastStatus.CastStatusTyp.Orchestra).FirstOrDefault();
+            ts_DataCastStatus orchestra = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataCastStatus_C, ts_DataCastStatus>().Where(c => c.CastStatus == ts_DataCastStatus.CastStatusTyp.Orchestra).FirstOrDefault();
 
             if (orchestra != null)
             {
@@ -936,7 +936,7 @@ namespace Jalbeno.Dispo.Cast
             // bonus rows.
             foreach (ts_DataCastBonus bonus in copyFrom.CastBonus)
             {
-                ts_DataCastBonus castBonus = Global.ts_evt.DataCache.GetDataNew<ts_DataCastBonus_C, ts_DataCastBonus>();
+                ts_DataCastBonus castBonus = DataClasses.Global.ts_evt.DataCache.GetDataNew<ts_DataCastBonus_C, ts_DataCastBonus>();
                 castBonus.Bonus = bonus.Bonus;
                 castBonus.BonusValue = bonus.BonusValue;
                 castBonus.Cast = newCast;

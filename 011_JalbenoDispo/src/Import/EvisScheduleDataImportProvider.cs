@@ -290,7 +290,7 @@ namespace Jalbeno.Dispo.Import
 
             // Locked activities are loaded as well, so that overlap checks and ID matching can see
             // them.
-            ts_DataActivity_C allActivities = new ts_DataActivity_C(Global.ts_evt.aktConnection, activityFilter);
+            ts_DataActivity_C allActivities = new ts_DataActivity_C(DataClasses.Global.ts_evt.aktConnection, activityFilter);
 
             // External IDs are grouped case-insensitively, so "ab1" and "AB1" count as the same
             // entry. A list with more than one activity is what ImportData treats as a multi-day
@@ -359,7 +359,7 @@ namespace Jalbeno.Dispo.Import
 
             // The production is looked up once and then assigned to every activity this provider
             // imports or updates. Configure must therefore run before ImportFromFile.
-            this.m_production = Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(providerSettings.ProductionId.Value);
+            this.m_production = DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(providerSettings.ProductionId.Value);
         }
 
         /// <summary>
@@ -555,7 +555,7 @@ namespace Jalbeno.Dispo.Import
 
             logBuilder.Append("\t").AppendLine(Resources.EvisScheduleDataImportProvider_LogText_CreatingNewActivity);
 
-            ts_DataActivity activity = Global.ts_evt.DataCache.GetDataNew<ts_DataActivity_C, ts_DataActivity>();
+            ts_DataActivity activity = DataClasses.Global.ts_evt.DataCache.GetDataNew<ts_DataActivity_C, ts_DataActivity>();
 
             UpdateActivityData(activity, importData, logBuilder);
             CheckActivity(logBuilder, warningsBuilder, activity, allActivities);
@@ -737,7 +737,7 @@ namespace Jalbeno.Dispo.Import
             if (activity.AuffDetails == null)
             {
                 //Create new Detail-Object
-                activity.AuffDetails = Global.ts_evt.DataCache.GetDataNew<ts_DataActivityDetails_C, ts_DataActivityDetails>();
+                activity.AuffDetails = DataClasses.Global.ts_evt.DataCache.GetDataNew<ts_DataActivityDetails_C, ts_DataActivityDetails>();
             }
 
             if (activity.AuffDetails.ExterneSpielplanID != importData.Id)
@@ -832,7 +832,7 @@ namespace Jalbeno.Dispo.Import
             int? stageId = this.GetIntValue(dataRow, "ev_rooms_jalbeno_ID", ref validationErrors);
             if (stageId.HasValue)
             {
-                stage = Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(stageId.Value);
+                stage = DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(stageId.Value);
                 if (stage == null)
                 {
                     validationErrors.Add(String.Format(Resources.EvisScheduleDataImportProvider_ValidationErrors_NoMatchingStageFound, stageId.Value));
@@ -843,7 +843,7 @@ namespace Jalbeno.Dispo.Import
             int? activityTypeId = this.GetIntValue(dataRow, "activity_status_jalbeno_ID", ref validationErrors);
             if (activityTypeId.HasValue)
             {
-                activityType = Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(activityTypeId.Value);
+                activityType = DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(activityTypeId.Value);
                 if (activityType == null)
                 {
                     validationErrors.Add(String.Format(Resources.EvisScheduleDataImportProvider_ValidationErrors_NoMatchingActivityTypeFound, activityTypeId.Value));
@@ -865,7 +865,7 @@ namespace Jalbeno.Dispo.Import
                 {
                     // If no status record matches this defined status, the default normal status
                     // chosen above is kept and no error is raised.
-                    ts_DataActivityStatus foundActivityStatus = Global.ts_evt.DataCache.GetMasterDataList<ts_DataActivityStatus_C, ts_DataActivityStatus>().FirstOrDefault(s => s.Status == activityStatusType);
+                    ts_DataActivityStatus foundActivityStatus = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataActivityStatus_C, ts_DataActivityStatus>().FirstOrDefault(s => s.Status == activityStatusType);
                     if (foundActivityStatus != null)
                     {
                         activityStatus = foundActivityStatus;

@@ -94,7 +94,7 @@ namespace Jalbeno.Dispo.Import
     {
       // The user may import only as a member of the "Konfigurieren" database role; the job checks
       // this before running and cancels otherwise.
-      return Global.ts_evt.Security.IsMemberInDatabaseRole("Konfigurieren");
+      return DataClasses.Global.ts_evt.Security.IsMemberInDatabaseRole("Konfigurieren");
     }
 
     /// <summary>

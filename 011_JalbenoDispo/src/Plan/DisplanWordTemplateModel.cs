@@ -32,7 +32,7 @@ namespace Jalbeno.Dispo.Plan
             var language = EditingLanguage.German;
             // Matching is an exact, case-sensitive string comparison, so a code in lower case or
             // not listed keeps the German default.
-            switch (Global.ts_evt.Country.TwoLetterCode)
+            switch (DataClasses.Global.ts_evt.Country.TwoLetterCode)
             {
                 case "AT":
                     language = EditingLanguage.GermanAustria;

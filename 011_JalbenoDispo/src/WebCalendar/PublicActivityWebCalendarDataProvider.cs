@@ -42,9 +42,9 @@ namespace Jalbeno.Dispo.WebCalendar
 			{
 				ActivityFilter = new ActivityFilter
 				{
-					Stages = Global.ts_evt.BasicCache.Stages(),
-					Categories = Global.ts_evt.DataCache.GetMasterDataList<ts_DataActivityType_C, ts_DataActivityType>(),
-					Genre = Global.ts_evt.DataCache.GetMasterDataList<ts_DataGenre_C, ts_DataGenre>().Where(n => n.WorkTyp.HasFlag(ts_DataGenre.WorkTyps.Program))
+					Stages = DataClasses.Global.ts_evt.BasicCache.Stages(),
+					Categories = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataActivityType_C, ts_DataActivityType>(),
+					Genre = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataGenre_C, ts_DataGenre>().Where(n => n.WorkTyp.HasFlag(ts_DataGenre.WorkTyps.Program))
 				},
 				SubjectFormat = DefaultSubjectFormat,
 				BodyFormat = DefaultBodyFormat
@@ -74,7 +74,7 @@ namespace Jalbeno.Dispo.WebCalendar
 				filter.Preload = ActivityFilter.PreLoading.LoadMinimal;
 			}
 
-			var dataActivity_C = new ts_DataActivity_C(Global.ts_evt.aktConnection, filter, user);
+			var dataActivity_C = new ts_DataActivity_C(DataClasses.Global.ts_evt.aktConnection, filter, user);
 			var descriptionProvider = CreateDescriptionProvider(webCalendarSettings);
 			var subjectProvider = CreateSubjectProvider(webCalendarSettings);
 

@@ -40,7 +40,7 @@ namespace Jalbeno.Dispo.WebCalendar
 					m_bodyContentSettingPlan == null)
 				{
 					m_bodyContentSettingPlan =
-						(ts_DataDispoActivityCastPlan)new ts_DataPlanLayout_C(Global.ts_evt.aktConnection,
+						(ts_DataDispoActivityCastPlan)new ts_DataPlanLayout_C(DataClasses.Global.ts_evt.aktConnection,
 							BodyContentSettingPlanId)
 								.FirstOrDefault();
 				}

@@ -65,7 +65,7 @@ namespace Jalbeno.Dispo.WebCalendar
 		public ts_DataWebCalendarProfile GetNewWebCalendarProfile(string providerId, string profileName)
 		{
 		    // The new profile is not saved here; the caller must save it.
-		    var webCalendarProfile = Global.ts_evt.DataCache.GetDataNew<ts_DataWebCalendarProfile_C, ts_DataWebCalendarProfile>();
+		    var webCalendarProfile = DataClasses.Global.ts_evt.DataCache.GetDataNew<ts_DataWebCalendarProfile_C, ts_DataWebCalendarProfile>();
 		    // PublicProfileId gets a new random Guid per profile.
 		    webCalendarProfile.PublicProfileId = Guid.NewGuid();
 		    webCalendarProfile.WebCalendarDataProvider = providerId;

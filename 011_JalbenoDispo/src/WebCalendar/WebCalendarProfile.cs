@@ -34,7 +34,7 @@ namespace Jalbeno.Dispo.WebCalendar
 				if (m_bodyContentSettingPlanId == 0 &&
 					!string.IsNullOrEmpty(BodyContentSettingName))
 				{
-					var plan = (ts_DataDispoActivityCastPlan)new ts_DataPlanLayout_C(Global.ts_evt.aktConnection, ts_DataPlanLayout.PlanLayoutType.DispoActivityCastPlan, BodyContentSettingName)
+					var plan = (ts_DataDispoActivityCastPlan)new ts_DataPlanLayout_C(DataClasses.Global.ts_evt.aktConnection, ts_DataPlanLayout.PlanLayoutType.DispoActivityCastPlan, BodyContentSettingName)
 						.FirstOrDefault();
 
 					// When no plan has that name the id stays 0 and the lookup repeats on each
@@ -66,7 +66,7 @@ namespace Jalbeno.Dispo.WebCalendar
 					m_bodyContentSettingPlan == null)
 				{
 					m_bodyContentSettingPlan =
-						(ts_DataDispoActivityCastPlan)new ts_DataPlanLayout_C(Global.ts_evt.aktConnection,
+						(ts_DataDispoActivityCastPlan)new ts_DataPlanLayout_C(DataClasses.Global.ts_evt.aktConnection,
 							BodyContentSettingPlanId)
 								.FirstOrDefault();
 				}

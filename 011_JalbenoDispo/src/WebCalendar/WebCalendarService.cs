@@ -29,24 +29,24 @@ namespace Jalbeno.Dispo.WebCalendar
 
 		public IList<ts_DataWebCalendarProfile> GetPublicProfiles()
 		{
-			return new ts_DataWebCalendarProfile_C(Global.ts_evt.aktConnection, true);
+			return new ts_DataWebCalendarProfile_C(DataClasses.Global.ts_evt.aktConnection, true);
 		}
 
 		public IList<ts_DataWebCalendarProfile> GetPersonalProfiles(ts_DataUser user)
 		{
-			return new ts_DataWebCalendarProfile_C(Global.ts_evt.aktConnection, user);
+			return new ts_DataWebCalendarProfile_C(DataClasses.Global.ts_evt.aktConnection, user);
 		}
 
 		[CanBeNull]
 		public ts_DataWebCalendarProfile GetProfile(Guid profileId)
 		{
-			return new ts_DataWebCalendarProfile_C(Global.ts_evt.aktConnection, profileId).FirstOrDefault();
+			return new ts_DataWebCalendarProfile_C(DataClasses.Global.ts_evt.aktConnection, profileId).FirstOrDefault();
 		}
 
 		[CanBeNull]
 		public ts_DataWebCalendarProfile GetProfile(int profileId)
 		{
-			return new ts_DataWebCalendarProfile_C(Global.ts_evt.aktConnection, profileId).FirstOrDefault();
+			return new ts_DataWebCalendarProfile_C(DataClasses.Global.ts_evt.aktConnection, profileId).FirstOrDefault();
 		}
 
 		public void DeleteProfile(ts_DataWebCalendarProfile profile)
@@ -75,7 +75,7 @@ namespace Jalbeno.Dispo.WebCalendar
 
             // Profiles without an owner are exported as the user named "public"; if none exists
             // user is null.
-            var user = profile.OwningUser ?? new ts_DataUser_C(Global.ts_evt.aktConnection, "public").FirstOrDefault();
+            var user = profile.OwningUser ?? new ts_DataUser_C(DataClasses.Global.ts_evt.aktConnection, "public").FirstOrDefault();
 
 			// Events are enumerated lazily while CalendarTools writes, so database reads happen
 			// inside ExportCalendarData.

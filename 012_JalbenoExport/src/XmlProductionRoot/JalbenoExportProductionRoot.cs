@@ -44,7 +44,7 @@ public class JalbenoExportProductionRoot : ActivityExportBase
 			// The "s" format is sortable ISO 8601 local time without an offset, for example
 			// 2024-03-05T14:07:09.
 			writer.WriteAttributeString("CreatedOn", DateTime.Now.ToString("s"));
-			writer.WriteAttributeString("CreatedBy", Global.ts_evt.Security.User.FullUserName);
+			writer.WriteAttributeString("CreatedBy", DataClasses.Global.ts_evt.Security.User.FullUserName);
 
 			WriteSettings(writer, settings);
 
@@ -59,7 +59,7 @@ public class JalbenoExportProductionRoot : ActivityExportBase
 			// The grouping keys the dictionary by the activity instance. Lookups below pass the
 			// same instances taken from the activities collection, so a performance missing from
 			// the cast result simply gets no Cast children.
-			var castOrProductionTeamsDictionary = CastOrProductionTeamExportModel.GetCast(Global.ts_evt.aktConnection, filteredActivities)
+			var castOrProductionTeamsDictionary = CastOrProductionTeamExportModel.GetCast(DataClasses.Global.ts_evt.aktConnection, filteredActivities)
 				.GroupBy(n => n.Activity).ToDictionary(n => n.Key, n => n.ToList());
 
 			// Productions are derived from the loaded activities, so only productions with at
@@ -300,7 +300,7 @@ public class JalbenoExportProductionRoot : ActivityExportBase
 	{
 		// WithLocked is false, so locked activities are not loaded. The preload flags cover price,
 		// location, cast, title and press data, which the writers below read.
-		ts_DataActivity_C result = new(Global.ts_evt.aktConnection, new(period)
+		ts_DataActivity_C result = new(DataClasses.Global.ts_evt.aktConnection, new(period)
 		{
 			BaseCategories = ts_DataActivityType_C.ts_BaseCategorys.Theater |
 					 ts_DataActivityType_C.ts_BaseCategorys.Concert |

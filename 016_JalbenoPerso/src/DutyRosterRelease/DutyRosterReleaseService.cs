@@ -55,18 +55,18 @@ namespace Jalbeno.Perso.DutyRosterRelease
             var filter = new DutyRosterReleaseWorkflowFilter
             {
                 DataDutyRosterReleaseModel = department.DutyRosterReleaseModel,
-                UserGroups = Global.ts_evt.Security.User.MemberOfGroups
+                UserGroups = DataClasses.Global.ts_evt.Security.User.MemberOfGroups
             };
 
             // Only the target statuses of workflows starting at currentStatus are returned. An
             // empty result means no change is allowed for this user.
-            return new ts_DataDutyRosterReleaseWorkflow_C(Global.ts_evt.aktConnection, filter).Where(wf => (wf.FromStatus == currentStatus)).Select(wf => wf.ToStatus);
+            return new ts_DataDutyRosterReleaseWorkflow_C(DataClasses.Global.ts_evt.aktConnection, filter).Where(wf => (wf.FromStatus == currentStatus)).Select(wf => wf.ToStatus);
         }
 
         [CanBeNull]
         public ts_DataDutyRosterPeriodStatus GetDraftStatus()
         {
-            return Global.ts_evt.DataCache.GetMasterDataList<ts_DataDutyRosterPeriodStatus_C, ts_DataDutyRosterPeriodStatus>().FirstOrDefault(s => s.IsDraftStatus);
+            return DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataDutyRosterPeriodStatus_C, ts_DataDutyRosterPeriodStatus>().FirstOrDefault(s => s.IsDraftStatus);
         }
 
         [NotNull]
@@ -85,12 +85,12 @@ namespace Jalbeno.Perso.DutyRosterRelease
 
             // Dbo users get every workflow of the model, whatever their groups.
             // GetAvailableStatusForCurrentUser always filters by group.
-            if (!Global.ts_evt.Security.User.IsDbo)
+            if (!DataClasses.Global.ts_evt.Security.User.IsDbo)
             {
-                filter.UserGroups = Global.ts_evt.Security.User.MemberOfGroups;
+                filter.UserGroups = DataClasses.Global.ts_evt.Security.User.MemberOfGroups;
             }
 
-            return new ts_DataDutyRosterReleaseWorkflow_C(Global.ts_evt.aktConnection, filter).Where(wf => (wf.FromStatus == currentStatus));
+            return new ts_DataDutyRosterReleaseWorkflow_C(DataClasses.Global.ts_evt.aktConnection, filter).Where(wf => (wf.FromStatus == currentStatus));
         }
 
         public OperationResult SetPeriodStatus(ts_DataDepartment department,
@@ -119,12 +119,12 @@ namespace Jalbeno.Perso.DutyRosterRelease
             var filter = new DutyRosterReleaseWorkflowFilter
             {
                 DataDutyRosterReleaseModel = department.DutyRosterReleaseModel,
-                UserGroups = Global.ts_evt.Security.User.MemberOfGroups,
+                UserGroups = DataClasses.Global.ts_evt.Security.User.MemberOfGroups,
                 ToStatus = targetStatus
             };
 
             StringBuilder errorLog = new StringBuilder();
-            ts_DataDutyRosterReleaseWorkflow_C workflows = new ts_DataDutyRosterReleaseWorkflow_C(Global.ts_evt.aktConnection, filter);
+            ts_DataDutyRosterReleaseWorkflow_C workflows = new ts_DataDutyRosterReleaseWorkflow_C(DataClasses.Global.ts_evt.aktConnection, filter);
             bool anyPeriodReleased = false;
             bool errorOccured = false;
             var sourceRosterType = ts_DataRosterType_C.GetArbeitsplan();
@@ -201,7 +201,7 @@ namespace Jalbeno.Perso.DutyRosterRelease
                     {
                         // Duties are always copied from the roster type returned by GetArbeitsplan
                         // into the workflow's target roster type, for this one week only.
-                        ts_DataDutyRoster_C.Copy(Global.ts_evt.aktConnection, currentPeriod, sourceRosterType,
+                        ts_DataDutyRoster_C.Copy(DataClasses.Global.ts_evt.aktConnection, currentPeriod, sourceRosterType,
                             workflow.CopyDutyRosterTarget, department);
                         m_log.Info((m) => m(Jalbeno.Perso.Properties.Resources.DutyRosterReleaseService_SetPeriodStatus_CopyDutiesSucceeded,
                        currentPeriod, department,
@@ -235,7 +235,7 @@ namespace Jalbeno.Perso.DutyRosterRelease
                         TargetState = targetStatus,
                         Period = currentPeriod,
                         Department = department,
-                        ChangeUser = Global.ts_evt.Security.User,
+                        ChangeUser = DataClasses.Global.ts_evt.Security.User,
                         Comment = comment
                     }, department, errorLog, workflow);
                 }
@@ -534,7 +534,7 @@ namespace Jalbeno.Perso.DutyRosterRelease
             // and week must have at most one stored period.
             Dictionary<Zeitraum, ts_DataDutyRosterPeriodStatus> dutyRosterPeriods =
                 new ts_DataDutyRosterPeriod_C(
-                        Global.ts_evt.aktConnection, new[] {department}, period, false).ToDictionary(p => p.Period,
+                        DataClasses.Global.ts_evt.aktConnection, new[] {department}, period, false).ToDictionary(p => p.Period,
                     p => p.Status);
 
             // Weeks with no stored period get a null status. The lookup only finds a stored status

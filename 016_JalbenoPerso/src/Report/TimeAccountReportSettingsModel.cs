@@ -33,7 +33,7 @@ namespace Jalbeno.Perso.Report {
                     // With no id and nothing assigned, the getter returns null, and it retries the
                     // cache lookup on later reads while the lookup yields nothing.
                     if (TemplateId.HasValue) {
-                        m_template = Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTemplate_C, ts_DataTemplate>(TemplateId.Value);
+                        m_template = DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTemplate_C, ts_DataTemplate>(TemplateId.Value);
                     }
                 }
 

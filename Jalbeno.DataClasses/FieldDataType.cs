@@ -43,5 +43,6 @@ namespace Jalbeno.DataClasses
         Settlement = 35,
         WithLimitation = 36,
         XmlMerger = 37,
+        Document = 38,
     }
 }

@@ -54,6 +54,19 @@ namespace Jalbeno.DataClasses
             return root;
         }
 
+        /// <summary>
+        /// The caption of selected stage nodes: their names separated by ", "; for no selection or the root the caption
+        /// for all stages.
+        /// </summary>
+        public static string GetStageCaption(List<string> names, bool multiple, string allCaption = null)
+        {
+            if (Empty(names) || names.Contains(RootName)) return allCaption ?? Properties.Resources.TreeViewHelper_GetAllStageCaption;
+            var groups = All<ts_DataLocationGroup_C, ts_DataLocationGroup>().ToDictionary(n => "lg:" + n.LocationGroupId, n => n.Name);
+            var locations = All<ts_DataLocation_C, ts_DataLocation>().ToDictionary(n => "l:" + n.LocationId, n => n.Name);
+            var captions = names.Select(n => groups.TryGetValue(n, out var g) ? g : locations.TryGetValue(n, out var l) ? l : n);
+            return multiple ? string.Join(", ", captions) : captions.First();
+        }
+
         public static IList<ts_DataLocation> GetStagesByNames(IEnumerable<string> names, bool includeDeprecated = true, bool includeWithOutDepartments = true)
         {
             if (Empty(names)) return null;

@@ -14,7 +14,7 @@ namespace Jalbeno.DataClasses
     /// The row's values are kept by column name; a change is remembered until Save writes it (stamping LM/UM) or
     /// RejectChanges drops it.
     /// </summary>
-    public abstract class ts_DataBase : IDataClass
+    public abstract class ts_DataBase : ts_DataClass, IDataClass
     {
         private readonly Dictionary<string, object> m_values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private Dictionary<string, object> m_original = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -72,6 +72,12 @@ namespace Jalbeno.DataClasses
 
         private IEnumerable<string> ChangedColumns()
             => m_values.Where(kv => !m_original.TryGetValue(kv.Key, out var o) ? kv.Value != null : !Equals(o, kv.Value)).Select(kv => kv.Key);
+
+        /// <summary>The value of a column as it was loaded (before unsaved changes).</summary>
+        protected T GetOriginal<T>(string column) => ConvertValue<T>(m_original.TryGetValue(column, out var v) ? v : null);
+
+        /// <summary>Whether the column holds an unsaved change.</summary>
+        protected bool IsChanged(string column) => ChangedColumns().Contains(column, StringComparer.OrdinalIgnoreCase);
 
         internal void Load(IDataRecord record, TsDBA connection)
         {

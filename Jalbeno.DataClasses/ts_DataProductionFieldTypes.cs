@@ -35,10 +35,11 @@ namespace Jalbeno.DataClasses
             ActivityPage = 1,
         }
 
-        public enum ProductionFieldTypeDataType
+        /// <summary>The data types of production fields that the production list leaves out (values of DataType).</summary>
+        public static class ProductionFieldTypeDataType
         {
-            Bool = 0,
-            Document = 1,
+            public const FieldDataType Bool = FieldDataType.Bool;
+            public const FieldDataType Document = FieldDataType.Document;
         }
 
         /// <summary>Activity categories the production fields refer to.</summary>
@@ -51,6 +52,7 @@ namespace Jalbeno.DataClasses
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public string Code { get => Get<string>("Code"); set => Set("Code", value); }
         public string SectionName { get => Get<string>("SectionName"); set => Set("SectionName", value); }
+        public string Note { get => Get<string>("Note"); set => Set("Note", value); }
         public FieldDataType DataType { get => Get<FieldDataType>("DataType"); set => Set("DataType", value); }
         public FieldVisibility IsVisibleIn { get => Get<FieldVisibility>("IsVisibleIn"); set => Set("IsVisibleIn", value); }
         public KnownFields? KnownField { get => Get<KnownFields?>("KnownField"); set => Set("KnownField", value); }

@@ -14,5 +14,7 @@ namespace Jalbeno.DataClasses
         Spväd = 8,
         TS_Modul_Aktion = 9,
         UndefinedModule = 99,
+        /// <summary>Master data shown in the web client's master-data pages.</summary>
+        PlzMaster = 10,
     }
 }

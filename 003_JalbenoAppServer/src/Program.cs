@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.Reflection;
 using Absents;
 using Absents.Db;
-using Absents.Endpoints;
+using Jalbeno.Absences.Configure;
 using Giraffe;
 using Hangfire;
 using LazyCache;

@@ -7,7 +7,6 @@ namespace Jalbeno.Core
     using DataClasses.Personal;
     using Extensions;
     using Aspose.Words;
-    using Framework.Collections;
     using Framework.Extensions;
     using Jalbeno.Core.Forms.Plan;
     using Jalbeno.DataClasses.Dispo;

@@ -91,7 +91,7 @@ namespace Jalbeno.Core
         /// Picks the dialog by message type. Any type other than Error or Warning, including types
         /// added later, is shown as information.
         /// </summary>
-        public static void ShowMessage(this IMessageService service, Message message, IWin32Window owner = null)
+        public static void ShowMessage(this IMessageService service, Framework.Message message, IWin32Window owner = null)
 		{
 			switch(message.Type)
 			{

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Jalbeno.Core;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.CashCommand;

@@ -46,7 +46,7 @@ namespace Jalbeno.Export
         /// <param name="totalSoFar"></param>
         /// <param name="total"></param>
         /// <param name="text"></param>
-        protected void ReportProgress(int totalSoFar, int total, string text)
+        protected void ReportProgress(int totalSoFar, int total, string text = null)
         {
             // Progress events are built only when the flag is set, so exports can call this freely
             // without cost when nobody listens.

@@ -83,7 +83,7 @@ namespace Jalbeno.Export
         {
             if (m_notificationSettings.SendEmailEnabled)
             {
-                if (m_notificationSettings.SendEmailCondition == ExportNotifyCondition.Always)
+                if (m_notificationSettings.SendEmailCondition == ExportNotifyCondition.ExportDone)
                 {
                     try
                     {
@@ -103,7 +103,7 @@ namespace Jalbeno.Export
 
             if (m_notificationSettings.WriteToLogEnabled)
             {
-                if (m_notificationSettings.WriteToLogCondition == ExportNotifyCondition.Always)
+                if (m_notificationSettings.WriteToLogCondition == ExportNotifyCondition.ExportDone)
                 {
                     try
                     {
@@ -160,7 +160,7 @@ namespace Jalbeno.Export
         private void SendMail(string subject, string message)
         {
             IMailerService mailer = SmtpMailerService.CreateForSystemNotifications(m_settingsService);
-            mailer.SendMailTo(m_notificationSettings.EmailReceiver, null, null, subject, message, null);
+            mailer.SendMailTo(m_notificationSettings.EmailReceiver, null, null, subject, message, null, false);
         }
 
         private void WriteToEventLog(string message, EventLogEntryType entryType)

@@ -28,6 +28,30 @@ namespace Jalbeno.Export
 //---------------------------------------------------------------------------------------------
         #region IExportManager Members
 
+        public void RegisterActivityExport(IActivityExport export)
+        {
+            m_registeredActivityExports[export.GetVersionedName()] = export;
+        }
+
+        public void UnregisterActivityExport(IActivityExport export)
+        {
+            m_registeredActivityExports.Remove(export.GetVersionedName());
+        }
+
+        /// <summary>
+        /// The registered exports of the same name with a higher version, lowest first.
+        /// </summary>
+        public IEnumerable<IActivityExport> GetPossibleUpgrades(IActivityExport provider)
+        {
+            if (provider == null)
+                return Enumerable.Empty<IActivityExport>();
+            var version = provider.GetFullVersion();
+            return m_registeredActivityExports.Values
+                .Where(e => string.Equals(e.Name, provider.Name, StringComparison.OrdinalIgnoreCase) && e.GetFullVersion() > version)
+                .OrderBy(e => e.GetFullVersion())
+                .ToList();
+        }
+
         public IActivityExport[] GetRegisteredActivityExports()
         {
             return m_registeredActivityExports.Values.ToArray();

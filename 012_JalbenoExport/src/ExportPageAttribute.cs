@@ -11,6 +11,14 @@ namespace Jalbeno.Export
     [MeansImplicitUse]
     public class ExportPageAttribute : Attribute
     {
+        public ExportPageAttribute(string pageTypeName) : this(pageTypeName, 0) { }
+
+        public ExportPageAttribute(string pageTypeName, int orderIndex)
+        {
+            m_pageTypeName = pageTypeName;
+            m_lazyPageType = new Lazy<Type>(() => Type.GetType(pageTypeName, false));
+            OrderIndex = orderIndex;
+        }
 
         /// <summary>
         /// Type of this export page

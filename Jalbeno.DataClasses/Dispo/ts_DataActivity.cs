@@ -31,6 +31,11 @@ namespace Jalbeno.DataClasses.Dispo
 
         public ts_DataProduction Production => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
         public ts_DataActivityType ActivityType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(ActivityTypeId);
+        public ts_DataActivityStatus ActivityStatus
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityStatus_C, ts_DataActivityStatus>(ActivityStatusId);
+            set => ActivityStatusId = value.ActivityStatusId;
+        }
         public ts_DataLocation Stage => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(LocationId);
         /// <summary>The season the activity's date falls in.</summary>
         public ts_DataSeason Season => ts_evt.DataCache.GetMasterDataList<ts_DataSeason_C, ts_DataSeason>().FirstOrDefault(n => n.Period.ContainsDate(Date));
@@ -38,6 +43,9 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>The activity's casts, read on first use.</summary>
         public IList<ts_DataCast> Cast => m_cast ??= IsNew ? new List<ts_DataCast>() : new ts_DataCast_C(Connection ?? ts_evt.aktConnection, new CastFilter(this)).ToList();
+        /// <summary>What the departments noted on the activity (note, colours, shift count), one entry a department.</summary>
+        public IList<Perso.ts_DataActivityDepartmentData> DepartmentDetails => IsNew ? new List<Perso.ts_DataActivityDepartmentData>()
+            : new Perso.ts_DataActivityDepartmentData_C(Connection ?? ts_evt.aktConnection, ActivityId);
 
         /// <summary>
         /// The running number of a numbered activity type: how many activities of the same production and type

@@ -9,6 +9,8 @@ namespace Jalbeno.DataClasses.Dispo
         public string PrintName { get => Get<string>("PrintName"); set => Set("PrintName", value); }
         public short Sort { get => Get<short>("Sort"); set => Set("Sort", value); }
         public int? ForeColor { get => Get<int?>("ForeColor"); set => Set("ForeColor", value); }
+        /// <summary>The kind of status (request, option, fixed, canceled, ...).</summary>
+        public Jalbeno.DataTypes.Enums.ts_AuffStatus Status { get => Get<Jalbeno.DataTypes.Enums.ts_AuffStatus>("StatusType"); set => Set("StatusType", value); }
 
         public override string ToString() => Name;
     }

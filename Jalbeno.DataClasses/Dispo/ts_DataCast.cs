@@ -2,6 +2,7 @@ using System;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -26,6 +27,29 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>Shifts credited for the cast (Creditable); null means the default of the activity.</summary>
         public double? CreditableValue { get => Get<double?>("Creditable"); set => Set("Creditable", value.HasValue ? (float?)value.Value : null); }
         public bool IsCreditableValue => CreditableValue.HasValue;
+        /// <summary>Minutes after the activity's start the cast begins.</summary>
+        public int StartOffsetMinutes => StartOffset;
+        /// <summary>Minutes after the activity's start the cast ends; null when it ends with the activity.</summary>
+        public int? EndOffsetMinutes => EndOffset;
+        /// <summary>The cast's own start and end: the activity's times moved by the offsets.</summary>
+        public DateTime Start => Activity.Start.AddMinutes(StartOffset);
+        /// <summary>The start before an unsaved change of the start offset; null when it is unchanged.</summary>
+        public DateTime? StartOld => IsNew || !IsChanged("StartOffset") ? null : Activity.Start.AddMinutes(GetOriginal<short>("StartOffset"));
+        /// <summary>The end before an unsaved change of the end offset; null when it is unchanged.</summary>
+        public DateTime? EndOld => IsNew || !IsChanged("EndOffset") ? null : GetOriginal<short?>("EndOffset") is short end ? Activity.Start.AddMinutes(end) : Activity.End;
+        public DateTime End => EndOffset.HasValue ? Activity.Start.AddMinutes(EndOffset.Value) : Activity.End;
+        public Zeitraum Period
+        {
+            get
+            {
+                var activity = Activity;
+                return new Zeitraum(activity.Start.AddMinutes(StartOffset), EndOffset.HasValue ? activity.Start.AddMinutes(EndOffset.Value) : activity.End);
+            }
+        }
+        public Zeitraum PeriodWithOffsets => Period;
+        /// <summary>How the cast appears in print; null when the role's setting applies.</summary>
+        public ts_CastPrint? PrintMode { get => Get<ts_CastPrint?>("PrintMode"); set => Set("PrintMode", value.HasValue ? (byte?)value.Value : null); }
+        public ts_CastPrint PrintInternalEffective => PrintMode ?? Role?.PrintMode ?? ts_CastPrint.Keine;
         /// <summary>When the cast was created (LC).</summary>
         public DateTime CreateAt => Created;
         /// <summary>The user the cast is edited for.</summary>

@@ -8,6 +8,7 @@ namespace Jalbeno.DataClasses.Dispo
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public int MainGenreId { get => Get<int>("MainGenreId"); set => Set("MainGenreId", value); }
         public short? Sort { get => Get<short?>("Sort"); set => Set("Sort", value); }
+        public bool IsSpezialEvent { get => Get<bool>("IsSpecialEvent"); set => Set("IsSpecialEvent", value); }
 
         public override string ToString() => Name;
     }

@@ -11,6 +11,8 @@ namespace Jalbeno.DataClasses.Dispo
         public string NameEn { get => Get<string>("NameEn"); set => Set("NameEn", value); }
         public int? LocationGroupId { get => Get<int?>("LocationGroupId"); set => Set("LocationGroupId", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
+        /// <summary>The seats of the location.</summary>
+        public short? Plaeze { get => Get<short?>("Places"); set => Set("Places", value); }
 
         public override string ToString() => Name;
     }

@@ -12,6 +12,9 @@ namespace Jalbeno.DataClasses.Dispo
 
         public int ProductionId => Get<int>("ProductionId");
         public string Title { get => Get<string>("Title"); set => Set("Title", value); }
+        /// <summary>The roles of the production.</summary>
+        public System.Collections.Generic.IList<ts_DataRole> Roles => IsNew ? new System.Collections.Generic.List<ts_DataRole>()
+            : new ts_DataRole_C(Connection ?? ts_evt.aktConnection, new RoleFilter { Production = this });
         public string OriginalTitle { get => Get<string>("OriginalTitle"); set => Set("OriginalTitle", value); }
         public string ProductionCode { get => Get<string>("ProductionCode"); set => Set("ProductionCode", value); }
         public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }

@@ -10,6 +10,9 @@ namespace Jalbeno.DataClasses.Dispo
     public class ts_DataRole : ts_DataBase
     {
         public int RoleId => Get<int>("RoleId");
+        /// <summary>The basic casts (first casts and understudies) of the role.</summary>
+        public IList<ts_DataBasicCast> BasicCast => IsNew ? new List<ts_DataBasicCast>()
+            : new ts_DataBasicCast_C(Connection ?? ts_evt.aktConnection, new BasicCastFilter { Role = this });
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public string ShortName { get => Get<string>("ShortName"); set => Set("ShortName", value); }
         public int ProductionId { get => Get<int>("ProductionId"); set => Set("ProductionId", value); }
@@ -18,6 +21,18 @@ namespace Jalbeno.DataClasses.Dispo
         public int Pos { get => Get<int>("Pos"); set => Set("Pos", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
         public ts_CastPrint PrintMode { get => Get<ts_CastPrint?>("PrintMode") ?? ts_CastPrint.Keine; set => Set("PrintMode", (byte)value); }
+        public bool IsStarRole { get => Get<bool>("IsStarRole"); set => Set("IsStarRole", value); }
+        public bool IsProductionTeam { get => Get<bool>("IsProductionTeam"); set => Set("IsProductionTeam", value); }
+        public short Leporello { get => Get<short>("Leporello"); set => Set("Leporello", value); }
+        public string NameEN { get => Get<string>("NameEn"); set => Set("NameEn", value); }
+        /// <summary>The name printed and published for the role; empty when the role's name is used.</summary>
+        public string PublishedName { get => Get<string>("PublishedName"); set => Set("PublishedName", value); }
+        /// <summary>The name exports write: the published name, else the name.</summary>
+        public string RoleExport => string.IsNullOrEmpty(PublishedName) ? Name : PublishedName;
+        /// <summary>The English name, else the exported name.</summary>
+        public string EffektiveNameEN => string.IsNullOrEmpty(NameEN) ? RoleExport : NameEN;
+        /// <summary>The role's print setting (PrintMode).</summary>
+        public ts_CastPrint Print => PrintMode;
 
         public ts_DataProduction Production => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
         public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);

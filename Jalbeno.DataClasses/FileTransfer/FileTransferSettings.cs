@@ -9,8 +9,8 @@ namespace Jalbeno.DataClasses.FileTransfer
         public string UserName { get; set; }
         public string Password { get; set; }
         public bool ExtendedSettings { get; set; }
-        /// <summary>FTP data connection mode (FluentFTP's FtpDataConnectionType, by name).</summary>
-        public string DataConnectionType { get; set; }
+        /// <summary>FTP data connection mode (stored by name).</summary>
+        public DataConnectionType DataConnectionType { get; set; }
         public ProxyType ProxyType { get; set; }
         public string ProxyServer { get; set; }
         public string ProxyUser { get; set; }

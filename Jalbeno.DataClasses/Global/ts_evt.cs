@@ -1,4 +1,5 @@
 using Jalbeno.DataClasses.Connection;
+using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.DataClasses.Global
 {
@@ -23,7 +24,23 @@ namespace Jalbeno.DataClasses.Global
 
         public static DataCache DataCache { get; } = new DataCache();
 
+        /// <summary>Calendar and stage lookups over the master-data cache.</summary>
+        public static BasicCache BasicCache { get; } = new BasicCache();
+
         public static ts_Security Security { get; set; } = new ts_Security();
+
+        /// <summary>The compatibility mode documents are written in (the communication settings' choice).</summary>
+        public static string DocumentCompatibilityModeId { get; set; } = "Office97To2003CompatibilityMode";
+
+        /// <summary>The folder document templates are stored under (the communication settings' TemplatePath).</summary>
+        public static string TemplatePath { get; set; }
+
+        /// <summary>
+        /// The owner-group module a licensed product covers. Only Dispo names a module of its own; every other
+        /// product (the Jalbeno editions, the API, fees, AAC, payment files) covers none.
+        /// </summary>
+        public static ts_Module ConvertProductToModule(JalbenoProduct product)
+            => product == JalbenoProduct.Dispo ? ts_Module.Dispo : ts_Module.None;
 
         /// <summary>Empties the master-data cache and the names read from the database.</summary>
         public static void ClearCache()

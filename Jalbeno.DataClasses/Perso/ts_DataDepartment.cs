@@ -14,6 +14,9 @@ namespace Jalbeno.DataClasses.Perso
         public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }
         public int? PersonId { get => Get<int?>("PersonId"); set => Set("PersonId", value); }
 
+        /// <summary>The head of the department.</summary>
+        public Personal.ts_DataPerson HeadOfDepartment => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Personal.ts_DataPerson_C, Personal.ts_DataPerson>(PersonId);
+
         public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
 
         public IList<ts_DataWorkArea> WorkAreas => ts_evt.DataCache.GetMasterDataList<ts_DataWorkArea_C, ts_DataWorkArea>().Where(n => n.DepartmentId == DepartmentId).OrderBy(n => n.Sort).ToList();

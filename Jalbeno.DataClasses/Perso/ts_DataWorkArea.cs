@@ -8,6 +8,7 @@ namespace Jalbeno.DataClasses.Perso
     {
         public int WorkAreaId => Get<int>("WorkAreaId");
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Note { get => Get<string>("Note"); set => Set("Note", value); }
         public int DepartmentId { get => Get<int>("DepartmentId"); set => Set("DepartmentId", value); }
         public int Sort { get => Get<int>("Sort"); set => Set("Sort", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }

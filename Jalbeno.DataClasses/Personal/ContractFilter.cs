@@ -14,6 +14,16 @@ namespace Jalbeno.DataClasses.Personal
         public DateTime? Start { get; set; }
         public DateTime? End { get; set; }
         public bool ShowCanceled { get; set; } = true;
+        /// <summary>The span the contracts overlap (Start to End; an open side is unbounded).</summary>
+        public Jalbeno.Framework.Tools.Zeitraum Period
+        {
+            get => new Jalbeno.Framework.Tools.Zeitraum(Start, End);
+            set
+            {
+                Start = value.Start == DateTime.MinValue ? null : value.Start;
+                End = value.End == DateTime.MaxValue ? null : value.End;
+            }
+        }
 
         protected internal override void Apply(ts_Query q)
         {

@@ -23,6 +23,8 @@ namespace Jalbeno.DataClasses.Personal
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public KomTyp Medium { get => Get<KomTyp>("Medium"); set => Set("Medium", value); }
         public int Sort { get => Get<int>("Sort"); set => Set("Sort", value); }
+        /// <summary>A business entry (CommunicationTypes.IsCommercial), otherwise a private one.</summary>
+        public bool IsCommercial { get => Get<bool>("IsCommercial"); set => Set("IsCommercial", value); }
 
         public override string ToString() => Name;
     }

@@ -35,6 +35,14 @@ namespace Jalbeno.DataClasses.Personal
         public IList<ts_DataPersonQualification> Qualifications => IsNew ? new List<ts_DataPersonQualification>() : new ts_DataPersonQualification_C(Connection ?? ts_evt.aktConnection, this).ToList();
 
         /// <summary>"N": "First Last"; "L": "Last, First"; otherwise the full name.</summary>
+        private List<ts_DataPersonAddress> m_addresses;
+        /// <summary>The person's addresses, in their order.</summary>
+        public IList<ts_DataPersonAddress> Adressen => m_addresses ??= IsNew ? new List<ts_DataPersonAddress>() : new ts_DataPersonAddress_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        private List<ts_DataBodyMeasurement> m_bodyMeasurements;
+        /// <summary>The person's body measurements, oldest first.</summary>
+        public IList<ts_DataBodyMeasurement> BodyMeasurements => m_bodyMeasurements ??= IsNew ? new List<ts_DataBodyMeasurement>() : new ts_DataBodyMeasurement_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
         public string ToString(string format) => format switch
         {
             "L" => string.Join(", ", new[] { LastName, FirstName }.Where(n => !string.IsNullOrEmpty(n))),
@@ -42,5 +50,14 @@ namespace Jalbeno.DataClasses.Personal
         };
 
         public override string ToString() => FullName;
+
+        /// <summary>
+        /// The value of the person's first contact entry (by sort order) of that medium: a business one (commercial true),
+        /// a private one (false) or any (null); empty when there is none.
+        /// </summary>
+        public string GetContactData(ts_DataCommunicationType.KomTyp medium, bool? commercial)
+            => ComEntries.Where(e => !string.IsNullOrEmpty(e.DataValue) && e.CommunicationEntryType?.Medium == medium
+                                     && (commercial == null || e.CommunicationEntryType.IsCommercial == commercial.Value))
+                .OrderBy(e => e.Sort).Select(e => e.DataValue).FirstOrDefault() ?? string.Empty;
     }
 }

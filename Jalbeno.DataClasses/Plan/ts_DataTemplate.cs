@@ -17,6 +17,17 @@ namespace Jalbeno.DataClasses.Plan
         public string TemplateParameterData { get => Get<string>("TemplateParameterData"); set => Set("TemplateParameterData", value); }
         public int? AttachmentId { get => Get<int?>("AttachmentId"); set => Set("AttachmentId", value); }
 
+        /// <summary>The template's file: below the template folder, in its relative path.</summary>
+        public string FileNameAndPath => System.IO.Path.Combine(Global.ts_evt.TemplatePath ?? string.Empty, RelativePath ?? string.Empty, Filename ?? string.Empty);
+
+        /// <summary>Whether the template names a file that exists; otherwise the message says why not.</summary>
+        public bool IsFileValid(out string message)
+        {
+            message = string.IsNullOrEmpty(Filename) ? $"The template {Name} names no file."
+                : !System.IO.File.Exists(FileNameAndPath) ? $"The file {FileNameAndPath} of the template {Name} does not exist." : null;
+            return message == null;
+        }
+
         public override string ToString() => Name;
     }
 }

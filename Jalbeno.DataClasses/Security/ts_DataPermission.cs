@@ -20,9 +20,16 @@ namespace Jalbeno.DataClasses.Security
         public int UserId { get => Get<int>("UserId"); set => Set("UserId", value); }
         public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }
         public ts_PermissionArea PermissionArea { get => Get<ts_PermissionArea>("PermissionArea"); set => Set("PermissionArea", value); }
-        public bool HasWritePermission { get => Get<bool>("HasWritePermission"); set => Set("HasWritePermission", value); }
+        /// <summary>Read or write (Permissions.HasWritePermission); callers compare it as a <see cref="GroupRight"/>.</summary>
+        public GroupRight HasWritePermission { get => Get<bool>("HasWritePermission") ? GroupRight.Write : GroupRight.ReadOnly; set => Set("HasWritePermission", value >= GroupRight.Write); }
         public int OptionsFlag { get => Get<int>("OptionsFlag"); set => Set("OptionsFlag", value); }
 
         public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+
+        /// <summary>A right held by a group, which its members inherit.</summary>
+        public bool IsInherited => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataUser_C, ts_DataUser>(UserId)?.IsGroup == true;
+
+        /// <summary>Further options of the right; Permissions has no column for them, so they are not stored.</summary>
+        public string Options { get; set; }
     }
 }

@@ -6,6 +6,9 @@ namespace Jalbeno.DataClasses.Security
 {
     public class ts_DataUserLicense_C : ts_DataBase_C<ts_DataUserLicense>
     {
+        /// <summary>All licence assignments.</summary>
+        public ts_DataUserLicense_C(TsDBA connection) : base(connection) { }
+
         /// <summary>The licences assigned to that user or group id itself.</summary>
         public ts_DataUserLicense_C(TsDBA connection, int userId)
             : base(connection, new LicenseFilter { UserIds = new[] { userId } }, null) { }

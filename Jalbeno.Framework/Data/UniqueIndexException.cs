@@ -16,5 +16,14 @@ namespace Jalbeno.Framework.Data
             : base(message, innerException)
         {
         }
+
+        public UniqueIndexException(string message, string indexName, Exception innerException = null)
+            : base(message, innerException)
+        {
+            IndexName = indexName;
+        }
+
+        /// <summary>The name of the violated index, null if unknown.</summary>
+        public string IndexName { get; }
     }
 }

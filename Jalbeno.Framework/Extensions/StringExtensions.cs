@@ -9,8 +9,8 @@ namespace Jalbeno.Framework.Extensions
     /// </summary>
     public static class StringExtensions
     {
-        /// <summary>Both texts separated by <paramref name="separator"/>; an empty text is left out.</summary>
-        public static string Add(this string text, string value, string separator)
+        /// <summary>Both texts separated by <paramref name="separator"/> (none if not given); an empty text is left out.</summary>
+        public static string Add(this string text, string value, string separator = null)
         {
             if (string.IsNullOrEmpty(value))
                 return text ?? string.Empty;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Mail;
 using System.Net.Mime;
 
@@ -22,5 +24,10 @@ namespace Jalbeno.Framework.Mail
             attachment.ContentDisposition.FileName = attachment.Name;
             return attachment;
         }
+
+        /// <summary>One attachment per file, shown by its file name; no files give an empty list.</summary>
+        public static List<AttachmentInfo> GetAttachmentInfo(this IEnumerable<string> files) =>
+            (files ?? Enumerable.Empty<string>()).Where(f => !string.IsNullOrEmpty(f))
+                .Select(f => new AttachmentInfo { FullFileName = f, DisplayName = Path.GetFileName(f) }).ToList();
     }
 }

@@ -15,6 +15,10 @@ namespace Jalbeno.Framework.Tools
 
         public static Dictionary<T, string> EnumToDictionary<T>() where T : struct, Enum => EnumToList<T>().ToDictionary(p => p.Key, p => p.Value);
 
+        /// <summary>The attributes of type T on the type, inherited ones included.</summary>
+        public static IEnumerable<T> GetAttributes<T>(this Type type) where T : Attribute
+            => type.GetCustomAttributes(typeof(T), true).Cast<T>();
+
         public static IEnumerable<KeyValuePair<Enum, string>> GetLocalizedEnumValues(params Enum[] values) => GetLocalizedEnumValues(CultureInfo.CurrentUICulture, values);
 
         /// <summary>The values with their display texts in the given culture.</summary>
@@ -98,7 +102,7 @@ namespace Jalbeno.Framework.Tools
         /// by groupSeparator. E.g. "3., 5. März; 1. April".
         /// </summary>
         public static string DateListToString(this IEnumerable<DateTime> dates, string daySeparator, string groupSeparator, IFormatProvider provider,
-            string dayFormat, string monthFormat, string groupFormat)
+            string dayFormat, string monthFormat, string groupFormat = null)
         {
             provider ??= CultureInfo.CurrentCulture;
             var list = dates.Select(d => d.Date).Distinct().OrderBy(d => d).ToList();

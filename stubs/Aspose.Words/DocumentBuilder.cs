@@ -130,6 +130,12 @@ namespace Aspose.Words
             return node;
         }
 
+        /// <summary>Marks the start of a named bookmark at the cursor.</summary>
+        public BookmarkStart StartBookmark(string bookmarkName) => (BookmarkStart)InsertNode(new BookmarkStart(Document, bookmarkName));
+
+        /// <summary>Marks the end of the named bookmark at the cursor.</summary>
+        public BookmarkEnd EndBookmark(string bookmarkName) => (BookmarkEnd)InsertNode(new BookmarkEnd(Document, bookmarkName));
+
         public Table StartTable()
         {
             var table = new Table(Document);

@@ -418,7 +418,7 @@ public static partial class AbsentApprovalWorkflowInstance
         public override Node Invoke(GraphNode<AbsentApprovalConfigNodeDetails> x)
         {
             // Every converted node starts as Pending, with the Skippable field set to Skip.
-            return new Node(x.nodeId, x.order, x.name, x.description, WorkflowNodeStatus.Pending, Skippable<bool>.Skip);
+            return new Node(x.Id, x.Label, x.Description, x.Position, WorkflowNodeStatus.Pending, Skippable<bool>.Skip);
         }
 
         internal static readonly GraphNodeToNodeConverter Instance = new GraphNodeToNodeConverter();
@@ -570,8 +570,8 @@ public static partial class AbsentApprovalWorkflowInstance
         {
             var node = tupledArg.Item1;
 
-            var predecessorsCovering = IGraph.getPredecessors<Node>(graph, node.nodeId);
-            var successorsCovering = IGraph.successors<Node>(graph, node.nodeId);
+            var predecessorsCovering = IGraph.getPredecessors<Node>(graph, node.Id);
+            var successorsCovering = IGraph.successors<Node>(graph, node.Id);
 
             return CollectEdges<Node, Node>(predecessorsCovering, successorsCovering);
         }

@@ -241,6 +241,15 @@ namespace Absents
 			{
 			}
 
+			/// <summary>Every stored event of every leave request, in the order they were written; for those who may visit the workflow settings.</summary>
+			public override async Task<FSharpResult<IEnumerable<EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>>, string>> Invoke(HttpContext ctx, Unit _)
+			{
+				var allowed = ConfigApi.requireCanVisitSettingsPage(await f.k.ConfigApi.getPermissions(ctx));
+				if (allowed.IsError) return FSharpResult<IEnumerable<EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>>, string>.NewError(allowed.ErrorValue.GetMessage());
+				var db = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetRequiredService<Absents.Db.AbsentApprovalWorkflowDb>(ctx.RequestServices);
+				return FSharpResult<IEnumerable<EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>>, string>.NewOk(await Jalbeno.Absences.EventStore.store.GetAllEvents(db));
+			}
+
 			internal static readonly GetEventsHandler Instance = new GetEventsHandler();
 		}
 
@@ -278,7 +287,7 @@ namespace Absents
 			/// </summary>
 			public override uint Invoke(StorableEvent<int, AbsenceRequestEvent, AbsenceRequestEventHeader> x)
 			{
-				return x.Version;
+				return (uint)x.Version;
 			}
 
 			internal static readonly QueryEventLog.VersionSelector Instance = new QueryEventLog.VersionSelector();
@@ -290,6 +299,18 @@ namespace Absents
             [DebuggerNonUserCode]
             internal GetStreamHandler()
 			{
+			}
+
+			/// <summary>The state of one leave request, replayed from its events; for those who may visit the workflow settings.</summary>
+			public override async Task<FSharpResult<AbsenceRequestApproval, string>> Invoke(HttpContext ctx, GetStream request)
+			{
+				var allowed = ConfigApi.requireCanVisitSettingsPage(await f.k.ConfigApi.getPermissions(ctx));
+				if (allowed.IsError) return FSharpResult<AbsenceRequestApproval, string>.NewError(allowed.ErrorValue.GetMessage());
+				var db = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetRequiredService<Absents.Db.AbsentApprovalWorkflowDb>(ctx.RequestServices);
+				var stream = await Jalbeno.Absences.EventStore.store.LoadStream(db, request.StreamId);
+				return stream.Events.Count == 0
+					? FSharpResult<AbsenceRequestApproval, string>.NewError($"Stream {request.StreamId} not found")
+					: FSharpResult<AbsenceRequestApproval, string>.NewOk(Microsoft.FSharp.Collections.SeqModule.Fold(ApplyApprovalFold.Instance, Projections.DefaultApproval, stream.Events));
 			}
 
 			internal static readonly GetStreamHandler Instance = new GetStreamHandler();

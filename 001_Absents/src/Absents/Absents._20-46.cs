@@ -11,7 +11,7 @@ using global::Microsoft.FSharp.Collections;
     /// the error.
     /// </summary>
     public static FSharpResult<Unit, string> validateAtLeastOneApprovalNode(AbsentApprovalGraph wf) {
-      FSharpList<global::Absents.AbsentApprovalNode> arg10 = ListModule.Choose<global::Absents.AbsentApprovalNode, global::Absents.AbsentApprovalNode>(ApprovalNodeFilter.Instance, wf.Nodes);
+      FSharpList<global::Absents.AbsentApprovalNode> arg10 = ListModule.Choose<global::Absents.AbsentApprovalNode, global::Absents.AbsentApprovalNode>(ApprovalNodeFilter.Instance, wf.nodes);
       if (SeqModule.IsEmpty<global::Absents.AbsentApprovalNode>(arg10)) {
         // The error is a key string, not a display text, so callers can map it to a message.
         return Microsoft.FSharp.Core.FSharpResult<Unit, string>.NewError("ConfigurationInvalid_NoApprovalNodes");
@@ -29,7 +29,7 @@ using global::Microsoft.FSharp.Collections;
       public override FSharpOption<global::Absents.AbsentApprovalNode> Invoke(global::Absents.AbsentApprovalNode x) {
         // Tag 0 is the first case of the NodeType union; nodes of any other case are dropped by
         // Choose.
-        if (x.NodeType.Tag == 0) {
+        if (x.details.IsApproval) {
           return new FSharpOption<global::Absents.AbsentApprovalNode>(x);
         } else {
           // In F# option terms null is None, so Choose skips this node.

@@ -47,6 +47,12 @@ public sealed class ApprovalDecision : IStructuralEquatable, IComparable<Approva
     [DebuggerNonUserCode]
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public int Tag => this._tag;
+    // F# reflection (and so the JSON of the unions) reads the cases of a union from its Tags constants.
+    public static class Tags
+    {
+        public const int Approve = 0;
+        public const int Reject = 1;
+    }
     [DebuggerNonUserCode]
     [SpecialName]
     internal object __DebugDisplay() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ApprovalDecision, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);

@@ -1,8 +1,10 @@
+using System;
+using System.Threading.Tasks;
 using Giraffe;
 using Microsoft.AspNetCore.Http;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using TsGen;
 using HttpFunc = Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>;
 using HttpHandler = Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>;
@@ -11,9 +13,9 @@ namespace Absents;
 
 public static class Endpoints
 {
-    public static FSharpList<Tuple<ApiEndpoint, HttpHandler>> authenticatedEndpoints { get => AbsenceApprovalHelpers.AbsentsApp.Endpoints.ApiRoutes; }
-    public static FSharpList<Tuple<ApiEndpoint, HttpHandler>> allEndpoints { get => AbsenceApprovalHelpers.AbsentsApp.Endpoints.AuthenticatedRoutes; }
-    public static FSharpList<HttpHandler> giraffeEndpoints { get => AbsenceApprovalHelpers.AbsentsApp.Endpoints.RouteHandlers; }
+    public static FSharpList<Tuple<ApiEndpoint, HttpHandler>> authenticatedEndpoints { get => f.k.Endpoints.ApiRoutes; }
+    public static FSharpList<Tuple<ApiEndpoint, HttpHandler>> allEndpoints { get => f.k.Endpoints.AuthenticatedRoutes; }
+    public static FSharpList<HttpHandler> giraffeEndpoints { get => f.k.Endpoints.RouteHandlers; }
 
     /// <summary>
     /// requiresAuthentication reads ctx.User, so this must be added to the pipeline after the

@@ -77,7 +77,7 @@ namespace Absents
                     ? x.details is AbsentApprovalNodeDetails.Approval approval
                         ? new AbsentApprovalNode(x.id,
                             AbsentApprovalNodeDetails.NewApproval(updater.Invoke(approval.Item)), x.createdAt,
-                            x.predecessorIds)
+                            x.ConfigNodeId)
                         : x
                     : x), nodes);
 
@@ -146,13 +146,13 @@ namespace Absents
                                                             FSharpOption<DateTimeOffset>.Some(evt.Timestamp),
                                                             reviewResultToApprovalResult(reviewResult.result),
                                                             reviewResult.comment)
-                                                        : x), step.Item.approves),
-                                                step.Item.ignores,
+                                                        : x), step.Item.approvals),
+                                                step.Item.noteForApprovers,
                                                 step.Item.reviewers,
-                                                step.Item.approvals,
-                                                step.Item.approvalAll,
+                                                step.Item.canImmediatelyChangeDecision,
+                                                step.Item.rejectionIsFinal,
                                                 reviewResultToApprovalResult(reviewResult.result))),
-                                        evt.Timestamp, node.predecessorIds)
+                                        evt.Timestamp, node.ConfigNodeId)
                                     : node)),
                         state.edges, state.processParameters, state.workflowState);
                 }
@@ -172,12 +172,12 @@ namespace Absents
                 case AbsenceRequestEvent.FinallyReviewed result:
                     return new AbsenceRequestApproval(state.userId, state.absentTypeId, state.description,
                         state.createdByUserId, state.createdForPersonId, state.createdAt, state.period,
-                        WorkflowResult.FromApprovalResult(result.Item.result), state.nodes, state.edges,
+                        WorkflowResult.FromApprovalResult(reviewResultToApprovalResult(result.Item.result)), state.nodes, state.edges,
                         state.processParameters, state.workflowState);
                 case AbsenceRequestEvent.FinalDecisionChanged changed:
                     return new AbsenceRequestApproval(state.userId, state.absentTypeId, state.description,
                         state.createdByUserId, state.createdForPersonId, state.createdAt, state.period,
-                        WorkflowResult.FromApprovalResult(changed.Item.result), state.nodes, state.edges,
+                        WorkflowResult.FromApprovalResult(reviewResultToApprovalResult(changed.Item.result)), state.nodes, state.edges,
                         state.processParameters, state.workflowState);
                 case AbsenceRequestEvent.PersonUserResolved personUserResolved:
                     UserId resolvedUser = personUserResolved.Item2;
@@ -191,12 +191,12 @@ namespace Absents
                                 FSharpOption<Tuple<PersonId, ApprovalAddedReason>> found
                                 ? new AbsentApprovalNode(node.id,
                                     AbsentApprovalNodeDetails.NewApproval(
-                                        new ApprovalStep(Operators.op_Append(approval.Item.approves,
+                                        new ApprovalStep(Operators.op_Append(approval.Item.approvals,
                                                 ListModule.Singleton(new Approval(resolvedUser, found.Value.Item2, null, ApprovalResult.Pending, null))),
-                                            approval.Item.ignores,
+                                            approval.Item.noteForApprovers,
                                             ListModule.Filter(FuncConvert.FromFunc((Tuple<PersonId, ApprovalAddedReason> x) => !x.Item1.Equals(personId)), approval.Item.reviewers),
-                                            approval.Item.approvals, approval.Item.approvalAll, approval.Item.result)),
-                                    node.createdAt, node.predecessorIds)
+                                            approval.Item.canImmediatelyChangeDecision, approval.Item.rejectionIsFinal, approval.Item.result)),
+                                    node.createdAt, node.ConfigNodeId)
                                 : node
                             : node);
                     return new AbsenceRequestApproval(state.userId, state.absentTypeId, state.description,
@@ -213,11 +213,11 @@ namespace Absents
                         state.createdByUserId, state.createdForPersonId, state.createdAt, state.period, state.result,
                         updateApprovalNode(state.nodes, nodeId,
                             FuncConvert.FromFunc((ApprovalStep approvalStep) => new ApprovalStep(
-                                Operators.op_Append(approvalStep.approves, ListModule.Singleton(approval)),
-                                approvalStep.ignores,
+                                Operators.op_Append(approvalStep.approvals, ListModule.Singleton(approval)),
+                                approvalStep.noteForApprovers,
                                 approvalStep.reviewers,
-                                approvalStep.approvals,
-                                approvalStep.approvalAll,
+                                approvalStep.canImmediatelyChangeDecision,
+                                approvalStep.rejectionIsFinal,
                                 approvalStep.result))),
                         state.edges,
                         state.processParameters,
@@ -233,11 +233,11 @@ namespace Absents
                         state.createdByUserId, state.createdForPersonId, state.createdAt, state.period, state.result,
                         updateApprovalNode(state.nodes, nodeId,
                             FuncConvert.FromFunc((ApprovalStep approvalStep) => new ApprovalStep(
-                                ListModule.Filter(FuncConvert.FromFunc((Approval x) => !x.UserIdValue.Equals(userId)), approvalStep.approves),
-                                approvalStep.ignores,
+                                ListModule.Filter(FuncConvert.FromFunc((Approval x) => !x.UserIdValue.Equals(userId)), approvalStep.approvals),
+                                approvalStep.noteForApprovers,
                                 approvalStep.reviewers,
-                                approvalStep.approvals,
-                                approvalStep.approvalAll,
+                                approvalStep.canImmediatelyChangeDecision,
+                                approvalStep.rejectionIsFinal,
                                 approvalStep.result))),
                         state.edges,
                         state.processParameters,

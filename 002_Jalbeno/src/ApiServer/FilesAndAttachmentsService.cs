@@ -251,6 +251,8 @@ public class FilesAndAttachmentsService
         return updatedFile;
     }
     
+    public async Task DeleteAttachment(Attachment attachment) => await DeleteAttachment(attachment.AttachmentId);
+
     public async Task DeleteAttachment(int attachmentId)
     {
         // The file is read into memory before the row is removed, so it can be recreated if the

@@ -1,4 +1,5 @@
 using Microsoft.IdentityModel.Tokens;
+using Jalbeno.Framework.Extensions;
 using Jalbeno.DataTypes.Exceptions;
 
 namespace Jalbeno.ApiServer;

@@ -1,5 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data.DashboardModels;
+using Jalbeno.Data.Extensions;
 using System.Threading.Channels;
 
 namespace Jalbeno.Data;
@@ -39,12 +40,12 @@ public class DashboardDbContext : DbContext {
             // The Type column selects the concrete tile class. Adding a tile type needs a new
             // HasValue entry here, or rows of that type cannot be materialized.
             entity.HasDiscriminator(tile => tile.Type)
-                .HasValue<MyDayTile>(eTileType.MyDay)
-                .HasValue<ActivitiesTile>(eTileType.Activity)
-                .HasValue<MyAbsencesTile>(eTileType.MyAbsence)
-                .HasValue<CalendarTile>(eTileType.Calendar)
-                .HasValue<TextTile>(eTileType.Text)
-                .HasValue<AbsenceApprovalTile>(eTileType.AbsenceApproval);
+                .HasValue<MyDayTile>(DashboardModels.eTileType.MyDay)
+                .HasValue<ActivitiesTile>(DashboardModels.eTileType.Activity)
+                .HasValue<MyAbsencesTile>(DashboardModels.eTileType.MyAbsence)
+                .HasValue<CalendarTile>(DashboardModels.eTileType.Calendar)
+                .HasValue<TextTile>(DashboardModels.eTileType.Text)
+                .HasValue<AbsenceApprovalTile>(DashboardModels.eTileType.AbsenceApproval);
             // smalldatetime stores to the minute, so the seconds of stamped times are lost.
             entity.Property(e => e.Lc).HasColumnType("smalldatetime").HasColumnName("LC");
             entity.Property(e => e.Lm).HasColumnType("smalldatetime").HasColumnName("LM");
@@ -57,5 +58,7 @@ public class DashboardDbContext : DbContext {
             entity.Property(e => e.Uc).HasColumnName("UC");
             entity.Property(e => e.Um).HasColumnName("UM");
         });
+        // PostgreSQL stands in for SQL Server (PLAN.md, Decision 5): dates as JalbenoContext maps them.
+        modelBuilder.MapSqlServerTypes();
     }
 }

@@ -71,7 +71,7 @@ public class UserController : ControllerBase
 
         // Only web accounts can be removed here; group users and other user types are rejected
         // even for admins.
-        if (user.UserType != UserType.Web)
+        if (user.UserType != UserType.WebUser)
         {
             throw new ForbiddenException("Can't delete User: UserType is not WebUser");
         }
@@ -172,7 +172,7 @@ public class UserController : ControllerBase
             // When several email communication types exist, the one with the lowest Sort value is
             // used.
             var communicationType = await _ctx.CommunicationTypes.OrderBy(v => v.Sort)
-                                              .FirstAsync(v => v.Medium == CommunicationMedium.Email);
+                                              .FirstAsync(v => v.Medium == KomTyp.kMail);
             person.PersonContactData.Add(new PersonContactData
             {
                 CommunicationType = communicationType,
@@ -189,7 +189,7 @@ public class UserController : ControllerBase
             UserName = createUser.Name,
             Person = person,
             PrimaryOwnerGroupId = createUser.PrimaryOwnerGroupId,
-            UserType = UserType.Web,
+            UserType = UserType.WebUser,
             InactiveDate = createUser.InactiveDate,
         };
 
@@ -285,7 +285,7 @@ public class UserController : ControllerBase
 
         // The mapping runs in the final Select, so EF Core applies it to the loaded rows. Person
         // is included so first and last name are filled.
-        return await _ctx.Users.Where(u => u.UserType == UserType.Web)
+        return await _ctx.Users.Where(u => u.UserType == UserType.WebUser)
                          .Include(u => u.Person)
                          .OrderBy(v => v.UserName)
                          .Select(u => MapUserToWebUserDto(u))
@@ -346,7 +346,7 @@ public class UserController : ControllerBase
 
 
         return await _ctx.Users
-                         .Where(u => u.UserType == UserType.UserGroupUser)
+                         .Where(u => u.UserType == UserType.UserGroup)
                          .Where(u => isAdmin || u.UserManagedGroupUserGroups.Any(v => v.UserId == currentUser.UserId))
                          .Where(u => !userId.HasValue || !u.UserGroupMemberUserGroups.Any(v => v.UserId == userId))
                          .Select(g => new SimpleGroup

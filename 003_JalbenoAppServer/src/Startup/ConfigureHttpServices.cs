@@ -3,7 +3,9 @@ using System.Text.Json.Serialization;
 using Giraffe;
 using Microsoft.AspNetCore.Authentication.Cookies;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using Microsoft.AspNetCore.Mvc.Authorization;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Options;
 using Microsoft.OpenApi;
 using Jalbeno.ApiServer.Authentication;
@@ -43,6 +45,7 @@ public static class ConfigureHttpServices
         services.AddAuthorization();
 
         services.AddEndpointsApiExplorer();
+        services.TryAddEnumerable(ServiceDescriptor.Transient<IApiDescriptionProvider, FormFileApiDescriptionProvider>());
         services.AddSwaggerGen(options =>
         {
             options.SwaggerDoc("v2", new OpenApiInfo { Title = "Jalbeno API", Version = "v2" });

@@ -1,24 +1,8 @@
 using LazyCache;
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.ApiServer;
-using Jalbeno.ApiServer.Activities;
-using Jalbeno.ApiServer.Authentication.ApiKey;
 using Jalbeno.ApiServer.Chat;
-using Jalbeno.ApiServer.Contracts;
-using Jalbeno.ApiServer.Dispo;
-using Jalbeno.ApiServer.Persons;
-using Jalbeno.ApiServer.Persons.ContactData;
-using Jalbeno.ApiServer.Persons.PersonAddresses;
-using Jalbeno.ApiServer.Persons.PersonContactData;
-using Jalbeno.ApiServer.Persons.PersonRelations;
-using Jalbeno.ApiServer.Productions;
-using Jalbeno.ApiServer.Roles;
-using Jalbeno.ApiServer.Roles.RoleJobSteps;
-using Jalbeno.ApiServer.SchoolHolidays;
-using Jalbeno.ApiServer.Updates.Client;
 using Jalbeno.ApiServer.UserAuthenticationFactors;
-using Jalbeno.ApiServer.Users;
-using Jalbeno.AppServer.Calendar;
 using Jalbeno.Core;
 using Jalbeno.Core.AppServer;
 using Jalbeno.Core.Commands;
@@ -29,7 +13,6 @@ using Jalbeno.Framework.Composite.Ioc;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Security;
 using Jalbeno.Services;
-using Jalbeno.Services.BackgroundJobDefinitions;
 
 namespace Jalbeno.AppServer.Startup;
 
@@ -52,8 +35,8 @@ public static class ConfigureJalbenoServices
 
         // The licence manager can only be made from a verified licence; without one the callers get
         // none (null) and answer as unlicensed.
-        services.AddScoped<ISecurityService, SecurityService>();
-        services.AddScoped<ILicenseManager>(provider => CreateLicenseManager(provider.GetRequiredService<ISecurityService>(),
+        // (007's SecurityService, which only SetLicense asks, does not build yet: none is passed.)
+        services.AddScoped<ILicenseManager>(provider => CreateLicenseManager(provider.GetService<ISecurityService>(),
             provider.GetRequiredService<ILogger<LicenseData>>()));
 
         // The legacy services reach the program's services through these; their message boxes are
@@ -67,33 +50,13 @@ public static class ConfigureJalbenoServices
             options.UseNpgsql(provider.GetRequiredService<IConfiguration>().GetConnectionString("Default")));
 
         services.AddScoped<WebAuthenticationManager>();
-        services.AddScoped<ApiKeyValidator>();
-        services.AddScoped<ApiKeyAuthorizationFilter>();
-        services.AddScoped<ClientUpdateApiKeyAuthorizationFilter>();
 
-        services.AddScoped<ActivityService>();
-        services.AddScoped<AutomaticBackgroundJobService>();
-        services.AddScoped<CalendarService>();
-        services.AddScoped<CastService>();
         services.AddScoped<ChatMemberService>();
         services.AddScoped<ChatPostService>();
-        services.AddScoped<ClientUpdateService>();
-        services.AddScoped<ContactDataService>();
-        services.AddScoped<ContractApplicationService>();
-        services.AddScoped<PersonAddressService>();
-        services.AddScoped<PersonContactDataService>();
-        services.AddScoped<PersonRelationService>();
-        services.AddScoped<PersonService>();
-        services.AddScoped<ProductionService>();
-        services.AddScoped<RoleJobStepService>();
-        services.AddScoped<RoleService>();
-        services.AddScoped<SchoolHolidayService>();
         services.AddScoped<UserAuthenticatiionFactorService>();
-        services.AddScoped<UserService>();
-        services.AddSingleton<PushNotificationService.PushNotificationService>();
     }
 
-    private static ILicenseManager? CreateLicenseManager(ISecurityService securityService, ILogger logger)
+    private static ILicenseManager? CreateLicenseManager(ISecurityService? securityService, ILogger logger)
     {
         try
         {

@@ -2,10 +2,11 @@ using Microsoft.FSharp.Core;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Hosting;
 using Serilog;
+using Log = Serilog.Log;
 using System.Linq;
 using TinyTypeGen;
-using Absents.GeneralQueries;
-using Absents.Queries;
+using static Absents.GeneralQueries;
+using static Absents.Queries;
 using Jalbeno.Data.Models;
 
 namespace Jalbeno.AppServer.Startup

@@ -4,6 +4,7 @@ using Jalbeno.DataClasses;
 using Microsoft.IdentityModel.Tokens;
 using Microsoft.Extensions.Configuration;
 using DbUtils;
+using Jalbeno.Data;
 
 namespace Jalbeno.AppServer.TextTileContent;
 [Route("api/[controller]")]

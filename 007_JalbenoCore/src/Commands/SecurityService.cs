@@ -1,4 +1,3 @@
-global using Jalbeno.Core.Winform.API;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Security;
 using System;
@@ -54,7 +53,7 @@ namespace Jalbeno.Core.Commands
 			return DataClasses.Global.ts_evt.Security.IsMemberInDatabaseRole(roleName);
 		}
 
-		public bool IsModuleAdmin(ts_Module? module)
+		public bool IsModuleAdmin(DataClasses.ts_Module? module)
 		{
 			return DataClasses.Global.ts_evt.Security.IsModuleAdmin(module);
 		}

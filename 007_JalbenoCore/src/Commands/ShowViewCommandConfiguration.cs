@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Core.Winform.API;
 
 namespace Jalbeno.Core.Commands
 {

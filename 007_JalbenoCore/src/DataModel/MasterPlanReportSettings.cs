@@ -1,7 +1,6 @@
 using System;
 using Jalbeno.Framework.Annotations;
 using System.Collections.Generic;
-using Jalbeno.Core.Dependency;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;

@@ -1,5 +1,4 @@
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Serializable;
 using Jalbeno.DataTypes.Enums;
 using Jalbeno.Framework.Annotations;
 

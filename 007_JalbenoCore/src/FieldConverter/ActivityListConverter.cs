@@ -7,7 +7,6 @@ using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Helpers;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.FieldConverter

@@ -8,7 +8,6 @@ using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.Properties;
 using System;
 using Jalbeno.Core.DataModel;
-using Jalbeno.Core.FieldConverter.ConverterFields.Interfaces;
 
 namespace Jalbeno.Core.FieldConverter
 {

@@ -6,7 +6,6 @@ using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.Converter;
 using Jalbeno.Core.FieldConverter.Converter.Audition;
 using Jalbeno.Core.FieldConverter.Converter.JourneyTimetable;
-using Jalbeno.Core.FieldConverter.ConverterFields.Interfaces;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Annotations;

@@ -13,21 +13,16 @@ using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.Hr;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.DataClasses.Travel;
 using Jalbeno.DataTypes;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Combinatorics;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Extensions.DependencyInjection;
 using Jalbeno.Framework.Extensions.Linq;
 using Jalbeno.Framework.Guard;
 using Jalbeno.Framework.Localization;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.FieldConverter

@@ -2,18 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Extensions;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Guard;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Synonym.Interfaces;
 using Convert = System.Convert;
 using T = System.Collections.Generic.Dictionary<string, object>;
-using Jalbeno.Framework.StringConverter;
-using Jalbeno.Core.StringConverter.Globalizer;
 using Jalbeno.Core.DataModel;
-using Jalbeno.Core.FieldConverter.Localizer;
-using Jalbeno.Core.Converter.CrossConverter;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 
 namespace Jalbeno.Core.FieldConverter

@@ -9,10 +9,7 @@ using Jalbeno.DataTypes.Enums;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter;
-using Jalbeno.Framework.Converter.Base;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Logging;
-using Jalbeno.Framework.Resources.Values;
 
 namespace Jalbeno.Core.FieldConverter
 {

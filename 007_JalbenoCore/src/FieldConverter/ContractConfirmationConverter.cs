@@ -6,7 +6,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Object;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 
 namespace Jalbeno.Core.FieldConverter

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Contract;
-using Jalbeno.Core.FieldConverter.MergeFieldConverter;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses.Personal;
 using ts_DataTaxes = Jalbeno.DataClasses.ts_DataTaxes;

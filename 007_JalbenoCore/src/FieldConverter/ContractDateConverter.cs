@@ -4,11 +4,9 @@ using System.Linq;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using DC = Jalbeno.DataClasses.Personal;
-using Jalbeno.Core.PersonalAdministration;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.Core.PersonalAdministration.DataModel;
 using Jalbeno.DataClasses.Personal;
 
 namespace Jalbeno.Core.FieldConverter

@@ -2,15 +2,12 @@ using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Base;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
 using System;
-using Jalbeno.DataClasses.Loopups;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Core.Extensions;
-using Jalbeno.Core.Converters;
 
 namespace Jalbeno.Core.FieldConverter
 {

@@ -8,7 +8,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Config.Settings.Rules;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Guard;

@@ -5,7 +5,6 @@ using Jalbeno.Core.DataModel;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Converter.Fields;
 
 namespace Jalbeno.Core.FieldConverter
 {

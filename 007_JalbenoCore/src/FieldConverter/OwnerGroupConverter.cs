@@ -8,8 +8,6 @@ using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Core.Reporting;
-using Jalbeno.Framework.Converter.FieldConverter;
 using Jalbeno.Core.Properties;
 
 namespace Jalbeno.Core.FieldConverter

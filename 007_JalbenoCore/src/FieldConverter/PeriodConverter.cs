@@ -11,10 +11,8 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Util;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Core.Csv.DataTypes;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 

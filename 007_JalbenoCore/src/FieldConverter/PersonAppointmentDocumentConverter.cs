@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.Converter.Contract;
-using Jalbeno.Core.FieldConverter.Converter.Dispo.Productions;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;

@@ -8,7 +8,6 @@ using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Localization.Interfaces;
 
 #endregion
 

@@ -5,14 +5,9 @@ using System.Linq;
 using System.Web;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Document;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.DataClasses.Rule;
-using Jalbeno.DataClasses.Tendering;
-using Jalbeno.DataClasses.Tendering.Rule;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Data.Interfaces;
 using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.Core.FieldConverter

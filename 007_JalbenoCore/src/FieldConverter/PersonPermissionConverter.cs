@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
-using Jalbeno.Core.Provider;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Document;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Tendering;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Data.Interfaces;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 

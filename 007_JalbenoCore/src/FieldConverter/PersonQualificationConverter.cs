@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
-using Jalbeno.Core.Provider;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Document;
-using Jalbeno.DataClasses.Tendering;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Data.Interfaces;
 using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.Core.FieldConverter

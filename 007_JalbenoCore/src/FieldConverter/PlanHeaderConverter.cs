@@ -4,7 +4,6 @@ using System.Linq;
 using Jalbeno.Core.DataModel;
 using Jalbeno.Core.FieldConverter.Converter;
 using Jalbeno.Core.FieldConverter.Converter.Contract;
-using Jalbeno.Core.FieldConverter.Converter.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Converter.Interfaces;

@@ -6,7 +6,6 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.ProjectPlaning;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Converter.LocalExtensions;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.FieldConverter

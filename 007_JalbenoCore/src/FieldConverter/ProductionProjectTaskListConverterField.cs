@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using Jalbeno.Core.FieldConverter.Converter.Project;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings;
 using Jalbeno.Core.FieldConverter.ConverterFields;
-using Jalbeno.Core.FieldConverter.Extensions;
 using Jalbeno.Core.FieldConverter.Tools;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.ProjectPlaning;

@@ -4,9 +4,6 @@ using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Cache.Components;
-using Jalbeno.DataClasses.Cache.Conditions;
-using Jalbeno.DataClasses.DataCache;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
 

@@ -13,7 +13,6 @@ using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Core.FieldConverter.ConverterFields.RoleRepertoire;
 using Jalbeno.Framework.Guard;
 
 namespace Jalbeno.Core.FieldConverter

@@ -9,7 +9,6 @@ using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Logging;
 
 /// <summary>
 /// Exposes makeup preparation and clean-up figures under "postionInfo."; templates must use that

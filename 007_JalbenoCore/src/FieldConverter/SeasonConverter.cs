@@ -4,11 +4,8 @@ using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Filters;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Caches;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Execptions;
 
 namespace Jalbeno.Core.FieldConverter;
 

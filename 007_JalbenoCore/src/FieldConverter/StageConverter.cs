@@ -4,8 +4,6 @@ using System.Linq;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.Converter;
-using Jalbeno.Core.FieldConverter.Converter.Interfaces;
-using Jalbeno.Core.FieldConverter.Interface;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;

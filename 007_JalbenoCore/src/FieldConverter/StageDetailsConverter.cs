@@ -5,7 +5,6 @@ using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Converter.Interfaces.Helper;
 
 namespace Jalbeno.Core.FieldConverter
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.DataModel;
 using Jalbeno.Core.FieldConverter.ConverterFields;
-using Jalbeno.Core.FieldConverter.Converter.Interfaces;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter;

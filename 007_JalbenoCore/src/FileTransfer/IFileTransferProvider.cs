@@ -34,7 +34,7 @@ namespace Jalbeno.Core.FileTransfer
         /// Returns the server answer and any exception message together. collectDebugInfo asks for
         /// extra diagnostic output.
         /// </summary>
-        OperationResult<(string Answer, string ExMessage)> TestConnection(FileTransferSettings fileTransferSettings, bool collectDebugInfo);
+        OperationResult<(string log, string debugInfo)> TestConnection(FileTransferSettings fileTransferSettings, bool collectDebugInfo);
 
     }
 }

@@ -1,6 +1,5 @@
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Dispo.History;
 
 namespace Jalbeno.Core.History
 {

@@ -6,7 +6,6 @@ using Jalbeno.DataClasses.Dispo.History;
 using Jalbeno.DataClasses.Kontakt;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Util;
 using Jalbeno.Framework.Annotations;
 
 namespace Jalbeno.Core.History

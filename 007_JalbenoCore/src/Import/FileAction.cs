@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Jalbeno.Framework.Localization;
-using Jalbeno.Framework.Tools.ts_TypeConverters;
 
 namespace Jalbeno.Core.Import
 {

@@ -9,10 +9,6 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.CommandLineParser;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Guard;
-using Jalbeno.Framework.Logging.LogFactoryProvider;
-using Jalbeno.Framework.Reflection;
-using Jalbeno.Framework.Windows;
-using Jalbeno.Framework.Windows.Forms;
 
 namespace Jalbeno.Core.Jobs;
 

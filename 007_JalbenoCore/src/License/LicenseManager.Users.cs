@@ -5,6 +5,7 @@ namespace Jalbeno.Core.License
     using DataClasses;
     using DataClasses.Security;
     using Framework.Annotations;
+    using Commands;
     using Framework.Composite.Events;
 
     /// <summary>

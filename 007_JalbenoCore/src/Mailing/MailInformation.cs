@@ -5,7 +5,7 @@ namespace Jalbeno.Core.Mailing
     /// <summary>
     /// Bundles the send parameters with the receivers and the note option.
     /// </summary>
-    public class MailInformation
+    public partial class MailInformation
     {
         public MailParameter MailParameter { get; set; }
 

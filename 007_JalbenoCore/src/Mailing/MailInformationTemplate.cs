@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Xml.Serialization;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.Framework.Converter.Attributes;
 using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.Core.Mailing

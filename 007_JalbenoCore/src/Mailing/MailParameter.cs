@@ -40,9 +40,9 @@ namespace Jalbeno.Core.Mailing
         /// </summary>
         public string MailerService
         {
-            get => MailProvider != EMailTransport.SmtpServer ? nameof(ClientMailerService) : nameof(SmtpMailerService);
+            get => MailProvider != EMailTransport.Smtp ? nameof(ClientMailerService) : nameof(SmtpMailerService);
             set => MailProvider = value == nameof(SmtpMailerService)
-                ? EMailTransport.SmtpServer
+                ? EMailTransport.Smtp
                 : EMailTransport.MailClient;
         }
 

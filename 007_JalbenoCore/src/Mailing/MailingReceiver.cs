@@ -1,5 +1,4 @@
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.Framework.Converter.Attributes;
 
 namespace Jalbeno.Core.Mailing
 {

@@ -3,12 +3,10 @@ using System.Net.Mail;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.Interfaces;
-using Jalbeno.Core.Lists;
 using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.DataClasses.SystemHelpers;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Extensions;
@@ -17,7 +15,7 @@ using Jalbeno.Framework.Mail;
 
 namespace Jalbeno.Core.Mailing
 {
-    public class MailingService : IMailingService
+    public partial class MailingService : IMailingService
     {
         private readonly IContainerProvider m_containerProvider;
 

@@ -243,7 +243,7 @@ public class SmtpMailerService : IMailerService
         ValidationResult result = ValidateSettings();
         if (!result.IsValid)
         {
-            throw new Exceptions.ConfigurationException(string.Join(", ", result.ValidationErrors), false);
+            throw new DataTypes.Exceptions.ConfigurationException(string.Join(", ", result.ValidationErrors), false);
         }
     }
 

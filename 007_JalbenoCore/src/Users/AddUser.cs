@@ -8,7 +8,6 @@ using Jalbeno.Core.Localization;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Utils;
 
 namespace Jalbeno.Core.Users
 {

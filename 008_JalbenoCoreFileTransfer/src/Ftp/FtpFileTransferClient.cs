@@ -25,7 +25,7 @@ namespace Jalbeno.Core.FileTransfer.Ftp
             if (LoggingEnabled)
             {
                 // OnLogEvent must be assigned before logging is enabled, or this call throws.
-                OnLogEvent(level, entry);
+                OnLogEvent((FileTransferTraceLevel)level, entry);
             }
         }
 
@@ -149,6 +149,9 @@ namespace Jalbeno.Core.FileTransfer.Ftp
                 LogPassword = false;
                 LogDurations = true;
             }
+
+            /// <summary>FluentFTP always logs the functions called; the flag is kept for the interface.</summary>
+            public bool LogFunctions { get; set; } = true;
 
             public bool LogIP
             {

@@ -98,6 +98,9 @@ namespace Jalbeno.Core.FileTransfer.Ssh
             return new SftpClient(connectionInfo);
         }
 
+        /// <summary>The proxies GetProxyType maps onto SSH.NET.</summary>
+        public virtual ProxyType[] SupportedProxyTypes => new[] { ProxyType.None, ProxyType.Socks4, ProxyType.Socks5, ProxyType.Http };
+
         public bool SupportsExtendedSettings
         {
             get { return false; }
@@ -107,7 +110,7 @@ namespace Jalbeno.Core.FileTransfer.Ssh
         /// Only a connect and disconnect are tried; success reports an empty root path and trace
         /// log, and any exception is returned as a failure rather than thrown.
         /// </summary>
-        public OperationResult<(string RootPath, string? TraceLog)> TestConnection(FileTransferSettings settings, bool collectDebugInfo)
+        public OperationResult<(string log, string debugInfo)> TestConnection(FileTransferSettings settings, bool collectDebugInfo)
         {
             try
             {

@@ -1,6 +1,5 @@
 using Jalbeno.Core;
 using Jalbeno.DataClasses.Plan;
-using Jalbeno.Dispo.Managers;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Dispo.Properties;

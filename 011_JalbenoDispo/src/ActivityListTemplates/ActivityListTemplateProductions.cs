@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Jalbeno.Core;
 using Jalbeno.DataClasses.Plan;
-using Jalbeno.Dispo.Managers;
 using Jalbeno.Dispo.Properties;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;

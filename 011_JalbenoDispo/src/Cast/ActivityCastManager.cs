@@ -9,7 +9,6 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.Core;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataTypes.Defs.Dispo;
 
 namespace Jalbeno.Dispo.Cast
 {

@@ -20,7 +20,6 @@ using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Linq;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Framework.Reflection;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Framework.Synchronize;

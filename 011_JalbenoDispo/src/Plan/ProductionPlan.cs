@@ -18,7 +18,6 @@ using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Framework.Tools.Reporting;
 

@@ -7,7 +7,6 @@ using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Enums;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Types;
 using Jalbeno.Core.InversionOfControl;
 
 namespace Jalbeno.Dispo.Productions

@@ -55,11 +55,11 @@ namespace Jalbeno.Dispo.Schedule
         /// </summary>
         [XmlIgnore]
         [NotNull]
-        public PageSettings PageSettings
+        public Framework.PageSettings PageSettings
         {
             get
             {
-                return new PageSettings
+                return new Framework.PageSettings
                            {
                                Margins = Margins ?? new Margins(5, 5, 5, 5),
                                LandScape = PrintLandscape,

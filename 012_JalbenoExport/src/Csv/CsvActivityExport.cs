@@ -22,7 +22,7 @@ namespace Jalbeno.Export.Csv
         }
 
 
-        public abstract override DataClasses.Plan.ExportResult DoExport(DataClasses.Plan.IPlanExport settings);
+        public abstract override ExportResult DoExport(DataClasses.Plan.IPlanExport settings);
 
         public override IExportFileFormat[] SupportedExportFormats
         {

@@ -189,6 +189,20 @@ public static class ExportHelper
       .ToArray();
   }
 
+  /// <summary>
+  /// The entry of the resource manager in each culture; cultures without a text are left out.
+  /// </summary>
+  public static Jalbeno.Framework.Csv.MetaData.LocalizedValue[] CreateLocalizedNames(ResourceManager resourceManager, string resourceEntryName, params CultureInfo[] cultures)
+  {
+    return cultures.Select(c => new Framework.Csv.MetaData.LocalizedValue
+                   {
+                     Culture = c.TwoLetterISOLanguageName,
+                     Value = resourceManager.GetString(resourceEntryName, c)
+                   })
+      .Where(v => !string.IsNullOrEmpty(v.Value))
+      .ToArray();
+  }
+
   [Jalbeno.Framework.Annotations.CanBeNull]
   public static Jalbeno.Framework.Csv.MetaData.LocalizedValue[] CreateLocalizedNamesForDataClassResourceEntry(string resourceEntryName, params CultureInfo[] cultures)
   {

@@ -1,7 +1,6 @@
 #region
 
 using Jalbeno.Framework.Csv;
-using Jalbeno.Framework.Csv.Reflection;
 
 #endregion
 

@@ -5,7 +5,6 @@ using Jalbeno.Core;
 using Jalbeno.Core.Export;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Export.Csv;
-using Jalbeno.Export.Csv.Dispo;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Csv.MetaData;
 

@@ -10,7 +10,6 @@ using Jalbeno.Export.Csv;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Core.Attachments;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Common;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Dispo.Ticketing;
 using Jalbeno.DataClasses.Global;
@@ -18,7 +17,6 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Export.Csv1_10

@@ -1,3 +1,4 @@
+using System;
 using Jalbeno.Core.Export;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Export.Csv;

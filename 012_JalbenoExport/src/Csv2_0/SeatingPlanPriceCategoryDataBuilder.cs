@@ -1,8 +1,6 @@
 using Jalbeno.DataClasses.Dispo.Ticketing;
 using Jalbeno.Export.Csv;
-using Jalbeno.Export.Csv.Extensions;
 using Jalbeno.Framework.Csv.MetaData;
-using Jalbeno.Framework.Csv.Request;
 using System;
 using System.Globalization;
 using Jalbeno.Core.Export;

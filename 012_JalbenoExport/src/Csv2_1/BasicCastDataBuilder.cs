@@ -5,7 +5,6 @@ using Jalbeno.Export.Csv;
 using Jalbeno.Framework.Csv.MetaData;
 using System.Globalization;
 using Jalbeno.Framework.Localization;
-using Jalbeno.Framework.Localization.Model;
 
 namespace Jalbeno.Export.Csv2_1
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq.Expressions;
-using Jalbeno.Core.CstSchnittstelle.Export;
 using Jalbeno.Core.Export;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Export.Csv;

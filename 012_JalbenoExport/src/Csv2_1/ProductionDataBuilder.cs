@@ -5,7 +5,6 @@ using System.Linq;
 using Jalbeno.Core.Export;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.Global.AppLogic;
 using Jalbeno.Export.Csv;
 using Jalbeno.Framework.Csv.MetaData;
 using Jalbeno.Framework.Extensions;

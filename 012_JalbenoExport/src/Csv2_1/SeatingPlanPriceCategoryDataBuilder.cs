@@ -3,9 +3,7 @@ using System.Globalization;
 using Jalbeno.Core;
 using Jalbeno.Core.Export;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Core;
 using Jalbeno.DataClasses.Dispo.Ticketing;
-using Jalbeno.DataClasses.Ticketing.XDonation;
 using Jalbeno.Export.Csv;
 using Jalbeno.Framework.Csv.MetaData;
 

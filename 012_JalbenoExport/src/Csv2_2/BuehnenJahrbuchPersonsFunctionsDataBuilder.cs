@@ -1,3 +1,4 @@
+using System;
 using System.Linq.Expressions;
 using Jalbeno.Core.Export;
 using Jalbeno.DataClasses.Dispo;

@@ -20,7 +20,6 @@ using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Csv.MetaData;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Framework.Tools.Threading;
 
 namespace Jalbeno.Export.Csv2_2
 {

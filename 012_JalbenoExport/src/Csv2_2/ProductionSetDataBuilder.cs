@@ -2,8 +2,6 @@ using System;
 
 
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.Framework.Core.DataTypes;
-using Jalbeno.Framework.Core.Localization.Data;
 using Jalbeno.Core;
 using Jalbeno.DataClasses;
 using Jalbeno.Core.Export;

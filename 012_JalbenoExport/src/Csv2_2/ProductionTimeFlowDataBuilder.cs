@@ -131,19 +131,19 @@ namespace Jalbeno.Export.Csv2_2
                     new CsvColumn
                     {
                         Name = "Name",
-                        DataType = String,
+                        DataType = CsvDataType.String,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataProductionTimeFlow>(a => a.NameOrContent, cultures),
                     },
                     new CsvColumn
                     {
                         Name = "SectionName",
-                        DataType = String,
+                        DataType = CsvDataType.String,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataProductionTimeFlow>(a => a.SectionName, cultures),
                     },
                     new CsvColumn
                     {
                         Name = "TimeFlowEntryType",
-                        DataType = String,
+                        DataType = CsvDataType.String,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataProductionTimeFlow>(a => a.ProductionTimeFlowEntryType, cultures),
                     },
                     new CsvColumn

@@ -64,13 +64,13 @@ namespace Jalbeno.Export.Csv2_2
                     new CsvColumn
                     {
                         Name = "Name",
-                        DataType = String,
+                        DataType = CsvDataType.String,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataRoleType>(a=>a.Name, cultures),
                     },
                     new CsvColumn
                     {
                         Name = "EnglishName",
-                        DataType = String,
+                        DataType = CsvDataType.String,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataRoleType>(a=>a.NameEN, cultures),
                     },
                     new CsvColumn

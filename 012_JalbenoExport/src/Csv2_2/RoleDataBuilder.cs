@@ -97,7 +97,7 @@ namespace Jalbeno.Export.Csv2_2
                     new CsvColumn
                     {
                         Name = "Name",
-                        DataType = String,
+                        DataType = CsvDataType.String,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataRole>(a=>a.RoleExport, cultures),
                     },
                     new CsvColumn
@@ -109,19 +109,19 @@ namespace Jalbeno.Export.Csv2_2
                     new CsvColumn
                     {
                         Name = "IsStarRole",
-                        DataType = Boolean,
+                        DataType = CsvDataType.Boolean,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataRole>(a=>a.IsStarRole, cultures),
                     },
                     new CsvColumn
                     {
                         Name = "IsProductionTeam",
-                        DataType = Boolean,
+                        DataType = CsvDataType.Boolean,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataRole>(a=>a.IsProductionTeam, cultures),
                     },
                     new CsvColumn
                     {
                         Name = "EnglishName",
-                        DataType = String,
+                        DataType = CsvDataType.String,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataRole>(a=>a.NameEN, cultures),
                     },
                     CreateLastModifiedOnCsvColumn(cultures),

@@ -8,10 +8,8 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.Export.Http;
 using Jalbeno.Export.Xml;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Export;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 

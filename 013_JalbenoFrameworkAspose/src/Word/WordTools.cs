@@ -576,7 +576,7 @@ namespace Jalbeno.Framework.Aspose.Word
             WordTools.SetWordFontColors(wordFont, font.BackColor ?? Color.Empty, font.ForeColor ?? Color.Empty);
         }
 
-        public static LineStyle ConvertTsBorderStyleToLineStyle(TsBorder.TsBorderStyle style)
+        public static LineStyle ConvertTsBorderStyleToLineStyle(this TsBorder.TsBorderStyle style)
         {
             switch (style)
             {

@@ -743,7 +743,7 @@ namespace Jalbeno.Perso.EinsatzPlan
         /// </summary>
         public AbsenteeismPrintSettings()
         {
-            PageSettings = new PageSettings
+            PageSettings = new Framework.PageSettings
                             {
                                 PaperKind = PaperKind.A4,
                                 LandScape = true,
@@ -776,7 +776,7 @@ namespace Jalbeno.Perso.EinsatzPlan
         public double PersonsColumnWidth { get; set; }
         public double DatesColumnWidth { get; set; }
         public double SumsColumnWidth { get; set; }
-        public PageSettings PageSettings { get; set; }
+        public Framework.PageSettings PageSettings { get; set; }
 
     }
 }

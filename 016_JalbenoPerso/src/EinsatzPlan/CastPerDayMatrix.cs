@@ -3,7 +3,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Matrix;
-using Jalbeno.Perso.EinsatzPlan.Columns;
 using Jalbeno.Perso.Properties;
 
 namespace Jalbeno.Perso.EinsatzPlan

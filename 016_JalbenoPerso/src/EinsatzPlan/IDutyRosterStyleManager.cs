@@ -4,7 +4,6 @@ using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Logging;
 
 namespace Jalbeno.Perso.EinsatzPlan
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.TimeAccountSettings;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Framework.Tools.Guard;
 

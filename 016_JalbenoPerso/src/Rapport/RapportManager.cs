@@ -10,7 +10,6 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.EinsatzPlan;
 using Jalbeno.Perso.Print;

@@ -41,6 +41,18 @@ public sealed class DataClassesTestDatabase : IAsyncLifetime
             CREATE TABLE "Activities" ("ActivityId" int PRIMARY KEY, "ProductionId" int NOT NULL, "IsSecret" boolean NOT NULL DEFAULT false);
             CREATE TABLE "Departments" ("DepartmentId" serial PRIMARY KEY, "Name" text NULL, "OwnerGroupId" int NOT NULL,
                 "LM" timestamp NOT NULL, "UM" int NULL, "LC" timestamp NOT NULL, "UC" int NULL);
+            CREATE TABLE "PersonStatuses" ("PersonStatusId" serial PRIMARY KEY, "PersonId" int NOT NULL, "ContractId" int NULL,
+                "ShiftTypeId" int NOT NULL DEFAULT 1, "StartDate" date NOT NULL, "EndDate" date NOT NULL, "StartTime" time NULL,
+                "EndTime" time NULL, "ApprovalStatus" smallint NOT NULL, "Note" text NULL, "ManualDayCount" double precision NULL,
+                "CompensationWeekValue" int NULL, "DateOfRequest" date NULL, "IsUserRequest" boolean NOT NULL DEFAULT false,
+                "LM" timestamp NOT NULL DEFAULT now(), "UM" int NULL, "LC" timestamp NOT NULL DEFAULT now(), "UC" int NULL);
+            CREATE TABLE "Holidays" ("HolidayId" serial PRIMARY KEY, "Date" date NOT NULL, "Name" text NULL, "Code" text NULL,
+                "LM" timestamp NOT NULL DEFAULT now(), "LC" timestamp NOT NULL DEFAULT now());
+            CREATE TABLE "SchoolHolidays" ("SchoolHolidaysId" serial PRIMARY KEY, "Name" text NOT NULL, "StartDate" date NOT NULL,
+                "EndDate" date NOT NULL, "Code" text NULL, "RegionCode" text NULL, "TheatreIsClosed" boolean NOT NULL DEFAULT false,
+                "LM" timestamp NOT NULL DEFAULT now(), "LC" timestamp NOT NULL DEFAULT now());
+            CREATE TABLE "Calendars" ("CalenderId" serial PRIMARY KEY, "Date" date NOT NULL, "Memo" text NULL, "Code" text NULL,
+                "LM" timestamp NOT NULL DEFAULT now(), "LC" timestamp NOT NULL DEFAULT now());
             """);
     }
 

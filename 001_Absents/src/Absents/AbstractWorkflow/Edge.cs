@@ -29,6 +29,12 @@ public static partial class AbstractWorkflow
         [CompilationMapping(SourceConstructFlags.Field, 1)] public NodeId From => edgeFrom;
         [CompilationMapping(SourceConstructFlags.Field, 2)] public NodeId To => edgeTo;
 
+        // The approval graph building names the two ends source and target.
+        internal NodeId sourceNodeId => edgeFrom;
+        internal NodeId targetNodeId => edgeTo;
+        internal NodeId SourceNodeId => edgeFrom;
+        internal NodeId DestNodeId => edgeTo;
+
         public override string ToString() => $"{edgeFrom} -> {edgeTo}";
 
         public int CompareTo(Edge obj)

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using AbsenceApprovalHelpers;
 using Microsoft.AspNetCore.Http;
+using Jalbeno.Data.Extensions;
 using Microsoft.EntityFrameworkCore;
 
 namespace Absents.Db;
@@ -33,6 +34,8 @@ public class AbsentApprovalWorkflowDb : DbContext
         EntityConfigHelpers.OutboxItemConfiguration.Invoke(modelBuilder.Entity<OutboxItem>());
         EntityConfigHelpers.AbsenceConfigStorageConfiguration.Invoke(modelBuilder.Entity<AbsenceConfigStorageObject>());
         EntityConfigHelpers.PersonStatusConfiguration.Invoke(modelBuilder.Entity<PersonStatus>());
+        // PostgreSQL has no smalldatetime (PLAN.md Decision 5): the audit columns become timestamps as in JalbenoContext.
+        modelBuilder.MapSqlServerTypes();
     }
 
     private int? CurrentUserId()

@@ -1,19 +1,13 @@
-namespace Absents.EventStore;
+namespace Jalbeno.Absences;
 
 using System;
 using System.Text.Json.Serialization;
-using Absences;
-using Db;
+using Absents;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Jalbeno.Absences.Core;
-using Jalbeno.Absences.Core.Models;
-using Jalbeno.Absences.Event;
-using Jalbeno.Data;
-using Jalbeno.Data.Models;
 using GraphNode = Jalbeno.Absences.Config.GraphNode<Jalbeno.Absences.Config.AbsentApprovalConfigNodeDetails>;
 using TinyEventStore;
-using static Jalbeno.Absences.Core.PermissionModule;
 
 public static partial class PureDecide {
     /// <summary>
@@ -406,7 +400,7 @@ public static partial class PureDecide {
                         AbstractWorkflow.NodeId id = x.id;
                         // Trigger and transform nodes are marked skippable. Every other node kind
                         // is created with Include(false).
-                        var canBeSkipped = x.details.IsTrigger ? Skippable<bool>.NewInclude(true) : (x.details.IsTransform ? Skippable<bool>.NewInclude(true) : Skippable<bool>.NewInclude(false));
+                        var canBeSkipped = x.details.IsTrigger ? Skippable<bool>.NewInclude(true) : (x.details.IsNotifyUsers ? Skippable<bool>.NewInclude(true) : Skippable<bool>.NewInclude(false));
                         // The label comes from the config node with the same id. When there is no
                         // match, the label is None.
                         var matchingNode = ListModule.TryFind(FuncConvert.FromFunc<GraphNode, bool>(configNode => configNode.id.Equals(x.id)), config.nodeList);
@@ -486,7 +480,7 @@ public static partial class PureDecide {
                 FSharpResult<FSharpList<AbsenceRequestEvent>, string> workflowIsEvolved;
                 // Completing the node in the workflow engine must succeed. If it fails, the whole
                 // review is rejected and no events are emitted.
-                var decided = AbstractWorkflow.decide(state.state, AbstractWorkflow.WorkflowEngineCommand.NewNodeCommand(AbstractWorkflow.NodeCommand.NewComplete(nodeId)));
+                var decided = AbstractWorkflow.decide(state.workflowState, AbstractWorkflow.WorkflowEngineCommand.NewNodeCommand(AbstractWorkflow.NodeCommand.NewComplete(nodeId)));
                 FSharpFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>> mapping;
                 FSharpFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent> mapping_1 = FuncConvert.FromFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(Item => AbsenceRequestEvent.NewWorkflowEvent(Item));
                 mapping = FuncConvert.FromFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>>(list => ListModule.Map(mapping_1, list));
@@ -576,7 +570,7 @@ public static partial class PureDecide {
         FSharpResult<FSharpList<AbsenceRequestEvent>, string> workflowResult;
         // The engine decides on the current workflow state. If it refuses the node, nothing is
         // emitted, not even ApprovalNodeAdded.
-        var decided = AbstractWorkflow.decide(state.state, AbstractWorkflow.WorkflowEngineCommand.NewWorkflowCommand(AbstractWorkflow.WorkflowCommand.NewAddNode(approvalNode.id, edges)));
+        var decided = AbstractWorkflow.decide(state.workflowState, AbstractWorkflow.WorkflowEngineCommand.NewWorkflowCommand(AbstractWorkflow.WorkflowCommand.NewAddNode(approvalNode.id, edges)));
         FSharpFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>> mapping_2;
         FSharpFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent> mapping_3 = FuncConvert.FromFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(Item => AbsenceRequestEvent.NewWorkflowEvent(Item));
         mapping_2 = FuncConvert.FromFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>>(list => ListModule.Map(mapping_3, list));

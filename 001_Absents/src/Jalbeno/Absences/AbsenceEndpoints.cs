@@ -299,35 +299,7 @@ public static class AbsenceEndpoints
                 >
             >(
                 e,
-                FSharpFunc<
-                    FSharpFunc<
-                        HttpContext,
-                        System.Threading.Tasks.Task<
-                            FSharpOption<HttpContext>
-                        >
-                    >,
-                    FSharpFunc<
-                        HttpContext,
-                        System.Threading.Tasks.Task<
-                            FSharpOption<HttpContext>
-                        >
-                    >
-                >.InvokeFast<
-                    FSharpFunc<
-                        FSharpFunc<
-                            HttpContext,
-                            System.Threading.Tasks.Task<
-                                FSharpOption<HttpContext>
-                            >
-                        >,
-                        FSharpFunc<
-                            HttpContext,
-                            System.Threading.Tasks.Task<
-                                FSharpOption<HttpContext>
-                            >
-                        >
-                    >
-                >(
+                FSharpFunc<FSharpFunc<FSharpFunc<HttpContext, System.Threading.Tasks.Task<FSharpOption<HttpContext>>>, FSharpFunc<HttpContext, System.Threading.Tasks.Task<FSharpOption<HttpContext>>>>, FSharpFunc<FSharpFunc<HttpContext, System.Threading.Tasks.Task<FSharpOption<HttpContext>>>, FSharpFunc<HttpContext, System.Threading.Tasks.Task<FSharpOption<HttpContext>>>>>.InvokeFast<FSharpFunc<FSharpFunc<HttpContext, System.Threading.Tasks.Task<FSharpOption<HttpContext>>>, FSharpFunc<HttpContext, System.Threading.Tasks.Task<FSharpOption<HttpContext>>>>>(
                     Giraffe.Core.op_GreaterEqualsGreater,
                     Auth.requiresAuthentication(UnauthenticatedHandler.Instance),
                     f

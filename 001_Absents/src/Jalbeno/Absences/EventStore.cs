@@ -87,7 +87,7 @@ namespace d.l.Absences
         SideEffect, AbsentApprovalWorkflowDb> Store = efCreate<
       int, AbsenceRequestApproval, AbsenceRequestEvent, AbsenceRequestEventHeader,
       PureAbsentApprovalCommand, Jalbeno.Absences.PureDecide.AbsentCommandHeader, SideEffect, AbsentApprovalWorkflowDb
-    >(Projections.zero,
+    >(Projections.DefaultApproval,
       Jalbeno.Absences.EventStore.ApplyEventFunction.Instance,
       Jalbeno.Absences.EventStore.DecideCommandFunction.Instance);
   }

@@ -8,7 +8,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalbeno.Absences;
-using Jalbeno.Core.Exceptions;
+using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Data.Models;
 using Jalbeno.DataTypes.Enums;
 using TsGen;

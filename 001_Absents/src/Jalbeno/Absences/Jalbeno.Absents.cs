@@ -142,12 +142,12 @@ public static class ProjectionHandler
       Approval approval = tupledArg.Item2;
       // Node status is read from the live workflow instance, not from the event. A pending
       // approval on the active node therefore becomes ActivePending.
-      WorkflowNodeStatus nodeStatus = state.workflow.instance.GetNodeStatus(node.nodeId);
+      WorkflowNodeStatus nodeStatus = state.workflowState.GetNodeStatus(node.id);
       UserId userId = approval.UserId;
-      NodeId nodeId = node.nodeId;
+      NodeId nodeId = node.id;
       // Id and the other numeric field are 0 and the reference is null, so the context is left to
       // fill these in when the row is added.
-      return new LeaveRequestApprover(0, userId, nodeId, 0, null, toPersonApproverStatus(approval.Status, nodeStatus));
+      return new LeaveRequestApprover(0, userId, nodeId, 0, null, toPersonApproverStatus(approval.Result, nodeStatus));
     }
   }
 
@@ -234,10 +234,10 @@ public static class ProjectionHandler
 
     public override LeaveRequestApprover Invoke(Approval approval)
     {
-      WorkflowNodeStatus nodeStatus = state.workflow.instance.GetNodeStatus(x.nodeId);
+      WorkflowNodeStatus nodeStatus = state.workflowState.GetNodeStatus(x.id);
       UserId userId = approval.UserId;
-      NodeId nodeId = x.nodeId;
-      return new LeaveRequestApprover(0, userId, nodeId, 0, null, toPersonApproverStatus(approval.Status, nodeStatus));
+      NodeId nodeId = x.id;
+      return new LeaveRequestApprover(0, userId, nodeId, 0, null, toPersonApproverStatus(approval.Result, nodeStatus));
     }
   }
 
@@ -258,7 +258,7 @@ public static class ProjectionHandler
     public override LeaveRequestApprover Invoke(UserId userId)
     {
       PersonApproverStatus item = PersonApproverStatus.Notified;
-      NodeId nodeId = x.nodeId;
+      NodeId nodeId = x.id;
       return new LeaveRequestApprover(0, userId, nodeId, 0, null, item);
     }
   }
@@ -289,7 +289,7 @@ public static class ProjectionHandler
       if (details is AbsentApprovalNodeDetails.NotifyUsers)
       {
         NotifyUsers obj = ((AbsentApprovalNodeDetails.NotifyUsers)details).item;
-        return ListModule.Map(new NotifiedUserApproverFunction(x), obj.Users);
+        return ListModule.Map(new NotifiedUserApproverFunction(x), obj.userIds);
       }
 
       return FSharpList<LeaveRequestApprover>.Empty;
@@ -317,8 +317,8 @@ public static class ProjectionHandler
       UserId item2 = existingApprover.UserId;
       if (item.Equals(item2, LanguagePrimitives.GenericEqualityComparer))
       {
-        NodeId nodeId = x.NodeId;
-        NodeId nodeId2 = existingApprover.NodeId;
+        NodeId nodeId = x.StageNodeId;
+        NodeId nodeId2 = existingApprover.StageNodeId;
         return nodeId.Equals(nodeId2, LanguagePrimitives.GenericEqualityComparer);
       }
 
@@ -329,7 +329,7 @@ public static class ProjectionHandler
   public static AbsenceRequestApproval evolve(FSharpList<EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>> events)
   {
     FSharpFunc<AbsenceRequestApproval, FSharpFunc<EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>, AbsenceRequestApproval>> folder = ApplyEventFunction.ApplyInstance;
-    AbsenceRequestApproval zero = Projections.zero;
+    AbsenceRequestApproval zero = Projections.DefaultApproval;
     // Events are applied left to right starting from Projections.zero, so the list must be in
     // stream order. An empty list returns zero.
     return ListModule.Fold(folder, zero, events);
@@ -356,21 +356,21 @@ public static class ProjectionHandler
   {
     if (approval.IsApproved)
     {
-      return eStatusStatus.Approved;
+      return eStatusStatus.approved;
     }
 
     if (approval.IsRejected)
     {
-      return eStatusStatus.Rejected;
+      return eStatusStatus.rejected;
     }
 
     if (approval.IsCanceled)
     {
-      return eStatusStatus.Canceled;
+      return eStatusStatus.canceled;
     }
 
     // Pending and any other unmatched result become WaitingApproval.
-    return eStatusStatus.WaitingApproval;
+    return eStatusStatus.request;
   }
 
   /// <summary>
@@ -381,11 +381,11 @@ public static class ProjectionHandler
   {
     return approval switch
     {
-      eStatusStatus.OnWaitlist => FSharpOption<WorkflowResult>.Some(WorkflowResult.Pending),
-      eStatusStatus.WaitingApproval => FSharpOption<WorkflowResult>.Some(WorkflowResult.Pending),
-      eStatusStatus.Approved => FSharpOption<WorkflowResult>.Some(WorkflowResult.Approved),
-      eStatusStatus.Rejected => FSharpOption<WorkflowResult>.Some(WorkflowResult.Rejected),
-      eStatusStatus.Canceled => FSharpOption<WorkflowResult>.Some(WorkflowResult.Canceled),
+      eStatusStatus.inquiry => FSharpOption<WorkflowResult>.Some(WorkflowResult.Pending),
+      eStatusStatus.request => FSharpOption<WorkflowResult>.Some(WorkflowResult.Pending),
+      eStatusStatus.approved => FSharpOption<WorkflowResult>.Some(WorkflowResult.Approved),
+      eStatusStatus.rejected => FSharpOption<WorkflowResult>.Some(WorkflowResult.Rejected),
+      eStatusStatus.canceled => FSharpOption<WorkflowResult>.Some(WorkflowResult.Canceled),
       _ => null,
     };
   }
@@ -395,17 +395,17 @@ public static class ProjectionHandler
   {
     // Each call returns a new closure that captures db, so the Add, Update or Remove happens only
     // when the returned function is invoked. Nothing is saved until the context is saved.
-    if (sideEffect.IsCreate)
+    if (sideEffect == EfUtils.DbSideEffect.Create)
     {
       return new AddEntityFunction<T>(db);
     }
 
-    if (sideEffect.IsUpdate)
+    if (sideEffect == EfUtils.DbSideEffect.Update)
     {
       return new UpdateEntityFunction<T>(db);
     }
 
-    if (sideEffect.IsDelete)
+    if (sideEffect == EfUtils.DbSideEffect.Delete)
     {
       return new RemoveEntityFunction<T>(db);
     }

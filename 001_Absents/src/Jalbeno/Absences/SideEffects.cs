@@ -5,7 +5,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using TinyEventStore;
 using Absents;
-using static Absents.CommandHandlers.MessageTexts;
+using static Jalbeno.Absences.MessageTexts;
 using static Absents.AbstractWorkflow;
 
 [CompilationMapping(SourceConstructFlags.Module)]
@@ -29,14 +29,14 @@ public static partial class SideEffects
             {
                 _ when x.ResultValue.IsAccepted &&
                        commandResult.NewState.WorkflowResult.IsRejected =>
-                    FSharpOption<SideEffect>.Some(SideEffect.NewSendEmail(Email.New(x.UserIdValue, requestWasRejectedThoughYouAccepted.subjectText,
-                        requestWasRejectedThoughYouAccepted.bodyTemplate.Invoke(reviewUrl)))),
+                    FSharpOption<SideEffect>.Some(SideEffect.NewSendEmail(Email.New(x.UserIdValue, requestWasRejectedThoughYouAccepted.Subject,
+                        requestWasRejectedThoughYouAccepted.Body.Invoke(reviewUrl)))),
                 _ when x.ResultValue.IsRejected && commandResult.NewState.WorkflowResult.IsAccepted =>
-                    FSharpOption<SideEffect>.Some(SideEffect.NewSendEmail(Email.New(x.UserIdValue, requestWasAcceptedThoughYouRejected.subjectText,
-                        requestWasAcceptedThoughYouRejected.bodyTemplate.Invoke(reviewUrl)))),
+                    FSharpOption<SideEffect>.Some(SideEffect.NewSendEmail(Email.New(x.UserIdValue, requestWasAcceptedThoughYouRejected.Subject,
+                        requestWasAcceptedThoughYouRejected.Body.Invoke(reviewUrl)))),
                 _ when x.ResultValue.IsAccepted && commandResult.NewState.WorkflowResult.IsCanceled =>
-                    FSharpOption<SideEffect>.Some(SideEffect.NewSendEmail(Email.New(x.UserIdValue, requestWasCanceledThoughYouAccepted.subjectText,
-                        requestWasCanceledThoughYouAccepted.bodyTemplate.Invoke(reviewUrl)))),
+                    FSharpOption<SideEffect>.Some(SideEffect.NewSendEmail(Email.New(x.UserIdValue, requestWasCanceledThoughYouAccepted.Subject,
+                        requestWasCanceledThoughYouAccepted.Body.Invoke(reviewUrl)))),
                 _ => null,
             }), commandResult.NewState.GetAllApprovals());
     }
@@ -49,12 +49,12 @@ public static partial class SideEffects
         return OptionModule.DefaultValue(FSharpList<SideEffect>.Empty,
             OptionModule.Map(FuncConvert.FromFunc<AbsentApprovalNode, FSharpList<SideEffect>>(x => x.Details switch
             {
-                AbsentApprovalNodeDetails.Approval aN => ListModule.Map(FuncConvert.FromFunc<Approval, SideEffect>(x => SideEffect.NewSendEmail(getApprovalRequestedEmail<string>(x.UserIdValue, x.ReasonValue, reviewUrl))), aN.Item.ApproverEmails),
+                AbsentApprovalNodeDetails.Approval aN => ListModule.Map(FuncConvert.FromFunc<Approval, SideEffect>(x => SideEffect.NewSendEmail(getApprovalRequestedEmail<string>(x.UserIdValue, x.ReasonValue, reviewUrl))), aN.Item.approvals),
                 AbsentApprovalNodeDetails.NotifyUsers uN => ListModule.Map(FuncConvert.FromFunc<UserId, SideEffect>(userId => SideEffect.NewSendEmail(
                 infoMessage(userId, reviewUrl))), uN.Item.userIds),
                 _ => FSharpList<SideEffect>.Empty
             }),
-            ListModule.TryFind(FuncConvert.FromFunc<AbsentApprovalNode, bool>(x => x.Id.Equals(id)), commandResult.NewState.Nodes)));
+            ListModule.TryFind(FuncConvert.FromFunc<AbsentApprovalNode, bool>(x => x.id.Equals(id)), commandResult.NewState.nodes)));
     }
     public static FSharpList<SideEffect> workflowEvent(
         CommandResult<int, AbsenceRequestApproval, AbsenceRequestEvent, AbsenceRequestEventHeader, SideEffect> commandResult, WorkflowEngineEvent wfEvent, string reviewUrl)
@@ -124,8 +124,8 @@ public static partial class SideEffects
     public static FSharpList<SideEffect> getMessageSideEffect(CommandResult<int, AbsenceRequestApproval, AbsenceRequestEvent, AbsenceRequestEventHeader, SideEffect> commandResult, EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader> x)
     {
         var reqId = commandResult.NewState.Id;
-        var reviewUrl = CommandHandlers.MessageTexts.reviewUrl(reqId);
-        var requestUrl = CommandHandlers.MessageTexts.requestUrl(reqId);
+        var reviewUrl = MessageTexts.reviewUrl(reqId);
+        var requestUrl = MessageTexts.requestUrl(reqId);
         switch (x.Payload)
         {
 
@@ -150,7 +150,7 @@ public static partial class SideEffects
     public static bool requireRerun<a, b, c>(CommandResult<a, AbsenceRequestApproval, AbsenceRequestEvent, b, c> commandResult)
     {
         return isRerunNecessary
-        (commandResult.NewState.WorkflowContext, ListModule
+        (commandResult.NewState.workflowState, ListModule
         .Choose(FuncConvert.FromFunc<EventEnvelope<a, AbsenceRequestEvent, b>, FSharpOption<WorkflowEngineEvent>>(e => e.Payload switch
         {
             AbsenceRequestEvent.WorkflowEvent we => FSharpOption<WorkflowEngineEvent>.Some(we.Item),

@@ -1,8 +1,10 @@
 namespace f.k;
 
+using System;
+using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Absents.GeneralQueries;
+using static Absents.GeneralQueries;
 using TsGen;
 using static TinyTypeGen.Giraffe;
 using HttpHandler = Microsoft.FSharp.Core.FSharpFunc<
@@ -34,7 +36,7 @@ static class GeneralQueries
         FSharpJsonConverter = new JsonFSharpConverter();
         // Lets serializationOptions handle F# types such as lists and options; adding it again
         // would register a second converter for the same types.
-        Json.serializationOptions.Converters.Add(Json.jsonFsharpConverter);
+        if (!Json.serializationOptions.IsReadOnly) Json.serializationOptions.Converters.Add(Json.jsonFsharpConverter);
     }
 
     /// <summary>

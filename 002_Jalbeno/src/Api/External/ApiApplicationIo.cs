@@ -12,7 +12,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.ApiServer;
 using Jalbeno.AppServer.Authentication;
-using Jalbeno.Core.Enums;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Framework.ExchangeWebService.Authentication;

@@ -6,8 +6,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Jalbeno.Data;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.SharedContracts.External;
-using Jalbeno.SharedContracts.External.PersonnelData;
 
 namespace Jalbeno.Api.External
 {

@@ -1,6 +1,3 @@
-using Jalbeno.Framework.BFF;
-using Jalbeno.Ber;
-using Jalbeno.Framework.UI.Validation;
 
 namespace Jalbeno.Api.External;
 

@@ -1,7 +1,4 @@
 using System;
-using Jalbeno.Framework.BFF;
-using Jalbeno.Ber;
-using Jalbeno.Framework.UI.Validation;
 
 namespace Jalbeno.Api.External;
 

@@ -172,7 +172,7 @@ public class ActivityService
         // With no season filter, the numbering period is built from the latest date on the current
         // page only. Rehearsals on that page from other seasons get numbers only if that period
         // resolves to their season too.
-        period ??= new (activities.Max(n => n.Date));
+        period ??= new (activities.Max(n => n.Date), 1);
         var activityNumberDict = await GetActivityNumberDictionary(period!.Value, ActivityNumberType.RehearsalByTypInSeason);
         // Nothing to number when no season covers the period.
         if(activityNumberDict.Count == 0) return;

@@ -2,16 +2,12 @@ using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using Jalbeno.ApiServer.C;
-using Jalbeno.ApiServer.Export;
-using Jalbeno.ApiServer.Helpers;
 using Jalbeno.ApiServer.Productions;
 using Jalbeno.ApiServer.VirtualTable;
 using Jalbeno.Data;
 using Jalbeno.DataClasses;
 using Jalbeno.DataTypes;
 using Jalbeno.Framework;
-using Jalbeno.Framework.Common;
 using Jalbeno.Framework.Reporting;
 
 namespace Jalbeno.ApiServer.Activities;

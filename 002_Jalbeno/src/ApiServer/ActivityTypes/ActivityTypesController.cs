@@ -5,11 +5,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
-using Jalbeno.Api.Caching;
 using Jalbeno.Core;
 using Jalbeno.Data;
 using Jalbeno.Framework;
-using Jalbeno.Update.Config.TsLib;
 
 using LazyCache;
 

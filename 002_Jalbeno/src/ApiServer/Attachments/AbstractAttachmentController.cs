@@ -53,7 +53,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
 
     protected virtual TAttachmentMetadata ApplyUpdatesFromPartial(TAttachmentMetadata metadata, TPartialAttachmentMetadata partialMetadata)
     {
-        return metadata.DeeplyApplyUpdatesFromPartial(partialMetadata);
+        return ObjectUtils.DeeplyApplyUpdatesFromPartial(metadata, partialMetadata);
     }
 
     /// <summary>
@@ -271,7 +271,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
         )
     {
         var tempPath = Path.Combine(Path.GetTempPath(), Path.GetFileName(guid));
-        Attachment fileInstance = null;
+        Data.Models.Attachment fileInstance = null;
 
         var stream = new MemoryStream();
 

@@ -15,10 +15,7 @@ using Jalbeno.Data.Models;
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data.Permissions;
 using static Jalbeno.DataClasses.Security.ts_DataPermission;
-using Jalbeno.ApiServer.HelperFunctions;
-using Jalbeno.DataTypes.Logging;
 using Microsoft.Extensions.DependencyInjection;
-using Jalbeno.Data.ObjectConverter;
 using Jalbeno.SharedData.Models;
 
 namespace Jalbeno.ApiServer.Attachments
@@ -389,7 +386,7 @@ namespace Jalbeno.ApiServer.Attachments
             {
                 string tempPath = GetTempUploadPath(guid);
                 // So we can roll back if unsuccessful
-                Attachment? fileInstance = null;
+                Data.Models.Attachment? fileInstance = null;
 
                 // get file from request
                 var stream = new MemoryStream();

@@ -43,7 +43,7 @@ public class ChatPostAttachmentController :
             new()
             {
                 Content = partialMetadata.Message,
-                UserId = GetUserId(HttpContext),
+                UserId = HttpContext.GetUserId(),
                 ChatId = partialMetadata.ChatId, 
                 ReplyToChatPostId = partialMetadata.ReplyToMessageId > 0 ? partialMetadata.ReplyToMessageId : null, 
             });
@@ -72,7 +72,7 @@ public class ChatPostAttachmentController :
 
     protected override bool CanAdd(ChatPost parent, ChatPostParam m) => true;
 
-    protected override bool CanWrite(ChatPostAttachment m) => m.ChatPost.UserId == GetUserId(HttpContext);
+    protected override bool CanWrite(ChatPostAttachment m) => m.ChatPost.UserId == HttpContext.GetUserId();
 
     protected override int? GetAttachmentOwnerGroupId(ChatPostParam m, ChatPost parent)
     {

@@ -14,6 +14,14 @@ public class FileTemplatesController :
     private JalbenoContext _jalbenoContext;
     private UserPermissions _userPermissions;
 
+    public FileTemplatesController(JalbenoContext ctx,
+        FilesAndAttachmentsService fileService, UserPermissions userPermissions)
+        : base(ctx, fileService)
+    {
+        _jalbenoContext = ctx;
+        _userPermissions = userPermissions;
+    }
+
     [HttpGet("get-metadata")]
     public async Task<Template> GetMetadata([FromQuery] int entityId)
     {

@@ -1,6 +1,7 @@
 using System;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
@@ -18,6 +19,22 @@ namespace Jalbeno.ApiServer.Attachments
             : base("Orders", serviceProvider, ctx, fileService)
         {
             m_pm = pm;
+        }
+
+        protected override bool CanReadAttachmentLinks(Location attachmentParent)
+        {
+            return true;
+        }
+
+        protected override bool CanWriteAttachmentLinks(Location attachmentParent, int? newAttachmentLinkOwnerId)
+        {
+            return true;
+        }
+
+        protected override async Task<Location> GetAttachmentParent(int attachmentParentId)
+        {
+            return await _jalbenoContext.Locations.Include(v => v.LocationAttachments).ThenInclude(v => v.Attachment)
+                .SingleAsync(v => v.LocationId == attachmentParentId);
         }
     }
 }

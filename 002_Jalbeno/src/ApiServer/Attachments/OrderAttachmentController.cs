@@ -1,6 +1,7 @@
 using System;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
@@ -8,7 +9,7 @@ using Jalbeno.Data.Permissions;
 namespace Jalbeno.ApiServer.Attachments
 {
     [Microsoft.AspNetCore.Mvc.Route("api/orders/attachments")]
-    public class OrderAttachmentController : AbstractAttachmentController<Order, OrderAttachment, PartialOrderAttachment>
+    public class OrderAttachmentController : AbstractAttachmentController<Data.Models.Order, OrderAttachment, PartialOrderAttachment>
     {
         private readonly UserPermissions m_pm;
 
@@ -16,6 +17,22 @@ namespace Jalbeno.ApiServer.Attachments
             : base("Orders", serviceProvider, ctx, fileService)
         {
             m_pm = pm;
+        }
+
+        protected override bool CanReadAttachmentLinks(Data.Models.Order attachmentParent)
+        {
+            return true;
+        }
+
+        protected override bool CanWriteAttachmentLinks(Data.Models.Order attachmentParent, int? newAttachmentLinkOwnerId)
+        {
+            return true;
+        }
+
+        protected override async Task<Data.Models.Order> GetAttachmentParent(int attachmentParentId)
+        {
+            return await _jalbenoContext.Orders.Include(v => v.OrderAttachments).ThenInclude(v => v.Attachment)
+                .SingleAsync(v => v.OrderId == attachmentParentId);
         }
     }
 }

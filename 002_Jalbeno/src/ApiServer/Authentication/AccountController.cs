@@ -2,6 +2,7 @@ using System.DirectoryServices.AccountManagement;
 using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;
 using Absents;
+using Absents.App.Handlers;
 using Giraffe;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.AspNetCore.Authorization;
@@ -247,7 +248,7 @@ public class AccountController : ControllerBase
     public async Task<IActionResult> GeneratePasswordResetTokenAndSendMail(
         [FromBody] GeneratePasswordResetCodeAndSendMailRequest request)
     {
-        var user = await ctx.Users.Include(n => n.Person).ThenInclude(n => n.PersonContactData.Where(n => n.CommunicationType.Medium == Fulcrum.Medium.Email))
+        var user = await ctx.Users.Include(n => n.Person).ThenInclude(n => n.PersonContactData.Where(n => n.CommunicationType.Medium == DataTypes.Enums.KomTyp.kMail))
             .FirstOrDefaultAsync(n => n.UserName == request.UserName);
         if (user == null || user.Person == null || user.Person.GetPrimaryEmail() == null) return Ok();
         var email = user.Person.GetPrimaryEmail()?.DataValue;

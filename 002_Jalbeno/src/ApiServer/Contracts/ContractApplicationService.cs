@@ -118,7 +118,7 @@ public class ContractApplicationService
 
         var main = GetCurrentContractTypePeriod(contract);
         if(main is not null)
-            return main.DebitServicesCount;
+            return (decimal)main.DebitServicesCount;
 
         return 0M;
     }
@@ -130,7 +130,7 @@ public class ContractApplicationService
 
         var main = GetCurrentContractTypePeriod(contract);
         if(main is not null)
-            return main.DebitServicesCountPerMonth;
+            return (decimal)main.DebitServicesCountPerMonth;
 
         return 0M;
     }
@@ -142,7 +142,7 @@ public class ContractApplicationService
 
         var main = GetCurrentContractTypePeriod(contract);
         if(main is not null)
-            return main.DebitServicesCountPerSeason;
+            return (decimal)main.DebitServicesCountPerSeason;
 
         return 0M;
     }
@@ -176,7 +176,7 @@ public class ContractApplicationService
         if(part is not null) 
             return part.WorkPercent;
 
-        return contract.ContractType.WorkPercent;
+        return (decimal)contract.ContractType.WorkPercent;
     }
 
     /// <summary>

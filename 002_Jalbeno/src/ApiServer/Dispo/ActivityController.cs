@@ -15,7 +15,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.General.Collections;
 
 namespace Jalbeno.ApiServer.Dispo;
 

@@ -1,7 +1,6 @@
 using Absents;
 using Microsoft.AspNetCore.Mvc;
 using Jalbeno.Data;
-using Jalbeno.Data.Attributes;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
 using Jalbeno.DataClasses.Dispo;

@@ -1,5 +1,4 @@
 using Microsoft.EntityFrameworkCore;
-using Jalbeno.ApiServer.DutyRoster;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;

@@ -1,4 +1,3 @@
-using Jalbeno.ApiServer.Orchestra.Interpicture.Lib.ViewModels;
 using Jalbeno.WCF.MasterDataService.Implementations;
 
 namespace Jalbeno.ApiServer.Orchestra;

@@ -3,7 +3,6 @@ namespace Jalbeno.ApiServer.Orchestra;
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
-using Jalbeno.Absents;
 using Jalbeno.Framework;
 using Jalbeno.WCF.MasterDataService.Implementations;
 using Jalbeno.ApiServer.Persons;

@@ -1,4 +1,3 @@
-using Jalbeno.ApiServer.Orchestra.Interpicture.Lib.ViewModels;
 
 namespace Jalbeno.ApiServer.Orchestra;
 

@@ -4,7 +4,6 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.WCF.MasterDataService.Implementations;
-using Person = Jalbeno.Core.Masterdata.Persons.Person;
 
 namespace Jalbeno.ApiServer.Orchestra;
 

@@ -1,4 +1,5 @@
 using Jalbeno.Api.Pagination;
+using Microsoft.EntityFrameworkCore;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;

@@ -18,6 +18,9 @@ public class Sort
 
 public class PaginatedTableRequest : PaginatedListRequest
 {
+    /// <summary>Zero-based index of the first row of the page, as PaginatedData takes it.</summary>
+    public int FirstItem { get; set; }
+
     public string? ColumnFilters { get; set; }
 
     public string? GlobalFilter { get; set; }

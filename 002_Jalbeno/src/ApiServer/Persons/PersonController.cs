@@ -30,11 +30,12 @@ public class PersonController: GenericReadController<Person, SimplePerson> {
 	/// </summary>
 	public record GetPersonDetailsRequest(int id);
 
-	/// <summary>
-	/// Never assigned in this class, so every action depends on it being set elsewhere before a
-	/// request arrives.
-	/// </summary>
 	private PersonService personService;
+
+	public PersonController(JalbenoContext ctx, PersonService personService)
+		: base(ctx, v => new SimplePerson(v.PersonId, v.FullName)) {
+		this.personService = personService;
+	}
 
 	/// <summary>
 	/// Get a paginated list of person information

@@ -1,10 +1,16 @@
 using System.Globalization;
 using Microsoft.EntityFrameworkCore;
+using Jalbeno.Api.Pagination;
+using Jalbeno.ApiServer.Settings;
 using Jalbeno.ApiServer.VirtualTable;
+using Jalbeno.Core.License;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
 using Jalbeno.DataClasses.Security;
+using Jalbeno.DataTypes.Exceptions;
+using Jalbeno.Framework.Extensions;
+using static Jalbeno.DataClasses.Security.ts_DataPermission;
 
 namespace Jalbeno.ApiServer.Persons;
 
@@ -15,11 +21,61 @@ public class PersonService
     private readonly PersonTable personTable;
 
     private readonly TableConfig tableConfig;
+    private readonly ILicenseManager licenseManager;
 
     private readonly JalbenoProduct[] requiredLicenses =
     [
         JalbenoProduct.Jalbeno, JalbenoProduct.JalbenoApi, JalbenoProduct.JalbenoBasic
     ];
+
+    public PersonService(JalbenoContext ctx, UserPermissions permissions, ILicenseManager licenseManager)
+    {
+        tableConfig = new TableConfig("Persons.PersonTable", new MantineReactTableSettings(),
+            [new Sort { id = "lastName", desc = false }],
+            new NavToAction { Url = "/app/persons/$id" });
+
+        this.ctx = ctx;
+        this.permissions = permissions;
+        this.licenseManager = licenseManager;
+        personTable = new PersonTable(this, tableConfig);
+    }
+
+    /// <summary>
+    /// The user needs one of the required licences and read permission on the persons of at least one group.
+    /// </summary>
+    public bool UserHasLicenseAndPermissionForContactData(int userId)
+        => licenseManager.HasLicenseForProduct(userId, requiredLicenses) && GetAuthorizedGroups().Count > 0;
+
+    public async Task<int> GetOwnerGroupIdAsync(int personId)
+    {
+        var ownerGroupIds = await ctx.Persons.Where(v => v.PersonId == personId).Select(v => v.OwnerGroupId).ToListAsync();
+        if (ownerGroupIds.Count == 0)
+            throw new NotFoundException($"Person {personId} not found");
+        return ownerGroupIds[0];
+    }
+
+    /// <summary>
+    /// The persons of the groups the user may read, ordered by key name; the search string narrows by key, last
+    /// or first name.
+    /// </summary>
+    public async Task<PaginatedList<PersonListItemDto>> GetPersonsPage(PaginatedListRequest request)
+    {
+        var groups = GetAuthorizedGroups();
+        var search = request.SearchString;
+        var persons = ctx.Persons
+                         .Include(v => v.PersonInCategories)
+                         .ThenInclude(v => v.PersonCategory)
+                         .Where(p => p.PersonPermissions.Any(n => groups.Contains(n.OwnerGroupId)))
+                         .Where(p => string.IsNullOrEmpty(search) || p.KeyName.Contains(search) ||
+                                     p.LastName.Contains(search) || p.FirstName.Contains(search))
+                         .OrderBy(p => p.KeyName)
+                         .AsSplitQuery()
+                         .AsNoTracking();
+
+        var count = await persons.CountAsync();
+        var page = await persons.Skip((request.Page - 1) * request.PageSize).Take(request.PageSize).ToListAsync();
+        return new PaginatedList<PersonListItemDto>(page.Select(MapPersonToPersonListDto).ToList(), count, request.Page, request.PageSize);
+    }
 
     private List<int> GetAuthorizedGroups()
     {

@@ -1,6 +1,5 @@
 using Jalbeno.ApiServer.Pagination;
 using Jalbeno.Data;
-using static Jalbeno.DataClasses.AttributeClasses.BaseClassAttributes;
 
 namespace Jalbeno.ApiServer.Productions;
 

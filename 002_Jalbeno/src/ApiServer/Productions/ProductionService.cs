@@ -31,18 +31,18 @@ namespace Jalbeno.ApiServer.Productions
       service = new SettingsAdapter("Productions.RolesTable");
       defaultSettings = new(new Dictionary<string, bool>
       {
-        [nameof(ProductionTableRow.RoleId)] = false,
-        [nameof(ProductionTableRow.Amount)] = false,
-        [nameof(ProductionTableRow.Note)] = false,
-        [nameof(ProductionTableRow.PrintStatus)] = false,
-        [nameof(ProductionTableRow.MaskTime)] = false,
-        [nameof(ProductionTableRow.Publish)] = false,
-        [nameof(ProductionTableRow.Qualifications)] = false,
-        [nameof(ProductionTableRow.ShortName)] = false,
-        [nameof(ProductionTableRow.SeasonNote)] = false,
-        [nameof(ProductionTableRow.MaskDuration)] = false,
-        [nameof(ProductionTableRow.CleanUpMinutes)] = false,
-        [nameof(ProductionTableRow.AutomaticCast)] = false,
+        ["RoleId"] = false,
+        ["Amount"] = false,
+        ["Note"] = false,
+        ["PrintStatus"] = false,
+        ["MaskTime"] = false,
+        ["Publish"] = false,
+        ["Qualifications"] = false,
+        ["ShortName"] = false,
+        ["SeasonNote"] = false,
+        ["MaskDuration"] = false,
+        ["CleanUpMinutes"] = false,
+        ["AutomaticCast"] = false,
       }, new(), [], "md");
 
       this.ctx = ctx;
@@ -73,7 +73,7 @@ namespace Jalbeno.ApiServer.Productions
         .GetAuthorisedGroups(ts_DataPermission.ts_PermissionArea.Production).Select(v => v.Item1);
 
       var query = ctx.Productions
-        .Where(v => authorizedGroups.Any(x => x == v.OwnerGroupId) && v.ProductionType == ProductionType.Production);
+        .Where(v => authorizedGroups.Any(x => x == v.OwnerGroupId) && v.ProductionType == (byte)ProductionType.Production);
 
       if (seasonIds is { Count: > 0 })
         query = query.Where(v => v.ProductionInSeasons.Any(y => seasonIds.Any(x => x == y.SeasonId)));
@@ -89,9 +89,9 @@ namespace Jalbeno.ApiServer.Productions
         .Where(v => authorizedGroups.Any(x => x == v.OwnerGroupId))
         .Where(v => request.SeasonIds.Count == 0
                     || v.ProductionInSeasons!.Any(x => request.SeasonIds.Contains(x.SeasonId)))
-        .Select(v => new ProductionListDto(v.ProductionId, v.Title))
+        .Select(v => new ProductionListDto { ProductionId = v.ProductionId, Title = v.Title })
         .ToListAsync();
-      return new PaginatedList<ProductionListDto>(list, list.Count);
+      return new PaginatedList<ProductionListDto>(list, list.Count, 1, list.Count);
     }
 
     public async Task<VirtualTable<ProductionTableRow>> GetTable(ProductionTableRequest request)

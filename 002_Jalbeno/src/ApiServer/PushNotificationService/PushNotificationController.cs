@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.Extensions;
 using Newtonsoft.Json;
-using Jalbeno.Absents;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 

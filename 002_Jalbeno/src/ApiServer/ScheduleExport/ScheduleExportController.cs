@@ -2,13 +2,11 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using Jalbeno.Api.Exceptions;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Services;
 using Jalbeno.DataClasses.AttributeClasses;
 using Jalbeno.Export;
-using Jalbeno.Shared.Filter;
 
 
 namespace Jalbeno.ApiServer.ScheduleExport;

@@ -5,8 +5,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using Milk.Data;
-using Jalbeno.ApiServer.Capabilities;
 using Jalbeno.Core;
 using Jalbeno.Core.Configuration;
 using Jalbeno.Core.Documents;
@@ -16,12 +14,9 @@ using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Users;
 using Jalbeno.Dispo.Plan;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Mailing.Util.Extensions;
-using Jalbeno.WCF.CommonTypes.WebData;
 
 namespace Jalbeno.ApiServer.SchedulePlans
 {

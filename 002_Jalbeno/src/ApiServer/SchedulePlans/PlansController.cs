@@ -1,8 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using Milk.Data;
-using Resources;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Security.Claims;
 using System.Threading.Tasks;
-using Jalbeno.ApiServer.Services;
 using Jalbeno.Core.Documents;
 using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Settings;
@@ -19,13 +16,9 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Production;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Services;
-using Jalbeno.DataClasses.Users;
 using Jalbeno.Framework.Authentication;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Mailing.Util.Extensions;
-using Jalbeno.WCF.CommonTypes.WebData;
 
 namespace Jalbeno.ApiServer.SchedulePlans
 {

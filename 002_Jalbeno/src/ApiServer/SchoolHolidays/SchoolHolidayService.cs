@@ -1,10 +1,8 @@
 using Microsoft.AspNetCore.Authorization;
 using Jalbeno.Core.Settings;
 using Microsoft.EntityFrameworkCore;
-using Jalbeno.Api.Exceptions;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Services;
-using TS_Framework.Guard;
 
 namespace Jalbeno.ApiServer.SchoolHolidays;
 

@@ -10,7 +10,6 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
-using Jalbeno.Data.Queries;
 using Jalbeno.Framework.Validation;
 using Jalbeno.Mailing;
 using Jalbeno.Shared.Contracts;

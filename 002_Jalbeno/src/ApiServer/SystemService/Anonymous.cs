@@ -7,7 +7,6 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
-using Jalbeno.Data.Queries;
 using Jalbeno.Framework.Validation;
 using Jalbeno.Shared.Contracts;
 
@@ -37,7 +36,7 @@ public class AnonymousDiagnosticsController: ControllerBase
     var canConnect = await _ctx.Database.CanConnectAsync();
 
     var smtpValidationResult = smtpMailerService.ValidateSettings();
-    var baseUrl = appServerCoreSettingsService.GetBaseUrlOrNull(nullIfEmpty: true);
+    var baseUrl = appServerCoreSettingsService.GetBaseUrlOrNull();
 
     bool smtpOkay = smtpValidationResult.IsValid;
     bool baseUrlOkay = !string.IsNullOrEmpty(baseUrl);

@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
-using Jalbeno.Core.Utils;
-using Jalbeno.Shared.Contracts.Models;
 
 namespace Jalbeno.ApiServer.SystemService;
 

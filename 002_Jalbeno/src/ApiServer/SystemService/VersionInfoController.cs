@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using Jalbeno.ApiServer.Services;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Services;
 

@@ -8,5 +8,5 @@ namespace Jalbeno.ApiServer.WebCalendar;
 public class GetProfilesResponse
 {
     public IEnumerable<WebCalendarProfileDto> SharedProfiles { get; init; }
-    public IEnumerable<WebCalendarProfileDto> PersonalProfiles { get; init; }
+    public IEnumerable<WebCalendarProfileDto> PersonalProfiles { get; set; }
 }

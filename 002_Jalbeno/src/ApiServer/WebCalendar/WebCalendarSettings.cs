@@ -27,7 +27,7 @@ public class WebCalendarSettings
         if (File.Exists(configPath))
         {
             ExeConfigurationFileMap fileMap = new() { ExeConfigFilename = configPath };
-            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
+            Configuration config = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
 
             if (bool.TryParse(config.AppSettings.Settings["WebcalsEnabled"]?.Value, out var webcalsEnabled))
             {

@@ -1,7 +1,6 @@
-using System.Text;
-using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Jalbeno.ApiServer.Authentication.ApiKey;
+using Jalbeno.ApiServer.Authentication.BasicAuthentication;
 using Jalbeno.Core.Settings;
 using Jalbeno.Shared.Contracts.Settings;
 
@@ -18,39 +17,8 @@ public class BasicAuthenticationFilterAttribute : Attribute, IAsyncAuthorization
     {
         var services = context.HttpContext.RequestServices;
         if (!services.GetRequiredService<ISettingsService>().GetGlobalSettingOrNew<ExternalApiSettings>().UseBasicAuth)
-        {
             await services.GetRequiredService<ApiKeyAuthorizationFilter>().OnAuthorizationAsync(context);
-            return;
-        }
-
-        var header = context.HttpContext.Request.Headers.Authorization.ToString();
-        if (header.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase)
-            && TryDecode(header["Basic ".Length..].Trim(), out var credentials))
-        {
-            try
-            {
-                if (await services.GetRequiredService<ApiKeyValidator>().IsValidAsync(credentials)) return;
-            }
-            catch (UnauthorizedAccessException)
-            {
-            }
-        }
-
-        context.HttpContext.Response.Headers.WWWAuthenticate = "Basic realm=\"Jalbeno\"";
-        context.Result = new UnauthorizedResult();
-    }
-
-    private static bool TryDecode(string base64, out string credentials)
-    {
-        try
-        {
-            credentials = Encoding.UTF8.GetString(Convert.FromBase64String(base64));
-            return true;
-        }
-        catch (FormatException)
-        {
-            credentials = string.Empty;
-            return false;
-        }
+        else
+            await BasicAuthenticationAttribute.CheckCredentials(context);
     }
 }

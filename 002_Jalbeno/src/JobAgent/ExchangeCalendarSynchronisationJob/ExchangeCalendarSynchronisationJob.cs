@@ -11,9 +11,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.DependencyInjection;
 using Hangfire;
 
-using Jalbeno.Core.Enums;
 using Jalbeno.Data;
-using Jalbeno.Exceptions.Core;
 using Jalbeno.Perso.EinsatzPlan;
 using Jalbeno.Services.ExchangeSyncBackgroundJob;
 using Jalbeno.Framework.ExchangeWebService.Authentication;
@@ -107,7 +105,7 @@ public class ExchangeCalendarSynchronisationJob
         //  Synchronisation Range
         //
 
-        var synchronisationRange = new Jalbeno.WCF.Common.Contracts.DataContracts.Period();
+        var synchronisationRange = new Jalbeno.WCF.MasterDataService.Implementations.Period();
         // The range starts relative to today, e.g. a start of 1 means tomorrow.
         synchronisationRange.Start = DateTime.Today.AddDays(jobSettings.SynchronisationRangeStart);
         // End is inclusive: a length of 7 starting today ends six days later, and a length of 1

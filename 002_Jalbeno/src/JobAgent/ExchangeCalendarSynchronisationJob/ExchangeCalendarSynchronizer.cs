@@ -5,7 +5,7 @@ using Microsoft.Exchange.WebServices.Data;
 using Microsoft.Extensions.Logging;
 using Jalbeno.Framework.ExchangeWebService.Authentication;
 using Jalbeno.Services.ExchangeSyncBackgroundJob;
-using Jalbeno.WCF.Common.Contracts.DataContracts;
+using Jalbeno.WCF.MasterDataService.Implementations;
 
 namespace Jalbeno.JobAgent.ExchangeCalendarSynchronisationJob;
 

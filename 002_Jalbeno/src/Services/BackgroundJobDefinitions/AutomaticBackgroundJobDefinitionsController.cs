@@ -48,7 +48,7 @@ public class AutomaticBackgroundJobDefinitionsController(AutomaticBackgroundJobS
         // zero id and DateTime.MinValue fields mark a job that has never been stored or run.
         return jobType switch
         {
-            AutomaticBackgroundJobType.ExchangeSynchronization => new ExchangeJobDto(
+            AutomaticBackgroundJobType.ExchangeJob => new ExchangeJobDto(
                 0,
                 "",
                 "",
@@ -75,7 +75,7 @@ public class AutomaticBackgroundJobDefinitionsController(AutomaticBackgroundJobS
                 0,
                 DateTime.MinValue,
                 0),
-            AutomaticBackgroundJobType.LogCleanup=> new LogCleanupJobDto(
+            AutomaticBackgroundJobType.LogCleanupJob => new LogCleanupJobDto(
                 0,
                 "",
                 "",

@@ -179,13 +179,13 @@ public class AutomaticBackgroundJobService
         
         switch (kjob.JobType)
         {
-            case AutomaticBackgroundJobType.ExchangeCalendarSynchronisation:
+            case AutomaticBackgroundJobType.ExchangeJob:
                 logger.LogInformation("register exchange synchronisation job");
                 RecurringJob.AddOrUpdate<ExchangeCalendarSynchronisationJob>(GetHangfireJobId(kjob),
                     service => service.Execute(entity.JobId), cronExpression);
                 break;
 
-            case AutomaticBackgroundJobType.LogCleanup:
+            case AutomaticBackgroundJobType.LogCleanupJob:
                 logger.LogInformation("register log cleanup job");
                 RecurringJob.AddOrUpdate<LogCleanupJob>(GetHangfireJobId(kjob),
                     service => service.Execute(entity.JobId), cronExpression);
@@ -202,8 +202,8 @@ public class AutomaticBackgroundJobService
     /// </summary>
     private static string GetHangfireJobId(JobDto job) => job.JobType switch
     {
-        AutomaticBackgroundJobType.ExchangeCalendarSynchronisation => $"exchangejob-{job.JobId}",
-        AutomaticBackgroundJobType.LogCleanup => $"logcleanupjob-{job.JobId}",
+        AutomaticBackgroundJobType.ExchangeJob => $"exchangejob-{job.JobId}",
+        AutomaticBackgroundJobType.LogCleanupJob => $"logcleanupjob-{job.JobId}",
         _ => throw new System.Exception("not supported job type id " + job.JobType)
     };
 

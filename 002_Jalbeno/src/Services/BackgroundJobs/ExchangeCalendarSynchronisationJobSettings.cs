@@ -21,4 +21,4 @@ public class ExchangeCalendarSynchronisationJobSettings
 /// one.
 /// </summary>
 public record ExchangeJobDto(int JobId, string Name, string? Description, bool IsActive, ExchangeCalendarSynchronisationJobSettings Settings, TriggerSettings TriggerSettings, DateTime Lc, int Uc, DateTime Lm, int Um)
-	: JobDto(JobId, Name, Description, IsActive, TriggerSettings, Lc, Uc, Lm, Um, Data.Models.AutomaticBackgroundJobType.ExchangeCalendarSynchronisationJob);
+	: JobDto(JobId, Name, Description, IsActive, TriggerSettings, Lc, Uc, Lm, Um, Data.Models.AutomaticBackgroundJobType.ExchangeJob);

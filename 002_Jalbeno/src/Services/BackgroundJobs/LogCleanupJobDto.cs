@@ -16,4 +16,4 @@ public record LogCleanupJobDto(
     DateTime Lc,
     int Uc,
     DateTime Lm,
-    int Um) : JobDto(JobId, Name, Description, IsActive, TriggerSettings, Lc, Uc, Lm, Um, AutomaticBackgroundJobType.LogCleanup);
+    int Um) : JobDto(JobId, Name, Description, IsActive, TriggerSettings, Lc, Uc, Lm, Um, AutomaticBackgroundJobType.LogCleanupJob);

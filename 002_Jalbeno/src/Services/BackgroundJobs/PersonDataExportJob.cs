@@ -3,8 +3,6 @@ using Microsoft.Extensions.Logging;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
-using Jalbeno.Perso.Common;
-using Jalbeno.Perso.DMZGA;
 using Jalbeno.Perso.DutyRosterRelease;
 
 namespace Jalbeno.Services.BackgroundJobs;

@@ -4,7 +4,6 @@ using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Framework.CommandLineParser.Arguments;
-using Jalbeno.Perso.DMZGA;
 using Jalbeno.Perso.DutyRosterRelease;
 
 namespace Jalbeno.Services.BackgroundJobs;

@@ -1,6 +1,5 @@
 using System.Text.Json.Serialization;
 using Jalbeno.Data.Models;
-using Jalbeno.Services.BackgroundJobs.Core;
 
 namespace Jalbeno.Services.BackgroundJobs;
 

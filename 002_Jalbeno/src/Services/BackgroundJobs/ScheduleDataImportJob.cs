@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Dispo.Import;
-using Jalbeno.Services.BackgroundJobs.Core;
 
 namespace Jalbeno.Services.BackgroundJobs;
 

@@ -6,6 +6,7 @@ using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Perso.EinsatzPlan;
 using Jalbeno.WCF.Common.Contracts.DataContracts;
+using Jalbeno.WCF.MasterDataService.Implementations;
 
 namespace Jalbeno.Services.ExchangeSyncBackgroundJob;
 

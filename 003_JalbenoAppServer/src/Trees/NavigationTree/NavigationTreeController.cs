@@ -19,7 +19,7 @@ public class NavigationTreeController : ControllerBase
 	NavigationTreeService _navigationService;
 	ILogger<NavigationTreeController> _logger;
 	PermissionHelper _permissionHelper;
-	public NavigationTreeController(IHttpContextAccessor accessor, UserPermissions permissions, JalbenoContext ctx, ILoggerFactory loggerFactory, ILicenseManager licenseManager, ISettingsService settings)
+	public NavigationTreeController(IHttpContextAccessor accessor, UserPermissions permissions, JalbenoContext ctx, ILoggerFactory loggerFactory, ILicenseManager? licenseManager = null, ISettingsService settings = null!)
 	{
 		_logger            = loggerFactory.CreateLogger<NavigationTreeController>();
 		// The setting is read once per controller instance, which means once per request, and is

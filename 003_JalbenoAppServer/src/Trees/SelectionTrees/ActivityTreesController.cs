@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using Jalbeno.DataClasses;
 using Jalbeno.Framework.Authentication;
-using Tools.Extensions.Linq;
+using Jalbeno.Framework.Extensions.Linq;
 
 [Route("api/[controller]")]
 [ApiController]

@@ -1,13 +1,10 @@
 using System;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Extensions;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Core.Localization;
-using Jalbeno.Core.Serializable;
 using Jalbeno.Framework.Conditions;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.DataClasses.Serializable;
 
 namespace Jalbeno.Core.FieldConverter.Conditions
 {

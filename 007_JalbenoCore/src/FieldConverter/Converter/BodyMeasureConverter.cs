@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
-using Jalbeno.Core.FieldConverter.Converter.Interfaces;
-using Jalbeno.Core.FieldConverter.Helper;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Interfaces;
 using Jalbeno.DataClasses.Personal;

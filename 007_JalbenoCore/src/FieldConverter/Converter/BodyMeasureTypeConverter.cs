@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
-using Jalbeno.Core.FieldConverter.Converter.Interfaces;
-using Jalbeno.Core.FieldConverter.Helper;
 using Jalbeno.DataClasses.Interfaces;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Converter.Interfaces;

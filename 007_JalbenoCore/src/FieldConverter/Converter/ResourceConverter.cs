@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
-using Jalbeno.Core.Helper;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework;

@@ -4,7 +4,6 @@ using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Core.Helper;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Guard;
 

@@ -1,12 +1,8 @@
 using System.Xml.Serialization;
-using Jalbeno.Core.BL.BusinessLayerImplementations.Converter.Dynamic.Base;
-using Jalbeno.Core.FieldConverter.Converter.Dynamic;
-using Jalbeno.Core.FieldConverter.Converter.Dynamic.Base;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.Core.FieldConverter.Settings;
 using Jalbeno.Core.Localization;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Converter.Tools;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 {

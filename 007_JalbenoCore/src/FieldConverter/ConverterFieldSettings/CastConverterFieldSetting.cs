@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using Jalbeno.Core.Localization;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Settings;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;

@@ -6,7 +6,6 @@ using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.Core.Localization;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Settings;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter;
 

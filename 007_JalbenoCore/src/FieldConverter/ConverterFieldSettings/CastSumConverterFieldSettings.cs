@@ -1,5 +1,4 @@
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
-using Jalbeno.DataClasses.Settings;
 using Jalbeno.Framework.Annotations;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings

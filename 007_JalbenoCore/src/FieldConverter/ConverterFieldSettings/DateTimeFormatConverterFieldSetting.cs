@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.Core.FieldConverter.Settings;
-using Jalbeno.DataClasses.Settings;
 using Jalbeno.Framework.Annotations;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
-using Jalbeno.DataClasses.Settings;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
 

@@ -5,7 +5,6 @@ using Jalbeno.Core.Localization;
 using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.XmlSerialization;
 using Guard = Jalbeno.Framework.Guard.Guard;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings

@@ -3,26 +3,19 @@ using System.Collections.Generic;
 using System.Linq;
 using CommonServiceLocator;
 using Jalbeno.Core.FieldConverter.Converter;
-using Jalbeno.Core.FieldConverter.Converter.Category;
-using Jalbeno.Core.FieldConverter.Converter.GenericClasses;
 using Jalbeno.Core.FieldConverter.Converter.Payment;
 using Jalbeno.Core.FieldConverter.Converter.Production;
-using Jalbeno.Core.FieldConverter.Converter.Resource;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings;
 using Jalbeno.Core.FieldConverter.ConverterFields.Base;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.Global.Culture;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Aspose;
-using Jalbeno.Framework.Composite.Contracts.Culture;
-using Jalbeno.Framework.Composite.Contracts.Logging;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Localization;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFields

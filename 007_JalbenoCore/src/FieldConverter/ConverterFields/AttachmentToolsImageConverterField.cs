@@ -10,7 +10,6 @@ using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Extensions.DependencyInjection;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFields
 {

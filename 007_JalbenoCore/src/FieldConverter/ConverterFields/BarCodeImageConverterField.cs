@@ -17,7 +17,6 @@ using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Extensions.DependencyInjection;
 using DevExpress.XtraPrinting.BarCode;
 using DevExpress.XtraPrinting.BarCode.Native;
 

@@ -10,7 +10,6 @@ using Jalbeno.Core.FieldConverter.Converter.Contact;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.Core.FieldConverter.ConverterFields.Base;
 using Jalbeno.Core.FieldConverter.Tools;
-using Jalbeno.Core.Forms.UiEditors;
 using Jalbeno.Core.Localization;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;

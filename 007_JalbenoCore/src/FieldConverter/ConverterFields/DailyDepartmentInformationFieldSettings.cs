@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
 using System.Xml.Serialization;
-using Jalbeno.Core.FieldConverter.ConverterFields.Base.FormatBuilder;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Global;

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Jalbeno.Core.FieldConverter.ConverterFields.Base.FormatBuilder;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Aspose;

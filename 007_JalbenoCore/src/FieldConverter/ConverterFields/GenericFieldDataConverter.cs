@@ -12,7 +12,6 @@ using Jalbeno.Core.FieldConverter.Converter.Production;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Interfaces;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.DataClasses.Travel;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;

@@ -7,7 +7,6 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Enums;
-using Jalbeno.Framework.Extensions.DependencyInjection;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFields
 {

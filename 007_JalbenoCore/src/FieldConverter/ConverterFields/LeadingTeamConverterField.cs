@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings;
 using Jalbeno.Core.FieldConverter.ConverterFields.Base;
-using Jalbeno.Core.FieldConverter.Converters;
 using Jalbeno.Core.FieldConverter.Tools;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;

@@ -12,7 +12,6 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Logging.Core;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFields
 {

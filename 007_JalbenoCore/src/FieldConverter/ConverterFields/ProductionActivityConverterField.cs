@@ -4,7 +4,6 @@ using System.Linq;
 
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Dispo.Report;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;

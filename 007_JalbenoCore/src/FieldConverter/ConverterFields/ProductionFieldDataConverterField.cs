@@ -9,7 +9,6 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Aspose;
-using Jalbeno.Framework.Converter.Converter.Installed;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
 using System;

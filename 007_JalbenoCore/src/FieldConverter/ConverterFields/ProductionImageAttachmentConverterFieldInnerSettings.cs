@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
-using Jalbeno.Core.FieldConverter.Enums;
 using Jalbeno.Core.Localization;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Global;

@@ -5,7 +5,6 @@ using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.Core.Localization;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Interfaces;
-using Jalbeno.DataClasses.ResourceData;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFields
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Jalbeno.Core.FieldConverter.Converter;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings;
-using Jalbeno.Core.FieldConverter.ConverterFields.Attributes;
 using Jalbeno.Core.FieldConverter.ConverterFields.Base;
 using Jalbeno.Core.FieldConverter.Tools;
 using Jalbeno.DataClasses.Dispo;

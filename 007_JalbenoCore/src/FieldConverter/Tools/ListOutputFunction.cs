@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Jalbeno.Framework.Localization;
-using Jalbeno.Framework.Tools.ts_TypeConverters;
 
 namespace Jalbeno.Core.FieldConverter.Tools
 {

@@ -1,8 +1,6 @@
 using System;
 using Jalbeno.DataClasses.AttributeClasses;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Converter.Attributes;
-using Jalbeno.Framework.Gui.Components;
 using System.Xml.Serialization;
 
 namespace Jalbeno.Core.Management.Options

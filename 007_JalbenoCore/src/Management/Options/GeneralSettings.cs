@@ -3,8 +3,6 @@ using System.Xml.Serialization;
 using Jalbeno.DataClasses.AttributeClasses;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Converter.Attributes;
-using Jalbeno.Framework.Gui.Components;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.Management.Options

@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Jalbeno.Core.Localization;
-using Jalbeno.DataClasses.Option;
-using Jalbeno.Framework.Utils;
 
 #endregion
 

@@ -3,9 +3,7 @@
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
-using Jalbeno.DataClasses.Option;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Utils;
 
 #endregion
 

@@ -14,6 +14,6 @@ namespace Jalbeno.Dispo.Payment.Export
 		/// <param name="department">The <paramref name="department"/></param>
 		/// <param name="managingDepartment">The managing department</param>
 		/// <param name="cashCommandPosition">The cash command position</param>
-		(decimal newLiquidAccCode, string newLiquidAccDesignation, decimal newPaySum) Export(string department, string managingDepartment, ICashCommandPosition cashCommandPosition);
+		(decimal ReturnCode, string ReturnErrorText, decimal ReturnDurationCalculationPeriod) Export(string department, string managingDepartment, ICashCommandPosition cashCommandPosition);
 	}
 }

@@ -14,7 +14,6 @@ using Jalbeno.Perso.Properties;
 using Jalbeno.Framework;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Export;
 
 namespace Jalbeno.Perso.Export.BSO

@@ -12,7 +12,6 @@ using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.Properties;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Guard;
-using Jalbeno.Framework.Logging;
 using Jalbeno.Export;
 
 namespace Jalbeno.Perso.Export.Telvalix

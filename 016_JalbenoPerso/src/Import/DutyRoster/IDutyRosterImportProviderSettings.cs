@@ -1,4 +1,3 @@
-using Jalbeno.Core.TableImport;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Validation;
 

@@ -4,7 +4,7 @@ namespace Jalbeno.Perso.Print.ShiftBreakColumnCountRules
 {
     public interface IShiftBreakColumnCountRule
     {
-        (int, int) GetColumnCount(IReadOnlyList<ShiftModel> shiftModels);
+        (int UnpaidBreaks, int PaidBreaks) GetColumnCount(IReadOnlyList<ShiftModel> shiftModels);
 
         bool CountsShiftModels { get; }
     }

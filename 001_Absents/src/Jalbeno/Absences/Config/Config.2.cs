@@ -18,13 +18,13 @@ namespace Jalbeno.Absences.Config
         internal FSharpOption<string> PlaceholderText;
         internal FSharpOption<string> DescriptionText;
 
-        public bool IsRequired => RequiredFlag;
+        [CompilationMapping(SourceConstructFlags.Field, 0)] public bool IsRequired => RequiredFlag;
 
-        public FSharpOption<string> Label => LabelText;
+        [CompilationMapping(SourceConstructFlags.Field, 1)] public FSharpOption<string> Label => LabelText;
 
-        public FSharpOption<string> Placeholder => PlaceholderText;
+        [CompilationMapping(SourceConstructFlags.Field, 2)] public FSharpOption<string> Placeholder => PlaceholderText;
 
-        public FSharpOption<string> Description => DescriptionText;
+        [CompilationMapping(SourceConstructFlags.Field, 3)] public FSharpOption<string> Description => DescriptionText;
 
         /// <summary>Represents the object <see cref="M:PseudoConstructor"/>.</summary>
         public DescriptionFieldSettingsDto(bool isRequired, FSharpOption<string> label, FSharpOption<string> placeholder, FSharpOption<string> description)
@@ -187,7 +187,7 @@ namespace Jalbeno.Absences.Config
     {
         internal DescriptionFieldSettingsDto DescriptionFieldDto;
 
-        public DescriptionFieldSettingsDto DescriptionField => DescriptionFieldDto;
+        [CompilationMapping(SourceConstructFlags.Field, 0)] public DescriptionFieldSettingsDto DescriptionField => DescriptionFieldDto;
 
         /// <summary>Represents the object <see cref="M:PseudoConstructor"/>.</summary>
         public RequestFormSettingsDto(DescriptionFieldSettingsDto descriptionField)

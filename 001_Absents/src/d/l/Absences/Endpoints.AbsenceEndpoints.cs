@@ -86,7 +86,7 @@ namespace d.l.Absences
                             Giraffe.Core.op_GreaterEqualsGreater,
                             FSharpFunc<HttpHandler, HttpHandler>.InvokeFast(
                                 Giraffe.Core.op_GreaterEqualsGreater,
-                                Jalbeno.Absences.AbsenceEndpoints.ApiRouteFilter.api,
+                                Jalbeno.Absences.AbsenceEndpoints.ApiRouteFilter.Instance,
                                 Jalbeno.Absences.AbsenceEndpoints.NotFoundHandler.Instance),
                             Giraffe.Core.text("Not found")),
                         FSharpList<HttpHandler>.Empty));

@@ -56,7 +56,7 @@ public class ApiKeyValidator
             return false;
         }
         
-        if (apiKeyUser.UserType != UserType.ExternalService)
+        if (apiKeyUser.UserType != UserType.ExternalServiceUser)
         {
             _logger.LogError("User is not an external service user");
             return false;

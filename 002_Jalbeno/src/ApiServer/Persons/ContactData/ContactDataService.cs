@@ -32,7 +32,7 @@ public class ContactDataService
 
     public static Data.Models.PersonContactData GetInitialAddData(int personId)
     {
-        return new PersonContactData
+        return new Data.Models.PersonContactData
         {
             PersonId = personId,
             Sort = 99,
@@ -117,7 +117,7 @@ public class ContactDataService
             {
                 if (!string.IsNullOrWhiteSpace(communicationValue.DataValue))
                 {
-                    _context.PersonContactData.Add(new PersonContactData
+                    _context.PersonContactData.Add(new Data.Models.PersonContactData
                     {
                         CommunicationTypeId = communicationValue.CommunicationTypeId,
                         PersonId = communicationValue.PersonId,

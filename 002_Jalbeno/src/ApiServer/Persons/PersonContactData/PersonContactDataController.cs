@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using Jalbeno.AspNet.Filters;
-using Jalbeno.ApiServer.Common;
 using Jalbeno.Data.Models;
 
 namespace Jalbeno.ApiServer.Persons.PersonContactData;

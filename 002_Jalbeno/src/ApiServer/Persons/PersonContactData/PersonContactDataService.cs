@@ -1,11 +1,9 @@
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.DataTypes.Enums;
 using Jalbeno.Data;
-using Jalbeno.Data.Common;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
 using Jalbeno.DataTypes.Exceptions;
-using Jalbeno.DataTypes.Extensions;
 
 namespace Jalbeno.ApiServer.Persons.PersonContactData;
 

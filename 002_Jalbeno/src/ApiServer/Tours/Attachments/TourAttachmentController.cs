@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 using Jalbeno.ApiServer.Attachments;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
@@ -17,5 +18,20 @@ public partial class TourAttachmentController: AbstractAttachmentController<Tour
         FilesAndAttachmentsService fileService) : base("TourAttachments",serviceProvider, ctx, fileService)
     {
         m_pm = pm;
+    }
+
+    protected override bool CanReadAttachmentLinks(Tour attachmentParent)
+    {
+        return true;
+    }
+
+    protected override bool CanWriteAttachmentLinks(Tour attachmentParent, int? newAttachmentLinkOwnerId)
+    {
+        return true;
+    }
+
+    protected override async Task<Tour> GetAttachmentParent(int attachmentParentId)
+    {
+        return await _jalbenoContext.Tours.Include(v => v.TourAttachments).ThenInclude(v => v.Attachment).SingleAsync(v => v.TourId == attachmentParentId);
     }
 }

@@ -5,20 +5,12 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.StaticFiles;
 using Microsoft.Extensions.Logging;
 using Microsoft.EntityFrameworkCore;
-using Jalbeno.Absents;
-using Jalbeno.Api.Controllers;
 using Microsoft.Extensions.Configuration;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Jalbeno.Api.Services;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
-using Jalbeno.Data.Projections;
-using Jalbeno.Data.Projections.Models;
 using Microsoft.Extensions.Hosting;
-using Jalbeno.Api.Filter;
-using Jalbeno.Framework.BFF;
-using Jalbeno.Framework.BFF.Filter;
 using Microsoft.AspNetCore.Hosting;
 using System.Collections.Generic;
 using Microsoft.Extensions.DependencyInjection;
@@ -27,18 +19,10 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.FileProviders;
 using Jalbeno.Api;
 using Jalbeno.Api.Pagination;
-using Jalbeno.Data.Projections.Views;
-using Jalbeno.Migadu;
-using Jalbeno.UpdateService.Models;
-using Jalbeno.UpdateService;
 using Jalbeno.Api.External;
-using Jalbeno.Api.Tracker;
 using Microsoft.AspNetCore.Mvc.Formatters;
 using Microsoft.AspNetCore.Mvc.Rendering;
-using Jalbeno.Api.Authentication;
 using Microsoft.AspNetCore.Http.Features;
-using Jalbeno.Framework.TrackerDB.Sessions;
-using Jalbeno.Framework.TrackerDB.Sessions.Attachment;
 
 namespace Jalbeno.WCF.MasterDataService.Implementations;
 
@@ -81,6 +65,13 @@ public class ContractsReadController : GenericReadController<Contract, SimpleCon
 {
     JalbenoContext ctx;
     IWebHostEnvironment env;
+
+    public ContractsReadController(JalbenoContext ctx, IWebHostEnvironment env)
+        : base(ctx, v => new SimpleContract(v.ContractId, v.Person.KeyName))
+    {
+        this.ctx = ctx;
+        this.env = env;
+    }
 
     /// <summary>
     /// Called by the base controller so that each contract can be returned with its person.

@@ -12,4 +12,6 @@ public record SimpleCountry(int CountryId, string Name, string TwoLetterCode);
 [Route("api/countries")]
 public class CountryReadController : GenericReadController<Data.Models.Country, SimpleCountry>
 {
+    public CountryReadController(Data.JalbenoContext ctx)
+        : base(ctx, v => new SimpleCountry(v.CountryId, v.Name, v.TwoLetterCode)) { }
 }

@@ -19,6 +19,13 @@ namespace Jalbeno.WCF.MasterDataService.Implementations;
 public class DepartmentsReadController
 	: GenericReadController<Jalbeno.Data.Models.Department, SimpleDepartment>
 {
+	public DepartmentsReadController(JalbenoContext ctx, UserPermissions perms)
+		: base(ctx, v => new SimpleDepartment(v.DepartmentId, v.Name))
+	{
+		_ctx = ctx;
+		_perms = perms;
+	}
+
 	private JalbenoContext _ctx;
 	private UserPermissions _perms;
 

@@ -65,6 +65,27 @@ public abstract class GenericReadController<TEntity, TProjection> : GenericReadC
 
 	IEnumerable<string>? _includes;
 
+	protected GenericReadController(
+		JalbenoContext ctx,
+		Expression<Func<TEntity, TProjection>> projection,
+		IEnumerable<string>? includes = null,
+		IEnumerable<string>? includeCollections = null
+	)
+		: base(ctx, includes, includeCollections)
+	{
+		_ctx = ctx;
+		_projection = projection;
+		_includes = includes;
+	}
+
+	protected override async Task<TEntity?> LoadSingle(GetSingle request)
+	{
+		var o = await _ctx.FindAsync<TEntity>(request.Id);
+		if (o != null)
+			await Load(_ctx.Entry(o));
+		return o;
+	}
+
 	protected Func<TEntity, TProjection> CompiledProjection
 	{
 		get

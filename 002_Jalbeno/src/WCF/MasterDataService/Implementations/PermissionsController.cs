@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.Logging;
 using Jalbeno.DataTypes.Enums;
-using Jalbeno.Main;
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.DataTypes;
 using Jalbeno.Data.Services;
@@ -15,6 +14,8 @@ namespace Jalbeno.WCF.MasterDataService.Implementations;
 [Route("api/owner-groups")]
 public class OwnerGroupReadController : GenericReadController<Jalbeno.Data.Models.OwnerGroup, SimpleOwnerGroup>
 {
+    public OwnerGroupReadController(JalbenoContext ctx)
+        : base(ctx, v => new SimpleOwnerGroup(v.OwnerGroupId, v.Name)) { }
 }
 
 
@@ -27,6 +28,8 @@ public record SimpleOwnerGroup(int OwnerGroupId, string Name);
 [Route("api/communication-types")]
 public class CommunicationTypesReadController : GenericReadController<Jalbeno.Data.Models.CommunicationType, SimpleCommunicationType>
 {
+    public CommunicationTypesReadController(JalbenoContext ctx)
+        : base(ctx, v => new SimpleCommunicationType(v.CommunicationTypeId, v.Name, v.Medium)) { }
 }
 
 
@@ -42,6 +45,8 @@ public record SimpleCommunicationType(int CommunicationTypeId, string Name, KomT
 [Route("api/production-field-types")]
 public class ProductionFieldTypesReadController : GenericReadController<Jalbeno.Data.Models.ProductionFieldType, SimpleProductionFieldType>
 {
+    public ProductionFieldTypesReadController(JalbenoContext ctx)
+        : base(ctx, v => new SimpleProductionFieldType(v.ProductionFieldTypeId, v.Name)) { }
 }
 
 
@@ -54,6 +59,9 @@ public record SimpleProductionFieldType(int ProductionFieldTypeId, string Name);
 [Route("api/shift-types")]
 public class ShiftTypesReadController : GenericReadController<Jalbeno.Data.Models.ShiftType, SimpleShiftType>
 {
+    public ShiftTypesReadController(JalbenoContext ctx)
+        : base(ctx, v => new SimpleShiftType(v.ShiftTypeId, v.Name,
+            v.TimeAccount.Formel != eFormula.WorkingTime && v.TimeAccount.Formel != eFormula.OtherWorkingTime, v.IsWebQuickAccess)) { }
 }
 
 
@@ -67,6 +75,8 @@ public record SimpleShiftType(int ShiftTypeId, string Name, bool IsAbsent, bool 
 [Route("api/body-measure-categories")]
 public class BodyMeasureCategoriesReadController : GenericReadController<Jalbeno.Data.Models.BodyMeasureCategory, SimpleBodyMeasureCategory>
 {
+    public BodyMeasureCategoriesReadController(JalbenoContext ctx)
+        : base(ctx, v => new SimpleBodyMeasureCategory(v.BodyMeasureCategoryId, v.Name)) { }
 }
 
 
@@ -79,6 +89,8 @@ public record SimpleBodyMeasureCategory(int BodyMeasureCategoryId, string Name);
 [Route("api/body-measures")]
 public class BodyMeasuresReadController : GenericReadController<Jalbeno.Data.Models.BodyMeasure, SimpleBodyMeasure>
 {
+    public BodyMeasuresReadController(JalbenoContext ctx)
+        : base(ctx, v => new SimpleBodyMeasure(v.BodyMeasureId, v.Name)) { }
 }
 
 
@@ -113,6 +125,13 @@ public class SeasonsReadController : GenericReadController<Jalbeno.Data.Models.S
 {
     private JalbenoContext _ctx;
     private readonly ILogger<SeasonsReadController> _logger;
+
+    public SeasonsReadController(JalbenoContext ctx, ILogger<SeasonsReadController> logger)
+        : base(ctx, x => new SimpleSeason(x.SeasonId, x.Name, x.StartDate, x.EndDate))
+    {
+        _ctx = ctx;
+        _logger = logger;
+    }
 
     /// <summary>
     /// AllowAnonymous lets this action be called without signing in, even where the controller or a

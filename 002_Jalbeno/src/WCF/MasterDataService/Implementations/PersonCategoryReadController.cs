@@ -11,4 +11,6 @@ public record SimplePersonCategory(int PersonCategoryId, string Name);
 [Route("api/person-categories")]
 public class PersonCategoryReadController : GenericReadController<Data.Models.PersonCategory, SimplePersonCategory>
 {
+    public PersonCategoryReadController(Data.JalbenoContext ctx)
+        : base(ctx, v => new SimplePersonCategory(v.PersonCategoryId, v.Name)) { }
 }

@@ -4,37 +4,21 @@ using Microsoft.AspNetCore.StaticFiles;
 using Microsoft.Extensions.Logging;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Exchange.WebServices.Data;
-using Jalbeno.Absents;
-using Jalbeno.Api.Controllers;
 using Microsoft.Extensions.Configuration;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Jalbeno.Api.Services;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
-using Jalbeno.Data.Projections;
-using Jalbeno.Data.Projections.Models;
 using Microsoft.Extensions.Hosting;
-using Jalbeno.Api.Filter;
-using Jalbeno.Framework.BFF;
-using Jalbeno.Framework.BFF.Filter;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.FileProviders;
 using Jalbeno.Api;
 using Jalbeno.Api.Pagination;
-using Jalbeno.Data.Projections.Views;
-using Jalbeno.Migadu;
-using Jalbeno.UpdateService.Models;
-using Jalbeno.UpdateService;
 using Jalbeno.Api.External;
-using Jalbeno.Api.Tracker;
 using Microsoft.AspNetCore.Mvc.Formatters;
 using Microsoft.AspNetCore.Mvc.Rendering;
-using Jalbeno.Api.Authentication;
 using Microsoft.AspNetCore.Http.Features;
-using Jalbeno.Framework.TrackerDB.Sessions;
-using Jalbeno.Framework.TrackerDB.Sessions.Attachment;
 
 namespace Jalbeno.WCF.MasterDataService.Implementations;
 
@@ -51,4 +35,6 @@ public record SimpleRoleJobStepCategory(int RoleJobStepCategoryId, string Name);
 [Route("api/role-job-step-categories")]
 public class RoleJobStepCategoryReadController : GenericReadController<RoleJobStepCategory, SimpleRoleJobStepCategory>
 {
+    public RoleJobStepCategoryReadController(JalbenoContext ctx)
+        : base(ctx, v => new SimpleRoleJobStepCategory(v.RoleJobStepCategoryId, v.Name)) { }
 }

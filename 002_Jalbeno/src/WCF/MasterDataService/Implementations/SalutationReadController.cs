@@ -11,4 +11,6 @@ public record SimpleSalutation(int SalutationId, string Name);
 [Route("api/salutations")]
 public class SalutationReadController : GenericReadController<Data.Models.Salutation, SimpleSalutation>
 {
+    public SalutationReadController(Data.JalbenoContext ctx)
+        : base(ctx, v => new SimpleSalutation(v.SalutationId, v.Name)) { }
 }

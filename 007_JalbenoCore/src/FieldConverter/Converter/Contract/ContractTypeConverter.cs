@@ -6,7 +6,6 @@ using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.App.Enumerations;
 using Jalbeno.Framework.Converter.Interfaces;
 
 namespace Jalbeno.Core.FieldConverter.Converter.Contract;

@@ -1,14 +1,12 @@
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Core.FieldConverter.Converter.Formulas;
-using Jalbeno.Core.FieldConverter.Converter.Personal;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.DataClasses.Dispo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields.Base;
-using Jalbeno.Framework.Datatypes;
 using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Extensions;
 using System.Globalization;

@@ -4,7 +4,6 @@ using System.Linq;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.DataClasses.CashCommand;
-using Jalbeno.DataClasses.Bill;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;

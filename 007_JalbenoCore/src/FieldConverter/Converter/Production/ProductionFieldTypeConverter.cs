@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using Jalbeno.DataClasses;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Localization.Interfaces;
 using System.Linq;
 
 /// <summary>

@@ -16,7 +16,6 @@ namespace Jalbeno.Contract.Budget
     using Jalbeno.DataClasses.Dispo;
     using Jalbeno.DataClasses.Global;
     using Jalbeno.DataClasses.Perso;
-    using Jalbeno.DataClasses.Perso.Summen;
     using Jalbeno.DataClasses.Personal;
     using Jalbeno.DataClasses.TimeAccountSettings;
 

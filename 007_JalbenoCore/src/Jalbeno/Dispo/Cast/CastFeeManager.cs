@@ -11,7 +11,6 @@ using Jalbeno.Framework.Tools;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Budget;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.CashCommand;
 using Jalbeno.DataClasses.Connection;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Perso;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Jalbeno.Core.Export;
 using Jalbeno.Perso.Export.BSO.Fields;
 
 namespace Jalbeno.Perso.Export.BSO.Records

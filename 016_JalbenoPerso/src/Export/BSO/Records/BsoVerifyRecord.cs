@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Jalbeno.Core.Export;
 using Jalbeno.Perso.Export.BSO.Fields;
 
 namespace Jalbeno.Perso.Export.BSO.Records

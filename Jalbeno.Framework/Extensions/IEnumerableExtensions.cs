@@ -6,7 +6,7 @@ using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Framework.Extensions
 {
-    public static class EnumerableExtensions
+    public static class IEnumerableExtensions
     {
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {

@@ -1,0 +1,6 @@
+namespace Jalbeno.Core.Services.Common.OpenPLZ;
+
+public class GetLocalitiesResponse
+{
+    public List<Locality> Localities { get; set; } = [];
+}

@@ -1,0 +1,10 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Dispo.Ticketing
+{
+    public class ts_DataSeatGroup_C : ts_DataBase_C<ts_DataSeatGroup>
+    {
+        public ts_DataSeatGroup_C(TsDBA connection) : base(connection) { }
+        public ts_DataSeatGroup_C(TsDBA connection, int id) : base(connection, id) { }
+    }
+}

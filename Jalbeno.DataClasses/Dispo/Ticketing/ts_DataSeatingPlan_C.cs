@@ -1,0 +1,10 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Dispo.Ticketing
+{
+    public class ts_DataSeatingPlan_C : ts_DataBase_C<ts_DataSeatingPlan>
+    {
+        public ts_DataSeatingPlan_C(TsDBA connection) : base(connection) { }
+        public ts_DataSeatingPlan_C(TsDBA connection, int id) : base(connection, id) { }
+    }
+}

@@ -1,0 +1,10 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Dispo.Ticketing
+{
+    public class ts_DataTicketPrice_C : ts_DataBase_C<ts_DataTicketPrice>
+    {
+        public ts_DataTicketPrice_C(TsDBA connection) : base(connection) { }
+        public ts_DataTicketPrice_C(TsDBA connection, int id) : base(connection, id) { }
+    }
+}

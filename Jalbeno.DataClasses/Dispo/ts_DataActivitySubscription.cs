@@ -1,0 +1,15 @@
+using Jalbeno.DataClasses.Global;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>An activity in a subscription (table ActivitySubscriptions).</summary>
+    [ts_Table("ActivitySubscriptionId", "ActivitySubscriptions", "ActivitySubscription")]
+    public class ts_DataActivitySubscription : ts_DataBase
+    {
+        public int SubscriptionActivityId => Get<int>("ActivitySubscriptionId");
+        public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
+        public int SubscriptionId { get => Get<int>("SubscriptionId"); set => Set("SubscriptionId", value); }
+        public ts_DataActivity Activity => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
+        public ts_DataSubscription Subscription => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscription_C, ts_DataSubscription>(SubscriptionId);
+    }
+}

@@ -1,0 +1,10 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    public class ts_DataActivitySubscription_C : ts_DataBase_C<ts_DataActivitySubscription>
+    {
+        public ts_DataActivitySubscription_C(TsDBA connection) : base(connection) { }
+        public ts_DataActivitySubscription_C(TsDBA connection, int id) : base(connection, id) { }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>
+    /// A person set for a role for a time (table BasicCasts): the first cast or an understudy (UnderstudyPosition 1 is
+    /// the first basic cast, 2 the second, ...). An empty start or end leaves the period open.
+    /// </summary>
+    [ts_Table("BasicCastId", "BasicCasts", "BasicCast")]
+    public class ts_DataBasicCast : ts_DataBase
+    {
+        public int BasicCastId => Get<int>("BasicCastId");
+        public int RoleId { get => Get<int>("RoleId"); set => Set("RoleId", value); }
+        public int PersonId { get => Get<int>("PersonId"); set => Set("PersonId", value); }
+        public byte UnderstudyPosition { get => Get<byte>("UnderstudyPosition"); set => Set("UnderstudyPosition", value); }
+        public short GroupPosition { get => Get<short>("GroupPosition"); set => Set("GroupPosition", value); }
+        public bool IsSecret { get => Get<bool>("IsSecret"); set => Set("IsSecret", value); }
+        public string Note { get => Get<string>("Note"); set => Set("Note", value); }
+        public DateTime? StartDate { get => Get<DateTime?>("StartDate"); set => Set("StartDate", value?.Date); }
+        public DateTime? EndDate { get => Get<DateTime?>("EndDate"); set => Set("EndDate", value?.Date); }
+
+        public Zeitraum Period
+        {
+            get => GetPeriod("StartDate", "EndDate");
+            set
+            {
+                StartDate = value == null || value.Start == DateTime.MinValue ? null : value.Start;
+                EndDate = value == null || value.End.Date == DateTime.MaxValue.Date ? null : value.End;
+            }
+        }
+
+        public ts_DataRole Role
+        {
+            get => new ts_DataRole_C(Connection ?? ts_evt.aktConnection, RoleId).Find(_ => true);
+            set => RoleId = value.RoleId;
+        }
+
+        public ts_DataPerson Person
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId);
+            set => PersonId = value.PersonId;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Plan;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Global
+{
+    /// <summary>
+    /// The calendar and stage lookups the plans need, over the master-data cache (ts_evt.DataCache), so
+    /// ts_evt.ClearCache renews them too.
+    /// </summary>
+    public class BasicCache
+    {
+        private static IList<T> All<TC, T>() where TC : ts_DataBase_C<T> where T : ts_DataBase, new()
+            => ts_evt.DataCache.GetMasterDataList<TC, T>();
+
+        /// <summary>The public holidays by their day (the first one of a day when several fall on it).</summary>
+        public IDictionary<DateTime, ts_DataHoliday> Holidays
+            => All<ts_DataHoliday_C, ts_DataHoliday>().GroupBy(n => n.Date.Date).ToDictionary(g => g.Key, g => g.First());
+
+        public ts_DataHoliday GetHoliday(DateTime date) => Holidays.TryGetValue(date.Date, out var holiday) ? holiday : null;
+
+        public bool IsHoliday(DateTime date) => GetHoliday(date) != null;
+
+        /// <summary>What the calendar holds for the day: note, public holiday, school holidays.</summary>
+        public DayInfo GetCalenderDay(DateTime date)
+        {
+            var day = date.Date;
+            var calendar = All<ts_DataCalendar_C, ts_DataCalendar>().FirstOrDefault(n => n.Date.Date == day);
+            return new DayInfo(day, calendar, GetHoliday(day), All<ts_DataSchoolHolidays_C, ts_DataSchoolHolidays>());
+        }
+
+        public DayInfo GetCalenderDay(Date date) => GetCalenderDay(date.ToDateTime());
+
+        /// <summary>The stages in use.</summary>
+        public IList<ts_DataLocation> Stages() => All<ts_DataLocation_C, ts_DataLocation>().Where(n => !n.IsInactive).ToList();
+    }
+}

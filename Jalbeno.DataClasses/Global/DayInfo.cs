@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Plan;
+
+namespace Jalbeno.DataClasses.Global
+{
+    /// <summary>What the calendar says about one day: its note, a public holiday and the school holidays it lies in.</summary>
+    public class DayInfo
+    {
+        public DayInfo(DateTime date, ts_DataCalendar calendar, ts_DataHoliday holiday, IEnumerable<ts_DataSchoolHolidays> schoolHolidays)
+        {
+            Date = date.Date;
+            Calendar = calendar;
+            Holiday = holiday;
+            AllSchoolHolidays = (schoolHolidays ?? Enumerable.Empty<ts_DataSchoolHolidays>())
+                .Where(n => n.StartDate.Date <= Date && Date <= n.EndDate.Date).ToList();
+        }
+
+        public DateTime Date { get; }
+        public ts_DataCalendar Calendar { get; }
+        public ts_DataHoliday Holiday { get; }
+        public bool IsHoliday => Holiday != null;
+        public IList<ts_DataSchoolHolidays> AllSchoolHolidays { get; }
+        /// <summary>The first school holidays the day lies in.</summary>
+        public ts_DataSchoolHolidays SchoolHolidays => AllSchoolHolidays.FirstOrDefault();
+        public bool IsSchoolHolidays => AllSchoolHolidays.Count > 0;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalbeno.DataClasses.Interfaces
+{
+    /// <summary>A category attachments are filed under.</summary>
+    public interface IAttachmentCategory
+    {
+        int CategoryID { get; }
+        string Code { get; }
+    }
+}

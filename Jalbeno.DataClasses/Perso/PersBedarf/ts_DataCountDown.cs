@@ -1,0 +1,31 @@
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+
+namespace Jalbeno.DataClasses.Perso.PersBedarf
+{
+    /// <summary>
+    /// A countdown of a production: activities of one type that are planned back from activities of another type
+    /// (table CountDowns).
+    /// </summary>
+    [ts_Table("CountDownId", "CountDowns", "CountDown")]
+    public class ts_DataCountDown : ts_DataBase
+    {
+        public int CountDownId => Get<int>("CountDownId");
+        public int ProductionId { get => Get<int>("ProductionId"); set => Set("ProductionId", value); }
+        public int ActivityTypeId { get => Get<int>("ActivityTypeId"); set => Set("ActivityTypeId", value); }
+        public int? ForActivityTypeId { get => Get<int?>("ForActivityTypeId"); set => Set("ForActivityTypeId", value); }
+        public int CountDownTypeId { get => Get<int>("CountDownTypeId"); set => Set("CountDownTypeId", value); }
+        public int? LocationId { get => Get<int?>("LocationId"); set => Set("LocationId", value); }
+        /// <summary>The performance stage the countdown applies to on tour.</summary>
+        public int? RulePerformanceStageId { get => Get<int?>("RulePerformanceStageId"); set => Set("RulePerformanceStageId", value); }
+
+        public ts_DataActivityType ForActivityType
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(ForActivityTypeId);
+            set => ForActivityTypeId = value?.ActivityTypeId;
+        }
+
+        /// <summary>The stage the countdown's activities take place on; null for the stage of the activity.</summary>
+        public ts_DataLocation Location => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(LocationId);
+    }
+}

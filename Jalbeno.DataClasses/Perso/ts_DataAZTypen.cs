@@ -1,0 +1,26 @@
+using System;
+
+namespace Jalbeno.DataClasses.Perso
+{
+    /// <summary>A shift or absence type (table ShiftTypes): what a duty-roster entry or a person status is.</summary>
+    [ts_Table("ShiftTypeId", "ShiftTypes", "ShiftType")]
+    public class ts_DataAZTypen : ts_DataBase
+    {
+        public int ShiftTypeId => Get<int>("ShiftTypeId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        /// <summary>The short name shown in roster cells.</summary>
+        public string Code { get => Get<string>("ShortName"); set => Set("ShortName", value); }
+        public string ShortCut => Code;
+        /// <summary>The name on printouts; the name when none is set.</summary>
+        public string PrintName => string.IsNullOrEmpty(Get<string>("PrintName")) ? Name : Get<string>("PrintName");
+        public int? Sort { get => Get<int?>("Sort"); set => Set("Sort", value); }
+        public int TimeAccountId { get => Get<int>("TimeAccountId"); set => Set("TimeAccountId", value); }
+        public string Note { get => Get<string>("Note"); set => Set("Note", value); }
+        public TimeSpan? StartTimeDefault1 => Get<TimeSpan?>("StartTimeDefault1");
+        public TimeSpan? EndTimeDefault1 => Get<TimeSpan?>("EndTimeDefault1");
+        public bool NoPauseDefault { get => Get<bool>("NoPauseDefault"); set => Set("NoPauseDefault", value); }
+        public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
+
+        public override string ToString() => Name;
+    }
+}

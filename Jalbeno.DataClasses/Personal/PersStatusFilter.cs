@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Personal
+{
+    /// <summary>
+    /// Selects person statuses by the period they overlap, persons, contracts and status types. Canceled and
+    /// rejected entries are left out unless asked for.
+    /// </summary>
+    public class PersStatusFilter : ts_DataFilter
+    {
+        public Zeitraum? Period { get; set; }
+        public ts_DataPerson Person { get; set; }
+        public IEnumerable<ts_DataPerson> Persons { get; set; }
+        /// <summary>Person keys separated by ',' ("1,2,3").</summary>
+        public string PersIds { get; set; }
+        public IEnumerable<ts_DataContract> Contracts { get; set; }
+        /// <summary>The status types (shift types) to read; all when null.</summary>
+        public IEnumerable<ts_DataAZTypen> PersAbsenceReasons { get; set; }
+        public bool WithCanceled { get; set; }
+        /// <summary>Reads the persons of the loaded entries into the cache at once.</summary>
+        public bool PreloadPersons { get; set; }
+
+        protected internal override void Apply(ts_Query q)
+        {
+            if (Period is Zeitraum p)
+            {
+                q.Where($"{q.C("StartDate")} <= {q.P(p.End.Date)}");
+                q.Where($"{q.C("EndDate")} >= {q.P(p.Start.Date)}");
+            }
+            if (Person != null) q.Equal("PersonId", Person.PersonId);
+            if (Persons != null) q.In("PersonId", Persons.Select(n => n.PersonId).Distinct());
+            if (!string.IsNullOrWhiteSpace(PersIds))
+                q.In("PersonId", PersIds.Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries).Select(int.Parse));
+            if (Contracts != null) q.In("ContractId", Contracts.Select(n => n.ContractId));
+            if (PersAbsenceReasons != null) q.In("ShiftTypeId", PersAbsenceReasons.Select(n => n.ShiftTypeId));
+            if (!WithCanceled) q.Where($"{q.C("ApprovalStatus")} < {q.P((short)DataTypes.Enums.eStatusStatus.rejected)}");
+            q.OrderBy = $"{q.C("StartDate")}, {q.C("PersonStatusId")}";
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataTypes.Enums;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Personal
+{
+    /// <summary>
+    /// An absence or other status of a person for a span of days, optionally with start and end time on the first
+    /// and last day (table PersonStatuses).
+    /// </summary>
+    [ts_Table("PersonStatusId", "PersonStatuses", "PersonStatus")]
+    public class ts_DataPersStatus : ts_DataBase
+    {
+        public int PersonStatusId => Get<int>("PersonStatusId");
+        public int PersonId { get => Get<int>("PersonId"); set => Set("PersonId", value); }
+        public int? ContractId { get => Get<int?>("ContractId"); set => Set("ContractId", value); }
+        public int ShiftTypeId { get => Get<int>("ShiftTypeId"); set => Set("ShiftTypeId", value); }
+        public DateTime StartDate { get => Get<DateTime>("StartDate"); set => Set("StartDate", value.Date); }
+        public DateTime EndDate { get => Get<DateTime>("EndDate"); set => Set("EndDate", value.Date); }
+        public TimeSpan? StartTime { get => Get<TimeSpan?>("StartTime"); set => Set("StartTime", value); }
+        public TimeSpan? EndTime { get => Get<TimeSpan?>("EndTime"); set => Set("EndTime", value); }
+        public eStatusStatus StatusStatus { get => Get<eStatusStatus>("ApprovalStatus"); set => Set("ApprovalStatus", (short)value); }
+        public DateTime? DateOfRequest { get => Get<DateTime?>("DateOfRequest"); set => Set("DateOfRequest", value?.Date); }
+        /// <summary>The text of the entry (its note).</summary>
+        public string Summary { get => Get<string>("Note"); set => Set("Note", value); }
+        /// <summary>The number of days counted for the entry, when set by hand.</summary>
+        public double? ManualDayCount { get => Get<double?>("ManualDayCount"); set => Set("ManualDayCount", value); }
+        /// <summary>The week the entry compensates, stored as year * 100 + week.</summary>
+        public int? CompensationWeekValue { get => Get<int?>("CompensationWeekValue"); set => Set("CompensationWeekValue", value); }
+
+        public YearWeek? CompensationWeek
+        {
+            get => CompensationWeekValue is int v ? new YearWeek(v / 100, v % 100) : null;
+            set => CompensationWeekValue = value.HasValue ? value.Value.Year * 100 + value.Value.Week : null;
+        }
+
+        public bool IsCompensation => CompensationWeekValue.HasValue;
+        public bool IsCanceled => StatusStatus >= eStatusStatus.rejected;
+
+        /// <summary>From the start time of the first day (midnight without one) to the end time of the last (its end without one).</summary>
+        public DateTime Start => StartDate.Date + (StartTime ?? TimeSpan.Zero);
+        public DateTime End => EndTime.HasValue ? EndDate.Date + EndTime.Value : EndDate.Date.AddDays(1).AddTicks(-1);
+        public Zeitraum Period => new Zeitraum(Start, End);
+
+        public string DisplayPeriod
+        {
+            get
+            {
+                string Part(DateTime day, TimeSpan? time) => day.ToString("d") + (time.HasValue ? " " + (day + time.Value).ToString("t") : string.Empty);
+                return StartDate == EndDate && StartTime == null && EndTime == null ? StartDate.ToString("d") : Part(StartDate, StartTime) + " - " + Part(EndDate, EndTime);
+            }
+        }
+
+        /// <summary>The days counted for the entry: the manual count, else the calendar days it spans.</summary>
+        public double Days => ManualDayCount ?? (EndDate.Date - StartDate.Date).Days + 1;
+
+        /// <summary>The calendar days the entry shares with the period.</summary>
+        public double GetOverlappingDaysByDatePeriod(Zeitraum period)
+        {
+            var start = StartDate.Date > period.Start.Date ? StartDate.Date : period.Start.Date;
+            var end = EndDate.Date < period.End.Date ? EndDate.Date : period.End.Date;
+            return end < start ? 0 : (end - start).Days + 1;
+        }
+
+        /// <summary>
+        /// The counted days that fall into the period: all of <see cref="Days"/> for an entry inside it, else the
+        /// shared calendar days in proportion (so a manual count is spread evenly over the entry's days).
+        /// </summary>
+        public double GetOverlappingDaysByDateTimePeriode(Zeitraum period)
+        {
+            var span = (EndDate.Date - StartDate.Date).Days + 1;
+            var shared = GetOverlappingDaysByDatePeriod(period);
+            return shared >= span ? Days : Days * shared / span;
+        }
+
+        public ts_DataPerson Person
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId);
+            set => PersonId = value.PersonId;
+        }
+
+        public ts_DataContract Contract
+        {
+            get => ContractId == null ? null : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId.Value).Find(_ => true);
+            set => ContractId = value?.ContractId;
+        }
+
+        public ts_DataAZTypen StatusTyp
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataAZTypen_C, ts_DataAZTypen>(ShiftTypeId);
+            set => ShiftTypeId = value.ShiftTypeId;
+        }
+    }
+}

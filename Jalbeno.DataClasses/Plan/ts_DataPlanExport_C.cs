@@ -1,0 +1,20 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Plan
+{
+    public class ts_DataPlanExport_C : ts_DataBase_C<ts_DataPlanExport>
+    {
+        public ts_DataPlanExport_C(TsDBA connection) : base(connection) { }
+        public ts_DataPlanExport_C(TsDBA connection, int id) : base(connection, id) { }
+
+        /// <summary>The exports of the name.</summary>
+        public ts_DataPlanExport_C(TsDBA connection, string name) : base(connection, new NameFilter(name), null) { }
+
+        private sealed class NameFilter : ts_DataFilter
+        {
+            private readonly string m_name;
+            public NameFilter(string name) { m_name = name; }
+            protected internal override void Apply(ts_Query query) => query.Equal("PlanExportBez", m_name);
+        }
+    }
+}

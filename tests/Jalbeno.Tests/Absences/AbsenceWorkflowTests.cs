@@ -1,0 +1,233 @@
+using System.Security.Claims;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Absents;
+using Absents.Db;
+using Jalbeno.Absences.Config;
+using Jalbeno.Data;
+using Jalbeno.Data.Models;
+using Jalbeno.Data.Services;
+using Jalbeno.DataTypes.Enums;
+using Microsoft.AspNetCore.Http;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Migrations.Operations;
+using Microsoft.EntityFrameworkCore.Storage;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using Npgsql;
+using Xunit;
+using static Absents.AbstractWorkflow;
+
+namespace Jalbeno.Tests.Absences;
+
+/// <summary>
+/// A schema of its own in the test database with the tables of JalbenoContext and of the absence workflow (made from their
+/// models, as the program's MigrateDbService does), an administrator (member of MasterAdmin), a requester with a person and an
+/// approver; requests go through the endpoint list that AddAbsenceEndpoints mounts.
+/// </summary>
+public sealed class AbsenceWorkflowDatabase : IAsyncLifetime
+{
+    const string Schema = "jalbeno_test_absences";
+    static readonly string Server = Environment.GetEnvironmentVariable("JALBENO_TEST_DB") ?? "Host=127.0.0.1;Port=5432;Database=jalbeno;Username=jalbeno;Password=jalbeno";
+
+    public ServiceProvider Services { get; private set; } = null!;
+    public int AdminId { get; private set; }
+    public int RequesterId { get; private set; }
+    public int ApproverId { get; private set; }
+
+    public async Task InitializeAsync()
+    {
+        await ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema};");
+        var cs = $"{Server};Search Path={Schema},public";
+        var services = new ServiceCollection();
+        services.AddLogging();
+        services.AddHttpContextAccessor();
+        services.AddDbContext<AbsentApprovalWorkflowDb>(o => o.UseNpgsql(cs));
+        services.AddDbContext<JalbenoContext>(o => o.UseNpgsql(cs));
+        Services = services.BuildServiceProvider();
+
+        using var scope = Services.CreateScope();
+        var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+        await ctx.EnsureJalbenoSchemaAsync();
+        var db = scope.ServiceProvider.GetRequiredService<AbsentApprovalWorkflowDb>();
+        var model = db.GetService<IDesignTimeModel>().Model;
+        var tables = new HashSet<string>();
+        var operations = db.GetService<IMigrationsModelDiffer>().GetDifferences(null, model.GetRelationalModel())
+            .Where(o => o is CreateTableOperation t ? tables.Add(t.Name) : o is ITableMigrationOperation t2 && tables.Contains(t2.Table)).ToList();
+        await db.GetService<IMigrationCommandExecutor>().ExecuteNonQueryAsync(
+            db.GetService<IMigrationsSqlGenerator>().Generate(operations, model), db.GetService<IRelationalConnection>());
+
+        var status = new ActivityStatus { Name = "a", PrintName = "a" };
+        var castStatus = new CastStatus { Name = "a" };
+        var salutation = new Salutation { Name = "Frau" };
+        ctx.AddRange(status, castStatus, salutation);
+        await ctx.SaveChangesAsync();
+        var group = new OwnerGroup { Name = "Haus", DefaultActivityStatusId = status.ActivityStatusId, DefaultPerformanceCastStatusId = castStatus.CastStatusId };
+        ctx.Add(group);
+        await ctx.SaveChangesAsync();
+        var person = new Person { FirstName = "Rita", LastName = "Reger", KeyName = "reger", MatchCode = "reger", CompanyName = "", SalutationId = salutation.SalutationId, OwnerGroupId = group.OwnerGroupId };
+        ctx.Add(person);
+        await ctx.SaveChangesAsync();
+        User NewUser(string name, UserType type, int? personId = null) =>
+            new() { UserName = name, UserType = type, TreePath = "", Note = "", PasswordHash = "", ResetPasswordToken = "", PersonId = personId };
+        var masterAdmin = NewUser("MasterAdmin", UserType.DatabaseRole);
+        var admin = NewUser("admin", UserType.User);
+        var requester = NewUser("rita", UserType.User, person.PersonId);
+        var approver = NewUser("chef", UserType.User);
+        ctx.AddRange(masterAdmin, admin, requester, approver);
+        await ctx.SaveChangesAsync();
+        ctx.Add(new UserGroupMember { UserGroupId = masterAdmin.UserId, UserId = admin.UserId });
+        await ctx.SaveChangesAsync();
+        (AdminId, RequesterId, ApproverId) = (admin.UserId, requester.UserId, approver.UserId);
+    }
+
+    public async Task DisposeAsync()
+    {
+        await Services.DisposeAsync();
+        await ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
+    }
+
+    static async Task ExecuteAsync(string sql)
+    {
+        await using var connection = new NpgsqlConnection(Server);
+        await connection.OpenAsync();
+        await using var command = new NpgsqlCommand(sql, connection);
+        await command.ExecuteNonQueryAsync();
+    }
+}
+
+/// <summary>The leave-request workflow as its users meet it: an approval configuration, a request for two days, its approval.</summary>
+public class AbsenceWorkflowTests : IClassFixture<AbsenceWorkflowDatabase>
+{
+    private readonly AbsenceWorkflowDatabase _db;
+
+    public AbsenceWorkflowTests(AbsenceWorkflowDatabase db) => _db = db;
+
+    private async Task<(int Status, JsonElement Body)> Send(int userId, string method, string path, object? body = null)
+    {
+        using var scope = _db.Services.CreateScope();
+        var ctx = new DefaultHttpContext { RequestServices = scope.ServiceProvider };
+        scope.ServiceProvider.GetRequiredService<IHttpContextAccessor>().HttpContext = ctx;
+        var query = path.IndexOf('?');
+        ctx.Request.Method = method;
+        ctx.Request.Path = query < 0 ? path : path[..query];
+        if (query >= 0) ctx.Request.QueryString = new QueryString(path[query..]);
+        ctx.User = new ClaimsPrincipal(new ClaimsIdentity([new Claim(ClaimTypes.NameIdentifier, userId.ToString())], "test"));
+        if (body != null) ctx.Request.Body = new MemoryStream(Giraffe.Json.Serializer.Default.SerializeToBytes(body));
+        var response = new MemoryStream();
+        ctx.Response.Body = response;
+        var handled = await Giraffe.Core.choose(global::Jalbeno.Absences.AbsenceEndpoints.giraffeEndpoints, Giraffe.Core.earlyReturn).Invoke(ctx);
+        Assert.NotNull(handled);
+        var text = Encoding.UTF8.GetString(response.ToArray());
+        return (ctx.Response.StatusCode, text.Length == 0 ? default : JsonDocument.Parse(text).RootElement.Clone());
+    }
+
+    private static GraphNode<AbsentApprovalConfigNodeDetails> Node(AbsentApprovalConfigNodeDetails details) =>
+        new(NodeId.NewNodeId(Guid.NewGuid()), FSharpOption<string>.Some("Schritt"), null, details, XYPositionModule.zero);
+
+    private static AbsentApprovalConfig Config(params GraphNode<AbsentApprovalConfigNodeDetails>[] nodes) =>
+        new("Urlaub", ListModule.OfArray(nodes), ListModule.OfSeq(nodes.Zip(nodes.Skip(1), (a, b) => Edge.New(a.Id, b.Id))), FSharpList<ShiftTypeId>.Empty,
+            FSharpList<UserId>.Empty, new RequestFormSettings(new DescriptionFieldSettings(false, null, null, null)), FSharpList<ts_Module>.Empty);
+
+    /// <summary>Stores a configuration trigger → approval by the approver; answers its id and the id of its approval node.</summary>
+    private async Task<(int ConfigId, NodeId ApprovalNode)> StoreConfiguration()
+    {
+        var approval = Node(AbsentApprovalConfigNodeDetails.NewStaticApproval(new StaticApprovalStep(FSharpOption<string>.Some("Leitung"),
+            ListModule.OfSeq(new[] { UserId.NewUserId(_db.ApproverId) }), Skippable<bool>.Skip, Skippable<bool>.Skip)));
+        var (status, body) = await Send(_db.AdminId, "POST", "/api/absent-approval/config/create",
+            new ConfigApi.CreateApprovalConfigRequest(Config(Node(AbsentApprovalConfigNodeDetails.Trigger), approval)));
+        Assert.Equal(200, status);
+        return (body.GetInt32(), approval.Id);
+    }
+
+    private async Task<int> FileRequest(int configId)
+    {
+        var request = AbsentApprovalCommand.NewRequestApproval(new RequestAbsentApproval(configId, ShiftTypeId.NewShiftTypeId(3),
+            new DateOnly(2027, 5, 3), null, new DateOnly(2027, 5, 4), null, FSharpOption<string>.Some("Umzug")));
+        var (status, body) = await Send(_db.RequesterId, "POST", "/api/absent-approval/command", new AbsentApprovalApi.AbsentApprovalRequest(request));
+        Assert.Equal(200, status);
+        return body.GetInt32();
+    }
+
+    private Task<(int Status, JsonElement Body)> Approve(int requestId, NodeId node) =>
+        Send(_db.ApproverId, "POST", "/api/absent-approval/command",
+            new AbsentApprovalApi.AbsentApprovalRequest(AbsentApprovalCommand.NewReview(requestId, node, new Review(ApprovalDecision.Approve, null))));
+
+    private async Task<JsonElement> MyRequest(int requestId)
+    {
+        var (status, body) = await Send(_db.RequesterId, "GET", "/api/absent-approval/my-requests?Page=1&PageSize=50");
+        Assert.Equal(200, status);
+        return body.GetProperty("items").EnumerateArray().Single(x => x.GetProperty("id").GetInt32() == requestId);
+    }
+
+    [Fact]
+    public async Task An_administrator_stores_an_approval_configuration()
+    {
+        var (configId, _) = await StoreConfiguration();
+
+        var (status, body) = await Send(_db.AdminId, "GET", $"/api/absent-approval/config/get?AbsentApprovalConfigId={configId}");
+        Assert.Equal(200, status);
+        Assert.True(body.GetProperty("isActive").GetBoolean());
+    }
+
+    [Fact]
+    public async Task A_configuration_without_an_approval_node_is_refused()
+    {
+        var (status, body) = await Send(_db.AdminId, "POST", "/api/absent-approval/config/create",
+            new ConfigApi.CreateApprovalConfigRequest(Config(Node(AbsentApprovalConfigNodeDetails.Trigger))));
+
+        Assert.Equal(422, status);
+        Assert.Contains("No approval nodes", body.GetProperty("detail").GetString());
+    }
+
+    [Fact]
+    public async Task A_user_files_a_leave_request_for_two_days()
+    {
+        var requestId = await FileRequest((await StoreConfiguration()).ConfigId);
+
+        var mine = await MyRequest(requestId);
+        Assert.Equal("2027-05-03", mine.GetProperty("startDate").GetString());
+        Assert.Equal("2027-05-04", mine.GetProperty("endDate").GetString());
+        Assert.Equal((int)eStatusStatus.request, mine.GetProperty("approvalStatus").GetInt32());
+    }
+
+    [Fact]
+    public async Task The_approver_sees_the_request_among_their_approvals()
+    {
+        var requestId = await FileRequest((await StoreConfiguration()).ConfigId);
+
+        var (status, body) = await Send(_db.ApproverId, "GET", "/api/absences/my-approvals?Page=1&PageSize=50&OnlyOpen=true");
+        Assert.Equal(200, status);
+        var item = body.GetProperty("items").EnumerateArray().Single(x => x.GetProperty("id").GetInt32() == requestId);
+        Assert.Equal("Rita Reger", item.GetProperty("personName").GetString());
+    }
+
+    [Fact]
+    public async Task Once_approved_the_requester_sees_the_request_approved()
+    {
+        var (configId, node) = await StoreConfiguration();
+        var requestId = await FileRequest(configId);
+
+        Assert.Equal(200, (await Approve(requestId, node)).Status);
+
+        Assert.Equal((int)eStatusStatus.approved, (await MyRequest(requestId)).GetProperty("approvalStatus").GetInt32());
+    }
+
+    [Fact]
+    public async Task Approving_a_step_a_second_time_is_refused()
+    {
+        var (configId, node) = await StoreConfiguration();
+        var requestId = await FileRequest(configId);
+        await Approve(requestId, node);
+
+        var (status, body) = await Approve(requestId, node);
+
+        Assert.Equal(422, status);
+        Assert.Equal("Approval already given", body.GetProperty("detail").GetString());
+    }
+}

@@ -36,7 +36,6 @@ namespace Jalbeno.DataClasses
         public int ID => PrimaryKey is null ? 0 : Convert.ToInt32(PrimaryKey);
 
         public DateTime LastModified => Get<DateTime>("LM");
-        public int? UserModified => Get<int?>("UM");
         public DateTime Created => Get<DateTime>("LC");
 
         #region values

@@ -551,6 +551,32 @@ public partial class JalbenoContext : DbContext
         modelBuilder.Entity<WorkVersionRolesRepertoire>().HasOne(e => e.Person).WithMany(p => p.WorkVersionRolesRepertoirePeople).HasForeignKey(e => e.PersonId);
         modelBuilder.Entity<WorkVersionRolesRepertoire>().HasOne(e => e.Theater).WithMany(p => p.WorkVersionRolesRepertoireTheaters).HasForeignKey(e => e.TheaterId);
 
+        // The absence workflow's tables, as its migration (003 Db/AbsentApprovalMigrations/InitAbsence) and 001's AbsentApprovalWorkflowDb name them.
+        modelBuilder.Entity<AbsenceConfig>().ToTable("Absence_Config");
+        modelBuilder.Entity<Outbox>().ToTable("Outbox");
+        modelBuilder.Entity<AbsenceStream>(e => { e.ToTable("Absence_Streams"); e.Property(x => x.StreamId).ValueGeneratedNever(); });
+        modelBuilder.Entity<AbsenceEvent>(e =>
+        {
+            e.ToTable("Absence_Events");
+            e.HasIndex(x => new { x.Version, x.StreamId }).IsUnique();
+            e.HasOne(x => x.Stream).WithMany(p => p.AbsenceEvents).HasForeignKey(x => x.StreamId).OnDelete(DeleteBehavior.Cascade).HasConstraintName("stream_events");
+        });
+        modelBuilder.Entity<AbsenceLeaveRequestApprover>(e =>
+        {
+            e.ToTable("Absence_LeaveRequestApprover");
+            e.HasIndex(x => new { x.PersonStatusId, x.UserId, x.StageNodeId }).IsUnique();
+            e.HasOne(x => x.User).WithMany(p => p.AbsenceLeaveRequestApprovers).HasForeignKey(x => x.UserId).OnDelete(DeleteBehavior.Restrict);
+        });
+        modelBuilder.Entity<PersonStatus>(e =>
+        {
+            e.ToTable("PersonStatus");
+            e.Property(x => x.StartTime).HasPrecision(0);
+            e.Property(x => x.EndTime).HasPrecision(0);
+            e.HasIndex(x => new { x.EndDate, x.StartDate });
+            e.HasIndex(x => new { x.PersonId, x.EndDate, x.StartDate });
+            e.HasIndex(x => new { x.StartDate, x.EndDate });
+        });
+
         modelBuilder.Entity<User>().Property(e => e.UserName).HasColumnType("citext");
         modelBuilder.Entity<UserSecret>().Property(e => e.UserName).HasColumnType("citext");
         modelBuilder.Entity<LoginLog>().Property(e => e.UserName).HasColumnType("citext");

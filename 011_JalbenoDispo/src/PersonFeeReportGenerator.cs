@@ -6,7 +6,6 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.TimeAccountSettings;
 using Jalbeno.Framework.Document;
-using Jalbeno.Framework.Document.Tables;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Dispo.Cast;

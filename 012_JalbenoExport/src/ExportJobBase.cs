@@ -160,7 +160,7 @@ namespace Jalbeno.Export
         private void SendMail(string subject, string message)
         {
             IMailerService mailer = SmtpMailerService.CreateForSystemNotifications(m_settingsService);
-            mailer.SendMailTo(m_notificationSettings.EmailReceiver, null, null, subject, message, null, false);
+            mailer.SendMailTo(new[] { m_notificationSettings.EmailReceiver }, null, null, subject, message, null, false);
         }
 
         private void WriteToEventLog(string message, EventLogEntryType entryType)

@@ -4,6 +4,7 @@ using Common.Logging;
 using Jalbeno.Core.Settings;
 using Jalbeno.Export.Properties;
 using Jalbeno.Framework.CommandLineParser.Arguments;
+using Jalbeno.JobLib;
 
 namespace Jalbeno.Export
 {

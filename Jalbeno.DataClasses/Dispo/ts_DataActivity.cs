@@ -60,6 +60,40 @@ namespace Jalbeno.DataClasses.Dispo
             return new ts_DataActivity_C(con, filter).Count(n => n.Start < Start || n.Start == Start && n.ActivityId <= ActivityId).ToString();
         }
 
+        public DateTime StartTime => Start;
+        public DateTime EndTime => End;
+        public int VariantId { get => Get<int>("VariantId"); set => Set("VariantId", value); }
+        public ts_DataVariant Variant => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataVariant_C, ts_DataVariant>(VariantId);
+
+        private ts_DataActivityDetail m_details;
+
+        /// <summary>The activity's sale and publishing details (a new row, saved with them, when it has none).</summary>
+        public ts_DataActivityDetail AuffDetails => m_details ??= (IsNew ? null : new ts_DataActivityDetail_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true))
+            ?? new ts_DataActivityDetail { Connection = Connection ?? ts_evt.aktConnection, ActivityId = ActivityId };
+        public int? SaleStateId => AuffDetails.SaleStateId;
+        public int? PriceCategoryId => AuffDetails.PriceCategoryId;
+        public string ExterneSpielplanID => AuffDetails.ExterneSpielplanID;
+        public ts_DataCostUnit CostUnit => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataCostUnit_C, ts_DataCostUnit>(AuffDetails.CostUnitId);
+
+        public bool PrintStart => PrintStartTime;
+        public bool PrintEnd => PrintEndTime;
+        public DateTime? StartWeb => AuffDetails.StartWeb;
+        public DateTime? StartVK => AuffDetails.StartVK;
+        /// <summary>The activity is published on the web / sold in advance: a start date for it is set.</summary>
+        public bool PublishWeb => StartWeb.HasValue;
+        public bool PublishVK => StartVK.HasValue;
+        /// <summary>The price category the activity is sold in, if any.</summary>
+        public ts_DataPriceCategory EffectivPriceCategory => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPriceCategory_C, ts_DataPriceCategory>(PriceCategoryId);
+        /// <summary>The latest change of the activity, its details or its casts.</summary>
+        public DateTime LastModifiedOnWholeActivity => new[] { LastModified, AuffDetails.IsNew ? DateTime.MinValue : AuffDetails.LastModified }
+            .Concat(Cast.Select(c => c.LastModified)).Max();
+
+        private List<ts_DataActivitySubscription> m_subscriptions;
+
+        /// <summary>The subscriptions the activity belongs to, read on first use.</summary>
+        public IList<ts_DataActivitySubscription> Subscriptions => m_subscriptions ??= IsNew ? new List<ts_DataActivitySubscription>()
+            : new ts_DataActivitySubscription_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
         public override string ToString() => $"{Date:d} {Title}";
     }
 }

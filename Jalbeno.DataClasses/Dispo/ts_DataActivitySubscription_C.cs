@@ -6,5 +6,14 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public ts_DataActivitySubscription_C(TsDBA connection) : base(connection) { }
         public ts_DataActivitySubscription_C(TsDBA connection, int id) : base(connection, id) { }
+        /// <summary>The subscriptions the activity belongs to.</summary>
+        public ts_DataActivitySubscription_C(TsDBA connection, ts_DataActivity activity) : base(connection, new ActivityFilter(activity.ActivityId), null) { }
+
+        private sealed class ActivityFilter : ts_DataFilter
+        {
+            private readonly int m_activityId;
+            public ActivityFilter(int activityId) { m_activityId = activityId; }
+            protected internal override void Apply(ts_Query query) => query.Equal("ActivityId", m_activityId);
+        }
     }
 }

@@ -27,8 +27,8 @@ namespace Jalbeno.DataClasses.Dispo
             get => GetPeriod("StartDate", "EndDate");
             set
             {
-                StartDate = value == null || value.Start == DateTime.MinValue ? null : value.Start;
-                EndDate = value == null || value.End.Date == DateTime.MaxValue.Date ? null : value.End;
+                StartDate = value.Start == DateTime.MinValue ? null : value.Start;
+                EndDate = value.End.Date == DateTime.MaxValue.Date ? null : value.End;
             }
         }
 

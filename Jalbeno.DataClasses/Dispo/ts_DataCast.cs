@@ -79,6 +79,12 @@ namespace Jalbeno.DataClasses.Dispo
             set => ContractId = value?.ContractId;
         }
 
+        private ts_DataContractDate m_contractDate;
+
+        /// <summary>The contract date made for the cast, or null (read on first use).</summary>
+        public ts_DataContractDate ContractDate => IsNew ? null
+            : m_contractDate ??= new ts_DataContractDate_C(Connection ?? ts_evt.aktConnection, new ContractDateFilter { CastId = CastId }).Find(_ => true);
+
         public ts_DataCastStatus CastStatus
         {
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataCastStatus_C, ts_DataCastStatus>(CastStatusID);

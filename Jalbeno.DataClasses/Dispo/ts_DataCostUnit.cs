@@ -18,9 +18,21 @@ namespace Jalbeno.DataClasses.Dispo
         public DateTime? BookableTo { get => Get<DateTime?>("BookableTo"); set => Set("BookableTo", value); }
         /// <summary>When costs may be booked on the unit; an empty end leaves it open.</summary>
         public Zeitraum BookablePeriod => GetPeriod("BookableFrom", "BookableTo");
-        /// <summary>The productions the unit belongs to.</summary>
-        public IList<ts_DataProduction> Productions => ProductionId == 0 ? new List<ts_DataProduction>()
-            : new[] { ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId) }.Where(p => p != null).ToList();
+        private IList<ts_DataCostUnitProduction> m_productions;
+
+        /// <summary>The links to the productions the unit belongs to: the rows of CostUnitProductions where that table
+        /// links cost units, otherwise the unit's own production (CostUnits.ProductionId) as its one link.</summary>
+        public IList<ts_DataCostUnitProduction> Productions => m_productions ??= LoadProductions();
+
+        private IList<ts_DataCostUnitProduction> LoadProductions()
+        {
+            var con = Connection ?? ts_evt.aktConnection;
+            var table = IsNew ? null : con.FindTable("CostUnitProductions", "CostUnitProduction");
+            if (table != null && con.FindColumn(table, "CostUnitId") != null)
+                return new ts_DataCostUnitProduction_C(con, this).ToList();
+            return ProductionId == 0 ? new List<ts_DataCostUnitProduction>()
+                : new List<ts_DataCostUnitProduction> { new ts_DataCostUnitProduction { Connection = con, CostUnitId = CostUnitId, ProductionId = ProductionId } };
+        }
 
         public override string ToString() => Number;
     }

@@ -14,6 +14,12 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The seats of the location.</summary>
         public short? Plaeze { get => Get<short?>("Places"); set => Set("Places", value); }
 
+        /// <summary>The contact whose addresses and communication data are the location's.</summary>
+        public int? PersonId { get => Get<int?>("PersonId"); set => Set("PersonId", value); }
+        public Personal.ts_DataPerson Person => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Personal.ts_DataPerson_C, Personal.ts_DataPerson>(PersonId);
+        /// <summary>A stage away from the house (Locations.Locality not 0), played on tour.</summary>
+        public bool IsTourPerformanceStage => Get<byte>("Locality") != 0;
+
         public override string ToString() => Name;
     }
 }

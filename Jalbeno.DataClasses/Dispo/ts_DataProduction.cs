@@ -1,3 +1,4 @@
+using System.Linq;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Security;
 
@@ -24,6 +25,30 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsMultiPart => WorkVersionId != null;
 
         public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+
+        public int GenreId { get => Get<int>("GenreId"); set => Set("GenreId", value); }
+        public ts_DataGenre Genre => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataGenre_C, ts_DataGenre>(GenreId);
+        /// <summary>The daily schedule section the production's rehearsals are listed in.</summary>
+        public int DailyScheduleRehearsalSectionId { get => Get<int>("DailyScheduleRehearsalSectionId"); set => Set("DailyScheduleRehearsalSectionId", value); }
+        public ts_DataDailyScheduleSections DailyScheduleRehearsalSection
+            => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataDailyScheduleSections_C, ts_DataDailyScheduleSections>(DailyScheduleRehearsalSectionId);
+
+        private System.Collections.Generic.List<ts_DataProductionInSeason> m_seasons;
+
+        /// <summary>The production's entries per season (read on first use) and the seasons they name.</summary>
+        public System.Collections.Generic.IList<ts_DataProductionInSeason> ProductionSeasons => m_seasons ??= IsNew ? new System.Collections.Generic.List<ts_DataProductionInSeason>()
+            : new ts_DataProductionInSeason_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public System.Collections.Generic.IList<ts_DataSeason> Seasons => ProductionSeasons.Select(n => n.Season).Where(n => n != null).ToList();
+
+        private System.Collections.Generic.List<ts_DataProductionTimeFlow> m_timeFlows;
+
+        /// <summary>The entries of the production's time flow by position, read on first use.</summary>
+        public System.Collections.Generic.IList<ts_DataProductionTimeFlow> ProductionTimeFlows => m_timeFlows ??= IsNew ? new System.Collections.Generic.List<ts_DataProductionTimeFlow>()
+            : new ts_DataProductionTimeFlow_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        /// <summary>The parts of the production in time flow order, each once: the productions played in it and itself for its own entries.</summary>
+        public System.Collections.Generic.IList<ProductionChild> ProductionParts
+            => ProductionTimeFlows.GroupBy(f => f.ChildProductionId ?? ProductionId).Select(g => new ProductionChild(g.First())).ToList();
 
         public override string ToString() => Title;
     }

@@ -6,5 +6,14 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public ts_DataProductionInSeason_C(TsDBA connection) : base(connection) { }
         public ts_DataProductionInSeason_C(TsDBA connection, int id) : base(connection, id) { }
+        /// <summary>The seasons the production is played in.</summary>
+        public ts_DataProductionInSeason_C(TsDBA connection, ts_DataProduction production) : base(connection, new ProductionFilter(production.ProductionId), null) { }
+
+        private sealed class ProductionFilter : ts_DataFilter
+        {
+            private readonly int m_productionId;
+            public ProductionFilter(int productionId) { m_productionId = productionId; }
+            protected internal override void Apply(ts_Query query) => query.Equal("ProductionId", m_productionId);
+        }
     }
 }

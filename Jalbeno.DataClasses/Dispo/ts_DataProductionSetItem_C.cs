@@ -11,13 +11,6 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>The set memberships of the productions.</summary>
         public ts_DataProductionSetItem_C(TsDBA connection, IEnumerable<ts_DataProduction> productions)
-            : base(connection, new ProductionFilter(productions.Select(p => p.ProductionId).ToArray()), null) { }
-
-        private sealed class ProductionFilter : ts_DataFilter
-        {
-            private readonly int[] m_productionIds;
-            public ProductionFilter(int[] productionIds) { m_productionIds = productionIds; }
-            protected internal override void Apply(ts_Query query) => query.In("ProductionId", m_productionIds);
-        }
+            : base(connection, new ColumnFilter("ProductionId", productions.Select(p => (object)p.ProductionId)), null) { }
     }
 }

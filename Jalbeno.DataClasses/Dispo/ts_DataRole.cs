@@ -41,6 +41,14 @@ namespace Jalbeno.DataClasses.Dispo
         public HashSet<ts_DataQualification> QualificationSet => IsNew ? new HashSet<ts_DataQualification>()
             : new ts_DataRoleQualification_C(Connection ?? ts_evt.aktConnection, this).Select(n => n.Qualification).Where(n => n != null).ToHashSet();
 
+        public short PersonCount { get => Get<short>("PersonCount"); set => Set("PersonCount", value); }
+        /// <summary>The role's place on posters and in the press (Roles.PresseSort); 0 and 999 are not published.</summary>
+        public short Plakat { get => Get<short>("PresseSort"); set => Set("PresseSort", value); }
+        public bool Publish => Plakat != 0 && Plakat != 999;
+        public int? RoleCategoryId { get => Get<int?>("RoleCategoryId"); set => Set("RoleCategoryId", value); }
+        public ts_DataRoleCategory RoleCategory => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleCategory_C, ts_DataRoleCategory>(RoleCategoryId);
+        public ts_DataRoleType RoleType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleType_C, ts_DataRoleType>(RoleTypeId);
+
         public override string ToString() => Name;
     }
 }

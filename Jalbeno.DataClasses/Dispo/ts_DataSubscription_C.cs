@@ -11,13 +11,6 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>The subscriptions of the seasons.</summary>
         public ts_DataSubscription_C(TsDBA connection, IEnumerable<ts_DataSeason> seasons)
-            : base(connection, new SeasonFilter(seasons.Select(s => s.SeasonId).ToArray()), null) { }
-
-        private sealed class SeasonFilter : ts_DataFilter
-        {
-            private readonly int[] m_seasonIds;
-            public SeasonFilter(int[] seasonIds) { m_seasonIds = seasonIds; }
-            protected internal override void Apply(ts_Query query) => query.In("SeasonId", m_seasonIds);
-        }
+            : base(connection, new ColumnFilter("SeasonId", seasons.Select(s => (object)s.SeasonId)), null) { }
     }
 }

@@ -20,7 +20,7 @@ namespace Jalbeno.DataClasses.Global
         public IEnumerable<ts_DataPerson> Persons { get; set; }
         public IEnumerable<ts_DataSeason> Seasons { get; set; }
         public ts_DataSeason Season { get; set; }
-        public Zeitraum Period { get; set; }
+        public Zeitraum? Period { get; set; }
         public int? FromUnderstudyPosition { get; set; }
         public int? UpToUnderstudyPosition { get; set; }
         public bool OnlyPublished { get; set; }
@@ -40,7 +40,7 @@ namespace Jalbeno.DataClasses.Global
             if (UpToUnderstudyPosition != null) q.Where($"{q.C("UnderstudyPosition")} <= {q.P(UpToUnderstudyPosition.Value)}");
             if (OnlyPublished) q.Where($"NOT {q.C("IsSecret")}");
             var periods = (Seasons ?? Enumerable.Empty<ts_DataSeason>()).Concat(Season == null ? new ts_DataSeason[0] : new[] { Season }).Select(s => s.Period).ToList();
-            if (Period != null) periods.Add(Period);
+            if (Period != null) periods.Add(Period.Value);
             if (Seasons != null || Season != null || Period != null)
                 q.Where(periods.Count == 0 ? "FALSE" : string.Join(" OR ", periods.Select(p =>
                     $"(({q.C("StartDate")} IS NULL OR {q.C("StartDate")} <= {q.P(p.End.Date)}) AND ({q.C("EndDate")} IS NULL OR {q.C("EndDate")} >= {q.P(p.Start.Date)}))")));

@@ -10,6 +10,8 @@ namespace Jalbeno.DataClasses.Global
         public string CurrencyISOCode { get => Get<string>("CurrencyISOCode"); set => Set("CurrencyISOCode", value); }
         public double? DefaultCurrencyRate { get => Get<double?>("DefaultCurrencyRate"); set => Set("DefaultCurrencyRate", value); }
 
+        /// <summary>What the currency's values count (Currencies.Unit).</summary>
+        public Jalbeno.DataClasses.CashCommand.CurrencyUnit CurrencyUnit { get => Get<Jalbeno.DataClasses.CashCommand.CurrencyUnit>("Unit"); set => Set("Unit", value); }
         public override string ToString() => CurrencyName;
     }
 }

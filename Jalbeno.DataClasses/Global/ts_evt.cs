@@ -35,12 +35,33 @@ namespace Jalbeno.DataClasses.Global
         /// <summary>The folder document templates are stored under (the communication settings' TemplatePath).</summary>
         public static string TemplatePath { get; set; }
 
+        /// <summary>Whether a confirmed contract date whose cast starts at another time (same day) counts as changed (the contract settings' choice).</summary>
+        public static bool ConsiderStartTimeOfContractDatesOnToDoChecking { get; set; }
+
         /// <summary>
         /// The owner-group module a licensed product covers. Only Dispo names a module of its own; every other
         /// product (the Jalbeno editions, the API, fees, AAC, payment files) covers none.
         /// </summary>
         public static ts_Module ConvertProductToModule(JalbenoProduct product)
             => product == JalbenoProduct.Dispo ? ts_Module.Dispo : ts_Module.None;
+
+        /// <summary>
+        /// The house currency, in which amounts without a currency of their own are kept: the currency of the current
+        /// culture's region (of Germany, the product's home, when the culture names no region).
+        /// </summary>
+        private static System.Globalization.RegionInfo HouseRegion
+        {
+            get
+            {
+                var culture = System.Globalization.CultureInfo.CurrentCulture;
+                try { return new System.Globalization.RegionInfo(culture.IsNeutralCulture || culture.Name.Length == 0 ? "de-DE" : culture.Name); }
+                catch (System.ArgumentException) { return new System.Globalization.RegionInfo("de-DE"); }
+            }
+        }
+
+        public static string CurrencyName => HouseRegion.CurrencyNativeName;
+        public static string CurrencySymbol => HouseRegion.CurrencySymbol;
+        public static string CurrencyISOCode => HouseRegion.ISOCurrencySymbol;
 
         /// <summary>Empties the master-data cache and the names read from the database.</summary>
         public static void ClearCache()

@@ -21,6 +21,8 @@ namespace Jalbeno.DataClasses.Perso
         public bool NoPauseDefault { get => Get<bool>("NoPauseDefault"); set => Set("NoPauseDefault", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
 
+        public ts_DataTimeAccount TimeAccount => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTimeAccount_C, ts_DataTimeAccount>(TimeAccountId);
+
         public override string ToString() => Name;
     }
 }

@@ -29,6 +29,15 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataContractType ContractType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataContractType_C, ts_DataContractType>(ContractTypeId);
         public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
 
+        public int? CostUnitId { get => Get<int?>("CostUnitId"); set => Set("CostUnitId", value); }
+        public Jalbeno.DataClasses.Dispo.ts_DataCostUnit CostUnit => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Dispo.ts_DataCostUnit_C, Jalbeno.DataClasses.Dispo.ts_DataCostUnit>(CostUnitId);
+
+        private IList<ts_DataContractEngagement> m_engagements;
+
+        /// <summary>The contract's engagements (roles, productions), read on first use.</summary>
+        public IList<ts_DataContractEngagement> ContractEngagements => m_engagements ??= IsNew ? new List<ts_DataContractEngagement>()
+            : new ts_DataContractEngagement_C(Connection ?? ts_evt.aktConnection, new PersContractRolleFilter { ContractIds = new[] { ContractId } }).ToList();
+
         /// <summary>The contract's work-area assignments, read on first use.</summary>
         public IList<ts_DataContractDepartment> ContractDepartments => m_departments ??= IsNew ? new List<ts_DataContractDepartment>()
             : new ts_DataContractDepartment_C(Connection ?? ts_evt.aktConnection, new ContractDepartmentFilter { ContractId = ContractId }).ToList();
@@ -44,6 +53,14 @@ namespace Jalbeno.DataClasses.Personal
         /// <summary>The assignment overlapping the period (the main work area first), or null.</summary>
         public ts_DataContractDepartment GetContractDepartment(Zeitraum period)
             => ContractDepartments.Where(n => n.Period.OverlapsWith(period)).OrderByDescending(n => n.IsMainWorkArea).ThenBy(n => n.SortKey).FirstOrDefault();
+
+        /// <summary>The contract's entry for the Bühnenjahrbuch (German stage yearbook): its task number, sort and position text.</summary>
+        public int? BJBAufgabeNr { get => Get<int?>("AufgabeNr"); set => Set("AufgabeNr", value); }
+        public byte? BJBSort { get => Get<byte?>("Bjbsort"); set => Set("Bjbsort", value); }
+        public string BJBGenPos { get => Get<string>("BjbgenPos"); set => Set("BjbgenPos", value); }
+        public int? SalesTaxType { get => Get<int?>("SalesTaxType"); set => Set("SalesTaxType", value); }
+        /// <summary>The contract's engagements (its roles).</summary>
+        public IList<ts_DataContractEngagement> GetRoles() => ContractEngagements;
 
         public override string ToString() => $"{Person} {Period}";
     }

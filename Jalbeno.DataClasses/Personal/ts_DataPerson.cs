@@ -39,6 +39,10 @@ namespace Jalbeno.DataClasses.Personal
         /// <summary>The person's addresses, in their order.</summary>
         public IList<ts_DataPersonAddress> Adressen => m_addresses ??= IsNew ? new List<ts_DataPersonAddress>() : new ts_DataPersonAddress_C(Connection ?? ts_evt.aktConnection, this).ToList();
 
+        private List<ts_DataPersonChild> m_childContacts;
+        /// <summary>The person's relations to other persons, in their order.</summary>
+        public IList<ts_DataPersonChild> ChildKontakte => m_childContacts ??= IsNew ? new List<ts_DataPersonChild>() : new ts_DataPersonChild_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
         private List<ts_DataBodyMeasurement> m_bodyMeasurements;
         /// <summary>The person's body measurements, oldest first.</summary>
         public IList<ts_DataBodyMeasurement> BodyMeasurements => m_bodyMeasurements ??= IsNew ? new List<ts_DataBodyMeasurement>() : new ts_DataBodyMeasurement_C(Connection ?? ts_evt.aktConnection, this).ToList();
@@ -59,5 +63,21 @@ namespace Jalbeno.DataClasses.Personal
             => ComEntries.Where(e => !string.IsNullOrEmpty(e.DataValue) && e.CommunicationEntryType?.Medium == medium
                                      && (commercial == null || e.CommunicationEntryType.IsCommercial == commercial.Value))
                 .OrderBy(e => e.Sort).Select(e => e.DataValue).FirstOrDefault() ?? string.Empty;
+
+        /// <summary>The academic title (Persons.AcademicTitle).</summary>
+        public string Title { get => Get<string>("AcademicTitle"); set => Set("AcademicTitle", value); }
+        public string PersonnelNo { get => Get<string>("PersonnelNo"); set => Set("PersonnelNo", value); }
+        public ts_DataSalutation DataAnrede => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSalutation_C, ts_DataSalutation>(SalutationId);
+
+        /// <summary>The postal address (lines) of the person's first address by sort order; the name alone when there is none.</summary>
+        public string Adresse => Adressen.OrderBy(a => a.Sort).FirstOrDefault()?.Adresse() ?? FullName;
+
+        /// <summary>
+        /// The person's contract (not canceled) valid in the period: with onlyPrimaryContract only a primary one, otherwise
+        /// a primary one before the others; the latest start first. Null when there is none.
+        /// </summary>
+        public ts_DataContract GetContract(Jalbeno.Framework.Tools.Zeitraum period, bool onlyPrimaryContract)
+            => Contracts.Where(c => !c.IsCanceled && c.Period.OverlapsWith(period) && (!onlyPrimaryContract || c.IsPrimaryContract))
+                .OrderByDescending(c => c.IsPrimaryContract).ThenByDescending(c => c.StartDate ?? System.DateTime.MinValue).FirstOrDefault();
     }
 }

@@ -31,12 +31,7 @@ namespace Jalbeno.DataClasses.Personal
             };
         }
 
-        public string DisplayText => DataValue switch
-        {
-            string[] values => string.Join(", ", values),
-            DateTime date => date.ToShortDateString(),
-            _ => TextValue ?? string.Empty,
-        };
+        public string DisplayText => FieldValue.Display(PersDataCategory == null ? null : new FieldValue.RowFieldType(PersDataCategory), TextValue);
 
         public override string ToString() => DisplayText;
     }

@@ -1,13 +1,15 @@
 namespace Jalbeno.DataClasses.Plan
 {
     /// <summary>The master plan of productions and stages.</summary>
-    public class ts_DataMasterPlan : ts_DataActivityBasedPlanBase
+    public class ts_DataMasterPlan : ts_DataDayBasedActivityPlanBase
     {
-        public class MasterPlanSettingsData
+        /// <summary>The master plan's settings; they are also its day-based and plan settings.</summary>
+        public MasterPlanSettings MasterPlanSettings
         {
-            public bool WithProductionFilter { get; set; }
+            get => DayBasedActivityPlanSettings as MasterPlanSettings;
+            set => DayBasedActivityPlanSettings = value;
         }
 
-        public MasterPlanSettingsData MasterPlanSettings => ReadSettings<MasterPlanSettingsData>();
+        protected override DayBasedActivityPlanSettings CreateSettings() => ReadSettings<MasterPlanSettings>();
     }
 }

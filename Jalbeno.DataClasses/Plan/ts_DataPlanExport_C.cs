@@ -8,13 +8,6 @@ namespace Jalbeno.DataClasses.Plan
         public ts_DataPlanExport_C(TsDBA connection, int id) : base(connection, id) { }
 
         /// <summary>The exports of the name.</summary>
-        public ts_DataPlanExport_C(TsDBA connection, string name) : base(connection, new NameFilter(name), null) { }
-
-        private sealed class NameFilter : ts_DataFilter
-        {
-            private readonly string m_name;
-            public NameFilter(string name) { m_name = name; }
-            protected internal override void Apply(ts_Query query) => query.Equal("PlanExportBez", m_name);
-        }
+        public ts_DataPlanExport_C(TsDBA connection, string name) : base(connection, new ColumnFilter("PlanExportBez", new object[] { name }), null) { }
     }
 }

@@ -22,6 +22,16 @@ namespace Jalbeno.DataClasses.Plan
             ProductionPlanExtended = 7,
             ResourcePlan = 8,
             EmployeePlan = 9,
+            Cast = 10,
+            DayProgram = 11,
+            RolePlan = 12,
+            Props = 13,
+            ShortProgramList = 14,
+            DailyNotesBySeason = 15,
+            DailyScheduleEvents = 16,
+            DispoActivityCastPlan = 17,
+            PersonReport = 18,
+            AddressPlan = 19,
         }
 
         public int PlanLayoutId => Get<int>("PlanLayoutId");
@@ -36,6 +46,18 @@ namespace Jalbeno.DataClasses.Plan
 
         /// <summary>The settings of type T read from SettingsData (new ones when none are stored).</summary>
         protected T ReadSettings<T>() where T : new() => Serialization.Deserialize(SettingsData, new T());
+
+        /// <summary>The free texts of the layout (title lines, footer), which may hold converter placeholders.</summary>
+        public string Field1 { get => Get<string>("Field1"); set => Set("Field1", value); }
+        public string Field2 { get => Get<string>("Field2"); set => Set("Field2", value); }
+        public string Field3 { get => Get<string>("Field3"); set => Set("Field3", value); }
+        public string Field4 { get => Get<string>("Field4"); set => Set("Field4", value); }
+        public string Field5 { get => Get<string>("Field5"); set => Set("Field5", value); }
+
+        private PlanColumnCollection m_planCols;
+
+        /// <summary>The columns of the layout (kept with the loaded layout; the PlanColumns table holds no column data).</summary>
+        public PlanColumnCollection PlanCols => m_planCols ??= new PlanColumnCollection(this);
 
         public override string ToString() => Name;
     }

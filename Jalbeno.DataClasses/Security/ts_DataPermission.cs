@@ -16,6 +16,14 @@ namespace Jalbeno.DataClasses.Security
             Plan, PersonalMatrixPlan, Resources, Rights, mitarbeiter,
         }
 
+        /// <summary>A right as a level: no row, a read row, a write row.</summary>
+        public enum ts_PermissionRight
+        {
+            None = 0,
+            View = 1,
+            Write = 2,
+        }
+
         public int PermissionId => Get<int>("PermissionId");
         public int UserId { get => Get<int>("UserId"); set => Set("UserId", value); }
         public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }

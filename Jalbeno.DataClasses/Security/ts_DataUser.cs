@@ -57,6 +57,15 @@ namespace Jalbeno.DataClasses.Security
         public ts_DataPermission GetUserGroup(ts_DataOwnerGroup ownerGroup, ts_DataPermission.ts_PermissionArea area)
             => UserGroups.Where(n => n.OwnerGroupId == ownerGroup.OwnerGroupId && n.PermissionArea == area).OrderByDescending(n => n.HasWritePermission).FirstOrDefault();
 
+        /// <summary>The level of the user's right on an owner group for an area (dbo may do everything).</summary>
+        public ts_DataPermission.ts_PermissionRight SQLRightInGroup(ts_DataOwnerGroup ownerGroup, ts_DataPermission.ts_PermissionArea area)
+        {
+            if (IsDbo) return ts_DataPermission.ts_PermissionRight.Write;
+            var right = GetUserGroup(ownerGroup, area);
+            if (right == null) return ts_DataPermission.ts_PermissionRight.None;
+            return right.HasWritePermission >= GroupRight.Write ? ts_DataPermission.ts_PermissionRight.Write : ts_DataPermission.ts_PermissionRight.View;
+        }
+
         public override string ToString() => UserName;
     }
 }

@@ -988,7 +988,7 @@ public static class ConfigApi
       // "velmetraReports" becomes "Reports", while "VelmetraReports" is returned unchanged.
       if (x.StartsWith("velmetra"))
       {
-        return x.Substring(4);
+        return x.Substring(8);
       }
 
       return x;
@@ -1379,10 +1379,10 @@ public static class ConfigApi
 
     public override bool Invoke(string y)
     {
-      // Substring(4) needs every ts_Module name to be at least four characters long; a shorter
+      // Substring(8) needs every ts_Module name to be at least eight characters long; a shorter
       // name throws ArgumentOutOfRangeException. A value with no defined name makes GetName return
       // null, and the call then throws. The comparison is ordinal and case-sensitive.
-      return string.Equals(y, Enum.GetName<ts_Module>(this.x).Substring(4));
+      return string.Equals(y, Enum.GetName<ts_Module>(this.x).Substring(8));
     }
   }
 
@@ -1421,7 +1421,7 @@ public static class ConfigApi
     public override bool Invoke(ts_Module x)
     {
       // Matches when some admin group, once every "Admin" is removed from it, equals the module's
-      // enum name without its first four characters. For example, the group "VacationAdmin"
+      // enum name without its first eight characters. For example, the group "VacationAdmin"
       // becomes "Vacation" and matches a module named "velmetraVacation". The whole group list is
       // mapped again for every module tested, so the cost is groups times modules.
       return ListModule.Exists<string>(new ModuleNameMatcher(x), ListModule.Map<string, string>(StripAdminSuffix.Instance, this.adminGroups));

@@ -69,13 +69,13 @@ public static class Permissions {
     [DebuggerNonUserCode] internal NodeHasUserApproval(PrincipalId userId) { this.userId = userId; }
 
     public override bool Invoke(AbsentApprovalNode node) {
-      var alc = node.alc;
+      var alc = node.details;
       // Tag 0 is the Approval case, which makes the cast below valid; every other node kind has no
       // approvals and yields false.
       if (alc.Tag == 0) {
         var approval = (AbsentApprovalNodeDetails.Approval)alc;
         var item = approval.item;
-        var approvals = item.aku;
+        var approvals = item.approvals;
         return ListModule.Exists(new ApprovalMatchesUser(userId), approvals);
       }
 
@@ -88,7 +88,7 @@ public static class Permissions {
     [DebuggerNonUserCode] internal TryGetApprovalStep() {}
 
     public override FSharpOption<ApprovalStep> Invoke(AbsentApprovalNode node) {
-      var alc = node.alc;
+      var alc = node.details;
       if (alc.Tag == 0) {
         var approval = (AbsentApprovalNodeDetails.Approval)alc;
         return FSharpOption<ApprovalStep>.Some(approval.item);
@@ -117,7 +117,7 @@ public static class Permissions {
     [DebuggerNonUserCode] internal StepHasUserApproval(PrincipalId userId) { this.userId = userId; }
 
     public override bool Invoke(ApprovalStep x) {
-      var approvals = x.aku;
+      var approvals = x.approvals;
       return ListModule.Exists(new ApprovalForUser(userId), approvals);
     }
   }
@@ -129,7 +129,7 @@ public static class Permissions {
     /// <summary>
     /// An unset akx falls back to false.
     /// </summary>
-    public override bool Invoke(ApprovalStep x) => Skippable.defaultValue(false, x.akx);
+    public override bool Invoke(ApprovalStep x) => Skippable.defaultValue(false, x.canImmediatelyChangeDecision);
 
     internal static readonly StepSkipFlagSelector Instance = new StepSkipFlagSelector();
   }
@@ -186,7 +186,7 @@ public static class Permissions {
   internal sealed class ConfigApproverIdsSelector : FSharpFunc<AbsenceConfigStorageObject, FSharpList<UserId>> {
     [DebuggerNonUserCode] internal ConfigApproverIdsSelector() {}
 
-    public override FSharpList<UserId> Invoke(AbsenceConfigStorageObject config) => config.aoa.aka;
+    public override FSharpList<UserId> Invoke(AbsenceConfigStorageObject config) => config.Data.adminList;
 
     internal static readonly ConfigApproverIdsSelector Instance = new ConfigApproverIdsSelector();
   }

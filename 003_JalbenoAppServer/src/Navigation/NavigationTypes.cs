@@ -1,6 +1,6 @@
 using Microsoft.IdentityModel.Tokens;
 using Jalbeno.AppServer.Tree;
-using TS_Framework.Annotations;
+using Jalbeno.Framework.Annotations;
 
 namespace Jalbeno.AppServer.Navigation;
 

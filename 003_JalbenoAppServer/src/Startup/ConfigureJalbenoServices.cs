@@ -1,12 +1,24 @@
 using LazyCache;
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.ApiServer;
+using Jalbeno.ApiServer.Activities;
+using Jalbeno.ApiServer.Authentication.ApiKey;
+using Jalbeno.Api.External;
 using Jalbeno.ApiServer.Chat;
+using Jalbeno.ApiServer.Persons;
+using Jalbeno.ApiServer.Persons.ContactData;
+using Jalbeno.ApiServer.Persons.PersonAddresses;
+using Jalbeno.ApiServer.Persons.PersonContactData;
+using Jalbeno.ApiServer.Productions;
+using Jalbeno.ApiServer.Roles.RoleJobSteps;
+using Jalbeno.ApiServer.SchoolHolidays;
 using Jalbeno.ApiServer.UserAuthenticationFactors;
+using Jalbeno.ApiServer.Users;
 using Jalbeno.Core;
 using Jalbeno.Core.AppServer;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.License;
+using Jalbeno.Core.Services.Common.OpenPLZ;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Framework.Composite.Ioc;
@@ -42,6 +54,7 @@ public static class ConfigureJalbenoServices
         // The legacy services reach the program's services through these; their message boxes are
         // Windows Forms (PLAN.md, Decision 9), so a legacy service that needs one can't be made here.
         services.AddScoped<IContainerProvider, ContainerProvider>();
+        services.AddTransient<IStartupFilter, DependencyHelperStartupFilter>();
         services.AddScoped<IConverterContext, ConverterContext>();
         services.AddScoped<IMessageService>(_ => throw new PlatformNotSupportedException("IMessageService shows Windows Forms message boxes."));
 
@@ -50,10 +63,25 @@ public static class ConfigureJalbenoServices
             options.UseNpgsql(provider.GetRequiredService<IConfiguration>().GetConnectionString("Default")));
 
         services.AddScoped<WebAuthenticationManager>();
+        services.AddScoped<ApiKeyValidator>();
+        services.AddScoped<ApiKeyAuthorizationFilter>();
+        services.AddScoped<ClientUpdateApiKeyAuthorizationFilter>();
 
+        services.AddScoped<ActivityService>();
         services.AddScoped<ChatMemberService>();
+        services.AddScoped<ContactDataService>();
+        services.AddScoped<ExternalPersonApiService>();
+        services.AddHttpClient<OpenPLZService>();
         services.AddScoped<ChatPostService>();
+        services.AddScoped<PersonAddressService>();
+        services.AddScoped<PersonContactDataService>();
+        services.AddScoped<PersonService>();
+        services.AddScoped<ProductionService>();
+        services.AddScoped<RoleJobStepService>();
+        services.AddScoped<SchoolHolidayService>();
         services.AddScoped<UserAuthenticatiionFactorService>();
+        services.AddScoped<UserService>();
+        services.AddSingleton<Jalbeno.ApiServer.PushNotificationService.PushNotificationService>();
     }
 
     private static ILicenseManager? CreateLicenseManager(ISecurityService? securityService, ILogger logger)

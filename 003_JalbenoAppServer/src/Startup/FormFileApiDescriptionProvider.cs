@@ -2,25 +2,45 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Abstractions;
 using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using Microsoft.AspNetCore.Mvc.Controllers;
+using Microsoft.AspNetCore.Mvc.ModelBinding;
 
 namespace Jalbeno.AppServer.Startup;
 
 /// <summary>
 /// Swashbuckle refuses to describe an upload parameter written as <c>[FromForm] IFormFile</c>, which the
-/// attachment controllers use; it is handed on without its attribute, as the multipart form field it is.
+/// attachment controllers use (the API explorer lists it as the file's properties); it is described
+/// as the one multipart file field it is.
 /// </summary>
 public class FormFileApiDescriptionProvider : IApiDescriptionProvider
 {
+    private readonly IModelMetadataProvider _metadataProvider;
+
+    public FormFileApiDescriptionProvider(IModelMetadataProvider metadataProvider) => _metadataProvider = metadataProvider;
+
     public int Order => 0;
 
     public void OnProvidersExecuting(ApiDescriptionProviderContext context)
     {
-        foreach (var parameter in context.Results.SelectMany(description => description.ParameterDescriptions))
+        foreach (var description in context.Results)
         {
-            if (parameter.ParameterDescriptor is ControllerParameterDescriptor descriptor && descriptor.ParameterType == typeof(IFormFile)
-                && descriptor.ParameterInfo.IsDefined(typeof(FromFormAttribute), false))
-                parameter.ParameterDescriptor = new ParameterDescriptor
-                    { Name = descriptor.Name, ParameterType = descriptor.ParameterType, BindingInfo = descriptor.BindingInfo };
+            var files = description.ParameterDescriptions
+                .Select(parameter => parameter.ParameterDescriptor)
+                .OfType<ControllerParameterDescriptor>()
+                .Where(d => d.ParameterType == typeof(IFormFile) && d.ParameterInfo.IsDefined(typeof(FromFormAttribute), false))
+                .Distinct().ToList();
+            foreach (var file in files)
+            {
+                var parameters = description.ParameterDescriptions;
+                var index = parameters.ToList().FindIndex(parameter => parameter.ParameterDescriptor == file);
+                foreach (var parameter in parameters.Where(parameter => parameter.ParameterDescriptor == file).ToList())
+                    parameters.Remove(parameter);
+                parameters.Insert(index, new ApiParameterDescription
+                {
+                    Name = file.Name, Type = typeof(IFormFile), Source = BindingSource.FormFile, IsRequired = true,
+                    ModelMetadata = _metadataProvider.GetMetadataForType(typeof(IFormFile)),
+                    ParameterDescriptor = new ParameterDescriptor { Name = file.Name, ParameterType = typeof(IFormFile), BindingInfo = file.BindingInfo },
+                });
+            }
         }
     }
 

@@ -9,7 +9,7 @@ namespace Jalbeno.Core.DataCleaning
     /// Created by the container, so no direct constructor call appears in code.
     /// </summary>
     [UsedImplicitly]
-    public class DataCleaningService : IDataCleaningService
+    public partial class DataCleaningService : IDataCleaningService
     {
         #region constants and fields
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.Framework.Collections;
 
 namespace Jalbeno.Core.DataModel
 {

@@ -6,7 +6,7 @@ namespace Jalbeno.Core.Export
     /// <summary>
     /// Builds the field lookup once, thread-safely, from FindAvailableFields.
     /// </summary>
-    public abstract class ExportFieldFactoryBase<TData> : IExportFieldFactory<TData>
+    public abstract class ExportFieldFactoryBase<TData> : IExportFieldFactory<TData>, IExportFieldFactory
     {
         private readonly object m_syncObject = new object();
         private bool m_fieldsInitialized;

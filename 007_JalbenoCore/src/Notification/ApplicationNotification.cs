@@ -59,7 +59,7 @@ namespace Jalbeno.Core.Notification
     /// <summary>
     ///     A task to be executed to show an application notification
     /// </summary>
-    public class ShowNotificationTask : ITask, IConfigurable<object>
+    public class ShowNotificationTask : TaskScheduler.ITask, IConfigurable<object>
     {
         /// <summary>
         /// Executing the task publishes the toast data given by the last Configure call.

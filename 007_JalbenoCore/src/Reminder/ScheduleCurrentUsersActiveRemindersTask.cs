@@ -4,7 +4,7 @@ using Jalbeno.Core.TaskScheduler;
 
 namespace Jalbeno.Core.Reminder;
 
-public class ScheduleCurrentUsersActiveRemindersTask : ITask, IConfigurable<object>
+public class ScheduleCurrentUsersActiveRemindersTask : TaskScheduler.ITask, IConfigurable<object>
 {
     private readonly IReminderService m_reminderService;
 

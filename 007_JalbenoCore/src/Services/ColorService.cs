@@ -18,7 +18,7 @@ namespace Jalbeno.Core.Services
     /// this instance is recreated.
     /// </summary>
     [UsedImplicitly]
-    public class ColorService : IColorService
+    public partial class ColorService : IColorService
     {
         private const string SettingsSectionCategoryColors = "CategoryColors";
 

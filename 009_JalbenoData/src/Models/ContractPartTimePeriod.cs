@@ -9,7 +9,11 @@ public class ContractPartTimePeriod
 
     public int ContractId { get; set; }
 
-    public int WorkPercent { get; set; }
+    public DateOnly? StartDate { get; set; }
+
+    public DateOnly? EndDate { get; set; }
+
+    public float WorkPercent { get; set; }
 
     public int DebitServicesCountPerMonth { get; set; }
 

@@ -26,6 +26,8 @@ namespace Jalbeno.Data.Models
         public bool IsActive { get; set; }
         public string JobSettings { get; set; }
         public string TriggerSettings { get; set; }
+
+        public DateTime? LastSuccessfulExecution { get; set; }
         public DateTime Lc { get; set; }
         public int Uc { get; set; }
         public DateTime Lm { get; set; }

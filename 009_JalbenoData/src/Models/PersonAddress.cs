@@ -27,7 +27,7 @@ public class PersonAddress
 
     public string? PostCode { get; set; }
 
-    public int Sort { get; set; }
+    public byte Sort { get; set; }
 
     public string? Street { get; set; }
 

@@ -13,7 +13,7 @@ public class PersonContactData
 
     public string? DataValue { get; set; }
 
-    public int Sort { get; set; }
+    public byte Sort { get; set; }
 
     public string? Note { get; set; }
 

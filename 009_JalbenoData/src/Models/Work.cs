@@ -9,6 +9,8 @@ public class Work
 
     public int GenreId { get; set; }
 
+    public string Title { get; set; }
+
     public DateTime Lm { get; set; }
 
     public int? Um { get; set; }

@@ -7,6 +7,8 @@ public class WorkVersion
 {
     public int WorkVersionId { get; set; }
 
+    public int WorkId { get; set; }
+
     public int PersonId { get; set; }
 
     public DateTime Lm { get; set; }
@@ -18,6 +20,8 @@ public class WorkVersion
     public int? Uc { get; set; }
 
     public virtual Person Person { get; set; }
+
+    public virtual Work Work { get; set; }
 
     public virtual ICollection<Production> Productions { get; set; } = new List<Production>();
 

@@ -37,7 +37,8 @@ public class UserPermissions
     {
         No,
         Read,
-        Write
+        Write,
+        None = No
     }
 
     public HashSet<JalbenoProduct> WriteLicenses { get; private set; } = [];
@@ -221,14 +222,15 @@ public class UserPermissions
 
     /// <summary>
     /// Write when the row has write permission, Read when a row exists without it, and No when
-    /// there is no row for the area or the owner group.
+    /// there is no row for the area or the owner group, or the row lacks any bit of optionsFlag.
     /// </summary>
-    public PermissionType GetPermissionType(ts_PermissionArea area, int ownerGroupId)
+    public PermissionType GetPermissionType(ts_PermissionArea area, int ownerGroupId, int? optionsFlag = null)
     {
         if (_permissionsByAreaAndOwnerGroupDictinary.TryGetValue(area,
                 out var areaPermissions))
         {
-            if (areaPermissions.TryGetValue(ownerGroupId, out var permission))
+            if (areaPermissions.TryGetValue(ownerGroupId, out var permission)
+                && (optionsFlag == null || (permission.OptionsFlag & optionsFlag) == optionsFlag))
             {
                 if (permission.CanWrite == false)
                 {
@@ -241,6 +243,18 @@ public class UserPermissions
 
         return PermissionType.No;
     }
+
+    public bool HasPersonAddressReadPermission(int ownerGroupId)
+        => GetUserGroupIdsWithAddressDataReadPermission(false).Contains(ownerGroupId);
+
+    public bool HasPersonAddressWritePermission(int ownerGroupId)
+        => GetPermissionType(ts_PermissionArea.LogicContactData, ownerGroupId, (int)ContactDataPermission.Address) == PermissionType.Write;
+
+    public bool HasPersonContactDataWritePermission(int ownerGroupId)
+        => GetPermissionType(ts_PermissionArea.LogicContactData, ownerGroupId, (int)ContactDataPermission.BasicContactData) == PermissionType.Write;
+
+    public bool HasSecretContactDataPermission(int ownerGroupId)
+        => GetPermissionType(ts_PermissionArea.LogicContactData, ownerGroupId, (int)ContactDataPermission.SecretContactData) != PermissionType.No;
 
     /// <summary>
     /// Returns null when the user has no DutyRoster row for the group. Otherwise the raw options

@@ -366,6 +366,8 @@ namespace Jalbeno.Dispo.Activities
 
         public bool PrintStart
         {
+            // Until a flag is set, both follow the activity type's default.
+            get { return m_isDefaultPrintTime && ActivityType != null ? ActivityType.DefaultPrintStartTime : m_printStart; }
             set
             {
                 m_printStart = value;
@@ -382,6 +384,7 @@ namespace Jalbeno.Dispo.Activities
 
         public bool PrintEnd
         {
+            get { return m_isDefaultPrintTime && ActivityType != null ? ActivityType.DefaultPrintEndTime : m_printEnd; }
             set
             {
                 m_printEnd = value;

@@ -1,5 +1,8 @@
 namespace Jalbeno.Dispo.Activities;
 
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using DataClasses.Dispo;
 using DataClasses.Personal;
 using Framework.Annotations;

@@ -10,7 +10,6 @@ using Jalbeno.Framework.Aspose.Word;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Guard;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Framework.Tools.Extensions.Scheduling;
 
 namespace Jalbeno.Dispo.Mailing
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Interfaces;
 using Jalbeno.DataClasses.Budget;
 using Jalbeno.DataClasses;
 

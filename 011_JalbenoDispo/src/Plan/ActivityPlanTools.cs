@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using JetBrains.Annotations;
+using Jalbeno.Framework.Annotations;
 using Jalbeno.Core.DataModel;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.FieldConverter.Converter.Contract;

@@ -8,7 +8,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.DataClasses;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Extensions;
 

@@ -26,7 +26,6 @@ using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.PlanGenerator;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Framework.Types;
 
 namespace Jalbeno.Dispo.Plan
 {

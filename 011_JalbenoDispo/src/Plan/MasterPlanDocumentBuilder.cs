@@ -20,7 +20,6 @@ using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Guard;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Framework.Tools.Extensions;
 
 namespace Jalbeno.Dispo.Plan
 {

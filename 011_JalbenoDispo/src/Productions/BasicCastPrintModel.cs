@@ -13,7 +13,6 @@ using Jalbeno.DataClasses.Plan;
 using Jalbeno.Dispo.Localizable;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Guard;
-using Jalbeno.Framework.Localization.Interfaces;
 
 namespace Jalbeno.Dispo.Productions
 {

@@ -5,7 +5,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Dispo;
-using Jalbeno.Framework.DateTimeEnumerable;
 using Jalbeno.Framework.Matrix;
 using Jalbeno.DataClasses.ProjectPlaning;
 using Jalbeno.DataClasses.Dispo.Layout;

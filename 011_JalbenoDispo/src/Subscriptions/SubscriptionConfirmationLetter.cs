@@ -14,16 +14,12 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Report;
 using Jalbeno.Framework;
-using Jalbeno.Framework.DocumentService;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Framework.BusinessObjects.Location;
 using System.Collections.Generic;
 using Aspose.Words;
 using Jalbeno.Core.MailMerge;
-using Jalbeno.Framework.Aspose.Extensions;
 using Jalbeno.Framework.Aspose.Word;
 using Jalbeno.Framework.Converter.Interfaces;
-using Jalbeno.Framework.Enumerable;
 
 namespace Jalbeno.Dispo.Subscriptions
 {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Security;

@@ -10,6 +10,7 @@ using Jalbeno.Export.Csv;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Core.Attachments;
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Common;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Dispo.Ticketing;
 using Jalbeno.DataClasses.Global;

@@ -11,6 +11,7 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
+using Jalbeno.DataClasses.Report;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Export.Csv;
 using Jalbeno.Framework;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Jalbeno.Core.Contracts;
 using Jalbeno.Core.Export;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using Jalbeno.Core.Plugins;
 using Jalbeno.Core.Export;
 using Jalbeno.Export.Csv;
 using Jalbeno.DataClasses;

@@ -7,6 +7,7 @@ using System.Text;
 using Jalbeno.Core;
 using Jalbeno.Core.Export;
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Csv;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Dispo.Ticketing;
 using Jalbeno.DataClasses.Global;

@@ -15,6 +15,8 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Export.Csv;
+using Jalbeno.Export.Csv.Plugins;
+using Jalbeno.Export.Forms.Forms;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Csv.MetaData;

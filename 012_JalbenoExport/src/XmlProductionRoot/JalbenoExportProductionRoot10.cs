@@ -20,7 +20,6 @@ using Jalbeno.Export.Generic;
 using Jalbeno.Export.Xml;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Logic;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Export.XmlProductionRoot

@@ -8,6 +8,7 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
+using Jalbeno.Export.Http;
 using Jalbeno.Export.Xml;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Jalbeno.Export.Convert;
 using Jalbeno.Export.Xml;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;

@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using System.Collections;
+using System.Collections.Generic;
 using Jalbeno.DataClasses.Formulas;
 using Jalbeno.DataClasses.Formulas.Formulas.ShiftEntryFormulas;
 using Jalbeno.DataClasses.Formulas.Interfaces;

@@ -7,7 +7,6 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.DutyRosterRelease;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.Framework.DataAccess;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.Properties;

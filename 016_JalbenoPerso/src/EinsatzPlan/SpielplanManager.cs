@@ -8,7 +8,6 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Guard;
 using Jalbeno.Framework.Localization;
-using Jalbeno.Framework.Resources;
 using Jalbeno.Framework.Tools;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;

@@ -5,7 +5,6 @@ using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.TimeAccountSettings;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Framework.Tools.Guard;
 
 namespace Jalbeno.Perso.Rapport
 {

@@ -1,7 +1,6 @@
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.TimeAccountSettings;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Framework.Tools.Collections;
 
 namespace Jalbeno.Perso.Rapport
 {

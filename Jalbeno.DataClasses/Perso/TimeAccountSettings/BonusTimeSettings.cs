@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Jalbeno.DataClasses.Perso.TimeAccountSettings
 {
@@ -15,5 +16,7 @@ namespace Jalbeno.DataClasses.Perso.TimeAccountSettings
         public bool GrantAlwaysIfShiftStartsInBonusTime { get; set; }
         public double PercentOfWorkingMinutes { get; set; }
         public bool WithStandByDuties { get; set; }
+        /// <summary>The accounts whose shifts count (null or empty: all).</summary>
+        public List<TimeAccountFilterRule> TimeAccountFilters { get; set; } = new List<TimeAccountFilterRule>();
     }
 }

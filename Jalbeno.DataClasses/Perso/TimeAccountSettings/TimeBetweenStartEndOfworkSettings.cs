@@ -7,5 +7,7 @@ namespace Jalbeno.DataClasses.Perso.TimeAccountSettings
     public class TimeBetweenStartEndOfworkSettings
     {
         public TimeSpan TimeBetweenStartEndOfwork { get; set; }
+        /// <summary>Counts the minutes beyond the limit; otherwise one occurrence.</summary>
+        public bool InTime { get; set; }
     }
 }

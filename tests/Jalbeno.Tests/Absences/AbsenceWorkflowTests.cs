@@ -39,6 +39,8 @@ public sealed class AbsenceWorkflowDatabase : IAsyncLifetime
     public int AdminId { get; private set; }
     public int RequesterId { get; private set; }
     public int ApproverId { get; private set; }
+    public int DispoAdminId { get; private set; }
+    public int ShiftTypeId { get; private set; }
 
     public async Task InitializeAsync()
     {
@@ -56,16 +58,19 @@ public sealed class AbsenceWorkflowDatabase : IAsyncLifetime
         await ctx.EnsureJalbenoSchemaAsync();
         var db = scope.ServiceProvider.GetRequiredService<AbsentApprovalWorkflowDb>();
         var model = db.GetService<IDesignTimeModel>().Model;
+        // Only the tables JalbenoContext's schema lacks, as MigrateDbService does.
+        var existing = (await ctx.Database.SqlQueryRaw<string>("SELECT tablename AS \"Value\" FROM pg_tables WHERE schemaname = {0}", Schema).ToListAsync()).ToHashSet();
         var tables = new HashSet<string>();
         var operations = db.GetService<IMigrationsModelDiffer>().GetDifferences(null, model.GetRelationalModel())
-            .Where(o => o is CreateTableOperation t ? tables.Add(t.Name) : o is ITableMigrationOperation t2 && tables.Contains(t2.Table)).ToList();
+            .Where(o => o is CreateTableOperation t ? !existing.Contains(t.Name) && tables.Add(t.Name) : o is ITableMigrationOperation t2 && tables.Contains(t2.Table)).ToList();
         await db.GetService<IMigrationCommandExecutor>().ExecuteNonQueryAsync(
             db.GetService<IMigrationsSqlGenerator>().Generate(operations, model), db.GetService<IRelationalConnection>());
 
         var status = new ActivityStatus { Name = "a", PrintName = "a" };
         var castStatus = new CastStatus { Name = "a" };
         var salutation = new Salutation { Name = "Frau" };
-        ctx.AddRange(status, castStatus, salutation);
+        var shiftType = new ShiftType { Name = "Urlaub", TimeAccount = new TimeAccount { Name = "Urlaub", YearCloseType = new YearCloseType { Name = "Jahr" } } };
+        ctx.AddRange(status, castStatus, salutation, shiftType);
         await ctx.SaveChangesAsync();
         var group = new OwnerGroup { Name = "Haus", DefaultActivityStatusId = status.ActivityStatusId, DefaultPerformanceCastStatusId = castStatus.CastStatusId };
         ctx.Add(group);
@@ -79,11 +84,14 @@ public sealed class AbsenceWorkflowDatabase : IAsyncLifetime
         var admin = NewUser("admin", UserType.User);
         var requester = NewUser("rita", UserType.User, person.PersonId);
         var approver = NewUser("chef", UserType.User);
-        ctx.AddRange(masterAdmin, admin, requester, approver);
+        var dispoAdmins = NewUser("DispoAdmin", UserType.DatabaseRole);
+        var dispoAdmin = NewUser("dispo", UserType.User);
+        ctx.AddRange(masterAdmin, admin, requester, approver, dispoAdmins, dispoAdmin);
         await ctx.SaveChangesAsync();
         ctx.Add(new UserGroupMember { UserGroupId = masterAdmin.UserId, UserId = admin.UserId });
+        ctx.Add(new UserGroupMember { UserGroupId = dispoAdmins.UserId, UserId = dispoAdmin.UserId });
         await ctx.SaveChangesAsync();
-        (AdminId, RequesterId, ApproverId) = (admin.UserId, requester.UserId, approver.UserId);
+        (AdminId, RequesterId, ApproverId, DispoAdminId, ShiftTypeId) = (admin.UserId, requester.UserId, approver.UserId, dispoAdmin.UserId, shiftType.ShiftTypeId);
     }
 
     public async Task DisposeAsync()
@@ -130,24 +138,24 @@ public class AbsenceWorkflowTests : IClassFixture<AbsenceWorkflowDatabase>
     private static GraphNode<AbsentApprovalConfigNodeDetails> Node(AbsentApprovalConfigNodeDetails details) =>
         new(NodeId.NewNodeId(Guid.NewGuid()), FSharpOption<string>.Some("Schritt"), null, details, XYPositionModule.zero);
 
-    private static AbsentApprovalConfig Config(params GraphNode<AbsentApprovalConfigNodeDetails>[] nodes) =>
+    private static AbsentApprovalConfig Config(ts_Module[] modules, params GraphNode<AbsentApprovalConfigNodeDetails>[] nodes) =>
         new("Urlaub", ListModule.OfArray(nodes), ListModule.OfSeq(nodes.Zip(nodes.Skip(1), (a, b) => Edge.New(a.Id, b.Id))), FSharpList<ShiftTypeId>.Empty,
-            FSharpList<UserId>.Empty, new RequestFormSettings(new DescriptionFieldSettings(false, null, null, null)), FSharpList<ts_Module>.Empty);
+            FSharpList<UserId>.Empty, new RequestFormSettings(new DescriptionFieldSettings(false, null, null, null)), ListModule.OfArray(modules));
 
     /// <summary>Stores a configuration trigger → approval by the approver; answers its id and the id of its approval node.</summary>
-    private async Task<(int ConfigId, NodeId ApprovalNode)> StoreConfiguration()
+    private async Task<(int ConfigId, NodeId ApprovalNode)> StoreConfiguration(int? userId = null, params ts_Module[] modules)
     {
         var approval = Node(AbsentApprovalConfigNodeDetails.NewStaticApproval(new StaticApprovalStep(FSharpOption<string>.Some("Leitung"),
             ListModule.OfSeq(new[] { UserId.NewUserId(_db.ApproverId) }), Skippable<bool>.Skip, Skippable<bool>.Skip)));
-        var (status, body) = await Send(_db.AdminId, "POST", "/api/absent-approval/config/create",
-            new ConfigApi.CreateApprovalConfigRequest(Config(Node(AbsentApprovalConfigNodeDetails.Trigger), approval)));
+        var (status, body) = await Send(userId ?? _db.AdminId, "POST", "/api/absent-approval/config/create",
+            new ConfigApi.CreateApprovalConfigRequest(Config(modules, Node(AbsentApprovalConfigNodeDetails.Trigger), approval)));
         Assert.Equal(200, status);
         return (body.GetInt32(), approval.Id);
     }
 
     private async Task<int> FileRequest(int configId)
     {
-        var request = AbsentApprovalCommand.NewRequestApproval(new RequestAbsentApproval(configId, ShiftTypeId.NewShiftTypeId(3),
+        var request = AbsentApprovalCommand.NewRequestApproval(new RequestAbsentApproval(configId, ShiftTypeId.NewShiftTypeId(_db.ShiftTypeId),
             new DateOnly(2027, 5, 3), null, new DateOnly(2027, 5, 4), null, FSharpOption<string>.Some("Umzug")));
         var (status, body) = await Send(_db.RequesterId, "POST", "/api/absent-approval/command", new AbsentApprovalApi.AbsentApprovalRequest(request));
         Assert.Equal(200, status);
@@ -176,10 +184,19 @@ public class AbsenceWorkflowTests : IClassFixture<AbsenceWorkflowDatabase>
     }
 
     [Fact]
+    public async Task A_module_admin_stores_a_configuration_of_their_module()
+    {
+        // The member of DispoAdmin administers velmetraDispo's configurations (StoreConfiguration asserts 200).
+        var (configId, _) = await StoreConfiguration(_db.DispoAdminId, ts_Module.velmetraDispo);
+
+        Assert.True(configId > 0);
+    }
+
+    [Fact]
     public async Task A_configuration_without_an_approval_node_is_refused()
     {
         var (status, body) = await Send(_db.AdminId, "POST", "/api/absent-approval/config/create",
-            new ConfigApi.CreateApprovalConfigRequest(Config(Node(AbsentApprovalConfigNodeDetails.Trigger))));
+            new ConfigApi.CreateApprovalConfigRequest(Config([], Node(AbsentApprovalConfigNodeDetails.Trigger))));
 
         Assert.Equal(422, status);
         Assert.Contains("No approval nodes", body.GetProperty("detail").GetString());
@@ -194,6 +211,36 @@ public class AbsenceWorkflowTests : IClassFixture<AbsenceWorkflowDatabase>
         Assert.Equal("2027-05-03", mine.GetProperty("startDate").GetString());
         Assert.Equal("2027-05-04", mine.GetProperty("endDate").GetString());
         Assert.Equal((int)eStatusStatus.request, mine.GetProperty("approvalStatus").GetInt32());
+    }
+
+    [Fact]
+    public async Task Filing_a_request_queues_the_mail_that_asks_the_approver_in_the_outbox()
+    {
+        var before = await Outbox();
+
+        await FileRequest((await StoreConfiguration()).ConfigId);
+
+        var mails = (await Outbox()).Skip(before.Count).ToList();
+        Assert.Contains(mails, m => m.Contains("Ihre Genehmigung ist erforderlich") && m.Contains($"{{\"Case\":\"UserId\",\"Fields\":[{_db.ApproverId}]}}"));
+    }
+
+    private async Task<List<string>> Outbox()
+    {
+        using var scope = _db.Services.CreateScope();
+        var items = await scope.ServiceProvider.GetRequiredService<AbsentApprovalWorkflowDb>().OutboxItems.AsNoTracking().OrderBy(x => x.OutboxId).ToListAsync();
+        return items.Select(x => TinyEventStore.Json.serialize(x.Data)).ToList();
+    }
+
+    [Fact]
+    public async Task A_filed_request_is_seen_through_JalbenoContext_with_its_approvers()
+    {
+        var requestId = await FileRequest((await StoreConfiguration()).ConfigId);
+
+        using var scope = _db.Services.CreateScope();
+        var status = await scope.ServiceProvider.GetRequiredService<JalbenoContext>().PersonStatuses
+            .Include(s => s.AbsenceLeaveRequestApprovers).SingleAsync(s => s.PersonStatusId == requestId);
+        Assert.Equal((new DateOnly(2027, 5, 3), new DateOnly(2027, 5, 4), eStatusStatus.request), (status.StartDate, status.EndDate, status.ApprovalStatus));
+        Assert.Equal(_db.ApproverId, Assert.Single(status.AbsenceLeaveRequestApprovers).UserId);
     }
 
     [Fact]

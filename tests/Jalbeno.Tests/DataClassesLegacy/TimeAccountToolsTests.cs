@@ -25,4 +25,15 @@ public class TimeAccountToolsTests
         Assert.True(DebitActualTimeAccountTools.GetDebitActualFreeDayChangeByMinCountFreeDay(oneOtherFree, 2, settings, new DateTime(2026, 12, 9)));
         Assert.False(DebitActualTimeAccountTools.GetDebitActualFreeDayChangeByMinCountFreeDay(twoOtherFree, 2, settings, new DateTime(2026, 12, 9)));
     }
+
+    [Fact]
+    public void StoredSettingsAreReadBackAsTheClassTheirRootElementNames()
+    {
+        var xml = TimeAccountSettingsSerializer.Serialize(new WeeklyOvertimeSettings { FromMinutes = 2400, UntilMinutes = 3000, IgnoredTimeAccountIds = { 7 } });
+
+        var read = Assert.IsType<WeeklyOvertimeSettings>(TimeAccountSettingsSerializer.Deserialize(xml));
+        Assert.Equal((2400, 3000), (read.FromMinutes, read.UntilMinutes));
+        Assert.Equal(new[] { 7 }, read.IgnoredTimeAccountIds);
+        Assert.Null(TimeAccountSettingsSerializer.Deserialize("<NoSuchSettingsClass><A>1</A></NoSuchSettingsClass>"));
+    }
 }

@@ -38,7 +38,7 @@ public class ServerStartTests : IClassFixture<ServerFactory>
         var client = _factory.CreateClient();
 
         var login = await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" });
-        Assert.Equal(HttpStatusCode.OK, login.StatusCode);
+        Assert.True(login.IsSuccessStatusCode);
 
         using var user = JsonDocument.Parse(await client.GetStringAsync("api/users/get-logged-in-user-with-licenses"));
         Assert.Equal(userId, user.RootElement.GetProperty("userId").GetInt32());

@@ -108,7 +108,7 @@ public class PersonController : ControllerBase
         // A null, zero or negative size returns the original file; only a positive value produces
         // a thumbnail.
         if ((thumbnailSize ?? 0) > 0) {
-            stream = await m_fileService.GetAttachmentThumbnail(statement, thumbnailSize!.Value, makePublicFilename: true);
+            stream = await m_fileService.GetAttachmentThumbnail(statement, thumbnailSize!.Value, bPortrait: true);
         }
         else {
             // The returned stream is handed to the FileStreamResult, which disposes it after the

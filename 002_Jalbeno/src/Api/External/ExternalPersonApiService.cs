@@ -154,7 +154,7 @@ namespace Jalbeno.Api.External
 
             if (request.IncludeProfilePictureData)
             {
-                baseQuery = baseQuery.Include(n => n.PersonAttachments.Where(n => n.Category == (int)SpecialUsages.ProfilePicture)).ThenInclude(n => n.Attachment);
+                baseQuery = baseQuery.Include(n => n.PersonAttachments.Where(n => n.Category == SpecialUsages.ProfilePicture)).ThenInclude(n => n.Attachment);
                 counter++;
             }
 

@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Mvc;
 using Jalbeno.ApiServer.Chat;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
+using Jalbeno.Web;
 using Jalbeno.Framework.Authentication;
 using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data.Interfaces;

@@ -63,12 +63,12 @@ namespace Jalbeno.ApiServer.Attachments
                 flag = ContactDataPermission.Lesen.GetVal();
             
             foreach (var personPermission in m.Person.PersonPermissions.Where(
-                         n => (n.OptionsFlag & flag) == flag))
+                         n => ((int)n.OptionsFlag & flag) == flag))
             {
                 var permissionType = _userPermissions.GetPermissionType(
                     ts_DataPermission.ts_PermissionArea.ContactData, 
                     personPermission.OwnerGroupId,
-                    personPermission.OptionsFlag);
+                    (int)personPermission.OptionsFlag);
 
                 if (checkWritePermission)
                 {

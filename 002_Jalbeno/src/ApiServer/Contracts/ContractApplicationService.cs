@@ -3,6 +3,7 @@ using Jalbeno.Data;
 using Jalbeno.Data.Models;
 
 namespace Jalbeno.ApiServer.Contracts;
+using Contract = Jalbeno.Data.Models.Contract;
 
 public class ContractApplicationService
 {
@@ -174,7 +175,7 @@ public class ContractApplicationService
     private static decimal GetWorkPercent(Contract contract){
         var part = GetCurrentContractPartTimePeriod(contract);
         if(part is not null) 
-            return part.WorkPercent;
+            return (decimal)part.WorkPercent;
 
         return (decimal)contract.ContractType.WorkPercent;
     }

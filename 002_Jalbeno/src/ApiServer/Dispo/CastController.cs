@@ -1,11 +1,11 @@
 using Absents;
+using Absents.DefaultAbsents;
 using Microsoft.AspNetCore.Mvc;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataTypes.Enums;
-using static Jalbeno.DataClasses.Dispo.DispoEnums;
 
 namespace Jalbeno.ApiServer.Dispo;
 

@@ -10,7 +10,6 @@ public class CastService
 {
     private JalbenoContext _dbcontext;
     private CastRuleManager _ruleManager;
-    private DutyRosterService _dutyRosterService;
 
     public CastService(JalbenoContext dbcontext,CastRuleManager ruleManager)
     {
@@ -107,7 +106,7 @@ public class CastService
             }
         }
 
-        if (cast.EndOffset is int endOffset)
+        if (cast.EndOffset is short endOffset)
         {
             result.SectionEndTime = activity.Start.AddMinutes(endOffset);
         }

@@ -222,6 +222,39 @@ public class RoleService
                .ToList();
     }
 
+    /// <summary>
+    /// The production's roles with the last names of their basic casts in the season (all seasons without one),
+    /// grouped per owner group name in the order of GetBasicCastTableAsync.
+    /// </summary>
+    public async Task<List<Tuple<string?, List<RoleBasicCastListItem>>>> GetRoleBasicCastListGroupedByOwnerAsync(int productionId, int? seasonId, List<int> ownerGroupIds)
+    {
+        Season? season = seasonId is not null ? await ctx.Seasons.SingleOrDefaultAsync(s => s.SeasonId == seasonId) : null;
+        DateOnlyPeriod period = season is not null ? new DateOnlyPeriod(season.StartDate, season.EndDate) : new DateOnlyPeriod(DateOnly.MinValue, DateOnly.MaxValue);
+
+        var roles = await ctx.Roles.Where(v => v.ProductionId == productionId)
+                             .Where(v => ownerGroupIds.Count == 0 || ownerGroupIds.Contains(v.OwnerGroupId))
+                             .Include(v => v.OwnerGroup)
+                             .Include(v => v.RoleType)
+                             .Include(v => v.BasicCasts.Where(bc => (bc.StartDate <= period.End || bc.StartDate == null)
+                                                                    && (bc.EndDate >= period.Start || bc.EndDate == null))).ThenInclude(v => v.Person)
+                             .AsSplitQuery()
+                             .ToListAsync();
+
+        return roles.OrderBy(v => v.OwnerGroup.Modul.GetDispositionModuleNumber())
+                    .ThenBy(v => v.Pos)
+                    .GroupBy(v => v.OwnerGroup?.Name)
+                    .Select(g => Tuple.Create(g.Key, g.Select(v => new RoleBasicCastListItem
+                    {
+                        RoleId = v.RoleId,
+                        ProductionId = v.ProductionId,
+                        RoleName = v.Name.IsNullOrEmpty() ? v.RoleType.Name : v.Name,
+                        BasicCasts = v.BasicCasts.Count == 0 ? null : v.BasicCasts.OrderBy(c => c.GroupPosition).ThenBy(c => c.UnderstudyPosition)
+                                                                       .Select(c => c.Person?.LastName).JoinToString(", "),
+                        MaxGroupPosition = v.BasicCasts.Count == 0 ? null : v.BasicCasts.Max(c => (int)c.GroupPosition)
+                    }).ToList()))
+                    .ToList();
+    }
+
     public async Task<BasicCastTable> GetBasicCastTableAsync(int productionId, int? seasonId, List<int> ownerGroupIds)
     {
         Season? season = seasonId is not null ? await ctx.Seasons.SingleOrDefaultAsync(s => s.SeasonId == seasonId) : null;

@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
+using Jalbeno.ApiServer.PlanProduction;
 using Jalbeno.Core.Export;
 using Jalbeno.Data;
 using Jalbeno.Export;

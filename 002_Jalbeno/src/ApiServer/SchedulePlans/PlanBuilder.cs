@@ -5,6 +5,8 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
+using Milk.Data;
+using Jalbeno.ApiServer.Capabilities;
 using Jalbeno.Core;
 using Jalbeno.Core.Configuration;
 using Jalbeno.Core.Documents;
@@ -14,9 +16,12 @@ using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
+using Jalbeno.DataClasses.Users;
 using Jalbeno.Dispo.Plan;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
+using Jalbeno.Mailing.Util.Extensions;
+using Jalbeno.WCF.CommonTypes.WebData;
 
 namespace Jalbeno.ApiServer.SchedulePlans
 {

@@ -1,6 +1,8 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
+using Milk.Data;
+using Resources;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Claims;
 using System.Threading.Tasks;
+using Jalbeno.ApiServer.Services;
 using Jalbeno.Core.Documents;
 using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Settings;
@@ -16,9 +19,13 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Production;
 using Jalbeno.DataClasses.Security;
+using Jalbeno.DataClasses.Services;
+using Jalbeno.DataClasses.Users;
 using Jalbeno.Framework.Authentication;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
+using Jalbeno.Mailing.Util.Extensions;
+using Jalbeno.WCF.CommonTypes.WebData;
 
 namespace Jalbeno.ApiServer.SchedulePlans
 {

@@ -15,6 +15,7 @@ using Jalbeno.DataTypes.Enums;
 
 namespace Jalbeno.ApiServer.Users
 {
+    using Contract = Jalbeno.Data.Models.Contract;
     public record GetInitialValuesRequest(int PersonId);
     
     public class ContractDto

@@ -3,6 +3,7 @@ using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Services.BackgroundJobs;
+using Jalbeno.SharedServices;
 
 namespace Jalbeno.Services.BackgroundJobDefinitions;
 

@@ -2,6 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
+using Jalbeno.SharedServices;
 
 namespace Jalbeno.Services.BackgroundJobs;
 

@@ -3,6 +3,8 @@ using Microsoft.Extensions.Logging;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
+using Jalbeno.Perso.Common;
+using Jalbeno.Perso.DMZGA;
 using Jalbeno.Perso.DutyRosterRelease;
 
 namespace Jalbeno.Services.BackgroundJobs;

@@ -4,6 +4,7 @@ using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Framework.CommandLineParser.Arguments;
+using Jalbeno.Perso.DMZGA;
 using Jalbeno.Perso.DutyRosterRelease;
 
 namespace Jalbeno.Services.BackgroundJobs;

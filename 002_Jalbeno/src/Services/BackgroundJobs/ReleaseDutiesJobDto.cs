@@ -1,5 +1,6 @@
 using System.Text.Json.Serialization;
 using Jalbeno.Data.Models;
+using Jalbeno.Services.BackgroundJobs.Core;
 
 namespace Jalbeno.Services.BackgroundJobs;
 

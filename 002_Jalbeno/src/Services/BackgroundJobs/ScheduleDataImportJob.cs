@@ -3,6 +3,7 @@ using Microsoft.Extensions.Logging;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Dispo.Import;
+using Jalbeno.Services.BackgroundJobs.Core;
 
 namespace Jalbeno.Services.BackgroundJobs;
 

@@ -21,7 +21,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
   using DataTypes.Enums;
   using FieldConverter.ConverterFields;
   using Framework.Annotations;
-  using ConvertersContact = Converter.Contact;
+  using ConvertersContact = Jalbeno.Core.FieldConverter;
 
   /// <summary>
   /// Person-list filters. The "Anyway" properties list statuses, shift types and activity types

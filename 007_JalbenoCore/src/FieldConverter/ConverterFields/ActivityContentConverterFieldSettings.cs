@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using JetBrains.Annotations;
+using Jalbeno.Framework.Annotations;
 using Jalbeno.Core.FieldConverter.Converter.Activity;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.Core.Localization;

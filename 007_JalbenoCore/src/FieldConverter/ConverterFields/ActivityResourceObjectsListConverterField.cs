@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JetBrains.Annotations;
+using Jalbeno.Framework.Annotations;
 using Jalbeno.Core.FieldConverter.Converter.Activity;
 using Jalbeno.Core.FieldConverter.ConverterFields.Base;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings;

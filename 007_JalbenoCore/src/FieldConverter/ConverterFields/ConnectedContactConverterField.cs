@@ -19,7 +19,6 @@ using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
-using TS_Framework.Forms;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFields
 {

@@ -2,7 +2,9 @@ using System.Text;
 using Microsoft.IdentityModel.Tokens;
 using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Settings;
+using Jalbeno.Shared.Contracts.Exceptions;
 using Jalbeno.Shared.Contracts.Settings;
+using Jalbeno.Update.Config;
 
 namespace Jalbeno.ApiServer.Updates.Client;
 

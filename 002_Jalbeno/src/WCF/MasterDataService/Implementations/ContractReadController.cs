@@ -25,6 +25,7 @@ using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Http.Features;
 
 namespace Jalbeno.WCF.MasterDataService.Implementations;
+using Contract = Jalbeno.Data.Models.Contract;
 
 /// <summary>
 /// Id and name pair for contract types, following the same shape as the other simple records.

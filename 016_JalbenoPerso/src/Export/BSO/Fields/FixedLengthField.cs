@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using Jalbeno.Core.Export;
-using Jalbeno.Core.Export.Csv;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Extensions;
 

@@ -6,7 +6,6 @@ using Jalbeno.Core.Commands;
 using Jalbeno.Core.Export;
 using Jalbeno.Export;
 using Jalbeno.Framework.Csv;
-using Jalbeno.Framework.Csv.Extensions;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.Export.BSO;
 

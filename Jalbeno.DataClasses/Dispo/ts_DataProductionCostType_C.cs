@@ -1,0 +1,10 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    public class ts_DataProductionCostType_C : ts_DataBase_C<ts_DataProductionCostType>
+    {
+        public ts_DataProductionCostType_C(TsDBA connection) : base(connection) { }
+        public ts_DataProductionCostType_C(TsDBA connection, int id) : base(connection, id) { }
+    }
+}

@@ -1,0 +1,11 @@
+using Jalbeno.DataClasses.Perso;
+
+namespace Jalbeno.DataClasses.Interfaces
+{
+    /// <summary>A kind of absence (a working-time type an absence is booked as) and the time account it counts on.</summary>
+    public interface IAbsentStatus
+    {
+        string Name { get; }
+        ts_DataTimeAccount TimeAccount { get; }
+    }
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Linq;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Perso.TimeAccountSettings;
+using Jalbeno.DataClasses.Personal;
+
+namespace Jalbeno.DataClasses.Perso
+{
+    /// <summary>
+    /// A time account (table TimeAccounts): what a formula computes from the duty roster, with the formula's
+    /// settings (XML); a tariff (PersoParameter) may hold its own settings for the account (TimeAccountTarifSettings).
+    /// </summary>
+    [ts_Table("TimeAccountId", "TimeAccounts", "TimeAccount")]
+    public class ts_DataTimeAccount : ts_DataBase
+    {
+        /// <summary>
+        /// The formula of an account, by its stored number (the numbers of Jalbeno.DataTypes.Enums.eFormula). Names
+        /// of the form ab&lt;n&gt;_&lt;formula&gt;_&lt;label&gt; carry their formula number.
+        /// </summary>
+        public enum eFormula
+        {
+            Arbeitszeit = 1,
+            Inkonvenienzen = 1205,
+            ab3361_1215_Gebundene_Urlaubs_Stunden = 1215,
+            ab172_1220_Gesamtsoll = 1220,
+            ab212_1227_Arbeitstage = 1227,
+            PlusMinusHoursInPeriod = 1228,
+            ab1179_1228_guthaben_saldiert = PlusMinusHoursInPeriod,
+            Feiertagsarbeit = 1230,
+            ExtensionOfWorkWeek = 1245,
+            ab1190_1245_Verlaengerung_Arbeitswoche = ExtensionOfWorkWeek,
+            FreeDaysInWeek = 1248,
+            StandByDuty = 1249,
+            ab212_1249_Ist_Arbeitstage = StandByDuty,
+            Overtime = 1252,
+            OvertimeBonus = 1253,
+            ab1183_1253_Ueberstunden = OvertimeBonus,
+            FreeDaysInMonth = 1254,
+            GetYearDebitHours = 1281,
+            CalculatedSalaryOfDay = 1350,
+            ab21_2000_Gagen = 2000,
+            Urlaub = 3010,
+            Krank = 3011,
+            RHours = 3032,
+            WorkingTimeInPeriod = 3033,
+            ab162_3033_Zuschl_Arb_Zeiten = WorkingTimeInPeriod,
+            WorkingTimeServices = 3035,
+            FreieTage = 3050,
+            FreeDays = FreieTage,
+            ab212_3050_Freistellung = FreieTage,
+            OverServiceReportFormula = 4001,
+            Payroll_FeeAndSalaryCalculation = 4020,
+            ab50_4020_Bonus = Payroll_FeeAndSalaryCalculation,
+            Aggregat = 5000,
+        }
+
+        /// <summary>Older names of formulas.</summary>
+        public static class eFt
+        {
+            public const eFormula fAzWorktimeForward5 = eFormula.WorkingTimeServices;
+        }
+
+        private object m_settings;
+        private bool m_settingsRead;
+
+        /// <summary>The unit of an account's values (TimeAccounts.Unit): hour accounts keep minutes, day accounts days.</summary>
+        public enum zkEinheit
+        {
+            keine = 0,
+            Std = 1, Stunden = Std, Minuten = Std,
+            Tag = 2, Tage = Tag, zkTag = Tag,
+            Stk = 3,
+            Eur = 4, zkEinheit_Waehrung = Eur,
+            PersTage = 5,
+        }
+
+        public int TimeAccountId => Get<int>("TimeAccountId");
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public string Code { get => Get<string>("Code"); set => Set("Code", value); }
+        public string ExportTag { get => Get<string>("ExportTag"); set => Set("ExportTag", value); }
+        public string InfoChar { get => Get<string>("InfoChar"); set => Set("InfoChar", value); }
+        public int? Priority { get => Get<int?>("Priority"); set => Set("Priority", value); }
+        public eFormula Formula { get => Get<eFormula>("Formel"); set => Set("Formel", value); }
+        /// <summary>Whether the account's periods are months counted in whole weeks.</summary>
+        public bool IsMonthWeekPeriod { get => Get<bool>("IsMonthWeekPeriod"); set => Set("IsMonthWeekPeriod", value); }
+        public bool NoRegularWorkingTime { get => Get<bool>("NoRegularWorkingTime"); set => Set("NoRegularWorkingTime", value); }
+        public int YearCloseTypeId { get => Get<int>("YearCloseTypeId"); set => Set("YearCloseTypeId", value); }
+
+        /// <summary>The settings of the account's formula; null when none are stored.</summary>
+        public object Settings
+        {
+            get
+            {
+                if (!m_settingsRead)
+                {
+                    m_settings = TimeAccountSettingsSerializer.Deserialize(Get<string>("Settings"));
+                    m_settingsRead = true;
+                }
+                return m_settings;
+            }
+            set
+            {
+                Set("Settings", TimeAccountSettingsSerializer.Serialize(value));
+                m_settings = value;
+                m_settingsRead = true;
+            }
+        }
+
+        /// <summary>The settings of the account for a tariff (PersoParameter): the tariff's own, else the account's.</summary>
+        public object GetTimeAccountTarifSettings(int persoParameterId)
+        {
+            var con = Connection ?? ts_evt.aktConnection;
+            var table = con.FindTable("TimeAccountTarifSettings", "TimeAccountTarifSetting");
+            if (table != null && !IsNew)
+            {
+                var q = new ts_Query(con, table);
+                q.Equal("TimeAccountId", TimeAccountId).Equal("TarifId", persoParameterId);
+                var xml = con.ExecuteReaderToList(q.ToSql(), r => r[con.FindColumn(table, "Xmlsettings")] as string,
+                    System.Data.CommandType.Text, q.Parameters.ToArray()).FirstOrDefault(n => !string.IsNullOrEmpty(n));
+                if (xml != null) return TimeAccountSettingsSerializer.Deserialize(xml);
+            }
+            return Settings;
+        }
+
+        /// <summary>The settings of the account for the tariff of the contract's contract type, as T (null when of another kind).</summary>
+        public T GetTimeAccountTarifSettings<T>(ts_DataContract contract) where T : class
+        {
+            var tariff = contract?.ContractType?.GetValue("PersoParameterId");
+            return (tariff == null ? Settings : GetTimeAccountTarifSettings(Convert.ToInt32(tariff))) as T;
+        }
+
+        public zkEinheit Unit { get => Get<zkEinheit>("Unit"); set => Set("Unit", value); }
+        /// <summary>The account keeps minutes (an hour account).</summary>
+        public bool IsMinute => Unit == zkEinheit.Minuten;
+
+        public override string ToString() => Name;
+    }
+}

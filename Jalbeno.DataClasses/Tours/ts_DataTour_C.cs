@@ -1,0 +1,11 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Tours
+{
+    public class ts_DataTour_C : ts_DataBase_C<ts_DataTour>
+    {
+        public ts_DataTour_C(TsDBA connection) : base(connection) { }
+        public ts_DataTour_C(TsDBA connection, int id) : base(connection, id) { }
+        public ts_DataTour_C(TsDBA connection, TourFilter filter) : base(connection, filter, null) { }
+    }
+}

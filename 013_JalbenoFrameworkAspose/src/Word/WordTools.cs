@@ -591,7 +591,7 @@ namespace Jalbeno.Framework.Aspose.Word
             }
         }
 
-        public static ParagraphAlignment TSFormatAlignToParagraphAlign(HAlign tsFormatAlign)
+        public static ParagraphAlignment TSFormatAlignToParagraphAlign(this HAlign tsFormatAlign)
         {
             switch (tsFormatAlign)
             {

@@ -18,7 +18,6 @@ using Jalbeno.Data.Users;
 using Jalbeno.Data.WCF;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Format;
 using Jalbeno.DataClasses.Formulas;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;

@@ -4,7 +4,6 @@ using Jalbeno.ApiServer.PlanProduction;
 using Jalbeno.Core.Export;
 using Jalbeno.Data;
 using Jalbeno.Export;
-using static Jalbeno.DataClasses.AttributeClasses.BaseClassAttributes;
 
 namespace Jalbeno.ApiServer.ScheduleExport;
 

@@ -16,7 +16,6 @@ using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Users;
 using Jalbeno.Dispo.Plan;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;

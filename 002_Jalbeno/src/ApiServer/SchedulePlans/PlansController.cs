@@ -19,8 +19,6 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Production;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Services;
-using Jalbeno.DataClasses.Users;
 using Jalbeno.Framework.Authentication;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;

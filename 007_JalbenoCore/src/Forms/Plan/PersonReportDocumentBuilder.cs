@@ -1,3 +1,16 @@
+using Jalbeno.Core.Commands;
+using Jalbeno.Core.Documents;
+using Jalbeno.Core.FieldConverter;
+using Jalbeno.Core.MailMerge;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Plan;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Aspose.Word;
+using Jalbeno.Framework.Converter.Interfaces;
+using Jalbeno.Framework.Document;
+using Jalbeno.Framework.Extensions;
+using Jalbeno.Framework.Tools;
+
 namespace Jalbeno.Core.Forms.Plan;
 
 /// <summary>

@@ -9,7 +9,6 @@ using Jalbeno.DataClasses.VelmetraOptions;
 using Jalbeno.DataTypes;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Guard;
-using PrimitiveTypeConverter = Jalbeno.Framework.Conversion.PrimitiveTypeConverter;
 
 namespace Jalbeno.Perso.Export.BSO
 {

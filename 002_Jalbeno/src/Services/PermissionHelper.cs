@@ -12,6 +12,7 @@ using Jalbeno.Data.Permissions;
 using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.Services;
+using Contract = Jalbeno.Data.Models.Contract;
 
 /// <summary>
 /// Answers permission and licence questions for the current request's user; the user id is read
@@ -127,7 +128,7 @@ public class PermissionHelper
 			{
 				// Only contracts inside the window from today to one year ahead count, and only
 				// those whose owner group belongs to the roster area.
-				atLeastOneContractAvailable = service.ContractsWithDefaultFilter(new DateOnlyPeriod(DateOnly.FromDateTime(DateTime.Today), DateOnly.FromDateTime(DateTime.Today).AddYears(1))).Any((Contract n) => n.PersonId == user.PersonId.Value && n.OwnerGroup.Modul == ts_DataPermission.ts_PermissionArea.PersonRoster);
+				atLeastOneContractAvailable = service.ContractsWithDefaultFilter(new DateOnlyPeriod(DateOnly.FromDateTime(DateTime.Today), DateOnly.FromDateTime(DateTime.Today).AddYears(1))).Any((Contract n) => n.PersonId == user.PersonId.Value && n.OwnerGroup.Modul == (short)ts_DataPermission.ts_PermissionArea.PersonRoster);
 			}
 		}
 

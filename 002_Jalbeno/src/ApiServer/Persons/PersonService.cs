@@ -28,7 +28,7 @@ public class PersonService
         JalbenoProduct.Jalbeno, JalbenoProduct.JalbenoApi, JalbenoProduct.JalbenoBasic
     ];
 
-    public PersonService(JalbenoContext ctx, UserPermissions permissions, ILicenseManager licenseManager)
+    public PersonService(JalbenoContext ctx, UserPermissions permissions, ILicenseManager licenseManager = null)
     {
         tableConfig = new TableConfig("Persons.PersonTable", new MantineReactTableSettings(),
             [new Sort { id = "lastName", desc = false }],
@@ -41,10 +41,11 @@ public class PersonService
     }
 
     /// <summary>
-    /// The user needs one of the required licences and read permission on the persons of at least one group.
+    /// The user needs one of the required licences and read permission on the persons of at least one group;
+    /// without a licence manager nobody is licensed.
     /// </summary>
     public bool UserHasLicenseAndPermissionForContactData(int userId)
-        => licenseManager.HasLicenseForProduct(userId, requiredLicenses) && GetAuthorizedGroups().Count > 0;
+        => licenseManager != null && licenseManager.HasLicenseForProduct(userId, requiredLicenses) && GetAuthorizedGroups().Count > 0;
 
     public async Task<int> GetOwnerGroupIdAsync(int personId)
     {

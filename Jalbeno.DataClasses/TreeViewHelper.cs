@@ -148,6 +148,84 @@ namespace Jalbeno.DataClasses
             var genres = Keys(names, "g");
             return All<ts_DataGenre_C, ts_DataGenre>().Where(n => mains == null || genres.Contains(n.GenreId) || mains.Contains(n.MainGenreId)).ToList();
         }
+
+        /// <summary>As GetGenresByNames(names); genres have no deprecated state, so includeDeprecated changes nothing.</summary>
+        public static IList<ts_DataGenre> GetGenresByNames(IEnumerable<string> names, bool includeDeprecated) => GetGenresByNames(names);
+
+        /// <summary>The genres one node selects (all genres for the root, none for an empty name).</summary>
+        public static IList<ts_DataGenre> GetGenresByName(string name) => GetGenresByNames(new[] { name }) ?? new List<ts_DataGenre>();
+
+        /// <summary>The caption of a branch (main genre, "mg:") or genre ("g:") node; the name itself when it names neither.</summary>
+        public static string GetBranchGenreCaption(string name)
+        {
+            if (name == RootName) return "Alle";
+            var mains = Keys(new[] { name }, "mg");
+            var genres = Keys(new[] { name }, "g");
+            if (mains.Count > 0) return All<ts_DataMainGenre_C, ts_DataMainGenre>().FirstOrDefault(n => mains.Contains(n.MainGenreId))?.Name ?? name;
+            if (genres.Count > 0) return All<ts_DataGenre_C, ts_DataGenre>().FirstOrDefault(n => genres.Contains(n.GenreId))?.Name ?? name;
+            return name;
+        }
+
+        /// <summary>
+        /// The captions of the selected nodes. withBranches: branch nodes give their caption (else they are left out);
+        /// expandBranches: a branch node gives the captions of its genres instead.
+        /// </summary>
+        public static IEnumerable<string> GetBranchGenreCaptions(IEnumerable<string> names, bool withBranches, bool expandBranches)
+        {
+            foreach (var name in names ?? Enumerable.Empty<string>())
+            {
+                var mains = name == RootName ? null : Keys(new[] { name }, "mg");
+                if (mains == null || mains.Count == 0) { yield return GetBranchGenreCaption(name); continue; }
+                if (expandBranches)
+                    foreach (var g in All<ts_DataGenre_C, ts_DataGenre>().Where(n => mains.Contains(n.MainGenreId)).OrderBy(n => n.Sort)) yield return g.Name;
+                else if (withBranches)
+                    yield return GetBranchGenreCaption(name);
+            }
+        }
+        #endregion
+
+        #region cast status
+        /// <summary>The cast statuses the nodes ("cs:&lt;key&gt;") select; null when no name is given.</summary>
+        public static IList<ts_DataCastStatus> GetCastStatusTypesByName(this IEnumerable<string> names)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "cs");
+            return All<ts_DataCastStatus_C, ts_DataCastStatus>().Where(n => keys == null || keys.Contains(n.CastStatusId)).ToList();
+        }
+        #endregion
+
+        #region shift types
+        /// <summary>The node names ("st:&lt;key&gt;") of shift types saved by key in older settings.</summary>
+        public static List<string> GetShiftTypesNodeNamesByOldId(IEnumerable<int> ids) => ids?.Distinct().Select(id => "st:" + id).ToList();
+
+        public static IList<Perso.ts_DataAZTypen> GetShiftTypesByName(IEnumerable<string> names)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "st");
+            return All<Perso.ts_DataAZTypen_C, Perso.ts_DataAZTypen>().Where(n => keys == null || keys.Contains(n.ShiftTypeId)).ToList();
+        }
+        #endregion
+
+        #region captions
+        /// <summary>The names of the selected activity types separated by ", "; for no selection or the root allCaption ("Alle" when null).</summary>
+        public static string GetActivityTypesCaptions(IEnumerable<string> names, string allCaption = null)
+        {
+            if (Empty(names) || names.Contains(RootName)) return allCaption ?? "Alle";
+            var keys = Keys(names, "at");
+            return string.Join(", ", All<ts_DataActivityType_C, ts_DataActivityType>().Where(n => keys.Contains(n.ActivityTypeId)).Select(n => n.Name));
+        }
+
+        /// <summary>
+        /// The names of the selected contract types ("ct:&lt;key&gt;") separated by ", "; for no selection or the root "Alle".
+        /// Contract types form one level below the root, so any depth from 1 on gives their names.
+        /// </summary>
+        public static string GetContractTypeCaptionsByName(IEnumerable<string> names, int depth = 1)
+        {
+            if (Empty(names) || names.Contains(RootName)) return "Alle";
+            if (depth < 1) return string.Empty;
+            var keys = Keys(names, "ct");
+            return string.Join(", ", All<Personal.ts_DataContractType_C, Personal.ts_DataContractType>().Where(n => keys.Contains(n.ContractTypeId)).Select(n => n.Name));
+        }
         #endregion
     }
 }

@@ -59,5 +59,8 @@ namespace Jalbeno.DataClasses
         public ShowOnProductionFieldPage ShowOnPage { get => Get<ShowOnProductionFieldPage>("ShowOnPage"); set => Set("ShowOnPage", value); }
 
         public override string ToString() => Name;
+
+        /// <summary>The place of the field over all groups (its place in its section where none is set).</summary>
+        public int SortOverGroup => Get<short?>("SortOverGroup") ?? Get<short>("SortInSection");
     }
 }

@@ -11,5 +11,9 @@ namespace Jalbeno.DataClasses
         public int QualificationCategoryId { get => Get<int>("QualificationCategoryId"); set => Set("QualificationCategoryId", value); }
 
         public override string ToString() => Name;
+
+        /// <summary>The qualification is the main one of its category.</summary>
+        public bool IsMainQualificationOfCategory { get => Get<bool>("IsMainQualificationOfCategory"); set => Set("IsMainQualificationOfCategory", value); }
+        public Jalbeno.DataClasses.Personal.ts_DataQualificationCategory QualificationCategory => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Personal.ts_DataQualificationCategory_C, Jalbeno.DataClasses.Personal.ts_DataQualificationCategory>(QualificationCategoryId);
     }
 }

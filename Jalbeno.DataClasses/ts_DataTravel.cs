@@ -32,5 +32,9 @@ namespace Jalbeno.DataClasses
         /// <summary>From the first step's start to the last step's end; null for a travel without steps.</summary>
         public DatePeriod? GetPeriodOfSteps()
             => TravelSteps.Count == 0 ? null : new DatePeriod(TravelSteps.Min(n => n.Period.Start), TravelSteps.Max(n => n.Period.End));
+
+        public string Description { get => Get<string>("Description"); set => Set("Description", value); }
+        public string Note { get => Get<string>("Note"); set => Set("Note", value); }
+        internal void SetTravelSteps(List<ts_DataTravelStep> steps) => m_steps = steps;
     }
 }

@@ -73,5 +73,12 @@ namespace Jalbeno.DataClasses
             : new ts_DataTravelStep_C(Connection ?? ts_evt.aktConnection, new TravelStepFilter { ParentStepIds = new[] { TravelStepId } }).ToList();
         public ts_DataLocation Apartment => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(ApartmentId);
         public ts_DataPerson DifferentInvoiceRecipient => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(DifferentInvoiceRecipientId);
+
+        /// <summary>Whether the traveler pays the step himself (PayedByTravler; null: not stated).</summary>
+        public PayedByTravelerStatus PayedByTravelerStatus => PayedByTravler switch { true => PayedByTravelerStatus.Payed, false => PayedByTravelerStatus.NotPayed, _ => PayedByTravelerStatus.NotSet };
+        public int? OrganisationId { get => Get<int?>("OrganisationId"); set => Set("OrganisationId", value); }
+        /// <summary>The company that carries out the step (airline, hotel, ...).</summary>
+        public ts_DataPerson Organisation => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(OrganisationId);
+        public IList<ts_DataTravelStepFieldData> TravelStepFields => IsNew ? new List<ts_DataTravelStepFieldData>() : new ts_DataTravelStepFieldData_C(Connection ?? ts_evt.aktConnection, this).ToList();
     }
 }

@@ -39,6 +39,13 @@ namespace Jalbeno
 
         public static bool EqualsAny<T>(this T value, params T[] values) => value.EqualsAny((IEnumerable<T>)values);
 
+        /// <summary>The value with the flag's bits set as well.</summary>
+        public static T SetFlagg<T>(this T value, T flag) where T : struct, Enum
+            => (T)Enum.ToObject(typeof(T), Convert.ToInt64(value) | Convert.ToInt64(flag));
+
+        /// <summary>Whether the nullable value has a value that equals one of the given values.</summary>
+        public static bool EqualsAny<T>(this T? value, IEnumerable<T> values) where T : struct => value.HasValue && value.Value.EqualsAny(values);
+
         /// <summary>Whether the value equals none of the given values.</summary>
         public static bool EqualsNone<T>(this T value, IEnumerable<T> values) => values == null || !values.Contains(value);
 

@@ -11,6 +11,9 @@ namespace Jalbeno
     {
         public static double ToDouble(this int value) => value;
 
+        /// <summary>The amount in words with the cents as a fraction (<see cref="Framework.Converter.Interfaces.NumberToString.ConvertCurrency(double)"/>).</summary>
+        public static string ConvertCurrency(this double value) => Framework.Converter.Interfaces.NumberToString.ConvertCurrency(value);
+
         public static double MinutesToHour(this int minutes) => minutes / 60.0;
         public static double MinutesToHour(this double minutes) => minutes / 60.0;
         public static double MinutesToHour(this long minutes) => minutes / 60.0;

@@ -40,6 +40,64 @@ namespace Jalbeno.Core
         private bool m_isWageTypeInit;
 
         /// <summary>
+        /// Fee of a bonus on an activity; the fee's period is the activity's.
+        /// </summary>
+        public BonusFee([NotNull] ts_DataContract contract, [CanBeNull] ts_DataBonus? bonus, [NotNull] ts_DataActivity activity, [CanBeNull] IList<ts_DataCast>? cast)
+            : this(contract, null, activity, activity.Period, bonus?.Name, cast)
+        {
+            m_bonus = bonus;
+        }
+
+        /// <summary>
+        /// Fee of a fixed value booked on an account, e.g. a report position or a salary rule.
+        /// </summary>
+        public BonusFee([NotNull] ts_DataContract contract, [CanBeNull] ts_DataTimeAccount? account, [CanBeNull] ts_DataCostUnit? costUnit, [CanBeNull] ts_DataActivity? activity,
+            [CanBeNull] ts_DataWageType? wageType, Zeitraum period, double value, [CanBeNull] string? name)
+            : this(contract, null, activity, period, name, null)
+        {
+            m_account = account;
+            m_costUnit = costUnit;
+            WageType = wageType;
+            m_bonusFixValue = value;
+        }
+
+        /// <summary>
+        /// Fee of an engagement, e.g. a maturity of the contract.
+        /// </summary>
+        public BonusFee([NotNull] ts_DataContract contract, [CanBeNull] ts_DataContractEngagement? contractEngagement, Zeitraum period, [CanBeNull] ts_DataCostUnit? costUnit,
+            double value, [CanBeNull] string? name, [CanBeNull] ts_DataTimeAccount? account, [CanBeNull] ts_DataContractDateMaturity? maturity)
+            : this(contract, contractEngagement, null, period, name, null)
+        {
+            m_costUnit = costUnit;
+            m_bonusFixValue = value;
+            m_account = account;
+            Maturity = maturity;
+        }
+
+        /// <summary>
+        /// Fee of casts of a role with a fixed value booked on an account; the activity is the first cast's.
+        /// </summary>
+        protected BonusFee([NotNull] ts_DataContract contract, [CanBeNull] ts_DataContractEngagement? contractEngagement, [CanBeNull] ts_DataRole? role, Zeitraum period,
+            double value, [NotNull] IList<ts_DataCast> cast, [CanBeNull] ts_DataTimeAccount? account)
+            : this(contract, contractEngagement, cast.FirstOrDefault()?.Activity, period, null, cast)
+        {
+            m_role = role;
+            m_bonusFixValue = value;
+            m_account = account;
+        }
+
+        private BonusFee(ts_DataContract contract, ts_DataContractEngagement? contractEngagement, ts_DataActivity? activity, Zeitraum period, string? name, IList<ts_DataCast>? cast)
+        {
+            m_contract = contract ?? throw new ArgumentNullException(nameof(contract));
+            ContractEngagement = contractEngagement;
+            Activity = activity;
+            m_period = period;
+            m_name = name;
+            // A copy, so that casts added to this fee later do not change the caller's list.
+            m_cast = cast == null ? null : new List<ts_DataCast>(cast);
+        }
+
+        /// <summary>
         /// Indicates whether entry should only be considered for costing calculations and is therefore not printed on the current sheet
         /// </summary>
         public bool IsCalculatory { get; set; }
@@ -447,6 +505,12 @@ namespace Jalbeno.Core
             return null;
         }
 
+        /// <summary>
+        /// The sales tax of the fee's cost type on the fee's date; null when none applies.
+        /// </summary>
+        [CanBeNull]
+        public ts_DataTaxes? SalesTax => GetSalesTax(CostType, Contract, Date);
+
         public static double GetSalesTaxPercentage(MaturityCostType? costType, ts_DataContract contract, DateTime date)
         {
             var salesTax = GetSalesTax(costType, contract, date);
@@ -461,7 +525,7 @@ namespace Jalbeno.Core
         {
             get
             {
-                if (Account is not null && Account.Formula == TimeAccountCalculationType.FeeAndSalary)
+                if (Account is not null && Account.Formula == ts_DataTimeAccount.eFormula.Payroll_FeeAndSalaryCalculation)
                 {
                     // Falls back to Salary when the settings are not FeeAndSalarySettings or carry
                     // no cost type.

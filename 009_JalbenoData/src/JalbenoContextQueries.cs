@@ -36,9 +36,12 @@ namespace Jalbeno.Data {
       return query;
     }
 
-    public static IQueryable<Cast> CastWithDefaultFilter(this JalbenoContext ctx, DateOnlyPeriod period, int variantId = 0, bool noCanceled = true) {
+    /// <summary>roleId 0 means every role; includeAllProductions false leaves out casts of inactive productions.</summary>
+    public static IQueryable<Cast> CastWithDefaultFilter(this JalbenoContext ctx, DateOnlyPeriod period, int variantId = 0, bool noCanceled = true, int roleId = 0, bool includeAllProductions = true) {
+      var today = DateOnly.FromDateTime(DateTime.Today);
       var query = ctx.Casts
-        .Where(n => n.Activity.VariantId == variantId && n.Activity.Date >= period.Start && n.Activity.Date <= period.End);
+        .Where(n => n.Activity.VariantId == variantId && n.Activity.Date >= period.Start && n.Activity.Date <= period.End)
+        .Where(n => (roleId == 0 || n.RoleId == roleId) && (includeAllProductions || n.Activity.Production.InactiveDate == null || n.Activity.Production.InactiveDate > today));
       if (noCanceled) {
         query = query
           .Where(n => (int)n.Activity.ActivityStatus.StatusType >= -1 && n.IsCanceled == false);
@@ -46,9 +49,10 @@ namespace Jalbeno.Data {
       return query;
     }
 
-    public static IQueryable<PersonStatus> PersonStatusesWithDefaultFilter(this JalbenoContext ctx, int personId, DateOnlyPeriod period, bool noCanceled = true) {
+    /// <summary>byPersonId false ignores personId and gives the statuses of every person.</summary>
+    public static IQueryable<PersonStatus> PersonStatusesWithDefaultFilter(this JalbenoContext ctx, int personId, DateOnlyPeriod period, bool noCanceled = true, bool byPersonId = true) {
       IQueryable<PersonStatus> query = ctx.PersonStatuses
-        .Where(status => status.PersonId == personId && (period.Start <= status.EndDate) && (period.End >= status.StartDate))
+        .Where(status => (!byPersonId || status.PersonId == personId) && (period.Start <= status.EndDate) && (period.End >= status.StartDate))
         .Include(x => x.ShiftType);
       if (noCanceled) {
         query = query

@@ -179,6 +179,22 @@ namespace Jalbeno.DataClasses.Connection
 
         public int PerformExecuteProcedureScalar(string procedure, params DbParameter[] parameters)
             => Run(cmd => { Prepare(cmd, procedure, CommandType.StoredProcedure, parameters); return Convert.ToInt32(cmd.ExecuteScalar() ?? 0); });
+
+        /// <summary>The result sets of the stored procedure, one table each.</summary>
+        public DataSet PerformExecuteProcedureInTables(string procedure, params DbParameter[] parameters)
+            => Run(cmd =>
+            {
+                Prepare(cmd, procedure, CommandType.StoredProcedure, parameters);
+                var result = new DataSet();
+                using var reader = cmd.ExecuteReader();
+                while (!reader.IsClosed)
+                {
+                    var table = new DataTable();
+                    table.Load(reader);
+                    result.Tables.Add(table);
+                }
+                return result;
+            });
         #endregion
 
         #region transactions

@@ -11,9 +11,12 @@ namespace Jalbeno.DataClasses.Dispo
         public CastFilter() { }
         public CastFilter(int castId) { CastIds = new[] { castId }; WithCover = true; WithCanceledCast = true; }
         public CastFilter(ts_DataActivity activity) { ActivityId = activity.ActivityId; }
+        public CastFilter(IEnumerable<ts_DataActivity> activities) { ActivityIds = activities.Select(n => n.ActivityId).ToList(); }
 
         public IEnumerable<int> CastIds { get; set; }
         public int? ActivityId { get; set; }
+        /// <summary>Casts of one of the activities.</summary>
+        public IEnumerable<int> ActivityIds { get; set; }
         public int? RoleId { get; set; }
         /// <summary>Person keys separated by ',' ("1,2,3").</summary>
         public string PersonIds { get; set; }
@@ -28,6 +31,7 @@ namespace Jalbeno.DataClasses.Dispo
         {
             if (CastIds != null) q.In("CastId", CastIds);
             if (ActivityId != null) q.Equal("ActivityId", ActivityId);
+            if (ActivityIds != null) q.In("ActivityId", ActivityIds);
             if (RoleId != null) q.Equal("RoleId", RoleId);
             if (!string.IsNullOrWhiteSpace(PersonIds))
                 q.In("PersonId", PersonIds.Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries).Select(int.Parse));
@@ -41,7 +45,81 @@ namespace Jalbeno.DataClasses.Dispo
             }
             if (!WithCover) q.Where($"NOT {q.C("IsCover")}");
             if (!WithCanceledCast) q.Where($"NOT {q.C("IsCanceled")}");
+            ApplyMore(q);
             q.OrderBy = $"{q.C("GroupPosition")}, {q.C("CastId")}";
+        }
+
+        /// <summary>What loaders read along with the casts (a hint; the data is read on first use anyway).</summary>
+        [System.Flags]
+        public enum PreLoading
+        {
+            None = 0,
+            Persons = 1,
+            Contracts = 2,
+            FirstLevel = 4,
+            PersonAGirl = 8
+        }
+
+        public PreLoading Preload { get; set; }
+        public bool PreloadRoles { get; set; }
+        public bool PreloadPersons { get; set; }
+        public bool PreloadActivities { get; set; }
+        /// <summary>Casts of the person.</summary>
+        public Personal.ts_DataPerson Person { get; set; }
+        /// <summary>Casts of one of the persons.</summary>
+        public IEnumerable<Personal.ts_DataPerson> Persons { get; set; }
+        /// <summary>Casts of one of the roles.</summary>
+        public IEnumerable<ts_DataRole> Roles { get; set; }
+        /// <summary>Casts of roles of one of the role types.</summary>
+        public IEnumerable<ts_DataRoleType> RoleType { get; set; }
+        /// <summary>Casts of activities of one of the productions.</summary>
+        public IEnumerable<ts_DataProduction> Productions { get; set; }
+        /// <summary>Casts of activities of productions of one of the genres.</summary>
+        public IEnumerable<ts_DataGenre> Genres { get; set; }
+        /// <summary>Casts of activities of the types of the base selection.</summary>
+        public ts_DataActivityType_C.ts_BaseCategorys? BaseCategorys { get; set; }
+        /// <summary>Also casts of roles without a name (true unless set).</summary>
+        public bool WithEmptyRole { get; set; } = true;
+        /// <summary>Also casts of canceled activities (status of a cancel kind).</summary>
+        public bool WithCanceledActivities { get; set; }
+        /// <summary>The engagement cause the casts are counted for (solo or ensemble fees); it does not narrow the list.</summary>
+        public Security.EngageCause EngageCause { get; set; }
+
+        private void ApplyMore(ts_Query q)
+        {
+            string InActivities(string condition) => $"{q.C("ActivityId")} IN (SELECT a.{q.C("ActivityId", "Activities", "Activity")} FROM {q.T("Activities", "Activity")} a WHERE {condition})";
+            string InRoles(string condition) => $"{q.C("RoleId")} IN (SELECT r.{q.C("RoleId", "Roles", "Role")} FROM {q.T("Roles", "Role")} r WHERE {condition})";
+            string List<T>(IEnumerable<T> values) => string.Join(", ", values.Select(v => q.P(v)));
+            var persons = (Persons ?? Enumerable.Empty<Personal.ts_DataPerson>()).Concat(Person == null ? Enumerable.Empty<Personal.ts_DataPerson>() : new[] { Person }).Select(n => n.PersonId).Distinct().ToList();
+            if (Persons != null || Person != null) { if (persons.Count == 0) q.Where("FALSE"); else q.In("PersonId", persons); }
+            if (Roles != null) q.In("RoleId", Roles.Select(n => n.RoleId));
+            if (RoleType != null)
+            {
+                var types = RoleType.Select(n => n.RoleTypeId).Distinct().ToList();
+                q.Where(types.Count == 0 ? "FALSE" : InRoles($"r.{q.C("RoleTypeId", "Roles", "Role")} IN ({List(types)})"));
+            }
+            if (!WithEmptyRole) q.Where(InRoles($"COALESCE(r.{q.C("Name", "Roles", "Role")}, '') <> ''"));
+            if (Productions != null)
+            {
+                var productions = Productions.Select(n => n.ProductionId).Distinct().ToList();
+                q.Where(productions.Count == 0 ? "FALSE" : InActivities($"a.{q.C("ProductionId", "Activities", "Activity")} IN ({List(productions)})"));
+            }
+            if (Genres != null)
+            {
+                var genres = Genres.Select(n => n.GenreId).Distinct().ToList();
+                q.Where(genres.Count == 0 ? "FALSE" : InActivities($"a.{q.C("ProductionId", "Activities", "Activity")} IN (SELECT p.{q.C("ProductionId", "Productions", "Production")} FROM {q.T("Productions", "Production")} p WHERE p.{q.C("GenreId", "Productions", "Production")} IN ({List(genres)}))"));
+            }
+            if (BaseCategorys is ts_DataActivityType_C.ts_BaseCategorys b && b != ts_DataActivityType_C.ts_BaseCategorys.Dispo)
+            {
+                var types = ts_DataActivityType_C.GetTypeIds(b);
+                q.Where(types.Count == 0 ? "FALSE" : InActivities($"a.{q.C("ActivityTypeId", "Activities", "Activity")} IN ({List(types)})"));
+            }
+            // Without a status table no status is known as canceled.
+            if (!WithCanceledActivities && CastIds == null && ActivityId == null && q.Connection.FindTable("ActivityStatus", "ActivityStatuses") != null)
+            {
+                var canceled = Global.ts_evt.DataCache.GetMasterDataList<ts_DataActivityStatus_C, ts_DataActivityStatus>().Where(n => n.IsCancelStatus).Select(n => n.ActivityStatusId).ToList();
+                if (canceled.Count > 0) q.Where(InActivities($"a.{q.C("ActivityStatusId", "Activities", "Activity")} NOT IN ({List(canceled)})"));
+            }
         }
     }
 }

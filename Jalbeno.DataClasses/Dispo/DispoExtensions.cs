@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
@@ -21,5 +22,13 @@ namespace Jalbeno.DataClasses.Dispo
             DayOfWeek.Sunday => DayOfWeekFlag.Sunday,
             _ => throw UnexpectedEnumValueException.Build(day),
         };
+
+        /// <summary>Reads the contacts of the stages and their addresses ahead into the cache, before the address fields of many stages are read.</summary>
+        public static void PreLoadStageAdress(this IEnumerable<ts_DataLocation> stages)
+        {
+            var personIds = stages.Where(s => s.PersonId.HasValue).Select(s => s.PersonId.Value).Distinct();
+            foreach (var person in Global.ts_evt.DataCache.GetDataByPrimaryKeysOrDefault<Personal.ts_DataPerson_C, Personal.ts_DataPerson>(personIds))
+                _ = person.Adressen;
+        }
     }
 }

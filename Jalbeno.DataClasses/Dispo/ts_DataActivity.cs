@@ -8,7 +8,7 @@ namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>An activity: a performance, rehearsal, ... of a production on a stage (table Activities).</summary>
     [ts_Table("ActivityId", "Activities", "Activity")]
-    public class ts_DataActivity : ts_DataBase
+    public class ts_DataActivity : ts_DataBase, IActivity, Jalbeno.Framework.IAppointment
     {
         private List<ts_DataCast> m_cast;
 
@@ -94,6 +94,140 @@ namespace Jalbeno.DataClasses.Dispo
         public IList<ts_DataActivitySubscription> Subscriptions => m_subscriptions ??= IsNew ? new List<ts_DataActivitySubscription>()
             : new ts_DataActivitySubscription_C(Connection ?? ts_evt.aktConnection, this).ToList();
 
+        /// <summary>The activity's cast without the cancelled entries.</summary>
+        public IList<ts_DataCast> GetCastWithoutCanceled() => Cast.Where(c => !c.IsCanceled).ToList();
+
+        /// <summary>
+        /// The jobs the activity needs: per role of the production whose role type is one of roleTypes (null: the role
+        /// types of the technical jobs already planned for the activity), with its planned technical job and the cast
+        /// staffing that job.
+        /// </summary>
+        public IList<ActivityJob> GetActivityJobs(ICollection<ts_DataRoleType> roleTypes = null)
+        {
+            var planned = IsNew ? new List<ts_DataTechnicalJob>() : new ts_DataTechnicalJob_C(Connection ?? ts_evt.aktConnection, this).ToList();
+            var typeIds = roleTypes != null ? roleTypes.Select(t => t.RoleTypeId).ToHashSet() : planned.Select(j => j.RoleTypeId).ToHashSet();
+            var jobs = new List<ActivityJob>();
+            foreach (var role in Production.Roles.Where(r => !r.IsInactive && typeIds.Contains(r.RoleTypeId)).OrderBy(r => r.Pos))
+            {
+                var existing = planned.FirstOrDefault(j => j.RoleId == role.RoleId);
+                var job = new ActivityJob(this, role, existing);
+                if (existing != null)
+                {
+                    var staff = Cast.Where(c => c.GetValue("ActivityJobId") is { } id && Convert.ToInt32(id) == existing.TechnicalJobId).ToList();
+                    job.TechnicalCast = staff.Count > 0 ? staff : null;
+                }
+                jobs.Add(job);
+            }
+            return jobs;
+        }
+
+        #region IAppointment (an activity in a calendar: its production's title at its stage, coloured by its type)
+        string Jalbeno.Framework.IAppointment.AppointmentSubject => Title;
+        string Jalbeno.Framework.IAppointment.Description => ArtisticNote;
+        string Jalbeno.Framework.IAppointment.Location => Stage?.Name;
+        string Jalbeno.Framework.IAppointment.Category => ActivityType?.Name;
+        Jalbeno.Framework.eAppStatus Jalbeno.Framework.IAppointment.AppStatus => ActivityStatus?.Status < 0 ? Jalbeno.Framework.eAppStatus.Storniert : Jalbeno.Framework.eAppStatus.Normal;
+        string Jalbeno.Framework.IAppointment.Key => "Activity" + ActivityId;
+        Jalbeno.Framework.BackAndForeColor Jalbeno.Framework.IAppointment.Colors => ActivityType?.Colors ?? new Jalbeno.Framework.BackAndForeColor();
+        bool Jalbeno.Framework.IAppointment.Highlight => false;
+        bool Jalbeno.Framework.IAppointment.AllDay => false;
+        System.Drawing.Image Jalbeno.Framework.IAppointment.AppointmentImage => null;
+        event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged { add { } remove { } }
+        string IFormattable.ToString(string format, IFormatProvider formatProvider) => ToString();
+        #endregion
+
         public override string ToString() => $"{Date:d} {Title}";
+
+        /// <summary>The user who created the activity (UC).</summary>
+        public Security.ts_DataUser UserCreate => GetValue("UC") is { } uc ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Security.ts_DataUser_C, Security.ts_DataUser>(Convert.ToInt32(uc)) : null;
+        /// <summary>The activity this one is linked to as a sub-activity.</summary>
+        public ts_DataActivity ParentActivity => LinkedActivityId is int id ? new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true) : null;
+        /// <summary>The names of the subscriptions the activity belongs to, separated by ", ".</summary>
+        public string SubscriptionsString => string.Join(", ", Subscriptions.Select(n => n.Subscription?.Name).Where(n => !string.IsNullOrEmpty(n)));
+        /// <summary>The activity's note alone (the artistic note).</summary>
+        public string BemerkungOnly => ArtisticNote ?? string.Empty;
+        /// <summary>The artistic and the technical note, one a line.</summary>
+        public string LongNote => string.Join(Environment.NewLine, new[] { ArtisticNote, TechnicalNote }.Where(n => !string.IsNullOrEmpty(n)));
+        public bool IsCanceled => ActivityStatus?.IsCancelStatus == true;
+        public string ProductionCode => Production?.ProductionCode;
+        public string ProductionCodeFormatted => ProductionCode;
+        /// <summary>The production's title alone.</summary>
+        public string PureTitle => Production?.Title;
+        public string PureTitleFormatted => PureTitle;
+        public string TitleFormatted => Title;
+        public string OriginalTitle => Production?.Originaltitle;
+        /// <summary>The alternative title: the activity's field, else the production's.</summary>
+        public string AlternativeTitle => GetKnownFieldData(ts_DataProductionFieldTypes.KnownFields.AlternativeTitle)
+            ?? Production?.ProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == ts_DataProductionFieldTypes.KnownFields.AlternativeTitle)?.DisplayText;
+        /// <summary>The seats: those set for the activity, else the stage's.</summary>
+        public double? EffectivPlaces => AuffDetails.NumberOfSeats ?? Stage?.Plaeze;
+        /// <summary>The seating plan sold: the activity's own, else the one of its production in its season.</summary>
+        public Ticketing.ts_DataSeatingPlan SeatingPlan => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Ticketing.ts_DataSeatingPlan_C, Ticketing.ts_DataSeatingPlan>(
+            AuffDetails.SpecialSeatingPlanId ?? Production?.ProductionSeasons.FirstOrDefault(n => n.SeasonId == Season?.SeasonId)?.SeatingPlanId);
+
+        public IList<Timetable.ts_DataJourneyTimetable> JourneyTimetables => IsNew ? new List<Timetable.ts_DataJourneyTimetable>() : new Timetable.ts_DataJourneyTimetable_C(Connection ?? ts_evt.aktConnection, this);
+        public IList<ts_DataActivityCosts> Costs => IsNew ? new List<ts_DataActivityCosts>() : new ts_DataActivityCosts_C(Connection ?? ts_evt.aktConnection, this);
+        public IList<ts_DataActivityResourceObject> ResourceObjects => IsNew ? new List<ts_DataActivityResourceObject>() : new ts_DataActivityResourceObject_C(Connection ?? ts_evt.aktConnection, this);
+        public IList<Measures.ts_DataMeasureTypesInActivity> Measuretypes => IsNew ? new List<Measures.ts_DataMeasureTypesInActivity>() : new Measures.ts_DataMeasureTypesInActivity_C(Connection ?? ts_evt.aktConnection, this);
+
+        private List<ts_DataActivityProductionFieldData> m_fields;
+        /// <summary>The production field values set for the activity, read on first use.</summary>
+        public IList<ts_DataActivityProductionFieldData> ActivityProductionFields => m_fields ??= IsNew ? new List<ts_DataActivityProductionFieldData>()
+            : new ts_DataActivityProductionFieldData_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        /// <summary>The text of the activity's field with the code (null when the activity has none).</summary>
+        public string GetFieldData(string code) => ActivityProductionFields.FirstOrDefault(n => string.Equals(n.ProductionFieldType?.Code, code, StringComparison.OrdinalIgnoreCase))?.DisplayText;
+        /// <summary>The text of the activity's known field (null when the activity has none).</summary>
+        public string GetKnownFieldData(ts_DataProductionFieldTypes.KnownFields field) => ActivityProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == field)?.DisplayText;
+
+        /// <summary>
+        /// The running number of the activity among the production's stage rehearsals (types counted as stage rehearsal)
+        /// of its season ("" when its type is not counted).
+        /// </summary>
+        public string GetStageRehearsalNumber()
+        {
+            if (IsNew || ActivityType?.CountAsStageRehearsal != true) return string.Empty;
+            var filter = new ActivityFilter { ProductionId = ProductionId, End = Start, Start = Season?.Period.Start };
+            return new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, filter)
+                .Count(n => n.ActivityType?.CountAsStageRehearsal == true && (n.Start < Start || n.Start == Start && n.ActivityId <= ActivityId)).ToString();
+        }
+
+        /// <summary>The running number of the activity among the production's activities of its type, in its season or over all seasons ("" for work processes).</summary>
+        public string GetProductionNo(bool currentSeason)
+        {
+            if (IsNew || ActivityType == null || ActivityType.Category < Jalbeno.DataTypes.Enums.ActivityTypeCategory.SoloRehearsal) return string.Empty;
+            var filter = new ActivityFilter { ProductionId = ProductionId, ActivityTypeId = ActivityTypeId, End = Start, Start = currentSeason ? Season?.Period.Start : null };
+            return new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, filter).Count(n => n.Start < Start || n.Start == Start && n.ActivityId <= ActivityId).ToString();
+        }
+        /// <summary>The running numbers over all seasons and in the season, joined by the separator.</summary>
+        public string GetProductionNumbers(string separator) => string.Join(separator ?? "/", new[] { GetProductionNo(false), GetProductionNo(true) }.Where(n => n.Length > 0));
+
+        private List<ts_DataActivityScene> m_castedScenes;
+        /// <summary>The activity's casted scenes by start offset, read on first use.</summary>
+        public IList<ts_DataActivityScene> CastedScenes => m_castedScenes ??= IsNew ? new List<ts_DataActivityScene>()
+            : new ts_DataActivityScene_C(Connection ?? ts_evt.aktConnection, this).OrderBy(n => n.StartOffsetMinutes).ToList();
+
+        /// <summary>The press texts set for the activity.</summary>
+        public ts_DataPressetext Pressetext => new ts_DataPressetext(this);
+
+        /// <summary>Full years from the production's premiere to the activity's day (0 before the first anniversary or without premiere).</summary>
+        private int YearsSincePremiere()
+        {
+            var premiere = Production?.GetValue("PremiereDate") switch { DateOnly d => d.ToDateTime(TimeOnly.MinValue), DateTime t => t, _ => Production?.Premiere?.Date };
+            if (premiere == null || premiere.Value.Date >= Date.Date) return 0;
+            var years = Date.Year - premiere.Value.Year;
+            return Date.Date < premiere.Value.Date.AddYears(years) ? years - 1 : years;
+        }
+        /// <summary>The years since the premiere when they are one of the anniversaries (all when none is given), else "".</summary>
+        public string GetAnniversary(IList<int> anniversaries)
+        {
+            var years = YearsSincePremiere();
+            return years > 0 && (anniversaries == null || anniversaries.Count == 0 || anniversaries.Contains(years)) ? years.ToString() : string.Empty;
+        }
+        /// <summary>The years since the premiere ("" before the first anniversary); only multiples of five when asked.</summary>
+        public string GetAnniversary(bool onlyRoundYears)
+        {
+            var years = YearsSincePremiere();
+            return years > 0 && (!onlyRoundYears || years % 5 == 0) ? years.ToString() : string.Empty;
+        }
     }
 }

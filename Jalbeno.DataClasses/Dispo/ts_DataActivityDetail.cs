@@ -25,5 +25,15 @@ namespace Jalbeno.DataClasses.Dispo
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSaleState_C, ts_DataSaleState>(SaleStateId);
             set => SaleStateId = value?.SaleStateId;
         }
+
+        /// <summary>A price written out freely for the activity (ActivityDetails.PriceNote); it replaces the season prices.</summary>
+        public string SpecialFreePrice { get => Get<string>("PriceNote"); set => Set("PriceNote", value); }
+        public string BudgetNote { get => Get<string>("BudgetNote"); set => Set("BudgetNote", value); }
+        public int? BudgetItemId { get => Get<int?>("BudgetItemId"); set => Set("BudgetItemId", value); }
+        public Budget.ts_DataBudgetItem BudgetItem => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Budget.ts_DataBudgetItem_C, Budget.ts_DataBudgetItem>(BudgetItemId);
+        /// <summary>The tour the activity is part of.</summary>
+        public Tours.ts_DataTour Tour => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Tours.ts_DataTour_C, Tours.ts_DataTour>(TourId);
+        public short? NumberOfSeats { get => Get<short?>("NumberOfSeats"); set => Set("NumberOfSeats", value); }
+        public int? SpecialSeatingPlanId { get => Get<int?>("SpecialSeatingPlanId"); set => Set("SpecialSeatingPlanId", value); }
     }
 }

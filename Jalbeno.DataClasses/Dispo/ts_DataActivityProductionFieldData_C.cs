@@ -6,5 +6,7 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public ts_DataActivityProductionFieldData_C(TsDBA connection) : base(connection) { }
         public ts_DataActivityProductionFieldData_C(TsDBA connection, int id) : base(connection, id) { }
+        /// <summary>The production field values set for the activity.</summary>
+        public ts_DataActivityProductionFieldData_C(TsDBA connection, ts_DataActivity activity) : base(connection, new ByColumn("ActivityId", activity.ActivityId), null) { }
     }
 }

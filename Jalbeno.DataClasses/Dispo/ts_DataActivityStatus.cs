@@ -13,5 +13,10 @@ namespace Jalbeno.DataClasses.Dispo
         public Jalbeno.DataTypes.Enums.ts_AuffStatus Status { get => Get<Jalbeno.DataTypes.Enums.ts_AuffStatus>("StatusType"); set => Set("StatusType", value); }
 
         public override string ToString() => Name;
+
+        /// <summary>A status of a canceled activity (a negative status kind).</summary>
+        public bool IsCancelStatus => Status < 0;
+        /// <summary>A status printed as a remark: not yet settled (request, optional, unconfirmed).</summary>
+        public bool IsSpecialStatus => Status > 0 && Status < Jalbeno.DataTypes.Enums.ts_AuffStatus.normal;
     }
 }

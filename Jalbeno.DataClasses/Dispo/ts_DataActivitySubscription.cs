@@ -11,5 +11,16 @@ namespace Jalbeno.DataClasses.Dispo
         public int SubscriptionId { get => Get<int>("SubscriptionId"); set => Set("SubscriptionId", value); }
         public ts_DataActivity Activity => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
         public ts_DataSubscription Subscription => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscription_C, ts_DataSubscription>(SubscriptionId);
+
+        /// <summary>The place of the activity among the subscription's activities, by start (1 for the first).</summary>
+        public int GetRunningNumber()
+        {
+            if (IsNew) return 0;
+            var con = Connection ?? ts_evt.aktConnection;
+            var own = Activity;
+            if (own == null) return 0;
+            var activities = System.Linq.Enumerable.Where(System.Linq.Enumerable.Select(new ts_DataActivitySubscription_C(con, new ByColumn("SubscriptionId", SubscriptionId)), n => n.Activity), n => n != null);
+            return System.Linq.Enumerable.Count(activities, n => n.Start < own.Start || n.Start == own.Start && n.ActivityId <= own.ActivityId);
+        }
     }
 }

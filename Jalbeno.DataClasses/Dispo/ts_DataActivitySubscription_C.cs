@@ -15,5 +15,6 @@ namespace Jalbeno.DataClasses.Dispo
             public ActivityFilter(int activityId) { m_activityId = activityId; }
             protected internal override void Apply(ts_Query query) => query.Equal("ActivityId", m_activityId);
         }
+        internal ts_DataActivitySubscription_C(TsDBA connection, ts_DataFilter filter) : base(connection, filter, null) { }
     }
 }

@@ -29,5 +29,31 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsNumbered { get => Get<bool>("LfdNr"); set => Set("LfdNr", value); }
 
         public override string ToString() => Name;
+
+        public string ShortPrintName { get => Get<string>("ShortPrintName"); set => Set("ShortPrintName", value); }
+        public string NameEN => NameEn;
+        public string ShortNameEN { get => Get<string>("ShortNameEn"); set => Set("ShortNameEn", value); }
+        public ActivityTypeCategory ActivityTypeCategory => Category;
+        /// <summary>Casts of the type get set-up and clean-up times (role position infos).</summary>
+        public bool UseSetupTimes { get => Get<bool>("UseSetupTimes"); set => Set("UseSetupTimes", value); }
+        public bool IsCountDownTyp { get => Get<bool>("CountDownTyp"); set => Set("CountDownTyp", value); }
+        public bool IsPremiere => Category == ActivityTypeCategory.Premiere;
+        /// <summary>Not before an audience (everything below public rehearsals).</summary>
+        public bool IsInternal => !IsPublic;
+        /// <summary>A rehearsal not before an audience.</summary>
+        public bool IsInternalRehearsal => IsInternal && Category >= ActivityTypeCategory.SoloRehearsal
+            && !(Category >= ActivityTypeCategory.TechnicalJob && Category < ActivityTypeCategory.MiscRehearsal);
+        /// <summary>A rehearsal with the performers not before an audience (no technical job or rehearsal).</summary>
+        public bool IsInternalActerRehearsal => IsInternalRehearsal;
+        /// <summary>Played before an audience like a performance (public rehearsals, matinees, ... and performances).</summary>
+        public bool IsLikePerformance => IsPublic;
+        /// <summary>An end rehearsal (end and general rehearsals, not public).</summary>
+        public bool IsEndRehearsal => Category >= ActivityTypeCategory.EndRehearsal && Category < ActivityTypeCategory.PublicRehearsal;
+
+        private ts_DataCastRule_C m_roleGroups;
+        /// <summary>The type's cast rules by role type, read on first use.</summary>
+        public ts_DataCastRule_C RoleGroups => m_roleGroups ??= IsNew ? new ts_DataCastRule_C(null) : new ts_DataCastRule_C(Connection ?? Global.ts_evt.aktConnection, this);
+        /// <summary>Activities of the type are counted as stage rehearsals.</summary>
+        public bool CountAsStageRehearsal { get => Get<bool>("CountAsStageRehearsal"); set => Set("CountAsStageRehearsal", value); }
     }
 }

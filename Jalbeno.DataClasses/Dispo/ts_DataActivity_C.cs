@@ -30,5 +30,19 @@ namespace Jalbeno.DataClasses.Dispo
             var secret = user.GetOwnerGroupIds(ts_DataPermission.ts_PermissionArea.ActivityData, o => ((ActivityDataPermissions)o).IsFlaggedWith(ActivityDataPermissions.SecretContactData));
             return $"{InGroups(secret)} OR (NOT {isSecretColumn} AND {InGroups(all)})";
         }
+
+        /// <summary>The productions of the activities, read at once and kept in the data cache (with their time flows, fields and seasons read too, when asked).</summary>
+        public ts_DataProduction_C LoadStuecke(bool withTimeFlows = false, bool withFields = false, bool withSeasons = false)
+        {
+            var productions = new ts_DataProduction_C(Connection, System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(this, n => n.ProductionId)));
+            Global.ts_evt.DataCache.AddRangeDataClass(productions);
+            foreach (var p in productions)
+            {
+                if (withTimeFlows) _ = p.ProductionTimeFlows;
+                if (withFields) _ = p.ProductionFields;
+                if (withSeasons) _ = p.ProductionSeasons;
+            }
+            return productions;
+        }
     }
 }

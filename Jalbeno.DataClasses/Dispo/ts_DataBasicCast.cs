@@ -43,5 +43,23 @@ namespace Jalbeno.DataClasses.Dispo
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId);
             set => PersonId = value.PersonId;
         }
+
+        /// <summary>The repertoire category of the cast position (its understudy position, in the module of the role's owner group).</summary>
+        public ts_DataRepertoireCategory BasicCastCategory => System.Linq.Enumerable.FirstOrDefault(ts_evt.DataCache.GetMasterDataList<ts_DataRepertoireCategory_C, ts_DataRepertoireCategory>(),
+            n => n.UnderstudyPosition == UnderstudyPosition && (Role?.OwnerGroup == null || n.ShowInModul == Role.OwnerGroup.Modul));
+        public string BasicCastCategoryName => BasicCastCategory?.Name ?? string.Empty;
+        public string BasicCastCategoryCode => BasicCastCategory?.Code ?? string.Empty;
+
+        /// <summary>
+        /// The cast's period as "start - end" in the format when it is narrower than the season (always when asked),
+        /// an open side standing for the season's; empty otherwise.
+        /// </summary>
+        public string GetSpecialPeriodText(ts_DataSeason season, string format, bool always)
+        {
+            var start = StartDate ?? season.Period.Start;
+            var end = EndDate ?? season.Period.End;
+            if (!always && start.Date <= season.Period.Start.Date && end.Date >= season.Period.End.Date) return string.Empty;
+            return $"{start.ToString(format)} - {end.ToString(format)}";
+        }
     }
 }

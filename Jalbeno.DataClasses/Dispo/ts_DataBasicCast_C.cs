@@ -10,5 +10,18 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataBasicCast_C(TsDBA connection, int id) : base(connection, id) { }
         public ts_DataBasicCast_C(TsDBA connection, BasicCastFilter filter) : base(connection, filter, null) { }
         public ts_DataBasicCast_C(TsDBA connection, BasicCastFilter filter, ts_DataUser userContext) : base(connection, filter, userContext) { }
+
+        /// <summary>Per role of the person's basic casts: (role id, best understudy position).</summary>
+        public static System.Collections.Generic.IEnumerable<System.Tuple<int, int?>> GetRoleIdsFromCast(Personal.ts_DataPerson person, bool withInactive, bool filterSeason,
+            int minUnderstudyPosition, int maxUnderstudyPosition, System.Collections.Generic.IList<ts_DataSeason> seasons, System.Collections.Generic.IList<ts_DataProduction> productions)
+            => CastRepertoireQueries.RolesOfPerson(person, withInactive, filterSeason, minUnderstudyPosition, maxUnderstudyPosition, seasons, productions);
+        /// <summary>Per person and role of the persons' basic casts: (person id, role id, best understudy position, notes).</summary>
+        public static System.Collections.Generic.IEnumerable<System.Tuple<int, int, int?, string>> GetRoleIdsFromCast(System.Collections.Generic.IList<Personal.ts_DataPerson> persons, bool withInactives,
+            bool filterSeasons, int minUnderstudyPosition, int maxUnderstudyPosition, System.Collections.Generic.IList<ts_DataSeason> seasons)
+            => CastRepertoireQueries.RolesOfPersons(persons, withInactives, filterSeasons, minUnderstudyPosition, maxUnderstudyPosition, seasons);
+        /// <summary>Per person of the role's basic casts: (person id, best understudy position, notes).</summary>
+        public static System.Collections.Generic.IEnumerable<System.Tuple<int, int?, string>> GetPersIdsFromCast(ts_DataRole role, bool withInactives, bool filterSeason,
+            int minUnderstudyPosition, int maxUnderstudyPosition, System.Collections.Generic.IList<ts_DataSeason> seasons)
+            => CastRepertoireQueries.PersonsOfRole(role, withInactives, filterSeason, minUnderstudyPosition, maxUnderstudyPosition, seasons);
     }
 }

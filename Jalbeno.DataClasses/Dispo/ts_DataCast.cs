@@ -8,7 +8,7 @@ namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>A person cast in a role of an activity (table Casts).</summary>
     [ts_Table("CastId", "Casts", "Cast")]
-    public class ts_DataCast : ts_DataBase
+    public class ts_DataCast : ts_DataBase, ICast
     {
         public int CastId => Get<int>("CastId");
         public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
@@ -22,6 +22,7 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsSecret { get => Get<bool>("IsSecret"); set => Set("IsSecret", value); }
         public bool IsCanceled { get => Get<bool>("IsCanceled"); set => Set("IsCanceled", value); }
         public short CastOrderIndex { get => Get<short>("GroupPosition"); set => Set("GroupPosition", value); }
+        int ICast.CastOrderIndex => CastOrderIndex;
         public short StartOffset { get => Get<short>("StartOffset"); set => Set("StartOffset", value); }
         public short? EndOffset { get => Get<short?>("EndOffset"); set => Set("EndOffset", value); }
         /// <summary>Shifts credited for the cast (Creditable); null means the default of the activity.</summary>
@@ -81,14 +82,38 @@ namespace Jalbeno.DataClasses.Dispo
 
         private ts_DataContractDate m_contractDate;
 
-        /// <summary>The contract date made for the cast, or null (read on first use).</summary>
-        public ts_DataContractDate ContractDate => IsNew ? null
-            : m_contractDate ??= new ts_DataContractDate_C(Connection ?? ts_evt.aktConnection, new ContractDateFilter { CastId = CastId }).Find(_ => true);
+        private bool m_contractDateAssigned;
+
+        /// <summary>The contract date made for the cast, or null (read on first use unless one was assigned).</summary>
+        public ts_DataContractDate ContractDate
+        {
+            get => m_contractDateAssigned ? m_contractDate : IsNew ? null
+                : m_contractDate ??= new ts_DataContractDate_C(Connection ?? ts_evt.aktConnection, new ContractDateFilter { CastId = CastId }).Find(_ => true);
+            set { m_contractDate = value; m_contractDateAssigned = true; }
+        }
 
         public ts_DataCastStatus CastStatus
         {
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataCastStatus_C, ts_DataCastStatus>(CastStatusID);
             set => CastStatusID = value.CastStatusId;
         }
+
+        /// <summary>
+        /// Minutes the cast's preparation (make-up, ...) starts relative to the activity's start (negative: before), from the role's
+        /// position info; null when the activity type uses no set-up times or the cast has its own start offset.
+        /// </summary>
+        public int? StartMaskTimeMinutes => StartOffset != 0 || Activity?.ActivityType?.UseSetupTimes != true ? null : Role?.GetStartOffsetMinutes(CastOrderIndex);
+        /// <summary>Minutes of clean-up after the activity's end (0 when none applies or the cast has its own end offset).</summary>
+        public int EndMaskTimeMinutes => EndOffset.HasValue || Activity?.ActivityType?.UseSetupTimes != true ? 0 : Role?.GetCleanUpMinutes(CastOrderIndex) ?? 0;
+        /// <summary>When the preparation starts, if the cast has one.</summary>
+        public DateTime? StartMaskTime => StartMaskTimeMinutes is int m ? Activity.Start.AddMinutes(m) : null;
+        /// <summary>When the cast's work starts: the preparation start, else the cast's start.</summary>
+        public DateTime StartWithOffset => StartMaskTime ?? Start;
+        /// <summary>When the cast's work ends: the end plus the clean-up.</summary>
+        public DateTime EndWithOffset => End.AddMinutes(EndMaskTimeMinutes);
+        /// <summary>The audition held as this cast, if any.</summary>
+        public ts_DataAudition Audition => IsNew ? null : new ts_DataAudition_C(Connection ?? ts_evt.aktConnection, this).Find(_ => true);
+        /// <summary>The bonuses paid for the cast.</summary>
+        public System.Collections.Generic.IList<ts_DataCastBonus> CastBonus => IsNew ? new System.Collections.Generic.List<ts_DataCastBonus>() : new ts_DataCastBonus_C(Connection ?? ts_evt.aktConnection, this);
     }
 }

@@ -13,6 +13,19 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataCast_C(TsDBA connection, CastFilter filter) : base(connection, filter, null) { }
         public ts_DataCast_C(TsDBA connection, CastFilter filter, ts_DataUser userContext) : base(connection, filter, userContext) { }
 
+        /// <summary>The casts of the first table of a procedure's result (see TsDBA.PerformExecuteProcedureInTables).</summary>
+        public ts_DataCast_C(TsDBA connection, System.Data.DataSet data) : base(connection, false)
+        {
+            if (data == null || data.Tables.Count == 0) return;
+            using var reader = data.Tables[0].CreateDataReader();
+            while (reader.Read())
+            {
+                var cast = new ts_DataCast();
+                cast.Load(reader, connection);
+                Add(cast);
+            }
+        }
+
         /// <summary>A new cast of the role in the activity.</summary>
         public ts_DataCast GetNew(ts_DataActivity activity, ts_DataRole role)
         {
@@ -37,6 +50,32 @@ namespace Jalbeno.DataClasses.Dispo
             q.Where(RoleIn(UserContext.GetOwnerGroupIds(ts_DataPermission.ts_PermissionArea.Cast)));
             var secret = UserContext.GetOwnerGroupIds(ts_DataPermission.ts_PermissionArea.SecretCastData, o => ((CastDataPermissions)o).IsFlaggedWith(CastDataPermissions.FullSecretCastData));
             q.Where($"NOT {q.C("IsSecret")} OR {RoleIn(secret)}");
+        }
+
+        /// <summary>Per person and role the persons are cast in: (person id, role id, last performance, next performance).</summary>
+        public static System.Collections.Generic.IEnumerable<System.Tuple<int, int, System.DateTime?, System.DateTime?>> GetRoleIdsFromCastWithLastPerformanceDate(
+            System.Collections.Generic.IList<Personal.ts_DataPerson> persons, bool withInactives) => CastRepertoireQueries.CastRolesOfPersons(persons, withInactives);
+        /// <summary>Per person cast in the role (in the period, when given): (person id, last performance, next performance).</summary>
+        public static System.Collections.Generic.IEnumerable<System.Tuple<int, System.DateTime?, System.DateTime?>> GetPersonIdsFromCastWithLastPerformanceDate(
+            ts_DataRole role, Jalbeno.Framework.Tools.DatePeriod? period) => CastRepertoireQueries.CastPersonsOfRole(role, period);
+        /// <summary>How many activities of the production up to the day (of the types, when given) the contract was cast in.</summary>
+        public static int GetCastCountByContractAndProduction(Personal.ts_DataContract contract, Jalbeno.Framework.Tools.Date until, ts_DataProduction production,
+            System.Collections.Generic.IEnumerable<ts_DataActivityType> activityTypes) => CastRepertoireQueries.CastCount(contract, until, production, activityTypes);
+
+        /// <summary>The activities of the casts, read at once and kept in the data cache.</summary>
+        public ts_DataActivity_C LoadActivities(ActivityFilter.PreLoading preload = ActivityFilter.PreLoading.None)
+        {
+            var activities = new ts_DataActivity_C(Connection, new ActivityFilter { ActivityIds = this.Select(n => n.ActivityId).Distinct().ToList(), Preload = preload });
+            Global.ts_evt.DataCache.AddRangeDataClass(activities);
+            return activities;
+        }
+
+        /// <summary>The roles of the casts, read at once and kept in the data cache.</summary>
+        public ts_DataRole_C LoadRoles()
+        {
+            var roles = new ts_DataRole_C(Connection, new RoleFilter { RoleIds = this.Select(n => n.RoleId).Distinct().ToList() });
+            Global.ts_evt.DataCache.AddRangeDataClass(roles);
+            return roles;
         }
     }
 }

@@ -18,6 +18,9 @@ namespace Jalbeno.DataClasses.Dispo
         public DateTime? BookableTo { get => Get<DateTime?>("BookableTo"); set => Set("BookableTo", value); }
         /// <summary>When costs may be booked on the unit; an empty end leaves it open.</summary>
         public Zeitraum BookablePeriod => GetPeriod("BookableFrom", "BookableTo");
+        /// <summary>Whether costs may be booked on the cost unit on the day (open ends allow every day).</summary>
+        public bool IsBookableOn(DateTime date) => (BookableFrom == null || BookableFrom.Value.Date <= date.Date) && (BookableTo == null || date.Date <= BookableTo.Value.Date);
+        public CostUnitType CostUnitType { get => Get<CostUnitType>("CostUnitType"); set => Set("CostUnitType", (int)value); }
         private IList<ts_DataCostUnitProduction> m_productions;
 
         /// <summary>The links to the productions the unit belongs to: the rows of CostUnitProductions where that table
@@ -35,5 +38,9 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         public override string ToString() => Number;
+
+        public int? FixedBudgetItemId { get => Get<int?>("FixedBudgetItemId"); set => Set("FixedBudgetItemId", value); }
+        /// <summary>The budget item all costs on the unit go to, when fixed.</summary>
+        public Jalbeno.DataClasses.Budget.ts_DataBudgetItem FixedBudgetItem => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Budget.ts_DataBudgetItem_C, Jalbeno.DataClasses.Budget.ts_DataBudgetItem>(FixedBudgetItemId);
     }
 }

@@ -15,5 +15,11 @@ namespace Jalbeno.DataClasses.Dispo
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
             set => ProductionId = value.ProductionId;
         }
+
+        public ts_DataCostUnit CostUnit
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataCostUnit_C, ts_DataCostUnit>(CostUnitId);
+            set => CostUnitId = value.CostUnitId;
+        }
     }
 }

@@ -14,5 +14,7 @@ namespace Jalbeno.DataClasses.Dispo
             public CostUnitFilter(int costUnitId) { m_costUnitId = costUnitId; }
             protected internal override void Apply(ts_Query query) => query.Equal("CostUnitId", m_costUnitId);
         }
+        /// <summary>The cost units the production is booked on.</summary>
+        public ts_DataCostUnitProduction_C(TsDBA connection, ts_DataProduction production) : base(connection, new ByColumn("ProductionId", production.ProductionId), null) { }
     }
 }

@@ -9,6 +9,7 @@ namespace Jalbeno.DataClasses.Dispo
         public int MainGenreId { get => Get<int>("MainGenreId"); set => Set("MainGenreId", value); }
         public short? Sort { get => Get<short?>("Sort"); set => Set("Sort", value); }
         public bool IsSpezialEvent { get => Get<bool>("IsSpecialEvent"); set => Set("IsSpecialEvent", value); }
+        public ts_DataMainGenre MainGenre => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataMainGenre_C, ts_DataMainGenre>(MainGenreId);
 
         public override string ToString() => Name;
     }

@@ -21,5 +21,25 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsTourPerformanceStage => Get<byte>("Locality") != 0;
 
         public override string ToString() => Name;
+        /// <summary>The name; with format "s" the short name (the name when it has none).</summary>
+        public string ToString(string format) => format == "s" && !string.IsNullOrEmpty(ShortName) ? ShortName : Name;
+
+        /// <summary>Where the location lies (Locations.Locality): in the house (0, under its older names too) or away.</summary>
+        public enum ts_Locality : byte
+        {
+            Local = 0,
+            Haus = Local,
+            Internal = Local,
+            None = Local,
+            Extern = 1
+        }
+        public ts_Locality Locality { get => Get<ts_Locality>("Locality"); set => Set("Locality", (byte)value); }
+        /// <summary>Minutes to travel to the location (Locations.TravelMinutes).</summary>
+        public int TimeOfTravel { get => Get<short>("TravelMinutes"); set => Set("TravelMinutes", (short)value); }
+        public string NameEN => NameEn;
+        public string ShortNameEN { get => Get<string>("ShortNameEn"); set => Set("ShortNameEn", value); }
+        public ts_DataLocationGroup LocationGroup => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocationGroup_C, ts_DataLocationGroup>(LocationGroupId);
+        /// <summary>The stage's technical details, null when none are recorded.</summary>
+        public ts_DataStageDetails StageDetails => IsNew ? null : new ts_DataStageDetails_C(Connection ?? Global.ts_evt.aktConnection, LocationId).Find(_ => true);
     }
 }

@@ -51,5 +51,44 @@ namespace Jalbeno.DataClasses.Dispo
             => ProductionTimeFlows.GroupBy(f => f.ChildProductionId ?? ProductionId).Select(g => new ProductionChild(g.First())).ToList();
 
         public override string ToString() => Title;
+
+        public System.DateTime? InactiveDate { get => Get<System.DateTime?>("InactiveDate"); set => Set("InactiveDate", value.HasValue ? System.DateOnly.FromDateTime(value.Value) : null); }
+        /// <summary>No longer played ("abgespielt"): its inactive date has come.</summary>
+        public bool Abgespielt => InactiveDate.HasValue && InactiveDate.Value.Date <= System.DateTime.Today;
+        /// <summary>The production and its parts (the productions played in it).</summary>
+        public System.Collections.Generic.IEnumerable<int> ProductionIds => new[] { ProductionId }.Concat(ProductionParts.Select(n => n.ChildProductionId)).Distinct();
+        /// <summary>The cost units the production is booked on.</summary>
+        public System.Collections.Generic.IList<ts_DataCostUnitProduction> CostUnits => IsNew ? new System.Collections.Generic.List<ts_DataCostUnitProduction>()
+            : new ts_DataCostUnitProduction_C(Connection ?? ts_evt.aktConnection, this);
+        internal System.Collections.Generic.IList<Budget.ts_DataProductionBonus> LoadedBonus { get; set; }
+        /// <summary>The bonuses paid for the production.</summary>
+        public System.Collections.Generic.IList<Budget.ts_DataProductionBonus> Bonus => LoadedBonus ??= IsNew ? new System.Collections.Generic.List<Budget.ts_DataProductionBonus>()
+            : new Budget.ts_DataProductionBonus_C(Connection ?? ts_evt.aktConnection, this);
+
+        /// <summary>The production's activities starting in the period.</summary>
+        public ProductionActivities GetActivitiesByPeriod(Jalbeno.Framework.Tools.Zeitraum period)
+            => new ProductionActivities(IsNew ? new ts_DataActivity[0] : new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, new ActivityFilter(period) { Production = this }));
+        /// <summary>The production's activities on the days of the period.</summary>
+        public ProductionActivities GetActivitiesByPeriod(Jalbeno.Framework.Tools.DatePeriod period)
+            => GetActivitiesByPeriod(new Jalbeno.Framework.Tools.Zeitraum(period.Start.ToDateTime(), period.End.ToDateTime().AddDays(1).AddTicks(-1)));
+        /// <summary>The premiere: the first activity of a premiere type.</summary>
+        public ts_DataActivity Premiere => IsNew ? null : new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, new ActivityFilter { Production = this })
+            .FirstOrDefault(n => n.ActivityType?.IsPremiere == true);
+
+        private System.Collections.Generic.List<ts_DataProductionFieldData> m_fields;
+        /// <summary>The production's field values, read on first use.</summary>
+        public System.Collections.Generic.IList<ts_DataProductionFieldData> ProductionFields => m_fields ??= IsNew ? new System.Collections.Generic.List<ts_DataProductionFieldData>()
+            : new ts_DataProductionFieldData_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        /// <summary>The text of the field with the code (null when the production has none).</summary>
+        public string GetFieldData(string code) => ProductionFields.FirstOrDefault(n => string.Equals(n.ProductionFieldType?.Code, code, System.StringComparison.OrdinalIgnoreCase))?.DisplayText;
+        private ts_DataProductionFieldData KnownField(ts_DataProductionFieldTypes.KnownFields field) => ProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == field);
+        /// <summary>The original title field, else the original title.</summary>
+        public string Originaltitle => KnownField(ts_DataProductionFieldTypes.KnownFields.Originaltitle)?.DisplayText ?? OriginalTitle;
+        public string Creator => KnownField(ts_DataProductionFieldTypes.KnownFields.Creator)?.DisplayText;
+        public string TextInsteadOfEndTime => KnownField(ts_DataProductionFieldTypes.KnownFields.TextInsteadOfEndTime)?.DisplayText;
+        /// <summary>The start time is published (true unless the field says no).</summary>
+        public bool PublicStartTime => KnownField(ts_DataProductionFieldTypes.KnownFields.PublicStartTime)?.DataValue as bool? ?? true;
+        /// <summary>The end time is published (true unless the field says no).</summary>
+        public bool PublicEndTime => KnownField(ts_DataProductionFieldTypes.KnownFields.PublicEndTime)?.DataValue as bool? ?? true;
     }
 }

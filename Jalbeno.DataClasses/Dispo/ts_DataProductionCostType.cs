@@ -6,8 +6,8 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public int ProductionCostTypeId => Get<int>("ProductionCostTypeId");
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
-        public short IsIncome { get => Get<short>("IsIncome"); set => Set("IsIncome", value); }
-        public CostIncome CostOrIncome { get => (CostIncome)IsIncome; set => IsIncome = (short)value; }
+        public CostTypes IsIncome { get => (CostTypes)Get<short>("IsIncome"); set => Set("IsIncome", (short)value); }
+        public CostIncome CostOrIncome { get => (CostIncome)IsIncome; set => IsIncome = (CostTypes)value; }
         public CostsPer ProPerformance { get => Get<CostsPer>("IsProPerformance"); set => Set("IsProPerformance", (byte)value); }
         public int? CostTypeId { get => Get<int?>("CostTypeId"); set => Set("CostTypeId", value); }
 

@@ -21,5 +21,13 @@ namespace Jalbeno.DataClasses.Dispo
         public string DisplayText => FieldValue.Display(FieldType, TextValue);
 
         public override string ToString() => DisplayText;
+
+        /// <summary>The value with the field tokens it holds filled in from the converter's first record.</summary>
+        public string GetMergedText(Jalbeno.Framework.Converter.Interfaces.IConverter converter)
+        {
+            if (string.IsNullOrEmpty(TextValue) || converter == null) return DisplayText;
+            converter.MoveNext();
+            return converter.EvaluateString(TextValue);
+        }
     }
 }

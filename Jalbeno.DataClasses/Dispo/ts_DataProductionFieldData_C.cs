@@ -6,5 +6,7 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public ts_DataProductionFieldData_C(TsDBA connection) : base(connection) { }
         public ts_DataProductionFieldData_C(TsDBA connection, int id) : base(connection, id) { }
+        /// <summary>The field values of the production.</summary>
+        public ts_DataProductionFieldData_C(TsDBA connection, ts_DataProduction production) : base(connection, new ByColumn("ProductionId", production.ProductionId), null) { }
     }
 }

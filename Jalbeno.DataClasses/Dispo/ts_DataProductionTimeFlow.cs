@@ -31,5 +31,14 @@ namespace Jalbeno.DataClasses.Dispo
         public string NameOrContent => !string.IsNullOrEmpty(Name) ? Name : ChildProduction?.Title ?? SectionName;
 
         public override string ToString() => NameOrContent;
+
+        public string Description { get => Get<string>("Description"); set => Set("Description", value); }
+        /// <summary>The name or content, followed by the description when there is one.</summary>
+        public string NameWithDescription => string.IsNullOrEmpty(Description) ? NameOrContent : $"{NameOrContent} - {Description}";
+        public int? WorkVersionId { get => Get<int?>("WorkVersionId"); set => Set("WorkVersionId", value); }
+        public ts_DataWorkVersion WorkVersion => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWorkVersion_C, ts_DataWorkVersion>(WorkVersionId);
+        /// <summary>The section's scenes, read on first use.</summary>
+        public SceneList Scenes => m_scenes ??= new SceneList(IsNew ? new ts_DataScene[0] : new ts_DataScene_C(Connection ?? ts_evt.aktConnection, this));
+        private SceneList m_scenes;
     }
 }

@@ -7,5 +7,47 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public ts_DataProduction_C(TsDBA connection) : base(connection) { }
         public ts_DataProduction_C(TsDBA connection, int id) : base(connection, id) { }
+        public ts_DataProduction_C(TsDBA connection, System.Collections.Generic.IEnumerable<int> productionIds) : base(connection, productionIds) { }
+
+        /// <summary>The roles of the productions, of the owner groups and role types given (all when null), kept in the data cache.</summary>
+        public ts_DataRole_C LoadRoles(System.Collections.Generic.IEnumerable<ts_DataOwnerGroup> ownerGroups, System.Collections.Generic.IEnumerable<ts_DataRoleType> roleTypes, bool withInactive = true)
+        {
+            var roles = new ts_DataRole_C(Connection, new RolesOfProductions(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(this, n => n.ProductionId)),
+                ownerGroups == null ? null : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(ownerGroups, n => n.OwnerGroupId)),
+                roleTypes == null ? null : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(roleTypes, n => n.RoleTypeId)), withInactive));
+            Global.ts_evt.DataCache.AddRangeDataClass(roles);
+            return roles;
+        }
+
+        /// <summary>Preload hint for the cost units of the productions; they are read on first use anyway.</summary>
+        public void LoadCostUnits() { }
+
+        /// <summary>Preload hint for the department information of the productions; it is read on first use anyway.</summary>
+        public void LoadDepartmenInfos() { }
+
+        /// <summary>Reads the bonuses of the productions at once.</summary>
+        public void LoadProductionBonus()
+        {
+            if (Count == 0 || Connection == null) return;
+            var byProduction = System.Linq.Enumerable.ToLookup(new Budget.ts_DataProductionBonus_C(Connection, new ColumnFilter("ProductionId", System.Linq.Enumerable.Cast<object>(System.Linq.Enumerable.Select(this, n => n.ProductionId)))), n => n.ProductionId);
+            foreach (var production in this) production.LoadedBonus = System.Linq.Enumerable.ToList(byProduction[production.ProductionId]);
+        }
+
+        private sealed class RolesOfProductions : ts_DataFilter
+        {
+            private readonly System.Collections.Generic.List<int> m_productions, m_groups, m_types;
+            private readonly bool m_withInactive;
+            public RolesOfProductions(System.Collections.Generic.List<int> productions, System.Collections.Generic.List<int> groups, System.Collections.Generic.List<int> types, bool withInactive)
+            { m_productions = productions; m_groups = groups; m_types = types; m_withInactive = withInactive; }
+            protected internal override void Apply(ts_Query q)
+            {
+                q.In("ProductionId", m_productions);
+                if (m_groups != null) q.In("OwnerGroupId", m_groups);
+                if (m_types != null) q.In("RoleTypeId", m_types);
+                if (!m_withInactive) q.Where($"NOT {q.C("IsInactive")}");
+                q.OrderBy = $"{q.C("Pos")}, {q.C("RoleId")}";
+            }
+        }
+        public ts_DataProduction_C(TsDBA connection, ProductionFilter filter) : base(connection, filter, null) { }
     }
 }

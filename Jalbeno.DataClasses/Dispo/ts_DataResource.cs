@@ -20,5 +20,20 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataLocation Location => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(LocationId);
 
         public override string ToString() => Name;
+
+        public ts_DataResourceType ResourceType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataResourceType_C, ts_DataResourceType>(ResourceTypeId);
+        public ts_DataWorkVersion WorkVersion => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWorkVersion_C, ts_DataWorkVersion>(WorkVersionId);
+        public ts_DataResourceContainer ResourceContainer => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataResourceContainer_C, ts_DataResourceContainer>(ResourceContainerId);
+        public int OwnerId => OwnerGroupId;
+        public Security.ts_DataOwnerGroup Owner => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Security.ts_DataOwnerGroup_C, Security.ts_DataOwnerGroup>(OwnerGroupId);
+        /// <summary>The fee for lending the resource.</summary>
+        public decimal? RentalFee { get => Get<decimal?>("RentalFee"); set => Set("RentalFee", value); }
+
+        private System.Collections.Generic.Dictionary<int, ts_DataResourceFieldData> m_fieldData;
+        /// <summary>The resource's field values by field type, read on first use.</summary>
+        public System.Collections.Generic.Dictionary<int, ts_DataResourceFieldData> FieldData => m_fieldData ??= IsNew ? new System.Collections.Generic.Dictionary<int, ts_DataResourceFieldData>()
+            : System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.DistinctBy(new ts_DataResourceFieldData_C(Connection ?? ts_evt.aktConnection, this), n => n.ResourceFieldTypeId), n => n.ResourceFieldTypeId);
+        /// <summary>The filled fields as "name: value", separated by ", ", in the fields' order.</summary>
+        public string GetFieldsDescription() => ResourceFieldTypeExtensions.Describe(FieldData.Values);
     }
 }

@@ -41,5 +41,32 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         public override string ToString() => DisplayName;
+
+        public decimal? PurchasePrice { get => Get<decimal?>("PurchasePrice"); set => Set("PurchasePrice", value); }
+        /// <summary>The object's insurances, by start.</summary>
+        public System.Collections.Generic.IList<ts_DataResourceObjectInsurance> Insurances => IsNew ? new System.Collections.Generic.List<ts_DataResourceObjectInsurance>()
+            : System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(new ts_DataResourceObjectInsurance_C(Connection ?? ts_evt.aktConnection, this), n => n.Start ?? System.DateTime.MinValue));
+        /// <summary>The house insurance covering today, if any.</summary>
+        public ts_DataResourceObjectInsurance CurrentDutyInsurance => System.Linq.Enumerable.LastOrDefault(Insurances, n => !n.IsPrivateInsurance && n.IsValidOn(System.DateTime.Today));
+        /// <summary>The private insurance covering today, if any.</summary>
+        public ts_DataResourceObjectInsurance CurrentPrivateInsurance => System.Linq.Enumerable.LastOrDefault(Insurances, n => n.IsPrivateInsurance && n.IsValidOn(System.DateTime.Today));
+        /// <summary>The object's values, by the day they hold from.</summary>
+        public System.Collections.Generic.IList<ts_DataResourceObjectMonetaryValue> MonetaryValues => IsNew ? new System.Collections.Generic.List<ts_DataResourceObjectMonetaryValue>()
+            : System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(new ts_DataResourceObjectMonetaryValue_C(Connection ?? ts_evt.aktConnection, this), n => n.ValidFrom ?? System.DateTime.MinValue));
+        /// <summary>The value holding today: the latest one valid from today or before.</summary>
+        public ts_DataResourceObjectMonetaryValue CurrentMonetaryValue => System.Linq.Enumerable.LastOrDefault(MonetaryValues, n => n.ValidFrom == null || n.ValidFrom.Value.Date <= System.DateTime.Today);
+
+        private System.Collections.Generic.Dictionary<int, ts_DataResourceObjectFieldData> m_fieldData;
+        /// <summary>The object's own field values by field type, read on first use.</summary>
+        public System.Collections.Generic.Dictionary<int, ts_DataResourceObjectFieldData> FieldData => m_fieldData ??= IsNew ? new System.Collections.Generic.Dictionary<int, ts_DataResourceObjectFieldData>()
+            : System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.DistinctBy(new ts_DataResourceObjectFieldData_C(Connection ?? ts_evt.aktConnection, this), n => n.ResourceFieldTypeId), n => n.ResourceFieldTypeId);
+        /// <summary>The filled fields as "name: value": the object's own values, the resource's standing in for the rest.</summary>
+        public string GetFieldsDescription()
+        {
+            var own = FieldData;
+            var inherited = Resource == null ? new System.Collections.Generic.List<IResourceFieldData>()
+                : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where<IResourceFieldData>(Resource.FieldData.Values, n => !own.ContainsKey(n.ResourceFieldType?.ResourceFieldTypeId ?? 0)));
+            return ResourceFieldTypeExtensions.Describe(System.Linq.Enumerable.Concat(inherited, own.Values));
+        }
     }
 }

@@ -50,5 +50,62 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataRoleType RoleType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleType_C, ts_DataRoleType>(RoleTypeId);
 
         public override string ToString() => Name;
+
+        public string Note { get => Get<string>("Note"); set => Set("Note", value); }
+        /// <summary>Published in the leporello (Roles.Leporello set, 999 meaning not published).</summary>
+        public bool PublishByLeporello => Leporello != 0 && Leporello != 999;
+        public int? JourneyGroupId { get => Get<int?>("JourneyGroupId"); set => Set("JourneyGroupId", value); }
+        public Timetable.ts_DataJourneyGroup JourneyGroup
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Timetable.ts_DataJourneyGroup_C, Timetable.ts_DataJourneyGroup>(JourneyGroupId);
+            set => JourneyGroupId = value?.JourneyGroupId;
+        }
+        public int? WorkVersionRoleId { get => Get<int?>("WorkVersionRoleId"); set => Set("WorkVersionRoleId", value); }
+        /// <summary>The work version's role this role was made from.</summary>
+        public ts_DataWorkVersionRole WorkVersionRole
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWorkVersionRole_C, ts_DataWorkVersionRole>(WorkVersionRoleId);
+            set => WorkVersionRoleId = value?.WorkVersionRoleId;
+        }
+        public int? CalculationSalaryLevelId { get => Get<int?>("CalculationSalaryLevelId"); set => Set("CalculationSalaryLevelId", value); }
+        /// <summary>The salary level the role's fees are calculated from.</summary>
+        public Personal.ts_DataSalaryLevel CalculationSalaryLevel => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Personal.ts_DataSalaryLevel_C, Personal.ts_DataSalaryLevel>(CalculationSalaryLevelId);
+        /// <summary>The qualifications the role asks for (table QualificationRoles).</summary>
+        public IList<ts_DataRoleQualification> Qualifications => IsNew ? new List<ts_DataRoleQualification>()
+            : new ts_DataRoleQualification_C(Connection ?? ts_evt.aktConnection, this);
+
+        private List<ts_DataRolePositionInfo> m_positionInfos;
+        /// <summary>Set-up and clean-up times of the role's cast positions, read on first use.</summary>
+        public IList<ts_DataRolePositionInfo> PositionInfos => m_positionInfos ??= IsNew ? new List<ts_DataRolePositionInfo>()
+            : new ts_DataRolePositionInfo_C(Connection ?? ts_evt.aktConnection, this).OrderBy(n => n.GroupPosition).ToList();
+        /// <summary>The position infos by group position (the first one where a position has several).</summary>
+        public Dictionary<int, ts_DataRolePositionInfo> PositionInfoDictionary => PositionInfos.GroupBy(n => n.GroupPosition).ToDictionary(g => g.Key, g => g.First());
+        /// <summary>Minutes the preparation of the cast position starts before the activity (null when none is set).</summary>
+        public int? GetStartOffsetMinutes(int groupPosition) => PositionInfoDictionary.TryGetValue(groupPosition, out var p) ? p.PreparationStartOffsetMinutes : null;
+        /// <summary>Minutes the clean-up of the cast position takes after the activity (null when none is set).</summary>
+        public int? GetCleanUpMinutes(int groupPosition) => PositionInfoDictionary.TryGetValue(groupPosition, out var p) ? p.CleanUpMinutes : null;
+        /// <summary>The preparation offset of the role's first cast position (null when none is set).</summary>
+        public int? GetStartOffsetMinutes() => PositionInfoDictionary.Count == 0 ? null : GetStartOffsetMinutes(PositionInfoDictionary.Keys.Min());
+        /// <summary>The clean-up minutes of the role's first cast position (null when none is set).</summary>
+        public int? GetCleanUpMinutes() => PositionInfoDictionary.Count == 0 ? null : GetCleanUpMinutes(PositionInfoDictionary.Keys.Min());
+
+        private List<Role.ts_DataRoleJobStep> JobSteps => IsNew ? new List<Role.ts_DataRoleJobStep>()
+            : new Role.ts_DataRoleJobStep_C(Connection ?? ts_evt.aktConnection, this).OrderBy(n => n.Sort).ToList();
+        /// <summary>The role's job steps before the activity (those of no scene).</summary>
+        public IEnumerable<Role.ts_DataRoleJobStep> PreparationJobs => JobSteps.Where(n => n.SceneId == null);
+        /// <summary>The role's job steps during scenes.</summary>
+        public IEnumerable<Role.ts_DataRoleJobStep> SceneJobs => JobSteps.Where(n => n.SceneId != null);
+
+        internal HashSet<int> SeasonIds { get; set; }
+        /// <summary>Whether the role is played in the season: roles noted for no season (RoleSeasons) play in every one.</summary>
+        public bool IsInSeason(ts_DataSeason season)
+        {
+            if (SeasonIds == null) ts_DataRole_C.ReadSeasons(Connection ?? ts_evt.aktConnection, new[] { this });
+            return SeasonIds.Count == 0 || season != null && SeasonIds.Contains(season.SeasonId);
+        }
+
+        internal System.Collections.Generic.IList<ts_DataRoleBonus> LoadedBonus { get; set; }
+        /// <summary>The bonuses paid for playing the role.</summary>
+        public System.Collections.Generic.IList<ts_DataRoleBonus> Bonus => LoadedBonus ??= IsNew ? new List<ts_DataRoleBonus>() : new ts_DataRoleBonus_C(Connection ?? ts_evt.aktConnection, this);
     }
 }

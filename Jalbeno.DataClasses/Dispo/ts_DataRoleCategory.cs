@@ -9,5 +9,10 @@ namespace Jalbeno.DataClasses.Dispo
         public double Points { get => Get<double>("Points"); set => Set("Points", value); }
 
         public override string ToString() => Name;
+
+        /// <summary>The factor the fees of performances in roles of the category are multiplied by.</summary>
+        public double? PerformanceFeeFactor { get => Get<double?>("PerformanceFeeFactor"); set => Set("PerformanceFeeFactor", value); }
+        /// <summary>The factor the fees of rehearsals in roles of the category are multiplied by.</summary>
+        public double? RehearsalFeeFactor { get => Get<double?>("RehearsalFeeFactor"); set => Set("RehearsalFeeFactor", value); }
     }
 }

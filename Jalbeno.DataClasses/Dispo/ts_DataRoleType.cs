@@ -15,6 +15,27 @@ namespace Jalbeno.DataClasses.Dispo
         public bool TemplateAutoCast { get => Get<bool>("TemplateAutoCast"); set => Set("TemplateAutoCast", value); }
         public ts_DataRoleTypeCategory RoleTypeCategory => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleTypeCategory_C, ts_DataRoleTypeCategory>(RoleTypeCategoryId);
 
+        public int? WorkAreaId { get => Get<int?>("WorkAreaId"); set => Set("WorkAreaId", value); }
+        /// <summary>The work areas of the role type: its own (WorkAreaId) and those it is a member of (WorkAreaGroupMembers).</summary>
+        public System.Collections.Generic.IList<Perso.ts_DataWorkArea> WorkAreas
+        {
+            get
+            {
+                var ids = new System.Collections.Generic.HashSet<int>();
+                if (WorkAreaId != null) ids.Add(WorkAreaId.Value);
+                if (!IsNew)
+                    foreach (var member in new Perso.ts_DataWorkAreaGroupMember_C(Connection ?? ts_evt.aktConnection, this)) ids.Add(member.WorkAreaId);
+                var result = new System.Collections.Generic.List<Perso.ts_DataWorkArea>();
+                foreach (var id in ids)
+                    if (ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.ts_DataWorkArea_C, Perso.ts_DataWorkArea>(id) is { } area) result.Add(area);
+                return result;
+            }
+        }
+
         public override string ToString() => Name;
+
+        public int? CollectivePersonId { get => Get<int?>("CollectivePersonId"); set => Set("CollectivePersonId", value); }
+        /// <summary>Roles of the type are played by a collective (a choir, ...), which stands as one contact.</summary>
+        public bool IsCollective => CollectivePersonId != null;
     }
 }

@@ -13,5 +13,21 @@ namespace Jalbeno.DataClasses.Dispo
         public System.DateTime Ende => Period.End;
 
         public override string ToString() => Name;
+
+        public Date StartDate => Date.FromDateTime(Period.Start);
+        public Date EndDate => Date.FromDateTime(Period.End);
+
+        private System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Ticketing.ts_DataTicketPrice>> m_prices;
+        /// <summary>The season's ticket prices by the seating plan of their seat group.</summary>
+        public System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<Ticketing.ts_DataTicketPrice>> SeasonPriceBySeatPlanId => m_prices ??=
+            System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.GroupBy(
+                System.Linq.Enumerable.Where(Global.ts_evt.DataCache.GetMasterDataList<Ticketing.ts_DataTicketPrice_C, Ticketing.ts_DataTicketPrice>(), n => n.SeasonId == SeasonId),
+                n => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Ticketing.ts_DataSeatGroup_C, Ticketing.ts_DataSeatGroup>(n.SeatGroupId)?.SeatingPlanId ?? 0),
+                g => g.Key, g => System.Linq.Enumerable.ToList(g));
+
+        public DatePeriod DatePeriod => DatePeriod.GetDatePeriodFromDateTimePeriod(Period);
+        /// <summary>The season that ends last before this one starts; null for the first.</summary>
+        public ts_DataSeason PreviousSeason => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OrderByDescending(
+            System.Linq.Enumerable.Where(Global.ts_evt.DataCache.GetMasterDataList<ts_DataSeason_C, ts_DataSeason>(), n => n.Period.End < Period.Start), n => n.Period.End));
     }
 }

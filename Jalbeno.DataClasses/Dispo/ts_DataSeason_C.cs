@@ -14,5 +14,15 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The seasons overlapping the period (touching counts), in order of their start.</summary>
         public static IList<ts_DataSeason> GetOverlappingSeasons(Zeitraum period)
             => ts_evt.DataCache.GetMasterDataList<ts_DataSeason_C, ts_DataSeason>().Where(n => n.Period.OverlapsWith(period)).OrderBy(n => n.Start).ToList();
+
+        /// <summary>The seasons overlapping the days of the period.</summary>
+        public static IList<ts_DataSeason> GetOverlappingSeasons(DatePeriod period) => GetOverlappingSeasons(period.ToDate_DateTimePeriod());
+
+        /// <summary>The season the period starts in; null when none does.</summary>
+        public static ts_DataSeason GetSeasonFromPeriod(Zeitraum period)
+            => GetOverlappingSeasons(period).Where(n => n.Period.ContainsDate(period.Start)).OrderBy(n => n.Period.Start).FirstOrDefault();
+
+        /// <summary>The earliest season overlapping the period; null when none does.</summary>
+        public static ts_DataSeason GetFirstOverlappingSeasons(Zeitraum period) => GetOverlappingSeasons(period).OrderBy(n => n.Period.Start).FirstOrDefault();
     }
 }

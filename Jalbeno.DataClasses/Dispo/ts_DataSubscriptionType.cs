@@ -21,5 +21,39 @@ namespace Jalbeno.DataClasses.Dispo
         public TimeOfDay TimeOfDayRule { get => Get<TimeOfDay>("TimeOfDayRule"); set => Set("TimeOfDayRule", (byte)value); }
 
         public override string ToString() => Name;
+
+        /// <summary>Whether a premiere may be part of the subscription (SubscriptionTypes.PremiereRule); the tree names none of the codes.</summary>
+        public enum PremiereRule : byte
+        {
+            None = 0
+        }
+
+        /// <summary>The week days the subscription's performances may fall on.</summary>
+        public DayOfWeekFlag WeekDays
+        {
+            get
+            {
+                var days = DayOfWeekFlag.None;
+                string[] columns = { "Mon", "Die", "Mit", "Don", "Fre", "Sam", "Son" };
+                for (var i = 0; i < columns.Length; i++)
+                    if (Get<bool?>(columns[i]) == true) days |= (DayOfWeekFlag)(1 << i);
+                return days;
+            }
+        }
+        public PremiereRule OnPremiere { get => Get<PremiereRule>("PremiereRule"); set => Set("PremiereRule", (byte)value); }
+        public bool IsChoiceSubscription { get => Get<bool>("IsChoiceSubscription"); set => Set("IsChoiceSubscription", value); }
+        public bool IsProductionsChoiceSubscription { get => Get<bool>("IsProductionsChoiceSubscription"); set => Set("IsProductionsChoiceSubscription", value); }
+        public bool NotOnBankHolidays { get => Get<bool>("NotOnBankHolidays"); set => Set("NotOnBankHolidays", value); }
+        public bool NotInSchoolHoliday { get => Get<bool>("XNotInSchoolHoliday"); set => Set("XNotInSchoolHoliday", value); }
+        /// <summary>How many performances may fall in school holidays.</summary>
+        public int NumberInSchoolHoliday { get => Get<byte>("NumberInSchoolHoliday"); set => Set("NumberInSchoolHoliday", (byte)value); }
+        /// <summary>The least number of days between two performances.</summary>
+        public int DaysBetween { get => Get<byte>("DaysBetweenRule"); set => Set("DaysBetweenRule", (byte)value); }
+        /// <summary>How many performances the subscription has.</summary>
+        public int CountPerformances { get => Get<byte?>("AnzVst") ?? 0; set => Set("AnzVst", (byte)value); }
+        public string RegionCodes { get => Get<string>("RegionCodes"); set => Set("RegionCodes", value); }
+        public string NumberOfPerformancesRules { get => Get<string>("NumberOfPerformancesRules"); set => Set("NumberOfPerformancesRules", value); }
+        public int? SubscriptionGroupId { get => Get<int?>("SubscriptionGroupId"); set => Set("SubscriptionGroupId", value); }
+        public ts_DataSubscriptionGroup SubscriptionGroup => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscriptionGroup_C, ts_DataSubscriptionGroup>(SubscriptionGroupId);
     }
 }

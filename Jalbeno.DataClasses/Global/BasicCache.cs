@@ -37,5 +37,32 @@ namespace Jalbeno.DataClasses.Global
 
         /// <summary>The stages in use.</summary>
         public IList<ts_DataLocation> Stages() => All<ts_DataLocation_C, ts_DataLocation>().Where(n => !n.IsInactive).ToList();
+
+        /// <summary>The departments of the owner groups the current user holds a permission in (all of them for dbo).</summary>
+        public IList<ts_DataDepartment> DepartmentOfCurrentUser
+        {
+            get
+            {
+                var user = ts_evt.Security?.User;
+                if (user == null) return new List<ts_DataDepartment>();
+                var groupIds = user.UserGroups.Select(n => n.OwnerGroupId).ToHashSet();
+                return All<ts_DataDepartment_C, ts_DataDepartment>().Where(n => user.IsDbo || groupIds.Contains(n.OwnerGroupId)).ToList();
+            }
+        }
+
+        /// <summary>The currency of an account's unit (the first one of that unit); null for units that are no currency unit.</summary>
+        public ts_DataCurrency GetUnit(ts_DataTimeAccount.zkEinheit unit)
+        {
+            Jalbeno.DataClasses.CashCommand.CurrencyUnit currencyUnit;
+            switch (unit)
+            {
+                case ts_DataTimeAccount.zkEinheit.Eur: currencyUnit = Jalbeno.DataClasses.CashCommand.CurrencyUnit.Euro; break;
+                case ts_DataTimeAccount.zkEinheit.Std: currencyUnit = Jalbeno.DataClasses.CashCommand.CurrencyUnit.Hours; break;
+                case ts_DataTimeAccount.zkEinheit.Tag:
+                case ts_DataTimeAccount.zkEinheit.PersTage: currencyUnit = Jalbeno.DataClasses.CashCommand.CurrencyUnit.Days; break;
+                default: return null;
+            }
+            return All<ts_DataCurrency_C, ts_DataCurrency>().Where(n => n.CurrencyUnit == currencyUnit).OrderBy(n => n.CurrencyId).FirstOrDefault();
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Jalbeno.DataClasses.Global
     /// The master-data cache: per ts_Data class, the rows read once (the whole table when a list is asked for)
     /// and the rows handed in by callers, by primary key. Saving or deleting a row keeps a cached table current.
     /// </summary>
-    public class DataCache
+    public class DataCache : IDataCache
     {
         private sealed class Entry
         {

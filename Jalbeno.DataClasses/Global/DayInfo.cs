@@ -27,5 +27,10 @@ namespace Jalbeno.DataClasses.Global
         /// <summary>The first school holidays the day lies in.</summary>
         public ts_DataSchoolHolidays SchoolHolidays => AllSchoolHolidays.FirstOrDefault();
         public bool IsSchoolHolidays => AllSchoolHolidays.Count > 0;
+
+        /// <summary>The tax of the type (a contract's SalesTaxType) valid on the day; null when there is none.</summary>
+        public ts_DataTaxes GetSalesTax(int salesTaxType)
+            => ts_evt.DataCache.GetMasterDataList<ts_DataTaxes_C, ts_DataTaxes>()
+                .FirstOrDefault(n => (int)n.SalesTaxType == salesTaxType && n.ValidPeriod.ContainsDate(Date, false));
     }
 }

@@ -22,5 +22,13 @@ namespace Jalbeno.DataClasses.Perso
         public IList<ts_DataWorkArea> WorkAreas => ts_evt.DataCache.GetMasterDataList<ts_DataWorkArea_C, ts_DataWorkArea>().Where(n => n.DepartmentId == DepartmentId).OrderBy(n => n.Sort).ToList();
 
         public override string ToString() => Name;
+
+        public int? CostCenterId { get => Get<int?>("CostCenterId"); set => Set("CostCenterId", value); }
+        /// <summary>The cost center costs of the department's staff go to by default.</summary>
+        public Jalbeno.DataClasses.Budget.ts_DataCostCenter DefaultCostCenter => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Budget.ts_DataCostCenter_C, Jalbeno.DataClasses.Budget.ts_DataCostCenter>(CostCenterId);
+
+        /// <summary>The department's name in duty roster headers (its name when none is given).</summary>
+        public string DutyRosterHeaderName => string.IsNullOrEmpty(Get<string>("DutyRosterHeaderName")) ? Name : Get<string>("DutyRosterHeaderName");
+        public IList<ts_DataDepartmentCollective> DepartmentCollectives => IsNew ? new List<ts_DataDepartmentCollective>() : new ts_DataDepartmentCollective_C(Connection ?? ts_evt.aktConnection, this).ToList();
     }
 }

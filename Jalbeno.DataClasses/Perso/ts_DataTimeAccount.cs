@@ -52,6 +52,13 @@ namespace Jalbeno.DataClasses.Perso
             Payroll_FeeAndSalaryCalculation = 4020,
             ab50_4020_Bonus = Payroll_FeeAndSalaryCalculation,
             Aggregat = 5000,
+            // The kinds of status types by their account: worked time (duty, presence), absence, free days, sickness, holiday.
+            Duty = Arbeitszeit,
+            Present = WorkingTimeInPeriod,
+            Absent = 3000,
+            Free = FreieTage,
+            Sick = Krank,
+            Holiday = Urlaub,
         }
 
         /// <summary>Older names of formulas.</summary>
@@ -85,6 +92,8 @@ namespace Jalbeno.DataClasses.Perso
         public bool IsMonthWeekPeriod { get => Get<bool>("IsMonthWeekPeriod"); set => Set("IsMonthWeekPeriod", value); }
         public bool NoRegularWorkingTime { get => Get<bool>("NoRegularWorkingTime"); set => Set("NoRegularWorkingTime", value); }
         public int YearCloseTypeId { get => Get<int>("YearCloseTypeId"); set => Set("YearCloseTypeId", value); }
+        /// <summary>The module the account belongs to.</summary>
+        public ts_Module Modul { get => Get<ts_Module>("Module"); set => Set("Module", (int)value); }
 
         /// <summary>The settings of the account's formula; null when none are stored.</summary>
         public object Settings

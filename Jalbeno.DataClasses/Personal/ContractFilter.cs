@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.DataClasses.Personal
 {
@@ -32,6 +34,59 @@ namespace Jalbeno.DataClasses.Personal
             if (End != null) q.Where($"{q.C("StartDate")} IS NULL OR {q.C("StartDate")} <= {q.P(End.Value.Date)}");
             if (Start != null) q.Where($"{q.C("EndDate")} IS NULL OR {q.C("EndDate")} >= {q.P(Start.Value.Date)}");
             if (!ShowCanceled) q.Where($"NOT {q.C("IsCanceled")}");
+            ApplyMore(q);
+        }
+
+        /// <summary>What the contract loader reads ahead for the contracts it reads.</summary>
+        [Flags]
+        public enum PreLoading
+        {
+            None = 0,
+            ContractEngagements = 1 << 0,
+            SalaryRules = 1 << 1,
+            CostCenter = 1 << 2,
+            Medium = 1 << 3,
+        }
+
+        public PreLoading PreLoadingData { get; set; }
+        public IEnumerable<ts_DataPerson> Persons { get; set; }
+        public IEnumerable<ts_DataOwnerGroup> OwnerGroups { get; set; }
+        /// <summary>Categories of the contract types (All: any).</summary>
+        public IEnumerable<ts_DataContractType.ts_ContractTypesCategory> ContractTypeTypes { get; set; }
+        public IEnumerable<ts_DataContractType> ContractTypes { get; set; }
+        /// <summary>Contracts with an engagement for one of the roles.</summary>
+        public IEnumerable<Jalbeno.DataClasses.Dispo.ts_DataRole> Roles { get; set; }
+        public IEnumerable<ts_DataContractApprovalStatus> ContractStatus { get; set; }
+
+        public bool? IsBudgetRelevant { get; set; }
+        public IEnumerable<Jalbeno.DataClasses.Dispo.ts_DataCostUnit> CostUnits { get; set; }
+        /// <summary>Contracts of one of the cost centers or of none.</summary>
+        public IEnumerable<Jalbeno.DataClasses.Budget.ts_DataCostCenter> CostCenterOrCostCenterNull { get; set; }
+
+        private void ApplyMore(ts_Query q)
+        {
+            if (IsBudgetRelevant != null) q.Equal("IsBudgetRelevant", IsBudgetRelevant);
+            if (CostUnits != null) q.In("CostUnitId", CostUnits.Select(n => n.CostUnitId));
+            if (CostCenterOrCostCenterNull != null)
+            {
+                var centers = CostCenterOrCostCenterNull.Where(n => n != null).Select(n => q.P(n.CostCenterId)).ToList();
+                q.Where(centers.Count == 0 ? $"{q.C("CostCenterId")} IS NULL" : $"{q.C("CostCenterId")} IS NULL OR {q.C("CostCenterId")} IN ({string.Join(", ", centers)})");
+            }
+            string Outer(string column) => Jalbeno.DataClasses.Connection.TsDBA.Quote(q.Table) + "." + q.C(column);
+            if (Persons != null) q.In("PersonId", Persons.Select(n => n.PersonId));
+            if (OwnerGroups != null) q.In("OwnerGroupId", OwnerGroups.Select(n => n.OwnerGroupId));
+            if (ContractTypes != null) q.In("ContractTypeId", ContractTypes.Select(n => n.ContractTypeId));
+            if (ContractStatus != null) q.In("ContractApprovalStatusId", ContractStatus.Select(n => n.ContractApprovalStatusId));
+            if (ContractTypeTypes != null && !ContractTypeTypes.Contains(ts_DataContractType.ts_ContractTypesCategory.All))
+            {
+                var categories = ContractTypeTypes.Select(n => q.P((short)n)).DefaultIfEmpty("NULL");
+                q.Where($"{q.C("ContractTypeId")} IN (SELECT t.{q.C("ContractTypeId", "ContractTypes", "ContractType")} FROM {q.T("ContractTypes", "ContractType")} t WHERE COALESCE(t.{q.C("ContractTypesCategory", "ContractTypes", "ContractType")}, 0) IN ({string.Join(", ", categories)}))");
+            }
+            if (Roles != null)
+            {
+                var roles = Roles.Select(n => q.P(n.RoleId)).DefaultIfEmpty("NULL");
+                q.Where($"EXISTS (SELECT 1 FROM {q.T("ContractEngagements", "ContractEngagement")} e WHERE e.{q.C("ContractId", "ContractEngagements", "ContractEngagement")} = {Outer("ContractId")} AND e.{q.C("RoleId", "ContractEngagements", "ContractEngagement")} IN ({string.Join(", ", roles)}))");
+            }
         }
     }
 }

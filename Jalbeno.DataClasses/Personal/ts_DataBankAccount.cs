@@ -31,5 +31,7 @@ namespace Jalbeno.DataClasses.Personal
         public string GetAddressString(bool withBankName)
             => string.Join("\r\n", new[] { withBankName ? BankName : null, Street, string.Join(" ", new[] { PostCode, City }.Where(n => !string.IsNullOrEmpty(n))) }
                 .Where(n => !string.IsNullOrEmpty(n)));
+
+        public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
     }
 }

@@ -31,5 +31,12 @@ namespace Jalbeno.DataClasses.Personal
         public int? SortFemale { get => Get<int?>("SortFemale"); set => Set("SortFemale", value); }
 
         public override string ToString() => Name;
+
+        /// <summary>The standard body measure the measure stands for (JalbenoBodyMeasureId); the tree names none of them, so they print as numbers.</summary>
+        public enum tsJalbenoBodyMeasure
+        {
+            None = 0
+        }
+        public tsJalbenoBodyMeasure? JalbenoBodyMeasure => Get<tsJalbenoBodyMeasure?>("JalbenoBodyMeasureId");
     }
 }

@@ -21,5 +21,24 @@ namespace Jalbeno.DataClasses.Personal
         public short Sort { get => Get<short>("Sort"); set => Set("Sort", value); }
 
         public override string ToString() => Name;
+
+        /// <summary>What kind of contacts a category holds (PersonCategories.PersonCategoryType).</summary>
+        public enum ralviVianCategoryType
+        {
+            None = 0,
+            Artistic = 1,
+            Dancer = 2,
+            Director = 3,
+            Graphics = 4,
+            Hotel = 5,
+            Studio = 6,
+            TeamLeader = 7,
+            Theater = 8,
+            Agency = 9,
+        }
+
+        public ralviVianCategoryType PersonCategoryType { get => Get<ralviVianCategoryType>("PersonCategoryType"); set => Set("PersonCategoryType", (byte)value); }
+        /// <summary>The category holds collectives (ensembles, groups) rather than single persons.</summary>
+        public bool IsCollectiv { get => Get<bool>("IsCollectiv"); set => Set("IsCollectiv", value); }
     }
 }

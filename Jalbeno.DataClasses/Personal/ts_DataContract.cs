@@ -43,7 +43,7 @@ namespace Jalbeno.DataClasses.Personal
             : new ts_DataContractDepartment_C(Connection ?? ts_evt.aktConnection, new ContractDepartmentFilter { ContractId = ContractId }).ToList();
 
         /// <summary>The person's qualifications this contract is for.</summary>
-        public IList<ts_DataContractQualification> PersonQualifications => IsNew ? new List<ts_DataContractQualification>() : new ts_DataContractQualification_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public IList<ts_DataQualification_Person> PersonQualifications => IsNew ? new List<ts_DataQualification_Person>() : new ts_DataQualification_Person_C(Connection ?? ts_evt.aktConnection, this).ToList();
 
         /// <summary>The assignment valid on the day (the main work area first), or null.</summary>
         public ts_DataContractDepartment GetContractDepartment(DateTime date) => GetContractDepartment(new Zeitraum(date.Date, date.Date));
@@ -63,5 +63,100 @@ namespace Jalbeno.DataClasses.Personal
         public IList<ts_DataContractEngagement> GetRoles() => ContractEngagements;
 
         public override string ToString() => $"{Person} {Period}";
+
+        private IList<ts_DataContractSalaryRules> m_salaryRules;
+        /// <summary>The salary rules for the whole contract (those of no single engagement), read on first use.</summary>
+        public IList<ts_DataContractSalaryRules> ContractSalaryRules => m_salaryRules ??= IsNew ? new List<ts_DataContractSalaryRules>()
+            : new ts_DataContractSalaryRules_C(Connection ?? ts_evt.aktConnection, this).Where(n => n.ContractEngagementId == null).ToList();
+
+        /// <summary>The currency the contract is paid in when not the house currency, and its rate to the house currency.</summary>
+        public int? ForeignCurrencyId { get => Get<int?>("ForeignCurrencyId"); set => Set("ForeignCurrencyId", value); }
+        public ts_DataCurrency ForeignCurrency => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataCurrency_C, ts_DataCurrency>(ForeignCurrencyId);
+        public double? CurrencyRate { get => Get<double?>("CurrencyRate"); set => Set("CurrencyRate", value); }
+
+        /// <summary>The start of the contract; the base start date for a contract open at its start.</summary>
+        public DateTime StartOrStartBaseDate => StartDate ?? ts_DateTime.BaseDatePeriod.Start;
+        public DatePeriod DatePeriod => DatePeriod.GetDatePeriodFromDateTimePeriod(Period);
+
+        public ts_DataContractDetails ContractDetail => IsNew ? null : new ts_DataContractDetails_C(Connection ?? ts_evt.aktConnection, ContractId).FirstOrDefault();
+
+        public int? ContractApprovalStatusId { get => Get<int?>("ContractApprovalStatusId"); set => Set("ContractApprovalStatusId", value); }
+        public ts_DataContractApprovalStatus ContractApprovalStatus => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataContractApprovalStatus_C, ts_DataContractApprovalStatus>(ContractApprovalStatusId);
+        public string ExternalContractNo { get => Get<string>("ExternalContractNumber"); set => Set("ExternalContractNumber", value); }
+        /// <summary>The contract type's name with the contract's period.</summary>
+        public string ContractDescription => $"{ContractType?.Name} {Period.PrettyPrint("")}".Trim();
+        public string PersonName => Person?.ToString("L") ?? string.Empty;
+        public string PersonDisplayValue => Person?.FullName ?? string.Empty;
+
+        public int? CostCenterId { get => Get<int?>("CostCenterId"); set => Set("CostCenterId", value); }
+        public Jalbeno.DataClasses.Budget.ts_DataCostCenter CostCenter => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Budget.ts_DataCostCenter_C, Jalbeno.DataClasses.Budget.ts_DataCostCenter>(CostCenterId);
+        public int? BudgetItemId { get => Get<int?>("BudgetItemId"); set => Set("BudgetItemId", value); }
+        public Jalbeno.DataClasses.Budget.ts_DataBudgetItem BudgetItem => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Budget.ts_DataBudgetItem_C, Jalbeno.DataClasses.Budget.ts_DataBudgetItem>(BudgetItemId);
+
+        /// <summary>The cost center costs of the contract go to on the day: the contract's own, else that of the department of its work area then.</summary>
+        public Jalbeno.DataClasses.Budget.ts_DataCostCenter GetEffectiveCostCenter(Date date)
+            => CostCenter ?? GetContractDepartment(date)?.WorkArea?.Department?.DefaultCostCenter;
+
+        private IList<Jalbeno.DataClasses.Dispo.ts_DataContractBonus> m_bonus;
+        public IList<Jalbeno.DataClasses.Dispo.ts_DataContractBonus> ContractBonus => m_bonus ??= IsNew ? new List<Jalbeno.DataClasses.Dispo.ts_DataContractBonus>() : new Jalbeno.DataClasses.Dispo.ts_DataContractBonus_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        private IList<Jalbeno.DataClasses.Perso.ts_DataTimeAccountMonthValue> m_monthValues;
+        /// <summary>The values booked on the contract's time accounts by month, read on first use.</summary>
+        public IList<Jalbeno.DataClasses.Perso.ts_DataTimeAccountMonthValue> TimeAccountMonths => m_monthValues ??= IsNew ? new List<Jalbeno.DataClasses.Perso.ts_DataTimeAccountMonthValue>()
+            : new Jalbeno.DataClasses.Perso.ts_DataTimeAccountMonthValue_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        /// <summary>The travels of the contract.</summary>
+        public IList<ts_DataTravel> Travels => IsNew ? new List<ts_DataTravel>() : new ts_DataTravel_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        public IList<ts_DataContractConfirmation> ContractConfirmations => IsNew ? new List<ts_DataContractConfirmation>() : new ts_DataContractConfirmation_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        public IList<ts_DataContractField> ContractFields => IsNew ? new List<ts_DataContractField>() : new ts_DataContractField_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        /// <summary>The engagements for a production (of their own or through their role).</summary>
+        public IList<ts_DataContractEngagement> GetProductionAssignments() => ContractEngagements.Where(n => n.GetProduction() != null).ToList();
+
+        public IList<Jalbeno.DataClasses.Dispo.ts_DataProduction> GetAssignedProductions() => GetProductionAssignments().Select(n => n.GetProduction()).Distinct().ToList();
+
+        /// <summary>Whether the contract engages for the role on the day: for the role itself or for its whole production.</summary>
+        public bool IsRoleMatching(Jalbeno.DataClasses.Dispo.ts_DataRole role, DateTime date)
+            => role != null && ContractEngagements.Any(n => n.Period.ContainsDate(date, false)
+                && (n.RoleId == role.RoleId || (n.RoleId == null && n.ProductionId == role.ProductionId)));
+
+        /// <summary>The contract's salary rule in force on the day (with a salary level only, when asked); null when there is none.</summary>
+        public ts_DataContractSalaryRules GetPeriodFeeSalary(DateTime date, bool withSalaryLevelOnly)
+            => ContractSalaryRules.Where(n => n.EffectivPeriod.ContainsDate(date, false) && (!withSalaryLevelOnly || n.SalaryLevelId.HasValue))
+                .OrderBy(n => n.StartDate ?? DateTime.MinValue).FirstOrDefault();
+
+        /// <summary>The rates of the salary levels of the contract's rules valid in the period.</summary>
+        public IEnumerable<ts_DataSalaryLevelData> GetSalaryFeesValidFor(Zeitraum period)
+            => ContractSalaryRules.Where(n => n.SalaryLevel != null && n.EffectivPeriod.OverlapsWith(period))
+                .SelectMany(n => n.SalaryLevel.SalaryLevelData.Where(d => d.ValidPeriod.OverlapsWith(n.EffectivPeriod) && d.ValidPeriod.OverlapsWith(period)))
+                .Distinct().OrderBy(n => n.ValidFrom ?? DateTime.MinValue);
+
+        /// <summary>The working percentage of the contract on the day (its contract type's; 100 without one).</summary>
+        public double GetWorkingPercentByDate(DateTime date) => ContractType?.WorkPercent ?? 100;
+
+        /// <summary>The working time of the contract as text: percentage and weekly target hours of its contract type.</summary>
+        public string GetWorkingTimeInformations()
+        {
+            var type = ContractType;
+            if (type == null) return string.Empty;
+            var text = $"{type.WorkPercent:0.##} %";
+            return type.WoSollAz > 0 ? $"{text}, {type.WoSollAz:0.##} h" : text;
+        }
+
+        internal void SetContractEngagements(IList<ts_DataContractEngagement> engagements) => m_engagements = engagements;
+        internal void SetContractSalaryRules(IList<ts_DataContractSalaryRules> rules) => m_salaryRules = rules;
+        internal void SetContractDepartments(List<ts_DataContractDepartment> departments) => m_departments = departments;
+
+        public Jalbeno.DataClasses.Budget.ts_DataCostCenter GetEffectiveCostCenter(DateTime date) => GetEffectiveCostCenter(Date.FromDateTime(date));
+
+        /// <summary>The end of the contract; the base end date for a contract open at its end.</summary>
+        public DateTime EndOrEndBaseDate => EndDate ?? ts_DateTime.BaseDatePeriod.End;
+        public double WorkingPercentByDate(DateTime date) => GetWorkingPercentByDate(date);
+
+        /// <summary>The contract's cost unit when it is bookable in the period; null otherwise.</summary>
+        public Jalbeno.DataClasses.Dispo.ts_DataCostUnit GetEffectivCostUnit(Zeitraum period)
+            => CostUnit != null && CostUnit.BookablePeriod.OverlapsWith(period) ? CostUnit : null;
     }
 }

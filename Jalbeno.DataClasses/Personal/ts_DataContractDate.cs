@@ -131,5 +131,13 @@ namespace Jalbeno.DataClasses.Personal
         }
 
         public override string ToString() => $"{ContractRole} {Start:g}";
+
+        /// <summary>The role the date is for: the cast's role, else its engagement's.</summary>
+        public Jalbeno.DataClasses.Dispo.ts_DataRole Role => Cast?.Role ?? ContractRole?.Role;
+
+        /// <summary>The amount due on the date (for a maturity date); null when none is stored.</summary>
+        public ts_DataContractDateMaturity Maturity => IsNew ? null : new ts_DataContractDateMaturity_C(Connection ?? ts_evt.aktConnection, this).FirstOrDefault();
+        /// <summary>The kind of cost of the maturity, from the settings of the account it is booked on.</summary>
+        public MaturityCostType? MaturityCostType => (Maturity?.Account?.Settings as Jalbeno.DataClasses.TimeAccountSettings.FeeAndSalarySettings)?.MaturityCostType;
     }
 }

@@ -20,5 +20,8 @@ namespace Jalbeno.DataClasses.Personal
             ? ts_evt.DataCache.GetDataByPrimaryKey<ts_DataContract_C, ts_DataContract>(ContractId)
             : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId).Find(_ => true);
         public ts_DataWorkArea WorkArea => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWorkArea_C, ts_DataWorkArea>(WorkAreaId);
+
+        /// <summary>The assignment's sort (order) number.</summary>
+        public short Sort => SortKey;
     }
 }

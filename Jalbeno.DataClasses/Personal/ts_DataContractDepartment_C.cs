@@ -7,5 +7,7 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataContractDepartment_C(TsDBA connection) : base(connection) { }
         public ts_DataContractDepartment_C(TsDBA connection, int id) : base(connection, id) { }
         public ts_DataContractDepartment_C(TsDBA connection, ContractDepartmentFilter filter) : base(connection, filter, null) { }
+
+        public ts_DataContractDepartment_C(TsDBA connection, ts_DataFilter filter) : base(connection, filter, null) { }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.Framework.Tools;
@@ -38,7 +39,7 @@ namespace Jalbeno.DataClasses.Personal
         public DateTime? StartDate { get => Get<DateTime?>("StartDate"); set => Set("StartDate", value.HasValue ? DateOnly.FromDateTime(value.Value) : null); }
         public DateTime? EndDate { get => Get<DateTime?>("EndDate"); set => Set("EndDate", value.HasValue ? DateOnly.FromDateTime(value.Value) : null); }
         /// <summary>Rehearsal days paid (CompensatedRehearselDays) and performances planned (ProjectedPerformanceCount).</summary>
-        public short? ProbenAnzahlBezahlt { get => Get<short?>("CompensatedRehearselDays"); set => Set("CompensatedRehearselDays", value); }
+        public int ProbenAnzahlBezahlt { get => Get<short?>("CompensatedRehearselDays") ?? 0; set => Set("CompensatedRehearselDays", (short)value); }
         public short? VstAnzahl { get => Get<short?>("ProjectedPerformanceCount"); set => Set("ProjectedPerformanceCount", value); }
 
         /// <summary>The engagement's period; an empty start or end is open.</summary>
@@ -76,5 +77,57 @@ namespace Jalbeno.DataClasses.Personal
         }
 
         public override string ToString() => Name;
+
+        private System.Collections.Generic.IList<ts_DataContractSalaryRules> m_salaryRules;
+        /// <summary>The salary rules of this engagement, read on first use.</summary>
+        public System.Collections.Generic.IList<ts_DataContractSalaryRules> ContractSalaryRules => m_salaryRules ??= IsNew ? new System.Collections.Generic.List<ts_DataContractSalaryRules>()
+            : new ts_DataContractSalaryRules_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        /// <summary>The engagement's rule of the cost type (and unit, when given): the one in force today, else the first.</summary>
+        private ts_DataContractSalaryRules GetFeeRule(MaturityCostType costType, eVAbrechnung? feeUnit)
+        {
+            var rules = ContractSalaryRules.Where(n => n.HasSalary && n.CostType == costType && (feeUnit == null || n.SalaryPro == feeUnit))
+                .OrderBy(n => n.StartDate ?? DateTime.MinValue).ToList();
+            return rules.FirstOrDefault(n => n.EffectivPeriod.ContainsDate(DateTime.Today)) ?? rules.FirstOrDefault();
+        }
+
+        /// <summary>The fee of the cost type (of that unit, when given); in the contract's currency unless inContractCurrency is false. 0 without such a rule.</summary>
+        public double GetFee(MaturityCostType costType, bool inContractCurrency = true, eVAbrechnung? feeUnit = null)
+        {
+            var value = GetFeeRule(costType, feeUnit)?.SalaryValue ?? 0;
+            return inContractCurrency ? value * (Contract?.CurrencyRate ?? 1) : value;
+        }
+
+        /// <summary>What the fee of the cost type is paid per; null without such a rule.</summary>
+        public eVAbrechnung? GetFeeUnit(MaturityCostType costType) => GetFeeRule(costType, null)?.SalaryPro;
+
+        internal void SetContractSalaryRules(System.Collections.Generic.IList<ts_DataContractSalaryRules> rules) => m_salaryRules = rules;
+
+        /// <summary>How many rehearsals one performance pays for (they are not paid separately).</summary>
+        public int RehearsalsCompensatedByPerformance { get => Get<int>("RehearsalsCompensatedByPerformance"); set => Set("RehearsalsCompensatedByPerformance", value); }
+
+        public string GetPrittyPeriod() => Period.PrettyPrint(string.Empty);
+
+        /// <summary>
+        /// The day fee of the contract on the day, from its salary rules (and its engagements') in force then: a daily
+        /// amount, else a monthly one spread over the month's days, else the daily rate of the rule's salary level; 0 without one.
+        /// </summary>
+        public static double GetDayFeeByDate(ts_DataContract contract, DateTime date)
+        {
+            if (contract == null) return 0;
+            var rules = contract.ContractSalaryRules.Concat(contract.ContractEngagements.SelectMany(n => n.ContractSalaryRules))
+                .Where(n => !n.IsFee && n.EffectivPeriod.ContainsDate(date)).ToList();
+            var daily = rules.FirstOrDefault(n => n.HasSalary && n.SalaryPro == eVAbrechnung.Daily);
+            if (daily != null) return daily.SalaryValue.Value;
+            var monthly = rules.FirstOrDefault(n => n.HasSalary && n.SalaryPro == eVAbrechnung.Month);
+            if (monthly != null) return Math.Round(monthly.SalaryValue.Value / DateTime.DaysInMonth(date.Year, date.Month), 2);
+            return rules.Where(n => n.SalaryLevel != null).Select(n => n.SalaryLevel.GetSalaryLevelDataByDate(date)).FirstOrDefault(n => n != null)?.DailyRate ?? 0;
+        }
+
+        /// <summary>The budgeted costs of the engagement (ProductionCosts booked on it).</summary>
+        public System.Collections.Generic.IList<ts_DataProductionCosts> Budget => IsNew ? null : new ts_DataProductionCosts_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        /// <summary>The role (with its production) or the production the engagement is for.</summary>
+        public string DisplayValue => Role != null && GetProduction() != null ? $"{Role.Name} ({GetProduction().Title})" : Name;
     }
 }

@@ -92,5 +92,9 @@ namespace Jalbeno.DataClasses.Personal
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataAZTypen_C, ts_DataAZTypen>(ShiftTypeId);
             set => ShiftTypeId = value.ShiftTypeId;
         }
+
+        public ts_DataPerson person => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId);
+        /// <summary>The subject of the status as an appointment: its note, else its type's name.</summary>
+        public string AppointmentSubject => string.IsNullOrEmpty(Summary) ? StatusTyp?.Name : Summary;
     }
 }

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.DataClasses.Personal
 {
@@ -9,7 +11,7 @@ namespace Jalbeno.DataClasses.Personal
     public class ts_DataPerson : ts_DataBase
     {
         private List<ts_DataContract> m_contracts;
-        private List<ts_DataPersonContactData> m_comEntries;
+        private List<ts_DataKom> m_comEntries;
 
         public int PersonId => Get<int>("PersonId");
         public string FirstName { get => Get<string>("FirstName"); set => Set("FirstName", value); }
@@ -29,10 +31,10 @@ namespace Jalbeno.DataClasses.Personal
         public IList<ts_DataContract> Contracts => m_contracts ??= IsNew ? new List<ts_DataContract>() : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, new ContractFilter { PersonId = PersonId }).ToList();
 
         /// <summary>The person's contact entries (phone, e-mail, ...), read on first use.</summary>
-        public IList<ts_DataPersonContactData> ComEntries => m_comEntries ??= IsNew ? new List<ts_DataPersonContactData>() : new ts_DataPersonContactData_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public IList<ts_DataKom> ComEntries => m_comEntries ??= IsNew ? new List<ts_DataKom>() : new ts_DataPersonContactData_C(Connection ?? ts_evt.aktConnection, this).Cast<ts_DataKom>().ToList();
 
         /// <summary>The person's qualifications.</summary>
-        public IList<ts_DataPersonQualification> Qualifications => IsNew ? new List<ts_DataPersonQualification>() : new ts_DataPersonQualification_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public IList<ts_DataQualification_Person> Qualifications => IsNew ? new List<ts_DataQualification_Person>() : new ts_DataQualification_Person_C(Connection ?? ts_evt.aktConnection, this).ToList();
 
         /// <summary>"N": "First Last"; "L": "Last, First"; otherwise the full name.</summary>
         private List<ts_DataPersonAddress> m_addresses;
@@ -79,5 +81,106 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataContract GetContract(Jalbeno.Framework.Tools.Zeitraum period, bool onlyPrimaryContract)
             => Contracts.Where(c => !c.IsCanceled && c.Period.OverlapsWith(period) && (!onlyPrimaryContract || c.IsPrimaryContract))
                 .OrderByDescending(c => c.IsPrimaryContract).ThenByDescending(c => c.StartDate ?? System.DateTime.MinValue).FirstOrDefault();
+
+        private ts_DataPersonDetail m_details;
+        private bool m_detailsRead;
+        /// <summary>The person's details (birth, civil name, passport, tax, ...); null when none are stored.</summary>
+        public ts_DataPersonDetail PersDetails
+        {
+            get
+            {
+                if (!m_detailsRead && !IsNew) { m_details = new ts_DataPersonDetail_C(Connection ?? ts_evt.aktConnection, PersonId).FirstOrDefault(); m_detailsRead = true; }
+                return m_details;
+            }
+        }
+
+        public ts_DataPersonEmployee PersonEmployee => IsNew ? null : new ts_DataPersonEmployee_C(Connection ?? ts_evt.aktConnection, PersonId).FirstOrDefault();
+        public Jalbeno.DataClasses.Budget.ts_DataCostCenter DefaultCostCenter => PersonEmployee?.DefaultCostCenter;
+        public ts_DataOwnerGroup BesitzerGruppe => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+
+        public string Function { get => Get<string>("FunctionName"); set => Set("FunctionName", value); }
+        public bool PrintFunctionInAddress { get => Get<bool>("PrintFunctionInAddress"); set => Set("PrintFunctionInAddress", value); }
+        public bool IsOfficialOrDignitary { get => Get<bool>("IsOfficialOrDignitary"); set => Set("IsOfficialOrDignitary", value); }
+        public string SalutationInOpening { get => Get<string>("SalutationInOpening"); set => Set("SalutationInOpening", value); }
+        public int? PreferredAddress { get => Get<int?>("PreferredAddress"); set => Set("PreferredAddress", value); }
+        public string Biography { get => Get<string>("Biography"); set => Set("Biography", value); }
+        public string lastname => LastName;
+        public DateTime CreateAt => Created;
+        public DateTime? Birthday => PersDetails?.DateOfBirth;
+        public bool IsCompany => DataAnrede?.SalutationType == SalutationType.Company;
+
+        /// <summary>The salutation's name (Mr, Ms, ...).</summary>
+        public string Salutations => DataAnrede?.Name ?? string.Empty;
+        /// <summary>The full salutation: salutation, title and name.</summary>
+        public string AnredeName() => string.Join(" ", new[] { DataAnrede?.SalutationInAddress ?? DataAnrede?.Name, Title, FirstName, LastName }.Where(n => !string.IsNullOrEmpty(n)));
+        /// <summary>The opening of a letter to the person: the one stored, else salutation, title and last name.</summary>
+        public string AnsprachePersoenlich => !string.IsNullOrEmpty(SalutationInOpening) ? SalutationInOpening
+            : string.Join(" ", new[] { DataAnrede?.Name, Title, LastName }.Where(n => !string.IsNullOrEmpty(n)));
+        /// <summary>The opening of a letter to the person as the contact of a company (the company's name is not part of it).</summary>
+        public string AnsprachePrimaer => AnsprachePersoenlich;
+
+        public string CivilFirstNameValue => PersDetails?.CivilFirstName;
+        public string CivilLastNameValue => PersDetails?.CivilName;
+        public bool HasCivilName => !string.IsNullOrEmpty(CivilFirstNameValue) || !string.IsNullOrEmpty(CivilLastNameValue);
+        public string EffectiveCivilFirstName => string.IsNullOrEmpty(CivilFirstNameValue) ? FirstName : CivilFirstNameValue;
+        public string EffectiveCivilLastName => string.IsNullOrEmpty(CivilLastNameValue) ? LastName : CivilLastNameValue;
+
+        /// <summary>The preferred address, else the first by order.</summary>
+        public ts_DataPersonAddress PrimaerAdresse => Adressen.FirstOrDefault(a => a.AddressId == PreferredAddress) ?? Adressen.OrderBy(a => a.Sort).FirstOrDefault();
+        public string Street => PrimaerAdresse?.Street;
+        public string PostCode => PrimaerAdresse?.PostCode;
+        public string City => PrimaerAdresse?.City;
+        /// <summary>The country code of the primary address.</summary>
+        public string Land => PrimaerAdresse?.Country?.Code;
+
+        private List<ts_DataPersonChild> m_parentContacts;
+        /// <summary>The relations in which this person is the related one (the other person is the parent).</summary>
+        public IList<ts_DataPersonChild> ParentKontakt => m_parentContacts ??= IsNew ? new List<ts_DataPersonChild>()
+            : new ts_DataPersonChild_C(Connection ?? ts_evt.aktConnection, new ByColumn("ChildPersonId", PersonId)).ToList();
+
+        /// <summary>The active relation to the company the person depends on (employee of), first by order.</summary>
+        public ts_DataPersonChild PrimaryCompanyRelation => ParentKontakt.Where(n => !n.IsInactive && n.ArtOfRelation == ts_DataPersonChild.PersonRelationType.IsInAbhangigkeitVon).OrderBy(n => n.Sort).FirstOrDefault();
+        public ts_DataPerson PrimaerFirma => PrimaryCompanyRelation?.Parent;
+
+        /// <summary>The active contact person of the person (a company), first by order.</summary>
+        public ts_DataPerson GetContactPerson() => ChildKontakte.Where(n => !n.IsInactive && n.ArtOfRelation == ts_DataPersonChild.PersonRelationType.MandateAnsprechpartner).OrderBy(n => n.Sort).FirstOrDefault()?.ChildPers;
+
+        private List<ts_DataPersonInCategory> m_categories;
+        public IList<ts_DataPersonInCategory> ContactCategories => m_categories ??= IsNew ? new List<ts_DataPersonInCategory>() : new ts_DataPersonInCategory_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        /// <summary>The person's first contact category (by the categories' order); null when there is none.</summary>
+        public ts_DataContactCategory ContactCategory => ContactCategories.Select(n => n.ContactCategory).Where(n => n != null).OrderBy(n => n.Sort).FirstOrDefault();
+        public int ContactCategoryId => ContactCategory?.ContactCategoryID ?? 0;
+        public bool ContainsPersonCategoryType(ts_DataContactCategory.ralviVianCategoryType type) => ContactCategories.Any(n => n.ContactCategory?.PersonCategoryType == type);
+
+        public IList<ts_DataPersonAdditionalData> ZusatzDaten => IsNew ? new List<ts_DataPersonAdditionalData>() : new ts_DataPersonAdditionalData_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public IList<ts_DataPersonPermission> PermissionGroups => IsNew ? new List<ts_DataPersonPermission>() : new ts_DataPersonPermission_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public IList<ts_DataPersonMemo> Kontaktnotizen => IsNew ? new List<ts_DataPersonMemo>() : new ts_DataPersonMemo_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public IList<ts_DataPersonFieldData> PersonFieldData => IsNew ? new List<ts_DataPersonFieldData>() : new ts_DataPersonFieldData_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public IList<ts_DataAudition> Auditions => IsNew ? new List<ts_DataAudition>() : new ts_DataAudition_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        public IList<ts_DataBankAccount> BankAccounts => IsNew ? new List<ts_DataBankAccount>() : new ts_DataBankAccount_C(Connection ?? ts_evt.aktConnection, this).OrderBy(n => n.Sort).ToList();
+        public IList<ts_DataBankAccount> ActiveBankAccounts => BankAccounts.Where(n => !n.IsInactive).ToList();
+
+        /// <summary>The resource objects (costumes, ...) made for or lent to the person.</summary>
+        public IList<Jalbeno.DataClasses.Dispo.ts_DataResourceObject> ResourceObjects => IsNew ? new List<Jalbeno.DataClasses.Dispo.ts_DataResourceObject>()
+            : ts_evt.DataCache.GetDataByPrimaryKeysOrDefault<Jalbeno.DataClasses.Dispo.ts_DataResourceObject_C, Jalbeno.DataClasses.Dispo.ts_DataResourceObject>(
+                new Jalbeno.DataClasses.Dispo.ts_DataResourceObjectPersons_C(Connection ?? ts_evt.aktConnection, this).Select(n => n.ResourceObjectId).Distinct().ToList()).Where(n => n != null).ToList();
+
+        /// <summary>The latest change of the person or of its addresses, contact entries and details.</summary>
+        public DateTime? LastModifiedOnWholePerson => GetLastModifiedInfo()?.LastModifiedOn;
+
+        public LastModifiedInfo GetLastModifiedInfo()
+        {
+            if (IsNew) return null;
+            var rows = new List<ts_DataBase> { this };
+            rows.AddRange(Adressen);
+            rows.AddRange(ComEntries);
+            if (PersDetails != null) rows.Add(PersDetails);
+            var last = rows.Where(n => n.LastModifiedValue.HasValue).OrderByDescending(n => n.LastModifiedValue).FirstOrDefault();
+            return last == null ? null : new LastModifiedInfo(last.LastModifiedValue.Value, last.UserNameModified);
+        }
+
+        /// <summary>The person's first e-mail address (business or private); empty when there is none.</summary>
+        public string Mail => GetContactData(ts_DataCommunicationType.KomTyp.Email, null);
     }
 }

@@ -52,5 +52,10 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataPerson ChildPers => m_child ??= new ts_DataPerson_C(Connection ?? ts_evt.aktConnection, ChildPersonId).FirstOrDefault();
 
         public string ChildName => ChildPers?.FullName ?? string.Empty;
+
+        /// <summary>The relation to the contact person at the related company (an agency's agent, say) this relation goes through; null when none.</summary>
+        public int? ContactPersonConnectionId { get => Get<int?>("ContactPersonConnectionId"); set => Set("ContactPersonConnectionId", value); }
+        public ts_DataPersonChild ContactPersonConnection => ContactPersonConnectionId is int id ? new ts_DataPersonChild_C(Connection ?? ts_evt.aktConnection, id).FirstOrDefault() : null;
+        public ts_DataPerson ContactPerson => ContactPersonConnection?.ChildPers;
     }
 }

@@ -23,5 +23,8 @@ namespace Jalbeno.DataClasses.Personal
                 q.OrderBy = $"{q.C("Sort")}, {q.C("PersonRelationId")}";
             }
         }
+
+        /// <summary>The relations a filter selects (for instance those in which a person is the child).</summary>
+        public ts_DataPersonChild_C(TsDBA connection, ts_DataFilter filter) : base(connection, filter, null) { }
     }
 }

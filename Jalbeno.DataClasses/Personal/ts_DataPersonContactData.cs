@@ -31,5 +31,8 @@ namespace Jalbeno.DataClasses.Personal
         }
 
         public override string ToString() => DataValue;
+
+        /// <summary>The kind of the entry (its communication type).</summary>
+        public ts_DataCommunicationType PersKTyp => CommunicationEntryType;
     }
 }

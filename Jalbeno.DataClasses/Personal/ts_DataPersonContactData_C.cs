@@ -20,5 +20,8 @@ namespace Jalbeno.DataClasses.Personal
                 q.OrderBy = $"{q.C("Sort")}, {q.C("PersonContactDataId")}";
             }
         }
+
+        /// <summary>Entries are read as ts_DataKom, the name the callers use for them.</summary>
+        protected override ts_DataPersonContactData Create(System.Data.IDataRecord record) => new ts_DataKom();
     }
 }

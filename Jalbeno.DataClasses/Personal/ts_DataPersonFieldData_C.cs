@@ -6,5 +6,7 @@ namespace Jalbeno.DataClasses.Personal
     {
         public ts_DataPersonFieldData_C(TsDBA connection) : base(connection) { }
         public ts_DataPersonFieldData_C(TsDBA connection, int id) : base(connection, id) { }
+
+        public ts_DataPersonFieldData_C(TsDBA connection, ts_DataPerson person) : base(connection, new ByColumn("PersonId", person.PersonId), null) { }
     }
 }

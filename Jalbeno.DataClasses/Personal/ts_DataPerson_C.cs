@@ -6,5 +6,7 @@ namespace Jalbeno.DataClasses.Personal
     {
         public ts_DataPerson_C(TsDBA connection) : base(connection) { }
         public ts_DataPerson_C(TsDBA connection, int personId) : base(connection, personId) { }
+
+        public ts_DataPerson_C(TsDBA connection, PersonFilter filter) : base(connection, filter, null) { }
     }
 }

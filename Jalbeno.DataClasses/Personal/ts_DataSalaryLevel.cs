@@ -22,5 +22,9 @@ namespace Jalbeno.DataClasses.Personal
             : new ts_DataSalaryLevelData_C(Connection ?? ts_evt.aktConnection, this).ToList();
 
         public override string ToString() => Name;
+
+        /// <summary>The rates valid on the day; null when there are none.</summary>
+        public ts_DataSalaryLevelData GetSalaryLevelDataByDate(System.DateTime date) => SalaryLevelData.FirstOrDefault(n => n.ValidPeriod.ContainsDate(date));
+        public ts_DataSalaryLevelData GetSalaryLevelDataByDate(Jalbeno.Framework.Tools.Date date) => GetSalaryLevelDataByDate(date.ToDateTime());
     }
 }

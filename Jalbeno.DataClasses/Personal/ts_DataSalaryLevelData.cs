@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Personal
@@ -18,5 +19,16 @@ namespace Jalbeno.DataClasses.Personal
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }
 
         public Zeitraum ValidPeriod => GetPeriod("ValidFrom", "ValidTo");
+
+        private FeeRuleSettings m_feeRuleSettings;
+        /// <summary>The fee rules of the rates (SalaryLevelData.FeeRuleSettings, stored as XML).</summary>
+        public FeeRuleSettings FeeRuleSettings
+        {
+            get => m_feeRuleSettings ??= FeeRuleSettings.Parse(Get<string>("FeeRuleSettings"));
+            set { m_feeRuleSettings = value; Set("FeeRuleSettings", value?.Serialize()); }
+        }
+
+        /// <summary>Whether one of the fee rules pays by a number of activities.</summary>
+        public bool HasFeeRuleByActivityCount => FeeRuleSettings.FeeRules.Any(n => n.ActivityCount.HasValue);
     }
 }

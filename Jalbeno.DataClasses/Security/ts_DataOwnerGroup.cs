@@ -12,5 +12,12 @@ namespace Jalbeno.DataClasses.Security
         public bool IsArtistic => Modul is ts_Module.Dispo or ts_Module.OrchesterMitHrTimePlan;
 
         public override string ToString() => Name;
+
+        /// <summary>The modules of the artistic owner groups.</summary>
+        public static ts_Module ArtisticModules => ts_Module.Dispo | ts_Module.OrchesterMitHrTimePlan;
+        public int? MainOwnerGroupId { get => Get<int?>("MainOwnerGroupId"); set => Set("MainOwnerGroupId", value); }
+        /// <summary>The same group, or one of the two is the other's main group.</summary>
+        public bool EqualsGroupOrMainGroup(ts_DataOwnerGroup other)
+            => other != null && (other.OwnerGroupId == OwnerGroupId || MainOwnerGroupId == other.OwnerGroupId || other.MainOwnerGroupId == OwnerGroupId);
     }
 }

@@ -6,5 +6,10 @@ namespace Jalbeno.DataClasses.Security
     {
         public ts_DataOwnerGroup_C(TsDBA connection) : base(connection) { }
         public ts_DataOwnerGroup_C(TsDBA connection, int ownerGroupId) : base(connection, ownerGroupId) { }
+
+        /// <summary>The owner groups of the name (compared without regard to case).</summary>
+        public static System.Collections.Generic.IList<ts_DataOwnerGroup> GetGroupsByName(string name)
+            => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(Global.ts_evt.DataCache.GetMasterDataList<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(),
+                n => string.Equals(n.Name, name, System.StringComparison.OrdinalIgnoreCase)));
     }
 }

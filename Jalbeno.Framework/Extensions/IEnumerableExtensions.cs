@@ -19,6 +19,9 @@ namespace Jalbeno.Framework.Extensions
 
         public static bool In<T>(this T value, IEnumerable<T> values) => values != null && values.Contains(value);
 
+        /// <summary>The items' texts separated by ", ".</summary>
+        public static string JoinToString<T>(this IEnumerable<T> source) => source.JoinToString(", ");
+
         public static string JoinToString<T>(this IEnumerable<T> source, string separator) =>
             source.JoinToString(separator, v => v?.ToString(), JoinToStringOptions.None);
 

@@ -19,6 +19,10 @@ namespace Jalbeno.Framework.Extensions
             return text + separator + value;
         }
 
+        /// <summary>The value between <paramref name="prefix"/> and <paramref name="suffix"/> appended to the text; an empty value is left out with both.</summary>
+        public static string Add(this string text, string value, string prefix, string suffix) =>
+            string.IsNullOrEmpty(value) ? text ?? string.Empty : text + prefix + value + suffix;
+
         public static string AddWithSpace(this string text, string value) => text.Add(value, " ");
 
         public static string AddLine(this string text, string value) => text.Add(value, Environment.NewLine);

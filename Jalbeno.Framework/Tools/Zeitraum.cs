@@ -145,6 +145,8 @@ namespace Jalbeno.Framework.Tools
 
         public bool ContainsDate(DateTime? date) => date.HasValue && ContainsDate(date.Value);
 
+        public bool ContainsDate(Date date) => ContainsDate(date.ToDateTime());
+
         /// <summary>With <paramref name="compareTime"/> the point in time is checked, otherwise the day.</summary>
         public bool ContainsDate(DateTime date, bool compareTime) => compareTime ? ContainsDateTime(date) : ContainsDate(date);
 

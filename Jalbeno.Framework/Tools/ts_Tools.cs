@@ -21,6 +21,8 @@ namespace Jalbeno.Framework.Tools
 
         public static IEnumerable<KeyValuePair<Enum, string>> GetLocalizedEnumValues(params Enum[] values) => GetLocalizedEnumValues(CultureInfo.CurrentUICulture, values);
 
+        public static IEnumerable<KeyValuePair<Enum, string>> GetLocalizedEnumValues<T>(params T[] values) where T : struct, Enum => GetLocalizedEnumValues(values.Cast<Enum>().ToArray());
+
         /// <summary>The values with their display texts in the given culture.</summary>
         public static IEnumerable<KeyValuePair<Enum, string>> GetLocalizedEnumValues(CultureInfo culture, params Enum[] values) =>
             values.Where(v => v != null).Select(v => new KeyValuePair<Enum, string>(v, TypeDescriptor.GetConverter(v.GetType()).ConvertToString(null, culture, v) ?? v.ToString()));
@@ -95,6 +97,9 @@ namespace Jalbeno.Framework.Tools
                 return English(n / 1000) + " thousand" + (n % 1000 == 0 ? string.Empty : " " + English(n % 1000));
             return English(n / 1_000_000) + " million" + (n % 1_000_000 == 0 ? string.Empty : " " + English(n % 1_000_000));
         }
+
+        /// <summary>The dates grouped by month with the default separators and formats.</summary>
+        public static string DateListToString(this IEnumerable<DateTime> dates) => DateListToString(dates, null, null, null, null, null);
 
         /// <summary>
         /// Dates grouped by month: the days of a month (dayFormat, default "d.") joined by daySeparator, followed by the

@@ -34,14 +34,14 @@ namespace Jalbeno.ApiServer
 				// Only the handler's exceptions are caught; a null document fails above, outside
 				// the try.
 				fileOperationHandler(document);
-				return FileOperationResult.Ok;
+				return FileOperationResult.Successful;
 			}
 			catch (Exception ex)
 			{
 				ex.AddAdditionalData("filepath", document);
 				// Reports the failure and returns Error instead of rethrowing.
 				m_messageService.ShowError("Save document failed", ex);
-				return FileOperationResult.Error;
+				return FileOperationResult.Failed;
 			}
 		}
 

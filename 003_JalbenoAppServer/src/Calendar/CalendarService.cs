@@ -162,10 +162,10 @@ namespace Jalbeno.AppServer.Calendar
                     .Select(s => new CalendarAppointment
                     {
                         Source = eCalendarAppointmentSource.PersonStatus,
-                        Titel = s.StatusDatabaseCollated == null ? "?" : s.StatusDatabaseCollated.Name,
+                        Titel = s.ShiftType == null ? "?" : s.ShiftType.Name,
                         IsLikeRequest = false,
                         Description = s.Note,
-                        BlockColorHEX = ColorToHex(s.StatusDatabaseCollated == null ? null : s.StatusDatabaseCollated.BlockColor)
+                        BlockColorHEX = ColorToHex(s.ShiftType == null ? null : s.ShiftType.BlockBackColor)
                     }).ToList())).ToList();
         }
 

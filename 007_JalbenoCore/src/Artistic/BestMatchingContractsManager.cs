@@ -85,7 +85,7 @@ namespace Jalbeno.Core.Artistic
                 new ("@endDate", SqlDbType.Date) {Value = period.End},
                 new ("@personId", SqlDbType.Int) {Value = (object) personId ?? DBNull.Value},
                 new ("@groupIdList", SqlDbType.VarChar) {Value = groupIdString ?? (object) DBNull.Value},
-                new ("@include", SqlDbType.Int) {Value = CastFilter.PreLoading}
+                new ("@include", SqlDbType.Int) {Value = (int)CastFilter.PreLoading.None}
             };
             var ds = cmd.PerformExecuteProcedureInTables(commandName, parameters);
             return new ts_DataCast_C(ts_evt.aktConnection, ds); //Planung/Beschaeftigung

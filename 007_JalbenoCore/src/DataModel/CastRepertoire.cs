@@ -131,7 +131,7 @@ public static class CastRepertoire
         // from basic casts.
         var cond = new RoleFilter
         {
-            RoleIds = temp.JoinIdString(n => n.Key)
+            RoleIds = temp.Keys.ToList()
         };
         var roleColl = new ts_DataRole_C(ts_evt.aktConnection, cond);
         foreach (var role in roleColl)
@@ -233,7 +233,7 @@ public static class CastRepertoire
 
         var cond = new RoleFilter
         {
-            RoleIds = temp.JoinToString(",", true, n => n.Key.Item2.ToString(), "-10")
+            RoleIds = temp.Keys.Select(n => n.Item2).Distinct().ToList()
         };
         var roleColl = new ts_DataRole_C(ts_evt.aktConnection, cond);
         // Productions are loaded with the roles, for callers that read role production data.

@@ -14,6 +14,7 @@ using Jalbeno.Core.History;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Dispo.Timetable;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Measures;
 using Jalbeno.DataClasses.Personal;
@@ -72,6 +73,13 @@ public class ActivityConverter : ConverterBase<ts_DataActivity>
     {
         InitializeSubConverter(excludeProductionSubConverter, exludeParentConverter);
         InitializeDirectSubConverter(excludeProductionSubConverter);
+    }
+
+    /// <summary>
+    /// Erzeugt einen Konverter ohne Aktivität (für die Feldliste).
+    /// </summary>
+    public ActivityConverter() : this((ts_DataActivity)null)
+    {
     }
 
     /// <summary>
@@ -631,7 +639,7 @@ public class ActivityConverter : ConverterBase<ts_DataActivity>
                 Resources.ActivityConverter_NumberOfSeats_Description,
                 auff => auff.EffectivPlaces, "N2"),
             new DynamicConverterField<ts_DataActivity>("numberOfSubscribers", (sub, s) => 
-                sub.Subscriptions.Sum(n => n.Subscription.Places).ToString("N0")),
+                sub.Subscriptions.Sum(n => n.Subscription.Places ?? 0).ToString("N0")),
             new ActivityResourceObjectsListConverterField<ts_DataActivity>("resourceObjects",
                 Resources.ActivityConverter_CreateMainFunctions_ResourceObjects_Description,
                 activity => activity.ResourceObjects,
@@ -749,7 +757,7 @@ public class ActivityConverter : ConverterBase<ts_DataActivity>
         {
             return null;
         }
-        if (arg.CastedScenes.Count == 0 && arg.ActivityType.ActivityTypeCategory.In(ActivityTypeCategory.MovingImages, ActivityTypeCategory.ParentActivity))
+        if (arg.CastedScenes.Count == 0 && arg.ActivityType.IsPerformance)
         {
             return GetVirtualScenes(arg);
         }

@@ -32,7 +32,7 @@ namespace Jalbeno.Core.FieldConverter
                                     new DynamicStringConverterField<ts_DataActivityStatus>("name", s => s.Name),
                                     new DynamicStringConverterField<ts_DataActivityStatus>("printName", s => s.PrintName),
                                     new DynamicEnumConverterField<ts_DataActivityStatus>("statusType",s=>s.Status,null),
-                                    new DynamicColorConverterField<ts_DataActivityStatus>("foreColor", s => s.ForeColor),
+                                    new DynamicColorConverterField<ts_DataActivityStatus>("foreColor", s => s.ForeColor is int argb ? System.Drawing.Color.FromArgb(argb) : null),
                                     new DynamicBoolConverterField<ts_DataActivityStatus>("isCancelStatus",s => s.IsCancelStatus),
                                     new DynamicBoolConverterField<ts_DataActivityStatus>("isSpecialStatus",s => s.IsSpecialStatus),
                                 }.ToDictionary(a => a.Name, StringComparer.OrdinalIgnoreCase);

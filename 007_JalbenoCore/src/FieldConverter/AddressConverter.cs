@@ -63,7 +63,7 @@ namespace Jalbeno.Core.FieldConverter
             // With no address, a CountryConverter without data is still returned, while an address
             // without a country gets an EmptyConverter.
             if (address == null)
-                return new CountryConverter(null);
+                return new CountryConverter((ts_DataCountry)null);
 
             if (address.Country == null)
                 return new EmptyConverter();

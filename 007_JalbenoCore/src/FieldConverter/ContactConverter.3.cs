@@ -274,7 +274,7 @@ namespace Jalbeno.Core.FieldConverter
         {
             if (data == null)
             {
-                return new ContactConverter(null) { SuggestKeyOnly = true };
+                return new ContactConverter((ts_DataPerson)null) { SuggestKeyOnly = true };
             }
 
             ts_DataPerson? taxOffice = data.Item1?.PersDetails?.TaxOffice;
@@ -291,7 +291,7 @@ namespace Jalbeno.Core.FieldConverter
         {
             if (data == null)
             {
-                return new ContactConverter(null) { SuggestKeyOnly = true };
+                return new ContactConverter((ts_DataPerson)null) { SuggestKeyOnly = true };
             }
 
             ts_DataPerson? taxOffice = data.Item1?.PersDetails?.HealthInsurance;
@@ -308,7 +308,7 @@ namespace Jalbeno.Core.FieldConverter
         {
             if (data == null)
             {
-                return new BankAccountConverter(null) { SuggestKeyOnly = true };
+                return new BankAccountConverter((ts_DataBankAccount)null) { SuggestKeyOnly = true };
             }
 
             ts_DataBankAccount? taxOffice = data.Item1?.ActiveBankAccounts.FirstOrDefault();
@@ -335,7 +335,7 @@ namespace Jalbeno.Core.FieldConverter
         {
             if (data == null)
             {
-                return new ContactConverter(null) { SuggestKeyOnly = true };
+                return new ContactConverter((ts_DataPerson)null) { SuggestKeyOnly = true };
             }
 
             ts_DataPerson? primaryContact = data.Item1?.PrimaerFirma;
@@ -352,7 +352,7 @@ namespace Jalbeno.Core.FieldConverter
         {
             if (data == null)
             {
-                return new AddressConverter(null) { SuggestKeyOnly = true };
+                return new AddressConverter((ts_DataPersonAddress)null) { SuggestKeyOnly = true };
             }
 
             ts_DataPersonAddress? primaryAddress = data.Item1?.PrimaerAdresse;
@@ -456,7 +456,7 @@ namespace Jalbeno.Core.FieldConverter
         {
             if (data == null)
             {
-                return new ContactConverter(null) { SuggestKeyOnly = true };
+                return new ContactConverter((ts_DataPerson)null) { SuggestKeyOnly = true };
             }
 
             // Uses the active contractual child contact of Theater category that has the lowest

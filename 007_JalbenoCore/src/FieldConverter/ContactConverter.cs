@@ -27,6 +27,11 @@ namespace Jalbeno.Core.FieldConverter
             m_includeDefaultCostCenter = includeDefaultCostCenter;
         }
 
+        /// <summary>A converter without a person, for its field keys.</summary>
+        public ContactConverter()
+            : this((ts_DataPerson)null)
+        { }
+
         public ContactConverter([CanBeNull] ts_DataPerson data)
             : this(data, true)
         { }

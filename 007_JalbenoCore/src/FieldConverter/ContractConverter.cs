@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.Converter.Contract;
 using Jalbeno.Core.FieldConverter.Converter.Payment;
+using Payment = Jalbeno.Core.FieldConverter.Converter.Payment;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.ConverterFields.Contract;
 using Jalbeno.Core.Forms.Plan;
@@ -169,7 +170,7 @@ namespace Jalbeno.Core.FieldConverter
         new DynamicNumberConverterField<ContractConverterModel>("agencyFee", c => c.ContractDetail == null ? 0.0 :((c.ContractDetail.AgencyPercentThaeater) + (c.ContractDetail.AgencyPercentGuest)), "N2"),
         new DynamicNumberConverterField<ContractConverterModel>("agencyFeeActor", c => c.ContractDetail == null ? 0.0 : c.ContractDetail.AgencyPercentGuest, "N2"),
         new DynamicNumberConverterField<ContractConverterModel>("agencyFeeTheater", c => c.ContractDetail == null ? 0.0 : c.ContractDetail.AgencyPercentThaeater, "N2"),
-        new DynamicEnumConverterField<ContractConverterModel>("salesTaxType", Resources.ContractConverter_SalesTaxType_Description, c => c.Data.SalesTaxType),
+        new DynamicEnumConverterField<ContractConverterModel>("salesTaxType", Resources.ContractConverter_SalesTaxType_Description, c => (ts_DataTaxes.TaxType?)c.Data.SalesTaxType),
 
         new DynamicNumberConverterField<ContractConverterModel>("travelCostsRehearsal", c => c.Data.GetRoles().Sum(n => n.GetFee(MaturityCostType.ProbeFahrt, true, ts_DataContractEngagement.eVAbrechnung.DiaetenReise)), "N2"),
         new DynamicConverterField<ContractConverterModel>("travelCostsRehearsalWord", (con, s) => con.Data.GetRoles().Sum(n => n.GetFee(MaturityCostType.ProbeFahrt, true, ts_DataContractEngagement.eVAbrechnung.DiaetenReise)).ConvertCurrency()),
@@ -179,7 +180,7 @@ namespace Jalbeno.Core.FieldConverter
         new DynamicConverterField<ContractConverterModel>("overnightExpensesFlatword", (con, s) => con.Data.GetRoles().Sum(n => n.GetFee(MaturityCostType.ProbeUbernachtung, true, ts_DataContractEngagement.eVAbrechnung.DiaetenReise)).ConvertCurrency()),
 
         new DynamicBoolConverterField<ContractConverterModel>("isPrimaryContract", c => c.Data.IsPrimaryContract),
-        new DynamicFieldDataConverterField<ContractConverterModel>(m => m.Data.ContractFields),
+        new DynamicFieldDataConverterField<ContractConverterModel>(m => m.Data.ContractFields.Select(f => f.AsFieldData())),
 
         Fees("contractSalaryRules"),
         Fees("fees"),
@@ -493,6 +494,12 @@ namespace Jalbeno.Core.FieldConverter
           con.Data.GetContractDepartment(Date.Today).IsNew
           ? string.Empty :
           func(con);
+    }
+
+    /// <summary>A converter without a contract, e.g. to list the field names.</summary>
+    public ContractConverter()
+      : this((ContractConverterModel)null)
+    {
     }
 
     public ContractConverter([CanBeNull] ts_DataContract data)

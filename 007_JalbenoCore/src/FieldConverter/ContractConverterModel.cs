@@ -4,6 +4,7 @@ using System.Linq;
 using Jalbeno.Contract;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
 using ts_DataTaxes = Jalbeno.DataClasses.ts_DataTaxes;
 using Jalbeno.Dispo.Cast;
 using Jalbeno.Framework.Annotations;

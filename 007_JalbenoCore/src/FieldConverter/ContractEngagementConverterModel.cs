@@ -3,6 +3,7 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
 using System;

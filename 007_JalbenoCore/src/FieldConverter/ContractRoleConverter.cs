@@ -105,8 +105,8 @@ public class ContractRoleConverter : ConverterBase<ContractEngagementConverterMo
         {
             Obsolete = new ObsoleteAttribute("use PerformanceFees.feeInWords")
         },
-                new DynamicConverterField<ContractEngagementConverterModel>("FeeComment",Resources.ContractRoleConverter_ContractRoleConverter_FeeComment_Description, (role, s) => role.Data.GetFee(MaturityCostType.Vst)?.Note){Obsolete=new ObsoleteAttribute("use PerformanceFees:[note]")},
-        new DynamicConverterField<ContractEngagementConverterModel>("RehearsalFeeComment",Resources.ContractRoleConverter_ContractRoleConverter_RehearsalFeeComment_Description, (role, s) => role.Data.GetFee(MaturityCostType.Probe)?.Note){Obsolete=new ObsoleteAttribute("use RehearsalFees:[note]")},
+                new DynamicConverterField<ContractEngagementConverterModel>("FeeComment",Resources.ContractRoleConverter_ContractRoleConverter_FeeComment_Description, (role, s) => role.Data.ContractSalaryRules.FirstOrDefault(n => n.CostType == MaturityCostType.Vst)?.Note){Obsolete=new ObsoleteAttribute("use PerformanceFees:[note]")},
+        new DynamicConverterField<ContractEngagementConverterModel>("RehearsalFeeComment",Resources.ContractRoleConverter_ContractRoleConverter_RehearsalFeeComment_Description, (role, s) => role.Data.ContractSalaryRules.FirstOrDefault(n => n.CostType == MaturityCostType.Probe)?.Note){Obsolete=new ObsoleteAttribute("use RehearsalFees:[note]")},
         new DynamicConverterField<ContractEngagementConverterModel>("premiereDate", (role, s) => role.Data.Role.Production.Premiere?.Date.ToString(s.Pattern.IsNullOrEmpty()?"d":s.Pattern) ?? string.Empty){Obsolete = new ObsoleteAttribute("use production....")},
         new DynamicConverterField<ContractEngagementConverterModel>("premiereStage", (role, s) => role.Data.Role.Production.Premiere?.Stage.ToString(s.Pattern) ?? string.Empty){Obsolete = new ObsoleteAttribute("use production....")},
         new DynamicConverterField<ts_DataContractEngagement>("rehearsalStart", (role, s) => role.Role.Production.GetActivitiesByPeriod(role.Period).FirstRehearsal?.Date.Date.ToString(s.Pattern.IsNullOrEmpty()?"d":s.Pattern) ?? string.Empty){Obsolete = new ObsoleteAttribute("use production....")},
@@ -174,12 +174,12 @@ public class ContractRoleConverter : ConverterBase<ContractEngagementConverterMo
         {"period.", GetPeriodConverter},
         {"salaryLevel.", GetSalaryLevelConverter},
         {"costUnit.", GetCostUnitConverter},
-        {"role.", r => r==null?new RoleConverter(null):new RoleConverter(r.Data.Role)},
+        {"role.", r => r==null?new RoleConverter((ts_DataRole)null):new RoleConverter(r.Data.Role)},
     };
     private static IConverter GetSalaryLevelConverter(ContractEngagementConverterModel roleContract)
     {
         if (roleContract == null)
-            return new SalaryLevelConverter(null);
+            return new SalaryLevelConverter((Tuple<ts_DataSalaryLevel, Zeitraum?>)null);
         return new SalaryLevelConverter(roleContract.Data);
     }
     /// <summary>
@@ -189,7 +189,7 @@ public class ContractRoleConverter : ConverterBase<ContractEngagementConverterMo
     private static IConverter GetCostUnitConverter(ContractEngagementConverterModel roleContract)
     {
         if (roleContract == null)
-            return new CostUnitConverter(null);
+            return new CostUnitConverter((ts_DataCostUnit)null);
         return new CostUnitConverter(roleContract.Data.GetEffectivCostUnit(roleContract.Data.Period));
     }
     private static IConverter GetPeriodConverter(ContractEngagementConverterModel role)
@@ -221,7 +221,7 @@ public class ContractRoleConverter : ConverterBase<ContractEngagementConverterMo
     private static IConverter GetRoleConverter(ContractEngagementConverterModel data)
     {
         if (data == null)
-            return new RoleConverter(null);
+            return new RoleConverter((ts_DataRole)null);
         if (data.Data.Role != null)
             return new RoleConverter(data.Data.Role);
         return new EmptyConverter(string.Empty, "role.");

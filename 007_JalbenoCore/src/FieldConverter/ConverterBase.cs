@@ -46,6 +46,12 @@ namespace Jalbeno.Core.FieldConverter {
             // value is read.
             m_dataIndex = -1;
         }
+
+        /// <summary>Takes a snapshot of the sequence, so it is enumerated only once.</summary>
+        /// <remarks>A bare null is ambiguous between these constructors: callers write (T)null for a converter over one
+        /// missing record (its field names can still be listed), as ActWordConverterFieldSetting does.</remarks>
+        protected ConverterBase([CanBeNull] IEnumerable<T> data) : this(data?.ToList()) { }
+
         [CanBeNull]
         public virtual T CurrentItem {
             get {

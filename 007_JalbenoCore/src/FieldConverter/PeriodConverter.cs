@@ -106,7 +106,7 @@ namespace Jalbeno.Core.FieldConverter
 
             SubConverterLookUp = new Dictionary<string, Func<Zeitraum, IConverter>>(StringComparer.OrdinalIgnoreCase)
             {
-                {"DayInfo.", (a) =>a.IsEmpty ?(IConverter) new DateInfoConverter(null):new DateInfoConverter(new ScheduleData(a.Start, new Zeitraum(a.Start), ts_evt.BasicCache.GetCalenderDay(a.Start),new List<ts_DataPersStatus>())) }
+                {"DayInfo.", (a) =>a.IsEmpty ?(IConverter) new DateInfoConverter((ScheduleData)null):new DateInfoConverter(new ScheduleData(a.Start, new Zeitraum(a.Start), ts_evt.BasicCache.GetCalenderDay(a.Start),new List<ts_DataPersStatus>())) }
             };
         }
 

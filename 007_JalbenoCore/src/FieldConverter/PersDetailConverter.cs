@@ -53,8 +53,8 @@ namespace Jalbeno.Core.FieldConverter
                 }
                 return pd.PassAmt;
             }),
-            new DynamicDateTimeConverterField<ts_DataPersonDetail>("passDateOfIssue", Resources.PersDetailConverter_PassDateOfIssue_Description, pd => pd.PassDateOfIssue, format: "d"),
-            new DynamicDateTimeConverterField<ts_DataPersonDetail>("passExpirationDate", Resources.PersDetailConverter_PassExpirationDate_Description, pd => pd.PassExpirationDate, format: "d"),
+            new DynamicDateTimeConverterField<ts_DataPersonDetail>("passDateOfIssue", Resources.PersDetailConverter_PassDateOfIssue_Description, pd => pd.PassDateOfIssue, defaultFormat: "d"),
+            new DynamicDateTimeConverterField<ts_DataPersonDetail>("passExpirationDate", Resources.PersDetailConverter_PassExpirationDate_Description, pd => pd.PassExpirationDate, defaultFormat: "d"),
 
             new DynamicConverterField<ts_DataPersonDetail>("healthinsurance", (pd, s) => pd.HealthInsurance == null ? string.Empty : pd.HealthInsurance.ToString()),
             new DynamicConverterField<ts_DataPersonDetail>("healthinsuranceno", (pd, s) => pd.HealthInsuranceNo),

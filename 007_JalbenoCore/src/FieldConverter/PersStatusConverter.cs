@@ -132,25 +132,25 @@ namespace Jalbeno.Core.FieldConverter
                         return string.IsNullOrEmpty(a.Summary) ? a.StatusTyp.Name : a.Summary;
                     }),
                     new DynamicDateTimeConverterField<ts_DataPersStatus>("startForced",
-                        Jalbeno.Core.Properties.Resources.PersStatusConverter_StartForced_Description, (a) => a.StartTime, "t"),
+                        Jalbeno.Core.Properties.Resources.PersStatusConverter_StartForced_Description, (a) => a.StartTime.HasValue ? a.Start : null, "t"),
                     new DynamicDateTimeConverterField<ts_DataPersStatus>("endForced",
-                        Jalbeno.Core.Properties.Resources.PersStatusConverter_EndForced_Description, (a) => a.EndTime, "t"),
+                        Jalbeno.Core.Properties.Resources.PersStatusConverter_EndForced_Description, (a) => a.EndTime.HasValue ? a.End : null, "t"),
                     new DynamicDateTimeConverterField<ts_DataPersStatus>("startTime",
                         Jalbeno.Core.Properties.Resources.PersStatusConverter_StartTime_Description,
                         status => status.StartTime != null && m_dateTimePeriod.ContainsDateTime(status.Start)
-                            ? status.StartTime
+                            ? status.Start
                         : null, "t"),
                     new DynamicDateTimeConverterField<ts_DataPersStatus>("endTime",
                         Jalbeno.Core.Properties.Resources.PersStatusConverter_EndTime_Description,
                         status => status.EndTime != null && m_dateTimePeriod.ContainsDateTime(status.End)
-                            ? status.EndTime
+                            ? status.End
                         : null, "t"),
                     new DynamicDateTimeConverterField<ts_DataPersStatus>("startDate",
                         Jalbeno.Core.Properties.Resources.PersStatusConverter_StartDate_Description,
-                        (a) => a.StartDate.ToDateTime(), "d"),
+                        (a) => a.StartDate, "d"),
                     new DynamicDateTimeConverterField<ts_DataPersStatus>("endDate",
                         Jalbeno.Core.Properties.Resources.PersStatusConverter_EndDate_Description,
-                        (a) => a.EndDate.ToDateTime(), "d"),
+                        (a) => a.EndDate, "d"),
                     new DynamicConverterField<ts_DataPersStatus>("approvedStatusNameForced", (a, b) =>
                     {
                         return a.StatusStatus.ConvertToString();
@@ -163,17 +163,17 @@ namespace Jalbeno.Core.FieldConverter
                             status.StartTime == null
                                 ? ts_DateTime.BaseDatePeriod.Start
                                 : (!m_dateTimePeriod.ContainsDateTime(status.Start)
-                                    ? ts_DateTime.BaseDatePeriod.Start : status.StartTime.Value),
+                                    ? ts_DateTime.BaseDatePeriod.Start : status.Start),
                         status =>
                             status.EndTime == null
                                 ? ts_DateTime.BaseDatePeriod.Start
                                 : (!m_dateTimePeriod.ContainsDateTime(status.End)
-                                    ? ts_DateTime.BaseDatePeriod.Start : status.EndTime.Value)),
+                                    ? ts_DateTime.BaseDatePeriod.Start : status.End)),
                     new DynamicConverterField<ts_DataPersStatus>("approvedStatusName", (a, b) =>
                     {
                         // An approved entry yields an empty string, so templates only print the
                         // state while it differs from approved.
-                        return a.StatusStatus != eStatusStatus.Approved
+                        return a.StatusStatus != eStatusStatus.approved
                             ? a.StatusStatus.ConvertToString()
                             : string.Empty;
                     }),
@@ -183,10 +183,10 @@ namespace Jalbeno.Core.FieldConverter
                         // takes its short-text resource rather than a code resource.
                         switch (a.StatusStatus)
                         {
-                            case eStatusStatus.Inquiry: return Jalbeno.Core.Properties.Resources.PersStatusConverter_Inquiry_Code;
-                            case eStatusStatus.Request: return Jalbeno.Core.Properties.Resources.PersStatusConverter_Request_Code;
-                            case eStatusStatus.Rejected: return Jalbeno.Core.Properties.Resources.PersStatusConverter_Rejected_Code;
-                            case eStatusStatus.Canceled: return Jalbeno.Core.Properties.Resources.PersStatusConverter_Canceled_ShortText;
+                            case eStatusStatus.inquiry: return Jalbeno.Core.Properties.Resources.PersStatusConverter_Inquiry_Code;
+                            case eStatusStatus.request: return Jalbeno.Core.Properties.Resources.PersStatusConverter_Request_Code;
+                            case eStatusStatus.rejected: return Jalbeno.Core.Properties.Resources.PersStatusConverter_Rejected_Code;
+                            case eStatusStatus.canceled: return Jalbeno.Core.Properties.Resources.PersStatusConverter_Canceled_ShortText;
                             default:
                                 return string.Empty;
                         }

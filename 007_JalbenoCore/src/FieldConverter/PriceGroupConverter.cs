@@ -36,6 +36,9 @@ namespace Jalbeno.Core.FieldConverter
 		{
 		}
 
+		/// <summary>A converter over one missing price category, for listing the fields.</summary>
+		public PriceGroupConverter() : this((ts_DataPriceCategory)null) { }
+
 		public PriceGroupConverter([CanBeNull] ts_DataPriceCategory data)
 			: base(data)
 		{

@@ -51,8 +51,8 @@ public class RepertoireConverterField<T> : ConverterFieldBase<T>
         if (data is Tuple<ts_DataPerson, ZusatzDatenBrief> viewSettings)
             repertoireData = GetPersonsRepertoire(viewSettings.Item1, settings, seasons, settingsDictionary);
         else if (data is ts_DataRole role)
-            repertoireData = role.GetRepertoireByRole(settings.DataSources, settings.WithInactive, settings.FilterSeason,
-                settings.MinUnderstudyPosition, settings.MaxUnderstudyPosition, seasons);
+            repertoireData = CastRepertoire.GetRepertoireByRole(role, settings.DataSources, settings.WithInactive, settings.FilterSeason,
+                settings.MinUnderstudyPosition, settings.MaxUnderstudyPosition, seasons, null);
 
         var result = string.Empty;
 
@@ -77,7 +77,7 @@ public class RepertoireConverterField<T> : ConverterFieldBase<T>
         // Without preloaded cast entries the person's repertoire is queried directly; otherwise
         // the shared list is filtered here with the same rules.
         if (!settingsDictionary.ContainsKey("CastRepertoireEntries"))
-            return person.GetRepertoireByPerson(settings.WithInactive, settings.FilterSeason, settings.DataSources,
+            return CastRepertoire.GetRepertoireByPerson(person, settings.WithInactive, settings.FilterSeason, settings.DataSources,
                 settings.MinUnderstudyPosition, settings.MaxUnderstudyPosition, seasons);
 
         IEnumerable<RepertoireItem>? repertoireData =

@@ -69,7 +69,7 @@ namespace Jalbeno.Core.FieldConverter
         /// </summary>
         private static readonly List<Func<RepertoireItem, IConverter>> DirectSubConverterLookup = new()
         {
-            r => r == null ? new ContactConverter(null) : new ContactConverter(r.Person),
+            r => r == null ? new ContactConverter((Jalbeno.DataClasses.Personal.ts_DataPerson)null) : new ContactConverter(r.Person),
         };
 
         protected override List<Func<RepertoireItem, IConverter>> DirectSubConverter => DirectSubConverterLookup;
@@ -81,9 +81,9 @@ namespace Jalbeno.Core.FieldConverter
         private static readonly Dictionary<string, Func<RepertoireItem, IConverter>> SubConverterLookup =
             new Dictionary<string, Func<RepertoireItem, IConverter>>(StringComparer.OrdinalIgnoreCase)
             {
-                ["role."] = a => a == null ? new RoleConverter(null) : a.Role != null ? new RoleConverter(a.Role) : new EmptyConverter(),
-                ["person."] = a => a == null ? new ContactConverter(null) : a.Person != null ? new ContactConverter(a.Person) : new EmptyConverter(),
-                ["type."] = a => a == null ? new RepertoireTypeConverter(null) : a.Repertoire?.BasicCastCategory != null ? new RepertoireTypeConverter(a.Repertoire?.BasicCastCategory) : new EmptyConverter(),
+                ["role."] = a => a == null ? new RoleConverter((ts_DataRole)null) : a.Role != null ? new RoleConverter(a.Role) : new EmptyConverter(),
+                ["person."] = a => a == null ? new ContactConverter((Jalbeno.DataClasses.Personal.ts_DataPerson)null) : a.Person != null ? new ContactConverter(a.Person) : new EmptyConverter(),
+                ["type."] = a => a == null ? new RepertoireTypeConverter((ts_DataRepertoireCategory)null) : a.Repertoire?.BasicCastCategory != null ? new RepertoireTypeConverter(a.Repertoire?.BasicCastCategory) : new EmptyConverter(),
             };
         
         public override Dictionary<string, Func<RepertoireItem, IConverter>> SubConverter => SubConverterLookup;

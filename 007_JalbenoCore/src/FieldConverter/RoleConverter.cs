@@ -24,6 +24,11 @@ namespace Jalbeno.Core.FieldConverter
 	public class RoleConverter : ConverterBase<ts_DataRole>
 	{
 		#region Constructor
+		/// <summary>A converter without a role, for its field keys.</summary>
+		public RoleConverter() : this((ts_DataRole)null)
+		{
+		}
+
 		public RoleConverter([CanBeNull] ts_DataRole data)
 			: base(data)
 		{

@@ -19,9 +19,9 @@ namespace Jalbeno.Core.FieldConverter
         }
 
         public ts_DataActivity Activity { get; }
-        public DateTime Start { get; }
+        public DateTime Start => Activity.Start.AddMinutes(StartOffsetMinutes);
 
-        public DateTime End { get; }
+        public DateTime End => Start.AddMinutes(m_flow.Duration);
         public int  StartOffsetMinutes { get; }
         /// <summary>
         /// Minutes from the same origin as StartOffsetMinutes, e.g. start 30 with a flow Duration
@@ -30,5 +30,7 @@ namespace Jalbeno.Core.FieldConverter
         public int? EndOffsetMinutes => StartOffsetMinutes + m_flow.Duration;
         public string  InstructionNotes { get; }
         public ActivitySectionContent Content => new ActivitySectionContent(m_flow, Activity);
+        public bool InAddition => false;
+        public BasicCastSelection? ScheduledBasicCastFlag => null;
     }
 }

@@ -25,7 +25,7 @@ namespace Jalbeno.Core.FieldConverter {
                         Data.Qualifications.Select(q => new RepertoireItem(q) {
                             Role = q.Role, Person = Data.Shift.Contract.Person
                         }),
-                    (Data, items) => new RepertoireItemConverter(items.ToList()), CanConvertRepertoireItem: (item, s)=> false
+                    (Data, items) => new RepertoireItemConverter(items.ToList()), equalsItemFunction: (item, s)=> false
                 )
             }.ToDictionary(f=> f.Name, StringComparer.OrdinalIgnoreCase);
 

@@ -65,6 +65,12 @@ public static partial class Dependency
         return ServiceLocator.Current.GetInstance<T>(key);
     }
 
+    [NotNull]
+    public static object Resolve(Type type, string key = null)
+    {
+        return ServiceLocator.Current.GetInstance(type, key);
+    }
+
     public static IEnumerable<TFrom> ResolveAll<TFrom>()
     {
         return ServiceLocator.Current.GetAllInstances<TFrom>();

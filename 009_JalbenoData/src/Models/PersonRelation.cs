@@ -11,7 +11,7 @@ public class PersonRelation
 
     public int PersonId { get; set; }
 
-    public string? TypeOfRelation { get; set; }
+    public Jalbeno.DataTypes.Enums.PersonRelationType TypeOfRelation { get; set; }
 
     public int Sort { get; set; }
 
@@ -32,4 +32,9 @@ public class PersonRelation
     public virtual Person ChildPerson { get; set; } = null!;
 
     public virtual Person Person { get; set; }
+
+    /// <summary>The relation to the contact person of this relation (an agency's or hotel's contact).</summary>
+    public int? ContactPersonConnectionId { get; set; }
+
+    public virtual PersonRelation? ContactPersonConnection { get; set; }
 }

@@ -22,9 +22,11 @@ public partial class RolePositionInfo
 
     public int GroupPosition { get; set; }
 
-    public int? PreparationStartOffsetMinutes { get; set; }
+    public short? PreparationStartOffsetMinutes { get; set; }
 
-    public int? CleanUpMinutes { get; set; }
+    public short? PreparationDurationMinutes { get; set; }
+
+    public short? CleanUpMinutes { get; set; }
 
     /// <summary>
     /// Both artist references point at other Role rows, not at persons.

@@ -14,7 +14,9 @@ namespace Jalbeno.DataTypes.Enums
         ContactPerson = 1,
         Partner = 2,
         Other = 3,
-        Guardian = 4
+        Guardian = 4,
+        Employee = 5,
+        Employer = 6
 
     }
 

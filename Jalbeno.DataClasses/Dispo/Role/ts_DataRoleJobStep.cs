@@ -27,5 +27,7 @@ namespace Jalbeno.DataClasses.Dispo.Role
         /// <summary>The one person of the role's cast the step is for; null when it is for all.</summary>
         public ts_DataPerson OnlyPerson => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(OnlyPersonId);
         public ts_DataRoleJobStepCategory RoleJobStepCategory => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleJobStepCategory_C, ts_DataRoleJobStepCategory>(RoleJobStepCategoryId);
+        /// <summary>The scene the step belongs to; null for a preparation step.</summary>
+        public ts_DataScene Scene => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataScene_C, ts_DataScene>(SceneId);
     }
 }

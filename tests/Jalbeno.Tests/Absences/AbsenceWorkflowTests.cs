@@ -5,10 +5,12 @@ using System.Text.Json.Serialization;
 using Absents;
 using Absents.Db;
 using Jalbeno.Absences.Config;
+using Jalbeno.AppServer.Helper;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Services;
 using Jalbeno.DataTypes.Enums;
+using Jalbeno.Mailing;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
@@ -17,6 +19,8 @@ using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Migrations.Operations;
 using Microsoft.EntityFrameworkCore.Storage;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Npgsql;
@@ -276,5 +280,56 @@ public class AbsenceWorkflowTests : IClassFixture<AbsenceWorkflowDatabase>
 
         Assert.Equal(422, status);
         Assert.Equal("Approval already given", body.GetProperty("detail").GetString());
+    }
+
+    /// <summary>
+    /// 003's OutboxService sends a queued row through the program's mailing service (the Development one, which only
+    /// logs) to the recipient's primary e-mail, with $$BaseUrl$$ replaced, and marks it; a recipient without an address
+    /// marks the row failed. A second pass sends neither again.
+    /// </summary>
+    [Fact]
+    public async Task The_outbox_sends_a_queued_mail_once_and_marks_it()
+    {
+        using (var scope = _db.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var personId = (await ctx.Users.SingleAsync(u => u.UserId == _db.RequesterId)).PersonId!.Value;
+            ctx.Add(new PersonContactData { PersonId = personId, DataValue = "rita@theater.test",
+                CommunicationType = new CommunicationType { Name = "E-Mail", Format = "", Medium = KomTyp.kMail } });
+            await ctx.SaveChangesAsync();
+        }
+        var sent = new OutboxItem { Data = SideEffect.NewSendEmail(Email.New(UserId.NewUserId(_db.RequesterId), "Outbox-Test", "Link: $$BaseUrl$$/app/absences/my-absences/7")) };
+        var failed = new OutboxItem { Data = SideEffect.NewSendEmail(Email.New(UserId.NewUserId(_db.ApproverId), "Outbox-Test", "-")) };
+        var log = new MailLog();
+        for (var pass = 0; pass < 2; pass++)
+        {
+            using var scope = _db.Services.CreateScope();
+            var db = scope.ServiceProvider.GetRequiredService<AbsentApprovalWorkflowDb>();
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            if (pass == 0)
+            {
+                db.OutboxItems.AddRange(sent, failed);
+                await db.SaveChangesAsync();
+            }
+            await OutboxService.SendPendingMailsAsync(db, ctx, new NoOpMailingService(ctx, log), () => "https://jalbeno.test/", NullLogger.Instance);
+        }
+
+        var mail = Assert.Single(log.Lines, l => l.Contains("Outbox-Test"));
+        Assert.Contains("To: rita@theater.test", mail);
+        Assert.Contains("Link: https://jalbeno.test/app/absences/my-absences/7", mail);
+        using var check = _db.Services.CreateScope();
+        var rows = await check.ServiceProvider.GetRequiredService<AbsentApprovalWorkflowDb>().OutboxItems.AsNoTracking()
+            .Where(x => x.OutboxId == sent.OutboxId || x.OutboxId == failed.OutboxId).OrderBy(x => x.OutboxId).ToListAsync();
+        Assert.Equal("rita@theater.test", rows[0].Result.Value.Item1.ResultValue);
+        Assert.Equal($"No e-mail address for user {_db.ApproverId}", rows[1].Result.Value.Item1.ErrorValue);
+    }
+
+    private sealed class MailLog : ILogger<NoOpMailingService>
+    {
+        public List<string> Lines { get; } = new();
+        public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
+        public bool IsEnabled(LogLevel logLevel) => true;
+        public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception? exception, Func<TState, Exception?, string> formatter) =>
+            Lines.Add(formatter(state, exception));
     }
 }

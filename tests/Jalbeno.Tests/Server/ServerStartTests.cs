@@ -6,13 +6,14 @@ using Xunit;
 namespace Jalbeno.Tests.Server;
 
 /// <summary>What a new user of the started server sees, one test a job of issue 6.</summary>
-public class ServerStartTests : IClassFixture<ServerFactory>
+[Collection(ServerFactory.Collection)]
+public class ServerStartTests
 {
     private readonly ServerFactory _factory;
 
     public ServerStartTests(ServerFactory factory) => _factory = factory;
 
-    [Fact(Skip = "Program.cs does not compile yet, so the server cannot start (issue 6)")]
+    [Fact]
     public async Task AppNameAnswers()
     {
         var response = await _factory.CreateClient().GetAsync("/app-name");
@@ -21,7 +22,7 @@ public class ServerStartTests : IClassFixture<ServerFactory>
         Assert.False(string.IsNullOrWhiteSpace(await response.Content.ReadAsStringAsync()));
     }
 
-    [Fact(Skip = "Program.cs does not compile yet, so the server cannot start (issue 6)")]
+    [Fact]
     public async Task SwaggerV2ListsTheExternalApi()
     {
         using var doc = JsonDocument.Parse(await _factory.CreateClient().GetStringAsync("/swagger/v2/swagger.json"));
@@ -31,7 +32,7 @@ public class ServerStartTests : IClassFixture<ServerFactory>
         Assert.DoesNotContain(paths, p => p.StartsWith("/api/"));
     }
 
-    [Fact(Skip = "Program.cs does not compile yet, so the server cannot start (issue 6)")]
+    [Fact]
     public async Task FakeLoginCookieReadsTheUserFromTheDatabase()
     {
         var userId = await _factory.EnsureUserAsync();
@@ -45,7 +46,7 @@ public class ServerStartTests : IClassFixture<ServerFactory>
         Assert.Equal(ServerFactory.UserName, user.RootElement.GetProperty("userName").GetString());
     }
 
-    [Fact(Skip = "Program.cs does not compile yet, so the server cannot start (issue 6)")]
+    [Fact]
     public async Task FakeLoginRefusesAnUnknownUserName()
     {
         var client = _factory.CreateClient();
@@ -57,7 +58,7 @@ public class ServerStartTests : IClassFixture<ServerFactory>
         Assert.True(string.IsNullOrEmpty(await afterwards.Content.ReadAsStringAsync()));
     }
 
-    [Fact(Skip = "Program.cs does not compile yet, so the server cannot start (issue 6)")]
+    [Fact]
     public async Task ClearCacheAnswers()
     {
         var text = await _factory.CreateClient().GetStringAsync("/clearCache");
@@ -69,11 +70,11 @@ public class ServerStartTests : IClassFixture<ServerFactory>
     /// Public access is switched on in the settings, but it also needs the Aac product of a verified
     /// licence, which no database here holds: an anonymous caller gets an empty tree.
     /// </summary>
-    [Fact(Skip = "Program.cs does not compile yet, so the server cannot start (issue 6)")]
+    [Fact]
     public async Task NavigationTreeAnswersAsUnlicensed()
     {
         var client = _factory.CreateClient();
-        _factory.SetGlobalSetting("Web", "AllowPublicAccess", true);
+        await _factory.SetGlobalSettingAsync("Web", "AllowPublicAccess", true);
         try
         {
             var response = await client.GetAsync("api/NavigationTree/tree");
@@ -84,7 +85,7 @@ public class ServerStartTests : IClassFixture<ServerFactory>
         }
         finally
         {
-            _factory.SetGlobalSetting("Web", "AllowPublicAccess", false);
+            await _factory.SetGlobalSettingAsync("Web", "AllowPublicAccess", false);
         }
     }
 }

@@ -117,12 +117,12 @@ public class CastService
     {
         var activity = n.First().Activity;
         // Only reasons that sort below DutyAssemblyTimeText are kept.
-        var casttime = n.SelectMany(nn => nn.CastTimes(_dbcontext,_ruleManager)).Where(nn=>nn.Reason<DutyTimeReason.DutyAssemblyTimeText).ToList();
-        var FirstStart = casttime.FirstOrDefault(m => m.Reason == DutyTimeReason.ActualStartTime&&m.IsPublished)?.Time;
-        var DifferentEnd = casttime.LastOrDefault(p => p.Reason == DutyTimeReason.DutyDurationPlan && p.IsPublished)?.Time;
+        var casttime = n.SelectMany(nn => nn.CastTimes(_dbcontext,_ruleManager)).Where(nn=>nn.Reason<DutyTimeReason.CleanUpEnd).ToList();
+        var FirstStart = casttime.FirstOrDefault(m => m.Reason == DutyTimeReason.CastStart&&m.IsPublished)?.Time;
+        var DifferentEnd = casttime.LastOrDefault(p => p.Reason == DutyTimeReason.CastEnd && p.IsPublished)?.Time;
         // The first published time whose reason is at or before ActualStartTime is reported as the
         // setup start.
-        var SetupTime = casttime.FirstOrDefault(q => (int)q.Reason <= (int)DutyTimeReason.ActualStartTime&&q.IsPublished);
+        var SetupTime = casttime.FirstOrDefault(q => (int)q.Reason <= (int)DutyTimeReason.CastStart&&q.IsPublished);
         return new PersonDutyShiftDto()
         {
             Activity = ActivityInformationDto.ConvertActivity(activity),

@@ -95,7 +95,7 @@ public static class Mappings
     public static DepartmentContractDto ToDepartmentContractDto(ts_DataContractDepartment contractDepartment)
     {
         var contract = contractDepartment.Contract;
-        var sortkey = contractDepartment.SortKey;
+        var sortkey = contractDepartment.SortKey.ToString();
         var workArea = new SimpleWorkArea(contractDepartment.WorkArea.WorkAreaId, contractDepartment.WorkArea.Name);
         // Builds "initial. Lastname": "M" becomes "M. Lastname", "M." becomes "M. Lastname", and
         // an empty code leaves just the last name.

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
-using Jalbeno.ApiServer.PlanProduction;
 using Jalbeno.Core.Export;
 using Jalbeno.Data;
 using Jalbeno.Export;

@@ -7,6 +7,7 @@ using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Framework.Authentication;
+using ContractTypeCategory = Jalbeno.DataClasses.Personal.ts_DataContractType.ts_ContractTypesCategory;
 
 namespace Jalbeno.AppServer.Trees.SelectionTrees
 {

@@ -12,6 +12,13 @@ namespace Jalbeno.Core.Artistic.PersonPayOffReport
     /// </summary>
     public class NotCastedFeeItem : IFeeSelector
     {
+        /// <summary>A fee for the role, in the role's owner group.</summary>
+        public NotCastedFeeItem([NotNull] ts_DataRole role)
+        {
+            Role = role;
+            OwnerGroup = role.OwnerGroup;
+        }
+
         public double AgencyCosts { get; set; }
         public double SocialCosts { get; set; }
         public double Fee { get; set; }

@@ -25,7 +25,7 @@ namespace Jalbeno.Core.FieldConverter.Conditions
             // ToString never meet null unless a setter or deserialisation assigns null.
             ActivityTypeIds = new CollectionWithFunctions<int>(a => a.ToString(), a => a.ToString());
             GenreIds = new CollectionWithFunctions<string>(a => a, a => a);
-            Categories = new CollectionWithFunctions<ts_Category>();
+            Categories = new CollectionWithFunctions<ActivityTypeCategory>();
             States = new CollectionWithFunctions<ts_AuffStatus>();
             ActivityStatusesIds = new CollectionWithFunctions<int>(a => a.ToString(), a => a.ToString());
         }
@@ -73,7 +73,7 @@ namespace Jalbeno.Core.FieldConverter.Conditions
         [Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<ts_Category>, TS_Framework.Forms", typeof(UITypeEditor))]
         [TypeConverter("Jalbeno.Framework.Forms.GenericExpandableObjectConverterList<ts_Category>, TS_Framework.Forms")]
         [XmlElement("Categories")]
-        public CollectionWithFunctions<ts_Category> Categories { get; set; }
+        public CollectionWithFunctions<ActivityTypeCategory> Categories { get; set; }
 
         [LocalizedDisplayName("ActivityRule_OnFollowingPerformances_DisplayName")]
         [LocalizedCategory("RuleCategoryCaption")]

@@ -28,6 +28,9 @@ namespace Jalbeno.Core.FieldConverter.Converter {
         public BodyMeasureConverter([CanBeNull] IList<IMeasure> data) : base(data) {
         } // BodyMeasureConverter(IList<ts_DataMeasure>))
 
+        /// <summary>A converter over one missing measure, for listing the fields.</summary>
+        public BodyMeasureConverter() : this((IMeasure)null) { }
+
         public BodyMeasureConverter([CanBeNull] IMeasure data) : base(data) {
         } // BodyMeasureConverter(ts_DataMeasure))
 

@@ -25,7 +25,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
         [NotNull]
         private static readonly Dictionary<string, IConverterField> FieldsLookup = new IConverterField[] {
             new DynamicBoolConverterField<ts_DataInstrumentResourceObject>("isAssured", Resources.ResourceObjectConverter_IsAssuredDescription, data => data.CurrentDutyInsurance != null || data.CurrentPrivateInsurance != null),
-            new DynamicNumberConverterField<ts_DataInstrumentResourceObject>("resourceValue", Resources.ResourceObjectConverter_ResourceValueDescription, data => data.ResourceValue, "N2"),
+            new DynamicNumberConverterField<ts_DataInstrumentResourceObject>("resourceValue", Resources.ResourceObjectConverter_ResourceValueDescription, data => (double?)data.ResourceValue, "N2"),
             new DynamicConverterField<ts_DataInstrumentResourceObject>("purchasePrice", Resources.ResourceObjectConverter_ResourceValueDescription,
                 (data, settings, dict) =>
                 {

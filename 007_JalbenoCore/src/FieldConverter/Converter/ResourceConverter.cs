@@ -69,7 +69,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
             {
                 // ToArray takes a snapshot of the values, so later changes to FieldData do not
                 // affect the list already returned.
-                var ret = arg.FieldData.Select(n => n.Value).ToArray();
+                var ret = arg.FieldData.Select(n => n.Value.AsFieldData()).ToArray();
                 return ret;
             }
 

@@ -76,7 +76,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
         new DynamicNumberConverterField<ts_DataResourceObject>(
           "resourceValue",
           Resources.ResourceObjectConverter_ResourceValueDescription,
-          data => data.ResourceValue,
+          data => (double?)data.ResourceValue,
           "N2" ),
         new DynamicStringConverterField<ts_DataResourceObject>(
           "fieldDescription",
@@ -178,13 +178,13 @@ namespace Jalbeno.Core.FieldConverter.Converter
         // type, so a field never appears twice from this step.
         if ( !ro.FieldData.TryGetValue( type.Value.ResourceFieldTypeId, out fieldData ) )
         {
-          newList.Add( type.Value );
+          newList.Add( type.Value.AsFieldData() );
         }
       }
 
       // Every value the item holds is appended after the fallbacks, including those whose type is
       // visible elsewhere.
-      newList.AddRange( ro.FieldData.Select( n => n.Value ) );
+      newList.AddRange( ro.FieldData.Select( n => n.Value.AsFieldData() ) );
 
       return newList;
     }

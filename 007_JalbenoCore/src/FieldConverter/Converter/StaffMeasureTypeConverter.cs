@@ -63,7 +63,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
         {
             if (arg == null)
             {
-                return new ContactConverter(null);
+                return new ContactConverter((ts_DataPerson)null);
             }
             if (arg.CarriedOutByPerson == null)
             {

@@ -6,6 +6,7 @@ using Jalbeno.Core.DataModel;
 using Jalbeno.Core.FieldConverter.Tools;
 using Jalbeno.Core.Localization;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataTypes.Enums;
 using Jalbeno.Framework.Converter;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
@@ -19,7 +20,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
     {
         public ActivityConverterFieldInnerSetting()
         {
-            Categories = new CollectionWithFunctions<ts_Category>();
+            Categories = new CollectionWithFunctions<ActivityTypeCategory>();
             ActivityTypeCategories = new CollectionWithFunctions<ActivityTypeCategory>();
             ActivityTypes = new List<int>();
             ProductionTypes = new ProductionTypesCollectionWithFunctions();
@@ -77,7 +78,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         [Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<ts_Category>, TS_Framework.Forms", typeof(UITypeEditor))]
         [TypeConverter("Jalbeno.Framework.Forms.GenericExpandableObjectConverterList<ts_Category>, TS_Framework.Forms")]
         [XmlElement("Categories")]
-        public CollectionWithFunctions<ts_Category> Categories { get; set; }
+        public CollectionWithFunctions<ActivityTypeCategory> Categories { get; set; }
 
         /// <summary>
         /// Branch and genre keys stored as strings and captioned by

@@ -31,7 +31,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 
         static SubscriptionsConverterFieldSettings()
         {
-            m_converter = new SubscriptionConverter(null);
+            m_converter = new SubscriptionConverter((ts_DataActivitySubscription)null);
             m_converter.MoveNext();
         }
 

@@ -20,7 +20,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         /// One converter instance is shared by every cast setting; the static constructor advances
         /// it once before any instance can use it.
         /// </summary>
-        private static readonly PossibleCastConverter m_converter = new PossibleCastConverter(null);
+        private static readonly PossibleCastConverter m_converter = new PossibleCastConverter((ICast)null);
 
         static CastConverterFieldSetting()
         {

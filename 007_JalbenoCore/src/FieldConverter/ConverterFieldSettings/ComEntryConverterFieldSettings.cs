@@ -15,7 +15,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         /// <summary>
         /// Shared converter, advanced once in the static constructor.
         /// </summary>
-        private static readonly ComEntryConverter s_converter = new ComEntryConverter(null);
+        private static readonly ComEntryConverter s_converter = new ComEntryConverter((ts_DataKom)null);
 
         static ComEntryConverterFieldSettings()
         {

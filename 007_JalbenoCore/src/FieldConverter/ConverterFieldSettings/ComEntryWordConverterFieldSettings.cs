@@ -20,7 +20,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 		/// Shared with every instance; ToFieldFormatString resets and advances it, so calls on
 		/// several threads can clash.
 		/// </summary>
-		private static readonly ComEntryConverter s_converter = new ComEntryConverter(null); 
+		private static readonly ComEntryConverter s_converter = new ComEntryConverter((ts_DataKom)null); 
 
 		static ComEntryWordConverterFieldSettings()
 		{

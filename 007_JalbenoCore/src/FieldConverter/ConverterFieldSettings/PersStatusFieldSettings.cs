@@ -18,6 +18,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
   using DataClasses.Dispo;
   using DataTypes.Enums;
   using FieldConverter.ConverterFields;
+  using FieldConverter.Tools;
   using Framework.Annotations;
 
   /// <summary>
@@ -177,7 +178,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
   {
     static PersStatusListConverterFieldSettings()
     {
-      m_converter = new PersStatusConverter();
+      m_converter = new PersStatusConverter(null);
       m_converter.MoveNext();
     }
 

@@ -18,7 +18,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 
         static ProductionFieldDataConverterFieldSetting()
         {
-            Converter = new ProductionFieldDataConverter(null);
+            Converter = new ProductionFieldDataConverter((IProductionFieldData)null);
             // Advanced once here so the converter is positioned before GetConverter is first
             // called.
             Converter.MoveNext();

@@ -18,7 +18,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 
         static ResourceObjectsConverterFieldSetting()
         {
-            Converter = new ResourceObjectConverter(null);
+            Converter = new ResourceObjectConverter((ts_DataResourceObject)null);
             Converter.MoveNext();
         }
 

@@ -16,7 +16,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 
         static RoleConverterFieldSetting()
         {
-            Converter = new RoleConverter(null);
+            Converter = new RoleConverter((ts_DataRole)null);
             Converter.MoveNext();
         }
 

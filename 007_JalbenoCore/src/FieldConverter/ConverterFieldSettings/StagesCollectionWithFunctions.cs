@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Properties;
 using Jalbeno.Framework.Converter;
+using Resources = Jalbeno.DataClasses.Properties.Resources;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings;
 

@@ -58,7 +58,7 @@ public class SupplementaryDataConverterFieldSettings : ListConverterFieldSetting
             {
                 Order = 5,
                 OutputFormat = "[Value]",
-                OutputPath = nameof(Converter.Name)
+                OutputPath = "Name"
             });
         }
     }

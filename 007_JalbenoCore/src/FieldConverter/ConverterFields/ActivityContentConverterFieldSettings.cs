@@ -19,7 +19,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 
         static ActivityContentConverterFieldSettings()
         {
-            m_converter = new ActivitySceneConverter(null);
+            m_converter = new ActivitySceneConverter((IActivityContentDescriptor)null);
             // Advancing once puts the converter on a current item, which the settings base
             // presumably needs to read field metadata.
             m_converter.MoveNext();

@@ -19,7 +19,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 
         static ActivityDepartmentInformationFieldSettings()
         {
-            Converter = new ActivityDepartmentInformationConverter(null);
+            Converter = new ActivityDepartmentInformationConverter((ActivityDepartmentInformation)null);
             // Advanced once so a current item exists for the settings base to inspect.
             Converter.MoveNext();
         }

@@ -18,7 +18,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         /// </summary>
         static ActivityTimeFlowConverterFieldSetting()
         {
-            m_converter = new ActivityTimeFlowElementConverter(null);
+            m_converter = new ActivityTimeFlowElementConverter((Jalbeno.Core.DataModel.ActivityTimeFlowElement)null);
             m_converter.MoveNext();
         }
         private static readonly ActivityTimeFlowElementConverter m_converter;

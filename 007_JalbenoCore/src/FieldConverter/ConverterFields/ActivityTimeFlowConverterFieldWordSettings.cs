@@ -15,7 +15,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         /// </summary>
         static ActivityTimeFlowConverterFieldWordSettings()
         {
-            s_converter = new ActivityTimeFlowElementConverter(null);
+            s_converter = new ActivityTimeFlowElementConverter((Jalbeno.Core.DataModel.ActivityTimeFlowElement)null);
             // The converter is advanced once so that it points at its first element before any
             // format is read from it.
             s_converter.MoveNext();

@@ -118,7 +118,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         /// </summary>
         static AddressesConverterFieldSettings()
         {
-            Converter = new AddressConverter(null);
+            Converter = new AddressConverter((ts_DataPersonAddress)null);
             Converter.MoveNext();
         }
 

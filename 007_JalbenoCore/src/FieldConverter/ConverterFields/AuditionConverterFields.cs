@@ -222,7 +222,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         /// </summary>
         static AuditionsConverterFieldWordSetting()
         {
-            s_converter = new AuditionConverter(null);
+            s_converter = new AuditionConverter((ts_DataAudition)null);
             s_converter.MoveNext();
         }
 
@@ -310,7 +310,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         /// </summary>
         static AuditionsConverterFieldSetting()
         {
-            Converter = new AuditionConverter(null);
+            Converter = new AuditionConverter((ts_DataAudition)null);
             Converter.MoveNext();
         }
 

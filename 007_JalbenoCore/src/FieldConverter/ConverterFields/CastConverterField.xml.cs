@@ -8,6 +8,7 @@ using Jalbeno.Core.FieldConverter.Converter.Payment;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataTypes.Enums;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework;
@@ -313,13 +314,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         public bool? DatesByAllPersons
         {
             get { return m_datesByAllPersons; }
-            // Maps the old setting onto IssueDates: true becomes Person and false becomes
-            // Production. Null leaves IssueDates unchanged. The field is then cleared so the old
+            // Maps the old setting onto IssueDates: true becomes Always and false becomes
+            // WhenRequired. Null leaves IssueDates unchanged. The field is then cleared so the old
             // value is never written again.
             set
             {
                 if (value.HasValue)
-                    IssueDates = value.Value ? IssueDates.Person : IssueDates.Production;
+                    IssueDates = value.Value ? IssueDates.Always : IssueDates.WhenRequired;
                 m_datesByAllPersons = null;
             }
         }

@@ -38,6 +38,14 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields {
 
         #endregion
 
+        /// <summary>A field listing the cast dataFunc gives; activityFunc (may be null) names the activity the cast plays in.</summary>
+        public DynamicCastConverterField(Func<T, IDictionary<string, object>, IEnumerable<ICast>> dataFunc, [CanBeNull] Func<T, ts_DataActivity> activityFunc, string name, string description) {
+            this.m_dataFunc = dataFunc;
+            this.m_activityFunc = activityFunc;
+            this.m_name = name;
+            this.Description = description;
+        }
+
         #region properties
 
         public override string Name => this.m_name;
@@ -189,7 +197,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields {
             IEnumerable<ICast> dataList;
             // Production-team roles from the cast data are swapped for the leading team taken from
             // the production's basic cast, so they aren't listed twice.
-            if (activity != null && activity.ActivityType.Category == ts_Category.Show && settings.AddProductionTeam) {
+            if (activity != null && activity.ActivityType.IsPerformance && settings.AddProductionTeam) {
                 dataList = possibleCast.Where(n => n.Role.IsProductionTeam == false).Select(n => n);
                 // Union drops items that compare equal, so a PossibleCast equal to an existing
                 // cast entry appears once.
@@ -310,7 +318,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields {
                 dataList = dataList.Where(r => PersonFilter.IsSexSalutationType(settings.SexFilter, r.Person));
             }
 
-            if (settings.Filter != ConverterFieldSettings.CastFieldFilter.All)
+            if (settings.Filter != ConverterFieldSettings.CastFieldFilter.None)
                 dataList = dataList.Where(DynamicCastConverterField<T>.GetFilterFunc(settings.Filter));
 
             if (settings.UsePrintRole) {

@@ -161,7 +161,7 @@ public class GenericPersStatusListConverterField<T> : ConverterFieldBase<T>
     private static IEnumerable<ts_DataPersStatus> GetOrderedPersStatus(PersStatusListConverterFieldInnerSettings setting,
         IEnumerable<ts_DataPersStatus> persStatus, Zeitraum period)
     {
-        if (setting.Sort == PersStatusListConverterFieldSort.Date)
+        if (setting.Sort == PersStatusSort.DateTime)
         {
             // Date sort orders by the overlap of the entry with the requested period first, then
             // by the entry's own period, so entries reaching into the period from before rank by

@@ -16,7 +16,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 		/// </summary>
 		static JourneyTimeTableConverterFieldSettings()
 		{
-			s_converter = new JourneyTimetableConverter(null);
+			s_converter = new JourneyTimetableConverter((Jalbeno.DataClasses.Dispo.Timetable.ts_DataJourneyTimetable)null);
 
 			s_converter.MoveNext();
 		}

@@ -160,37 +160,37 @@ public class PersStatusListConverterField<T> : DynamicListConverterField<T, ts_D
         // approval state, the "isType…" names by the time account formula of the status type.
         if ("isCanceled".EqualsIC(filterValue))
         {
-            return filteredData.Where(s => s.StatusStatus == eStatusStatus.Canceled);
+            return filteredData.Where(s => s.StatusStatus == eStatusStatus.canceled);
         }
 
         if ("isApproved".EqualsIC(filterValue))
         {
-            return filteredData.Where(s => s.StatusStatus == eStatusStatus.Approved);
+            return filteredData.Where(s => s.StatusStatus == eStatusStatus.approved);
         }
 
         if ("isConditionally".EqualsIC(filterValue))
         {
-            return filteredData.Where(s => s.StatusStatus == eStatusStatus.Conditionally);
+            return filteredData.Where(s => s.StatusStatus == eStatusStatus.conditionally);
         }
 
         if ("isRejected".EqualsIC(filterValue))
         {
-            return filteredData.Where(s => s.StatusStatus == eStatusStatus.Rejected);
+            return filteredData.Where(s => s.StatusStatus == eStatusStatus.rejected);
         }
 
         if ("isRequest".EqualsIC(filterValue))
         {
-            return filteredData.Where(s => s.StatusStatus == eStatusStatus.Request);
+            return filteredData.Where(s => s.StatusStatus == eStatusStatus.request);
         }
 
         if ("isAbsent".EqualsIC(filterValue))
         {
-            return filteredData.Where(s => s.StatusStatus == eStatusStatus.Absent);
+            return filteredData.Where(s => s.StatusStatus == eStatusStatus.absent);
         }
 
         if ("isInquiry".EqualsIC(filterValue))
         {
-            return filteredData.Where(s => s.StatusStatus == eStatusStatus.Inquire);
+            return filteredData.Where(s => s.StatusStatus == eStatusStatus.inquiry);
         }
 
         if ("isTypeAbsent".EqualsIC(filterValue))

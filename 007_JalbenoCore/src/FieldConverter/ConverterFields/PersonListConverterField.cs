@@ -84,7 +84,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             var result = prefilteredContacts;
             // Activity types named in the settings do not exclude a person: a cast of such a type
             // is ignored, so its person stays in the list.
-            result = FilterContactsByCast(result, period, TreeViewHelper.GetAuffTypesByNames(settings.AnywayActivityTypeNames, ignoreAll: false, ignoreAutomatic: false)?
+            result = FilterContactsByCast(result, period, TreeViewHelper.GetAuffTypesByNames(settings.AnywayActivityTypeNames, false, false)?
                                                                                                           .Select(t => t.ActivityTypeId)
                                                                                                           .ToList());
 
@@ -155,7 +155,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
                                                                                       CollectivesOrPersonsFilter collectivesOrPersons)
         {
             // No contact categories and both should be included
-            if ((contactCategoryIds?.Count ?? 0) == 0 && collectivesOrPersons == CollectivesOrPersonsFilter.CollectivesAndPersons)
+            if ((contactCategoryIds?.Count ?? 0) == 0 && collectivesOrPersons == CollectivesOrPersonsFilter.Both)
                 return null;
 
             // Load contact categories
@@ -164,7 +164,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
                                  : ts_evt.DataCache.GetDataByPrimaryKeys<ts_DataContactCategory_C, ts_DataContactCategory>(contactCategoryIds);
 
             // Apply collective filters
-            if (collectivesOrPersons == CollectivesOrPersonsFilter.CollectivesAndPersons)
+            if (collectivesOrPersons == CollectivesOrPersonsFilter.Both)
             {
                 return categories;
             }

@@ -55,9 +55,9 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         /// <returns>Den Wert des Datenfeldes zu dem angegebenen Datenobjekt.</returns>
         public override string GetValue(ts_DataActivity data, IConverterFieldSetting parameter, IDictionary<string, object> settingsDictionary)
         {
-            // Only production activities carry production numbers; every other category yields an
+            // Only rehearsals and performances carry production numbers; work processes yield an
             // empty string before any parameter is read.
-            if (data.ActivityType.Category != ts_Category.Production)
+            if (data.ActivityType.Category < Jalbeno.DataTypes.Enums.ActivityTypeCategory.SoloRehearsal)
             {
                 return string.Empty;
             }

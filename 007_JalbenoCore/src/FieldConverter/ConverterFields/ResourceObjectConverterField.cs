@@ -21,6 +21,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
     [NotNull]
     private readonly Func<T, IEnumerable<ts_DataResourceObject>> m_datafunc;
 
+    public ResourceObjectConverterField( [NotNull] string name, string description, [NotNull] Func<T, IEnumerable<ts_DataResourceObject>> datafunc )
+    {
+      m_name = name;
+      m_description = description;
+      m_datafunc = datafunc;
+    }
+
     /// <inheritdoc />
     public override string Name
     {

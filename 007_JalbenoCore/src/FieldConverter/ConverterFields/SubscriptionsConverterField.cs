@@ -67,7 +67,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             // A public activity with no subscriptions shows the free-sale text instead of an empty
             // list, but only in SubscriptionOnly style.
             if (subscriptions.Count == 0 && data.ActivityType.IsPublic &&
-                converterFieldSettings.OutputStyle == SubscriptionOutputStyle.SubscriptionOnly)
+                converterFieldSettings.OutputStyle == SubscriptionOutputStyle.FreeSaleIfEmpty)
             {
                 return Resources.SubscriptionsConverterField_FreeSaleText;
             }

@@ -17,6 +17,7 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
+using Jalbeno.Framework.Aspose;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
@@ -165,6 +166,57 @@ namespace Jalbeno.Core.FieldConverter.Tools {
             // whitespace-only values are skipped before joining.
             return values.JoinToString(separator, DecodeWhitespaceCodes, options);
         } // public static string GetEvaluateStringValue()
+
+        /// <summary>
+        /// The text of a list field: every element of the converter rendered through the setting's list parts and joined
+        /// with its separator; a setting without list parts renders its pattern instead. Template parameters
+        /// (FieldConverterParameters) go to <see cref="GetValueViaFieldConverterParameters"/>.
+        /// </summary>
+        public static string GetValueViaConverterFieldSetting([CanBeNull] IConverterFieldSetting setting, [NotNull] IConverter converter) {
+            if (setting is FieldConverterParameters parameters) return GetValueViaFieldConverterParameters(parameters, converter);
+            if (setting == null) return string.Empty;
+            if (setting.ListSettings == null || setting.ListSettings.Count == 0)
+                return GetEvaluateStringValue(converter, setting.Seperator, setting.Pattern);
+            return GetFieldValueIterator(setting, converter)
+                .JoinToString(DecodeWhitespaceCodes(setting.Seperator), JoinToStringOptions.SkipNull | JoinToStringOptions.SkipEmpty);
+        } // public static string GetValueViaConverterFieldSetting()
+
+        /// <summary>
+        /// The text of a list field set by template parameters: the number of elements for "countonly_1", else the
+        /// format evaluated for every element, joined with the separator (default ", "); empty without a format.
+        /// </summary>
+        public static string GetValueViaFieldConverterParameters([NotNull] FieldConverterParameters parameters, [NotNull] IConverter converter) {
+            var listParameter = ListFieldParameter.ExtractFromFieldConverterParameters(parameters);
+            if (listParameter.CountOnly) {
+                var count = 0;
+                converter.Reset();
+                while (converter.MoveNext()) count++;
+                return count.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
+            var format = listParameter.DataFormat;
+            if (string.IsNullOrEmpty(format)) return string.Empty;
+            var options = JoinToStringOptions.SkipNull | JoinToStringOptions.SkipEmpty | JoinToStringOptions.SkipWhiteSpace;
+            if (listParameter.DistinctOutput) options |= JoinToStringOptions.MakeDistinct;
+            return GetEvaluateStringValue(converter, listParameter.Separator, format, options);
+        } // public static string GetValueViaFieldConverterParameters()
+
+        /// <summary>
+        /// The list parts of a setting written as a template format for a Word field: each part's output format with
+        /// "[value]" replaced by the field token "[path]" ("[path:pattern]" when the part's settings carry a pattern).
+        /// </summary>
+        public static string GetFormatValueForWord([NotNull] IConverterFieldSetting setting, [NotNull] IConverter converter) {
+            if (setting.ListSettings == null) return string.Empty;
+            var result = new StringBuilder();
+            foreach (ConverterFieldContentSetting content in setting.ListSettings) {
+                if (string.IsNullOrEmpty(content.OutputPath) || string.IsNullOrEmpty(content.OutputFormat)) continue;
+                var field = converter.FindField(content.OutputPath) ?? setting.FindField(content.OutputPath);
+                var pattern = field?.SettingsType == null ? null
+                    : ConverterFieldSettingsSerializerService.GetSettingsObject(content.XmlSetting, field.SettingsType, field.InitializeNewSettings)?.Pattern;
+                var token = string.IsNullOrEmpty(pattern) ? $"[{content.OutputPath}]" : $"[{content.OutputPath}:{pattern}]";
+                result.Append(Regex.Replace(content.OutputFormat, @"\[value\]", token.Replace("$", "$$"), RegexOptions.IgnoreCase));
+            }
+            return result.ToString();
+        } // public static string GetFormatValueForWord()
 
         /// <summary>Checks if the capital setting is set for this converter field setting and if the converter sequence represents a cast and if all this conditions are met, return a capital string representation of the provided string.</summary>
         private static string CheckForCapitalString(IConverter converter, IConverterFieldSetting setting, string capitalString) {

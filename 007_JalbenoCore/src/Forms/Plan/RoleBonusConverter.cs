@@ -54,7 +54,7 @@ namespace Jalbeno.Core.Forms.Plan
         {
             if (roleBonusFee == null)
             {
-                return new FieldConverter.RoleConverter(null);
+                return new FieldConverter.RoleConverter((ts_DataRole)null);
             }
 
             return roleBonusFee.Role == null
@@ -76,7 +76,7 @@ namespace Jalbeno.Core.Forms.Plan
         {
             if (roleBonusFee == null)
             {
-                return new FieldConverter.ActivityConverter(null);
+                return new FieldConverter.ActivityConverter((ts_DataActivity)null);
             }
 
             return roleBonusFee.Activity == null
@@ -88,7 +88,7 @@ namespace Jalbeno.Core.Forms.Plan
         {
             if (roleBonusFee == null)
             {
-                return new FieldConverter.Converter.Payment.CostUnitConverter(null);
+                return new FieldConverter.Converter.Payment.CostUnitConverter((ts_DataCostUnit)null);
             }
 
             return roleBonusFee.CostUnit == null
@@ -100,7 +100,7 @@ namespace Jalbeno.Core.Forms.Plan
         {
             if (roleBonusFee == null)
             {
-                return new FieldConverter.BonusConverter(null);
+                return new FieldConverter.BonusConverter((ts_DataBonus)null);
             }
 
             return roleBonusFee.Bonus == null
@@ -116,7 +116,7 @@ namespace Jalbeno.Core.Forms.Plan
         {
             if (roleBonusFee == null)
             {
-                return new FieldConverter.ContractConverter(null);
+                return new FieldConverter.ContractConverter((Jalbeno.DataClasses.Personal.ts_DataContract)null);
             }
 
             return new FieldConverter.ContractConverter(roleBonusFee.Contract);

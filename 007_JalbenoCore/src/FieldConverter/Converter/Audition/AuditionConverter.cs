@@ -49,7 +49,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Audition
 
         private static IEnumerable<IFieldData> FieldDataListFunc(ts_DataAudition arg)
         {
-            return arg.AuditionFields;
+            return arg.AuditionFields.Select(f => new FieldDataAdapter(f));
         }
 
         /// <summary>
@@ -75,6 +75,11 @@ namespace Jalbeno.Core.FieldConverter.Converter.Audition
             var res = new AuditionWorkRoleConverter(arg2.ToList());
             res.MoveNext();
             return res;
+        }
+
+        /// <summary>A converter without an audition, for its field keys.</summary>
+        public AuditionConverter() : this((ts_DataAudition)null)
+        {
         }
 
         public AuditionConverter([CanBeNull] ts_DataAudition data)

@@ -41,6 +41,8 @@ namespace Jalbeno.Core.FieldConverter.Converter.Contact
 
     public PersDataCategoryDataConverter(IList<ts_DataPersonFieldData> data) : base(data) { }
     public PersDataCategoryDataConverter([CanBeNull] ts_DataPersonFieldData data) : base(data) { }
+    /// <summary>A converter over one missing entry, for listing the fields.</summary>
+    public PersDataCategoryDataConverter() : this((ts_DataPersonFieldData)null) { }
 
     public override string FieldNamePrefix { get { return "CategoryData."; } }
     public override Dictionary<string, IConverterField> Fields { get { return FieldsLookup; } }

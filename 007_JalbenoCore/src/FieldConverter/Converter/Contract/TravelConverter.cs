@@ -74,7 +74,7 @@ public class TravelConverter : ConverterBase<ts_DataTravel>
     /// </summary>
     [NotNull]
     private static IConverter GetPersonConverter([CanBeNull] ts_DataTravel travel)
-        => travel == null ? new ContactConverter(null) : new ContactConverter(travel.Person);
+        => travel == null ? new ContactConverter((DataClasses.Personal.ts_DataPerson)null) : new ContactConverter(travel.Person);
 
     /// <summary>
     /// A null travel or one whose steps yield no period gets a converter over a default Zeitraum
@@ -86,10 +86,10 @@ public class TravelConverter : ConverterBase<ts_DataTravel>
             : new PeriodConverter(travel.GetPeriodOfSteps().Value.ToDate_DateTimePeriod());
 
     private static IConverter GetOwnerGroupConverter([CanBeNull] ts_DataTravel travel)
-        => travel == null ? new OwnerGroupConverter(null) : new OwnerGroupConverter(travel.OwnerGroup);
+        => travel == null ? new OwnerGroupConverter((DataClasses.Security.ts_DataOwnerGroup)null) : new OwnerGroupConverter(travel.OwnerGroup);
 
     private static IConverter GetContractConverter([CanBeNull] ts_DataTravel travel)
-        => travel?.Contract == null ? new ContractConverter(null) : new ContractConverter(travel.Contract);
+        => travel?.Contract == null ? new ContractConverter((DataClasses.Personal.ts_DataContract)null) : new ContractConverter(travel.Contract);
 
     public TravelConverter([CanBeNull] ts_DataTravel travel) : base(travel)
     {}

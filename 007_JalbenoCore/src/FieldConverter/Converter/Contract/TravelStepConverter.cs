@@ -185,7 +185,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Contract
                     string.Empty,
                     step => step.IsCheckedout),
                 new DynamicFieldDataConverterField<ts_DataTravelStep>(
-                    step => step.TravelStepFields)
+                    step => step.TravelStepFields.Select(f => f.AsFieldData()))
             }.ToDictionary(f => f.Name, f => f, StringComparer.OrdinalIgnoreCase);
 
         /// <summary>

@@ -68,6 +68,9 @@ namespace Jalbeno.Core.FieldConverter.Converter.JourneyTimetable
         /// <param name="data">Das zu verwendende <see cref="ts_DataJourneyTimetable" />.</param>
         public JourneyTimetableConverter([CanBeNull] ts_DataJourneyTimetable data) : base(data) { }
 
+        /// <summary>A converter over no journey, to list the field names.</summary>
+        public JourneyTimetableConverter() : this((ts_DataJourneyTimetable)null) { }
+
         /// <summary>
         /// Initialisiert eine neue Instanz der <see cref="JourneyTimetableConverter" /> Klasse.
         /// </summary>

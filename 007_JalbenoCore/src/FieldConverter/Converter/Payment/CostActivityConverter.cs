@@ -20,7 +20,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Payment
             // Field names are matched case-insensitively, so "CostValue" and "costvalue" resolve
             // to the same field. Amounts use "N2", so 1234.5 renders as "1,234.50" under a culture
             // with comma grouping.
-            FieldsLookup = new[]
+            FieldsLookup = new IConverterField[]
             {
                 new DynamicNumberConverterField<ts_DataActivityCosts>("costvalue", c => c.ProjectedCosts, "N2"),
                 new DynamicNumberConverterField<ts_DataActivityCosts>("CalculationValue", c => c.CalculationValue, "N2"),

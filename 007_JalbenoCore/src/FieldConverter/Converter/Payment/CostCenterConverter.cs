@@ -19,7 +19,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Payment
         /// <summary>
         /// "Name" and "Description" both read Description, so templates may use either name.
         /// </summary>
-        private static readonly Dictionary<string, IConverterField> m_fields = new[]
+        private static readonly Dictionary<string, IConverterField> m_fields = new IConverterField[]
         {
             new DynamicConverterField<ts_DataCostCenter>("Number", (center, setting) => center.Number),
             new DynamicConverterField<ts_DataCostCenter>("Name", (center, setting) => center.Description),

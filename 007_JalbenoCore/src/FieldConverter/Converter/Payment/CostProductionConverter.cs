@@ -18,7 +18,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Payment
         {
             // Amounts use "N2", two decimals, so 80 renders as "80.00". Field names match
             // case-insensitively.
-            FieldsLookup = new[]
+            FieldsLookup = new IConverterField[]
             {
                 new DynamicNumberConverterField<ts_DataProductionCosts>("costvalue", c => c.ProjectedCosts, "N2"),
                 new DynamicNumberConverterField<ts_DataProductionCosts>("CalculationValue", c => c.CalculationValue, "N2"),

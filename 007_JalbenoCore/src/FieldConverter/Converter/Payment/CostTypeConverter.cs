@@ -17,7 +17,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Payment
         {
             // Only "name" guards against null. The other accessors dereference the record
             // directly.
-            FieldsLookup = new[]
+            FieldsLookup = new IConverterField[]
             {
                 new DynamicConverterField<ts_DataProductionCostType>("name", (c, s) => c?.Name),
                 new DynamicBoolConverterField<ts_DataProductionCostType>("iscost", c => c.CostOrIncome == CostIncome.Costs),

@@ -20,7 +20,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Payment
         /// <summary>
         /// "Name" is an alias that reads Description.
         /// </summary>
-        private static readonly Dictionary<string, IConverterField> m_fields = new[]
+        private static readonly Dictionary<string, IConverterField> m_fields = new IConverterField[]
         {
             new DynamicConverterField<ts_DataCostUnit>("Number", (unit, setting) => unit.Number),
             new DynamicConverterField<ts_DataCostUnit>("Description", (unit, setting) => unit.Description),

@@ -20,7 +20,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Payment
             // The field table is static but rebuilt by every constructor call. Each new instance
             // replaces the shared dictionary, and until the first instance is created Fields
             // returns null.
-            FieldsLookup = new[] {
+            FieldsLookup = new IConverterField[] {
                 new DynamicConverterField<ts_DataCurrency>("name" , (item, setting) => item.CurrencyName),
                 new DynamicConverterField<ts_DataCurrency>("symbol" , (item, setting) => item.CurrencySymbol),
                 new DynamicConverterField<ts_DataCurrency>("isoCode" , (item, setting) => item.CurrencyISOCode),

@@ -96,7 +96,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Contract
 
             // The original parameter is passed on, not the rebuilt setting, so the field's own
             // formatting rules apply.
-            return ConverterTools.GetFieldValue(parameter, settingsDictionary, field);
+            return ConverterTools.GetFieldValue(parameter, settingsDictionary, field.AsFieldData());
         }
 
         private static string GetDefaultFieldTypeValue(ts_DataContract data, IConverterFieldSetting parameter, [CanBeNull] IDictionary<string, object> settingsDictionary, ContractFieldConverterFieldSettings setting)

@@ -23,6 +23,13 @@ public class DynamicShiftConverterField<T> : ConverterFieldBase<T>
 
     private readonly string m_description;
 
+    public DynamicShiftConverterField(string name, string description, Func<T, IList<DutyDay>> dataFunc)
+    {
+        this.m_name = name;
+        this.m_description = description;
+        this.m_dataFunc = dataFunc;
+    }
+
     /// <summary>
     ///  Name des Parameters im Aspose.Word Dokument.
     /// </summary>

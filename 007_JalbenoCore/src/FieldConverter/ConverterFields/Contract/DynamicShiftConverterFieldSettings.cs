@@ -2,6 +2,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Contract;
 
 using global::Jalbeno.Core.FieldConverter.Converter.Contract;
 using global::Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
+using global::Jalbeno.DataClasses.Perso;
 using global::Jalbeno.Framework.Annotations;
 using global::Jalbeno.Framework.Aspose;
 using global::Jalbeno.Framework.Converter.Interfaces;
@@ -43,7 +44,7 @@ public class DynamicShiftConverterFieldSettings : ListConverterFieldSettingBase
     {
         // Each instance gets its own data-less converter, positioned on its first element, which
         // only serves to resolve formats.
-        this.m_converter = new ShiftConverter(null);
+        this.m_converter = new ShiftConverter((DutyDay)null);
         this.m_converter.MoveNext();
     }
 

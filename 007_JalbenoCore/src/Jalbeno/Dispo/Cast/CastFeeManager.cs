@@ -211,7 +211,7 @@ namespace Jalbeno.Dispo.Cast {
                 foreach (var step in contract.Key.Travels.SelectMany(n => n.TravelSteps).Where(n2 => period.ContainsDate(n2.Period.Start) && n2.PayedByTravelerStatus == PayedByTravelerStatus.Payed && n2.TotalCosts != 0)) {
                     // Overnight-stay steps and other steps map to different accounts. Steps whose
                     // type has no account are dropped.
-                    var type = TimeAccountSettings.FeeAndSalarySettings.GetTimeAccountByMaturityCostType(step.StepType.IsOvernightStay ? MaturityCostType.OvernightStay : MaturityCostType.TravelCosts, contract.Key.OwnerGroup.Modul);
+                    var type = DataClasses.TimeAccountSettings.FeeAndSalarySettings.GetTimeAccountByMaturityCostType(step.StepType.IsOvernightStay ? MaturityCostType.OvernightStay : MaturityCostType.TravelCosts, contract.Key.OwnerGroup.Modul);
                     if (type != null) {
                         m_feeProductionList.Add(new FeeProductionItems(
                             step.Period.Start.ToDateTime(), contract.Key, contract.First(), type, (double)step.TotalCosts
@@ -693,11 +693,11 @@ namespace Jalbeno.Dispo.Cast {
         }
 
         private bool AccountContainsActivityType(ts_DataTimeAccount account, ts_DataActivityType type) {
-            if (account.Formula != TimeFormula.Payroll_FeeAndSalaryCalculation) {
+            if (account.Formula != ts_DataTimeAccount.eFormula.Payroll_FeeAndSalaryCalculation) {
                 return false;
             }
 
-            return account.Settings is TimeAccountSettings.FeeAndSalarySettings fs && (fs.ActivityTypes == null || fs.ActivityTypes.Contains(type));
+            return account.Settings is DataClasses.TimeAccountSettings.FeeAndSalarySettings fs && (fs.ActivityTypes == null || fs.ActivityTypes.Contains(type));
         }
 
         private static int GetMinutes(bool useMaskTimes, ts_DataCast activityCast) => (int)(useMaskTimes ? activityCast.PeriodWithOffsets : activityCast.Period).GetTimeSpan().TotalMinutes;
@@ -792,11 +792,11 @@ namespace Jalbeno.Dispo.Cast {
                 return false;
             }
 
-            if (account.Formula != TimeFormula.Payroll_FeeAndSalaryCalculation) {
+            if (account.Formula != ts_DataTimeAccount.eFormula.Payroll_FeeAndSalaryCalculation) {
                 return false;
             }
 
-            return account.Settings is TimeAccountSettings.FeeAndSalarySettings fs && ContainsMaturityCostType(fs.MaturityCostType);
+            return account.Settings is DataClasses.TimeAccountSettings.FeeAndSalarySettings fs && ContainsMaturityCostType(fs.MaturityCostType);
         }
 
         /// <summary>
@@ -1202,6 +1202,53 @@ namespace Jalbeno.Dispo.Cast {
         #endregion
 
         #region *************** private methods ************
+        /// <summary>
+        ///     The season periods overlapping the period, in order; cast fees are worked out only inside them.
+        /// </summary>
+        private void InitSeasonPeriods() {
+            foreach (var season in ts_DataSeason_C.GetOverlappingSeasons(m_period).OrderBy(n => n.Start)) {
+                m_periodsOfSeasons.Add(season.Period);
+            }
+        }
+
+        /// <summary>
+        ///     Fees of the casts by the salary rules of the contract or engagement: the fee rules of a salary level, or a
+        ///     fixed value per activity (PrintRate) or per hour of cast time (Stunden). Lump sums, monthly salaries and
+        ///     limits are paid elsewhere.
+        /// </summary>
+        private IEnumerable<FeeCastItems> AddSoliFee(IEnumerable<ts_DataCast> casts, IEnumerable<ts_DataContractSalaryRules> rules, object contractRoleOrContract) {
+            var castList = casts.ToList();
+            var feeCast = new List<FeeCastItems>();
+            foreach (var csr in rules.Where(n => n.CostType != MaturityCostType.Limit && ContainsMaturityCostType(n.CostType) && (AddCalculationItems || n.IsCalculatory == false))) {
+                if (csr.SalaryLevel != null) {
+                    feeCast.AddRange(AddRuleFee(castList, csr, contractRoleOrContract));
+                    continue;
+                }
+
+                if (!csr.HasSalary || !csr.SalaryPro.EqualsAny(ts_DataContractEngagement.eVAbrechnung.PrintRate, ts_DataContractEngagement.eVAbrechnung.Stunden)) {
+                    continue;
+                }
+
+                var activityTypes = csr.ActivityTypes;
+                foreach (var activityCast in castList.Where(n => csr.EffectivPeriod.ContainsDate(n.Activity.Date, false) && activityTypes.Contains(n.Activity.ActivityType) && (ExistingFee == null || !ExistingFee.Contains(n.CastId))).GroupBy(n => n.Activity)) {
+                    var castsOfActivity = activityCast.ToList();
+                    var fee = csr.SalaryPro == ts_DataContractEngagement.eVAbrechnung.Stunden
+                        ? Math.Round(csr.SalaryValue.Value * GetMinutes(false, castsOfActivity).MinutesToHour(), 2, MidpointRounding.AwayFromZero)
+                        : csr.SalaryValue.Value;
+                    if (fee == 0) {
+                        continue;
+                    }
+
+                    var role = castsOfActivity[0].Role;
+                    feeCast.Add(contractRoleOrContract is ts_DataContractEngagement cr
+                        ? new FeeCastItems(cr, role, activityCast.Key.Period, fee, castsOfActivity, csr.Account) { IsCalculatory = csr.IsCalculatory }
+                        : new FeeCastItems((ts_DataContract)contractRoleOrContract, role, activityCast.Key.Period, fee, castsOfActivity, csr.Account) { IsCalculatory = csr.IsCalculatory });
+                }
+            }
+
+            return feeCast;
+        }
+
         /// <summary>
         ///     Gets calendar week or activity period
         /// </summary>

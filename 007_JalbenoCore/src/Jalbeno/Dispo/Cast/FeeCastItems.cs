@@ -34,6 +34,36 @@ namespace Jalbeno.Dispo.Cast
             this.m_firstCasts = cast.First();
         }
 
+        /// <summary>
+        /// Fee of a fixed value for casts of the role, booked on the account.
+        /// </summary>
+        public FeeCastItems(
+            [NotNull] ts_DataContract contract,
+            [CanBeNull] ts_DataRole role,
+            Zeitraum period,
+            double fee,
+            [NotNull] IList<ts_DataCast> cast,
+            [CanBeNull] ts_DataTimeAccount account) : base(contract, null, role, period, fee, cast, account)
+        {
+            this.OwnerGroup = contract.OwnerGroup;
+            this.m_firstCasts = cast.First();
+        }
+
+        /// <summary>
+        /// Fee of a fixed value for casts of the role, booked on the account and paid on the engagement.
+        /// </summary>
+        public FeeCastItems(
+            [NotNull] ts_DataContractEngagement contractEngagement,
+            [CanBeNull] ts_DataRole role,
+            Zeitraum period,
+            double fee,
+            [NotNull] IList<ts_DataCast> cast,
+            [CanBeNull] ts_DataTimeAccount account) : base(contractEngagement.Contract, contractEngagement, role, period, fee, cast, account)
+        {
+            this.OwnerGroup = contractEngagement.Contract.OwnerGroup;
+            this.m_firstCasts = cast.First();
+        }
+
         public override ts_DataOwnerGroup OwnerGroup { get; }
 
         public ts_DataCostCenter CostCenter

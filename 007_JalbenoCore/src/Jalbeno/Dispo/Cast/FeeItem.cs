@@ -25,6 +25,18 @@ namespace Jalbeno.Dispo.Cast
 
         private bool m_costUnitIsInitialised;
 
+        /// <summary>
+        /// Fee booked on the account for the contract on the given day.
+        /// </summary>
+        public FeeItem(DateTime date, [NotNull] ts_DataContract contract, [NotNull] ts_DataTimeAccount account, double fee)
+        {
+            Date = date;
+            Period = new Zeitraum(date);
+            Contract = contract;
+            Account = account;
+            Fee = fee;
+        }
+
         [CanBeNull]
         private ts_DataProduction m_production;
 
@@ -61,7 +73,7 @@ namespace Jalbeno.Dispo.Cast
             {
                 // Only fee-and-salary accounts carry a maturity cost type; any other formula
                 // yields the enum default.
-                if (Account.Formula != DataClasses.ts_TimeAccountFormulaGroup.FeeAndSalary)
+                if (Account.Formula != ts_DataTimeAccount.eFormula.Payroll_FeeAndSalaryCalculation)
                 {
                     return default(MaturityCostType);
                 }
@@ -183,6 +195,8 @@ namespace Jalbeno.Dispo.Cast
         [CanBeNull]
         public ts_DataCostUnit CostUnit
         {
+            // Until a cost unit is set (null included), the contract's cost unit applies.
+            get => m_costUnitIsInitialised ? m_costUnit : Contract.CostUnit;
             set
             {
                 m_costUnit = value;

@@ -1,4 +1,5 @@
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
 
@@ -17,6 +18,24 @@ namespace Jalbeno.Dispo.Cast
             [NotNull] ts_DataContractDateMaturity maturity) : this(date, contract, contractEngagement, maturity.Account, maturity.Amount)
         {
             this.Maturity = maturity;
+        }
+
+        /// <summary>
+        /// Fee booked on the account for the contract (and its engagement) on the given day.
+        /// </summary>
+        public FeeProductionItems(
+            System.DateTime date,
+            [NotNull] ts_DataContract contract,
+            [CanBeNull] ts_DataContractEngagement contractEngagement,
+            [NotNull] ts_DataTimeAccount account,
+            double fee) : base(date, contract, account, fee)
+        {
+            this.ContractEngagement = contractEngagement;
+            // The engagement's cost unit comes before the contract's.
+            if (contractEngagement?.GetEffectivCostUnit(Period) is { } costUnit)
+            {
+                this.CostUnit = costUnit;
+            }
         }
 
         [CanBeNull]

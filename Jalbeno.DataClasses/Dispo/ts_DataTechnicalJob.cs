@@ -1,0 +1,23 @@
+using Jalbeno.DataClasses.Global;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>A technical job planned for an activity: a role of a role type (table TechnicalJobs).</summary>
+    [ts_Table("TechnicalJobId", "TechnicalJobs", "TechnicalJob")]
+    public class ts_DataTechnicalJob : ts_DataBase
+    {
+        public int TechnicalJobId => Get<int>("TechnicalJobId");
+        public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
+        public int RoleTypeId { get => Get<int>("RoleTypeId"); set => Set("RoleTypeId", value); }
+        public int RoleId { get => Get<int>("RoleId"); set => Set("RoleId", value); }
+
+        public ts_DataActivity Activity => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivity_C, ts_DataActivity>(ActivityId);
+        public ts_DataRoleType RoleType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleType_C, ts_DataRoleType>(RoleTypeId);
+        public ts_DataRole Role => new ts_DataRole_C(Connection ?? ts_evt.aktConnection, RoleId).Find(_ => true);
+
+        /// <summary>The job's order: its role's.</summary>
+        public int Pos => Role?.Pos ?? 0;
+        /// <summary>The job lasts its activity: minutes from start to end.</summary>
+        public int IntendedDuration => Activity == null ? 0 : (int)Activity.Period.GetTimeSpan().TotalMinutes;
+    }
+}

@@ -1,0 +1,16 @@
+namespace Jalbeno.DataClasses.Perso
+{
+    /// <summary>A period (months) of a department whose time accounts are closed for the year (table YearClosePeriods).</summary>
+    [ts_Table("YearClosePeriodId", "YearClosePeriods", "YearClosePeriod")]
+    public class ts_DataYearClosePeriod : ts_DataBase
+    {
+        public int YearClosePeriodId => Get<int>("YearClosePeriodId");
+        public int DepartmentId { get => Get<int>("DepartmentId"); set => Set("DepartmentId", value); }
+        /// <summary>The first month as yyyyMM.</summary>
+        public int StartYearMonth { get => Get<int>("StartYearMonth"); set => Set("StartYearMonth", value); }
+        /// <summary>The last month as yyyyMM.</summary>
+        public int EndYearMonth { get => Get<int>("EndYearMonth"); set => Set("EndYearMonth", value); }
+        public int YearCloseTypeId { get => Get<int>("YearCloseTypeId"); set => Set("YearCloseTypeId", value); }
+        public byte CloseState { get => Get<byte>("CloseState"); set => Set("CloseState", value); }
+    }
+}

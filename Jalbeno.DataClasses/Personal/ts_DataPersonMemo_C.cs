@@ -1,0 +1,11 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Personal
+{
+    public class ts_DataPersonMemo_C : ts_DataBase_C<ts_DataPersonMemo>
+    {
+        public ts_DataPersonMemo_C(TsDBA connection) : base(connection) { }
+        public ts_DataPersonMemo_C(TsDBA connection, int id) : base(connection, id) { }
+        public ts_DataPersonMemo_C(TsDBA connection, ts_DataPerson person) : base(connection, new ByColumn("PersonId", person.PersonId), null) { }
+    }
+}

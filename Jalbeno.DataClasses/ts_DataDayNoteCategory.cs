@@ -1,0 +1,24 @@
+namespace Jalbeno.DataClasses
+{
+    /// <summary>A category (row) of a department's daily notes (table DayNoteCategories).</summary>
+    [ts_Table("DayNoteCategoryId", "DayNoteCategories", "DayNoteCategory")]
+    public class ts_DataDayNoteCategory : ts_DataBase
+    {
+        /// <summary>Who may write notes of the category (DayNoteCategories.PermissionStatus): its department, or every user.</summary>
+        public enum DayNotePermissionStatusType : byte
+        {
+            Department = 0,
+            User = 1
+        }
+
+        public int DayNoteCategoryId => Get<int>("DayNoteCategoryId");
+        public int DepartmentId { get => Get<int>("DepartmentId"); set => Set("DepartmentId", value); }
+        public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public short Sort { get => Get<short>("Sort"); set => Set("Sort", value); }
+        public DayNotePermissionStatusType PermissionStatus { get => Get<DayNotePermissionStatusType>("PermissionStatus"); set => Set("PermissionStatus", (byte)value); }
+        public Perso.ts_DataDepartment Department => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.ts_DataDepartment_C, Perso.ts_DataDepartment>(DepartmentId);
+        public bool IssueOnRosterPrint { get => Get<bool>("IssueOnRosterPrint"); set => Set("IssueOnRosterPrint", value); }
+
+        public override string ToString() => Name;
+    }
+}

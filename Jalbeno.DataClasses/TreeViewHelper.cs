@@ -113,6 +113,14 @@ namespace Jalbeno.DataClasses
                 .Where(n => keys == null || keys.Contains(n.ActivityTypeId)).ToList();
         }
 
+        /// <summary>Of the activity types the node names select, those counting as stage rehearsals (null without names).</summary>
+        public static IList<ts_DataActivityType> GetStageRehearsalActivityTypes(IEnumerable<string> names)
+            => GetAuffTypesByNames(names)?.Where(n => n.CountAsStageRehearsal).ToList();
+
+        /// <summary>The activity types one node name selects: all of them for the root, none for another kind of node.</summary>
+        public static IEnumerable<ts_DataActivityType> GetAuffTypByName(string name, bool includeDeprecated = true)
+            => GetAuffTypesByNames(new[] { name }, includeDeprecated) ?? Enumerable.Empty<ts_DataActivityType>();
+
         public static TsTreeNode GetActivityStatusNodes()
         {
             var root = Root("de");

@@ -58,6 +58,7 @@ namespace Jalbeno.DataClasses
             if (target == typeof(DateOnly) && value is DateTime dt) return (T)(object)DateOnly.FromDateTime(dt);
             if (target == typeof(DateTime) && value is DateOnly d) return (T)(object)d.ToDateTime(TimeOnly.MinValue);
             if (target == typeof(TimeOnly) && value is TimeSpan ts) return (T)(object)TimeOnly.FromTimeSpan(ts);
+            if (target == typeof(TimeSpan) && value is TimeOnly time) return (T)(object)time.ToTimeSpan();
             return (T)Convert.ChangeType(value, target);
         }
 

@@ -58,6 +58,12 @@ namespace Jalbeno.DataClasses
         public KnownFields? KnownField { get => Get<KnownFields?>("KnownField"); set => Set("KnownField", value); }
         public ShowOnProductionFieldPage ShowOnPage { get => Get<ShowOnProductionFieldPage>("ShowOnPage"); set => Set("ShowOnPage", value); }
 
+        public bool IsExportable { get => Get<bool>("IsExportable"); set => Set("IsExportable", value); }
+
+        /// <summary>Whether the export of all activity fields writes this field: the fields shown on activities.</summary>
+        public bool InAllActivityFieldExport
+            => IsVisibleIn == FieldVisibility.Activity || IsVisibleIn == FieldVisibility.Both || IsVisibleIn == FieldVisibility.OnlyActivityPage;
+
         public override string ToString() => Name;
 
         /// <summary>The place of the field over all groups (its place in its section where none is set).</summary>

@@ -72,6 +72,26 @@ namespace Jalbeno.DataClasses
         public static void SetUserSetting<T>(string section, string key, string context, T value) => Store(section, key, context, CurrentUserId, Serialization.Serialize(value));
         public static void SetUserSetting(Type type, string section, string key, string context, object value) => Store(section, key, context, CurrentUserId, Serialization.Serialize(type, value));
 
+        /// <summary>All global settings of a section, by key name (the row without context wins over those with one).</summary>
+        public static SettingList GetGlobalSettings(string section)
+        {
+            var list = new SettingList();
+            foreach (var row in new ts_DataSetting_C(ts_evt.aktConnection, new SettingFilter { Section = section }).OrderBy(r => string.IsNullOrEmpty(r.Context) ? 0 : 1))
+                list.TryAdd(row.KeyName, row.DataValue);
+            return list;
+        }
+
+        /// <summary>The stored texts of a section by key name, read as typed values on demand.</summary>
+        public class SettingList : System.Collections.Generic.Dictionary<string, string>
+        {
+            public SettingList() : base(StringComparer.OrdinalIgnoreCase) { }
+
+            public T GetSetting<T>(string key) => GetSetting(key, default(T));
+            public T GetSetting<T>(string key, T defaultValue) => TryGetValue(key, out var text) ? Serialization.Deserialize(text, defaultValue) : defaultValue;
+            public System.Collections.Generic.IEnumerable<T> GetSettings<T>() => GetKeyAndSettings<T>().Select(t => t.Item2);
+            public System.Collections.Generic.IEnumerable<Tuple<string, T>> GetKeyAndSettings<T>() => Keys.Select(k => Tuple.Create(k, GetSetting<T>(k)));
+        }
+
         /// <summary>Deletes the global setting of that section and key (all contexts).</summary>
         public static void DeleteSetting(string section, string key)
         {

@@ -13,7 +13,7 @@ namespace Jalbeno.DataClasses
     /// booking and costs (table TravelSteps). A step may belong to a parent step.
     /// </summary>
     [ts_Table("TravelStepId", "TravelSteps", "TravelStep")]
-    public class ts_DataTravelStep : ts_DataBase
+    public class ts_DataTravelStep : ts_DataBase, Jalbeno.Framework.IAppointment
     {
         public int TravelStepId => Get<int>("TravelStepId");
         public int TravelId { get => Get<int>("TravelId"); set => Set("TravelId", value); }
@@ -80,5 +80,21 @@ namespace Jalbeno.DataClasses
         /// <summary>The company that carries out the step (airline, hotel, ...).</summary>
         public ts_DataPerson Organisation => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(OrganisationId);
         public IList<ts_DataTravelStepFieldData> TravelStepFields => IsNew ? new List<ts_DataTravelStepFieldData>() : new ts_DataTravelStepFieldData_C(Connection ?? ts_evt.aktConnection, this).ToList();
-    }
+    
+        #region IAppointment (a step of a travel in a calendar: its type, from where to where)
+        Zeitraum Jalbeno.Framework.IAppointment.Period => DateTimePeriod;
+        string Jalbeno.Framework.IAppointment.AppointmentSubject => string.Join(" - ", new[] { From, Destination }.Where(n => !string.IsNullOrEmpty(n)));
+        string Jalbeno.Framework.IAppointment.Description => Notes;
+        string Jalbeno.Framework.IAppointment.Location => Apartment?.Name ?? Destination;
+        string Jalbeno.Framework.IAppointment.Category => StepType?.Name;
+        Jalbeno.Framework.eAppStatus Jalbeno.Framework.IAppointment.AppStatus => Jalbeno.Framework.eAppStatus.OnStreet;
+        string Jalbeno.Framework.IAppointment.Key => "TravelStep" + TravelStepId;
+        Jalbeno.Framework.BackAndForeColor Jalbeno.Framework.IAppointment.Colors => new Jalbeno.Framework.BackAndForeColor();
+        bool Jalbeno.Framework.IAppointment.Highlight => false;
+        bool Jalbeno.Framework.IAppointment.AllDay => !StartTime.HasValue;
+        System.Drawing.Image Jalbeno.Framework.IAppointment.AppointmentImage => null;
+        event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged { add { } remove { } }
+        string IFormattable.ToString(string format, IFormatProvider formatProvider) => ToString();
+        #endregion
+}
 }

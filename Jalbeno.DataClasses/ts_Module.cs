@@ -7,6 +7,9 @@ namespace Jalbeno.DataClasses
         Dispo = 1,
         Personal = 2,
         Dienstplan = 3,
+        /// <summary>The duty roster module (Jalbeno.Perso: rosters, time accounts) under its other names.</summary>
+        Perso = Dienstplan,
+        Duty = Dienstplan,
         OrchesterMitHrTimePlan = 4,
         Kostuem = 5,
         Maske = 6,

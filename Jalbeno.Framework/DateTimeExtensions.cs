@@ -23,6 +23,8 @@ namespace Jalbeno
         /// <summary>The time of day written with the .NET format (e.g. "HH:mm").</summary>
         public static string TimeFormat(this DateTime dateTime, string format) => dateTime.ToString(string.IsNullOrEmpty(format) ? "t" : format, CultureInfo.CurrentCulture);
 
+        public static string TimeFormat(this DateTime dateTime, ts_TimeFormat format) => ts_DateTime.TimeFormat(dateTime, format);
+
         public static DateTime GetFirstDayInWeek(this DateTime date) => date.Date.GetLastWeekday(DayOfWeek.Monday);
         public static DateTime GetLastDayInWeek(this DateTime date) => date.Date.GetNextWeekday(DayOfWeek.Sunday);
         public static DateTime GetFirstDayInMonth(this DateTime date) => new DateTime(date.Year, date.Month, 1);

@@ -43,6 +43,10 @@ namespace Jalbeno.Core
             return GetData(activity, department)?.IsCanceledActivityPayLiable ?? false;
         }
 
+        /// <summary>The activity as the department sees it, over the department's recorded data (none without a department).</summary>
+        public ActivityDepartmentInformation GetDepartmentInformation([NotNull] ts_DataActivity activity, [NotNull] ts_DataDepartment department)
+            => new ActivityDepartmentInformation(new Lazy<IActivityDepartmentInformationService>(() => this), activity, department, GetData(activity, department));
+
         [CanBeNull]
         private ts_DataActivityDepartmentData GetData(ts_DataActivity activity, [CanBeNull] ts_DataDepartment department)
         {

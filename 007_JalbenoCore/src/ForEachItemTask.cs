@@ -18,6 +18,8 @@ public partial class ForEachItemTask<TItem, TParameter> : ITask
 
     public event ProgressChangedEventHandler ProgressChanged;
 
+    protected virtual void OnProgressChanged(ProgressChangedEventArgs eventArgs) => ProgressChanged?.Invoke(this, eventArgs);
+
     /// <summary>
     /// Runs the action on each item in order on the calling thread.
     /// </summary>

@@ -11,6 +11,8 @@ namespace Jalbeno.Core
     {
         private JalbenoProduct[] m_products;
 
+        public JalbenoProductAttribute(params JalbenoProduct[] products) { m_products = products; }
+
         public JalbenoProduct[] Products => m_products;
     }
 }

@@ -4,7 +4,6 @@ using Common.Logging;
 using Jalbeno.Core.Settings;
 using Jalbeno.Export.Properties;
 using Jalbeno.Framework.CommandLineParser.Arguments;
-using Jalbeno.JobLib;
 
 namespace Jalbeno.Export
 {

@@ -71,7 +71,7 @@ namespace Jalbeno.Export
 
             public InfoType Type
             {
-                get { return InfoType.Info; }
+                get { return InfoType.Information; }
             }
 
             public bool ContainsHtml

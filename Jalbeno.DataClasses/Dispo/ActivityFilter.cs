@@ -10,6 +10,11 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public ActivityFilter() { }
         public ActivityFilter(int activityId) { ActivityIds = new[] { activityId }; }
+        /// <summary>The activities whose ids the text lists, separated by commas ("-1" or "" for none).</summary>
+        public ActivityFilter(string activityIds)
+        {
+            ActivityIds = (activityIds ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(int.Parse).ToList();
+        }
         /// <summary>The activities starting in the period.</summary>
         public ActivityFilter(Zeitraum period) { Period = period; }
 
@@ -49,6 +54,7 @@ namespace Jalbeno.DataClasses.Dispo
             if (Start != null) q.Where($"{q.C("StartTime")} >= {q.P(Start.Value)}");
             if (End != null) q.Where($"{q.C("StartTime")} <= {q.P(End.Value)}");
             q.OrderBy = $"{q.C("StartTime")}, {q.C("ActivityId")}";
+            ApplyListFilters(q);
             ApplyMore(q);
         }
 
@@ -136,6 +142,78 @@ namespace Jalbeno.DataClasses.Dispo
                 _ => $"{q.C("StartTime")}, {q.C("ActivityId")}"
             });
             q.OrderBy = string.Join(", ", order.Append(q.C("ActivityId")).Distinct());
+        }
+
+        /// <summary>Only activities on this stage.</summary>
+        public ts_DataLocation Stage { get; set; }
+        /// <summary>Only activities of productions of these owner groups.</summary>
+        public IEnumerable<Security.ts_DataOwnerGroup> OwnerGroups { get; set; }
+        /// <summary>Only activities of productions of these genres (with WithGenreZero also those without genre).</summary>
+        public IEnumerable<ts_DataGenre> Genre { get; set; }
+        public bool WithGenreZero { get; set; }
+        /// <summary>Only activities of these variants.</summary>
+        public IEnumerable<ts_DataVariant> Variants { get; set; }
+        /// <summary>Only activities in a subscription of these types (with WithFreeSale also those in none).</summary>
+        public IEnumerable<ts_DataSubscriptionType> Subscriptions { get; set; }
+        public bool WithFreeSale { get; set; }
+        /// <summary>Only activities of the productions of the set.</summary>
+        public ts_DataProductionSet ProductionSet { get; set; }
+        /// <summary>Only activities on these days of the week (None: all days).</summary>
+        public DayOfWeekFlag DaysOfWeek { get; set; }
+        /// <summary>Only activities assigned to these tours.</summary>
+        public IEnumerable<Jalbeno.DataClasses.Tours.ts_DataTour> Tours { get; set; }
+        /// <summary>A further condition in SQL, made by the filter editor.</summary>
+        public string FilterString { get; set; }
+        /// <summary>Whether locked activities are read too (the tables hold no lock flag, so none is left out).</summary>
+        public bool WithLocked { get; set; }
+
+        /// <summary>The stages the filter narrows to; null for all stages.</summary>
+        public IEnumerable<ts_DataLocation> GetStages() => Stages ?? (Stage != null ? new[] { Stage } : null);
+
+        private void ApplyListFilters(ts_Query q)
+        {
+            string List<T>(IEnumerable<T> values) => string.Join(", ", values.Select(v => q.P(v)));
+            string InProductions(string column, string condition) => $"{q.C("ProductionId")} IN (SELECT p.{q.C("ProductionId", "Productions", "Production")} FROM {q.T("Productions", "Production")} p WHERE {condition})";
+            if (Stage != null) q.Equal("LocationId", Stage.LocationId);
+            if (Variants != null) q.In("VariantId", Variants.Select(n => n.VariantId));
+            if (OwnerGroups != null)
+            {
+                var groups = OwnerGroups.Select(n => n.OwnerGroupId).Distinct().ToList();
+                q.Where(groups.Count == 0 ? "FALSE" : InProductions("OwnerGroupId", $"p.{q.C("OwnerGroupId", "Productions", "Production")} IN ({List(groups)})"));
+            }
+            if (Genre != null)
+            {
+                var genres = Genre.Select(n => n.GenreId).Distinct().ToList();
+                var genreColumn = $"p.{q.C("GenreId", "Productions", "Production")}";
+                var condition = genres.Count == 0 ? "FALSE" : $"{genreColumn} IN ({List(genres)})";
+                if (WithGenreZero) condition = $"{condition} OR COALESCE({genreColumn}, 0) = 0";
+                q.Where(InProductions("GenreId", condition));
+            }
+            if (ProductionSet != null)
+                q.Where($"{q.C("ProductionId")} IN (SELECT {q.C("ProductionId", "ProductionSetItems", "ProductionSetItem")} FROM {q.T("ProductionSetItems", "ProductionSetItem")} WHERE {q.C("ProductionSetId", "ProductionSetItems", "ProductionSetItem")} = {q.P(ProductionSet.ProductionSetId)})");
+            if (Subscriptions != null || WithFreeSale)
+            {
+                string S(string c) => q.C(c, "ActivitySubscriptions", "ActivitySubscription");
+                var linked = $"SELECT s.{S("ActivityId")} FROM {q.T("ActivitySubscriptions", "ActivitySubscription")} s";
+                var parts = new List<string>();
+                if (Subscriptions != null)
+                {
+                    var types = Subscriptions.Select(n => n.SubscriptionTypeId).Distinct().ToList();
+                    if (types.Count > 0)
+                        parts.Add($"{q.C("ActivityId")} IN ({linked} JOIN {q.T("Subscriptions", "Subscription")} u ON u.{q.C("SubscriptionId", "Subscriptions", "Subscription")} = s.{S("SubscriptionId")} WHERE u.{q.C("SubscriptionTypeId", "Subscriptions", "Subscription")} IN ({List(types)}))");
+                }
+                else parts.Add($"{q.C("ActivityId")} IN ({linked})");
+                if (WithFreeSale) parts.Add($"{q.C("ActivityId")} NOT IN ({linked})");
+                q.Where(parts.Count == 0 ? "FALSE" : string.Join(" OR ", parts));
+            }
+            if (DaysOfWeek != DayOfWeekFlag.None)
+                q.Where($"((1 << (EXTRACT(ISODOW FROM {q.C("Date")})::int - 1)) & {q.P((int)DaysOfWeek)}) <> 0");
+            if (Tours != null)
+            {
+                var tours = Tours.Select(n => n.TourId).Distinct().ToList();
+                q.Where(tours.Count == 0 ? "FALSE" : $"{q.C("ActivityId")} IN (SELECT {q.C("ActivityId", "ActivityDetails", "ActivityDetail")} FROM {q.T("ActivityDetails", "ActivityDetail")} WHERE {q.C("TourId", "ActivityDetails", "ActivityDetail")} IN ({List(tours)}))");
+            }
+            if (!string.IsNullOrWhiteSpace(FilterString)) q.Where(FilterString);
         }
     }
 }

@@ -11,5 +11,8 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>The shifts the activity counts for in the department.</summary>
         double GetShiftCount(ts_DataActivity activity, ts_DataDepartment department);
+
+        /// <summary>The activity as the department sees it (its note, colours and shift count).</summary>
+        ActivityDepartmentInformation GetDepartmentInformation(ts_DataActivity activity, ts_DataDepartment department);
     }
 }

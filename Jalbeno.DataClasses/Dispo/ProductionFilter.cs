@@ -19,7 +19,53 @@ namespace Jalbeno.DataClasses.Dispo
                     : $"{q.C("ProductionId")} IN (SELECT {S("ProductionId")} FROM {q.T("ProductionInSeasons", "ProductionInSeason", "ProductionsInSeasons")} WHERE {S("SeasonId")} IN ({string.Join(", ", ids.Select(n => q.P(n)))}))");
             }
             if (!WithInactive) q.Where($"{q.C("InactiveDate")} IS NULL OR {q.C("InactiveDate")} > CURRENT_DATE");
+            ApplyMore(q);
             q.OrderBy = $"{q.C("Title")}, {q.C("ProductionId")}";
+        }
+
+        /// <summary>Only productions of this season (as Seasons).</summary>
+        public ts_DataSeason Season { get; set; }
+        public IEnumerable<Security.ts_DataOwnerGroup> OwnerGroups { get; set; }
+        public IEnumerable<ProductionType> ProductionTypes { get; set; }
+        /// <summary>Only the productions of the set.</summary>
+        public ts_DataProductionSet ProductionSet { get; set; }
+        /// <summary>
+        /// With ActivityTypeCategories: only productions with an activity of these type categories, in Period (unless
+        /// DoNotUsePeriodForProductionFilterByActivities), on the Stages, in the ActivityStatus and ActivityVariants given.
+        /// </summary>
+        public IEnumerable<Jalbeno.DataTypes.Enums.ActivityTypeCategory> ActivityTypeCategories { get; set; }
+        public Jalbeno.Framework.Tools.Zeitraum Period { get; set; }
+        public bool DoNotUsePeriodForProductionFilterByActivities { get; set; }
+        public IEnumerable<ts_DataLocation> Stages { get; set; }
+        public IEnumerable<ts_DataActivityStatus> ActivityStatus { get; set; }
+        public IEnumerable<ts_DataVariant> ActivityVariants { get; set; }
+
+        private void ApplyMore(ts_Query q)
+        {
+            string List<T>(IEnumerable<T> values) => string.Join(", ", values.Select(v => q.P(v)));
+            if (Season != null)
+            {
+                string S(string c) => q.C(c, "ProductionInSeasons", "ProductionInSeason", "ProductionsInSeasons");
+                q.Where($"{q.C("ProductionId")} IN (SELECT {S("ProductionId")} FROM {q.T("ProductionInSeasons", "ProductionInSeason", "ProductionsInSeasons")} WHERE {S("SeasonId")} = {q.P(Season.SeasonId)})");
+            }
+            if (OwnerGroups != null) q.In("OwnerGroupId", OwnerGroups.Select(n => n.OwnerGroupId));
+            if (ProductionTypes != null) q.In("ProductionType", ProductionTypes.Select(n => (int)n));
+            if (ProductionSet != null)
+                q.Where($"{q.C("ProductionId")} IN (SELECT {q.C("ProductionId", "ProductionSetItems", "ProductionSetItem")} FROM {q.T("ProductionSetItems", "ProductionSetItem")} WHERE {q.C("ProductionSetId", "ProductionSetItems", "ProductionSetItem")} = {q.P(ProductionSet.ProductionSetId)})");
+            if (ActivityTypeCategories == null) return;
+            var categories = ActivityTypeCategories.Select(n => (int)n).Distinct().ToList();
+            if (categories.Count == 0) { q.Where("FALSE"); return; }
+            string A(string c) => "a." + q.C(c, "Activities", "Activity");
+            var conditions = new List<string>
+            {
+                $"{A("ActivityTypeId")} IN (SELECT t.{q.C("ActivityTypeId", "ActivityTypes", "ActivityType")} FROM {q.T("ActivityTypes", "ActivityType")} t WHERE t.{q.C("Category", "ActivityTypes", "ActivityType")} IN ({List(categories)}))"
+            };
+            if (!DoNotUsePeriodForProductionFilterByActivities && !Period.IsEmpty)
+                conditions.Add($"{A("StartTime")} BETWEEN {q.P(Period.Start)} AND {q.P(Period.End)}");
+            if (Stages != null) conditions.Add(Stages.Any() ? $"{A("LocationId")} IN ({List(Stages.Select(n => n.LocationId))})" : "FALSE");
+            if (ActivityStatus != null) conditions.Add(ActivityStatus.Any() ? $"{A("ActivityStatusId")} IN ({List(ActivityStatus.Select(n => n.ActivityStatusId))})" : "FALSE");
+            if (ActivityVariants != null) conditions.Add(ActivityVariants.Any() ? $"{A("VariantId")} IN ({List(ActivityVariants.Select(n => n.VariantId))})" : "FALSE");
+            q.Where($"{q.C("ProductionId")} IN (SELECT {A("ProductionId")} FROM {q.T("Activities", "Activity")} a WHERE {string.Join(" AND ", conditions)})");
         }
     }
 }

@@ -177,6 +177,14 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The text of the activity's field with the code (null when the activity has none).</summary>
         public string GetFieldData(string code) => ActivityProductionFields.FirstOrDefault(n => string.Equals(n.ProductionFieldType?.Code, code, StringComparison.OrdinalIgnoreCase))?.DisplayText;
         /// <summary>The text of the activity's known field (null when the activity has none).</summary>
+        /// <summary>The activity's value of the known field; null when it has none.</summary>
+        public ts_DataActivityProductionFieldData GetKnownFieldDataObject(ts_DataProductionFieldTypes.KnownFields field) => ActivityProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == field);
+        /// <summary>The activity's field values by their field type (types compare by id).</summary>
+        public IDictionary<ts_DataProductionFieldTypes, ts_DataActivityProductionFieldData> InternalActivityProductionFieldsDictionary => ActivityProductionFields
+            .Where(n => n.ProductionFieldType != null).GroupBy(n => n.ProductionFieldTypeId)
+            .ToDictionary(g => g.First().ProductionFieldType, g => g.First(), EqualityComparer<ts_DataProductionFieldTypes>.Create((a, b) => a?.ProductionFieldTypeId == b?.ProductionFieldTypeId, t => t.ProductionFieldTypeId));
+        /// <summary>The activity this one belongs to (its linked activity).</summary>
+        public int? ParentActivityId => LinkedActivityId;
         public string GetKnownFieldData(ts_DataProductionFieldTypes.KnownFields field) => ActivityProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == field)?.DisplayText;
 
         /// <summary>
@@ -229,5 +237,37 @@ namespace Jalbeno.DataClasses.Dispo
             var years = YearsSincePremiere();
             return years > 0 && (!onlyRoundYears || years % 5 == 0) ? years.ToString() : string.Empty;
         }
+    
+        /// <summary>The colours of the activity's title (Win32 colours in TitleBackColor/TitleForeColor; empty parts where none is set).</summary>
+        public Jalbeno.Framework.BackAndForeColor ColorsTitle => new Jalbeno.Framework.BackAndForeColor(
+            GetValue("TitleBackColor") is { } back ? System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(back)) : System.Drawing.Color.Empty,
+            GetValue("TitleForeColor") is { } fore ? System.Drawing.ColorTranslator.FromWin32(Convert.ToInt32(fore)) : System.Drawing.Color.Empty);
+
+        /// <summary>The countdown that created the activity (null for activities made by hand).</summary>
+        public int? CreatedByCountDownId { get => Get<int?>("CreateCountDownId"); set => Set("CreateCountDownId", value); }
+
+        private List<ts_DataActivity> m_countdowns;
+        /// <summary>The activities linked to this one (its countdown and sub-activities), read on first use.</summary>
+        public IList<ts_DataActivity> Countdowns => m_countdowns ??= IsNew ? new List<ts_DataActivity>()
+            : new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, new ActivityFilter { ParentActivities = new[] { this } }).ToList();
+
+        /// <summary>Deletes the activities linked to this one (its countdown and sub-activities).</summary>
+        public void DeleteSubActivities()
+        {
+            foreach (var sub in Countdowns.ToList()) sub.Delete();
+            m_countdowns = null;
+        }
+
+        /// <summary>The values as loaded, before unsaved changes (null for a new activity).</summary>
+        public DateTime? OriginalDate => IsNew ? null : GetOriginal<DateTime?>("Date");
+        public DateTime? OriginalStartTime => IsNew ? null : GetOriginal<DateTime?>("StartTime");
+        public DateTime? OriginalEndTime => IsNew ? null : GetOriginal<DateTime?>("EndTime");
+        public ts_DataLocation OriginalStage => IsNew ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(GetOriginal<int>("LocationId"));
+        public ts_DataActivityStatus OldActivityStatus => IsNew ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityStatus_C, ts_DataActivityStatus>(GetOriginal<int>("ActivityStatusId"));
+        public ts_DataVariant OldVariant => IsNew ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataVariant_C, ts_DataVariant>(GetOriginal<int>("VariantId"));
+        /// <summary>Whether the sale and publishing details have been read (or made) yet.</summary>
+        public bool IsActivityDetailsInitialised => m_details != null;
+        /// <summary>When the activity was created (LC).</summary>
+        public DateTime CreateAt => Created;
     }
 }

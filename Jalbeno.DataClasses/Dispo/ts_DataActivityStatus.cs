@@ -18,5 +18,10 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsCancelStatus => Status < 0;
         /// <summary>A status printed as a remark: not yet settled (request, optional, unconfirmed).</summary>
         public bool IsSpecialStatus => Status > 0 && Status < Jalbeno.DataTypes.Enums.ts_AuffStatus.normal;
+    
+        /// <summary>The status colour: ForeColor holds a Win32 colour (0x00BBGGRR); null when none is set.</summary>
+        /// <summary>The request status: what members of the EditActivityRequests role may set on their own activities (room reservations).</summary>
+        public bool IsRoomReservationStatus => Status == Jalbeno.DataTypes.Enums.ts_AuffStatus.request;
+        public System.Drawing.Color? ForeColorColor => ForeColor.HasValue ? System.Drawing.ColorTranslator.FromWin32(ForeColor.Value) : null;
     }
 }

@@ -18,6 +18,8 @@ namespace Jalbeno.DataClasses.Dispo
         public bool DefaultPrintEndTime { get => Get<bool>("DefaultPrintEndTime"); set => Set("DefaultPrintEndTime", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
         public ActivityTypeCategory Category { get => Get<ActivityTypeCategory>("Category"); set => Set("Category", (short)value); }
+        /// <summary>The owner groups allowed to write activities of this type (ActivityTypeGroups), read on each use.</summary>
+        public ts_DataActivityTypeGroup_C WritingOwnerGroups => new ts_DataActivityTypeGroup_C(Connection ?? Global.ts_evt.aktConnection, this);
         /// <summary>The type's colours (empty parts where none is set).</summary>
         public Jalbeno.Framework.BackAndForeColor Colors => new Jalbeno.Framework.BackAndForeColor(
             BackColor.HasValue ? System.Drawing.Color.FromArgb(BackColor.Value) : System.Drawing.Color.Empty,
@@ -55,5 +57,15 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataCastRule_C RoleGroups => m_roleGroups ??= IsNew ? new ts_DataCastRule_C(null) : new ts_DataCastRule_C(Connection ?? Global.ts_evt.aktConnection, this);
         /// <summary>Activities of the type are counted as stage rehearsals.</summary>
         public bool CountAsStageRehearsal { get => Get<bool>("CountAsStageRehearsal"); set => Set("CountAsStageRehearsal", value); }
+
+        /// <summary>The default start of a rehearsal of the type in the morning / evening (midnight when none is set).</summary>
+        public System.TimeSpan DefaultRehearsalStartMorning => Get<System.TimeOnly?>("DefaultRehearsalStartTimeMorning")?.ToTimeSpan() ?? System.TimeSpan.Zero;
+        public System.TimeSpan DefaultRehearsalStartEvening => Get<System.TimeOnly?>("DefaultRehearsalStartTimeEvening")?.ToTimeSpan() ?? System.TimeSpan.Zero;
+        /// <summary>The default length of a rehearsal of the type in the morning / evening (stored in minutes).</summary>
+        public System.TimeSpan DefaultRehearsalDurationMorning => System.TimeSpan.FromMinutes(Get<int?>("DefaultRehearsalDurationMorning") ?? 0);
+        public System.TimeSpan DefaultRehearsalDurationEvening => System.TimeSpan.FromMinutes(Get<int?>("DefaultRehearsalDurationEvening") ?? 0);
+
+        /// <summary>Activities of the type may overlap others (no collision check).</summary>
+        public bool NoOverlap { get => Get<bool>("NoOverlap"); set => Set("NoOverlap", value); }
     }
 }

@@ -21,6 +21,8 @@ namespace Jalbeno.DataClasses.Dispo
             Performance = 3,
             /// <summary>Rehearsals and performances.</summary>
             Both = 4,
+            /// <summary>The types of the production work persons are cast in (as Cast).</summary>
+            Erzeugung = Cast,
             Performances = Performance
         }
 

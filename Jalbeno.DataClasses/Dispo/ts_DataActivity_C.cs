@@ -9,6 +9,15 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataActivity_C(TsDBA connection, int activityId) : base(connection, activityId) { }
         public ts_DataActivity_C(TsDBA connection, ActivityFilter filter) : base(connection, filter, null) { }
         public ts_DataActivity_C(TsDBA connection, ActivityFilter filter, ts_DataUser userContext) : base(connection, filter, userContext) { }
+        /// <summary>The activities matching all the filters.</summary>
+        public ts_DataActivity_C(TsDBA connection, System.Collections.Generic.IEnumerable<ActivityFilter> filters) : base(connection, new AllFilters(filters), null) { }
+
+        private sealed class AllFilters : ts_DataFilter
+        {
+            private readonly System.Collections.Generic.List<ActivityFilter> m_filters;
+            public AllFilters(System.Collections.Generic.IEnumerable<ActivityFilter> filters) { m_filters = new System.Collections.Generic.List<ActivityFilter>(filters); }
+            protected internal override void Apply(ts_Query query) { foreach (var f in m_filters) f.Apply(query); }
+        }
 
         /// <summary>Without ShowActivitiesWithoutRights the user sees the activities readable to it (see <see cref="ReadableCondition"/>).</summary>
         protected override void ApplyUserContext(ts_Query query, ts_DataFilter filter)

@@ -54,6 +54,8 @@ namespace Jalbeno.DataClasses.Dispo
         /// The cast's period as "start - end" in the format when it is narrower than the season (always when asked),
         /// an open side standing for the season's; empty otherwise.
         /// </summary>
+        public string GetSpecialPeriodText(ts_DataSeason season, string format) => GetSpecialPeriodText(season, format, false);
+
         public string GetSpecialPeriodText(ts_DataSeason season, string format, bool always)
         {
             var start = StartDate ?? season.Period.Start;

@@ -11,6 +11,13 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataBasicCast_C(TsDBA connection, BasicCastFilter filter) : base(connection, filter, null) { }
         public ts_DataBasicCast_C(TsDBA connection, BasicCastFilter filter, ts_DataUser userContext) : base(connection, filter, userContext) { }
 
+        /// <summary>Reads the persons of all casts into the data cache in one go (their related data is read on first use); returns this list.</summary>
+        public ts_DataBasicCast_C LoadPersons(Global.PersonPreload? preload = null)
+        {
+            Global.ts_evt.DataCache.GetDataByPrimaryKeysOrDefault<Personal.ts_DataPerson_C, Personal.ts_DataPerson>(System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(this, n => n.PersonId)));
+            return this;
+        }
+
         /// <summary>Per role of the person's basic casts: (role id, best understudy position).</summary>
         public static System.Collections.Generic.IEnumerable<System.Tuple<int, int?>> GetRoleIdsFromCast(Personal.ts_DataPerson person, bool withInactive, bool filterSeason,
             int minUnderstudyPosition, int maxUnderstudyPosition, System.Collections.Generic.IList<ts_DataSeason> seasons, System.Collections.Generic.IList<ts_DataProduction> productions)

@@ -36,6 +36,15 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The activity is a performance.</summary>
         public bool IsPerformance => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true)?.ActivityType?.IsPerformance == true;
 
+        /// <summary>Makes the entry one of the cast: its activity, role, person and the activity's date.</summary>
+        public void SetCast(ts_DataCast cast)
+        {
+            ActivityId = cast.ActivityId;
+            RoleId = cast.RoleId;
+            PersonId = cast.PersonId;
+            Date = cast.Activity?.Date ?? Date;
+        }
+
         /// <summary>The current user's acknowledgement of the entry (read on first use), null when not acknowledged.</summary>
         public ts_dataHistoryConfirmations ConfirmationCurrentUser
         {

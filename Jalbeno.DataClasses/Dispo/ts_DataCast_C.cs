@@ -77,5 +77,17 @@ namespace Jalbeno.DataClasses.Dispo
             Global.ts_evt.DataCache.AddRangeDataClass(roles);
             return roles;
         }
+
+        /// <summary>The performances in the period the person is cast in (not cancelled, neither the cast nor the activity; covers not counted).</summary>
+        public static int GetCountOfScheduledPerformances(Personal.ts_DataPerson person, Jalbeno.Framework.Tools.Zeitraum period)
+            => CountScheduledPerformances(new CastFilter { Person = person, Period = period, BaseCategorys = ts_DataActivityType_C.ts_BaseCategorys.Performance });
+
+        /// <summary>The performances in the period cast under the contract (or its person without contract).</summary>
+        public static int GetCountOfScheduledPerformances(Personal.ts_DataContract contract, Jalbeno.Framework.Tools.Zeitraum period)
+            => CountScheduledPerformances(new CastFilter { ContractsOrPerson = new[] { contract }, Period = period, BaseCategorys = ts_DataActivityType_C.ts_BaseCategorys.Performance });
+
+        private static int CountScheduledPerformances(CastFilter filter)
+            => new ts_DataCast_C(Global.ts_evt.aktConnection, filter).Select(n => n.Activity).Where(a => a != null && a.ActivityType?.IsPerformance == true && !a.IsCanceled)
+                .Select(a => a.ActivityId).Distinct().Count();
     }
 }

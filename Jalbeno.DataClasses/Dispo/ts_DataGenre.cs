@@ -12,5 +12,10 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataMainGenre MainGenre => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataMainGenre_C, ts_DataMainGenre>(MainGenreId);
 
         public override string ToString() => Name;
+    
+        /// <summary>The genre's colours (Win32 colours in BackColor/ForeColor; empty parts where none is set).</summary>
+        public Jalbeno.Framework.BackAndForeColor Colors => new Jalbeno.Framework.BackAndForeColor(
+            GetValue("BackColor") is { } back ? System.Drawing.ColorTranslator.FromWin32(System.Convert.ToInt32(back)) : System.Drawing.Color.Empty,
+            GetValue("ForeColor") is { } fore ? System.Drawing.ColorTranslator.FromWin32(System.Convert.ToInt32(fore)) : System.Drawing.Color.Empty);
     }
 }

@@ -17,6 +17,8 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The contact whose addresses and communication data are the location's.</summary>
         public int? PersonId { get => Get<int?>("PersonId"); set => Set("PersonId", value); }
         public Personal.ts_DataPerson Person => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Personal.ts_DataPerson_C, Personal.ts_DataPerson>(PersonId);
+        /// <summary>The latest change of the stage or of its person (with addresses and contact entries).</summary>
+        public System.DateTime LastModifiedOnWholeLocation => Person?.LastModifiedOnWholePerson is System.DateTime p && p > LastModified ? p : LastModified;
         /// <summary>A stage away from the house (Locations.Locality not 0), played on tour.</summary>
         public bool IsTourPerformanceStage => Get<byte>("Locality") != 0;
 
@@ -41,5 +43,8 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataLocationGroup LocationGroup => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocationGroup_C, ts_DataLocationGroup>(LocationGroupId);
         /// <summary>The stage's technical details, null when none are recorded.</summary>
         public ts_DataStageDetails StageDetails => IsNew ? null : new ts_DataStageDetails_C(Connection ?? Global.ts_evt.aktConnection, LocationId).Find(_ => true);
+
+        /// <summary>Activities on the stage are not checked for collisions.</summary>
+        public bool NoOverlapCheck { get => Get<bool?>("NoOverlapCheck") ?? false; set => Set("NoOverlapCheck", value); }
     }
 }

@@ -12,6 +12,13 @@ namespace Jalbeno.DataClasses.Dispo
 
         public ts_DataPressetext(ts_DataActivity activity) { m_activity = activity; }
 
+        public int ActivityId => m_activity?.ActivityId ?? 0;
+        /// <summary>The press text of an activity is known by the activity.</summary>
+        public int PressReleaseId => ActivityId;
+        /// <summary>The latest change of the activity's field values (the activity's own when it sets none).</summary>
+        public System.DateTime LastModified => m_activity == null ? System.DateTime.MinValue
+            : m_activity.ActivityProductionFields.Select(n => n.LastModified).DefaultIfEmpty(m_activity.LastModified).Max();
+
         public bool IsEmpty() => m_activity == null || m_activity.ActivityProductionFields.Count == 0;
 
         private string Known(ts_DataProductionFieldTypes.KnownFields field) => m_activity?.GetKnownFieldData(field);

@@ -50,6 +50,38 @@ namespace Jalbeno.DataClasses.Dispo
         public System.Collections.Generic.IList<ProductionChild> ProductionParts
             => ProductionTimeFlows.GroupBy(f => f.ChildProductionId ?? ProductionId).Select(g => new ProductionChild(g.First())).ToList();
 
+        /// <summary>The default start time of a performance (only its time of day counts).</summary>
+        public System.DateTime DefaultPerformanceStartTime { get => Get<System.DateTime>("DefaultPerformaceStartTime"); set => Set("DefaultPerformaceStartTime", value); }
+        /// <summary>The tasks of the production's project plan.</summary>
+        public System.Collections.Generic.IList<ProjectPlaning.ts_DataProjectTask> ProjectTasks => IsNew ? new System.Collections.Generic.List<ProjectPlaning.ts_DataProjectTask>()
+            : new ProjectPlaning.ts_DataProjectTask_C(Connection ?? ts_evt.aktConnection, this);
+        /// <summary>The partners of the production.</summary>
+        public System.Collections.Generic.IList<Personal.ts_DataProductionPartner> ProductionPartners => IsNew ? new System.Collections.Generic.List<Personal.ts_DataProductionPartner>()
+            : new Personal.ts_DataProductionPartner_C(Connection ?? ts_evt.aktConnection, this);
+        /// <summary>The production's memberships in production sets.</summary>
+        public System.Collections.Generic.IList<ts_DataProductionSetItem> ProductionSetItems => IsNew ? new System.Collections.Generic.List<ts_DataProductionSetItem>()
+            : new ts_DataProductionSetItem_C(Connection ?? ts_evt.aktConnection, new[] { this });
+        /// <summary>The production's costs.</summary>
+        public System.Collections.Generic.IList<ts_DataProductionCosts> Costs => IsNew ? new System.Collections.Generic.List<ts_DataProductionCosts>()
+            : new ts_DataProductionCosts_C(Connection ?? ts_evt.aktConnection, this);
+
+        /// <summary>The text that tells productions of one title apart.</summary>
+        public string Identifier { get => Get<string>("Identifier"); set => Set("Identifier", value); }
+        /// <summary>The usual length of a performance, as a time of day.</summary>
+        public System.DateTime DefaultPerformanceDuration { get => Get<System.DateTime>("DefaultPerformaceDuration"); set => Set("DefaultPerformaceDuration", value); }
+        // Legacy production details; columns the current schema lacks read as empty.
+        public string LanguageCode { get => Get<string>("LanguageCode"); set => Set("LanguageCode", value); }
+        public string Description { get => Get<string>("Description"); set => Set("Description", value); }
+        public bool WebPublishCast { get => Get<bool>("WebPublishCast"); set => Set("WebPublishCast", value); }
+        public bool WebPublishSoli { get => Get<bool>("WebPublishSoli"); set => Set("WebPublishSoli", value); }
+        public bool WebPublishTeam { get => Get<bool>("WebPublishTeam"); set => Set("WebPublishTeam", value); }
+        public bool WebPublishProduction { get => Get<bool>("WebPublish"); set => Set("WebPublish", value); }
+        /// <summary>The latest change of the production or one of its field values.</summary>
+        public System.DateTime LastModifiedOnWholeProduction => ProductionFields.Select(n => n.LastModified).Append(LastModified).Max();
+
+        /// <summary>The production's value of the field type; null when it has none.</summary>
+        public ts_DataProductionFieldData GetFieldData(ts_DataProductionFieldTypes type) => ProductionFields.FirstOrDefault(n => n.ProductionFieldTypeId == type.ProductionFieldTypeId);
+        public string InternetLink { get => Get<string>("InternetLink"); set => Set("InternetLink", value); }
         public override string ToString() => Title;
 
         public System.DateTime? InactiveDate { get => Get<System.DateTime?>("InactiveDate"); set => Set("InactiveDate", value.HasValue ? System.DateOnly.FromDateTime(value.Value) : null); }
@@ -90,5 +122,8 @@ namespace Jalbeno.DataClasses.Dispo
         public bool PublicStartTime => KnownField(ts_DataProductionFieldTypes.KnownFields.PublicStartTime)?.DataValue as bool? ?? true;
         /// <summary>The end time is published (true unless the field says no).</summary>
         public bool PublicEndTime => KnownField(ts_DataProductionFieldTypes.KnownFields.PublicEndTime)?.DataValue as bool? ?? true;
+
+        /// <summary>The default length of a performance (the time of day of DefaultPerformanceDuration).</summary>
+        public System.TimeSpan Duration => DefaultPerformanceDuration.TimeOfDay;
     }
 }

@@ -29,5 +29,7 @@ namespace Jalbeno.DataClasses.Dispo
         public System.DateTime? CalculationDate { get => Get<System.DateTime?>("CalculationDate"); set => Set("CalculationDate", value); }
         /// <summary>The last day the amount applies (open when null).</summary>
         public System.DateTime? End { get => Get<System.DateTime?>("End"); set => Set("End", value); }
+        /// <summary>From the calculation day to the last day; open sides are unbounded.</summary>
+        public Jalbeno.Framework.Tools.Zeitraum Period => GetPeriod("CalculationDate", "End");
     }
 }

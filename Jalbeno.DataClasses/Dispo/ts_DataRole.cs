@@ -107,5 +107,12 @@ namespace Jalbeno.DataClasses.Dispo
         internal System.Collections.Generic.IList<ts_DataRoleBonus> LoadedBonus { get; set; }
         /// <summary>The bonuses paid for playing the role.</summary>
         public System.Collections.Generic.IList<ts_DataRoleBonus> Bonus => LoadedBonus ??= IsNew ? new List<ts_DataRoleBonus>() : new ts_DataRoleBonus_C(Connection ?? ts_evt.aktConnection, this);
+        public int? CountDownId { get => Get<int?>("CountDownId"); set => Set("CountDownId", value); }
+        /// <summary>The countdown whose activities the role is needed for; null when it is needed for the whole production.</summary>
+        public Perso.PersBedarf.ts_DataCountDown CountDown
+        {
+            get => CountDownId == null ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.PersBedarf.ts_DataCountDown_C, Perso.PersBedarf.ts_DataCountDown>(CountDownId);
+            set => CountDownId = value?.CountDownId;
+        }
     }
 }

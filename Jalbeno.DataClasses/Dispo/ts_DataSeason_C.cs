@@ -24,5 +24,15 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>The earliest season overlapping the period; null when none does.</summary>
         public static ts_DataSeason GetFirstOverlappingSeasons(Zeitraum period) => GetOverlappingSeasons(period).OrderBy(n => n.Period.Start).FirstOrDefault();
+
+        /// <summary>The season the day lies in; null when none does.</summary>
+        public static ts_DataSeason GetSeasonFromDate(System.DateTime date)
+            => ts_evt.DataCache.GetMasterDataList<ts_DataSeason_C, ts_DataSeason>().Where(n => n.Period.ContainsDate(date)).OrderBy(n => n.Period.Start).FirstOrDefault();
+
+        public static ts_DataSeason GetSeasonFromDate(Date date) => GetSeasonFromDate(date.ToDateTime());
+
+        /// <summary>The season of the current user (BasicCache.SeasonsOfCurrentUser) the day lies in; null when none does.</summary>
+        public static ts_DataSeason GetSeasonOfCurrentUserFromDate(System.DateTime date)
+            => ts_evt.BasicCache.SeasonsOfCurrentUser.FirstOrDefault(n => n.Period.ContainsDate(date));
     }
 }

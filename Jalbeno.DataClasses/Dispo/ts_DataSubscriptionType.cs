@@ -55,5 +55,10 @@ namespace Jalbeno.DataClasses.Dispo
         public string NumberOfPerformancesRules { get => Get<string>("NumberOfPerformancesRules"); set => Set("NumberOfPerformancesRules", value); }
         public int? SubscriptionGroupId { get => Get<int?>("SubscriptionGroupId"); set => Set("SubscriptionGroupId", value); }
         public ts_DataSubscriptionGroup SubscriptionGroup => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscriptionGroup_C, ts_DataSubscriptionGroup>(SubscriptionGroupId);
+
+        public int? MainSubscriptionTypeId { get => Get<int?>("MainSubscriptionTypeId"); set => Set("MainSubscriptionTypeId", value); }
+        /// <summary>The main type a sub-type belongs to; a main type is its own.</summary>
+        public ts_DataSubscriptionType MainSubscription
+            => (MainSubscriptionTypeId is int id ? Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscriptionType_C, ts_DataSubscriptionType>(id) : null) ?? this;
     }
 }

@@ -50,6 +50,13 @@ namespace Jalbeno.DataClasses.Global
             }
         }
 
+        /// <summary>The time accounts of the formula, by key.</summary>
+        public IList<ts_DataTimeAccount> GetTimeAccountsByFormula(ts_DataTimeAccount.eFormula formula)
+            => All<ts_DataTimeAccount_C, ts_DataTimeAccount>().Where(n => n.Formula == formula).OrderBy(n => n.TimeAccountId).ToList();
+
+        /// <summary>The first time account of the formula (by key); null when there is none.</summary>
+        public ts_DataTimeAccount GetTimeAccountByFormula(ts_DataTimeAccount.eFormula formula) => GetTimeAccountsByFormula(formula).FirstOrDefault();
+
         /// <summary>The currency of an account's unit (the first one of that unit); null for units that are no currency unit.</summary>
         public ts_DataCurrency GetUnit(ts_DataTimeAccount.zkEinheit unit)
         {
@@ -63,6 +70,22 @@ namespace Jalbeno.DataClasses.Global
                 default: return null;
             }
             return All<ts_DataCurrency_C, ts_DataCurrency>().Where(n => n.CurrencyUnit == currencyUnit).OrderBy(n => n.CurrencyId).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The seasons the current user may see, by their start: those of his season permissions; all seasons for dbo,
+        /// without a user or when the user has no season permission.
+        /// </summary>
+        public IList<ts_DataSeason> SeasonsOfCurrentUser
+        {
+            get
+            {
+                var seasons = All<ts_DataSeason_C, ts_DataSeason>().OrderBy(n => n.Start).ToList();
+                var user = ts_evt.Security?.User;
+                if (user == null || user.IsDbo) return seasons;
+                var ids = user.SeasonUser.Select(n => n.SeasonID).ToHashSet();
+                return ids.Count == 0 ? seasons : seasons.Where(n => ids.Contains(n.SeasonId)).ToList();
+            }
         }
     }
 }

@@ -24,6 +24,8 @@ namespace Jalbeno.DataClasses.Global
         public int? FromUnderstudyPosition { get; set; }
         public int? UpToUnderstudyPosition { get; set; }
         public bool OnlyPublished { get; set; }
+        /// <summary>Read the casts' persons along (a hint, as ActivityFilter.Preload; persons are read on first use anyway).</summary>
+        public bool PreLoadPersons { get; set; }
 
         protected internal override void Apply(ts_Query q)
         {

@@ -95,6 +95,12 @@ namespace Jalbeno.DataClasses.Global
         public IList<T> GetDataByPrimaryKeysOrDefault<TC, T>(IEnumerable<string> keys) where TC : ts_DataBase_C<T> where T : ts_DataBase, new()
             => keys.Select(k => GetDataByPrimaryKeyOrDefault<TC, T>(k)).Where(n => n != null).ToList();
 
+        /// <summary>The rows of the ids in a comma separated id list ("3,7,12", as JoinIdString writes it); unknown ids are left out.</summary>
+        public IList<T> GetDataByPrimaryKeysOrDefault<TC, T>(string idList) where TC : ts_DataBase_C<T> where T : ts_DataBase, new()
+            => GetDataByPrimaryKeysOrDefault<TC, T>((idList ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+                .Select(n => int.TryParse(n, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out var id) ? id : (int?)null)
+                .Where(n => n.HasValue).Select(n => n.Value));
+
         /// <summary>Rows whose names match: the text is split at ',' and ';' and each row tested against the parts.</summary>
         public IList<T> GetDataByNames<TC, T>(string names, Func<T, string[], bool> match) where TC : ts_DataBase_C<T> where T : ts_DataBase, new()
         {

@@ -35,6 +35,9 @@ namespace Jalbeno.DataClasses.Global
         /// <summary>The folder document templates are stored under (the communication settings' TemplatePath).</summary>
         public static string TemplatePath { get; set; }
 
+        /// <summary>The font of printed tables (a new font on each read, see DefaultReportFonts).</summary>
+        public static System.Drawing.Font DefaultFontTable => DefaultReportFonts.DefaultTableFont;
+
         /// <summary>Whether a confirmed contract date whose cast starts at another time (same day) counts as changed (the contract settings' choice).</summary>
         public static bool ConsiderStartTimeOfContractDatesOnToDoChecking { get; set; }
 
@@ -62,6 +65,11 @@ namespace Jalbeno.DataClasses.Global
         public static string CurrencyName => HouseRegion.CurrencyNativeName;
         public static string CurrencySymbol => HouseRegion.CurrencySymbol;
         public static string CurrencyISOCode => HouseRegion.ISOCurrencySymbol;
+
+        /// <summary>The font family of printed documents (as the report fonts).</summary>
+        public static string DefaultFontFamily => "Arial";
+        /// <summary>The normal text font of printed documents.</summary>
+        public static System.Drawing.Font DefaultFont => new System.Drawing.Font(DefaultFontFamily, 10f);
 
         /// <summary>Empties the master-data cache and the names read from the database.</summary>
         public static void ClearCache()

@@ -8,7 +8,7 @@ namespace Jalbeno.DataClasses.Perso
     /// Slot 1 to 3 of a duty-roster day (<see cref="DutyDay.GetWorkShift"/>): start and end time (an end not after
     /// the start lies on the next day), note, shift type. An unused slot is empty: no times, no type.
     /// </summary>
-    public class DutyDayShift : IShift
+    public class DutyDayShift : IWorkShift
     {
         public DutyDayShift(DateTime day, ts_Schicht shiftNo, TimeSpan? startTime, TimeSpan? endTime, ts_DataAZTypen shiftType, string note, int workingMinutes)
         {
@@ -38,5 +38,10 @@ namespace Jalbeno.DataClasses.Perso
         public IAbsentStatus AbsentShift => ShiftType;
 
         public override string ToString() => ShiftType?.Code ?? (Period is { } p ? $"{p.Start:t}-{p.End:t}" : string.Empty);
+
+        public string DisplayString => ToString();
+        public ts_DataTimeAccount TimeAccount => ShiftType?.TimeAccount;
+        public Date Date => new Date(Day);
+        public ts_Schicht Shift => ShiftNo;
     }
 }

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Jalbeno.DataClasses.Perso
 {
     /// <summary>A warning on a duty-roster entry (rest period broken, ...), with its priority and colour.</summary>
-    public class DutyRosterEntryWarning
+    public class DutyRosterEntryWarning : DutyRosterPolicies.IDutyRosterEntryWarning
     {
         public DutyRosterEntryWarning(string message, int priority) : this(message, priority, Color.Empty) { }
 
@@ -14,11 +14,16 @@ namespace Jalbeno.DataClasses.Perso
             Color = color;
         }
 
+        /// <summary>As above; no colour when none is given.</summary>
+        public DutyRosterEntryWarning(string message, int priority, Color? color) : this(message, priority, color ?? Color.Empty) { }
+
         public string Message { get; }
         public int Priority { get; }
         public Color Color { get; }
         /// <summary>The shift of the day the warning refers to.</summary>
         public int ShiftIndex { get; init; }
+
+        public string Text => Message;
 
         public override string ToString() => Message;
     }

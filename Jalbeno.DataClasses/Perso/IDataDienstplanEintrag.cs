@@ -13,5 +13,33 @@ namespace Jalbeno.DataClasses.Perso
         Jalbeno.Framework.Tools.Date Date2 { get; }
 
         ts_DataContract Contract { get; }
+
+        ts_DataRosterType DutyRosterTypes { get; }
+        ts_DataContractDepartment ContractDepartment { get; }
+        string Note { get; }
+        System.Collections.Generic.IEnumerable<IWorkShift> WorkShifts { get; }
+        IShift GetWorkShift(ts_Schicht shift);
+        /// <summary>The used shifts in slot order.</summary>
+        System.Collections.Generic.IEnumerable<IShift> GetWorkShifts();
+        System.Collections.Generic.IEnumerable<Jalbeno.Framework.Tools.Zeitraum> GetPeriods();
+        bool HasArbeitszeit();
+        int GetNumberOfShifts();
+        int WorkingMinutes { get; }
+        int OtherWorkingMinutes { get; }
+        int PaidOffWorkingMinutes { get; }
+        int TotalWorkingMinutes { get; }
+        int TotalWorkingMinutesWithPaidOffWorkingMinutes { get; }
+        int RegularWorkingTimeMinutes { get; }
+        bool RegularWorkingTimeIsManual { get; }
+        double HolidayCount { get; }
+        double DayOffCount { get; }
+        int DayOffCredit { get; }
+        bool CalculateTimes { get; }
+        bool HasNoBreak { get; }
+        System.Collections.Generic.IList<ts_DataBonusRosterData> BonusList { get; }
+        System.Collections.Generic.List<ts_DataDutyRoster.WorkTimeBlock> GetWorkBlocks();
+        Jalbeno.Framework.Tools.Zeitraum? GetOverallPeriod();
+        ts_DataHoliday Feiertag { get; }
+        System.Collections.Generic.IList<Dispo.ts_DataCast> Cast { get; }
     }
 }

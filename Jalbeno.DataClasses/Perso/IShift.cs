@@ -9,5 +9,10 @@ namespace Jalbeno.DataClasses.Perso
         Zeitraum? Period { get; }
         string Note { get; }
         IAbsentStatus AbsentShift { get; }
+        /// <summary>The text of the roster cell: the shift type's code or the times.</summary>
+        string DisplayString { get; }
+        int WorkingMinutes { get; }
+        /// <summary>The time account the shift type books to; null without a shift type.</summary>
+        ts_DataTimeAccount TimeAccount { get; }
     }
 }

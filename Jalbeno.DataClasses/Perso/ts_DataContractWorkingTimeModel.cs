@@ -16,5 +16,13 @@ namespace Jalbeno.DataClasses.Perso
         public DateTime? EndDate { get => Get<DateTime?>("EndDate"); set => Set("EndDate", value.HasValue ? DateOnly.FromDateTime(value.Value) : null); }
 
         public Zeitraum Period => GetPeriod("StartDate", "EndDate");
+
+        /// <summary>The cycle (working time model) the contract follows.</summary>
+        public ts_DataWorkingTimeModel WorkingCycle => Jalbeno.DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWorkingTimeModel_C, ts_DataWorkingTimeModel>(WorkingTimeModelId);
+        /// <summary>Whether the offset is a day of the cycle (0 to its length - 1).</summary>
+        public bool IsOffsetValid => WorkingCycle is { } cycle && Offset >= 0 && Offset < cycle.WorkingTimeModelDays.Count;
+        public bool IsUsingDayOffCreditsFromDutyRosterEntries => WorkingCycle?.IsUsingDayOffCreditsFromDutyRosterEntries ?? false;
+        /// <summary>The day of the cycle that falls on the date; null without cycle days.</summary>
+        public ts_DataWorkingTimeModelDay GetCycleEntry(DateTime date) => WorkingTimeModelTools.GetCycleEntry(this, date);
     }
 }

@@ -8,6 +8,7 @@ namespace Jalbeno.DataClasses.Perso
     {
         public ts_DataDutyRoster_C(TsDBA connection, int dutyRosterId) : base(connection, dutyRosterId) { }
         public ts_DataDutyRoster_C(TsDBA connection, DienstplanFilter filter) : base(connection, filter, null) { }
+        public ts_DataDutyRoster_C(TsDBA connection, DienstplanFilter filter, Security.ts_DataUser userContext) : base(connection, filter, userContext) { }
 
         /// <summary>The loaded rows as duty days, in date order.</summary>
         public IEnumerable<DutyDay> GetDutyDays() => this.Select(n => new DutyDay(n));

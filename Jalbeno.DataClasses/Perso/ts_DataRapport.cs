@@ -32,6 +32,22 @@ namespace Jalbeno.DataClasses.Perso
             }
         }
 
+        public bool IsLandscape { get => Get<bool>("IsLandscape"); set => Set("IsLandscape", value); }
+        public bool ShowFreeDays { get => Get<bool>("ShowFreeDays"); set => Set("ShowFreeDays", value); }
+        public bool ShowHoildayBalanceInfo { get => Get<bool>("ShowHoildayBalanceInfo"); set => Set("ShowHoildayBalanceInfo", value); }
+        /// <summary>The variant (folder) of report templates the report's sums are meant for.</summary>
+        public string Mappe { get => Get<string>("Mappe"); set => Set("Mappe", value); }
+        public IList<ts_DataRapportColumn> RapportColumns => Columns;
+
+        private RapportFormatSettings m_formatSettings;
+        /// <summary>The print settings (defaults when none are stored).</summary>
+        public RapportFormatSettings FormatSettings
+        {
+            get => m_formatSettings ??= (string.IsNullOrEmpty(Get<string>("FormatSettings")) ? null
+                : Jalbeno.Framework.Tools.ts_Serialization.DeserializeFromXmlString<RapportFormatSettings>(Get<string>("FormatSettings"))) ?? new RapportFormatSettings();
+            set { m_formatSettings = value; Set("FormatSettings", value == null ? null : Jalbeno.Framework.Tools.ts_Serialization.SerializeToXmlString(typeof(RapportFormatSettings), value)); }
+        }
+
         public override string ToString() => Name;
     }
 }

@@ -7,6 +7,9 @@ namespace Jalbeno.DataClasses.Perso
         public int DutyRosterTypeId => Get<int>("DutyRosterTypeId");
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
 
+        /// <summary>The rank among the debit plans (WorkingTimeForSickRank); null for a roster type that is no debit plan.</summary>
+        public int? DutyRosterEntryTypeRank { get => Get<int?>("WorkingTimeForSickRank"); set => Set("WorkingTimeForSickRank", value); }
+
         public override string ToString() => Name;
     }
 }

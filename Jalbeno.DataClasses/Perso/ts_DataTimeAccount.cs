@@ -92,7 +92,37 @@ namespace Jalbeno.DataClasses.Perso
         public bool IsMonthWeekPeriod { get => Get<bool>("IsMonthWeekPeriod"); set => Set("IsMonthWeekPeriod", value); }
         public bool NoRegularWorkingTime { get => Get<bool>("NoRegularWorkingTime"); set => Set("NoRegularWorkingTime", value); }
         public int YearCloseTypeId { get => Get<int>("YearCloseTypeId"); set => Set("YearCloseTypeId", value); }
+        public ts_DataYearCloseType YearCloseType => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataYearCloseType_C, ts_DataYearCloseType>(YearCloseTypeId);
         /// <summary>The module the account belongs to.</summary>
+        /// <summary>How an account's values count (TimeAccounts.CreditAccount): a credit (entitlement, consumed by the roster) counts negative.</summary>
+        public enum tsCreditAccountType : byte
+        {
+            None = 0,
+            Credit = 1,
+            Debit = 2,
+            /// <summary>A debit whose transfers are booked (and paid) as entries of their own.</summary>
+            Debitentry = 3,
+        }
+
+        public tsCreditAccountType CreditType { get => (tsCreditAccountType)Get<byte>("CreditAccount"); set => Set("CreditAccount", (byte)value); }
+        public bool IsCredit => CreditType == tsCreditAccountType.Credit;
+
+        /// <summary>Whether the account belongs to the module.</summary>
+        public bool IsInModule(ts_Module module) => Modul == module;
+
+        /// <summary>
+        /// A value from one unit into another: hours and days through the hours of a day (hoursPerDay), other pairs and a
+        /// day of no hours are not converted (the value comes back unchanged, converted false).
+        /// </summary>
+        public static double ConvertUnit(zkEinheit from, zkEinheit to, double value, double hoursPerDay, out bool converted)
+        {
+            converted = from == to;
+            if (converted) return value;
+            if (hoursPerDay > 0 && from == zkEinheit.Std && to == zkEinheit.Tag) { converted = true; return value / hoursPerDay; }
+            if (hoursPerDay > 0 && from == zkEinheit.Tag && to == zkEinheit.Std) { converted = true; return value * hoursPerDay; }
+            return value;
+        }
+
         public ts_Module Modul { get => Get<ts_Module>("Module"); set => Set("Module", (int)value); }
 
         /// <summary>The settings of the account's formula; null when none are stored.</summary>

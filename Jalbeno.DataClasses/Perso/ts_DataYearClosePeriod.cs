@@ -12,5 +12,11 @@ namespace Jalbeno.DataClasses.Perso
         public int EndYearMonth { get => Get<int>("EndYearMonth"); set => Set("EndYearMonth", value); }
         public int YearCloseTypeId { get => Get<int>("YearCloseTypeId"); set => Set("YearCloseTypeId", value); }
         public byte CloseState { get => Get<byte>("CloseState"); set => Set("CloseState", value); }
+        public ts_DataYearCloseType YearCloseType => Jalbeno.DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataYearCloseType_C, ts_DataYearCloseType>(YearCloseTypeId);
+        public ts_DataDepartment Department => Jalbeno.DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataDepartment_C, ts_DataDepartment>(DepartmentId);
+        /// <summary>The first and last month of the period.</summary>
+        public Jalbeno.Framework.Tools.YearMonth VonYearMonth => new Jalbeno.Framework.Tools.YearMonth(StartYearMonth / 100, StartYearMonth % 100);
+        public Jalbeno.Framework.Tools.YearMonth BisYearMonth => new Jalbeno.Framework.Tools.YearMonth(EndYearMonth / 100, EndYearMonth % 100);
+        public Jalbeno.Framework.Tools.PeriodMonth PeriodMonth => new Jalbeno.Framework.Tools.PeriodMonth(VonYearMonth, BisYearMonth);
     }
 }

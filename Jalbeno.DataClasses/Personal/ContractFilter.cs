@@ -46,6 +46,10 @@ namespace Jalbeno.DataClasses.Personal
             SalaryRules = 1 << 1,
             CostCenter = 1 << 2,
             Medium = 1 << 3,
+            DepartmentAssocs = 1 << 4,
+            ConnectionAndAddress = 1 << 5,
+            LoadAll = ContractEngagements | SalaryRules | CostCenter | Medium | DepartmentAssocs | ConnectionAndAddress,
+            WithCostAccountingGroupsAndAssets = 1 << 6,
         }
 
         public PreLoading PreLoadingData { get; set; }
@@ -73,6 +77,7 @@ namespace Jalbeno.DataClasses.Personal
                 q.Where(centers.Count == 0 ? $"{q.C("CostCenterId")} IS NULL" : $"{q.C("CostCenterId")} IS NULL OR {q.C("CostCenterId")} IN ({string.Join(", ", centers)})");
             }
             string Outer(string column) => Jalbeno.DataClasses.Connection.TsDBA.Quote(q.Table) + "." + q.C(column);
+            if (Departments != null) ApplyDepartments(q, Outer);
             if (Persons != null) q.In("PersonId", Persons.Select(n => n.PersonId));
             if (OwnerGroups != null) q.In("OwnerGroupId", OwnerGroups.Select(n => n.OwnerGroupId));
             if (ContractTypes != null) q.In("ContractTypeId", ContractTypes.Select(n => n.ContractTypeId));
@@ -87,6 +92,29 @@ namespace Jalbeno.DataClasses.Personal
                 var roles = Roles.Select(n => q.P(n.RoleId)).DefaultIfEmpty("NULL");
                 q.Where($"EXISTS (SELECT 1 FROM {q.T("ContractEngagements", "ContractEngagement")} e WHERE e.{q.C("ContractId", "ContractEngagements", "ContractEngagement")} = {Outer("ContractId")} AND e.{q.C("RoleId", "ContractEngagements", "ContractEngagement")} IN ({string.Join(", ", roles)}))");
             }
+        }
+
+        /// <summary>Contracts assigned (in Period, when given) to a work area of one of the departments.</summary>
+        public IEnumerable<Jalbeno.DataClasses.Perso.ts_DataDepartment> Departments { get; set; }
+        /// <summary>With Departments: only the contract's main work area counts.</summary>
+        public bool OnlyMainDepartment { get; set; }
+
+        private void ApplyDepartments(ts_Query q, Func<string, string> outer)
+        {
+            var ids = Departments.Select(n => q.P(n.DepartmentId)).DefaultIfEmpty("NULL");
+            string cd(string column) => "cd." + q.C(column, "ContractDepartments", "ContractDepartment");
+            var sql = $"EXISTS (SELECT 1 FROM {q.T("ContractDepartments", "ContractDepartment")} cd JOIN {q.T("WorkAreas", "WorkArea")} w ON w.{q.C("WorkAreaId", "WorkAreas", "WorkArea")} = {cd("WorkAreaId")} WHERE {cd("ContractId")} = {outer("ContractId")} AND w.{q.C("DepartmentId", "WorkAreas", "WorkArea")} IN ({string.Join(", ", ids)})";
+            if (OnlyMainDepartment) sql += $" AND {cd("IsMainWorkArea")}";
+            if (End != null) sql += $" AND ({cd("StartDate")} IS NULL OR {cd("StartDate")} <= {q.P(End.Value.Date)})";
+            if (Start != null) sql += $" AND ({cd("EndDate")} IS NULL OR {cd("EndDate")} >= {q.P(Start.Value.Date)})";
+            q.Where(sql + ")");
+        }
+
+        /// <summary>One department as <see cref="Departments"/>.</summary>
+        public Jalbeno.DataClasses.Perso.ts_DataDepartment Department
+        {
+            get => Departments?.FirstOrDefault();
+            set => Departments = value == null ? null : new[] { value };
         }
     }
 }

@@ -17,6 +17,9 @@ namespace Jalbeno.DataClasses.Personal
             Internet = 0x3C,
             Homepage = Internet,
             WebSite = Internet,
+            // Names of the older export versions.
+            Telephone = Phone, TELEFON = Phone, Telefon1 = Phone, Fon = Phone, PhoneHome = Phone, PhoneGeschaeftlich = Phone, BUSINESS = Phone,
+            INTERNET = Internet, HomePage = Internet, HOMEPAGE = Internet, Website = Internet, WWW = Internet, Web = Internet, WebAdresse = Internet, GV_WebSite = Internet, EmailInternet = Internet,
         }
 
         public int CommunicationTypeId => Get<int>("CommunicationTypeId");

@@ -39,6 +39,8 @@ namespace Jalbeno.DataClasses.Personal
             : new ts_DataContractEngagement_C(Connection ?? ts_evt.aktConnection, new PersContractRolleFilter { ContractIds = new[] { ContractId } }).ToList();
 
         /// <summary>The contract's work-area assignments, read on first use.</summary>
+        /// <summary>The contract's work areas (departments), the same list as ContractDepartments.</summary>
+        public IList<ts_DataContractDepartment> ContracralviVia => ContractDepartments;
         public IList<ts_DataContractDepartment> ContractDepartments => m_departments ??= IsNew ? new List<ts_DataContractDepartment>()
             : new ts_DataContractDepartment_C(Connection ?? ts_evt.aktConnection, new ContractDepartmentFilter { ContractId = ContractId }).ToList();
 
@@ -58,6 +60,9 @@ namespace Jalbeno.DataClasses.Personal
         public int? BJBAufgabeNr { get => Get<int?>("AufgabeNr"); set => Set("AufgabeNr", value); }
         public byte? BJBSort { get => Get<byte?>("Bjbsort"); set => Set("Bjbsort", value); }
         public string BJBGenPos { get => Get<string>("BjbgenPos"); set => Set("BjbgenPos", value); }
+        /// <summary>The person's number in the Bühnenjahrbuch (legacy column).</summary>
+        public int? BJBPersonNr => Get<int?>("BJBPersonNr");
+
         public int? SalesTaxType { get => Get<int?>("SalesTaxType"); set => Set("SalesTaxType", value); }
         /// <summary>The contract's engagements (its roles).</summary>
         public IList<ts_DataContractEngagement> GetRoles() => ContractEngagements;
@@ -134,6 +139,15 @@ namespace Jalbeno.DataClasses.Personal
                 .Distinct().OrderBy(n => n.ValidFrom ?? DateTime.MinValue);
 
         /// <summary>The working percentage of the contract on the day (its contract type's; 100 without one).</summary>
+        /// <summary>The contract's salary paid per the unit (hour, day, ...) on the date: the sum of its salary rules of that unit in force then; 0 without one.</summary>
+        public double GetRate(ts_DataContractEngagement.eVAbrechnung unit, DateTime date)
+            => ContractSalaryRules.Where(n => n.HasSalary && n.SalaryPro == unit && n.EffectivPeriod.ContainsDate(date, false)).Sum(n => n.SalaryValue ?? 0);
+        private IList<Jalbeno.DataClasses.Perso.ts_DataContractWorkingTimeModel> m_workingCycles;
+        /// <summary>The working cycle the contract follows on the date; null when none is assigned then.</summary>
+        public Jalbeno.DataClasses.Perso.ts_DataContractWorkingTimeModel GetContractPersoWorkingCycle(DateTime date)
+            => (m_workingCycles ??= IsNew ? new List<Jalbeno.DataClasses.Perso.ts_DataContractWorkingTimeModel>()
+                : new Jalbeno.DataClasses.Perso.ts_DataContractWorkingTimeModel_C(Connection ?? ts_evt.aktConnection, this).ToList())
+                .Where(n => n.Period.ContainsDate(date)).OrderByDescending(n => n.StartDate ?? DateTime.MinValue).FirstOrDefault();
         public double GetWorkingPercentByDate(DateTime date) => ContractType?.WorkPercent ?? 100;
 
         /// <summary>The working time of the contract as text: percentage and weekly target hours of its contract type.</summary>

@@ -15,6 +15,8 @@ namespace Jalbeno.DataClasses.Personal
         public bool IsMainWorkArea { get => Get<bool>("IsMainWorkArea"); set => Set("IsMainWorkArea", value); }
         public string Description { get => Get<string>("Description"); set => Set("Description", value); }
         public Zeitraum Period => GetPeriod("StartDate", "EndDate");
+        /// <summary>The time the contract works in the work area (the period of the entry).</summary>
+        public Zeitraum WorkAreaPeriod => Period;
 
         public ts_DataContract Contract => ts_evt.DataCache.ContainsPrimaryKey<ts_DataContract>(ContractId)
             ? ts_evt.DataCache.GetDataByPrimaryKey<ts_DataContract_C, ts_DataContract>(ContractId)

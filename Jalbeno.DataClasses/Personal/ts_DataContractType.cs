@@ -56,6 +56,9 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataContractTypePeriod GetPeriod(System.DateTime date) => Periods.FirstOrDefault(n => n.Period.ContainsDate(date));
 
         /// <summary>The number of weekdays with target working time in the period valid on the day.</summary>
+        /// <summary>The working time period in force today; null when none is.</summary>
+        public ts_DataContractTypePeriod CurrentPeriod => GetPeriod(System.DateTime.Today);
+
         public int GetNumberOfWorkdays(System.DateTime date) => GetPeriod(date)?.NumberOfWorkdays ?? 0;
         /// <summary>The weekly target hours today.</summary>
         public double WoSollAz => (GetPeriod(System.DateTime.Today)?.WeekMinutes ?? 0) / 60.0;
@@ -71,5 +74,7 @@ namespace Jalbeno.DataClasses.Personal
 
         /// <summary>The formula a contract's budget value is computed by (empty: from its fees).</summary>
         public string BudgetValueFormula { get => Get<string>("BudgetValueFormula"); set => Set("BudgetValueFormula", value); }
+        /// <summary>The weekly regular working minutes of the type's current period; 0 without one.</summary>
+        public int RegularWorkingTimeMinutes => GetPeriod(System.DateTime.Today)?.WeekMinutes ?? 0;
     }
 }

@@ -20,6 +20,9 @@ namespace Jalbeno.DataClasses.Personal
         /// <summary>The target minutes of the weekday.</summary>
         public int GetMinutes(DayOfWeek day) => Get<int>(DayColumns[(int)day]);
 
+        /// <summary>The target minutes of the weekday; for a weekday without minutes the largest of the week.</summary>
+        public int GetWorkingMinutesOfWeekdayOrMaxIfEmpty(DayOfWeek day) => GetMinutes(day) is var minutes && minutes > 0 ? minutes : DayColumns.Max(n => Get<int>(n));
+
         public int WeekMinutes => DayColumns.Sum(n => Get<int>(n));
         public int NumberOfWorkdays => DayColumns.Count(n => Get<int>(n) > 0);
     }

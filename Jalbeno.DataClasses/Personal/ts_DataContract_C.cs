@@ -8,6 +8,7 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataContract_C(TsDBA connection) : base(connection) { }
         public ts_DataContract_C(TsDBA connection, int id) : base(connection, id) { }
         public ts_DataContract_C(TsDBA connection, ContractFilter filter) : base(connection, filter, null) { }
+        public ts_DataContract_C(TsDBA connection, ContractFilter filter, Jalbeno.DataClasses.Security.ts_DataUser userContext) : base(connection, filter, userContext) { }
 
         private readonly System.Collections.Generic.Dictionary<ContractFilter.PreLoading, object> m_preloaded = new System.Collections.Generic.Dictionary<ContractFilter.PreLoading, object>();
 

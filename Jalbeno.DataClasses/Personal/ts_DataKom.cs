@@ -4,5 +4,7 @@ namespace Jalbeno.DataClasses.Personal
     public class ts_DataKom : ts_DataPersonContactData
     {
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }
+        /// <summary>The entry's value (number, address).</summary>
+        public string Communication => DataValue;
     }
 }

@@ -11,7 +11,7 @@ namespace Jalbeno.DataClasses.Personal
     /// and last day (table PersonStatuses).
     /// </summary>
     [ts_Table("PersonStatusId", "PersonStatuses", "PersonStatus")]
-    public class ts_DataPersStatus : ts_DataBase
+    public class ts_DataPersStatus : ts_DataBase, Jalbeno.Framework.IAppointment
     {
         public int PersonStatusId => Get<int>("PersonStatusId");
         public int PersonId { get => Get<int>("PersonId"); set => Set("PersonId", value); }
@@ -96,5 +96,30 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataPerson person => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId);
         /// <summary>The subject of the status as an appointment: its note, else its type's name.</summary>
         public string AppointmentSubject => string.IsNullOrEmpty(Summary) ? StatusTyp?.Name : Summary;
-    }
+
+        /// <summary>The status's times on the day, as "start-end" ("" when it covers the whole day or misses it).</summary>
+        public string GetTimesOnReferenceDate(Date day)
+        {
+            var dayStart = day.ToDateTime().Date;
+            var dayEnd = dayStart.AddDays(1).AddTicks(-1);
+            var start = Start > dayStart ? Start : dayStart;
+            var end = End < dayEnd ? End : dayEnd;
+            if (start >= end || start == dayStart && end == dayEnd) return string.Empty;
+            return start.ToString("t") + "-" + end.ToString("t");
+        }
+    
+        #region IAppointment (a status of a person in a calendar: its type, coloured as the type)
+        string Jalbeno.Framework.IAppointment.Description => Summary;
+        string Jalbeno.Framework.IAppointment.Location => null;
+        string Jalbeno.Framework.IAppointment.Category => StatusTyp?.Name;
+        Jalbeno.Framework.eAppStatus Jalbeno.Framework.IAppointment.AppStatus => IsCanceled ? Jalbeno.Framework.eAppStatus.Storniert : Jalbeno.Framework.eAppStatus.Absent;
+        string Jalbeno.Framework.IAppointment.Key => "PersStatus" + PersonStatusId;
+        Jalbeno.Framework.BackAndForeColor Jalbeno.Framework.IAppointment.Colors => StatusTyp is { } t ? new Jalbeno.Framework.BackAndForeColor(t.BackColor, t.ForeColor) : new Jalbeno.Framework.BackAndForeColor();
+        bool Jalbeno.Framework.IAppointment.Highlight => false;
+        bool Jalbeno.Framework.IAppointment.AllDay => !StartTime.HasValue && !EndTime.HasValue;
+        System.Drawing.Image Jalbeno.Framework.IAppointment.AppointmentImage => null;
+        event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged { add { } remove { } }
+        string IFormattable.ToString(string format, IFormatProvider formatProvider) => ToString();
+        #endregion
+}
 }

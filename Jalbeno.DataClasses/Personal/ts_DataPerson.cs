@@ -31,6 +31,8 @@ namespace Jalbeno.DataClasses.Personal
         public IList<ts_DataContract> Contracts => m_contracts ??= IsNew ? new List<ts_DataContract>() : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, new ContractFilter { PersonId = PersonId }).ToList();
 
         /// <summary>The person's contact entries (phone, e-mail, ...), read on first use.</summary>
+        /// <summary>The contact entries (legacy name of ComEntries).</summary>
+        public IList<ts_DataKom> Kommunikations => ComEntries;
         public IList<ts_DataKom> ComEntries => m_comEntries ??= IsNew ? new List<ts_DataKom>() : new ts_DataPersonContactData_C(Connection ?? ts_evt.aktConnection, this).Cast<ts_DataKom>().ToList();
 
         /// <summary>The person's qualifications.</summary>
@@ -155,6 +157,12 @@ namespace Jalbeno.DataClasses.Personal
         public IList<ts_DataPersonAdditionalData> ZusatzDaten => IsNew ? new List<ts_DataPersonAdditionalData>() : new ts_DataPersonAdditionalData_C(Connection ?? ts_evt.aktConnection, this).ToList();
         public IList<ts_DataPersonPermission> PermissionGroups => IsNew ? new List<ts_DataPersonPermission>() : new ts_DataPersonPermission_C(Connection ?? ts_evt.aktConnection, this).ToList();
         public IList<ts_DataPersonMemo> Kontaktnotizen => IsNew ? new List<ts_DataPersonMemo>() : new ts_DataPersonMemo_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        /// <summary>The person's value of the known field; null when the person has none.</summary>
+        public ts_DataPersonFieldData GetPersonKnownField(ts_DataPersonField.KnownPersonFields field)
+            => PersonFieldData.FirstOrDefault(n => n.PersDataCategory?.KnownField == field);
+        /// <summary>Gender from the salutation: "m", "f" or empty.</summary>
+        public string Sex => DataAnrede?.Sex ?? string.Empty;
+        public string BiographyEnglish => GetPersonKnownField(ts_DataPersonField.KnownPersonFields.BiographyEnglish)?.TextValue;
         public IList<ts_DataPersonFieldData> PersonFieldData => IsNew ? new List<ts_DataPersonFieldData>() : new ts_DataPersonFieldData_C(Connection ?? ts_evt.aktConnection, this).ToList();
         public IList<ts_DataAudition> Auditions => IsNew ? new List<ts_DataAudition>() : new ts_DataAudition_C(Connection ?? ts_evt.aktConnection, this).ToList();
 

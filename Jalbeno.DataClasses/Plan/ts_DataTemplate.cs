@@ -9,6 +9,7 @@ namespace Jalbeno.DataClasses.Plan
         public int TemplateId => Get<int>("TemplateId");
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public string Filename { get => Get<string>("Filename"); set => Set("Filename", value); }
+        public string FileName => Filename;
         public string RelativePath { get => Get<string>("RelativePath"); set => Set("RelativePath", value); }
         public string Description { get => Get<string>("Description"); set => Set("Description", value); }
         public int Module { get => Get<int>("Module"); set => Set("Module", value); }
@@ -27,6 +28,11 @@ namespace Jalbeno.DataClasses.Plan
                 : !System.IO.File.Exists(FileNameAndPath) ? $"The file {FileNameAndPath} of the template {Name} does not exist." : null;
             return message == null;
         }
+
+        public Kontakt.ts_DataMailingList MailingList => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Kontakt.ts_DataMailingList_C, Kontakt.ts_DataMailingList>(MailingListId);
+
+        /// <summary>The extension of the template's file, with its dot (".docx"); empty without file.</summary>
+        public string Extension => System.IO.Path.GetExtension(Filename ?? string.Empty);
 
         public override string ToString() => Name;
     }

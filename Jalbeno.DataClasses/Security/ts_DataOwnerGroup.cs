@@ -19,5 +19,9 @@ namespace Jalbeno.DataClasses.Security
         /// <summary>The same group, or one of the two is the other's main group.</summary>
         public bool EqualsGroupOrMainGroup(ts_DataOwnerGroup other)
             => other != null && (other.OwnerGroupId == OwnerGroupId || MainOwnerGroupId == other.OwnerGroupId || other.MainOwnerGroupId == OwnerGroupId);
+
+        /// <summary>The status new activities of the group's productions get.</summary>
+        public Dispo.ts_DataActivityStatus DefaultActivityStatus
+            => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Dispo.ts_DataActivityStatus_C, Dispo.ts_DataActivityStatus>(Get<int>("DefaultActivityStatusId"));
     }
 }

@@ -39,5 +39,15 @@ namespace Jalbeno.DataClasses.Security
 
         /// <summary>Further options of the right; Permissions has no column for them, so they are not stored.</summary>
         public string Options { get; set; }
+
+        /// <summary>The right allows writing.</summary>
+        public bool HasWriteRight => HasWritePermission >= GroupRight.Write;
+
+        /// <summary>The user or group holding the right.</summary>
+        public ts_DataUser User
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataUser_C, ts_DataUser>(UserId);
+            set => UserId = value.UserID;
+        }
     }
 }

@@ -66,6 +66,20 @@ namespace Jalbeno.DataClasses.Security
             return right.HasWritePermission >= GroupRight.Write ? ts_DataPermission.ts_PermissionRight.Write : ts_DataPermission.ts_PermissionRight.View;
         }
 
+        /// <summary>The right on the owner group (by id) for an area, or null.</summary>
+        public ts_DataPermission GetUserGroup(int ownerGroupId, ts_DataPermission.ts_PermissionArea area)
+            => UserGroups.Where(n => n.OwnerGroupId == ownerGroupId && n.PermissionArea == area).OrderByDescending(n => n.HasWritePermission).FirstOrDefault();
+
+        /// <summary>The user's right on an owner group for an area: write for dbo, no right without a row.</summary>
+        public GroupRight RightInGroup(ts_DataOwnerGroup ownerGroup, ts_DataPermission.ts_PermissionArea area)
+            => IsDbo ? GroupRight.Write : ownerGroup == null ? GroupRight.NoRight : GetUserGroup(ownerGroup, area)?.HasWritePermission ?? GroupRight.NoRight;
+
+        /// <summary>The roles the user is member of: the groups it belongs to.</summary>
+        public IList<DatabaseRole> GetRoleMembers() => MemberOfGroups.Select(g => new DatabaseRole(g)).ToList();
+
+        /// <summary>The seasons the user may see.</summary>
+        public IList<ts_DataSeasonPermission> SeasonUser => IsNew ? new List<ts_DataSeasonPermission>() : new ts_DataSeasonPermission_C(Connection ?? ts_evt.aktConnection, this);
+
         public override string ToString() => UserName;
     }
 }

@@ -70,6 +70,22 @@ namespace Jalbeno.Framework.Document
             return clone;
         }
 
+        /// <summary>A copy whose borders all have another style.</summary>
+        public TsFormat Clone(TsBorder.TsBorderStyle borderStyle)
+        {
+            var clone = (TsFormat)Clone();
+            (clone.Border ??= new TsBorder()).SetStyleForAll(borderStyle);
+            return clone;
+        }
+
+        /// <summary>A copy whose font has another style (bold, italic, ...).</summary>
+        public TsFormat Clone(FontStyle fontStyle)
+        {
+            var clone = (TsFormat)Clone();
+            if (Font != null) clone.Font = new Font(Font, fontStyle);
+            return clone;
+        }
+
         /// <summary>Bold text without border, for headings.</summary>
         public static TsFormat DefaultHeaderFormat()
         {

@@ -42,6 +42,13 @@ namespace Jalbeno.Framework.Extensions
         public static string JoinToString<T>(this IEnumerable<T> source, string separator, bool distinct, Func<T, string> selector) =>
             source.JoinToString(separator, selector, distinct ? JoinToStringOptions.Distinct : JoinToStringOptions.None);
 
+        /// <summary>With <paramref name="distinct"/> each text once; <paramref name="emptyText"/> when there is no item.</summary>
+        public static string JoinToString<T>(this IEnumerable<T> source, string separator, bool distinct, Func<T, string> selector, string emptyText)
+        {
+            string text = source.JoinToString(separator, distinct, selector);
+            return text.Length == 0 && (source == null || !source.Any()) ? emptyText : text;
+        }
+
         /// <summary>The texts of the items joined by <paramref name="separator"/>, filtered and written as the options say.</summary>
         public static string JoinToString<T>(this IEnumerable<T> source, string separator, Func<T, string> selector, JoinToStringOptions options)
         {

@@ -36,6 +36,8 @@ namespace Jalbeno.Framework.Tools
 
         public Date AddDays(int days) => new Date(m_value.AddDays(days));
 
+        public YearWeek GetYearWeek() => new YearWeek(m_value);
+
         /// <summary>The point in time the given hours after midnight of this day.</summary>
         public DateTime AddHours(double hours) => m_value.AddHours(hours);
 
@@ -60,5 +62,8 @@ namespace Jalbeno.Framework.Tools
         public static bool operator <=(Date a, Date b) => a.m_value <= b.m_value;
         public static bool operator >=(Date a, Date b) => a.m_value >= b.m_value;
         public static TimeSpan operator -(Date a, Date b) => a.m_value - b.m_value;
+
+        /// <summary>The day as the point in time of its midnight. The other way round goes through FromDateTime (the time of day is dropped).</summary>
+        public static implicit operator DateTime(Date date) => date.m_value;
     }
 }

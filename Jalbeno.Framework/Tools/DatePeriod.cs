@@ -26,6 +26,12 @@ namespace Jalbeno.Framework.Tools
         {
         }
 
+        /// <summary>The days of the two points in time.</summary>
+        public DatePeriod(DateTime start, DateTime end)
+            : this(Date.FromDateTime(start), Date.FromDateTime(end))
+        {
+        }
+
         /// <summary>The given number of days (at least one) from start on.</summary>
         public DatePeriod(Date start, int daysCount)
         {
@@ -147,7 +153,14 @@ namespace Jalbeno.Framework.Tools
 
         public int CompareTo(object obj) => obj is DatePeriod other ? CompareTo(other) : 0;
 
+        /// <summary>As Zeitraum defines day periods: Start and End at the midnights of their days; an open side stays open.
+        /// The other way round goes through GetDatePeriodFromDateTimePeriod (times of day are dropped).</summary>
+        public static implicit operator Zeitraum(DatePeriod period) => new Zeitraum(period.Start.ToDateTime(), period.End == BaseEnd ? DateTime.MaxValue : period.End.ToDateTime());
+
         public static bool operator ==(DatePeriod a, DatePeriod b) => a.Equals(b);
         public static bool operator !=(DatePeriod a, DatePeriod b) => !a.Equals(b);
+
+        /// <summary>Whether the days (from the first day's start to the last day's end) overlap the period, compared as the type says.</summary>
+        public bool OverlapsWith(Zeitraum period, PeriodComparisonType type) => DateTimePeriod().OverlapsWith(period, type);
     }
 }

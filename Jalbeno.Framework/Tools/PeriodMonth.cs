@@ -35,6 +35,8 @@ namespace Jalbeno.Framework.Tools
 
         public bool IsEmpty => Start.IsEmpty && End.IsEmpty;
 
+        public bool Contains(YearMonth month) => Start <= month && month <= End;
+
         public int GetTotalMonth() => End.GetMonthDifference(Start) + 1;
 
         public Zeitraum GetPeriod(bool isMonthWeekPeriod = false) => new Zeitraum(Start.GetFirstDate(isMonthWeekPeriod), End.GetLastDate(isMonthWeekPeriod));

@@ -27,6 +27,11 @@ namespace Jalbeno.Framework.Tools
         {
         }
 
+        public Zeitraum(Zeitraum period)
+            : this(period.Start, period.End)
+        {
+        }
+
         /// <summary>The single day of the given date.</summary>
         public Zeitraum(DateTime day)
             : this(day.Date, day.Date)
@@ -153,6 +158,11 @@ namespace Jalbeno.Framework.Tools
         public bool ContainsDateTime(DateTime dateTime) => Start <= dateTime && dateTime <= End;
 
         public bool OverlapsWith(Zeitraum other) => OverlapsWith(other, PeriodComparisonType.Touching);
+        /// <summary>Whether the period overlaps the days of the date period.</summary>
+        public bool OverlapsWith(DatePeriod other) => other.OverlapsWith(this);
+
+        /// <summary>Whether the periods lie less than <paramref name="gap"/> apart (a rest time between them is too short) or overlap.</summary>
+        public bool OverlapsWith(Zeitraum other, TimeSpan gap) => other.Start - End < gap && Start - other.End < gap;
 
         public bool OverlapsWith(Zeitraum other, PeriodComparisonType type)
         {

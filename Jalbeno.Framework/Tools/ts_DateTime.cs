@@ -20,6 +20,9 @@ namespace Jalbeno.Framework.Tools
         /// <summary>A time of day on the base date.</summary>
         public static DateTime GetTime(int hour, int minute) => BaseDatePeriod.Start.AddHours(hour).AddMinutes(minute);
 
+        /// <summary>The date of a number written yyyymmdd (20240307 is 7 March 2024).</summary>
+        public static DateTime ConvertIntToDate(int value) => new DateTime(value / 10000, value / 100 % 100, value % 100);
+
         public static DateTime? Max(DateTime? a, DateTime? b) => a == null ? b : b == null ? a : a > b ? a : b;
         public static DateTime? Min(DateTime? a, DateTime? b) => a == null ? b : b == null ? a : a < b ? a : b;
 

@@ -39,7 +39,7 @@ namespace Jalbeno.Core.Actions
                 if (CommandId == null)
                     return true;
 
-                return m_commandService.CanExecuteCommand(CommandId);
+                return m_commandService.CanExecuteCommand(CommandId, null);
             }
         }
 

@@ -71,6 +71,19 @@ namespace Jalbeno.Core.Commands
 			return result;
 		}
 
+		/// <summary>
+		/// A configuration without id, or with an id already registered, is refused.
+		/// </summary>
+		public bool RegisterCommand(ICommandConfiguration configuration)
+		{
+			if (string.IsNullOrEmpty(configuration?.Id) || m_configurations.ContainsKey(configuration.Id))
+			{
+				return false;
+			}
+			m_configurations.Add(configuration.Id, configuration);
+			return true;
+		}
+
 		public IEnumerable<ICommandConfiguration> RegisteredConfigurations
 		{
 			get { return m_configurations.Values; }

@@ -58,6 +58,19 @@ namespace Jalbeno.Core.Export
             return exportInfo;
         }
 
+        /// <summary>Adds the provider under its Id, replacing one registered under the same Id.</summary>
+        public void RegisterProvider(TExportProvider provider)
+        {
+            RegisteredProviders[provider.Id] = provider;
+            ExportInfoLookup[provider.Id] = GetExportInfoData(provider);
+        }
+
+        public void UnregisterProvider(TExportProvider provider)
+        {
+            RegisteredProviders.Remove(provider.Id);
+            ExportInfoLookup.Remove(provider.Id);
+        }
+
         public TExportProvider[] GetRegisteredProviders()
         {
             return RegisteredProviders.Values.ToArray();

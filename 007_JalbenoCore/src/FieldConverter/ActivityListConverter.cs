@@ -54,7 +54,7 @@ namespace Jalbeno.Core.FieldConverter
 
             // Direct sub-converters are listed here. With null settings, the plan converter is
             // built with a null tuple instead of throwing.
-            m_directSubConverterList = new List<Func<ActivityListReportSettings, IConverter>> { a =>a!=null? new ActivityBasedPlanBaseConverter(Tuple.Create(a.Plan, a.Period)): new ActivityBasedPlanBaseConverter(null)
+            m_directSubConverterList = new List<Func<ActivityListReportSettings, IConverter>> { a =>a!=null? new ActivityBasedPlanBaseConverter(Tuple.Create(a.Plan, a.Period)): new ActivityBasedPlanBaseConverter((Tuple<ts_DataActivityBasedPlanBase, Zeitraum>)null)
                                                                                                 };
         }
 

@@ -46,7 +46,7 @@ public class ContractSeasonConverter : ConverterBase<KeyValuePair<ts_DataSeason,
     /// </summary>
     private static IConverter getSeasonConverter(KeyValuePair<ts_DataSeason, List<ts_DataContractEngagement>> data)
     {
-        return data.Key != null ? new SeasonConverter(data.Key) : new SeasonConverter(null);
+        return data.Key != null ? new SeasonConverter(data.Key) : new SeasonConverter((ts_DataSeason)null);
     }
 
     public ContractSeasonConverter(KeyValuePair<ts_DataSeason, List<ts_DataContractEngagement>> data) : base(data)

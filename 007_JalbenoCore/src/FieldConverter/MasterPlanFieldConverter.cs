@@ -33,7 +33,7 @@ namespace Jalbeno.Core.FieldConverter
         /// Unprefixed plan fields resolve from the plan paired with its period.
         /// </summary>
         private static readonly List<Func<MasterPlanConverterSettings, IConverter>> m_directSubConverter = [
-            item => item != null ? new ActivityBasedPlanBaseConverter(Tuple.Create(item.Settings.Plan, item.Settings.Period)) : new ActivityBasedPlanBaseConverter(null)
+            item => item != null ? new ActivityBasedPlanBaseConverter(Tuple.Create(item.Settings.Plan, item.Settings.Period)) : new ActivityBasedPlanBaseConverter((Tuple<ts_DataActivityBasedPlanBase, Zeitraum>)null)
         ];
         /// <summary>
         /// Field names are matched case-insensitively. The person and production set lambdas read

@@ -56,7 +56,7 @@ namespace Jalbeno.Core.FieldConverter
             // returned.
             if (a == null || a.Period.Start.IsEmpty())
             {
-                return new DateInfoConverter(null);
+                return new DateInfoConverter((ScheduleData)null);
             }
 
             // Missing travel step lists become empty lists so ScheduleData always gets lists.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.FieldConverter.Converter.Contract;
+using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
@@ -55,8 +56,8 @@ namespace Jalbeno.Core.FieldConverter
         public static readonly Dictionary<string, IConverterField> FieldsLookup = new List<IConverterField>
         {
             new DynamicStringConverterField<IAppointment>("location", p => p.Location),
-            new DynamicDateTimeConverterField<IAppointment>("start", "", app => app.Start, format: "dd.MM.yy - HH.mm"),
-            new DynamicDateTimeConverterField<IAppointment>("end", "", app => app.End, format: "dd.MM.yy - HH.mm"),
+            new DynamicDateTimeConverterField<IAppointment>("start", "", app => app.Start, defaultFormat: "dd.MM.yy - HH.mm"),
+            new DynamicDateTimeConverterField<IAppointment>("end", "", app => app.End, defaultFormat: "dd.MM.yy - HH.mm"),
             new DynamicStringConverterField<IAppointment>("category", app => app.Category),
             new DynamicStringConverterField<IAppointment>("note", GetNote)
         }.ToDictionary(a => a.Name, StringComparer.OrdinalIgnoreCase);

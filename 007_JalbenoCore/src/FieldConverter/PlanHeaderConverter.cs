@@ -37,12 +37,12 @@ namespace Jalbeno.Core.FieldConverter
                 new DynamicListConverterField<PlanHeaderInfo, ts_DataOwnerGroup, OwnerGroupConverter>(
                     "owner",
                     a => a.Owner,
-                    (a, data) => a == null ? new OwnerGroupConverter(null) : new OwnerGroupConverter(data),
+                    (a, data) => a == null ? new OwnerGroupConverter((ts_DataOwnerGroup)null) : new OwnerGroupConverter(data),
                     (g, strings) => true),
                 new DynamicListConverterField<PlanHeaderInfo, ts_DataContractType, ContractTypeConverter>(
                     "ContractTypes",
                     a => a.ContractTypes,
-                    (a, data) => a == null ? new ContractTypeConverter(null) : new ContractTypeConverter(data),
+                    (a, data) => a == null ? new ContractTypeConverter((ts_DataContractType)null) : new ContractTypeConverter(data),
                     (g, strings) => true),
                 new DynamicConverterField<PlanHeaderInfo>(
                     "Sex",(data ,sett) => data.Sex.ConvertToString())
@@ -60,6 +60,14 @@ namespace Jalbeno.Core.FieldConverter
         {
             m_subConverterLookup.Add("production.",GetProductionConverter);
         }
+
+        /// <summary>The department's text, empty without data or department.</summary>
+        private static Func<PlanHeaderInfo, IConverterFieldSetting, string> GetDepartmentValue(Func<PlanHeaderInfo, string> value)
+            => (data, sett) => data?.Department == null ? string.Empty : value(data);
+
+        /// <summary>The season's text, empty without data or season.</summary>
+        private static Func<PlanHeaderInfo, IConverterFieldSetting, string> GetSeasonValue(Func<PlanHeaderInfo, string> value)
+            => (data, sett) => data?.Season == null ? string.Empty : value(data);
 
         private static IConverter GetProductionConverter(PlanHeaderInfo data)
         {

@@ -34,7 +34,7 @@ namespace Jalbeno.Core.FieldConverter
         /// <summary>A missing period means no restriction (the base date period).</summary>
         public ProductionConverter([CanBeNull] ts_DataProduction data, Zeitraum? period) : this(data, period ?? ts_DateTime.BaseDatePeriod) { }
 
-        public ProductionConverter([CanBeNull] IList<ts_DataProduction> data, Zeitraum? period) : base(data)
+        public ProductionConverter([CanBeNull] IList<ts_DataProduction> data, Zeitraum? period = null) : base(data)
         {
             m_period = period ?? ts_DateTime.BaseDatePeriod;
             m_fields = CreateFields();

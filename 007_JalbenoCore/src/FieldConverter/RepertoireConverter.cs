@@ -41,7 +41,7 @@ namespace Jalbeno.Core.FieldConverter
                             // A null tuple still yields a converter of the expected type, so field
                             // paths under "person." resolve against an empty contact.
                             if (data == null)
-                                return new ContactConverter(null);
+                                return new ContactConverter((ts_DataPerson)null);
 
                             if (data.Item1 != null) return new ContactConverter(data.Item1);
                             // Only a missing person inside a present tuple falls back to
@@ -53,7 +53,7 @@ namespace Jalbeno.Core.FieldConverter
                         "role.", data =>
                         {
                             if (data == null)
-                                return new RoleConverter(null);
+                                return new RoleConverter((ts_DataRole)null);
 
                             if (data.Item2 != null) return new RoleConverter(data.Item2);
                             // Mirrors the person case: a missing role inside a present tuple gives

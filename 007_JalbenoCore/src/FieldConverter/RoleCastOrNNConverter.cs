@@ -53,7 +53,7 @@ namespace Jalbeno.Core.FieldConverter
         /// </summary>
         private static IConverter GetContactConverter([CanBeNull] RoleCastOrNN arg)
         {
-            if (arg == null) return new ContactConverter(null);
+            if (arg == null) return new ContactConverter((Jalbeno.DataClasses.Personal.ts_DataPerson)null);
             if (arg.Cast == null || arg.Cast.Person == null)
             {
                 return new EmptyConverter()
@@ -72,13 +72,13 @@ namespace Jalbeno.Core.FieldConverter
 
         private static IConverter GetRoleConverter([CanBeNull] RoleCastOrNN arg)
         {
-            if (arg == null) return new RoleConverter(null);
+            if (arg == null) return new RoleConverter((ts_DataRole)null);
             return arg.Role == null ? new EmptyConverter() : new RoleConverter(arg.Role);
         }
 
         private static IConverter GetCastConverter([CanBeNull] RoleCastOrNN arg)
         {
-            if (arg == null) return new CastConverter(null);
+            if (arg == null) return new CastConverter((ts_DataCast)null);
             // Only the inner Cast of the pairing is converted; a missing pairing cast or inner
             // cast leaves an EmptyConverter.
             return arg.Cast == null || arg.Cast.Cast == null ? new EmptyConverter() : new CastConverter(arg.Cast.Cast);

@@ -39,6 +39,45 @@ namespace Jalbeno.Core.History
         /// <inheritdoc />
         public HistorySettings HistorySettings => m_settings;
 
+        /// <inheritdoc />
+        public void AcknowledgeChangesForCurrentUser(IHistoryEntry historyEntry)
+        {
+            var user = ts_evt.Security?.User;
+            // Already acknowledged entries and entries without a stored row get no second confirmation.
+            if (user == null || historyEntry.IsAcknowledged || historyEntry.IsNew)
+            {
+                return;
+            }
+
+            var confirmation = ts_evt.DataCache.GetDataNew<ts_dataHistoryConfirmations_C, ts_dataHistoryConfirmations>();
+            confirmation.Table = historyEntry.AcknowledgeCategory;
+            confirmation.XHID = historyEntry switch
+            {
+                CastHistoryEntry c => c.Id,
+                ActivityHistoryEntry a => a.Id,
+                _ => throw new ArgumentException(historyEntry.GetType().Name, nameof(historyEntry))
+            };
+            confirmation.UserId = user.UserID;
+            if (confirmation.Save(out var message) is false)
+            {
+                throw new Exception(message);
+            }
+
+            historyEntry.AcknowledgeEntryForCurrentUser = confirmation;
+        }
+
+        /// <inheritdoc />
+        public void AcknowledgeAllChangesForCurrentUser(ts_DataActivity activity)
+        {
+            var filter = new HistorySettingsFilter { Activity = activity };
+            var entries = new ts_DataCastHistory_C(ts_evt.aktConnection, filter.GetCastHistoryFilter()).Select(e => (IHistoryEntry)new CastHistoryEntry(e))
+                .Concat(new ts_DataActivityHistory_C(ts_evt.aktConnection, filter.GetActivityHistoryFilter()).Select(e => new ActivityHistoryEntry(e)));
+            foreach (var entry in entries)
+            {
+                AcknowledgeChangesForCurrentUser(entry);
+            }
+        }
+
         private HistorySettings LoadHistorySettings()
         {
             // A stored setting wins; defaults below are only used when none exists yet.
@@ -97,7 +136,7 @@ namespace Jalbeno.Core.History
                         return DateTime.Today;
                     }
 
-                    return Tools.ts_DateTime.ConvertIntToDate(m_settings.SaveHistoryOfCastUpTo);
+                    return Framework.Tools.ts_DateTime.ConvertIntToDate(m_settings.SaveHistoryOfCastUpTo);
                 }
 
                 // For example 365 gives one year after today; entries for dates beyond that limit
@@ -119,7 +158,7 @@ namespace Jalbeno.Core.History
                         return DateTime.Today;
                     }
 
-                    return Tools.ts_DateTime.ConvertIntToDate(m_settings.SaveHistoryOfActivitiesUpTo);
+                    return Framework.Tools.ts_DateTime.ConvertIntToDate(m_settings.SaveHistoryOfActivitiesUpTo);
                 }
 
                 return DateTime.Today.AddDays(m_settings.SaveHistoryOfActivitiesUpTo);

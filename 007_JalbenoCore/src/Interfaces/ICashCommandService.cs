@@ -59,6 +59,11 @@ namespace Jalbeno.Core.Interfaces
 
         AlwaysCreateNew,
 
-        AutoMergeAll
+        AutoMergeAll,
+
+        /// <summary>
+        /// No merging: a cleared command of exactly the period stops creating a new one.
+        /// </summary>
+        Disable
     }
 }

@@ -5,6 +5,7 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;
+using Jalbeno.Core.FieldConverter.Tools;
 
 namespace Jalbeno.Core.Interfaces;
 

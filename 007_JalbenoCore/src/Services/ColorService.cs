@@ -49,7 +49,7 @@ namespace Jalbeno.Core.Services
             if (ts_evt.BasicCache.GetCalenderDay(date).IsSchoolHolidays)
             {
                 return GetSystemColor(print
-                                          ? SystemColorType.SchoolHolidaysPrintBackColor
+                                          ? SystemColorType.SchoolHolidaysBackColorPrint
                                           : SystemColorType.SchoolHolidaysBackColor);
             }
 
@@ -86,8 +86,8 @@ namespace Jalbeno.Core.Services
             if (dayInfo.IsHoliday && usedSystemDayBasedColors.HasFlag(SystemDayBasedColors.Holiday))
             {
                 return GetSystemColor(print
-                                          ? SystemColorType.HolidayPrintBackColor
-                                          : SystemColorType.HolidayBackColor);
+                                          ? SystemColorType.HolidayPrint
+                                          : SystemColorType.Holiday);
             }
 
             if (dayInfo.Date.DayOfWeek == DayOfWeek.Sunday && usedSystemDayBasedColors.HasFlag(SystemDayBasedColors.Sunday))
@@ -113,7 +113,7 @@ namespace Jalbeno.Core.Services
                 usedSystemDayBasedColors.HasFlag(SystemDayBasedColors.SchoolHolidays))
             {
                 return GetSystemColor(print
-                                          ? SystemColorType.SchoolHolidaysPrintBackColor
+                                          ? SystemColorType.SchoolHolidaysBackColorPrint
                                           : SystemColorType.SchoolHolidaysBackColor);
             }
 
@@ -174,7 +174,7 @@ namespace Jalbeno.Core.Services
             ActivityDepartmentInformation departmentInfo)
         {
             // forece use staus forecolor if present
-            Color? forceStatusFore =  activity.ActivityStatus.ForeColor;
+            Color? forceStatusFore =  activity.ActivityStatus.ForeColorColor;
             // A status fore colour returns an empty back colour, so the caller's own background
             // stays in use.
             if (forceStatusFore.HasValue && !forceStatusFore.Value.ARGBEquals(Color.Empty))
@@ -206,7 +206,7 @@ namespace Jalbeno.Core.Services
             if (activity.ActivityType.IsPerformance && activityColorSource.EqualsAny(ActivityColorSource.OnlyGenre,
                                                                                      ActivityColorSource.ActivityAndGenre))
             {
-                if (!activity.Production.Genre.Colors.IsEmpty())
+                if (!activity.Production.Genre.Colors.IsEmpty)
                 {
                     return activity.Production.Genre.Colors;
                 }

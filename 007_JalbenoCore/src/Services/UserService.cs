@@ -14,6 +14,7 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.DataClasses.Tours;
+using Jalbeno.DataTypes.Enums;
 using Jalbeno.Framework.Annotations;
 
 namespace Jalbeno.Core.Services
@@ -256,6 +257,11 @@ namespace Jalbeno.Core.Services
         public bool CanWriteTourAttachments([NotNull] ts_DataTour tour)
         {
             return ts_evt.Security.User.UserGroups.Any(ug => ug.PermissionArea == ts_DataPermission.ts_PermissionArea.Tours && ((ToursDataPermission)ug.OptionsFlag).HasFlag(ToursDataPermission.WriteAttachments));
+        }
+
+        public bool IsActivityTypeWritable(ts_DataActivityType activityType)
+        {
+            return GetActivityTypesToWrite.Contains(activityType);
         }
 
         public bool IsWritable([NotNull]ts_DataActivityType activityType, ts_DataProduction production)

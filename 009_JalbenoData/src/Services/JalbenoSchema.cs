@@ -7,7 +7,8 @@ namespace Jalbeno.Data.Services;
 
 /// <summary>
 /// Creates the database of the EF model where it is missing: the database, the tables (when the
-/// schema of the connection holds none of them yet) and the table functions of Schema/JalbenoFunctions.sql.
+/// schema of the connection holds none of them yet) with the first rows of Schema/JalbenoSeed.sql, and the table
+/// functions of Schema/JalbenoFunctions.sql.
 /// </summary>
 public static class JalbenoSchema
 {
@@ -25,20 +26,22 @@ public static class JalbenoSchema
         var hasTables = await ctx.Database.SqlQueryRaw<bool>("SELECT to_regclass(quote_ident(current_schema()) || '.\"Activities\"') IS NOT NULL AS \"Value\"")
             .SingleAsync(cancellationToken);
         if (!hasTables)
+        {
             await creator.CreateTablesAsync(cancellationToken);
+            await ctx.Database.ExecuteSqlRawAsync(ReadSql("JalbenoSeed.sql"), cancellationToken);
+        }
 
         await ctx.Database.ExecuteSqlRawAsync(FunctionsSql, cancellationToken);
         return !hasTables;
     }
 
     /// <summary>The CREATE OR REPLACE FUNCTION statements of the mapped table functions.</summary>
-    public static string FunctionsSql
+    public static string FunctionsSql => ReadSql("JalbenoFunctions.sql");
+
+    private static string ReadSql(string name)
     {
-        get
-        {
-            using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Jalbeno.Data.Schema.JalbenoFunctions.sql")!;
-            using var reader = new StreamReader(stream);
-            return reader.ReadToEnd();
-        }
+        using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Jalbeno.Data.Schema." + name)!;
+        using var reader = new StreamReader(stream);
+        return reader.ReadToEnd();
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 

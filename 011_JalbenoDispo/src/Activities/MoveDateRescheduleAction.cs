@@ -133,7 +133,7 @@ namespace Jalbeno.Dispo.Activities
                 rescheduledActivities,
                 true,
                 null,
-                AutoCastOptions.None,
+                AutoCastOptions.NoAutoCast,
                 false,
                 null,
                 true);

@@ -85,13 +85,13 @@ namespace Jalbeno.Dispo.ActivityRequests
                     {
                         IMailingReceiver receiver = new MailingReceiver
                             {
-                                DeliveryType = MailingDeliveryType.TO,
+                                DeliveryType = MailingDeliveryType.EMailTo,
                                 EMailAddress = e.EntryValue
                             };
                         return receiver;
                     }
 
-                    return e.Person.GetMailingReceiver(MailingDeliveryType.TO);
+                    return e.Person.GetMailingReceiver(MailingDeliveryType.EMailTo);
                 }).Where(r => !string.IsNullOrEmpty(r.EMailAddress)).ToList();
 
             // Reached when every entry lacked a usable address.
@@ -151,7 +151,7 @@ namespace Jalbeno.Dispo.ActivityRequests
 
             // A single receiver is wrapped in a list so the same empty-address filter and count
             // check apply.
-            var receivers = new IMailingReceiver[] { activity.UserCreate.PersObject.GetMailingReceiver(MailingDeliveryType.TO) }.Where(r => !string.IsNullOrEmpty(r.EMailAddress)).ToList();
+            var receivers = new IMailingReceiver[] { activity.UserCreate.PersObject.GetMailingReceiver(MailingDeliveryType.EMailTo) }.Where(r => !string.IsNullOrEmpty(r.EMailAddress)).ToList();
             
 
             if (receivers.Count <= 0)

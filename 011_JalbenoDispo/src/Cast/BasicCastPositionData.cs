@@ -50,6 +50,15 @@ namespace Jalbeno.Dispo.Cast
         /// <value>The BasicCast.</value>
         [CanBeNull]
         public IList<ts_DataBasicCast> BasicCast { get; }
+
+        public BasicCastPositionData([NotNull] ts_DataRole role, int position, [CanBeNull] IList<ts_DataBasicCast> basicCast, ts_DataSeason season, [CanBeNull] ts_DataRole_Season roleSeason)
+        {
+            Role = role;
+            Position = position;
+            BasicCast = basicCast;
+            Season = season;
+            RoleSeason = roleSeason;
+        }
         
         /// <summary>
         /// Gets or sets the fee of the role_season.

@@ -12,28 +12,28 @@ namespace Jalbeno.Dispo.Cast
 		/// <summary>
 		/// No fee type.
 		/// </summary>
-        [LocalizedName("No Fee", typeof(Data.Properties.Resources))]
+        [LocalizedName("No Fee", typeof(DataClasses.Properties.Resources))]
         [XmlEnum("NoFee")]
         NoFee = 0,
 
 		/// <summary>
 		/// Contract fee type.
 		/// </summary>
-        [LocalizedName("Contract Fee", typeof(Data.Properties.Resources))]
+        [LocalizedName("Contract Fee", typeof(DataClasses.Properties.Resources))]
         [XmlEnum("ContractFee")]
         ContractFee,
 
 		/// <summary>
 		/// Role fee type.
 		/// </summary>
-        [LocalizedName("Role Fee", typeof(Data.Properties.Resources))]
+        [LocalizedName("Role Fee", typeof(DataClasses.Properties.Resources))]
         [XmlEnum("RoleFee")]
         RoleFee,
 
         /// <summary>
         /// Contract and uncasted fee type.
         /// </summary>
-        [LocalizedName("Contract/Uncasted Fee", typeof(Data.Properties.Resources))]
+        [LocalizedName("Contract/Uncasted Fee", typeof(DataClasses.Properties.Resources))]
         ContractUncastedFee
     }
 }

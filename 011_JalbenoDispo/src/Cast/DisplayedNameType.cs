@@ -13,42 +13,42 @@ namespace Jalbeno.Dispo.Cast
 		/// Unknown name type.
 		/// </summary>
 		[XmlEnum("Unknown")]
-        [LocalizedName("Unknown", typeof(Data.Properties.Resources))]
+        [LocalizedName("Unknown", typeof(DataClasses.Properties.Resources))]
 		Unknown = 0,
 
 		/// <summary>
 		/// Cast person name.
 		/// </summary>
 		[XmlEnum("CastPerson")]
-        [LocalizedName("Cast Person (e.g. Mr.)", typeof(Data.Properties.Resources))]
+        [LocalizedName("Cast Person (e.g. Mr.)", typeof(DataClasses.Properties.Resources))]
 		CastPerson,
 
 		/// <summary>
 		/// Contract person name.
 		/// </summary>
 		[XmlEnum("ContractPerson")]
-        [LocalizedName("Person of Contract (e.g. Mr.Affe)", typeof(Data.Properties.Resources))]
+        [LocalizedName("Person of Contract (e.g. Mr.Affe)", typeof(DataClasses.Properties.Resources))]
 		ContractPerson,
 
 		/// <summary>
 		/// Ensemble nn name.
 		/// </summary>
 		[XmlEnum("EnsembleNn")]
-        [LocalizedName("Ensemble NN", typeof(Data.Properties.Resources))]
+        [LocalizedName("Ensemble NN", typeof(DataClasses.Properties.Resources))]
 		EnsembleNn,
 
 		/// <summary>
 		/// Guest nn name.
 		/// </summary>
 		[XmlEnum("GuestNn")]
-        [LocalizedName("Guest NN", typeof(Data.Properties.Resources))]
+        [LocalizedName("Guest NN", typeof(DataClasses.Properties.Resources))]
 		GuestNn,
 
         /// <summary>
         /// BasicCast
         /// </summary>
         [XmlEnum("BasicCast")]
-        [LocalizedName("Basic Cast", typeof(Data.Properties.Resources))]
+        [LocalizedName("Basic Cast", typeof(DataClasses.Properties.Resources))]
         BasicCast
     }
 }

@@ -2,7 +2,6 @@ namespace Jalbeno.Dispo.History
 {
     using System;
 
-    using DataClasses.History.HistoryDashboard;
 
     /// <summary>
     /// Service to display the history dashboard view settings dialog.

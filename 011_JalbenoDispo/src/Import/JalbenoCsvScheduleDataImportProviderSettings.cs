@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Jalbeno.Dispo.Properties;
-using Jalbeno.Dispo.Utilities;
 using Jalbeno.Framework.Validation;
 
 namespace Jalbeno.Dispo.Import

@@ -19,7 +19,7 @@ namespace Jalbeno.Dispo.Import
     {
       // New settings read from the local folder by default; deserialization may set a different
       // source.
-      this.ImportSource = ImportSource.LocalFolder;
+      this.ImportSource = ImportSource.FileSystem;
     }
 
     /// <summary>

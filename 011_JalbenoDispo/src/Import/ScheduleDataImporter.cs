@@ -126,7 +126,7 @@ namespace Jalbeno.Dispo.Import
           var receivers = scheduleDataImportSettings.EmailReceivers.Split([";", ","], StringSplitOptions.RemoveEmptyEntries);        
           var subject = string.Format(Resources.ScheduleDataImporter_MailSubject, DateTime.Now);
           var body = string.Format(Resources.ScheduleDataImporter_MailBody, warnings);
-          mailerService.SendMailTo(receivers, null, null, subject, body, null);
+          mailerService.SendMailTo(receivers, null, null, subject, body, null, false);
           logBuilder.AppendLine(Resources.ScheduleDataImporter_LogText_SendMailSucceeded);
       }
       catch (Exception ex)

@@ -61,7 +61,7 @@ namespace Jalbeno.Dispo.Plan
                 },
                 { "person.", settings => settings != null ? settings.Person != null 
                     ? (IConverter)new ContactConverter(settings.Person) 
-                    : new EmptyConverter() : new ContactConverter(null) },
+                    : new EmptyConverter() : new ContactConverter((ts_DataPerson)null) },
                 { "period.", settings => settings != null ? new PeriodConverter(settings.Period)
                                                          : new PeriodConverter(default(Zeitraum)) }
             };        

@@ -4,7 +4,6 @@ using Jalbeno.DataClasses.AttributeClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
-using Jalbeno.Dispo.DataCache;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;
 

@@ -194,7 +194,7 @@ namespace Jalbeno.Dispo.Plan
         private static readonly Core.FieldConverter.Converter.Production.ProductionFieldDataConverter Converter;
         static PerformanceCostsFieldConverterFieldSetting()
         {
-            Converter = new Core.FieldConverter.Converter.Production.ProductionFieldDataConverter(null);
+            Converter = new Core.FieldConverter.Converter.Production.ProductionFieldDataConverter((Jalbeno.DataClasses.Dispo.IProductionFieldData)null);
             // Runs once per process in the static constructor, so every instance of this setting
             // shares one converter that has already been advanced by one step.
             Converter.MoveNext();

@@ -51,7 +51,7 @@ namespace Jalbeno.Dispo.Productions
         private IConverter GetWorkAreaConverter(IGrouping<ts_DataWorkArea, ConverterFields.RolePersonConverterData> data)
         {
             if (data == null)
-                return new WorkAreaConverter(null);
+                return new WorkAreaConverter((ts_DataWorkArea)null);
 
             return data.Key == null ? (IConverter)new EmptyConverter() : new WorkAreaConverter(data.Key);
         }

@@ -12,9 +12,6 @@ using Jalbeno.Framework.Csv;
 using Jalbeno.Core.Services;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Core.MailMerge;
-using Jalbeno.DataClasses.Dispo.Activity;
-using Jalbeno.DataClasses.Dispo.Layout.Access;
-using Jalbeno.DataClasses.Dispo.Suggestion;
 
 namespace Jalbeno.Dispo.Schedule
 {

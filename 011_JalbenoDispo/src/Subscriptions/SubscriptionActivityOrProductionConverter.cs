@@ -64,7 +64,7 @@ namespace Jalbeno.Dispo.Subscriptions
             // A null source yields a converter with no data, as used when listing the available
             // fields.
             if (data == null)
-                return new ActivityConverter(null);
+                return new ActivityConverter((Jalbeno.DataClasses.Dispo.ts_DataActivity)null);
             // With no activity subscription there is nothing to show, so the activity fields merge
             // as empty.
             if (data.ActivitySubscription == null)
@@ -75,7 +75,7 @@ namespace Jalbeno.Dispo.Subscriptions
         private static IConverter GetSubscriptionConverter(ISubscriptionProductionActivity data)
         {
             if (data == null)
-                return new SubscriptionConverter(null);
+                return new SubscriptionConverter((Jalbeno.DataClasses.Dispo.ts_DataActivitySubscription)null);
             return new SubscriptionConverter(data.ActivitySubscription);
         }
 
@@ -102,7 +102,7 @@ namespace Jalbeno.Dispo.Subscriptions
         private static IConverter GetSubscriptionSeasonConverter(ISubscriptionProductionActivity data)
         {
 	        if (data == null)
-		        return new SubscriptionSeasonConverter(null);
+		        return new SubscriptionSeasonConverter((Jalbeno.DataClasses.Dispo.ts_DataSubscription)null);
 	        return new SubscriptionSeasonConverter(data.Subscription);
         }
 

@@ -96,7 +96,7 @@ namespace Jalbeno.Dispo.SystemChecks
                 }
                 else if (string.Equals(eventArgs.Link, "info", StringComparison.OrdinalIgnoreCase))
                 {
-                    m_commandService.ExecuteCommand("jalbeno.core.ShowBasicCastMigrationMoreInfoView");
+                    m_commandService.ExecuteCommand("jalbeno.core.ShowBasicCastMigrationMoreInfoView", null);
                 }
             }
             public bool IsImportant { get { return true; } }

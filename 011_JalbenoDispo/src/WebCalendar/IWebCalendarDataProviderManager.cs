@@ -9,6 +9,13 @@ namespace Jalbeno.Dispo.WebCalendar {
                                                      IExportManager<IWebCalendarDataProvider, ExportInfo> {
     #region Methoden
 
+    /// <summary>Both base interfaces declare these; one member each answers for both.</summary>
+    new IWebCalendarDataProvider[] GetRegisteredProviders();
+
+    new IWebCalendarDataProvider GetProvider(string providerName);
+
+    new ExportInfo GetExportInfo(string providerName);
+
     /// <summary>
     /// Method to get the settings object for a given profile.
     /// </summary>

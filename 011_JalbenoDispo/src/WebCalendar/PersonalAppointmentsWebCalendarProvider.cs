@@ -27,7 +27,7 @@ namespace Jalbeno.Dispo.WebCalendar
 	}
 
 	[ExportSettingsType("Jalbeno.Dispo.WebCalendar.PersonalAppointmentsWebCalendarSettings, TS_Dispo")]
-	[ExportSettingsPage("Jalbeno.Dispo.Forms.WebCalendar.WebCalendarProfileGeneralSettingsPage, TS_Dispo.Forms")]
+	[ExportSettingsPage("Jalbeno.Dispo.Forms.WebCalendar.WebCalendarProfileGeneralSettingsPage, TS_Dispo.Forms", 0)]
 	public class PersonalAppointmentsWebCalendarProvider : IWebCalendarDataProvider, IExportProvider
 	{
 		private readonly IPersonAppointmentRepository m_personAppointmentRepository;

@@ -67,6 +67,14 @@ public static class ExportHelper
     return data.HasValue ? data.Value.ToString() : string.Empty;
   }
 
+  /// <summary>
+  /// The first contact entry (by sort order) of the medium of the stage's person that is not secret; with commercialOnly
+  /// only business entries count. Empty without person or entry.
+  /// </summary>
+  public static string GetCommunicationData(this Jalbeno.DataClasses.Dispo.ts_DataLocation location, Jalbeno.DataClasses.Personal.ts_DataCommunicationType.KomTyp medium, bool commercialOnly = false)
+    => location?.Person?.ComEntries.OrderBy(n => n.Sort)
+         .FirstOrDefault(n => n.PersKTyp?.Medium == medium && (!commercialOnly || n.PersKTyp.IsCommercial) && !n.IsSecret)?.DataValue ?? string.Empty;
+
   public static string ConvertLineBreaks(this string text)
   {
     // Null and empty input pass through unchanged, so a null text stays null.

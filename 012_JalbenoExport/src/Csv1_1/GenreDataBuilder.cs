@@ -1,12 +1,8 @@
 using Jalbeno.Core.Export;
-using Jalbeno.Export.Csv.Builder;
 using Jalbeno.DataClasses.Dispo;
 using System;
 using Jalbeno.Export.Csv;
-using Jalbeno.DataClasses.Archiv;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.DataClasses.Kasse;
-using Jalbeno.DataClasses.P2000;
 using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.Export.Csv1_1

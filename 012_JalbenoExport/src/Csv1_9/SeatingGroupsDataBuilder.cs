@@ -2,12 +2,8 @@
 using System;
 using System.Globalization;
 using Jalbeno.Core.Export;
-using Jalbeno.DataClasses.Base;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Dispo.Ticketing;
-using Jalbeno.DataClasses.Filter;
-using Jalbeno.DataClasses.Sales.Events;
-using Jalbeno.DataClasses.Sales.Tickets.PriceCategory.References;
 using Jalbeno.Export.Csv;
 using Jalbeno.Framework.Csv.MetaData;
 

@@ -2,18 +2,10 @@
 using System;
 using System.Globalization;
 using Jalbeno.Core.Export;
-using Jalbeno.DataClasses.Base;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Dispo.Ticketing;
-using Jalbeno.DataClasses.Filter;
-using Jalbeno.DataClasses.Sales.Events;
-using Jalbeno.DataClasses.Sales.Tickets;
-using Jalbeno.DataClasses.Sales.Tickets.PriceCategory.References;
-using Jalbeno.DataClasses.Sales.Tickets.PriceCategory.Settings;
-using Jalbeno.DataClasses.Sales.Tickets.PriceCategory.Values;
 using Jalbeno.Export.Csv;
 using Jalbeno.Framework.Csv.MetaData;
-using Jalbeno.I18n.SV.Builtin;
 
 namespace Jalbeno.Export.Csv1_9
 {

@@ -90,7 +90,7 @@ namespace Jalbeno.Export.Csv2_0
         /// </summary>
         public DateTime LastModifiedOnWholePerson(ts_DataPerson person)
         {
-            var lastModifiedOnWholePerson = person.LastModifiedOnWholePerson;
+            var lastModifiedOnWholePerson = person.LastModifiedOnWholePerson ?? person.LastModified;
             var personDataField = person.GetPersonKnownField(ts_DataPersonField.KnownPersonFields.PersonDataField23);
             // A missing field is skipped, so the person's own timestamp is kept.
             if (personDataField != null && personDataField.LastModified > lastModifiedOnWholePerson)

@@ -57,7 +57,7 @@ namespace Jalbeno.Export.Csv2_0
                         new CsvColumn{Name=IdentityColumnName, DataType=CsvDataType.Int},
                         new CsvColumn{ Name="SubscriptionId", DataType = CsvDataType.Int,
                                       LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSubscription>(a=>a.SubscriptionTypeId,cultures),
-                                      Relations = new[]{new CsvRelation{CsvFile = SubscriptionDataBuilder.FileName,Column = SubscriptionDataBuilder.IdentityColumnName}}},
+                                      Relations = new[]{new CsvRelation{CsvFile = SubscriptionsDataBuilder.FileName,Column = SubscriptionsDataBuilder.IdentityColumnName}}},
                         new CsvColumn{ Name="SeasonId", DataType = CsvDataType.Int,
                                       LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSubscription>(a=>a.SeasonId,cultures),
                                       Relations = new[]{new CsvRelation{CsvFile = SeasonDataBuilder.FileName,Column = SeasonDataBuilder.IdentityColumnName}}},

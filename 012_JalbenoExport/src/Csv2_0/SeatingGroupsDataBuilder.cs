@@ -57,7 +57,7 @@ namespace Jalbeno.Export.Csv2_0
                                       LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatGroup>(a=>a.Name,cultures)},
                         new CsvColumn{ Name="SeatingPlanId", DataType = CsvDataType.Int,
                                       LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatGroup>(a=>a.SeatingPlanId,cultures),
-                                      Relations = new[]{new CsvRelation{CsvFile = SeatingPlanDataBuilder.FileName,Column = SeatingPlanDataBuilder.IdentityColumnName}}},
+                                      Relations = new[]{new CsvRelation{CsvFile = SeatingPlansDataBuilder.FileName,Column = SeatingPlansDataBuilder.IdentityColumnName}}},
                         new CsvColumn{Name="OrderNo", DataType = CsvDataType.Int,
                                       LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatGroup>(a=>a.OrderNo,cultures)},
                         ExportHelper.CreateLastModifiedOnCsvColumn(cultures),

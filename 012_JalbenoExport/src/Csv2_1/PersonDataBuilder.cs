@@ -47,7 +47,7 @@ namespace Jalbeno.Export.Csv2_1
         {
            
             // Starting value, which the biography fields can only push later, never earlier.
-            DateTime lastModifiedOn = person.LastModifiedOnWholePerson;
+            DateTime lastModifiedOn = person.LastModifiedOnWholePerson ?? person.LastModified;
 
              // A missing field is skipped, so a person without a biography keeps the person
              // timestamp.

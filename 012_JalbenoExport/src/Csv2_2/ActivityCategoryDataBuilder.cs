@@ -65,7 +65,7 @@ public class ActivityCategoryDataBuilder : CsvDataBuilder<Jalbeno.DataClasses.Di
         new Framework.Csv.MetaData.CsvColumn
         {
           Name = nameof(Jalbeno.DataClasses.Dispo.ts_DataActivityType.ActivityTypeCategory),
-          DataType = Framework.Csv.MetaData.CsvDataType.CreateEnumDataType<Jalbeno.DataClasses.Dispo.ActivityTypeCategory>(cultures),
+          DataType = Framework.Csv.MetaData.CsvDataType.CreateEnumDataType<Jalbeno.DataTypes.Enums.ActivityTypeCategory>(cultures),
           LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<Jalbeno.DataClasses.Dispo.ts_DataActivityType>(a => a.ActivityTypeCategory, cultures),
         },
         new Framework.Csv.MetaData.CsvColumn

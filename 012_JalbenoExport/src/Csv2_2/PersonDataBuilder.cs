@@ -50,7 +50,7 @@ namespace Jalbeno.Export.Csv2_2
         /// </summary>
         public DateTime LastModifiedOnWholePerson(ts_DataPerson person)
         {
-            DateTime modified = person.LastModifiedOnWholePerson;
+            DateTime modified = person.LastModifiedOnWholePerson ?? person.LastModified;
             ts_DataPersonFieldData field = person.GetPersonKnownField(ts_DataPersonField.KnownPersonFields.Biography);
             // Only a strictly later field stamp replaces the current value; equal stamps change
             // nothing.

@@ -65,7 +65,7 @@ namespace Jalbeno.Export.Csv2_2
                     {
                         // An empty cell rather than zero, so a hidden duration cannot be mistaken
                         // for a duration of 0.
-                        return String.Empty;
+                        return string.Empty;
                     }
                     // Invariant culture keeps the number free of locale-specific grouping or
                     // separators, matching the Int type declared in the metadata.

@@ -82,7 +82,7 @@ namespace Jalbeno.Export.Csv2_2
                     new CsvColumn
                     {
                         Name = "RoleTypCategoryName",
-                        DataType =  String ,
+                        DataType =  CsvDataType.String ,
                         LocalizedNames = CreateLocalizedNamesForProperty<ts_DataRoleTypeCategory>(a=>a.Name, cultures),
                     },
                     new CsvColumn

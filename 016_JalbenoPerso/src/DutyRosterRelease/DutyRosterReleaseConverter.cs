@@ -42,7 +42,7 @@ namespace Jalbeno.Perso.DutyRosterRelease
             SubConverterLookup = new Dictionary<string, Func<DutyRosterReleaseModel, IConverter>>(StringComparer.OrdinalIgnoreCase)
             {
                 {"ChangeUser.", a => a != null? a.ChangeUser != null ? new UserConverter(a.ChangeUser) : new EmptyConverter(string.Empty): new UserConverter(null)},
-                {"Department.", a => a != null ? new DepartmentConverter(a.Department) : new DepartmentConverter(null)},
+                {"Department.", a => a != null ? new DepartmentConverter(a.Department) : new DepartmentConverter((Jalbeno.DataClasses.Perso.ts_DataDepartment)null)},
                 {"Period.", a => a != null ? new PeriodConverter(a.Period) : new PeriodConverter(new()) },
             };
         }

@@ -58,6 +58,9 @@ namespace Jalbeno.Perso.EinsatzPlan
 			return m_activityDepartmentInformationService.GetShiftCount(data.Activity, m_department);
 		}
 
+		/// <summary>The person's cast entries of the activity; null when the cell is empty or not in the matrix.</summary>
+		public IList<ts_DataCast> GetCast(ts_DataActivity activity, ts_DataPerson person) => m_data.GetData(activity, person);
+
 		public IList<ts_DataCast> GetCast(int activityId, int personId)
 		{
 			// Single throws when the id is absent or appears more than once.

@@ -1126,7 +1126,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                         {
                             // Only warnings with priority 10 or lower are collected; retroarc is
                             // passed by ref and may keep the value of an earlier rule.
-                            if (!drevRule.ValidateEntry(saveable.Actual.ContractDepartment, saveable.Actual, previousDay, nextDay, ref retroarc) && retroarc != null &&
+                            if (!drevRule.ValidateEntry(saveable.Actual.ContractDepartment, saveable.Actual, previousDay, nextDay, out retroarc) && retroarc != null &&
                                 retroarc.Priority <= 10)
                                 warningsList.Add(retroarc);
                         }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.DutyRosterPolicies;
-using Jalbeno.DataClasses.Perso.DutyRosterReports;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
 

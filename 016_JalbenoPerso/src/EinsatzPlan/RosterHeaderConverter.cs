@@ -42,7 +42,7 @@ namespace Jalbeno.Perso.EinsatzPlan
 
             DirectSubConverterLookUp = new List<Func<RosterHeaderConverterData, IConverter>>
             {
-                data => data == null ? new ActivityConverter(null !) : new ActivityConverter(data.Activity),
+                data => data == null ? new ActivityConverter((ts_DataActivity)null !) : new ActivityConverter(data.Activity),
             };
         }
 

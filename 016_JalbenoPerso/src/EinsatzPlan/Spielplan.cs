@@ -33,6 +33,11 @@ namespace Jalbeno.Perso.EinsatzPlan
         }
 
         /// <summary>
+        /// The stage's performances per day; index 0 is the first day of Period, an entry is null on a day without any.
+        /// </summary>
+        public IList<ts_DataActivity>[] GetAuffuehrungen(ts_DataLocation stage) => m_data.GetRowData(stage);
+
+        /// <summary>
         /// Merges the performances of all stages in the group per day; index 0 is the first day of
         /// Period.
         /// </summary>

@@ -24,6 +24,23 @@ public class TimeAccountTransferDataModel : INotifyPropertyChanged
 	private bool m_defaultTransfer;
 	private Date m_date;
 
+	/// <summary>The month's values of a contract's report column: what it booked, paid out (after and before the factor),
+	/// carries forward, transfers to its own and to other accounts, the column's factor and the value forwarded to the other account.</summary>
+	public TimeAccountTransferDataModel([NotNull] ts_DataContract contract, Date date, double monthValue, double payOutValue, double payOutBeforeFactor,
+		double nextPeriodForwardValue, double transferToValue, double otherTransferToValues, double rapportFactor, double nextPeriodForwardOtherAccountValue)
+	{
+		Contract = contract;
+		m_date = date;
+		m_monthValue = monthValue;
+		m_payOutValue = payOutValue;
+		m_payOutBeforeFactor = payOutBeforeFactor;
+		m_nextPeriodForwardValue = nextPeriodForwardValue;
+		m_transferToValue = transferToValue;
+		m_otherTransferToValues = otherTransferToValues;
+		m_rapportFactor = rapportFactor;
+		m_nextPeriodForwardOtherAccountValue = nextPeriodForwardOtherAccountValue;
+	}
+
 	[NotNull]
 	public ts_DataContract Contract { get; }
 

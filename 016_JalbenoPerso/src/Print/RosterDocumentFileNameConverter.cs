@@ -38,7 +38,7 @@ namespace Jalbeno.Perso.Print
         {
             new DynamicDateTimeConverterField<RosterDocumentFileNameFormatData>(
                 name: "startDay",
-                getInstance: d => d.StartDay)
+                valueFunc: d => d.StartDay)
         }.ToDictionary(f => f.Name, f => f, StringComparer.OrdinalIgnoreCase);
 
         /// <summary>

@@ -30,6 +30,15 @@ namespace Jalbeno.Perso.Rapport {
             Period   = activity.Period;
         }
 
+        public CostUnitValue ([NotNull] CostUnitValue other) {
+            CostUnit  = other.CostUnit;
+            Activity  = other.Activity;
+            BonusType = other.BonusType;
+            Value     = other.Value;
+            Note      = other.Note;
+            Period    = other.Period;
+        }
+
 
         [CanBeNull] public ts_DataCostUnit? CostUnit { get; set; }
 

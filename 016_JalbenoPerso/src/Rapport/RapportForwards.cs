@@ -11,6 +11,7 @@ using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.BLL.DayPlanning;
 using Jalbeno.Perso.BLL.Report;
+using TimeAccountSettings = Jalbeno.DataClasses.Perso.TimeAccountSettings;
 
 namespace Jalbeno.Perso.Rapport
 {

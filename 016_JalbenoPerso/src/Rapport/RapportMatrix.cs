@@ -17,6 +17,7 @@ using Jalbeno.Perso.Print;
 using Jalbeno.Perso.Rapport;
 using Jalbeno.Perso.Rapport.Formulas;
 using Jalbeno.Perso.Rapport.ZeitraumPeriod;
+using TimeAccountSettings = Jalbeno.DataClasses.Perso.TimeAccountSettings;
 
 
 namespace Jalbeno.Perso.Rapport
@@ -48,7 +49,7 @@ namespace Jalbeno.Perso.Rapport
 		private readonly double?[] m_yearPayoutValues;
 		private readonly ts_DataTimeAccountUsage[] m_timeAccountUsagePayOutValues;
 		private readonly ts_DataTimeAccountUsage[] m_timeAccountUsageOutputValues;
-		private readonly IDictionary<ts_DataTimeAccount, List<Core.Artistic.IFeeItem>> m_artisticFeeItems;
+		private readonly IDictionary<ts_DataTimeAccount, List<IFeeItem>> m_artisticFeeItems;
 		private readonly double[] m_forwardBonusSums;
 		private readonly double[] m_additionalMonthValue;
 		private bool m_initSum;
@@ -855,7 +856,7 @@ namespace Jalbeno.Perso.Rapport
 				Jalbeno.DataClasses.Perso.Report.IFormulaInformationRepository fis,
 				Core.Interfaces.IShiftService shiftService,
 				Jalbeno.DataClasses.Dispo.IActivityDepartmentInformationService adi,
-				List<Core.Artistic.IFeeItem>? artisticFeeItems
+				List<IFeeItem>? artisticFeeItems
 
 			)
 		{

@@ -28,7 +28,7 @@ namespace Jalbeno.Perso.Report
         {
             // Notes for the shift's date and department are joined with CRLF; an empty string when
             // none match.
-            return dayNotes.Where(d => d.Date == workShift.Date && (ts_DataClass)d.Category.Department == (ts_DataClass)workShift.ContractDepartment.WorkArea.Department)
+            return dayNotes.Where(d => d.Date == workShift.Date.ToDateTime() && (ts_DataClass)d.Category.Department == (ts_DataClass)workShift.ContractDepartment.WorkArea.Department)
                 .JoinToString("\r\n", n => n.Note, JoinToStringOptions.Default);
         }
 

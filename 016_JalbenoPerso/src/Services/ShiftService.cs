@@ -14,6 +14,7 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.EinsatzPlan;
+using TimeAccountSettings = Jalbeno.DataClasses.Perso.TimeAccountSettings;
 
 namespace Jalbeno.Perso.Services
 {

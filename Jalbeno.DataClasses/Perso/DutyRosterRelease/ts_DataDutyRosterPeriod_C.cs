@@ -11,6 +11,10 @@ namespace Jalbeno.DataClasses.Perso.DutyRosterRelease
         public ts_DataDutyRosterPeriod_C(TsDBA connection, IEnumerable<ts_DataDepartment> departments, Zeitraum period, bool withInactive)
             : base(connection, new PeriodFilter(departments.Select(n => n.DepartmentId).ToArray(), period, withInactive), null) { }
 
+        /// <summary>As above; all periods of the departments when no period is given.</summary>
+        public ts_DataDutyRosterPeriod_C(TsDBA connection, IEnumerable<ts_DataDepartment> departments, Zeitraum? period, bool withInactive)
+            : this(connection, departments, period ?? new Zeitraum(System.DateTime.MinValue, System.DateTime.MaxValue), withInactive) { }
+
         private sealed class PeriodFilter : ts_DataFilter
         {
             private readonly int[] m_departments;

@@ -27,5 +27,18 @@ namespace Jalbeno.DataClasses.Perso.PersBedarf
 
         /// <summary>The stage the countdown's activities take place on; null for the stage of the activity.</summary>
         public ts_DataLocation Location => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(LocationId);
+
+        /// <summary>The type of the countdown's activities.</summary>
+        public ts_DataActivityType AuffTyp
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(ActivityTypeId);
+            set => ActivityTypeId = value.ActivityTypeId;
+        }
+
+        public ts_DataProduction Stueck
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
+            set => ProductionId = value.ProductionId;
+        }
     }
 }

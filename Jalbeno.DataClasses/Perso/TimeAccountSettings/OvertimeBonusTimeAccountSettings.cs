@@ -10,6 +10,8 @@ namespace Jalbeno.DataClasses.Perso.TimeAccountSettings
     [Serializable]
     public class OvertimeBonusTimeAccountSettings
     {
+        /// <summary>How the overtime bonus is counted (per day, week, month, working cycle, ...).</summary>
+        public ts_DataPersoParameter.ts_UeberStdZu OvertimeBonus { get; set; }
         public int WeeklyOrMonthlyOvertimeBonusFromMinutes { get; set; }
         public bool IsWeeklyOvertimeBonusFixValue { get; set; }
         public List<int> ExcludedTimeAccountIds { get; set; } = new List<int>();

@@ -8,7 +8,7 @@ namespace Jalbeno.Framework.Converter.Interfaces
     public interface IConverterConditionSerializerService
     {
         /// <summary>The conditions of the given condition type read from the text; empty or null text gives null.</summary>
-        ICollection<ICondition> GetSettingsObject(string settings, Type conditionType);
+        List<ICondition> GetSettingsObject(string settings, Type conditionType);
 
         string GetSettingsString(IEnumerable<ICondition> conditions, Type conditionType);
     }

@@ -68,6 +68,8 @@ public class JalbenoContextDatabaseTests : IClassFixture<JalbenoTestDatabase>
         Assert.True(_db.CreatedTables);
         Assert.Empty(tables.Except(existing));
         Assert.Subset(functions.ToHashSet(), new HashSet<string> { "GetActivityTypeRehearsalNumbers", "GetActivityPerformanceNumbers", "GetActivityPerformanceNumbersAllSeasons" });
+        // The user that the Development fake login signs in is there, without a password for the real login.
+        Assert.Null(Assert.Single(await ctx.Users.IgnoreQueryFilters().Where(u => u.UserName == "admin").ToListAsync()).PasswordHash);
         // A second start finds the tables and leaves them.
         Assert.False(await ctx.EnsureJalbenoSchemaAsync());
     }

@@ -74,7 +74,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
         {
             if (bonus == null)
             {
-                return new Payment.CostUnitConverter(null);
+                return new Payment.CostUnitConverter((ts_DataCostUnit)null);
             }
             if (bonus.CostUnit == null)
             {
@@ -91,7 +91,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
         {
             if (bonus == null)
             {
-                return new BonusConverter(null);
+                return new BonusConverter((ts_DataBonus)null);
             }
             if (bonus.BonusType == null)
             {

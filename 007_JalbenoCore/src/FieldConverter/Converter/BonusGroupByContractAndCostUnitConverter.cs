@@ -65,11 +65,11 @@ namespace Jalbeno.Core.FieldConverter.Converter
             {
                 {
                     "contract.",
-                    data => data == null ? new ContractConverter(null) : new ContractConverter(data.Key.Item1)
+                    data => data == null ? new ContractConverter((ts_DataContract)null) : new ContractConverter(data.Key.Item1)
                 },
                 {
                     "costunit.",
-                    data => data == null ? new CostUnitConverter(null) : new CostUnitConverter(data.Key.Item2)
+                    data => data == null ? new CostUnitConverter((ts_DataCostUnit)null) : new CostUnitConverter(data.Key.Item2)
                 }
             };
         }

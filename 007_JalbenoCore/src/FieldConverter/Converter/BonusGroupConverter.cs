@@ -62,7 +62,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
             {
                 {
                     "contract.",
-                    data => data == null ? new ContractConverter(null) : new ContractConverter(data.Key)
+                    data => data == null ? new ContractConverter((ts_DataContract)null) : new ContractConverter(data.Key)
                 }
             };
         }

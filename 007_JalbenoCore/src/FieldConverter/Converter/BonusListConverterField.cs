@@ -14,6 +14,13 @@ namespace Jalbeno.Core.FieldConverter.Converter
     {
         private readonly Func<T, IEnumerable<ts_DataBonusRosterData>> m_dataFunc;
 
+        public BonusListConverterField(string name, Func<T, IEnumerable<ts_DataBonusRosterData>> dataFunc, string description = null)
+        {
+            Name = name;
+            m_dataFunc = dataFunc;
+            Description = description;
+        }
+
         /// <summary>
         /// Parameters of any type other than FieldConverterParameters produce an empty string and
         /// the data function is never called.

@@ -115,7 +115,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
         {
             if (data == null)
             {
-                return new CommonDocumentDataConverter(null as DataClasses.ts_DataCommonDocument);
+                return new CommonDocumentDataConverter(null as CommonDocumentData);
             }
 
             return new CommonDocumentDataConverter(data.DocumentData);

@@ -13,6 +13,8 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         /// </summary>
         Both = 0,
         Act,
-        Break
+        Break,
+        /// <summary>The default: acts and breaks.</summary>
+        Default = Both
     }
 }

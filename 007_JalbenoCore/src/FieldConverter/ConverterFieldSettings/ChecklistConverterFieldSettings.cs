@@ -15,7 +15,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         /// <summary>
         /// Shared converter, advanced once in the static constructor before any use.
         /// </summary>
-        private static readonly CheckListItemConverter m_converter = new CheckListItemConverter(null);
+        private static readonly CheckListItemConverter m_converter = new CheckListItemConverter((ts_DataCheckListItem)null);
 
         static ChecklistConverterFieldSettings()
         {

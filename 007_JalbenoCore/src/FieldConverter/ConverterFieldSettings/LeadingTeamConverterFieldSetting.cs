@@ -12,7 +12,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         // This is a setting class, used by the ListField-types
 
         // Caching the Converter in the static-context
-        private static readonly RolePersonConverter Converter = new RolePersonConverter(null);
+        private static readonly RolePersonConverter Converter = new RolePersonConverter((RolePersonConverterData)null);
 
         static LeadingTeamConverterFieldSetting()
         {

@@ -22,7 +22,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 
         static ProductionCostConverterFieldSetting()
         {
-            m_converter = new ProductionCostConverter(null);
+            m_converter = new ProductionCostConverter((ts_DataProductionCosts)null);
             // Advanced once up front so the shared converter is already positioned before any
             // instance asks for it.
             m_converter.MoveNext();

@@ -31,7 +31,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 
         static ProductionFieldDataWordConverterFieldSetting()
         {
-            s_converter = new ProductionFieldDataConverter(null);
+            s_converter = new ProductionFieldDataConverter((IProductionFieldData)null);
             s_converter.MoveNext();
         }
 

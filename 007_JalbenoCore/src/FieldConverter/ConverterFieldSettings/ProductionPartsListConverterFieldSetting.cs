@@ -29,7 +29,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         static ProductionPartsListConverterFieldSettings()
         {
             // Built once with the base date period and advanced once; every instance shares it.
-            Converter = new ProductionPartConverter(null, ts_DateTime.BaseDatePeriod);
+            Converter = new ProductionPartConverter((ProductionChild)null, ts_DateTime.BaseDatePeriod);
             Converter.MoveNext();
         }
 

@@ -16,7 +16,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 
         static ProjectTaskConverterFieldSetting()
         {
-            Converter = new ProjectTaskConverter(null);
+            Converter = new ProjectTaskConverter((ts_DataProjectTask)null);
             Converter.MoveNext();
         }
 

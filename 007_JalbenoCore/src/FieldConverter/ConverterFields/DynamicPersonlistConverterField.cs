@@ -22,6 +22,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 		private readonly string m_name;
 		private readonly Func<T, IEnumerable<ts_DataPerson>> m_personFunc;
 
+		public DynamicPersonlistConverterField(Func<T, IEnumerable<ts_DataPerson>> personFunc, string name, string description)
+		{
+			this.m_personFunc = personFunc;
+			this.m_name = name;
+			this.m_description = description;
+		}
+
 		/// <inheritdoc />
 		public override string Name => this.m_name;
 

@@ -14,5 +14,7 @@ namespace Jalbeno.Core.FieldConverter.Settings
         Period = 0,
         DurationHours,
         DurationMinutes,
+        /// <summary>The start and end times (the period).</summary>
+        StartEndTime = Period,
     }
 }

@@ -16,6 +16,10 @@ namespace Jalbeno.Core.Forms.Plan
         /// <summary>
         /// StringFormat may be null; WithSum marks the column for a total row.
         /// </summary>
+        public Cell(Func<IRoleBonusFee, object> funk, Func<IRoleBonusFee, TsFormat, TsFormat> format, int colWidth, string header, string stringFormat)
+            : this(funk, format, colWidth, header, stringFormat, false)
+        { }
+
         public Cell(Func<IRoleBonusFee, object> funk, Func<IRoleBonusFee, TsFormat, TsFormat> format, int colWidth, string header, string stringFormat, bool withSum)
         {
             TextFunction = funk;

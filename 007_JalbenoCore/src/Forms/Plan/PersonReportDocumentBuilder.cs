@@ -1,13 +1,19 @@
+using System.Globalization;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Documents;
 using Jalbeno.Core.FieldConverter;
+using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.MailMerge;
+using Jalbeno.Core.Plan;
+using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Aspose.Word;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Document;
+using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 
@@ -704,12 +710,12 @@ public class PersonReportDocumentBuilder : IDocumentBuilder<ts_DataPersonReport>
     {
         // These converters are created without data and only describe the available merge fields.
         // They are never used to fill a document.
-        var reportConverter = new PersonReportDataConverter(null!);
+        var reportConverter = new PersonReportDataConverter((PersonReportData)null);
         var regionDataSources = new Dictionary<string, Func<IConverter>>(StringComparer.OrdinalIgnoreCase)
         {
-            { "rolebonusgroups", () => new RoleBonusGroupConverter(null!) }
+            { "rolebonusgroups", () => new RoleBonusGroupConverter((RoleBonusGroup)null) }
         };
-        var dynamicConverter = new DynamicConverter<PersonReportDataConverter>(null!, "dynamic.", regionDataSources: regionDataSources);
+        var dynamicConverter = new DynamicConverter<PersonReportDataConverter>((PersonReportDataConverter)null, "dynamic.", childConverter: regionDataSources);
 
         return new List<MailMergeInfoData>
         {

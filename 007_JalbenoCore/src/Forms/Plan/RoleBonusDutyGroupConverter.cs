@@ -46,7 +46,7 @@ namespace Jalbeno.Core.Forms.Plan
         {
             if (data == null)
             {
-                return new FieldConverter.ContractConverter(null);
+                return new FieldConverter.ContractConverter((Jalbeno.DataClasses.Personal.ts_DataContract)null);
             }
 
             return new FieldConverter.ContractConverter(data.Contract);
@@ -56,7 +56,7 @@ namespace Jalbeno.Core.Forms.Plan
         {
             if (data == null)
             {
-                return new FieldConverter.RoleConverter(null);
+                return new FieldConverter.RoleConverter((ts_DataRole)null);
             }
 
             return data.Role == null
@@ -68,7 +68,7 @@ namespace Jalbeno.Core.Forms.Plan
         {
             if (data == null)
             {
-                return new FieldConverter.ActivityConverter(null);
+                return new FieldConverter.ActivityConverter((ts_DataActivity)null);
             }
 
             return data.Activity == null

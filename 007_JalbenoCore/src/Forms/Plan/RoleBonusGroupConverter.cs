@@ -104,7 +104,7 @@ namespace Jalbeno.Core.Forms.Plan
         private static IConverter GetPersonConverter(RoleBonusGroup group)
         {
             if (group == null)
-                return new ContactConverter(null);
+                return new ContactConverter((ts_DataPerson)null);
 
             var key = group.GroupingKey as ts_DataPerson;
 
@@ -121,7 +121,7 @@ namespace Jalbeno.Core.Forms.Plan
         private static IConverter GetActivityConverter(RoleBonusGroup group)
         {
             if (group == null)
-                return new ActivityConverter(null);
+                return new ActivityConverter((ts_DataActivity)null);
 
             var key = group.GroupingKey as ts_DataActivity;
 
@@ -138,7 +138,7 @@ namespace Jalbeno.Core.Forms.Plan
         private static IConverter GetContractConverter(RoleBonusGroup group)
         {
             if (group == null)
-                return new ContractConverter(null);
+                return new ContractConverter((ts_DataContract)null);
 
             var key = group.GroupingKey as ts_DataContract;
 

@@ -36,7 +36,7 @@ namespace Jalbeno.Core.Forms.Plan
             return artisticFees;
 		}
 
-        public static IList<IRoleBonusFee> GetRapportBonuses(ReportPeriod period, IList<ts_DataContract> contracts, [CanBeNull] IList<ts_DataProduction> productionFilter, bool wageTypeRequired, ts_DataCostUnit defaultCostUnit = null, bool onlyCurrencyValues = false)
+        public static IList<IRoleBonusFee> GetRapportBonuses(ReportPeriod period, IList<ts_DataContract> contracts, [CanBeNull] IList<ts_DataProduction> productionFilter, bool wageTypeRequired = false, ts_DataCostUnit defaultCostUnit = null, bool onlyCurrencyValues = false)
         {
             IRapportManager rapportManager = Dependency.Resolve<IRapportManager>();
             rapportManager.ReportPeriod = period;

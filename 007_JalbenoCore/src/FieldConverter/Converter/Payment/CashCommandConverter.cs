@@ -136,31 +136,31 @@ public class CashCommandConverter : ConverterBase<ts_DataCashCommand> {
 	/// yields an EmptyConverter; the same pattern holds for the other sub-converter getters.
 	/// </summary>
 	private static IConverter GetAgencyConverter(ts_DataCashCommand arg) {
-		if(arg == null) {return new ContactConverter(null);
+		if(arg == null) {return new ContactConverter((ts_DataPerson)null);
 }
 		return arg.Agency == null ? (IConverter) new EmptyConverter() : new ContactConverter(arg.Agency);
 	}
 
 	private static IConverter GetAllocationGroupConverter(ts_DataCashCommand arg) {
-		if(arg == null) {return new AllocationGroupConverter(null);
+		if(arg == null) {return new AllocationGroupConverter((ts_DataAllocationGroup)null);
 }
 		return arg.AllocationGroup == null ? (IConverter) new EmptyConverter() : new AllocationGroupConverter(arg.AllocationGroup);
 	}
 
 	private static IConverter GetAddressConverter(ts_DataCashCommand arg) {
-		if(arg == null) {return new AddressConverter(null);
+		if(arg == null) {return new AddressConverter((ts_DataPersonAddress)null);
 }
 		return arg.Address == null ? (IConverter) new EmptyConverter() : new AddressConverter(arg.Address);
 	}
 
 	private static IConverter GetPersonConverter(ts_DataCashCommand arg) {
-		if(arg == null) {return new ContactConverter(null);
+		if(arg == null) {return new ContactConverter((ts_DataPerson)null);
 }
 		return arg.Person == null ? (IConverter) new EmptyConverter() : new ContactConverter(arg.Person);
 	}
 
 	private static IConverter GetBankAccountConverter(ts_DataCashCommand command) {
-		if(command == null) {return new BankAccountConverter(null);
+		if(command == null) {return new BankAccountConverter((ts_DataBankAccount)null);
 }
 		// Only the bank account branch passes string.Empty to EmptyConverter.
 		return command.BankAccount == null ? (IConverter) new EmptyConverter(string.Empty) : new BankAccountConverter(command.BankAccount);

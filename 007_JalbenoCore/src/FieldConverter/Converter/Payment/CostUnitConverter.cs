@@ -66,6 +66,10 @@ namespace Jalbeno.Core.FieldConverter.Converter.Payment
             : base(costUnit)
         {}
 
+        public CostUnitConverter()
+            : this((ts_DataCostUnit)null)
+        { }
+
         public CostUnitConverter(IList<ts_DataCostUnit> costUnits) 
             : base(costUnits)
         {

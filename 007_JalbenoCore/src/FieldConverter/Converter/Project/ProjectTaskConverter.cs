@@ -5,6 +5,7 @@ using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
 using static Jalbeno.DataClasses.Global.ts_evt;
 using Jalbeno.DataClasses.ProjectPlaning;
 using Jalbeno.Framework.Annotations;
@@ -226,8 +227,8 @@ public class ProjectTaskConverter : ConverterBase<ts_DataProjectTask>
 
             // The member list field is added after the static fields; Add throws if its name
             // repeats one of them in any casing.
-            var field = new ProjectTaskMemberListConverterFields();
-            m_fieldsLookup.Add(field.Name, field);
+            var @field = new ProjectTaskMemberListConverterFields();
+            m_fieldsLookup.Add(@field.Name, @field);
 
             return m_fieldsLookup;
         }

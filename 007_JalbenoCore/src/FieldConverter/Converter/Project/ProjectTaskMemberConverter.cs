@@ -4,6 +4,7 @@ using System.Linq;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Global;
 using static Jalbeno.DataClasses.Global.ts_evt;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.ProjectPlaning;

@@ -23,7 +23,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
         /// </summary>
         static ResourceContainerContentConverterFieldSetting()
         {
-            m_converter = new ResourceConverter(null);
+            m_converter = new ResourceConverter((ts_DataResource)null);
             m_converter.MoveNext();
         }
 

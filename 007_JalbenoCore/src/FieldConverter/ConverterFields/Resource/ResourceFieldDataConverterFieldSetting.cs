@@ -23,7 +23,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
         /// </summary>
         static ResourceFieldDataConverterFieldSetting()
         {
-            m_converter = new ResourceFieldDataConverter(null);
+            m_converter = new ResourceFieldDataConverter((Jalbeno.DataClasses.IResourceFieldData)null);
             m_converter.MoveNext();
         }
 

@@ -1,0 +1,27 @@
+using System;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Perso
+{
+    /// <summary>The duty roster of a department over a period, as the roster rules and views see it.</summary>
+    public interface IDutyRosterManager
+    {
+        ts_DataDepartment Department { get; }
+        Zeitraum Period { get; }
+        /// <summary>The Sunday the weekly formula sums start from.</summary>
+        DateTime FormulaSunday { get; }
+        /// <summary>The contracts of the loaded roster rows.</summary>
+        IndexedDataClassList<ts_DataContract> Contracts { get; }
+        /// <summary>The persons of those contracts.</summary>
+        IndexedDataClassList<ts_DataPerson> Personen { get; }
+
+        /// <summary>The rows of the roster, in their order.</summary>
+        DutyRosterContractRow[] ContracralviVia { get; }
+
+        IDutyRosterRow GetDutyRosterRow(ts_DataContractDepartment contractPerso);
+
+        /// <summary>The contract's entry of the day, read from the database when it lies outside the loaded period.</summary>
+        IDataDienstplanEintrag GetDienstplanEintragOutOfRange(ts_DataContract contract, DateTime date);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalbeno.DataClasses.Reminder
+{
+    /// <summary>An object reminders can be set on.</summary>
+    public interface IReminderObject
+    {
+    }
+}

@@ -19,6 +19,8 @@ namespace Jalbeno.DataClasses
         public IEnumerable<TravelBookingStatus> BookingStatusIds { get; set; }
         /// <summary>Reads the persons of the steps' travels into the cache at once.</summary>
         public bool PreloadContractsAndPersons { get; set; }
+        /// <summary>Steps of travels whose contract is engaged for the production (or for one of its roles).</summary>
+        public Dispo.ts_DataProduction ContractProduction { get; set; }
 
         protected internal override void Apply(ts_Query q)
         {
@@ -30,6 +32,13 @@ namespace Jalbeno.DataClasses
             if (Person != null)
                 q.Where($"{q.C("TravelId")} IN (SELECT {q.C("TravelId", "Travels", "Travel")} FROM {q.T("Travels", "Travel")} WHERE {q.C("PersonId", "Travels", "Travel")} = {q.P(Person.PersonId)})");
             if (TravelIds != null) q.In("TravelId", TravelIds);
+            if (ContractProduction != null)
+            {
+                string E(string c) => "e." + q.C(c, "ContractEngagements", "ContractEngagement");
+                var production = q.P(ContractProduction.ProductionId);
+                q.Where($"{q.C("TravelId")} IN (SELECT t.{q.C("TravelId", "Travels", "Travel")} FROM {q.T("Travels", "Travel")} t JOIN {q.T("ContractEngagements", "ContractEngagement")} e ON {E("ContractId")} = t.{q.C("ContractId", "Travels", "Travel")} "
+                    + $"WHERE {E("ProductionId")} = {production} OR {E("RoleId")} IN (SELECT {q.C("RoleId", "Roles", "Role")} FROM {q.T("Roles", "Role")} WHERE {q.C("ProductionId", "Roles", "Role")} = {production}))");
+            }
             if (ParentStepIds != null) q.In("ParentStepId", ParentStepIds);
             if (TravelStepTypeIds?.Any() == true) q.In("StepTypeId", TravelStepTypeIds);
             if (BookingStatusIds?.Any() == true)

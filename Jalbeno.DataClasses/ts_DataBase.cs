@@ -23,7 +23,8 @@ namespace Jalbeno.DataClasses
 
         public bool IsNew { get; private set; } = true;
 
-        public bool IsDirty => IsNew || ChangedColumns().Any();
+        private bool? m_isDirty;
+        public bool IsDirty { get => m_isDirty ?? (IsNew || ChangedColumns().Any()); set => m_isDirty = value; }
 
         protected ts_TableAttribute TableInfo => GetTableInfo(GetType());
 
@@ -87,6 +88,7 @@ namespace Jalbeno.DataClasses
             m_original = new Dictionary<string, object>(m_values, StringComparer.OrdinalIgnoreCase);
             Connection = connection;
             IsNew = false;
+            m_isDirty = null;
         }
         #endregion
 

@@ -39,6 +39,16 @@ namespace Jalbeno
 
         public static bool EqualsAny<T>(this T value, params T[] values) => value.EqualsAny((IEnumerable<T>)values);
 
+        /// <summary>True when every bit of the flag is set (a zero flag only matches a zero value), as the typed permission overloads.</summary>
+        public static bool IsFlaggedWith<T>(this T value, T flag) where T : struct, Enum
+        {
+            var f = Convert.ToInt64(flag);
+            return f == 0 ? Convert.ToInt64(value) == 0 : (Convert.ToInt64(value) & f) == f;
+        }
+
+        /// <summary>As for a value; no value has no flag.</summary>
+        public static bool IsFlaggedWith<T>(this T? value, T flag) where T : struct, Enum => value.HasValue && value.Value.IsFlaggedWith(flag);
+
         /// <summary>The value with the flag's bits set as well.</summary>
         public static T SetFlagg<T>(this T value, T flag) where T : struct, Enum
             => (T)Enum.ToObject(typeof(T), Convert.ToInt64(value) | Convert.ToInt64(flag));

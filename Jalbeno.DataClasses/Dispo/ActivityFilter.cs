@@ -153,7 +153,7 @@ namespace Jalbeno.DataClasses.Dispo
         public bool WithGenreZero { get; set; }
         /// <summary>Only activities of these variants.</summary>
         public IEnumerable<ts_DataVariant> Variants { get; set; }
-        /// <summary>Only activities in a subscription of these types (with WithFreeSale also those in none).</summary>
+        /// <summary>Only activities in a subscription of these types, with WithFreeSale also those in none (null: no narrowing).</summary>
         public IEnumerable<ts_DataSubscriptionType> Subscriptions { get; set; }
         public bool WithFreeSale { get; set; }
         /// <summary>Only activities of the productions of the set.</summary>
@@ -191,18 +191,14 @@ namespace Jalbeno.DataClasses.Dispo
             }
             if (ProductionSet != null)
                 q.Where($"{q.C("ProductionId")} IN (SELECT {q.C("ProductionId", "ProductionSetItems", "ProductionSetItem")} FROM {q.T("ProductionSetItems", "ProductionSetItem")} WHERE {q.C("ProductionSetId", "ProductionSetItems", "ProductionSetItem")} = {q.P(ProductionSet.ProductionSetId)})");
-            if (Subscriptions != null || WithFreeSale)
+            if (Subscriptions != null)
             {
                 string S(string c) => q.C(c, "ActivitySubscriptions", "ActivitySubscription");
                 var linked = $"SELECT s.{S("ActivityId")} FROM {q.T("ActivitySubscriptions", "ActivitySubscription")} s";
                 var parts = new List<string>();
-                if (Subscriptions != null)
-                {
-                    var types = Subscriptions.Select(n => n.SubscriptionTypeId).Distinct().ToList();
-                    if (types.Count > 0)
-                        parts.Add($"{q.C("ActivityId")} IN ({linked} JOIN {q.T("Subscriptions", "Subscription")} u ON u.{q.C("SubscriptionId", "Subscriptions", "Subscription")} = s.{S("SubscriptionId")} WHERE u.{q.C("SubscriptionTypeId", "Subscriptions", "Subscription")} IN ({List(types)}))");
-                }
-                else parts.Add($"{q.C("ActivityId")} IN ({linked})");
+                var types = Subscriptions.Select(n => n.SubscriptionTypeId).Distinct().ToList();
+                if (types.Count > 0)
+                    parts.Add($"{q.C("ActivityId")} IN ({linked} JOIN {q.T("Subscriptions", "Subscription")} u ON u.{q.C("SubscriptionId", "Subscriptions", "Subscription")} = s.{S("SubscriptionId")} WHERE u.{q.C("SubscriptionTypeId", "Subscriptions", "Subscription")} IN ({List(types)}))");
                 if (WithFreeSale) parts.Add($"{q.C("ActivityId")} NOT IN ({linked})");
                 q.Where(parts.Count == 0 ? "FALSE" : string.Join(" OR ", parts));
             }

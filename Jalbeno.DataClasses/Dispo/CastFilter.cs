@@ -14,6 +14,26 @@ namespace Jalbeno.DataClasses.Dispo
         public CastFilter(IEnumerable<ts_DataActivity> activities) { ActivityIds = activities.Select(n => n.ActivityId).ToList(); }
 
         public IEnumerable<int> CastIds { get; set; }
+        /// <summary>Casts of the activity.</summary>
+        public ts_DataActivity Activity { get; set; }
+        /// <summary>Casts of one of the activities.</summary>
+        public IEnumerable<ts_DataActivity> Activities { get; set; }
+        /// <summary>Casts not of one of these activities.</summary>
+        public IEnumerable<int> ExcludeActivityIds { get; set; }
+        /// <summary>Casts of the role.</summary>
+        public ts_DataRole Role { get; set; }
+        /// <summary>Casts of activities of one of the types.</summary>
+        public IEnumerable<ts_DataActivityType> ActivityTypes { get; set; }
+        /// <summary>Casts of activities of one of the variants.</summary>
+        public IEnumerable<ts_DataVariant> Variants { get; set; }
+        /// <summary>Casts on one of the contracts.</summary>
+        public IEnumerable<Personal.ts_DataContract> Contracts { get; set; }
+        /// <summary>Casts of roles of one of the owner groups.</summary>
+        public IEnumerable<Security.ts_DataOwnerGroup> Groups { get; set; }
+        /// <summary>Casts of one of the cast statuses.</summary>
+        public IEnumerable<ts_DataCastStatus> CastStatus { get; set; }
+        /// <summary>Only casts that are not secret.</summary>
+        public bool OnlyPublished { get; set; }
         public int? ActivityId { get; set; }
         /// <summary>Casts of one of the activities.</summary>
         public IEnumerable<int> ActivityIds { get; set; }
@@ -62,6 +82,7 @@ namespace Jalbeno.DataClasses.Dispo
 
         public PreLoading Preload { get; set; }
         public bool PreloadRoles { get; set; }
+        public bool PreloadContracts { get; set; }
         public bool PreloadPersons { get; set; }
         public bool PreloadActivities { get; set; }
         /// <summary>Casts of the person.</summary>
@@ -90,6 +111,28 @@ namespace Jalbeno.DataClasses.Dispo
             string InActivities(string condition) => $"{q.C("ActivityId")} IN (SELECT a.{q.C("ActivityId", "Activities", "Activity")} FROM {q.T("Activities", "Activity")} a WHERE {condition})";
             string InRoles(string condition) => $"{q.C("RoleId")} IN (SELECT r.{q.C("RoleId", "Roles", "Role")} FROM {q.T("Roles", "Role")} r WHERE {condition})";
             string List<T>(IEnumerable<T> values) => string.Join(", ", values.Select(v => q.P(v)));
+            if (Activity != null) q.Equal("ActivityId", Activity.ActivityId);
+            if (Activities != null) q.In("ActivityId", Activities.Select(n => n.ActivityId));
+            if (ExcludeActivityIds != null && ExcludeActivityIds.Any()) q.Where($"{q.C("ActivityId")} NOT IN ({List(ExcludeActivityIds)})");
+            if (Role != null) q.Equal("RoleId", Role.RoleId);
+            if (Contracts != null) q.In("ContractId", Contracts.Select(n => n.ContractId));
+            if (CastStatus != null) q.In("CastStatusId", CastStatus.Select(n => n.CastStatusId));
+            if (OnlyPublished) q.Where($"NOT {q.C("IsSecret")}");
+            if (ActivityTypes != null)
+            {
+                var types = ActivityTypes.Select(n => n.ActivityTypeId).Distinct().ToList();
+                q.Where(types.Count == 0 ? "FALSE" : InActivities($"a.{q.C("ActivityTypeId", "Activities", "Activity")} IN ({List(types)})"));
+            }
+            if (Variants != null)
+            {
+                var variants = Variants.Select(n => n.VariantId).Distinct().ToList();
+                q.Where(variants.Count == 0 ? "FALSE" : InActivities($"a.{q.C("VariantId", "Activities", "Activity")} IN ({List(variants)})"));
+            }
+            if (Groups != null)
+            {
+                var groups = Groups.Select(n => n.OwnerGroupId).Distinct().ToList();
+                q.Where(groups.Count == 0 ? "FALSE" : InRoles($"r.{q.C("OwnerGroupId", "Roles", "Role")} IN ({List(groups)})"));
+            }
             var persons = (Persons ?? Enumerable.Empty<Personal.ts_DataPerson>()).Concat(Person == null ? Enumerable.Empty<Personal.ts_DataPerson>() : new[] { Person }).Select(n => n.PersonId).Distinct().ToList();
             if (Persons != null || Person != null) { if (persons.Count == 0) q.Where("FALSE"); else q.In("PersonId", persons); }
             if (Roles != null) q.In("RoleId", Roles.Select(n => n.RoleId));
@@ -115,7 +158,7 @@ namespace Jalbeno.DataClasses.Dispo
                 q.Where(types.Count == 0 ? "FALSE" : InActivities($"a.{q.C("ActivityTypeId", "Activities", "Activity")} IN ({List(types)})"));
             }
             // Without a status table no status is known as canceled.
-            if (!WithCanceledActivities && CastIds == null && ActivityId == null && q.Connection.FindTable("ActivityStatus", "ActivityStatuses") != null)
+            if (!WithCanceledActivities && CastIds == null && ActivityId == null && Activity == null && q.Connection.FindTable("ActivityStatus", "ActivityStatuses") != null)
             {
                 var canceled = Global.ts_evt.DataCache.GetMasterDataList<ts_DataActivityStatus_C, ts_DataActivityStatus>().Where(n => n.IsCancelStatus).Select(n => n.ActivityStatusId).ToList();
                 if (canceled.Count > 0) q.Where(InActivities($"a.{q.C("ActivityStatusId", "Activities", "Activity")} NOT IN ({List(canceled)})"));

@@ -11,12 +11,16 @@ namespace Jalbeno.DataClasses.Dispo
     /// </summary>
     public class PossibleCastDate : IAppointment
     {
-        public PossibleCastDate(ts_DataActivity activity)
+        public PossibleCastDate(ts_DataActivity activity, Personal.ts_DataPerson person = null)
         {
             Activity = activity;
+            Person = person;
         }
 
         public ts_DataActivity Activity { get; }
+
+        /// <summary>The person who could play.</summary>
+        public Personal.ts_DataPerson Person { get; }
 
         private IAppointment Appointment => Activity;
 

@@ -20,7 +20,7 @@ namespace Jalbeno.DataClasses.Dispo
             }
             if (!WithInactive) q.Where($"{q.C("InactiveDate")} IS NULL OR {q.C("InactiveDate")} > CURRENT_DATE");
             ApplyMore(q);
-            q.OrderBy = $"{q.C("Title")}, {q.C("ProductionId")}";
+            q.OrderBy = (OrderByPremiere ? $"{q.C("PremiereDate")} NULLS LAST, " : "") + $"{q.C("Title")}, {q.C("ProductionId")}";
         }
 
         /// <summary>Only productions of this season (as Seasons).</summary>
@@ -39,6 +39,15 @@ namespace Jalbeno.DataClasses.Dispo
         public IEnumerable<ts_DataLocation> Stages { get; set; }
         public IEnumerable<ts_DataActivityStatus> ActivityStatus { get; set; }
         public IEnumerable<ts_DataVariant> ActivityVariants { get; set; }
+        /// <summary>Productions of one of the genres.</summary>
+        public IEnumerable<ts_DataGenre> Genre { get; set; }
+        /// <summary>Productions whose performance stage is one of these.</summary>
+        public IEnumerable<ts_DataLocation> PerformanceStages { get; set; }
+        /// <summary>Productions with exactly this title (with Identifier set, also exactly this identifier).</summary>
+        public string ExactTitle { get; set; }
+        public string Identifier { get; set; }
+        /// <summary>Sorted by premiere date (productions without one last), then title.</summary>
+        public bool OrderByPremiere { get; set; }
 
         private void ApplyMore(ts_Query q)
         {
@@ -49,6 +58,10 @@ namespace Jalbeno.DataClasses.Dispo
                 q.Where($"{q.C("ProductionId")} IN (SELECT {S("ProductionId")} FROM {q.T("ProductionInSeasons", "ProductionInSeason", "ProductionsInSeasons")} WHERE {S("SeasonId")} = {q.P(Season.SeasonId)})");
             }
             if (OwnerGroups != null) q.In("OwnerGroupId", OwnerGroups.Select(n => n.OwnerGroupId));
+            if (Genre != null) q.In("GenreId", Genre.Select(n => n.GenreId));
+            if (PerformanceStages != null) q.In("PerformanceStageId", PerformanceStages.Select(n => n.LocationId));
+            if (ExactTitle != null) q.Equal("Title", ExactTitle);
+            if (!string.IsNullOrEmpty(Identifier)) q.Equal("Identifier", Identifier);
             if (ProductionTypes != null) q.In("ProductionType", ProductionTypes.Select(n => (int)n));
             if (ProductionSet != null)
                 q.Where($"{q.C("ProductionId")} IN (SELECT {q.C("ProductionId", "ProductionSetItems", "ProductionSetItem")} FROM {q.T("ProductionSetItems", "ProductionSetItem")} WHERE {q.C("ProductionSetId", "ProductionSetItems", "ProductionSetItem")} = {q.P(ProductionSet.ProductionSetId)})");

@@ -29,20 +29,20 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsSecret { get => Get<bool>("IsSecret"); set => Set("IsSecret", value); }
         public int? LinkedActivityId { get => Get<int?>("LinkedActivityId"); set => Set("LinkedActivityId", value); }
 
-        public ts_DataProduction Production => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
-        public ts_DataActivityType ActivityType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(ActivityTypeId);
+        public ts_DataProduction Production { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId); set => ProductionId = value?.ProductionId ?? 0; }
+        public ts_DataActivityType ActivityType { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(ActivityTypeId); set => ActivityTypeId = value?.ActivityTypeId ?? 0; }
         public ts_DataActivityStatus ActivityStatus
         {
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityStatus_C, ts_DataActivityStatus>(ActivityStatusId);
             set => ActivityStatusId = value.ActivityStatusId;
         }
-        public ts_DataLocation Stage => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(LocationId);
+        public ts_DataLocation Stage { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(LocationId); set => LocationId = value?.LocationId ?? 0; }
         /// <summary>The season the activity's date falls in.</summary>
         public ts_DataSeason Season => ts_evt.DataCache.GetMasterDataList<ts_DataSeason_C, ts_DataSeason>().FirstOrDefault(n => n.Period.ContainsDate(Date));
         public string Title => Production?.Title;
 
         /// <summary>The activity's casts, read on first use.</summary>
-        public IList<ts_DataCast> Cast => m_cast ??= IsNew ? new List<ts_DataCast>() : new ts_DataCast_C(Connection ?? ts_evt.aktConnection, new CastFilter(this)).ToList();
+        public IList<ts_DataCast> Cast { get => m_cast ??= IsNew ? new List<ts_DataCast>() : new ts_DataCast_C(Connection ?? ts_evt.aktConnection, new CastFilter(this)).ToList(); set => m_cast = value as List<ts_DataCast> ?? value?.ToList(); }
         /// <summary>What the departments noted on the activity (note, colours, shift count), one entry a department.</summary>
         public IList<Perso.ts_DataActivityDepartmentData> DepartmentDetails => IsNew ? new List<Perso.ts_DataActivityDepartmentData>()
             : new Perso.ts_DataActivityDepartmentData_C(Connection ?? ts_evt.aktConnection, ActivityId);
@@ -60,16 +60,16 @@ namespace Jalbeno.DataClasses.Dispo
             return new ts_DataActivity_C(con, filter).Count(n => n.Start < Start || n.Start == Start && n.ActivityId <= ActivityId).ToString();
         }
 
-        public DateTime StartTime => Start;
-        public DateTime EndTime => End;
+        public DateTime StartTime { get => Start; set => Start = value; }
+        public DateTime EndTime { get => End; set => End = value; }
         public int VariantId { get => Get<int>("VariantId"); set => Set("VariantId", value); }
-        public ts_DataVariant Variant => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataVariant_C, ts_DataVariant>(VariantId);
+        public ts_DataVariant Variant { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataVariant_C, ts_DataVariant>(VariantId); set => VariantId = value?.VariantId ?? 0; }
 
         private ts_DataActivityDetail m_details;
 
         /// <summary>The activity's sale and publishing details (a new row, saved with them, when it has none).</summary>
-        public ts_DataActivityDetail AuffDetails => m_details ??= (IsNew ? null : new ts_DataActivityDetail_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true))
-            ?? new ts_DataActivityDetail { Connection = Connection ?? ts_evt.aktConnection, ActivityId = ActivityId };
+        public ts_DataActivityDetail AuffDetails { get => m_details ??= (IsNew ? null : new ts_DataActivityDetail_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true))
+            ?? new ts_DataActivityDetail { Connection = Connection ?? ts_evt.aktConnection, ActivityId = ActivityId }; set => m_details = value; }
         public int? SaleStateId => AuffDetails.SaleStateId;
         public int? PriceCategoryId => AuffDetails.PriceCategoryId;
         public string ExterneSpielplanID => AuffDetails.ExterneSpielplanID;
@@ -141,13 +141,13 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The user who created the activity (UC).</summary>
         public Security.ts_DataUser UserCreate => GetValue("UC") is { } uc ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Security.ts_DataUser_C, Security.ts_DataUser>(Convert.ToInt32(uc)) : null;
         /// <summary>The activity this one is linked to as a sub-activity.</summary>
-        public ts_DataActivity ParentActivity => LinkedActivityId is int id ? new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true) : null;
+        public ts_DataActivity ParentActivity { get => LinkedActivityId is int id ? new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true) : null; set => LinkedActivityId = value?.ActivityId; }
         /// <summary>The names of the subscriptions the activity belongs to, separated by ", ".</summary>
         public string SubscriptionsString => string.Join(", ", Subscriptions.Select(n => n.Subscription?.Name).Where(n => !string.IsNullOrEmpty(n)));
         /// <summary>The activity's note alone (the artistic note).</summary>
         public string BemerkungOnly => ArtisticNote ?? string.Empty;
         /// <summary>The artistic and the technical note, one a line.</summary>
-        public string LongNote => string.Join(Environment.NewLine, new[] { ArtisticNote, TechnicalNote }.Where(n => !string.IsNullOrEmpty(n)));
+        public string LongNote { get => string.Join(Environment.NewLine, new[] { ArtisticNote, TechnicalNote }.Where(n => !string.IsNullOrEmpty(n))); set { ArtisticNote = value; TechnicalNote = null; } }
         public bool IsCanceled => ActivityStatus?.IsCancelStatus == true;
         public string ProductionCode => Production?.ProductionCode;
         public string ProductionCodeFormatted => ProductionCode;
@@ -184,7 +184,7 @@ namespace Jalbeno.DataClasses.Dispo
             .Where(n => n.ProductionFieldType != null).GroupBy(n => n.ProductionFieldTypeId)
             .ToDictionary(g => g.First().ProductionFieldType, g => g.First(), EqualityComparer<ts_DataProductionFieldTypes>.Create((a, b) => a?.ProductionFieldTypeId == b?.ProductionFieldTypeId, t => t.ProductionFieldTypeId));
         /// <summary>The activity this one belongs to (its linked activity).</summary>
-        public int? ParentActivityId => LinkedActivityId;
+        public int? ParentActivityId { get => LinkedActivityId; set => LinkedActivityId = value; }
         public string GetKnownFieldData(ts_DataProductionFieldTypes.KnownFields field) => ActivityProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == field)?.DisplayText;
 
         /// <summary>

@@ -9,8 +9,8 @@ namespace Jalbeno.DataClasses.Dispo
         public int SubscriptionActivityId => Get<int>("ActivitySubscriptionId");
         public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
         public int SubscriptionId { get => Get<int>("SubscriptionId"); set => Set("SubscriptionId", value); }
-        public ts_DataActivity Activity => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
-        public ts_DataSubscription Subscription => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscription_C, ts_DataSubscription>(SubscriptionId);
+        public ts_DataActivity Activity { get => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true); set => ActivityId = value?.ActivityId ?? 0; }
+        public ts_DataSubscription Subscription { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscription_C, ts_DataSubscription>(SubscriptionId); set => SubscriptionId = value?.SubscriptionId ?? 0; }
 
         /// <summary>The place of the activity among the subscription's activities, by start (1 for the first).</summary>
         public int GetRunningNumber()

@@ -45,8 +45,8 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         /// <summary>The repertoire category of the cast position (its understudy position, in the module of the role's owner group).</summary>
-        public ts_DataRepertoireCategory BasicCastCategory => System.Linq.Enumerable.FirstOrDefault(ts_evt.DataCache.GetMasterDataList<ts_DataRepertoireCategory_C, ts_DataRepertoireCategory>(),
-            n => n.UnderstudyPosition == UnderstudyPosition && (Role?.OwnerGroup == null || n.ShowInModul == Role.OwnerGroup.Modul));
+        public ts_DataRepertoireCategory BasicCastCategory { get => System.Linq.Enumerable.FirstOrDefault(ts_evt.DataCache.GetMasterDataList<ts_DataRepertoireCategory_C, ts_DataRepertoireCategory>(),
+            n => n.UnderstudyPosition == UnderstudyPosition && (Role?.OwnerGroup == null || n.ShowInModul == Role.OwnerGroup.Modul)); set { if (value != null) UnderstudyPosition = value.UnderstudyPosition; } }
         public string BasicCastCategoryName => BasicCastCategory?.Name ?? string.Empty;
         public string BasicCastCategoryCode => BasicCastCategory?.Code ?? string.Empty;
 

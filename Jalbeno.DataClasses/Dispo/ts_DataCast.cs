@@ -8,7 +8,7 @@ namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>A person cast in a role of an activity (table Casts).</summary>
     [ts_Table("CastId", "Casts", "Cast")]
-    public class ts_DataCast : ts_DataBase, ICast
+    public class ts_DataCast : ts_DataBase, ICast, Jalbeno.Framework.IAppointment
     {
         public int CastId => Get<int>("CastId");
         public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
@@ -27,18 +27,18 @@ namespace Jalbeno.DataClasses.Dispo
         public short? EndOffset { get => Get<short?>("EndOffset"); set => Set("EndOffset", value); }
         /// <summary>Shifts credited for the cast (Creditable); null means the default of the activity.</summary>
         public double? CreditableValue { get => Get<double?>("Creditable"); set => Set("Creditable", value.HasValue ? (float?)value.Value : null); }
-        public bool IsCreditableValue => CreditableValue.HasValue;
+        public bool IsCreditableValue { get => CreditableValue.HasValue; set { if (!value) CreditableValue = null; } }
         /// <summary>Minutes after the activity's start the cast begins.</summary>
-        public int StartOffsetMinutes => StartOffset;
+        public int StartOffsetMinutes { get => StartOffset; set => StartOffset = (short)value; }
         /// <summary>Minutes after the activity's start the cast ends; null when it ends with the activity.</summary>
-        public int? EndOffsetMinutes => EndOffset;
+        public int? EndOffsetMinutes { get => EndOffset; set => EndOffset = (short?)value; }
         /// <summary>The cast's own start and end: the activity's times moved by the offsets.</summary>
-        public DateTime Start => Activity.Start.AddMinutes(StartOffset);
+        public DateTime Start { get => Activity.Start.AddMinutes(StartOffset); set => StartOffset = (short)(value - Activity.Start).TotalMinutes; }
         /// <summary>The start before an unsaved change of the start offset; null when it is unchanged.</summary>
         public DateTime? StartOld => IsNew || !IsChanged("StartOffset") ? null : Activity.Start.AddMinutes(GetOriginal<short>("StartOffset"));
         /// <summary>The end before an unsaved change of the end offset; null when it is unchanged.</summary>
         public DateTime? EndOld => IsNew || !IsChanged("EndOffset") ? null : GetOriginal<short?>("EndOffset") is short end ? Activity.Start.AddMinutes(end) : Activity.End;
-        public DateTime End => EndOffset.HasValue ? Activity.Start.AddMinutes(EndOffset.Value) : Activity.End;
+        public DateTime End { get => EndOffset.HasValue ? Activity.Start.AddMinutes(EndOffset.Value) : Activity.End; set => EndOffset = value == Activity.End ? null : (short)(value - Activity.Start).TotalMinutes; }
         public Zeitraum Period
         {
             get
@@ -60,6 +60,14 @@ namespace Jalbeno.DataClasses.Dispo
         {
             get => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
             set => ActivityId = value.ActivityId;
+        }
+
+        public int? ActivityJobId { get => Get<int?>("ActivityJobId"); set => Set("ActivityJobId", value); }
+        /// <summary>The technical job the cast staffs; null for a cast in a role.</summary>
+        public ts_DataTechnicalJob ActivityJob
+        {
+            get => ActivityJobId is int id ? new ts_DataTechnicalJob_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true) : null;
+            set => ActivityJobId = value?.TechnicalJobId;
         }
 
         public ts_DataRole Role
@@ -115,5 +123,28 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataAudition Audition => IsNew ? null : new ts_DataAudition_C(Connection ?? ts_evt.aktConnection, this).Find(_ => true);
         /// <summary>The bonuses paid for the cast.</summary>
         public System.Collections.Generic.IList<ts_DataCastBonus> CastBonus => IsNew ? new System.Collections.Generic.List<ts_DataCastBonus>() : new ts_DataCastBonus_C(Connection ?? ts_evt.aktConnection, this);
+
+        #region IAppointment (a cast in a calendar: its activity at its stage, in its role, coloured by the activity's type)
+        string Jalbeno.Framework.IAppointment.AppointmentSubject => Activity?.Title;
+        string Jalbeno.Framework.IAppointment.Description => Role?.Name;
+        string Jalbeno.Framework.IAppointment.Location => Activity?.Stage?.Name;
+        string Jalbeno.Framework.IAppointment.Category => Activity?.ActivityType?.Name;
+        Jalbeno.Framework.eAppStatus Jalbeno.Framework.IAppointment.AppStatus => IsCanceled ? Jalbeno.Framework.eAppStatus.Storniert : Jalbeno.Framework.eAppStatus.Normal;
+        string Jalbeno.Framework.IAppointment.Key => "Cast" + CastId;
+        Jalbeno.Framework.BackAndForeColor Jalbeno.Framework.IAppointment.Colors => Activity?.ActivityType?.Colors ?? new Jalbeno.Framework.BackAndForeColor();
+        bool Jalbeno.Framework.IAppointment.Highlight => false;
+        bool Jalbeno.Framework.IAppointment.AllDay => false;
+        System.Drawing.Image Jalbeno.Framework.IAppointment.AppointmentImage => null;
+        event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged { add { } remove { } }
+        string IFormattable.ToString(string format, IFormatProvider formatProvider) => ToString();
+        #endregion
+        /// <summary>The cast's own back color (Color.Empty: none).</summary>
+        public System.Drawing.Color CastBackColor
+        {
+            get => Get<int?>("BackColorArgb") is int argb ? System.Drawing.Color.FromArgb(argb) : System.Drawing.Color.Empty;
+            set => Set("BackColorArgb", value.IsEmpty ? null : value.ToArgb());
+        }
+        /// <summary>As PrintMode: the cast's own print setting (null: the role's).</summary>
+        public ts_CastPrint? PrintInternal { get => PrintMode; set => PrintMode = value; }
     }
 }

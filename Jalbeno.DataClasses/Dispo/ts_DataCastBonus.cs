@@ -15,8 +15,8 @@ namespace Jalbeno.DataClasses.Dispo
         public double BonusValue { get => Get<double>("BonusValue"); set => Set("BonusValue", (decimal)value); }
         public int? BudgetItemId { get => Get<int?>("BudgetItemId"); set => Set("BudgetItemId", value); }
 
-        public ts_DataCast Cast => new ts_DataCast_C(Connection ?? ts_evt.aktConnection, CastId).Find(_ => true);
-        public ts_DataBonus Bonus => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataBonus_C, ts_DataBonus>(BonusId);
+        public ts_DataCast Cast { get => new ts_DataCast_C(Connection ?? ts_evt.aktConnection, CastId).Find(_ => true); set => CastId = value?.CastId ?? 0; }
+        public ts_DataBonus Bonus { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataBonus_C, ts_DataBonus>(BonusId); set => BonusId = value?.BonusId ?? 0; }
         public ts_DataBudgetItem BudgetItem => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataBudgetItem_C, ts_DataBudgetItem>(BudgetItemId);
     }
 }

@@ -11,6 +11,8 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataCast_C(TsDBA connection) : base(connection, false) { }
         public ts_DataCast_C(TsDBA connection, int castId) : base(connection, castId) { }
         public ts_DataCast_C(TsDBA connection, CastFilter filter) : base(connection, filter, null) { }
+        /// <summary>The casts staffing the technical job.</summary>
+        public ts_DataCast_C(TsDBA connection, ts_DataTechnicalJob job) : base(connection, new ByColumn("ActivityJobId", job.TechnicalJobId), null) { }
         public ts_DataCast_C(TsDBA connection, CastFilter filter, ts_DataUser userContext) : base(connection, filter, userContext) { }
 
         /// <summary>The casts of the first table of a procedure's result (see TsDBA.PerformExecuteProcedureInTables).</summary>

@@ -24,10 +24,10 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>A production of several parts: its roles are told apart by the part's title.</summary>
         public bool IsMultiPart => WorkVersionId != null;
 
-        public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+        public ts_DataOwnerGroup OwnerGroup { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId); set => OwnerGroupId = value?.OwnerGroupId ?? 0; }
 
         public int GenreId { get => Get<int>("GenreId"); set => Set("GenreId", value); }
-        public ts_DataGenre Genre => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataGenre_C, ts_DataGenre>(GenreId);
+        public ts_DataGenre Genre { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataGenre_C, ts_DataGenre>(GenreId); set => GenreId = value?.GenreId ?? 0; }
         /// <summary>The daily schedule section the production's rehearsals are listed in.</summary>
         public int DailyScheduleRehearsalSectionId { get => Get<int>("DailyScheduleRehearsalSectionId"); set => Set("DailyScheduleRehearsalSectionId", value); }
         public ts_DataDailyScheduleSections DailyScheduleRehearsalSection
@@ -36,8 +36,8 @@ namespace Jalbeno.DataClasses.Dispo
         private System.Collections.Generic.List<ts_DataProductionInSeason> m_seasons;
 
         /// <summary>The production's entries per season (read on first use) and the seasons they name.</summary>
-        public System.Collections.Generic.IList<ts_DataProductionInSeason> ProductionSeasons => m_seasons ??= IsNew ? new System.Collections.Generic.List<ts_DataProductionInSeason>()
-            : new ts_DataProductionInSeason_C(Connection ?? ts_evt.aktConnection, this).ToList();
+        public System.Collections.Generic.IList<ts_DataProductionInSeason> ProductionSeasons { get => m_seasons ??= IsNew ? new System.Collections.Generic.List<ts_DataProductionInSeason>()
+            : new ts_DataProductionInSeason_C(Connection ?? ts_evt.aktConnection, this).ToList(); set => m_seasons = value as System.Collections.Generic.List<ts_DataProductionInSeason> ?? value?.ToList(); }
         public System.Collections.Generic.IList<ts_DataSeason> Seasons => ProductionSeasons.Select(n => n.Season).Where(n => n != null).ToList();
 
         private System.Collections.Generic.List<ts_DataProductionTimeFlow> m_timeFlows;
@@ -47,8 +47,8 @@ namespace Jalbeno.DataClasses.Dispo
             : new ts_DataProductionTimeFlow_C(Connection ?? ts_evt.aktConnection, this).ToList();
 
         /// <summary>The parts of the production in time flow order, each once: the productions played in it and itself for its own entries.</summary>
-        public System.Collections.Generic.IList<ProductionChild> ProductionParts
-            => ProductionTimeFlows.GroupBy(f => f.ChildProductionId ?? ProductionId).Select(g => new ProductionChild(g.First())).ToList();
+        private System.Collections.Generic.IList<ProductionChild> m_parts;
+        public System.Collections.Generic.IList<ProductionChild> ProductionParts { get => m_parts ?? ProductionTimeFlows.GroupBy(f => f.ChildProductionId ?? ProductionId).Select(g => new ProductionChild(g.First())).ToList(); set { m_parts = value; if (value == null) m_timeFlows = null; } }
 
         /// <summary>The default start time of a performance (only its time of day counts).</summary>
         public System.DateTime DefaultPerformanceStartTime { get => Get<System.DateTime>("DefaultPerformaceStartTime"); set => Set("DefaultPerformaceStartTime", value); }
@@ -115,7 +115,7 @@ namespace Jalbeno.DataClasses.Dispo
         public string GetFieldData(string code) => ProductionFields.FirstOrDefault(n => string.Equals(n.ProductionFieldType?.Code, code, System.StringComparison.OrdinalIgnoreCase))?.DisplayText;
         private ts_DataProductionFieldData KnownField(ts_DataProductionFieldTypes.KnownFields field) => ProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == field);
         /// <summary>The original title field, else the original title.</summary>
-        public string Originaltitle => KnownField(ts_DataProductionFieldTypes.KnownFields.Originaltitle)?.DisplayText ?? OriginalTitle;
+        public string Originaltitle { get => KnownField(ts_DataProductionFieldTypes.KnownFields.Originaltitle)?.DisplayText ?? OriginalTitle; set { var known = KnownField(ts_DataProductionFieldTypes.KnownFields.Originaltitle); if (known != null) known.TextValue = value; else OriginalTitle = value; } }
         public string Creator => KnownField(ts_DataProductionFieldTypes.KnownFields.Creator)?.DisplayText;
         public string TextInsteadOfEndTime => KnownField(ts_DataProductionFieldTypes.KnownFields.TextInsteadOfEndTime)?.DisplayText;
         /// <summary>The start time is published (true unless the field says no).</summary>
@@ -125,5 +125,12 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>The default length of a performance (the time of day of DefaultPerformanceDuration).</summary>
         public System.TimeSpan Duration => DefaultPerformanceDuration.TimeOfDay;
+        public int? PerformanceStageId { get => Get<int?>("PerformanceStageId"); set => Set("PerformanceStageId", value); }
+        /// <summary>The stage the production is usually played on.</summary>
+        public ts_DataLocation PerformanceStage
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(PerformanceStageId);
+            set => PerformanceStageId = value?.LocationId;
+        }
     }
 }

@@ -11,10 +11,9 @@ namespace Jalbeno.DataClasses.Dispo
         public int ProductionId { get => Get<int>("ProductionId"); set => Set("ProductionId", value); }
         public int ProductionFieldTypeId { get => Get<int>("ProductionFieldTypeId"); set => Set("ProductionFieldTypeId", value); }
         public string TextValue { get => Get<string>("TextValue"); set => Set("TextValue", value); }
-        public ts_DataProduction Production => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
+        public ts_DataProduction Production { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId); set => ProductionId = value?.ProductionId ?? 0; }
 
-        public ts_DataProductionFieldTypes ProductionFieldType
-            => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProductionFieldTypes_C, ts_DataProductionFieldTypes>(ProductionFieldTypeId);
+        public ts_DataProductionFieldTypes ProductionFieldType { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProductionFieldTypes_C, ts_DataProductionFieldTypes>(ProductionFieldTypeId); set => ProductionFieldTypeId = value?.ProductionFieldTypeId ?? 0; }
 
         public IFieldType FieldType => ProductionFieldType == null ? null : new FieldValue.RowFieldType(ProductionFieldType);
         public object DataValue => FieldValue.Parse(ProductionFieldType?.DataType ?? FieldDataType.Text, TextValue);

@@ -49,5 +49,6 @@ namespace Jalbeno.DataClasses.Dispo
             }
         }
         public ts_DataProduction_C(TsDBA connection, ProductionFilter filter) : base(connection, filter, null) { }
+        public ts_DataProduction_C(TsDBA connection, ProductionFilter filter, ts_DataUser userContext) : base(connection, filter, userContext) { }
     }
 }

@@ -11,8 +11,9 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public int RoleId => Get<int>("RoleId");
         /// <summary>The basic casts (first casts and understudies) of the role.</summary>
-        public IList<ts_DataBasicCast> BasicCast => IsNew ? new List<ts_DataBasicCast>()
-            : new ts_DataBasicCast_C(Connection ?? ts_evt.aktConnection, new BasicCastFilter { Role = this });
+        private IList<ts_DataBasicCast> m_basicCast;
+        public IList<ts_DataBasicCast> BasicCast { get => m_basicCast ?? (IsNew ? new List<ts_DataBasicCast>()
+            : new ts_DataBasicCast_C(Connection ?? ts_evt.aktConnection, new BasicCastFilter { Role = this })); set => m_basicCast = value; }
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public string ShortName { get => Get<string>("ShortName"); set => Set("ShortName", value); }
         public int ProductionId { get => Get<int>("ProductionId"); set => Set("ProductionId", value); }
@@ -28,26 +29,38 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The name printed and published for the role; empty when the role's name is used.</summary>
         public string PublishedName { get => Get<string>("PublishedName"); set => Set("PublishedName", value); }
         /// <summary>The name exports write: the published name, else the name.</summary>
-        public string RoleExport => string.IsNullOrEmpty(PublishedName) ? Name : PublishedName;
+        public string RoleExport { get => string.IsNullOrEmpty(PublishedName) ? Name : PublishedName; set => PublishedName = value; }
         /// <summary>The English name, else the exported name.</summary>
-        public string EffektiveNameEN => string.IsNullOrEmpty(NameEN) ? RoleExport : NameEN;
+        public string EffektiveNameEN { get => string.IsNullOrEmpty(NameEN) ? RoleExport : NameEN; set => NameEN = value; }
         /// <summary>The role's print setting (PrintMode).</summary>
-        public ts_CastPrint Print => PrintMode;
+        public ts_CastPrint Print { get => PrintMode; set => PrintMode = value; }
 
-        public ts_DataProduction Production => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
-        public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+        public ts_DataProduction Production
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
+            set => ProductionId = value?.ProductionId ?? 0;
+        }
+        public ts_DataOwnerGroup OwnerGroup
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+            set => OwnerGroupId = value?.OwnerGroupId ?? 0;
+        }
 
         /// <summary>The qualifications the role asks for (table QualificationRoles); empty when anybody may play it.</summary>
         public HashSet<ts_DataQualification> QualificationSet => IsNew ? new HashSet<ts_DataQualification>()
             : new ts_DataRoleQualification_C(Connection ?? ts_evt.aktConnection, this).Select(n => n.Qualification).Where(n => n != null).ToHashSet();
 
-        public short PersonCount { get => Get<short>("PersonCount"); set => Set("PersonCount", value); }
+        public int PersonCount { get => Get<short>("PersonCount"); set => Set("PersonCount", (short)value); }
         /// <summary>The role's place on posters and in the press (Roles.PresseSort); 0 and 999 are not published.</summary>
         public short Plakat { get => Get<short>("PresseSort"); set => Set("PresseSort", value); }
-        public bool Publish => Plakat != 0 && Plakat != 999;
+        public bool Publish { get => Plakat != 0 && Plakat != 999; set { if (value != Publish) Plakat = value ? (short)1 : (short)0; } }
         public int? RoleCategoryId { get => Get<int?>("RoleCategoryId"); set => Set("RoleCategoryId", value); }
-        public ts_DataRoleCategory RoleCategory => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleCategory_C, ts_DataRoleCategory>(RoleCategoryId);
-        public ts_DataRoleType RoleType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleType_C, ts_DataRoleType>(RoleTypeId);
+        public ts_DataRoleCategory RoleCategory { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleCategory_C, ts_DataRoleCategory>(RoleCategoryId); set => RoleCategoryId = value?.RoleCategoryId; }
+        public ts_DataRoleType RoleType
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleType_C, ts_DataRoleType>(RoleTypeId);
+            set => RoleTypeId = value?.RoleTypeId ?? 0;
+        }
 
         public override string ToString() => Name;
 
@@ -69,7 +82,7 @@ namespace Jalbeno.DataClasses.Dispo
         }
         public int? CalculationSalaryLevelId { get => Get<int?>("CalculationSalaryLevelId"); set => Set("CalculationSalaryLevelId", value); }
         /// <summary>The salary level the role's fees are calculated from.</summary>
-        public Personal.ts_DataSalaryLevel CalculationSalaryLevel => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Personal.ts_DataSalaryLevel_C, Personal.ts_DataSalaryLevel>(CalculationSalaryLevelId);
+        public Personal.ts_DataSalaryLevel CalculationSalaryLevel { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Personal.ts_DataSalaryLevel_C, Personal.ts_DataSalaryLevel>(CalculationSalaryLevelId); set => CalculationSalaryLevelId = value?.SalaryLevelId; }
         /// <summary>The qualifications the role asks for (table QualificationRoles).</summary>
         public IList<ts_DataRoleQualification> Qualifications => IsNew ? new List<ts_DataRoleQualification>()
             : new ts_DataRoleQualification_C(Connection ?? ts_evt.aktConnection, this);
@@ -113,6 +126,18 @@ namespace Jalbeno.DataClasses.Dispo
         {
             get => CountDownId == null ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.PersBedarf.ts_DataCountDown_C, Perso.PersBedarf.ts_DataCountDown>(CountDownId);
             set => CountDownId = value?.CountDownId;
+        }
+        public bool IsFontBold { get => Get<bool>("IsFontBold"); set => Set("IsFontBold", value); }
+        /// <summary>The role is cast automatically (with role types whose rules allow it).</summary>
+        public bool AutoCast { get => Get<bool>("AutoCast"); set => Set("AutoCast", value); }
+        /// <summary>The short name, else the name, else the position.</summary>
+        public string ShortNameOrPosition => !string.IsNullOrEmpty(ShortName) ? ShortName : !string.IsNullOrEmpty(Name) ? Name : Pos.ToString();
+        /// <summary>The role's settings for the season (RoleSeasons); when none is stored, null, or with create a new unsaved one.</summary>
+        public ts_DataRole_Season GetRoleSeason(ts_DataSeason season, bool create)
+        {
+            if (season == null) return null;
+            var found = IsNew ? null : new ts_DataRole_Season_C(Connection ?? ts_evt.aktConnection, new[] { this }, season).FirstOrDefault();
+            return found ?? (create ? new ts_DataRole_Season { RoleId = RoleId, SeasonId = season.SeasonId } : null);
         }
     }
 }

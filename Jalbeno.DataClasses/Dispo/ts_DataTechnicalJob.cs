@@ -19,5 +19,15 @@ namespace Jalbeno.DataClasses.Dispo
         public int Pos => Role?.Pos ?? 0;
         /// <summary>The job lasts its activity: minutes from start to end.</summary>
         public int IntendedDuration => Activity == null ? 0 : (int)Activity.Period.GetTimeSpan().TotalMinutes;
+        /// <summary>The job's times: its activity's.</summary>
+        public Jalbeno.Framework.Tools.Zeitraum Period => Activity.Period;
+        /// <summary>The name of the job's role.</summary>
+        public string Name => Role?.Name;
+        public string GetNameOrWorkAreaShortName() => !string.IsNullOrEmpty(Name) ? Name : RoleType?.ShortName;
+
+        private System.Collections.Generic.IList<ts_DataCast> m_cast;
+        /// <summary>The casts staffing the job, read on first use; new casts are added to this list.</summary>
+        public System.Collections.Generic.IList<ts_DataCast> Cast => m_cast ??= IsNew ? new System.Collections.Generic.List<ts_DataCast>()
+            : System.Linq.Enumerable.ToList(new ts_DataCast_C(Connection ?? ts_evt.aktConnection, this));
     }
 }

@@ -15,5 +15,7 @@ namespace Jalbeno.DataClasses.Formulas
         int Modul { get; }
         IFormula Formula { get; }
         object FormulaParameter { get; }
+        /// <summary>The configuration taken into use with its formula.</summary>
+        FormulaInstanz GetConfigurationInstanz() => new FormulaInstanz(this);
     }
 }

@@ -24,6 +24,12 @@ namespace Jalbeno.DataClasses.Global
         public int? FromUnderstudyPosition { get; set; }
         public int? UpToUnderstudyPosition { get; set; }
         public bool OnlyPublished { get; set; }
+        /// <summary>Only the entries at this group position (the n-th person of the role).</summary>
+        public int? CastSort { get; set; }
+        /// <summary>Basic casts of roles of one of the owner groups.</summary>
+        public IEnumerable<Jalbeno.DataClasses.Security.ts_DataOwnerGroup> OwnerGroups { get; set; }
+        /// <summary>BasicCast: the first cast (understudy position 1); First..Fourth: understudy position 1..4; None, ByRolePriReplCover: all.</summary>
+        public BasicCastSelection BasicCasts { get; set; }
         /// <summary>Read the casts' persons along (a hint, as ActivityFilter.Preload; persons are read on first use anyway).</summary>
         public bool PreLoadPersons { get; set; }
 
@@ -41,6 +47,15 @@ namespace Jalbeno.DataClasses.Global
             if (FromUnderstudyPosition != null) q.Where($"{q.C("UnderstudyPosition")} >= {q.P(FromUnderstudyPosition.Value)}");
             if (UpToUnderstudyPosition != null) q.Where($"{q.C("UnderstudyPosition")} <= {q.P(UpToUnderstudyPosition.Value)}");
             if (OnlyPublished) q.Where($"NOT {q.C("IsSecret")}");
+            if (CastSort != null) q.Equal("GroupPosition", (short)CastSort.Value);
+            if (OwnerGroups != null)
+            {
+                var groups = OwnerGroups.Select(n => n.OwnerGroupId).Distinct().ToList();
+                q.Where(groups.Count == 0 ? "FALSE"
+                    : $"{q.C("RoleId")} IN (SELECT {q.C("RoleId", "Roles", "Role")} FROM {q.T("Roles", "Role")} WHERE {q.C("OwnerGroupId", "Roles", "Role")} IN ({string.Join(", ", groups.Select(g => q.P(g)))}))");
+            }
+            if (BasicCasts is >= BasicCastSelection.BasicCast and <= BasicCastSelection.Fourth)
+                q.Equal("UnderstudyPosition", BasicCasts == BasicCastSelection.BasicCast ? 1 : (int)BasicCasts - 1);
             var periods = (Seasons ?? Enumerable.Empty<ts_DataSeason>()).Concat(Season == null ? new ts_DataSeason[0] : new[] { Season }).Select(s => s.Period).ToList();
             if (Period != null) periods.Add(Period.Value);
             if (Seasons != null || Season != null || Period != null)

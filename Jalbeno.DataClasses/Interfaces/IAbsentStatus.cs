@@ -6,6 +6,8 @@ namespace Jalbeno.DataClasses.Interfaces
     public interface IAbsentStatus
     {
         string Name { get; }
+        /// <summary>The short code shown in roster cells.</summary>
+        string Code { get; }
         ts_DataTimeAccount TimeAccount { get; }
     }
 }

@@ -18,9 +18,9 @@ namespace Jalbeno.DataClasses.Perso
         }
 
         public ts_DataDutyRoster DutyRoster { get; }
-        public DateTime Date => DutyRoster.Date;
+        public DateTime Date { get => DutyRoster.Date; set => DutyRoster.Date = value; }
         public Date Date2 => new Date(DutyRoster.Date);
-        public ts_DataContract Contract => DutyRoster.Contract;
+        public ts_DataContract Contract { get => DutyRoster.Contract; set => DutyRoster.ContractId = value?.ContractId ?? 0; }
         public int ContractId => DutyRoster.ContractId;
         public int DutyRosterTypeId => DutyRoster.DutyRosterTypeId;
 
@@ -42,7 +42,7 @@ namespace Jalbeno.DataClasses.Perso
         private IList<ts_DataBonusRosterData> m_bonusList;
 
         public int DutyRosterId => DutyRoster.DutyRosterId;
-        public ts_DataRosterType DutyRosterTypes => DutyRoster.DutyRosterType;
+        public ts_DataRosterType DutyRosterTypes { get => DutyRoster.DutyRosterType; set => DutyRoster.DutyRosterTypeId = value?.DutyRosterTypeId ?? 0; }
         public ts_DataContractDepartment ContractDepartment => DutyRoster.ContractDepartment;
         public string Note { get => DutyRoster.Note; set => DutyRoster.Note = value; }
         public bool IsNew => DutyRoster.IsNew;
@@ -75,6 +75,8 @@ namespace Jalbeno.DataClasses.Perso
         public bool IsEmpty => !GetWorkShifts().Any() && string.IsNullOrEmpty(Note) && OtherWorkingMinutes == 0 && PaidOffWorkingMinutes == 0;
         /// <summary>Whether a shift of the day has times.</summary>
         public bool HasArbeitszeit() => GetPeriods().Any();
+        /// <summary>Whether a shift of the day has a shift type.</summary>
+        public bool HasArbeitszeitTypen() => WorkShifts.Any(n => n.ShiftType != null);
         /// <summary>The times of the shifts that have some, in slot order.</summary>
         public IEnumerable<Zeitraum> GetPeriods() => GetWorkShifts().Where(n => n.Period.HasValue).Select(n => n.Period.Value);
         public int GetNumberOfShifts() => GetWorkShifts().Count();
@@ -107,5 +109,14 @@ namespace Jalbeno.DataClasses.Perso
         private IList<Dispo.ts_DataCast> m_cast;
         /// <summary>The person's casts on the day, as the roster loaded them with the day (none until it does).</summary>
         public IList<Dispo.ts_DataCast> Cast { get => m_cast ??= new List<Dispo.ts_DataCast>(); set => m_cast = value; }
+
+        /// <summary>The person's services in activities on the day (artistic rosters); null when the roster loaded none.</summary>
+        public IList<CastShift> CastShift { get; set; }
+        /// <summary>The services with casts that are not all cancelled.</summary>
+        public IList<CastShift> GetCastShifts() => CastShift?.Where(n => !n.IsPossibleCast && !n.IsCanceled).ToList() ?? new List<CastShift>();
+        /// <summary>The dates the person could be cast on.</summary>
+        public IList<CastShift> GetPossibleCastShifts() => CastShift?.Where(n => n.IsPossibleCast).ToList() ?? new List<CastShift>();
+        /// <summary>The services whose casts are all cancelled.</summary>
+        public IList<CastShift> GetCanceledCastShifts() => CastShift?.Where(n => n.IsCanceled).ToList() ?? new List<CastShift>();
     }
 }

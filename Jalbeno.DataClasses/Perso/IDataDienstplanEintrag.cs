@@ -41,5 +41,8 @@ namespace Jalbeno.DataClasses.Perso
         Jalbeno.Framework.Tools.Zeitraum? GetOverallPeriod();
         ts_DataHoliday Feiertag { get; }
         System.Collections.Generic.IList<Dispo.ts_DataCast> Cast { get; }
+        /// <summary>The services in activities on the day; null when none were loaded.</summary>
+        System.Collections.Generic.IList<CastShift> CastShift { get; }
+        System.Collections.Generic.IList<CastShift> GetCastShifts();
     }
 }

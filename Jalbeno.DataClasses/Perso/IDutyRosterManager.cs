@@ -23,5 +23,11 @@ namespace Jalbeno.DataClasses.Perso
 
         /// <summary>The contract's entry of the day, read from the database when it lies outside the loaded period.</summary>
         IDataDienstplanEintrag GetDienstplanEintragOutOfRange(ts_DataContract contract, DateTime date);
+        /// <summary>The formulas of the sum columns, in column order.</summary>
+        System.Collections.Generic.IList<Formulas.FormulaInstanz> Formulas { get; }
+        /// <summary>The texts and looks of the day's cell (shifts, casts), short form.</summary>
+        System.Collections.Generic.IList<Formulas.Interfaces.CellFormatAndText> GetShortCaption(bool issueWorkingMinutes, DutyDay entry);
+        /// <summary>Whether the row's contract work area is valid on the day (else the cell is no contract cell).</summary>
+        bool IsMatchingContract(ts_DataContractDepartment contractPerso, DateTime date);
     }
 }

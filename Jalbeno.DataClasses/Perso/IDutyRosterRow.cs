@@ -15,5 +15,7 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The day at the index from the row's first shown day.</summary>
         DutyDay this[int index] { get; }
         int GetIndexOfDate(DateTime date);
+        /// <summary>The row's sum cell of the formula.</summary>
+        SumItem GetFormulaSum(Formulas.FormulaInstanz configuration);
     }
 }

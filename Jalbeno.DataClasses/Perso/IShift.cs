@@ -6,8 +6,8 @@ namespace Jalbeno.DataClasses.Perso
     /// <summary>One shift slot of a duty-roster day: its times (null when it has none), note and shift/absence type.</summary>
     public interface IShift
     {
-        Zeitraum? Period { get; }
-        string Note { get; }
+        Zeitraum? Period { get; set; }
+        string Note { get; set; }
         IAbsentStatus AbsentShift { get; }
         /// <summary>The text of the roster cell: the shift type's code or the times.</summary>
         string DisplayString { get; }

@@ -8,7 +8,8 @@ namespace Jalbeno.DataClasses.Perso
     {
         Date Date { get; }
         ts_Schicht Shift { get; }
-        ts_DataAZTypen ShiftType { get; }
+        ts_DataAZTypen ShiftType { get; set; }
+        Jalbeno.Framework.BackAndForeColor ColorsRaw { get; set; }
         DateTime? Start { get; }
         DateTime? End { get; }
         bool IsEmpty { get; }

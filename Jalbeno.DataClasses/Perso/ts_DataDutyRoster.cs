@@ -28,8 +28,11 @@ namespace Jalbeno.DataClasses.Perso
             var typeId = Get<int?>("ShiftTypeId" + n) ?? 0;
             var type = typeId > 0 ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataAZTypen_C, ts_DataAZTypen>(typeId) : null;
             return new DutyDayShift(Date, shift, Get<TimeSpan?>("StartTime" + n), Get<TimeSpan?>("EndTime" + n), type,
-                Get<string>("ShiftNote" + n), Get<int?>("WorkingMinutes" + n) ?? 0);
+                Get<string>("ShiftNote" + n), Get<int?>("WorkingMinutes" + n) ?? 0) { Row = this };
         }
+
+        internal void SetShiftValue(ts_Schicht shift, string column, object value) => Set(column + (int)shift, value);
+        internal T GetShiftValue<T>(ts_Schicht shift, string column) => Get<T>(column + (int)shift);
 
         /// <summary>Working minutes booked beside the shifts (MiscWorkingMinutes).</summary>
         public int OtherWorkingMinutes { get => Get<int>("MiscWorkingMinutes"); set => Set("MiscWorkingMinutes", value); }

@@ -50,9 +50,20 @@ namespace Jalbeno.DataClasses.Personal
             ConnectionAndAddress = 1 << 5,
             LoadAll = ContractEngagements | SalaryRules | CostCenter | Medium | DepartmentAssocs | ConnectionAndAddress,
             WithCostAccountingGroupsAndAssets = 1 << 6,
+            Activity = 1 << 7,
         }
 
         public PreLoading PreLoadingData { get; set; }
+        /// <summary>As ShowCanceled.</summary>
+        public bool WithCanceled { get => ShowCanceled; set => ShowCanceled = value; }
+        /// <summary>Contracts of owner groups of the module.</summary>
+        public ts_Module? Modul { get; set; }
+        /// <summary>Contracts whose person is active / inactive (by the person's inactive flag).</summary>
+        public FilterActiveInactivePersons ActiveInactiveFilter { get; set; }
+        /// <summary>Contract keys separated by ',' ("1,2,3") that are left out.</summary>
+        public string ExcludeContractIds { get; set; }
+        /// <summary>Contracts assigned (in Period, when given) to one of the work areas.</summary>
+        public IEnumerable<Jalbeno.DataClasses.Perso.ts_DataWorkArea> Workareas { get; set; }
         public IEnumerable<ts_DataPerson> Persons { get; set; }
         public IEnumerable<ts_DataOwnerGroup> OwnerGroups { get; set; }
         /// <summary>Categories of the contract types (All: any).</summary>
@@ -78,6 +89,24 @@ namespace Jalbeno.DataClasses.Personal
             }
             string Outer(string column) => Jalbeno.DataClasses.Connection.TsDBA.Quote(q.Table) + "." + q.C(column);
             if (Departments != null) ApplyDepartments(q, Outer);
+            if (Modul != null)
+                q.Where($"{q.C("OwnerGroupId")} IN (SELECT {q.C("OwnerGroupId", "OwnerGroups", "OwnerGroup")} FROM {q.T("OwnerGroups", "OwnerGroup")} WHERE {q.C("Modul", "OwnerGroups", "OwnerGroup")} = {q.P((short)Modul.Value)})");
+            if (ActiveInactiveFilter != FilterActiveInactivePersons.Both)
+                q.Where($"{q.C("PersonId")} IN (SELECT {q.C("PersonId", "Persons", "Person")} FROM {q.T("Persons", "Person")} WHERE {(ActiveInactiveFilter == FilterActiveInactivePersons.InactiveOnly ? "" : "NOT ")}{q.C("IsInactive", "Persons", "Person")})");
+            if (!string.IsNullOrWhiteSpace(ExcludeContractIds))
+            {
+                var excluded = ExcludeContractIds.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(int.Parse).ToList();
+                if (excluded.Count > 0) q.Where($"{q.C("ContractId")} NOT IN ({string.Join(", ", excluded.Select(n => q.P(n)))})");
+            }
+            if (Workareas != null)
+            {
+                var areas = Workareas.Select(n => q.P(n.WorkAreaId)).DefaultIfEmpty("NULL");
+                string cd(string column) => "cd." + q.C(column, "ContractDepartments", "ContractDepartment");
+                var sql = $"EXISTS (SELECT 1 FROM {q.T("ContractDepartments", "ContractDepartment")} cd WHERE {cd("ContractId")} = {Outer("ContractId")} AND {cd("WorkAreaId")} IN ({string.Join(", ", areas)})";
+                if (End != null) sql += $" AND ({cd("StartDate")} IS NULL OR {cd("StartDate")} <= {q.P(End.Value.Date)})";
+                if (Start != null) sql += $" AND ({cd("EndDate")} IS NULL OR {cd("EndDate")} >= {q.P(Start.Value.Date)})";
+                q.Where(sql + ")");
+            }
             if (Persons != null) q.In("PersonId", Persons.Select(n => n.PersonId));
             if (OwnerGroups != null) q.In("OwnerGroupId", OwnerGroups.Select(n => n.OwnerGroupId));
             if (ContractTypes != null) q.In("ContractTypeId", ContractTypes.Select(n => n.ContractTypeId));

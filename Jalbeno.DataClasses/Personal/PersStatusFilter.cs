@@ -22,6 +22,8 @@ namespace Jalbeno.DataClasses.Personal
         public bool WithCanceled { get; set; }
         /// <summary>Reads the persons of the loaded entries into the cache at once.</summary>
         public bool PreloadPersons { get; set; }
+        /// <summary>Statuses whose type leaves the person so available (a type without a stored value counts as Unavailable).</summary>
+        public AvailableStatus? AvailableStatus { get; set; }
 
         protected internal override void Apply(ts_Query q)
         {
@@ -36,6 +38,9 @@ namespace Jalbeno.DataClasses.Personal
                 q.In("PersonId", PersIds.Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries).Select(int.Parse));
             if (Contracts != null) q.In("ContractId", Contracts.Select(n => n.ContractId));
             if (PersAbsenceReasons != null) q.In("ShiftTypeId", PersAbsenceReasons.Select(n => n.ShiftTypeId));
+            if (AvailableStatus is AvailableStatus available)
+                q.In("ShiftTypeId", Global.ts_evt.DataCache.GetMasterDataList<Perso.ts_DataAZTypen_C, Perso.ts_DataAZTypen>()
+                    .Where(n => ((n.AvailableStatus == 0 ? Personal.AvailableStatus.Unavailable : n.AvailableStatus) & available) != 0).Select(n => n.ShiftTypeId));
             if (!WithCanceled) q.Where($"{q.C("ApprovalStatus")} < {q.P((short)DataTypes.Enums.eStatusStatus.rejected)}");
             q.OrderBy = $"{q.C("StartDate")}, {q.C("PersonStatusId")}";
         }

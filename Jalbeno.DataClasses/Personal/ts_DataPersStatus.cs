@@ -40,8 +40,8 @@ namespace Jalbeno.DataClasses.Personal
         public bool IsCanceled => StatusStatus >= eStatusStatus.rejected;
 
         /// <summary>From the start time of the first day (midnight without one) to the end time of the last (its end without one).</summary>
-        public DateTime Start => StartDate.Date + (StartTime ?? TimeSpan.Zero);
-        public DateTime End => EndTime.HasValue ? EndDate.Date + EndTime.Value : EndDate.Date.AddDays(1).AddTicks(-1);
+        public DateTime Start { get => StartDate.Date + (StartTime ?? TimeSpan.Zero); set { StartDate = value.Date; StartTime = value.TimeOfDay; } }
+        public DateTime End { get => EndTime.HasValue ? EndDate.Date + EndTime.Value : EndDate.Date.AddDays(1).AddTicks(-1); set { EndDate = value.Date; EndTime = value == value.Date.AddDays(1).AddTicks(-1) ? null : value.TimeOfDay; } }
         public Zeitraum Period => new Zeitraum(Start, End);
 
         public string DisplayPeriod
@@ -121,5 +121,8 @@ namespace Jalbeno.DataClasses.Personal
         event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged { add { } remove { } }
         string IFormattable.ToString(string format, IFormatProvider formatProvider) => ToString();
         #endregion
-}
+
+        /// <summary>The colours of the status's type.</summary>
+        public Jalbeno.Framework.BackAndForeColor Colors => StatusTyp is { } type ? new Jalbeno.Framework.BackAndForeColor(type.BackColor, type.ForeColor) : new Jalbeno.Framework.BackAndForeColor();
+    }
 }

@@ -15,7 +15,7 @@ namespace Jalbeno.DataClasses.Plan
         }
 
         /// <summary>The Word template the schedule is printed with, if any.</summary>
-        public ts_DataTemplate Template => TemplateId == 0 ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTemplate_C, ts_DataTemplate>(TemplateId);
+        public ts_DataTemplate Template { get => TemplateId == 0 ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTemplate_C, ts_DataTemplate>(TemplateId); set => TemplateId = value?.TemplateId ?? 0; }
 
         /// <summary>The schedule's free note (may hold converter placeholders), kept like the layout's free texts.</summary>
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }

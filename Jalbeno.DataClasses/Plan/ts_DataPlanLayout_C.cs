@@ -46,6 +46,7 @@ namespace Jalbeno.DataClasses.Plan
                 or ts_DataPlanLayout.PlanLayoutType.DailyNotesBySeason => new ts_DataDailySchedule(),
             ts_DataPlanLayout.PlanLayoutType.PersonReport => new ts_DataPersonReport(),
             ts_DataPlanLayout.PlanLayoutType.AddressPlan => new ts_DataAddressPlan(),
+            ts_DataPlanLayout.PlanLayoutType.DispoActivityCastPlan => new ActivityCastPlan.ts_DataDispoActivityCastPlan(),
             _ => new ts_DataPlanLayout(),
         };
 

@@ -32,10 +32,11 @@ namespace Jalbeno.DataClasses.Security
         public GroupRight HasWritePermission { get => Get<bool>("HasWritePermission") ? GroupRight.Write : GroupRight.ReadOnly; set => Set("HasWritePermission", value >= GroupRight.Write); }
         public int OptionsFlag { get => Get<int>("OptionsFlag"); set => Set("OptionsFlag", value); }
 
-        public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
+        public ts_DataOwnerGroup OwnerGroup { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId); set => OwnerGroupId = value?.OwnerGroupId ?? 0; }
 
         /// <summary>A right held by a group, which its members inherit.</summary>
-        public bool IsInherited => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataUser_C, ts_DataUser>(UserId)?.IsGroup == true;
+        private bool? m_isInherited;
+        public bool IsInherited { get => m_isInherited ?? (ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataUser_C, ts_DataUser>(UserId)?.IsGroup == true); set => m_isInherited = value; }
 
         /// <summary>Further options of the right; Permissions has no column for them, so they are not stored.</summary>
         public string Options { get; set; }

@@ -44,6 +44,7 @@ public static class ConfigureJalbenoServices
             provider.GetRequiredService<IAppCache>(),
             provider.GetRequiredService<IHttpContextAccessor>().HttpContext?.GetUserIdFromHttpContext(out _)));
         services.AddScoped<AppServerCoreSettingsService>();
+        services.AddScoped<IColorService, Jalbeno.Core.Services.ColorService>();
 
         // The licence stored in the settings, verified against the embedded public key; whatever does
         // not verify (or is missing) counts as no licence at all.

@@ -38,7 +38,7 @@ namespace Jalbeno.Core.Gantt
 
         public GanttDataStorage()
         {
-            m_userService = Dependency.Resolve<IUserService>(null);
+            m_userService = Dependency.Resolve<IUserService>((string)null);
         }
 
         public IList<ts_DataProduction> Productions { get; private set; }

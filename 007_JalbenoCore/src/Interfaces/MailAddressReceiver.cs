@@ -8,6 +8,12 @@ namespace Jalbeno.Core.Interfaces
 	/// </summary>
 	public class MailAddressReceiver
 	{
+		public MailAddressReceiver([NotNull] string address, MailingListEntryType entryType)
+		{
+			Address = address;
+			EntryType = entryType;
+		}
+
 		/// <summary>
 		/// Adresse
 		/// </summary>

@@ -135,6 +135,14 @@ namespace Jalbeno.Core.Interfaces
 		/// </summary>
 		/// <param name="attachments">Die Liste der Dateien.</param>
 		/// <returns>Ein Array mit den Anhängen.</returns>
+		/// <summary>
+		/// The mail text of a template: its field tokens replaced by the converter's current values ("" for no text).
+		/// </summary>
+		public static string GenerateMailText([NotNull] Jalbeno.Framework.Converter.Interfaces.IConverter converter, [CanBeNull] string template)
+		{
+			return string.IsNullOrEmpty(template) ? string.Empty : converter.EvaluateString(template);
+		}
+
 		public static AttachmentInfo[] GetAttachmentInfo(IEnumerable<string> attachments)
 		{
 			return attachments.Select(GetAttachmentInfo).ToArray();

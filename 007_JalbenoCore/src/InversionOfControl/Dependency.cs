@@ -65,6 +65,15 @@ public static partial class Dependency
         return ServiceLocator.Current.GetInstance<T>(key);
     }
 
+    /// <summary>
+    /// Without this exact overload, Resolve(someType) would bind to the generic Resolve&lt;TFrom&gt;(TFrom) and return the Type itself.
+    /// </summary>
+    [NotNull]
+    public static object Resolve(Type type)
+    {
+        return Resolve(type, null);
+    }
+
     [NotNull]
     public static object Resolve(Type type, string key = null)
     {

@@ -12,6 +12,7 @@ using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
+using Jalbeno.Framework.Guard;
 
 namespace Jalbeno.Core.Mailing;
 

@@ -15,6 +15,7 @@ using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Report;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Tools;
+using Jalbeno.Framework.Guard;
 using System.Collections.Generic;
 using Aspose.Words;
 using Jalbeno.Core.MailMerge;

@@ -1742,7 +1742,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                 if (castShifts.Any(n => n.Activity.ActivityType.IsPublic))
                     cellFormatAndText.FontStyle = FontStyle.Bold;
 
-                if (castShifts.Any(n => n.Activity.ActivityStatus.Status == ts_AuffStatus.Option || n.Activity.ActivityStatus.Status == ts_AuffStatus.Storniert))
+                if (castShifts.Any(n => n.Activity.ActivityStatus.Status == ts_AuffStatus.optional || n.Activity.ActivityStatus.Status == ts_AuffStatus.canceled))
                     cellFormatAndText.FontStyle |= FontStyle.Italic;
 
                 // Casts on another contract of the person are shown in red as cover casts.

@@ -16,6 +16,31 @@ namespace Jalbeno.Perso.EinsatzPlan
     {
         private readonly Zeitplan<ts_DataContract, DutyDay> m_data;
 
+        public DutyRoster(Zeitraum period, IEnumerable<ts_DataContract> contracts)
+        {
+            m_data = new Zeitplan<ts_DataContract, DutyDay>(period, contracts);
+        }
+
+        /// <summary>The contract's entry of the day; null when there is none or the day or contract is not in the roster.</summary>
+        [CanBeNull]
+        public DutyDay GetEintrag(ts_DataContract contract, DateTime date) => m_data.GetData(contract, date.Date);
+
+        public void AddEintrag(DutyDay entry) => SetEntry(entry);
+
+        /// <summary>Sets the contract's entries; entries outside the roster's period are left out.</summary>
+        public void AddEintraege(ts_DataContract contract, IEnumerable<DutyDay> entries)
+        {
+            foreach (var entry in entries)
+                m_data.TrySetData(contract, entry.Date.Date, entry);
+        }
+
+        /// <summary>Empties the contract's row.</summary>
+        public void DeleteEintraege(ts_DataContract contract)
+        {
+            foreach (var day in Period.Days)
+                m_data.TrySetData(contract, day, null);
+        }
+
         public Zeitraum Period
         {
             get { return m_data.Period; }

@@ -8,6 +8,13 @@ namespace Jalbeno.Perso.EinsatzPlan
 {
     public class Zeitplan<TRow, TCell> : Matrixplan<TRow, DateTime, TCell>
     {
+        /// <summary>One row per key, one column per day of the period.</summary>
+        public Zeitplan(Zeitraum period, IEnumerable<TRow> rows)
+        {
+            m_period = new Zeitraum(period.Start.Date, period.End.Date);
+            AddRowKeys(rows);
+        }
+
         public Zeitraum Period
         {
             get

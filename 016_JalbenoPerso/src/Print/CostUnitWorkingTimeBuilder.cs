@@ -10,6 +10,7 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Enums;
+using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.Properties;
 
 namespace Jalbeno.Perso.Print

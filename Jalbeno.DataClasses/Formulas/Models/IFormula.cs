@@ -12,5 +12,7 @@ namespace Jalbeno.DataClasses.Formulas.Models
         void Calculate(object model, object formulaParameter);
         object GetValue(object key);
         BackAndForeColor GetFormat(object key, object formulaParameter);
+        /// <summary>Explains the value of the key (shown with the sum); empty when there is nothing to add.</summary>
+        string InformationText(object key) => string.Empty;
     }
 }

@@ -10,6 +10,7 @@ namespace Jalbeno.DataClasses.Perso.DutyRosterRelease
         public bool IsDraftStatus { get => Get<bool>("IsDraftStatus"); set => Set("IsDraftStatus", value); }
         public bool IsReleasedStatus { get => Get<bool>("IsReleasedStatus"); set => Set("IsReleasedStatus", value); }
         public bool IsReadOnlyStatus { get => Get<bool>("IsReadOnlyStatus"); set => Set("IsReadOnlyStatus", value); }
+        public bool IsReadonlyStatus => IsReadOnlyStatus;
         public bool IsClosedStatus { get => Get<bool>("IsClosedStatus"); set => Set("IsClosedStatus", value); }
         public bool IsSickCloseStatus { get => Get<bool>("IsSickCloseStatus"); set => Set("IsSickCloseStatus", value); }
 

@@ -19,7 +19,12 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         /// <summary>
         /// Die Aufzählungsplätze für Plakate werden ausgefiltert.
         /// </summary>
-        Placard
+        Placard,
+        /// <summary>The names newer callers use for the same choices.</summary>
+        AllCast = None,
+        MainCast = None,
+        LeporelloCast = Lepo,
+        PosterCast = Placard
     }
 
     [Serializable]

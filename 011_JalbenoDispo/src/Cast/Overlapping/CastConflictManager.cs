@@ -21,6 +21,8 @@ namespace Jalbeno.Dispo.Cast.Overlapping
 		[NotNull]
 		private readonly ICastService m_castService;
 
+		public CastConflictManager([NotNull] ICastService castService) => m_castService = castService;
+
 		/// <summary>
 		/// Results are built lazily by an iterator, so the database is only queried for cast and
 		/// absences when the caller first enumerates the result.

@@ -7,7 +7,7 @@ namespace Jalbeno.Framework.Tools
   using System.Collections.Generic;
   using C5;
 
-  public static class PivotDataclassTable
+  public static partial class PivotDataclassTable
   {
     /// <summary>
     /// Collects the distinct row and column keys from source, adding them to the lists passed in or

@@ -1,0 +1,4 @@
+namespace Jalbeno.Framework
+{
+    public delegate void TransactionAddedEventHandler(object sender, TransactionAddedEventArgs e);
+}

@@ -1,4 +1,3 @@
 // Names the export versions use for data classes that live under another name or namespace today.
 global using ts_DataProductionFieldTypes = Jalbeno.DataClasses.ts_DataProductionFieldTypes;
 global using ts_DataProductionFieldTypes_C = Jalbeno.DataClasses.ts_DataProductionFieldTypes_C;
-global using ts_DataActivityDetails = Jalbeno.DataClasses.Dispo.ts_DataActivityDetail;

@@ -65,11 +65,11 @@ namespace Jalbeno.DataClasses.Dispo
         public int VariantId { get => Get<int>("VariantId"); set => Set("VariantId", value); }
         public ts_DataVariant Variant { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataVariant_C, ts_DataVariant>(VariantId); set => VariantId = value?.VariantId ?? 0; }
 
-        private ts_DataActivityDetail m_details;
+        private ts_DataActivityDetails m_details;
 
         /// <summary>The activity's sale and publishing details (a new row, saved with them, when it has none).</summary>
-        public ts_DataActivityDetail AuffDetails { get => m_details ??= (IsNew ? null : new ts_DataActivityDetail_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true))
-            ?? new ts_DataActivityDetail { Connection = Connection ?? ts_evt.aktConnection, ActivityId = ActivityId }; set => m_details = value; }
+        public ts_DataActivityDetails AuffDetails { get => m_details ??= (IsNew ? null : new ts_DataActivityDetails_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true))
+            ?? new ts_DataActivityDetails { Connection = Connection ?? ts_evt.aktConnection, ActivityId = ActivityId }; set => m_details = value; }
         public int? SaleStateId => AuffDetails.SaleStateId;
         public int? PriceCategoryId => AuffDetails.PriceCategoryId;
         public string ExterneSpielplanID => AuffDetails.ExterneSpielplanID;

@@ -17,6 +17,30 @@ namespace Jalbeno.DataClasses.Perso
             DutyRoster = dutyRoster ?? throw new ArgumentNullException(nameof(dutyRoster));
         }
 
+        /// <summary>A new (unsaved) day of the contract's roster of the type.</summary>
+        public DutyDay(Date date, ts_DataRosterType rosterType, ts_DataContract contract)
+            : this(NewRow(date, rosterType, contract)) { }
+
+        /// <summary>A new (unsaved) day of the contract's work plan holding only absences.</summary>
+        public DutyDay(Date date, ts_DataContract contract, IList<AbsentWorkShift> absentWorkShifts)
+            : this(date, ts_DataRosterType_C.GetArbeitsplan(), contract)
+        {
+            ArtisticAbsentWorkShift = absentWorkShifts;
+        }
+
+        private static ts_DataDutyRoster NewRow(Date date, ts_DataRosterType rosterType, ts_DataContract contract)
+        {
+            var row = ts_evt.DataCache.GetDataNew<ts_DataDutyRoster_C, ts_DataDutyRoster>();
+            row.Date = date.ToDateTime();
+            row.ContractId = contract.ContractId;
+            if (rosterType != null)
+                row.DutyRosterTypeId = rosterType.DutyRosterTypeId;
+            return row;
+        }
+
+        /// <summary>The person's absences on the day (artistic rosters); null when none were loaded.</summary>
+        public IList<AbsentWorkShift> ArtisticAbsentWorkShift { get; set; }
+
         public ts_DataDutyRoster DutyRoster { get; }
         public DateTime Date { get => DutyRoster.Date; set => DutyRoster.Date = value; }
         public Date Date2 => new Date(DutyRoster.Date);

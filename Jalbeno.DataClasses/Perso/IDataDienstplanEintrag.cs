@@ -44,5 +44,7 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The services in activities on the day; null when none were loaded.</summary>
         System.Collections.Generic.IList<CastShift> CastShift { get; }
         System.Collections.Generic.IList<CastShift> GetCastShifts();
+        /// <summary>The absences on the day (artistic rosters); null when none were loaded.</summary>
+        System.Collections.Generic.IList<AbsentWorkShift> ArtisticAbsentWorkShift { get; }
     }
 }

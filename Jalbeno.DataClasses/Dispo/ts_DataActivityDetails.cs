@@ -4,7 +4,7 @@ namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>The sale and publishing details of an activity, one row per activity (table ActivityDetails, keyed by ActivityId).</summary>
     [ts_Table("ActivityId", "ActivityDetails", "ActivityDetail")]
-    public class ts_DataActivityDetail : ts_DataBase
+    public class ts_DataActivityDetails : ts_DataBase
     {
         public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
         public int? SaleStateId { get => Get<int?>("SaleStateId"); set => Set("SaleStateId", value); }

@@ -214,6 +214,16 @@ namespace Jalbeno.DataClasses
         }
         #endregion
 
+        #region project task types
+        /// <summary>The project task types the nodes ("pt:&lt;key&gt;") select; null when no name is given.</summary>
+        public static IList<ProjectPlaning.ts_DataProjectTaskType> GetProjectTaskTypesByName(IEnumerable<string> names)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "pt");
+            return All<ProjectPlaning.ts_DataProjectTaskType_C, ProjectPlaning.ts_DataProjectTaskType>().Where(n => keys == null || keys.Contains(n.ProjectTaskTypeId)).ToList();
+        }
+        #endregion
+
         #region captions
         /// <summary>The names of the selected activity types separated by ", "; for no selection or the root allCaption ("Alle" when null).</summary>
         public static string GetActivityTypesCaptions(IEnumerable<string> names, string allCaption = null)

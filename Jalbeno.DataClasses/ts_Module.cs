@@ -10,6 +10,7 @@ namespace Jalbeno.DataClasses
         /// <summary>The duty roster module (Jalbeno.Perso: rosters, time accounts) under its other names.</summary>
         Perso = Dienstplan,
         Duty = Dienstplan,
+        Plan = Dienstplan,
         OrchesterMitHrTimePlan = 4,
         Kostuem = 5,
         Maske = 6,

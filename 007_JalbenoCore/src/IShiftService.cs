@@ -4,7 +4,7 @@ using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;
 
-namespace Jalbeno.Core
+namespace Jalbeno.Core.Interfaces
 {
     /// <summary>
     /// Shift calculation and deletion for duty rosters and time accounts.

@@ -37,6 +37,8 @@ namespace Jalbeno.DataClasses.Dispo
         public IEnumerable<ts_DataProduction> Productions { get; set; }
         /// <summary>The activity types to read; all when null.</summary>
         public IEnumerable<ts_DataActivityType> Categories { get; set; }
+        /// <summary>The stage-rehearsal types among the categories (reports number these rehearsals); null for none.</summary>
+        public IList<ts_DataActivityType> StageRehearsalTypes { get; set; }
         public IEnumerable<ts_DataLocation> Stages { get; set; }
         public IEnumerable<ts_DataActivityStatus> Status { get; set; }
         /// <summary>Also activities the user context may not see (rights are not narrowed here).</summary>

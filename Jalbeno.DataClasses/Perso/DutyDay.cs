@@ -17,6 +17,9 @@ namespace Jalbeno.DataClasses.Perso
             DutyRoster = dutyRoster ?? throw new ArgumentNullException(nameof(dutyRoster));
         }
 
+        /// <summary>The day of a stored roster row (a ts_DataDutyRoster).</summary>
+        public DutyDay(IDutyRoster dutyRoster) : this((ts_DataDutyRoster)dutyRoster) { }
+
         /// <summary>A new (unsaved) day of the contract's roster of the type.</summary>
         public DutyDay(Date date, ts_DataRosterType rosterType, ts_DataContract contract)
             : this(NewRow(date, rosterType, contract)) { }

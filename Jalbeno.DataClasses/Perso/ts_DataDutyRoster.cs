@@ -7,7 +7,7 @@ namespace Jalbeno.DataClasses.Perso
 {
     /// <summary>A contract's duty-roster row of one day and roster type (table DutyRosters), holding up to three shifts.</summary>
     [ts_Table("DutyRosterId", "DutyRosters", "DutyRoster")]
-    public class ts_DataDutyRoster : ts_DataBase
+    public class ts_DataDutyRoster : ts_DataBase, IDutyRoster
     {
         public int DutyRosterId => Get<int>("DutyRosterId");
         public DateTime Date { get => Get<DateTime>("Date"); set => Set("Date", value.Date); }
@@ -54,6 +54,9 @@ namespace Jalbeno.DataClasses.Perso
         public bool HasArbeitszeit() => new[] { ts_Schicht.ts_S1, ts_Schicht.ts_S2, ts_Schicht.ts_S3 }.Any(n => GetShift(n).Period.HasValue);
         /// <summary>Whether a shift of the row has a shift type.</summary>
         public bool HasArbeitszeitTypen() => new[] { ts_Schicht.ts_S1, ts_Schicht.ts_S2, ts_Schicht.ts_S3 }.Any(n => GetShift(n).ShiftType != null);
+
+        DutyDayShift IDutyRoster.GetWorkShift(ts_Schicht shift) => GetShift(shift);
+        System.Collections.Generic.List<WorkTimeBlock> IDutyRoster.GetWorkBlocks() => new DutyDay(this).GetWorkBlocks();
 
         /// <summary>A stretch of work of a roster day: the times of a shift and the minutes paid for it.</summary>
         public class WorkTimeBlock

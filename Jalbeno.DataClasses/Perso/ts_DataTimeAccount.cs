@@ -42,6 +42,7 @@ namespace Jalbeno.DataClasses.Perso
             Urlaub = 3010,
             Krank = 3011,
             RHours = 3032,
+            RequestHours = RHours,
             WorkingTimeInPeriod = 3033,
             ab162_3033_Zuschl_Arb_Zeiten = WorkingTimeInPeriod,
             WorkingTimeServices = 3035,

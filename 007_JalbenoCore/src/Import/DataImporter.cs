@@ -9,7 +9,6 @@ using System.Net.Http.Headers;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using Ical.Net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using Jalbeno.Core.Import.DataProvider;

@@ -9,6 +9,7 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Converter.Interfaces;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Jalbeno.Dispo.Activities
 {
@@ -19,6 +20,12 @@ namespace Jalbeno.Dispo.Activities
         public ActivityGrouping Grouping
         {
             get { return ActivityGrouping.Date; }
+        }
+
+        /// <summary>One group per day, in date order.</summary>
+        public Dictionary<object, List<ts_DataActivity>> GetGroupedActivities(IEnumerable<ts_DataActivity> activities, ActivityListReportSettings settings)
+        {
+            return activities.GroupBy(a => a.Date.Date).OrderBy(g => g.Key).ToDictionary(g => (object)g.Key, g => g.ToList());
         }
 
         /// <summary>

@@ -5,6 +5,8 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Tools;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Jalbeno.Dispo.Activities
 {
@@ -15,6 +17,15 @@ namespace Jalbeno.Dispo.Activities
         public ActivityGrouping Grouping
         {
             get { return ActivityGrouping.Production; }
+        }
+
+        /// <summary>One group per production, ordered by title; activities without production share the empty-string key.</summary>
+        public Dictionary<object, List<ts_DataActivity>> GetGroupedActivities(IEnumerable<ts_DataActivity> activities, ActivityListReportSettings settings)
+        {
+            return activities.GroupBy(a => a.Production?.ProductionId ?? 0)
+                .Select(g => new { Key = (object)g.First().Production ?? string.Empty, List = g.ToList() })
+                .OrderBy(g => (g.Key as ts_DataProduction)?.Title ?? string.Empty)
+                .ToDictionary(g => g.Key, g => g.List);
         }
 
         /// <summary>

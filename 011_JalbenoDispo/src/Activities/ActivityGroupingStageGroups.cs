@@ -6,6 +6,8 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Converter.Interfaces;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Jalbeno.Dispo.Activities
 {
@@ -17,6 +19,15 @@ namespace Jalbeno.Dispo.Activities
         public ActivityGrouping Grouping
         {
             get { return ActivityGrouping.StageGroup; }
+        }
+
+        /// <summary>One group per stage group, in group order; activities on a stage without group share the empty-string key.</summary>
+        public Dictionary<object, List<ts_DataActivity>> GetGroupedActivities(IEnumerable<ts_DataActivity> activities, ActivityListReportSettings settings)
+        {
+            return activities.GroupBy(a => a.Stage?.LocationGroup?.LocationGroupId ?? 0)
+                .Select(g => new { Group = g.First().Stage?.LocationGroup, List = g.ToList() })
+                .OrderBy(g => g.Group == null).ThenBy(g => g.Group?.Sort).ThenBy(g => g.Group?.Name)
+                .ToDictionary(g => (object)g.Group ?? string.Empty, g => g.List);
         }
 
         /// <summary>

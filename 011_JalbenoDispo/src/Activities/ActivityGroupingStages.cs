@@ -5,6 +5,8 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Converter.Interfaces;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Jalbeno.Dispo.Activities
 {
@@ -16,6 +18,15 @@ namespace Jalbeno.Dispo.Activities
         public ActivityGrouping Grouping
         {
             get { return ActivityGrouping.Stage; }
+        }
+
+        /// <summary>One group per stage, in stage order; activities without stage share the empty-string key.</summary>
+        public Dictionary<object, List<ts_DataActivity>> GetGroupedActivities(IEnumerable<ts_DataActivity> activities, ActivityListReportSettings settings)
+        {
+            return activities.GroupBy(a => a.Stage?.LocationId ?? 0)
+                .Select(g => new { Stage = g.First().Stage, List = g.ToList() })
+                .OrderBy(g => g.Stage == null).ThenBy(g => g.Stage?.Sort).ThenBy(g => g.Stage?.Name)
+                .ToDictionary(g => (object)g.Stage ?? string.Empty, g => g.List);
         }
 
         /// <summary>

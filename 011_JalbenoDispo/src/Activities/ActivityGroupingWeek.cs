@@ -5,6 +5,8 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Tools;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Jalbeno.Dispo.Activities
 {
@@ -17,6 +19,12 @@ namespace Jalbeno.Dispo.Activities
 		public ActivityGrouping Grouping
 		{
 			get { return ActivityGrouping.Week; }
+		}
+
+		public Dictionary<object, List<ts_DataActivity>> GetGroupedActivities( IEnumerable<ts_DataActivity> activities, ActivityListReportSettings settings )
+		{
+			// One group per calendar week (YearWeek key), in time order.
+			return activities.GroupBy( a => new YearWeek( a.Date ) ).OrderBy( g => g.Key ).ToDictionary( g => (object) g.Key, g => g.ToList() );
 		}
 
 		public IConverter GetKeyConverter( object key )

@@ -54,7 +54,7 @@ namespace Jalbeno.Dispo.Cast
         {
             // As with parts, null data yields a typed converter and a missing activity yields an
             // empty one.
-            if (data == null) return new ActivityConverter(null);
+            if (data == null) return new ActivityConverter((ts_DataActivity)null);
             if (data.Activity == null) return new EmptyConverter();
             return new ActivityConverter(data.Activity);
         }

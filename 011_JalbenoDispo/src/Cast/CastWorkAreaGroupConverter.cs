@@ -48,7 +48,7 @@ namespace Jalbeno.Dispo.Cast
 			if (data == null)
 			{
 				// A missing group still yields a work area converter, built with null.
-				return new WorkAreaConverter(null);
+				return new WorkAreaConverter((ts_DataWorkArea)null);
 			}
 
 			//There are contracts without workarea

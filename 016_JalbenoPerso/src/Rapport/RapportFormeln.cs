@@ -26,7 +26,7 @@ namespace Jalbeno.Perso.Rapport
         protected readonly ts_DataPersoParameter m_parameter;
         protected readonly ts_DataTimeAccount m_zeitkonto;
 
-        public abstract void ComputeZulagen(Dictionary<string, object> dataCache);
+        public virtual void ComputeZulagen(Dictionary<string, object> dataCache) { }
 
         public RapportEntry[] GetZulageProTag()
         {

@@ -136,7 +136,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 		                                     List<IGrouping<ts_DataPerson, ts_DataCast>> orderedPersonGroups,
 		                                     bool isFirst)
 		{
-			if (ft.XmlSettings.IssueDates == IssueDates.Dont)
+			if (ft.XmlSettings.IssueDates == IssueDates.Never)
 				return string.Empty;
 
 			// Dates are written when IssueDates is Always, or when the role has more than one

@@ -2,7 +2,6 @@ using Jalbeno.Core.Services;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
-using Jalbeno.DataClasses.Perso.WageMappings;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Guard;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Jalbeno.Perso.Export.BSO.Fields;
+using Alignment = Jalbeno.Core.Export.Alignment;
 
 namespace Jalbeno.Perso.Export.BSO.Records
 {

@@ -11,6 +11,6 @@ namespace Jalbeno.DataClasses.Personal
         public int QualificationPersonId { get => Get<int>("QualificationPersonId"); set => Set("QualificationPersonId", value); }
 
         public ts_DataQualification Qualification
-            => new ts_DataPersonQualification_C(Connection ?? ts_evt.aktConnection, QualificationPersonId).Find(_ => true)?.Qualification;
+            => new ts_DataQualification_Person_C(Connection ?? ts_evt.aktConnection, QualificationPersonId).Find(_ => true)?.Qualification;
     }
 }

@@ -5,7 +5,7 @@ using Jalbeno.DataClasses.Personal;
 namespace Jalbeno.Core.FieldConverter
 {
     /// <summary>
-    /// The field values of contracts and travel steps as the converters' <see cref="IFieldData"/> (the data layer's rows can't
+    /// The field values of contracts, travel steps and resources as the converters' <see cref="IFieldData"/> (the data layer's rows can't
     /// implement that interface of the core).
     /// </summary>
     public static class FieldDataAdapterExtensions
@@ -14,6 +14,9 @@ namespace Jalbeno.Core.FieldConverter
             => new FieldDataAdapter(data.ContractFieldType, data.DataValue, data.TextValue, data.DisplayText);
 
         public static IFieldData AsFieldData(this ts_DataTravelStepFieldData data)
+            => new FieldDataAdapter(data.FieldType, data.DataValue, data.TextValue, data.DisplayText);
+
+        public static IFieldData AsFieldData(this IResourceFieldData data)
             => new FieldDataAdapter(data.FieldType, data.DataValue, data.TextValue, data.DisplayText);
     }
 }

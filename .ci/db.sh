@@ -20,3 +20,6 @@ su postgres -c "psql -qtAc \"SELECT 1 FROM pg_roles WHERE rolname='$user'\"" | g
   || su postgres -c "psql -qc \"CREATE ROLE $user LOGIN SUPERUSER PASSWORD '$pass'\""
 su postgres -c "psql -qtAc \"SELECT 1 FROM pg_database WHERE datname='$db'\"" | grep -q 1 \
   || su postgres -c "createdb -O $user $db"
+# An extension is one per database: made once here, in public, so that the tests' schemas, made side by side, share it
+# (each would otherwise race to create it in its own schema).
+su postgres -c "psql -qd $db -c 'CREATE EXTENSION IF NOT EXISTS citext SCHEMA public'"

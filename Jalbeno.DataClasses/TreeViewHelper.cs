@@ -67,7 +67,10 @@ namespace Jalbeno.DataClasses
             return multiple ? string.Join(", ", captions) : captions.First();
         }
 
-        public static IList<ts_DataLocation> GetStagesByNames(IEnumerable<string> names, bool includeDeprecated = true, bool includeWithOutDepartments = true)
+        /// <summary>As GetStageCaption(names, multiple, allCaption); deprecated stages are named like the others.</summary>
+        public static string GetStageCaption(List<string> names, bool multiple, string allCaption, bool includeDeprecated) => GetStageCaption(names, multiple, allCaption);
+
+        public static IList<ts_DataLocation> GetStagesByNames(this IEnumerable<string> names, bool includeDeprecated = true, bool includeWithOutDepartments = true)
         {
             if (Empty(names)) return null;
             var groups = Keys(names, "lg");
@@ -87,7 +90,7 @@ namespace Jalbeno.DataClasses
             return root;
         }
 
-        public static IList<ts_DataOwnerGroup> GetGroupsByNames(IEnumerable<string> names, bool includeDeprecated = true)
+        public static IList<ts_DataOwnerGroup> GetGroupsByNames(this IEnumerable<string> names, bool includeDeprecated = true)
         {
             if (Empty(names)) return null;
             var keys = Keys(names, "og");
@@ -128,11 +131,56 @@ namespace Jalbeno.DataClasses
             return root;
         }
 
+        public static IList<ts_DataActivityStatus> GetActivityStatusByNames(this IEnumerable<string> names, bool includeDeprecated) => GetActivityStatusByNames(names);
+
         public static IList<ts_DataActivityStatus> GetActivityStatusByNames(IEnumerable<string> names)
         {
             if (Empty(names)) return null;
             var keys = Keys(names, "as");
             return All<ts_DataActivityStatus_C, ts_DataActivityStatus>().Where(n => keys == null || keys.Contains(n.ActivityStatusId)).ToList();
+        }
+        #endregion
+
+        #region variants
+        /// <summary>The activity variants the node names select ("v:&lt;key&gt;"; the root selects all).</summary>
+        public static IList<ts_DataVariant> GetActivityVariantByNames(this IEnumerable<string> names)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "v");
+            return All<ts_DataVariant_C, ts_DataVariant>().Where(n => keys == null || keys.Contains(n.VariantId)).ToList();
+        }
+        #endregion
+
+        #region subscriptions
+        /// <summary>The name of the free-sale node (activities in no subscription) of the subscription tree.</summary>
+        public const string FreeSaleNodeName = "fs";
+
+        /// <summary>The subscription types the node names select ("st:&lt;key&gt;"; the root selects all).</summary>
+        public static IList<ts_DataSubscriptionType> GetSubscriptionsByNames(IEnumerable<string> names)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "st");
+            return All<ts_DataSubscriptionType_C, ts_DataSubscriptionType>().Where(n => keys == null || keys.Contains(n.SubscriptionTypeId)).ToList();
+        }
+
+        /// <summary>Whether the node names select the free sale (its node or the root).</summary>
+        public static bool ContainsFeeSaleSubscription(IEnumerable<string> names) => names != null && names.Any(n => n == RootName || n == FreeSaleNodeName);
+        #endregion
+
+        #region collectives
+        /// <summary>
+        /// The collectives (the persons standing for a role type's group, RoleTypes.CollectivePersonId) the node names
+        /// select ("c:&lt;PersonId&gt;"; the root selects all).
+        /// </summary>
+        public static IList<Personal.ts_DataPerson> GetCollectivesByNames(IEnumerable<string> names)
+        {
+            if (Empty(names)) return null;
+            var keys = Keys(names, "c");
+            return All<ts_DataRoleType_C, ts_DataRoleType>()
+                .Where(n => n.CollectivePersonId != null && (keys == null || keys.Contains(n.CollectivePersonId.Value)))
+                .Select(n => n.CollectivePersonId.Value).Distinct()
+                .Select(id => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Personal.ts_DataPerson_C, Personal.ts_DataPerson>(id))
+                .Where(n => n != null).ToList();
         }
         #endregion
 
@@ -158,7 +206,7 @@ namespace Jalbeno.DataClasses
         }
 
         /// <summary>As GetGenresByNames(names); genres have no deprecated state, so includeDeprecated changes nothing.</summary>
-        public static IList<ts_DataGenre> GetGenresByNames(IEnumerable<string> names, bool includeDeprecated) => GetGenresByNames(names);
+        public static IList<ts_DataGenre> GetGenresByNames(this IEnumerable<string> names, bool includeDeprecated) => GetGenresByNames(names);
 
         /// <summary>The genres one node selects (all genres for the root, none for an empty name).</summary>
         public static IList<ts_DataGenre> GetGenresByName(string name) => GetGenresByNames(new[] { name }) ?? new List<ts_DataGenre>();

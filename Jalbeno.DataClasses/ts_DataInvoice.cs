@@ -21,6 +21,19 @@ namespace Jalbeno.DataClasses
         /// <summary>The person the invoice goes to.</summary>
         public ts_DataPerson Recipient => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId);
 
+        /// <summary>The current user's right on the invoice, from the contract rights of its owner group.</summary>
+        public Security.SQLRight Permission
+        {
+            get
+            {
+                var user = ts_evt.Security?.User;
+                if (user == null) return Security.SQLRight.None;
+                if (user.IsDbo) return Security.SQLRight.Write;
+                var group = user.GetUserGroup(OwnerGroupId, Security.ts_DataPermission.ts_PermissionArea.Contract);
+                return group == null ? Security.SQLRight.None : group.HasWritePermission >= Security.GroupRight.Write ? Security.SQLRight.Write : Security.SQLRight.Read;
+            }
+        }
+
         /// <summary>The positions in position order, read on first use.</summary>
         public IList<ts_DataInvoicePosition> InvoicePositions
             => m_positions ??= IsNew ? new List<ts_DataInvoicePosition>()

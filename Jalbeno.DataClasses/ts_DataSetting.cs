@@ -10,5 +10,19 @@ namespace Jalbeno.DataClasses
         public string Context { get => Get<string>("Context"); set => Set("Context", value); }
         public string DataValue { get => Get<string>("DataValue"); set => Set("DataValue", value); }
         public bool IsGlobalSetting { get => Get<bool>("IsGlobalSetting"); set => Set("IsGlobalSetting", value); }
+
+        /// <summary>Settings known by name: each is stored under its name in the section "Settings".</summary>
+        public enum eSetting
+        {
+            HideOwnContractPlanForUnemployed,
+        }
+
+        /// <summary>The kind of value of a known setting.</summary>
+        public enum eType
+        {
+            String,
+            Bool,
+            Int,
+        }
     }
 }

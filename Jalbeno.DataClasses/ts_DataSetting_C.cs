@@ -50,6 +50,13 @@ namespace Jalbeno.DataClasses
 
         public static T Deserialize<T>(string text, T defaultValue) => Serialization.Deserialize(text, defaultValue);
 
+        /// <summary>Where a known global setting is stored (section "Settings", key its name) and the value it has by default.</summary>
+        public static DefaultGlobalSetting GetDefaultGlobalSetting(ts_DataSetting.eSetting setting, ts_DataSetting.eType type, string defaultValue)
+            => new DefaultGlobalSetting("Settings", setting.ToString(), type, defaultValue);
+
+        /// <summary>A known global setting: section, key, kind of value and default value (text).</summary>
+        public sealed record DefaultGlobalSetting(string Section, string Key, ts_DataSetting.eType Type, string DefaultValue);
+
         public static T GetGlobalSetting<T>(string section, string key) => GetGlobalSetting(section, key, null, default(T));
         public static T GetGlobalSetting<T>(string section, string key, T defaultValue) => GetGlobalSetting(section, key, null, defaultValue);
         public static T GetGlobalSetting<T>(string section, string key, string context, T defaultValue)

@@ -23,5 +23,9 @@ namespace Jalbeno.Framework
         bool Highlight { get; }
         bool AllDay { get; }
         Image AppointmentImage { get; }
+        /// <summary>When the entry was created and last changed, and its id; entries that don't keep them answer default.</summary>
+        DateTime CreatedOn => default;
+        DateTime LastChangedOn => default;
+        int Id => default;
     }
 }

@@ -20,6 +20,9 @@ namespace Jalbeno
         public static double ToHour(this int minutes) => minutes / 60.0;
         public static double ToHour(this double minutes) => minutes / 60.0;
 
+        /// <summary>As <see cref="ToHourString(int)"/>: minutes as "h:mm".</summary>
+        public static string MinutesToHourMinuteString(this int minutes) => minutes.ToHourString();
+
         /// <summary>Minutes as "h:mm", negative with a leading minus, e.g. -90 gives "-1:30".</summary>
         public static string ToHourString(this int minutes)
         {

@@ -235,6 +235,7 @@ public class Program
         app.UseAuthentication();
         app.UseAuthorization();
         app.MapControllers();
+        app.MapHub<Jalbeno.ApiServer.Chat.ChatHub>("/hubs/chat");
         app.MapGet("/app-name", () => AppDomain.CurrentDomain.FriendlyName);
         app.MapGet("/api/app-name", () => AppDomain.CurrentDomain.FriendlyName);
         app.MapGet("/clearCache", ClearCache);

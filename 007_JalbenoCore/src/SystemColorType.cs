@@ -54,7 +54,13 @@ namespace Jalbeno.Core
         [Color(System.Drawing.KnownColor.MistyRose)]
         Saturday,
         [Color(System.Drawing.KnownColor.LightGreen)]
-        TodayBackColor
+        TodayBackColor,
+        [Color(System.Drawing.KnownColor.MistyRose)]
+        Weekend,
+        [Color(System.Drawing.KnownColor.LightSteelBlue)]
+        TableMain,
+        [Color(System.Drawing.KnownColor.WhiteSmoke)]
+        TableDetail3
     }
 
     /// <summary>

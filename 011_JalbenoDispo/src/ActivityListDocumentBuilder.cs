@@ -116,13 +116,13 @@ public class ActivityListDocumentBuilder : ActivityBasedPlanDocumentBuilderBase
 
         if (settings.ActivityList.NoRehearsalsAfterFirstPerformance)
         {
-            ts_DataActivity? firstPerf = activities.FirstOrDefault(a => a.ActivityType.Category == ts_Category.Performance);
+            ts_DataActivity? firstPerf = activities.FirstOrDefault(a => a.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance);
             if (firstPerf != null)
             {
                 // Every activity that starts before the first performance in load order is kept,
                 // as are all performances; rehearsals after that point are dropped. If no
                 // performance exists the list stays unchanged.
-                activities = activities.Where(a => (a.Start < firstPerf.Start) || a.ActivityType.Category == ts_Category.Performance).ToList();
+                activities = activities.Where(a => (a.Start < firstPerf.Start) || a.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToList();
             }
         }
 
@@ -202,7 +202,7 @@ public class ActivityListDocumentBuilder : ActivityBasedPlanDocumentBuilderBase
         prod.LoadSeasons();
         prod.LoadRoles(null, null, false);
         prod.LoadCostUnits();
-        IList<FeeCastItems> fees = new CastFeeManager(settings.ActivityFilter.Period, null) {MaturityCostTypeFilter = null}.GetCastFees();
+        IList<FeeCastItems> fees = new CastFeeManager(settings.ActivityFilter.Period, (IEnumerable<ts_DataOwnerGroup>)null) {MaturityCostTypeFilter = null}.GetCastFees();
         // Fees without an activity id are dropped and the rest are keyed by activity.
         return fees.Where(n => n.ActivityId.HasValue)
             .GroupBy(n => n.ActivityId!.Value)
@@ -402,7 +402,7 @@ public class ActivityListDocumentBuilder : ActivityBasedPlanDocumentBuilderBase
 
     private void CreateSumRow(List<ts_DataActivity> list, TableElement te, ActivityListReportSettings settings)
     {
-        int count = list.Count(a => a.ActivityType.Category == ts_Category.Performance);
+        int count = list.Count(a => a.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance);
 
         RowElement row = te.AddNewRow();
         row.Cells[0].Text = string.Format(Resources.ActivityList_TableSum, count);
@@ -422,7 +422,7 @@ public class ActivityListDocumentBuilder : ActivityBasedPlanDocumentBuilderBase
         te.HeaderRowCount++;
         row = te.AddNewRow();
         row.Format = (TsFormat)m_defFormat.Clone();
-        row.Format.BackColor = m_colorService.GetSystemColor(SystemColorType.TableHeaderBackColor);
+        row.Format.BackColor = m_colorService.GetSystemColor(SystemColorType.HeaderBackColor);
 
         bool isEmpty = true;
         for (int i = 0; i < settings.Plan.PlanCols.Count; i++)
@@ -478,7 +478,7 @@ public class ActivityListDocumentBuilder : ActivityBasedPlanDocumentBuilderBase
         }
 
         row.Cells[0].Format.Font = settings.Plan.PlanSettings.Font.CreateInfo(settings.Plan.PlanSettings.GroupHeaderFont).GetFont();
-        row.Cells[0].Format.BackColor = m_colorService.GetSystemColor(SystemColorType.TableHeaderBackColor);
+        row.Cells[0].Format.BackColor = m_colorService.GetSystemColor(SystemColorType.HeaderBackColor);
     }
 
     private void AddTablesToDocument(TsDocument doc, List<TableElement> tables, TableElement totalTable, ActivityListReportSettings settings)

@@ -164,10 +164,22 @@ namespace Jalbeno.DataClasses.Connection
             });
         }
 
+        /// <summary>Hands the open reader to the callback once; the callback reads the rows itself.</summary>
+        public void ExecuteReader(string sql, Action<DbDataReader> callback, CommandType type = CommandType.Text, params DbParameter[] parameters)
+        {
+            Run(cmd =>
+            {
+                Prepare(cmd, sql, type, parameters);
+                using var r = cmd.ExecuteReader();
+                callback(r);
+                return 0;
+            });
+        }
+
         public List<T> ExecuteReaderToList<T>(string sql, Func<IDataRecord, T> map, CommandType type = CommandType.Text, params DbParameter[] parameters)
         {
             var result = new List<T>();
-            ExecuteReader(sql, r => result.Add(map(r)), type, parameters);
+            ExecuteReader(sql, (IDataRecord r) => result.Add(map(r)), type, parameters);
             return result;
         }
 

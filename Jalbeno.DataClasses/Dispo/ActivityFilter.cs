@@ -18,6 +18,14 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The activities starting in the period.</summary>
         public ActivityFilter(Zeitraum period) { Period = period; }
 
+        /// <summary>The activities on the day and stage of the activity.</summary>
+        public ActivityFilter(ts_DataActivity activity)
+        {
+            Start = activity.Date.Date;
+            End = activity.Date.Date.AddDays(1).AddTicks(-1);
+            Stages = new[] { activity.Stage };
+        }
+
         public IEnumerable<int> ActivityIds { get; set; }
         public int? ProductionId { get; set; }
         public int? ActivityTypeId { get; set; }
@@ -35,6 +43,8 @@ namespace Jalbeno.DataClasses.Dispo
         }
         public ts_DataProduction Production { get; set; }
         public IEnumerable<ts_DataProduction> Productions { get; set; }
+        /// <summary>Activities of one of the productions by their keys (with Production and Productions).</summary>
+        public IEnumerable<int> ProductionIds { get; set; }
         /// <summary>The activity types to read; all when null.</summary>
         public IEnumerable<ts_DataActivityType> Categories { get; set; }
         /// <summary>The stage-rehearsal types among the categories (reports number these rehearsals); null for none.</summary>
@@ -54,7 +64,9 @@ namespace Jalbeno.DataClasses.Dispo
             if (Stages != null) q.In("LocationId", Stages.Select(n => n.LocationId));
             if (Status != null) q.In("ActivityStatusId", Status.Select(n => n.ActivityStatusId));
             if (Start != null) q.Where($"{q.C("StartTime")} >= {q.P(Start.Value)}");
-            if (End != null) q.Where($"{q.C("StartTime")} <= {q.P(End.Value)}");
+            // An end without time of day (a period of whole days) takes in that whole day.
+            if (End != null) q.Where(End.Value.TimeOfDay == TimeSpan.Zero && End.Value < DateTime.MaxValue.Date
+                ? $"{q.C("StartTime")} < {q.P(End.Value.AddDays(1))}" : $"{q.C("StartTime")} <= {q.P(End.Value)}");
             q.OrderBy = $"{q.C("StartTime")}, {q.C("ActivityId")}";
             ApplyListFilters(q);
             ApplyMore(q);
@@ -90,9 +102,82 @@ namespace Jalbeno.DataClasses.Dispo
             RehearsalData = 1L << 19,
             Rolle = 1L << 20,
             PreLoadEverythingEllse = 1L << 21,
+            /// <summary>The last user's login data (a hint like the others).</summary>
+            LastUserPassw = 1L << 22,
             LoadMinimal = Production | ActivityType | Location,
             LoadMinimalAndExtended = LoadMinimal | AuffDetails | Subscriptions,
-            All = (1L << 22) - 1
+            All = (1L << 22) - 1,
+            // The names the export versions (012) preload with; hints like the rest (None where no loader reads ahead).
+            ALL_EXPECTMASTERDATA = All,
+            Abo = Subscriptions,
+            Activities = Production,
+            ActivititySaleState = None,
+            Activity = Production,
+            ActivityDetails = AuffDetails,
+            ActivityParticipant = Participants,
+            ActivityStatus = None,
+            Adress = None,
+            Agent = None,
+            Auff = AuffDetails,
+            AuffStueck = AuffDetails | Production,
+            Aufforderung = None,
+            AuffuehrungDetails = AuffDetails,
+            Base = LoadMinimal,
+            Basic = LoadMinimal,
+            BillingInfoExists = None,
+            BookingStatus = None,
+            Briefing = None,
+            CastData = Cast,
+            CastedScenes = Cast,
+            Casts = Cast,
+            Contracts = None,
+            CustomFieldData = Data,
+            Departures = None,
+            Details = AuffDetails,
+            Distributions = None,
+            Festival = None,
+            Genres = None,
+            Index = None,
+            InformationTiming = None,
+            Kommentar = None,
+            LocationData = Location,
+            LocationInformation = Location,
+            Locations = Location,
+            Locks = None,
+            NonQuantity = None,
+            OutstationsProcesses = None,
+            Parents = ParentActivity,
+            PreLoadRelated = LoadMinimalAndExtended,
+            PreisKategorien = AuffDetails,
+            PressData = None,
+            PressText = None,
+            Pressetext = None,
+            Presstext = None,
+            PriceCategory = AuffDetails,
+            PriceData = AuffDetails,
+            ProductionLink = Production,
+            ProductionPart = Production,
+            ProductionParts = Production,
+            ProductionSeason = Production,
+            ProductionViaEvent = Production,
+            SaleState = None,
+            Stage = Location,
+            StageAndType = Location | ActivityType,
+            StageCalendarWeek = None,
+            StageData = Location,
+            Standard = LoadMinimalAndExtended,
+            Subscription = Subscriptions,
+            SubscriptionState = Subscriptions,
+            TextBriefingDetails = None,
+            TicketData = None,
+            TicketStats = None,
+            TitleData = None,
+            TourEvent = None,
+            Type = ActivityType,
+            Veranstalter = None,
+            WarningSetForDateAndStages = None,
+            Zusage = None,
+            all = All
         }
 
         public PreLoading Preload { get; set; }
@@ -104,6 +189,8 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IncludeParentChildProductions { get; set; }
         /// <summary>Only the activities linked to (sub-activities of) these.</summary>
         public IEnumerable<ts_DataActivity> ParentActivities { get; set; }
+        /// <summary>Also the sub-activities (those linked to a parent activity); when false only main activities.</summary>
+        public bool WithSubActivities { get; set; } = true;
         /// <summary>The order of the list (start, then key, when none is given).</summary>
         public IEnumerable<Global.ActivitySorting> Sort { get; set; }
 
@@ -113,8 +200,8 @@ namespace Jalbeno.DataClasses.Dispo
         private void ApplyProductions(ts_Query q)
         {
             var ids = (Productions ?? Enumerable.Empty<ts_DataProduction>()).Concat(Production == null ? Enumerable.Empty<ts_DataProduction>() : new[] { Production })
-                .Select(n => n.ProductionId).Distinct().ToList();
-            if (Production == null && Productions == null) return;
+                .Select(n => n.ProductionId).Concat(ProductionIds ?? Enumerable.Empty<int>()).Distinct().ToList();
+            if (Production == null && Productions == null && ProductionIds == null) return;
             if (ids.Count == 0) { q.Where("FALSE"); return; }
             var list = string.Join(", ", ids.Select(n => q.P(n)));
             if (!IncludeParentChildProductions) { q.Where($"{q.C("ProductionId")} IN ({list})"); return; }
@@ -124,8 +211,13 @@ namespace Jalbeno.DataClasses.Dispo
                 + $" OR {q.C("ProductionId")} IN (SELECT {F("ProductionId")} FROM {flows} WHERE {F("ChildProductionId")} IN ({list}))");
         }
 
+        /// <summary>Of these activity types only the activities not linked to another one (no parent activity) are read.</summary>
+        public IEnumerable<ts_DataActivityType> NotLinkedTypes { get; set; }
+
         private void ApplyMore(ts_Query q)
         {
+            if (NotLinkedTypes != null && NotLinkedTypes.Any())
+                q.Where($"{q.C("ActivityTypeId")} NOT IN ({string.Join(", ", NotLinkedTypes.Select(n => q.P(n.ActivityTypeId)).Distinct())}) OR {q.C("LinkedActivityId")} IS NULL");
             if (Persons != null)
             {
                 var persons = Persons.Select(n => n.PersonId).Distinct().ToList();
@@ -135,6 +227,7 @@ namespace Jalbeno.DataClasses.Dispo
             if (BaseCategories is ts_DataActivityType_C.ts_BaseCategorys b && b != ts_DataActivityType_C.ts_BaseCategorys.Dispo)
                 q.In("ActivityTypeId", ts_DataActivityType_C.GetTypeIds(b));
             if (ParentActivities != null) q.In("LinkedActivityId", ParentActivities.Select(n => n.ActivityId));
+            if (!WithSubActivities) q.Where($"{q.C("LinkedActivityId")} IS NULL");
             if (Sort == null || !Sort.Any()) return;
             var order = Sort.Select(s => s switch
             {
@@ -158,6 +251,8 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>Only activities in a subscription of these types, with WithFreeSale also those in none (null: no narrowing).</summary>
         public IEnumerable<ts_DataSubscriptionType> Subscriptions { get; set; }
         public bool WithFreeSale { get; set; }
+        /// <summary>Only activities in a subscription of this type (besides Subscriptions).</summary>
+        public ts_DataSubscriptionType Subscription { get; set; }
         /// <summary>Only activities of the productions of the set.</summary>
         public ts_DataProductionSet ProductionSet { get; set; }
         /// <summary>Only activities on these days of the week (None: all days).</summary>
@@ -166,8 +261,14 @@ namespace Jalbeno.DataClasses.Dispo
         public IEnumerable<Jalbeno.DataClasses.Tours.ts_DataTour> Tours { get; set; }
         /// <summary>A further condition in SQL, made by the filter editor.</summary>
         public string FilterString { get; set; }
+        /// <summary>Whether the activities of the daily-task production are read too (the loader reads them as any other).</summary>
+        public bool WithDailyTaskProduktion { get; set; }
+        /// <summary>The departments the activities are read for (the loader reads those of all departments).</summary>
+        public IEnumerable<Perso.ts_DataDepartment> Departments { get; set; }
         /// <summary>Whether locked activities are read too (the tables hold no lock flag, so none is left out).</summary>
         public bool WithLocked { get; set; }
+        /// <summary>Whether activities without press text are read too (the tables hold no press text, so none is left out).</summary>
+        public bool WithNoPresseText { get; set; }
 
         /// <summary>The stages the filter narrows to; null for all stages.</summary>
         public IEnumerable<ts_DataLocation> GetStages() => Stages ?? (Stage != null ? new[] { Stage } : null);
@@ -203,6 +304,11 @@ namespace Jalbeno.DataClasses.Dispo
                     parts.Add($"{q.C("ActivityId")} IN ({linked} JOIN {q.T("Subscriptions", "Subscription")} u ON u.{q.C("SubscriptionId", "Subscriptions", "Subscription")} = s.{S("SubscriptionId")} WHERE u.{q.C("SubscriptionTypeId", "Subscriptions", "Subscription")} IN ({List(types)}))");
                 if (WithFreeSale) parts.Add($"{q.C("ActivityId")} NOT IN ({linked})");
                 q.Where(parts.Count == 0 ? "FALSE" : string.Join(" OR ", parts));
+            }
+            if (Subscription != null)
+            {
+                string S(string c) => q.C(c, "ActivitySubscriptions", "ActivitySubscription");
+                q.Where($"{q.C("ActivityId")} IN (SELECT s.{S("ActivityId")} FROM {q.T("ActivitySubscriptions", "ActivitySubscription")} s JOIN {q.T("Subscriptions", "Subscription")} u ON u.{q.C("SubscriptionId", "Subscriptions", "Subscription")} = s.{S("SubscriptionId")} WHERE u.{q.C("SubscriptionTypeId", "Subscriptions", "Subscription")} = {q.P(Subscription.SubscriptionTypeId)})");
             }
             if (DaysOfWeek != DayOfWeekFlag.None)
                 q.Where($"((1 << (EXTRACT(ISODOW FROM {q.C("Date")})::int - 1)) & {q.P((int)DaysOfWeek)}) <> 0");

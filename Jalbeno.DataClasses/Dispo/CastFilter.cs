@@ -34,6 +34,8 @@ namespace Jalbeno.DataClasses.Dispo
         public IEnumerable<ts_DataCastStatus> CastStatus { get; set; }
         /// <summary>Only casts that are not secret.</summary>
         public bool OnlyPublished { get; set; }
+        /// <summary>Only casts of published roles.</summary>
+        public bool OnlyPublic { get; set; }
         public int? ActivityId { get; set; }
         /// <summary>Casts of one of the activities.</summary>
         public IEnumerable<int> ActivityIds { get; set; }
@@ -55,8 +57,10 @@ namespace Jalbeno.DataClasses.Dispo
             if (RoleId != null) q.Equal("RoleId", RoleId);
             if (!string.IsNullOrWhiteSpace(PersonIds))
                 q.In("PersonId", PersonIds.Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries).Select(int.Parse));
+            // An end without time of day (a period of whole days) takes in that whole day.
             if (Period is Jalbeno.Framework.Tools.Zeitraum p)
-                q.Where($"{q.C("ActivityId")} IN (SELECT {q.C("ActivityId", "Activities", "Activity")} FROM {q.T("Activities", "Activity")} WHERE {q.C("StartTime", "Activities", "Activity")} BETWEEN {q.P(p.Start)} AND {q.P(p.End)})");
+                q.Where($"{q.C("ActivityId")} IN (SELECT {q.C("ActivityId", "Activities", "Activity")} FROM {q.T("Activities", "Activity")} WHERE {q.C("StartTime", "Activities", "Activity")} >= {q.P(p.Start)} AND "
+                    + (p.End.TimeOfDay == System.TimeSpan.Zero && p.End < System.DateTime.MaxValue.Date ? $"{q.C("StartTime", "Activities", "Activity")} < {q.P(p.End.AddDays(1))})" : $"{q.C("StartTime", "Activities", "Activity")} <= {q.P(p.End)})"));
             if (ContractsOrPerson != null)
             {
                 var contracts = ContractsOrPerson.ToList();
@@ -106,11 +110,35 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The engagement cause the casts are counted for (solo or ensemble fees); it does not narrow the list.</summary>
         public Security.EngageCause EngageCause { get; set; }
 
+        /// <summary>Casts of persons of one of the owner groups.</summary>
+        public IEnumerable<Security.ts_DataOwnerGroup> ContactGroups { get; set; }
+        /// <summary>Casts of activities of productions of one of the owner groups.</summary>
+        public IEnumerable<Security.ts_DataOwnerGroup> ProductionGroups { get; set; }
+        /// <summary>Casts of activities on one of the stages.</summary>
+        public IEnumerable<ts_DataLocation> Stages { get; set; }
+
         private void ApplyMore(ts_Query q)
         {
             string InActivities(string condition) => $"{q.C("ActivityId")} IN (SELECT a.{q.C("ActivityId", "Activities", "Activity")} FROM {q.T("Activities", "Activity")} a WHERE {condition})";
             string InRoles(string condition) => $"{q.C("RoleId")} IN (SELECT r.{q.C("RoleId", "Roles", "Role")} FROM {q.T("Roles", "Role")} r WHERE {condition})";
+            // A role is published when its press sort is set (neither 0 nor 999), as Role.Publish of the EF model.
+            if (OnlyPublic) q.Where(InRoles($"r.{q.C("PresseSort", "Roles", "Role")} NOT IN (0, 999)"));
             string List<T>(IEnumerable<T> values) => string.Join(", ", values.Select(v => q.P(v)));
+            if (ContactGroups != null)
+            {
+                var groups = ContactGroups.Select(n => n.OwnerGroupId).Distinct().ToList();
+                q.Where(groups.Count == 0 ? "FALSE" : $"{q.C("PersonId")} IN (SELECT p.{q.C("PersonId", "Persons", "Person")} FROM {q.T("Persons", "Person")} p WHERE p.{q.C("OwnerGroupId", "Persons", "Person")} IN ({List(groups)}))");
+            }
+            if (ProductionGroups != null)
+            {
+                var groups = ProductionGroups.Select(n => n.OwnerGroupId).Distinct().ToList();
+                q.Where(groups.Count == 0 ? "FALSE" : InActivities($"a.{q.C("ProductionId", "Activities", "Activity")} IN (SELECT p.{q.C("ProductionId", "Productions", "Production")} FROM {q.T("Productions", "Production")} p WHERE p.{q.C("OwnerGroupId", "Productions", "Production")} IN ({List(groups)}))"));
+            }
+            if (Stages != null)
+            {
+                var stages = Stages.Select(n => n.LocationId).Distinct().ToList();
+                q.Where(stages.Count == 0 ? "FALSE" : InActivities($"a.{q.C("LocationId", "Activities", "Activity")} IN ({List(stages)})"));
+            }
             if (Activity != null) q.Equal("ActivityId", Activity.ActivityId);
             if (Activities != null) q.In("ActivityId", Activities.Select(n => n.ActivityId));
             if (ExcludeActivityIds != null && ExcludeActivityIds.Any()) q.Where($"{q.C("ActivityId")} NOT IN ({List(ExcludeActivityIds)})");

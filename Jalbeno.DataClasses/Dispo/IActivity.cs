@@ -9,5 +9,7 @@ namespace Jalbeno.DataClasses.Dispo
         ts_DataActivityType ActivityType { get; }
         ts_DataActivityStatus ActivityStatus { get; }
         ts_DataLocation Stage { get; }
+        /// <summary>The colours of the activity's subscription (empty parts where none is set).</summary>
+        Jalbeno.Framework.BackAndForeColor SubscriptionColors { get; }
     }
 }

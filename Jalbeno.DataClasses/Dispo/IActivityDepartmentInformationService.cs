@@ -12,6 +12,9 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The shifts the activity counts for in the department.</summary>
         double GetShiftCount(ts_DataActivity activity, ts_DataDepartment department);
 
+        /// <summary>Whether the activity is paid for the department (a cancelled one only when the department marked it so).</summary>
+        bool GetActivityPayLiable(ts_DataActivity activity, ts_DataDepartment department);
+
         /// <summary>The activity as the department sees it (its note, colours and shift count).</summary>
         ActivityDepartmentInformation GetDepartmentInformation(ts_DataActivity activity, ts_DataDepartment department);
     }

@@ -1,47 +1,40 @@
 using System;
-using System.ComponentModel;
+using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
 {
-    /// <summary>
-    /// An activity a person could play through a standing (basic) cast but is not cast in; shown as the activity's
-    /// appointment. Exports leave it out by its type.
-    /// </summary>
+    /// <summary>An activity a person could be cast in (through a role of the basic cast) but is not; Description names the role.</summary>
     public class PossibleCastDate : IAppointment
     {
-        public PossibleCastDate(ts_DataActivity activity, Personal.ts_DataPerson person = null)
+        public PossibleCastDate(ts_DataPerson person, ts_DataActivity activity, string description)
         {
-            Activity = activity;
             Person = person;
+            Activity = activity;
+            Description = description;
         }
 
+        public ts_DataPerson Person { get; }
         public ts_DataActivity Activity { get; }
+        public string Description { get; }
 
-        /// <summary>The person who could play.</summary>
-        public Personal.ts_DataPerson Person { get; }
-
-        private IAppointment Appointment => Activity;
-
-        public DateTime Start => Appointment.Start;
-        public DateTime End => Appointment.End;
-        public Zeitraum Period => Appointment.Period;
-        public string AppointmentSubject => Appointment.AppointmentSubject;
-        public string Description => Appointment.Description;
-        public string Location => Appointment.Location;
-        public string Category => Appointment.Category;
-        public eAppStatus AppStatus => Appointment.AppStatus;
-        public string Key => "Possible" + Appointment.Key;
-        public BackAndForeColor Colors => Appointment.Colors;
+        #region IAppointment (the activity's appointment, described by the role)
+        public DateTime Start => Activity.Start;
+        public DateTime End => Activity.End;
+        public Zeitraum Period => Activity.Period;
+        public string AppointmentSubject => Activity.Title;
+        public string Location => ((IAppointment)Activity).Location;
+        public string Category => ((IAppointment)Activity).Category;
+        public eAppStatus AppStatus => ((IAppointment)Activity).AppStatus;
+        public string Key => "PossibleCast" + Person.PersonId + "_" + Activity.ActivityId;
+        public BackAndForeColor Colors => ((IAppointment)Activity).Colors;
         public bool Highlight => false;
-        public bool AllDay => Appointment.AllDay;
+        public bool AllDay => false;
         public System.Drawing.Image AppointmentImage => null;
-
-        public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
-
-        public string ToString(string format, IFormatProvider formatProvider) => Appointment.ToString(format, formatProvider);
-
-        public override string ToString() => Activity.ToString();
+        event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged { add { } remove { } }
+        public string ToString(string format, IFormatProvider formatProvider) => ToString();
+        public override string ToString() => $"{Start:g} {AppointmentSubject}";
+        #endregion
     }
 }

@@ -8,6 +8,15 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public IEnumerable<ts_DataSeason> Seasons { get; set; }
         public bool WithInactive { get; set; } = true;
+        /// <summary>Not the productions whose keys the comma-separated list names.</summary>
+        public string ExcludeProductionIds { get; set; }
+        /// <summary>Also the plan containers (free entries) that stand in for productions still to come.</summary>
+        public bool WithJoker { get; set; } = true;
+        /// <summary>Only productions published on the web.</summary>
+        public bool FilterByPublishInWeb { get; set; }
+        /// <summary>Only season entries that are played, not rehearsal-only ones; the schema keeps no rehearsal-only
+        /// flag on ProductionInSeasons (ts_DataProductionInSeason.OnlyRehersals reads false), so every entry counts.</summary>
+        public bool NoRehearsalSeason { get; set; }
 
         protected internal override void Apply(ts_Query q)
         {
@@ -19,6 +28,12 @@ namespace Jalbeno.DataClasses.Dispo
                     : $"{q.C("ProductionId")} IN (SELECT {S("ProductionId")} FROM {q.T("ProductionInSeasons", "ProductionInSeason", "ProductionsInSeasons")} WHERE {S("SeasonId")} IN ({string.Join(", ", ids.Select(n => q.P(n)))}))");
             }
             if (!WithInactive) q.Where($"{q.C("InactiveDate")} IS NULL OR {q.C("InactiveDate")} > CURRENT_DATE");
+            if (!string.IsNullOrWhiteSpace(ExcludeProductionIds))
+                q.Where($"{q.C("ProductionId")} NOT IN ({string.Join(", ", ExcludeProductionIds.Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries).Select(int.Parse).Select(n => q.P(n)))})");
+            // The plan containers (free entries) stand in for productions still to come ("Joker").
+            if (!WithJoker) q.Where($"{q.C("ProductionType")} <> {q.P((byte)ProductionType.FreieEintragung)}");
+            // The schema keeps no web-publish flag on productions (ts_DataProduction.WebPublishProduction reads false), so none is published.
+            if (FilterByPublishInWeb) q.Where(q.Connection.FindColumn(q.Table, "WebPublish") is { } web ? Connection.TsDBA.Quote(web) : "FALSE");
             ApplyMore(q);
             q.OrderBy = (OrderByPremiere ? $"{q.C("PremiereDate")} NULLS LAST, " : "") + $"{q.C("Title")}, {q.C("ProductionId")}";
         }

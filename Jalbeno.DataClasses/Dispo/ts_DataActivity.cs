@@ -60,6 +60,9 @@ namespace Jalbeno.DataClasses.Dispo
             return new ts_DataActivity_C(con, filter).Count(n => n.Start < Start || n.Start == Start && n.ActivityId <= ActivityId).ToString();
         }
 
+        /// <summary>The activity's times as "start - end".</summary>
+        public string Times() => Start.ToShortTimeString() + " - " + End.ToShortTimeString();
+
         public DateTime StartTime { get => Start; set => Start = value; }
         public DateTime EndTime { get => End; set => End = value; }
         public int VariantId { get => Get<int>("VariantId"); set => Set("VariantId", value); }
@@ -122,18 +125,31 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         #region IAppointment (an activity in a calendar: its production's title at its stage, coloured by its type)
-        string Jalbeno.Framework.IAppointment.AppointmentSubject => Title;
+        public string AppointmentSubject => Title;
         string Jalbeno.Framework.IAppointment.Description => ArtisticNote;
         string Jalbeno.Framework.IAppointment.Location => Stage?.Name;
-        string Jalbeno.Framework.IAppointment.Category => ActivityType?.Name;
-        Jalbeno.Framework.eAppStatus Jalbeno.Framework.IAppointment.AppStatus => ActivityStatus?.Status < 0 ? Jalbeno.Framework.eAppStatus.Storniert : Jalbeno.Framework.eAppStatus.Normal;
-        string Jalbeno.Framework.IAppointment.Key => "Activity" + ActivityId;
-        Jalbeno.Framework.BackAndForeColor Jalbeno.Framework.IAppointment.Colors => ActivityType?.Colors ?? new Jalbeno.Framework.BackAndForeColor();
-        bool Jalbeno.Framework.IAppointment.Highlight => false;
-        bool Jalbeno.Framework.IAppointment.AllDay => false;
-        System.Drawing.Image Jalbeno.Framework.IAppointment.AppointmentImage => null;
+        public string Category => ActivityType?.Name;
+        public Jalbeno.Framework.eAppStatus AppStatus => ActivityStatus?.Status < 0 ? Jalbeno.Framework.eAppStatus.Storniert : Jalbeno.Framework.eAppStatus.Normal;
+        public string Key => "Activity" + ActivityId;
+        public Jalbeno.Framework.BackAndForeColor Colors => ActivityType?.Colors ?? new Jalbeno.Framework.BackAndForeColor();
+        public bool Highlight => false;
+        public bool AllDay => false;
+        public System.Drawing.Image AppointmentImage => null;
         event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged { add { } remove { } }
         string IFormattable.ToString(string format, IFormatProvider formatProvider) => ToString();
+
+        /// <summary>
+        /// The activity by a format of space-separated parts: "times" (its times), "stage.shortname" (its stage's
+        /// short name), "title"; other parts are written as they are.
+        /// </summary>
+        public string ToString(string format)
+            => string.Join(" ", (format ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(part => part.ToLowerInvariant() switch
+            {
+                "times" => Period.ToString("t"),
+                "stage.shortname" => Stage?.ShortName,
+                "title" => Title,
+                _ => part,
+            }).Where(n => !string.IsNullOrEmpty(n)));
         #endregion
 
         public override string ToString() => $"{Date:d} {Title}";
@@ -143,12 +159,23 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The activity this one is linked to as a sub-activity.</summary>
         public ts_DataActivity ParentActivity { get => LinkedActivityId is int id ? new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true) : null; set => LinkedActivityId = value?.ActivityId; }
         /// <summary>The names of the subscriptions the activity belongs to, separated by ", ".</summary>
+        /// <summary>The colours of the activity's first subscription that has any (empty when none has).</summary>
+        public Jalbeno.Framework.BackAndForeColor SubscriptionColors => Subscriptions.Select(n => n.Subscription?.Colors)
+            .FirstOrDefault(n => n != null && !(n.BackColor.IsEmpty && n.ForeColor.IsEmpty)) ?? new Jalbeno.Framework.BackAndForeColor();
+        /// <summary>The activity's change log (ActivityHistories), newest first, read on each use.</summary>
+        /// <summary>The log entries of the activity the current user has not confirmed yet.</summary>
+        public System.Collections.Generic.IList<ts_DataActivityHistory> AuffLogUnComfirmd
+            => ActivityLog.Where(n => ts_dataHistoryConfirmations.GetForCurrentUser(ts_dataHistoryConfirmations.HistoryTable.TS_xactivity_history, n.XHID) == null).ToList();
+
+        public ts_DataActivityHistory_C ActivityLog => new ts_DataActivityHistory_C(Connection ?? ts_evt.aktConnection, new HistorySettingsFilter { Activity = this }.GetActivityHistoryFilter());
         public string SubscriptionsString => string.Join(", ", Subscriptions.Select(n => n.Subscription?.Name).Where(n => !string.IsNullOrEmpty(n)));
         /// <summary>The activity's note alone (the artistic note).</summary>
         public string BemerkungOnly => ArtisticNote ?? string.Empty;
         /// <summary>The artistic and the technical note, one a line.</summary>
         public string LongNote { get => string.Join(Environment.NewLine, new[] { ArtisticNote, TechnicalNote }.Where(n => !string.IsNullOrEmpty(n))); set { ArtisticNote = value; TechnicalNote = null; } }
         public bool IsCanceled => ActivityStatus?.IsCancelStatus == true;
+        /// <summary>The project plan's links that end at the activity (set by the project plan).</summary>
+        public System.Collections.Generic.IList<ProjectPlaning.ts_DataProjectTaskDependency> ProductionTaskConnection { get; set; }
         public string ProductionCode => Production?.ProductionCode;
         public string ProductionCodeFormatted => ProductionCode;
         /// <summary>The production's title alone.</summary>
@@ -186,6 +213,8 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The activity this one belongs to (its linked activity).</summary>
         public int? ParentActivityId { get => LinkedActivityId; set => LinkedActivityId = value; }
         public string GetKnownFieldData(ts_DataProductionFieldTypes.KnownFields field) => ActivityProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == field)?.DisplayText;
+        /// <summary>The typed value of the activity's known field (a bool for a yes/no field); null when it has none.</summary>
+        public object GetKnownFieldDataValue(ts_DataProductionFieldTypes.KnownFields field) => GetKnownFieldDataObject(field)?.DataValue;
 
         /// <summary>
         /// The running number of the activity among the production's stage rehearsals (types counted as stage rehearsal)
@@ -269,5 +298,42 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsActivityDetailsInitialised => m_details != null;
         /// <summary>When the activity was created (LC).</summary>
         public DateTime CreateAt => Created;
+
+        /// <summary>What changed since the activity was read (New for a new one).</summary>
+        public ActivityChanges ActivityChanges
+        {
+            get
+            {
+                if (IsNew) return ActivityChanges.New;
+                var changes = ActivityChanges.None;
+                if (IsChanged("Date")) changes |= ActivityChanges.DateTime;
+                if (IsChanged("StartTime") && GetOriginal<DateTime>("StartTime").TimeOfDay != Start.TimeOfDay) changes |= ActivityChanges.Start;
+                if (IsChanged("EndTime") && GetOriginal<DateTime>("EndTime").TimeOfDay != End.TimeOfDay) changes |= ActivityChanges.End;
+                if (IsChanged("LocationId")) changes |= ActivityChanges.Location;
+                if (IsChanged("ActivityTypeId")) changes |= ActivityChanges.ActivityType;
+                if (IsChanged("ActivityStatusId")) changes |= ActivityChanges.ActivityStatus;
+                if (IsChanged("VariantId")) changes |= ActivityChanges.ActivityVariant;
+                if (IsChanged("IsSecret")) changes |= ActivityChanges.Secret;
+                return changes;
+            }
+        }
+        /// <summary>The countdown that created the activity (null for activities made by hand).</summary>
+        public Perso.PersBedarf.ts_DataCountDown CreatedByCountDown => CreatedByCountDownId == null ? null
+            : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.PersBedarf.ts_DataCountDown_C, Perso.PersBedarf.ts_DataCountDown>(CreatedByCountDownId);
+        /// <summary>A fixed activity is locked: it is not moved, swapped or connected.</summary>
+        public bool Locked => IsLocked;
+        public bool IsLocked => ActivityStatus?.Status == Jalbeno.DataTypes.Enums.ts_AuffStatus.@fixed;
+        /// <summary>The current user's right on the activity: write with write permission on its type.</summary>
+        public Security.SQLRight Permission => ts_evt.Security?.User == null ? Security.SQLRight.None
+            : ActivityType == null || ActivityType.HasCurrentUserWritePermission() ? Security.SQLRight.Write : Security.SQLRight.Read;
+
+        /// <summary>Whether the activity was deleted.</summary>
+        public bool IsDeleted { get; private set; }
+        public override bool Delete()
+        {
+            var deleted = base.Delete();
+            IsDeleted |= deleted;
+            return deleted;
+        }
     }
 }

@@ -9,5 +9,11 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataActivityResourceObject_C(TsDBA connection, ts_DataActivity activity) : base(connection, new ByColumn("ActivityId", activity.ActivityId), null) { }
         /// <summary>The bookings of the resource object.</summary>
         public ts_DataActivityResourceObject_C(TsDBA connection, ts_DataResourceObject resourceObject) : base(connection, new ByColumn("ResourceObjectId", resourceObject.ResourceObjectId), null) { }
+
+        /// <summary>Reads the resource objects and activities of the rows (each row reads its own on first use).</summary>
+        public static void PreloadResourceObjects(System.Collections.Generic.IList<ts_DataActivityResourceObject> rows)
+        {
+            foreach (var row in rows) { _ = row.ResourceObject; _ = row.Activity; }
+        }
     }
 }

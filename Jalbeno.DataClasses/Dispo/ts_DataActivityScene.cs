@@ -60,6 +60,13 @@ namespace Jalbeno.DataClasses.Dispo
         public PrintEnd PrintEnd { get => EndFormatOption; set => EndFormatOption = value; }
         public Zeitraum Period => new Zeitraum(Start, End);
 
+        /// <summary>The basic casts the scene is scheduled with: the one the flag names; none when no single cast is chosen.</summary>
+        public System.Collections.Generic.IEnumerable<BasicCastPosition> GetBasicCastPosition()
+        {
+            if (ScheduledBasicCastFlag is BasicCastSelection flag && System.Enum.IsDefined(typeof(BasicCastPosition), (int)flag))
+                yield return (BasicCastPosition)(int)flag;
+        }
+
         public override string ToString() => Content.ToString();
     }
 }

@@ -12,8 +12,11 @@ namespace Jalbeno.DataClasses.Dispo
         public string NameEn { get => Get<string>("NameEn"); set => Set("NameEn", value); }
         public string PrintName { get => Get<string>("PrintName"); set => Set("PrintName", value); }
         public short? Sort { get => Get<short?>("Sort"); set => Set("Sort", value); }
-        public int? BackColor { get => Get<int?>("BackColor"); set => Set("BackColor", value); }
-        public int? ForeColor { get => Get<int?>("ForeColor"); set => Set("ForeColor", value); }
+        /// <summary>The order of the type among the rehearsals before a premiere (0 where none is set).</summary>
+        public int PremSort { get => Get<int?>("PremSort") ?? 0; set => Set("PremSort", value); }
+        /// <summary>The type's colours, stored as Win32 colours (empty where none is set).</summary>
+        public System.Drawing.Color BackColor { get => ToColor(Get<int?>("BackColor")); set => Set("BackColor", ToWin32(value)); }
+        public System.Drawing.Color ForeColor { get => ToColor(Get<int?>("ForeColor")); set => Set("ForeColor", ToWin32(value)); }
         public bool DefaultPrintStartTime { get => Get<bool>("DefaultPrintStartTime"); set => Set("DefaultPrintStartTime", value); }
         public bool DefaultPrintEndTime { get => Get<bool>("DefaultPrintEndTime"); set => Set("DefaultPrintEndTime", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
@@ -21,9 +24,9 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The owner groups allowed to write activities of this type (ActivityTypeGroups), read on each use.</summary>
         public ts_DataActivityTypeGroup_C WritingOwnerGroups => new ts_DataActivityTypeGroup_C(Connection ?? Global.ts_evt.aktConnection, this);
         /// <summary>The type's colours (empty parts where none is set).</summary>
-        public Jalbeno.Framework.BackAndForeColor Colors => new Jalbeno.Framework.BackAndForeColor(
-            BackColor.HasValue ? System.Drawing.Color.FromArgb(BackColor.Value) : System.Drawing.Color.Empty,
-            ForeColor.HasValue ? System.Drawing.Color.FromArgb(ForeColor.Value) : System.Drawing.Color.Empty);
+        public Jalbeno.Framework.BackAndForeColor Colors => new Jalbeno.Framework.BackAndForeColor(BackColor, ForeColor);
+        private static System.Drawing.Color ToColor(int? win32) => win32.HasValue ? System.Drawing.ColorTranslator.FromWin32(win32.Value) : System.Drawing.Color.Empty;
+        private static int? ToWin32(System.Drawing.Color color) => color.IsEmpty ? null : System.Drawing.ColorTranslator.ToWin32(color);
         /// <summary>Public events: public rehearsals and everything after them in the category order.</summary>
         public bool IsPublic => Category >= ActivityTypeCategory.PublicRehearsal;
         public bool IsPerformance => Category >= ActivityTypeCategory.Performance;
@@ -40,6 +43,8 @@ namespace Jalbeno.DataClasses.Dispo
         public bool UseSetupTimes { get => Get<bool>("UseSetupTimes"); set => Set("UseSetupTimes", value); }
         public bool IsCountDownTyp { get => Get<bool>("CountDownTyp"); set => Set("CountDownTyp", value); }
         public bool IsPremiere => Category == ActivityTypeCategory.Premiere;
+        /// <summary>Whether activities of the type are milestones of the project plan.</summary>
+        public bool IsMileStone { get => Get<bool>("IsMileStone"); set => Set("IsMileStone", value); }
         /// <summary>Not before an audience (everything below public rehearsals).</summary>
         public bool IsInternal => !IsPublic;
         /// <summary>A rehearsal not before an audience.</summary>
@@ -67,5 +72,21 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>Activities of the type may overlap others (no collision check).</summary>
         public bool NoOverlap { get => Get<bool>("NoOverlap"); set => Set("NoOverlap", value); }
+
+        /// <summary>Whether the current user may write activities of the type: dbo, a type open to all groups, or a write right in one of its groups.</summary>
+        public bool HasCurrentUserWritePermission()
+        {
+            var user = Global.ts_evt.Security?.User;
+            if (user == null) return false;
+            if (user.IsDbo) return true;
+            var groups = WritingOwnerGroups.OwnerGroups;
+            return groups.Count == 0 || System.Linq.Enumerable.Any(groups, g => user.RightInGroup(g, Security.ts_DataPermission.ts_PermissionArea.Dispo) >= Security.GroupRight.Write);
+        }
+        /// <summary>Countdown types make sub-activities; all other types main activities.</summary>
+        public bool IsSubActivityType => IsCountDownTyp;
+        public bool IsMainActivityType => !IsCountDownTyp;
+        /// <summary>The resource types activities of the type use.</summary>
+        public System.Collections.Generic.IList<ts_DataActivityTypeResourceType> ResourceTypes => IsNew ? new System.Collections.Generic.List<ts_DataActivityTypeResourceType>()
+            : new ts_DataActivityTypeResourceType_C(Connection ?? Global.ts_evt.aktConnection, this);
     }
 }

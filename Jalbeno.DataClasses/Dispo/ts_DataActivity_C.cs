@@ -40,6 +40,19 @@ namespace Jalbeno.DataClasses.Dispo
             return $"{InGroups(secret)} OR (NOT {isSecretColumn} AND {InGroups(all)})";
         }
 
+        /// <summary>Preload hint for the costs of the activities; they are read on first use anyway.</summary>
+        public void LoadCosts() { }
+
+        /// <summary>Reads the casts of the activities that the filter selects, at once, and sets them as the activities' casts.</summary>
+        public void LoadBesetzungData(CastFilter filter)
+        {
+            var activities = System.Linq.Enumerable.ToList(this);
+            if (activities.Count == 0) return;
+            filter.ActivityIds = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(activities, n => n.ActivityId));
+            var casts = System.Linq.Enumerable.ToLookup(new ts_DataCast_C(Connection, filter), n => n.ActivityId);
+            foreach (var activity in activities) activity.Cast = System.Linq.Enumerable.ToList(casts[activity.ActivityId]);
+        }
+
         /// <summary>The productions of the activities, read at once and kept in the data cache (with their time flows, fields and seasons read too, when asked).</summary>
         public ts_DataProduction_C LoadStuecke(bool withTimeFlows = false, bool withFields = false, bool withSeasons = false)
         {
@@ -52,6 +65,13 @@ namespace Jalbeno.DataClasses.Dispo
                 if (withSeasons) _ = p.ProductionSeasons;
             }
             return productions;
+        }
+
+        /// <summary>Reads the sub-activities (countdowns) of the activities into them; the list is fixed to its items.</summary>
+        public static void LoadSubActivities(ref System.Collections.Generic.IEnumerable<ts_DataActivity> activities)
+        {
+            activities = System.Linq.Enumerable.ToList(activities);
+            foreach (var activity in activities) _ = activity.Countdowns;
         }
     }
 }

@@ -18,6 +18,13 @@ namespace Jalbeno.DataClasses.Dispo
             return this;
         }
 
+        /// <summary>Reads the roles of all casts into the data cache in one go; returns this list.</summary>
+        public ts_DataBasicCast_C LoadRoles()
+        {
+            Global.ts_evt.DataCache.GetDataByPrimaryKeysOrDefault<ts_DataRole_C, ts_DataRole>(System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(this, n => n.RoleId)));
+            return this;
+        }
+
         /// <summary>Per role of the person's basic casts: (role id, best understudy position).</summary>
         public static System.Collections.Generic.IEnumerable<System.Tuple<int, int?>> GetRoleIdsFromCast(Personal.ts_DataPerson person, bool withInactive, bool filterSeason,
             int minUnderstudyPosition, int maxUnderstudyPosition, System.Collections.Generic.IList<ts_DataSeason> seasons, System.Collections.Generic.IList<ts_DataProduction> productions)

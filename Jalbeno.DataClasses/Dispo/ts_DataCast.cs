@@ -146,5 +146,42 @@ namespace Jalbeno.DataClasses.Dispo
         }
         /// <summary>As PrintMode: the cast's own print setting (null: the role's).</summary>
         public ts_CastPrint? PrintInternal { get => PrintMode; set => PrintMode = value; }
+
+        private bool? m_isLocked;
+        /// <summary>A cast of a role locked for the season is locked (not changed or deleted) unless set otherwise.</summary>
+        public bool IsLocked { get => m_isLocked ?? (!IsNew && ts_DataRole_Season.IsRoleLocked(Role)); set => m_isLocked = value; }
+        /// <summary>Whether the cast was deleted.</summary>
+        public bool IsDeleted { get; private set; }
+        public override bool Delete()
+        {
+            var deleted = base.Delete();
+            IsDeleted |= deleted;
+            return deleted;
+        }
+        /// <summary>A cast can be deleted unless it is locked or an audition refers to it.</summary>
+        public bool CanDelete() => IsNew || !IsLocked && Audition == null;
+        /// <summary>"HH:mm - HH:mm" of the times with the set-up and clean-up offsets (with the date before them when asked).</summary>
+        public string GetTimesWithOffsetPrettyString(bool withDate)
+            => (withDate ? $"{StartWithOffset:d} " : string.Empty) + $"{StartWithOffset:HH:mm} - {EndWithOffset:HH:mm}";
+        /// <summary>The time with set-up and clean-up offsets (travel comes with the activity's own journey legs).</summary>
+        public Zeitraum PeriodWithTravelTime => new Zeitraum(StartWithOffset, EndWithOffset);
+        /// <summary>A cast without a person can't be saved.</summary>
+        public bool HasEmptyPersonError() => PersonId == 0;
+        /// <summary>A secret cast can't be saved by a user without the write right on secret cast data of the role's owner group.</summary>
+        public bool HasPermissionError()
+        {
+            if (!IsSecret) return false;
+            var user = UserContext ?? ts_evt.Security?.User;
+            return user == null || user.RightInGroup(Role?.OwnerGroup, ts_DataPermission.ts_PermissionArea.SecretCastData) < GroupRight.Write;
+        }
+
+        /// <summary>Raised after the cast was saved.</summary>
+        public event EventHandler afterDataSave;
+        public override bool Save(out string message)
+        {
+            var saved = base.Save(out message);
+            if (saved) afterDataSave?.Invoke(this, EventArgs.Empty);
+            return saved;
+        }
     }
 }

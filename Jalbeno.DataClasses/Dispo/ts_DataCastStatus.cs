@@ -11,6 +11,12 @@ namespace Jalbeno.DataClasses.Dispo
             Request = 1,
             Option = 2,
             Canceled = 3,
+            aktiv = 4,
+            ContractSigned = 5,
+            Leporello = 6,
+            Choir = 7,
+            Solo = 8,
+            Orchestra = 9,
         }
 
         public int CastStatusId => Get<int>("CastStatusId");
@@ -19,6 +25,8 @@ namespace Jalbeno.DataClasses.Dispo
         public string NameShort { get => Get<string>("NameShort"); set => Set("NameShort", value); }
         public int Sort { get => Get<int>("Sort"); set => Set("Sort", value); }
         public bool DefaultSecretState { get => Get<bool>("DefaultSecretState"); set => Set("DefaultSecretState", value); }
+        /// <summary>The status's text colour (a Win32 colour value; Color.Empty when none).</summary>
+        public System.Drawing.Color ForeColor => Get<int?>("ForeColor") is int c ? System.Drawing.ColorTranslator.FromWin32(c) : System.Drawing.Color.Empty;
 
         public override string ToString() => Name;
     }

@@ -10,6 +10,8 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>An empty list for new casts (nothing is read).</summary>
         public ts_DataCast_C(TsDBA connection) : base(connection, false) { }
         public ts_DataCast_C(TsDBA connection, int castId) : base(connection, castId) { }
+        /// <summary>Preload hint for the persons of the casts; they are read on first use anyway.</summary>
+        public void LoadPersons(Global.PersonPreload preload = default) { }
         public ts_DataCast_C(TsDBA connection, CastFilter filter) : base(connection, filter, null) { }
         /// <summary>The casts staffing the technical job.</summary>
         public ts_DataCast_C(TsDBA connection, ts_DataTechnicalJob job) : base(connection, new ByColumn("ActivityJobId", job.TechnicalJobId), null) { }
@@ -63,11 +65,27 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>How many activities of the production up to the day (of the types, when given) the contract was cast in.</summary>
         public static int GetCastCountByContractAndProduction(Personal.ts_DataContract contract, Jalbeno.Framework.Tools.Date until, ts_DataProduction production,
             System.Collections.Generic.IEnumerable<ts_DataActivityType> activityTypes) => CastRepertoireQueries.CastCount(contract, until, production, activityTypes);
+        /// <summary>The cast time in minutes of the production's activities in the period (see <see cref="CastSumQueries"/>).</summary>
+        public static int GetCastSum(ts_DataProduction production, Jalbeno.Framework.Tools.Zeitraum period, IEnumerable<int> activityTypeIds, IEnumerable<ts_Category> categories,
+            IEnumerable<int> roleTypeIds, IEnumerable<int> contactCategoryIds, string personIds)
+            => CastSumQueries.CastSum(production, period, activityTypeIds, categories, roleTypeIds, contactCategoryIds, personIds);
+        /// <summary>As <see cref="GetCastSum"/> in hours, each person's cast in an activity counted as four hours.</summary>
+        public static int GetCastSumFixed4Hours(ts_DataProduction production, Jalbeno.Framework.Tools.Zeitraum period, IEnumerable<int> activityTypeIds, IEnumerable<ts_Category> categories,
+            IEnumerable<int> roleTypeIds, IEnumerable<int> contactCategoryIds, string personIds)
+            => CastSumQueries.CastSumFixed4Hours(production, period, activityTypeIds, categories, roleTypeIds, contactCategoryIds, personIds);
 
         /// <summary>The activities of the casts, read at once and kept in the data cache.</summary>
         public ts_DataActivity_C LoadActivities(ActivityFilter.PreLoading preload = ActivityFilter.PreLoading.None)
         {
             var activities = new ts_DataActivity_C(Connection, new ActivityFilter { ActivityIds = this.Select(n => n.ActivityId).Distinct().ToList(), Preload = preload });
+            Global.ts_evt.DataCache.AddRangeDataClass(activities);
+            return activities;
+        }
+
+        /// <summary>As <see cref="LoadActivities(ActivityFilter.PreLoading)"/>, reading only the activities the user may see.</summary>
+        public ts_DataActivity_C LoadActivities(ActivityFilter.PreLoading preload, Security.ts_DataUser userContext)
+        {
+            var activities = new ts_DataActivity_C(Connection, new ActivityFilter { ActivityIds = this.Select(n => n.ActivityId).Distinct().ToList(), Preload = preload }, userContext);
             Global.ts_evt.DataCache.AddRangeDataClass(activities);
             return activities;
         }

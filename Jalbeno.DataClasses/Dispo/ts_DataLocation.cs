@@ -21,6 +21,8 @@ namespace Jalbeno.DataClasses.Dispo
         public System.DateTime LastModifiedOnWholeLocation => Person?.LastModifiedOnWholePerson is System.DateTime p && p > LastModified ? p : LastModified;
         /// <summary>A stage away from the house (Locations.Locality not 0), played on tour.</summary>
         public bool IsTourPerformanceStage => Get<byte>("Locality") != 0;
+        /// <summary>Whether the location is a rehearsal stage (the tables hold no such mark, so none is).</summary>
+        public bool IsRehearsalStage => false;
 
         public override string ToString() => Name;
         /// <summary>The name; with format "s" the short name (the name when it has none).</summary>

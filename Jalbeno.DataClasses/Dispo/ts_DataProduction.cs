@@ -82,12 +82,43 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The production's value of the field type; null when it has none.</summary>
         public ts_DataProductionFieldData GetFieldData(ts_DataProductionFieldTypes type) => ProductionFields.FirstOrDefault(n => n.ProductionFieldTypeId == type.ProductionFieldTypeId);
         public string InternetLink { get => Get<string>("InternetLink"); set => Set("InternetLink", value); }
+        /// <summary>The number of the production's first cost unit; empty when it is booked on none.</summary>
+        public string CostUnit => CostUnits.Select(n => n.CostUnit?.Number).FirstOrDefault(n => !string.IsNullOrEmpty(n)) ?? string.Empty;
+        /// <summary>The language of the production (the language code).</summary>
+        public string Language { get => LanguageCode; set => LanguageCode = value; }
+        // The long (L10 to L150) and short (K10 to K50) texts of the legacy production details; empty where the schema lacks them.
+        public string L10 { get => Get<string>("L10"); set => Set("L10", value); }
+        public string L20 { get => Get<string>("L20"); set => Set("L20", value); }
+        public string L30 { get => Get<string>("L30"); set => Set("L30", value); }
+        public string L40 { get => Get<string>("L40"); set => Set("L40", value); }
+        public string L50 { get => Get<string>("L50"); set => Set("L50", value); }
+        public string L60 { get => Get<string>("L60"); set => Set("L60", value); }
+        public string L70 { get => Get<string>("L70"); set => Set("L70", value); }
+        public string L80 { get => Get<string>("L80"); set => Set("L80", value); }
+        public string L90 { get => Get<string>("L90"); set => Set("L90", value); }
+        public string L100 { get => Get<string>("L100"); set => Set("L100", value); }
+        public string L110 { get => Get<string>("L110"); set => Set("L110", value); }
+        public string L120 { get => Get<string>("L120"); set => Set("L120", value); }
+        public string L130 { get => Get<string>("L130"); set => Set("L130", value); }
+        public string L140 { get => Get<string>("L140"); set => Set("L140", value); }
+        public string L150 { get => Get<string>("L150"); set => Set("L150", value); }
+        public string K10 { get => Get<string>("K10"); set => Set("K10", value); }
+        public string K20 { get => Get<string>("K20"); set => Set("K20", value); }
+        public string K30 { get => Get<string>("K30"); set => Set("K30", value); }
+        public string K40 { get => Get<string>("K40"); set => Set("K40", value); }
+        public string K50 { get => Get<string>("K50"); set => Set("K50", value); }
         public override string ToString() => Title;
 
         public System.DateTime? InactiveDate { get => Get<System.DateTime?>("InactiveDate"); set => Set("InactiveDate", value.HasValue ? System.DateOnly.FromDateTime(value.Value) : null); }
         /// <summary>No longer played ("abgespielt"): its inactive date has come.</summary>
         public bool Abgespielt => InactiveDate.HasValue && InactiveDate.Value.Date <= System.DateTime.Today;
         /// <summary>The production and its parts (the productions played in it).</summary>
+        /// <summary>
+        /// What the departments note for the production. The EF model (009) has no table for these notes, so a
+        /// production read from the database has none; they live only in memory.
+        /// </summary>
+        public System.Collections.Generic.IList<ProductionDepartmentInfo> DepartmenInfos { get; set; } = new System.Collections.Generic.List<ProductionDepartmentInfo>();
+
         public System.Collections.Generic.IEnumerable<int> ProductionIds => new[] { ProductionId }.Concat(ProductionParts.Select(n => n.ChildProductionId)).Distinct();
         /// <summary>The cost units the production is booked on.</summary>
         public System.Collections.Generic.IList<ts_DataCostUnitProduction> CostUnits => IsNew ? new System.Collections.Generic.List<ts_DataCostUnitProduction>()
@@ -132,5 +163,20 @@ namespace Jalbeno.DataClasses.Dispo
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(PerformanceStageId);
             set => PerformanceStageId = value?.LocationId;
         }
+
+        /// <summary>The resources the production needs for its activities.</summary>
+        public System.Collections.Generic.IList<ts_DataProductionResource> ProductionResources => IsNew ? new System.Collections.Generic.List<ts_DataProductionResource>()
+            : new ts_DataProductionResource_C(Connection ?? Global.ts_evt.aktConnection, this);
+
+        /// <summary>The default journey legs of the production's activities: an outward and a return leg for each default journey group.</summary>
+        public System.Collections.Generic.IList<Timetable.ts_DataJourneyTimetable> JourneyTimetableListSortedByDate
+            => new Timetable.ts_DataJourneyTimetableProductionDefault_C(Connection ?? Global.ts_evt.aktConnection)
+                .SelectMany(d => new[] { true, false }.Select(outward =>
+                {
+                    var leg = Global.ts_evt.DataCache.GetDataNew<Timetable.ts_DataJourneyTimetable_C, Timetable.ts_DataJourneyTimetable>();
+                    leg.JourneyGroupId = d.JourneyGroupId;
+                    leg.JourneyDirectionIsOutward = outward;
+                    return leg;
+                })).ToList();
     }
 }

@@ -8,6 +8,8 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public int ProductionInSeasonId => Get<int>("ProductionInSeasonId");
         public int ProductionId { get => Get<int>("ProductionId"); set => Set("ProductionId", value); }
+        /// <summary>The production is only rehearsed in the season; empty (false) where the schema lacks the column.</summary>
+        public bool OnlyRehersals => Get<bool>("OnlyRehersals");
         public int SeasonId { get => Get<int>("SeasonId"); set => Set("SeasonId", value); }
         /// <summary>The price category the production is sold in.</summary>
         public int? PriceId { get => Get<int?>("PriceCategoryId"); set => Set("PriceCategoryId", value); }

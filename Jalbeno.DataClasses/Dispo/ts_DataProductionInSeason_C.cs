@@ -9,6 +9,10 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The seasons the production is played in.</summary>
         public ts_DataProductionInSeason_C(TsDBA connection, ts_DataProduction production) : base(connection, new ProductionFilter(production.ProductionId), null) { }
 
+        /// <summary>The entries of the productions played in the seasons.</summary>
+        public ts_DataProductionInSeason_C(TsDBA connection, System.Collections.Generic.IEnumerable<ts_DataSeason> seasons)
+            : base(connection, new ColumnFilter("SeasonId", System.Linq.Enumerable.Cast<object>(System.Linq.Enumerable.Select(seasons, n => n.SeasonId))), null) { }
+
         private sealed class ProductionFilter : ts_DataFilter
         {
             private readonly int m_productionId;

@@ -15,7 +15,8 @@ namespace Jalbeno.DataClasses.Dispo
             protected internal override void Apply(ts_Query query)
             {
                 query.Equal("ProductionId", m_productionId);
-                query.OrderBy = query.C("Position");
+                // The schema of the EF model keeps no Position column; then the entries come in the order they were made.
+                query.OrderBy = query.Connection.FindColumn(query.Table, "Position") is { } position ? TsDBA.Quote(position) : query.C("ProductionTimeFlowId");
             }
         }
     }

@@ -22,6 +22,32 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>Preload hint for the cost units of the productions; they are read on first use anyway.</summary>
         public void LoadCostUnits() { }
 
+        /// <summary>Preload hint for the details ("Stücke") of the productions; they are read on first use anyway.</summary>
+        public void LoadStueckeDetails() { }
+
+        /// <summary>Preload hint for the seasons of the productions; they are read on first use anyway.</summary>
+        public void LoadSeasons() { }
+
+        /// <summary>Preload hint for the time flows of the productions; they are read on first use anyway.</summary>
+        public void LoadTimeFlows() { }
+
+        /// <summary>Preload hint for the costs of the productions; they are read on first use anyway.</summary>
+        public void LoadCosts() { }
+
+        /// <summary>Preload hint for the premieres of the productions; they are read on first use anyway.</summary>
+        public void LoadPremieres() { }
+
+        /// <summary>Preload hint for the activities of the productions the filter selects; they are read on first use anyway.</summary>
+        public void LoadActivities(ActivityFilter filter) { }
+
+        /// <summary>The activities of the productions that the filter selects (the filter itself is left as it is).</summary>
+        public static ts_DataActivity_C LoadActivities(System.Collections.Generic.IEnumerable<ts_DataProduction> productions, ActivityFilter filter)
+        {
+            var productionFilter = (ActivityFilter)filter.Clone();
+            productionFilter.Productions = System.Linq.Enumerable.ToList(productions);
+            return new ts_DataActivity_C(Global.ts_evt.aktConnection, productionFilter);
+        }
+
         /// <summary>Preload hint for the department information of the productions; it is read on first use anyway.</summary>
         public void LoadDepartmenInfos() { }
 

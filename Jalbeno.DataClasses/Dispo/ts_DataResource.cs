@@ -35,5 +35,10 @@ namespace Jalbeno.DataClasses.Dispo
             : System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.DistinctBy(new ts_DataResourceFieldData_C(Connection ?? ts_evt.aktConnection, this), n => n.ResourceFieldTypeId), n => n.ResourceFieldTypeId);
         /// <summary>The filled fields as "name: value", separated by ", ", in the fields' order.</summary>
         public string GetFieldsDescription() => ResourceFieldTypeExtensions.Describe(FieldData.Values);
+
+        /// <summary>The periods tours block the resource.</summary>
+        public System.Collections.Generic.IList<ts_DataResourceBlockPeriod> BlockPeriods => IsNew ? new System.Collections.Generic.List<ts_DataResourceBlockPeriod>()
+            : new ts_DataResourceBlockPeriod_C(Connection ?? ts_evt.aktConnection, this);
+        public string DisplayValue => Name;
     }
 }

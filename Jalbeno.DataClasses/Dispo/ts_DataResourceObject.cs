@@ -14,7 +14,7 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The name lists show.</summary>
         public string DisplayName => Name;
         /// <summary>The value of the piece.</summary>
-        public decimal? ResourceValue { get => Get<decimal?>("Value"); set => Set("Value", value); }
+        public double ResourceValue { get => (double)(Get<decimal?>("Value") ?? 0); set => Set("Value", (decimal)value); }
         public bool IsSecret { get => Get<bool>("IsSecret"); set => Set("IsSecret", value); }
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }
         public string IdentificationCode { get => Get<string>("IdentificationCode"); set => Set("IdentificationCode", value); }

@@ -62,6 +62,11 @@ namespace Jalbeno.DataClasses.Dispo
             set => RoleTypeId = value?.RoleTypeId ?? 0;
         }
 
+        /// <summary>The role that gathers the miscellaneous jobs of a production (Roles.IsMisc).</summary>
+        public bool IsMisc { get => Get<bool>("IsMisc"); set => Set("IsMisc", value); }
+        /// <summary>Whether the role is locked for automatic planning: an inactive role is.</summary>
+        public bool IsLocked => IsInactive;
+
         public override string ToString() => Name;
 
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }
@@ -104,6 +109,11 @@ namespace Jalbeno.DataClasses.Dispo
 
         private List<Role.ts_DataRoleJobStep> JobSteps => IsNew ? new List<Role.ts_DataRoleJobStep>()
             : new Role.ts_DataRoleJobStep_C(Connection ?? ts_evt.aktConnection, this).OrderBy(n => n.Sort).ToList();
+        /// <summary>All job steps of the role, by their sort.</summary>
+        public List<Role.ts_DataRoleJobStep> RoleJobStep => JobSteps;
+        /// <summary>The role's parts in the scenes of its production.</summary>
+        public IList<ts_DataRoleScene> RoleScene => IsNew ? new List<ts_DataRoleScene>()
+            : new ts_DataRoleScene_C(Connection ?? ts_evt.aktConnection, this);
         /// <summary>The role's job steps before the activity (those of no scene).</summary>
         public IEnumerable<Role.ts_DataRoleJobStep> PreparationJobs => JobSteps.Where(n => n.SceneId == null);
         /// <summary>The role's job steps during scenes.</summary>
@@ -138,6 +148,19 @@ namespace Jalbeno.DataClasses.Dispo
             if (season == null) return null;
             var found = IsNew ? null : new ts_DataRole_Season_C(Connection ?? ts_evt.aktConnection, new[] { this }, season).FirstOrDefault();
             return found ?? (create ? new ts_DataRole_Season { RoleId = RoleId, SeasonId = season.SeasonId } : null);
+        }
+
+        /// <summary>The current user's right on the role, from the rights on its owner group (dbo may delete).</summary>
+        public Jalbeno.Framework.Data.RowPermission Permission
+        {
+            get
+            {
+                var user = ts_evt.Security?.User;
+                if (user == null) return Jalbeno.Framework.Data.RowPermission.None;
+                if (user.IsDbo) return Jalbeno.Framework.Data.RowPermission.Delete;
+                var right = user.RightInGroup(OwnerGroup, ts_DataPermission.ts_PermissionArea.Besetzung);
+                return right >= GroupRight.Write ? Jalbeno.Framework.Data.RowPermission.Write : right >= GroupRight.ReadOnly ? Jalbeno.Framework.Data.RowPermission.Read : Jalbeno.Framework.Data.RowPermission.None;
+            }
         }
     }
 }

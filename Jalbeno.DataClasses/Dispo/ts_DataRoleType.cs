@@ -8,6 +8,7 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public int RoleTypeId => Get<int>("RoleTypeId");
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
+        public short Pos { get => Get<short>("Pos"); set => Set("Pos", value); }
         public string NameEN { get => Get<string>("NameEn"); set => Set("NameEn", value); }
         public string ShortName { get => Get<string>("ShortName"); set => Set("ShortName", value); }
         public int RoleTypeCategoryId { get => Get<int>("RoleTypeCategoryId"); set => Set("RoleTypeCategoryId", value); }
@@ -31,6 +32,15 @@ namespace Jalbeno.DataClasses.Dispo
                 return result;
             }
         }
+
+        /// <summary>The module the role type belongs to (column Module).</summary>
+        public ts_Module Module { get => (ts_Module)Get<int>("Module"); set => Set("Module", (int)value); }
+        /// <summary>A role type kept inside the house: one of another module than scheduling (duty rosters, staff), not published.</summary>
+        public bool IsInternal => Module != ts_Module.Dispo;
+        /// <summary>A soloist's role type: its category is that of the soloists.</summary>
+        public bool IsSoli => RoleTypeCategory?.RoleTypeCategory == Dispo.RoleTypeCategory.Solist;
+        /// <summary>A role type of the leading team (category Leading).</summary>
+        public bool IsLeading => RoleTypeCategory?.RoleTypeCategory == Dispo.RoleTypeCategory.Leading;
 
         public override string ToString() => Name;
 

@@ -8,6 +8,23 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataRole_C(TsDBA connection, int roleId) : base(connection, roleId) { }
         public ts_DataRole_C(TsDBA connection, RoleFilter filter) : base(connection, filter, null) { }
 
+        /// <summary>
+        /// The miscellaneous role of the production in the owner group (Roles.IsMisc); a new one (saved, of the first
+        /// role type) when it has none.
+        /// </summary>
+        public static ts_DataRole GetOrCreateMiscRole(ts_DataProduction production, Security.ts_DataOwnerGroup ownerGroup)
+        {
+            var connection = Global.ts_evt.aktConnection;
+            var role = System.Linq.Enumerable.FirstOrDefault(new ts_DataRole_C(connection, new RoleFilter { Production = production }),
+                n => n.IsMisc && n.OwnerGroupId == ownerGroup.OwnerGroupId);
+            if (role != null)
+                return role;
+            role = new ts_DataRole { Connection = connection, Name = "Diverses", ProductionId = production.ProductionId, OwnerGroupId = ownerGroup.OwnerGroupId, IsMisc = true,
+                RoleTypeId = System.Linq.Enumerable.First(Global.ts_evt.DataCache.GetMasterDataList<ts_DataRoleType_C, ts_DataRoleType>()).RoleTypeId };
+            role.Save();
+            return role;
+        }
+
         /// <summary>Reads the seasons (RoleSeasons) of the roles at once, for IsInSeason.</summary>
         public void LoadRoleSeasons() => ReadSeasons(Connection, this);
 
@@ -18,7 +35,7 @@ namespace Jalbeno.DataClasses.Dispo
             var q = new ts_Query(connection, connection.FindTable("RoleSeasons", "RoleSeason") ?? throw new System.InvalidOperationException("Table RoleSeasons not found."));
             q.In("RoleId", System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(roles, n => n.RoleId)));
             var byId = System.Linq.Enumerable.ToLookup(roles, n => n.RoleId);
-            connection.ExecuteReader(q.ToSql(), r =>
+            connection.ExecuteReader(q.ToSql(), (System.Data.IDataRecord r) =>
             {
                 foreach (var role in byId[System.Convert.ToInt32(r["RoleId"])]) role.SeasonIds.Add(System.Convert.ToInt32(r["SeasonId"]));
             }, System.Data.CommandType.Text, q.Parameters.ToArray());
@@ -31,6 +48,9 @@ namespace Jalbeno.DataClasses.Dispo
             Global.ts_evt.DataCache.AddRangeDataClass(productions);
             return productions;
         }
+
+        /// <summary>Reads the position infos of these roles at once.</summary>
+        public void LoadRolePositionInfos() => LoadRolePositionInfos(this);
 
         /// <summary>Reads the bonuses of the roles at once.</summary>
         public void LoadRoleBonus()
@@ -47,6 +67,12 @@ namespace Jalbeno.DataClasses.Dispo
             var casts = new ts_DataBasicCast_C(Connection, new Global.BasicCastFilter { Roles = this, Period = period.ToDate_DateTimePeriod() });
             Global.ts_evt.DataCache.AddRangeDataClass(casts);
             return casts;
+        }
+
+        /// <summary>Reads the position infos of the roles (each role reads its own on first use).</summary>
+        public static void LoadRolePositionInfos(System.Collections.Generic.IList<ts_DataRole> roles)
+        {
+            foreach (var role in roles) _ = role.PositionInfoDictionary;
         }
     }
 }

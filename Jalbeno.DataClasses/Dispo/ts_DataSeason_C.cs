@@ -17,6 +17,8 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>The seasons overlapping the days of the period.</summary>
         public static IList<ts_DataSeason> GetOverlappingSeasons(DatePeriod period) => GetOverlappingSeasons(period.ToDate_DateTimePeriod());
+        /// <summary>The seasons that take in a part of the period (as GetOverlappingSeasons).</summary>
+        public static IList<ts_DataSeason> GetIncludingSeasons(DatePeriod period) => GetOverlappingSeasons(period);
 
         /// <summary>The season the period starts in; null when none does.</summary>
         public static ts_DataSeason GetSeasonFromPeriod(Zeitraum period)

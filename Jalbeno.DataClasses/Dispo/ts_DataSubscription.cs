@@ -21,6 +21,11 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataSubscriptionType SubscriptionMain => SubscriptionTypeId == null ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscriptionType_C, ts_DataSubscriptionType>(SubscriptionTypeId.Value);
         public ts_DataPerson ContactPerson => ContactPersonId == null ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(ContactPersonId.Value);
 
+        /// <summary>The subscription's colours (Win32 colours in BackColor/ForeColor; empty parts where none is set).</summary>
+        public Jalbeno.Framework.BackAndForeColor Colors => new Jalbeno.Framework.BackAndForeColor(
+            GetValue("BackColor") is { } back ? System.Drawing.ColorTranslator.FromWin32(System.Convert.ToInt32(back)) : System.Drawing.Color.Empty,
+            GetValue("ForeColor") is { } fore ? System.Drawing.ColorTranslator.FromWin32(System.Convert.ToInt32(fore)) : System.Drawing.Color.Empty);
+
         public override string ToString() => Name;
     }
 }

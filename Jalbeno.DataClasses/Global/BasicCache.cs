@@ -54,6 +54,14 @@ namespace Jalbeno.DataClasses.Global
         public IList<ts_DataTimeAccount> GetTimeAccountsByFormula(ts_DataTimeAccount.eFormula formula)
             => All<ts_DataTimeAccount_C, ts_DataTimeAccount>().Where(n => n.Formula == formula).OrderBy(n => n.TimeAccountId).ToList();
 
+        /// <summary>The shift type whose time account has the info character (typed after the times in a roster cell); null when none has.</summary>
+        public ts_DataAZTypen GetTimeAccountByChar(string infoChar)
+            => All<ts_DataAZTypen_C, ts_DataAZTypen>().FirstOrDefault(n => !n.IsInactive && string.Equals(n.TimeAccount?.InfoChar, infoChar, StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>The document templates of the report type in the module.</summary>
+        public IList<Plan.ts_DataTemplate> GetTemplates(Plan.tsReportType reportType, ts_Module module)
+            => All<Plan.ts_DataTemplate_C, Plan.ts_DataTemplate>().Where(n => n.ReportType == reportType && n.Module == (int)module).ToList();
+
         /// <summary>The first time account of the formula (by key); null when there is none.</summary>
         public ts_DataTimeAccount GetTimeAccountByFormula(ts_DataTimeAccount.eFormula formula) => GetTimeAccountsByFormula(formula).FirstOrDefault();
 

@@ -29,9 +29,13 @@ namespace Jalbeno.DataClasses.Global
         /// <summary>Basic casts of roles of one of the owner groups.</summary>
         public IEnumerable<Jalbeno.DataClasses.Security.ts_DataOwnerGroup> OwnerGroups { get; set; }
         /// <summary>BasicCast: the first cast (understudy position 1); First..Fourth: understudy position 1..4; None, ByRolePriReplCover: all.</summary>
-        public BasicCastSelection BasicCasts { get; set; }
+        public BasicCastSelection? BasicCasts { get; set; }
         /// <summary>Read the casts' persons along (a hint, as ActivityFilter.Preload; persons are read on first use anyway).</summary>
         public bool PreLoadPersons { get; set; }
+        /// <summary>Only the casts of performing roles (not of the production team).</summary>
+        public bool OnlyPerformance { get; set; }
+        /// <summary>Only the casts of roles of owner groups of the module.</summary>
+        public ts_Module? Module { get; set; }
 
         protected internal override void Apply(ts_Query q)
         {
@@ -54,6 +58,11 @@ namespace Jalbeno.DataClasses.Global
                 q.Where(groups.Count == 0 ? "FALSE"
                     : $"{q.C("RoleId")} IN (SELECT {q.C("RoleId", "Roles", "Role")} FROM {q.T("Roles", "Role")} WHERE {q.C("OwnerGroupId", "Roles", "Role")} IN ({string.Join(", ", groups.Select(g => q.P(g)))}))");
             }
+            if (OnlyPerformance)
+                q.Where($"{q.C("RoleId")} IN (SELECT {q.C("RoleId", "Roles", "Role")} FROM {q.T("Roles", "Role")} WHERE NOT {q.C("IsProductionTeam", "Roles", "Role")})");
+            if (Module != null)
+                q.Where($"{q.C("RoleId")} IN (SELECT {q.C("RoleId", "Roles", "Role")} FROM {q.T("Roles", "Role")} WHERE {q.C("OwnerGroupId", "Roles", "Role")} IN "
+                    + $"(SELECT {q.C("OwnerGroupId", "OwnerGroups", "OwnerGroup")} FROM {q.T("OwnerGroups", "OwnerGroup")} WHERE {q.C("Modul", "OwnerGroups", "OwnerGroup")} = {q.P((short)Module.Value)}))");
             if (BasicCasts is >= BasicCastSelection.BasicCast and <= BasicCastSelection.Fourth)
                 q.Equal("UnderstudyPosition", BasicCasts == BasicCastSelection.BasicCast ? 1 : (int)BasicCasts - 1);
             var periods = (Seasons ?? Enumerable.Empty<ts_DataSeason>()).Concat(Season == null ? new ts_DataSeason[0] : new[] { Season }).Select(s => s.Period).ToList();

@@ -27,6 +27,8 @@ namespace Jalbeno.DataClasses.Global
         /// <summary>The first school holidays the day lies in.</summary>
         public ts_DataSchoolHolidays SchoolHolidays => AllSchoolHolidays.FirstOrDefault();
         public bool IsSchoolHolidays => AllSchoolHolidays.Count > 0;
+        /// <summary>Whether the day lies in school holidays during which the theatre is closed.</summary>
+        public bool IsSchoolHolidayWithClosedTheater => AllSchoolHolidays.Any(n => n.TheatreIsClosed);
 
         /// <summary>The tax of the type (a contract's SalesTaxType) valid on the day; null when there is none.</summary>
         public ts_DataTaxes GetSalesTax(int salesTaxType)

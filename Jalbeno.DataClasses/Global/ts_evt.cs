@@ -41,6 +41,9 @@ namespace Jalbeno.DataClasses.Global
         /// <summary>Whether a confirmed contract date whose cast starts at another time (same day) counts as changed (the contract settings' choice).</summary>
         public static bool ConsiderStartTimeOfContractDatesOnToDoChecking { get; set; }
 
+        /// <summary>The month up to which the settlements have been received (global setting LohnExport/VerrechnungsErhaltenBis).</summary>
+        public static System.DateTime VerrechnungsErhaltenBis => ts_DataSetting_C.GetGlobalSetting("LohnExport", nameof(VerrechnungsErhaltenBis), System.DateTime.MinValue);
+
         /// <summary>
         /// The owner-group module a licensed product covers. Only Dispo names a module of its own; every other
         /// product (the Jalbeno editions, the API, fees, AAC, payment files) covers none.
@@ -61,6 +64,11 @@ namespace Jalbeno.DataClasses.Global
                 catch (System.ArgumentException) { return new System.Globalization.RegionInfo("de-DE"); }
             }
         }
+
+        /// <summary>The house's country: the Countries row of the current culture's region (a new row of that code when the table has none).</summary>
+        public static Personal.ts_DataCountry Country
+            => System.Linq.Enumerable.FirstOrDefault(DataCache.GetMasterDataList<Personal.ts_DataCountry_C, Personal.ts_DataCountry>(), n => n.TwoLetterCode == HouseRegion.TwoLetterISORegionName)
+               ?? new Personal.ts_DataCountry { TwoLetterCode = HouseRegion.TwoLetterISORegionName };
 
         public static string CurrencyName => HouseRegion.CurrencyNativeName;
         public static string CurrencySymbol => HouseRegion.CurrencySymbol;

@@ -25,6 +25,8 @@ namespace Jalbeno.DataClasses.Perso
         public List<ts_DataCast> Casts { get; set; } = new List<ts_DataCast>();
         public string Description { get; set; }
         public FontStyle FontStyle { get; set; } = FontStyle.Regular;
+        /// <summary>The breaks within the service; null when none are known.</summary>
+        public List<ts_DataDutyRoster.BreakData> Breaks { get; set; }
 
         /// <summary>A date the person could be cast on, without a cast.</summary>
         public bool IsPossibleCast => Casts.Count == 0;

@@ -9,5 +9,21 @@ namespace Jalbeno.DataClasses.Perso
         {
             return account != null && entry.GetWorkShifts().Any(s => s?.TimeAccount != null && s.TimeAccount.TimeAccountId == account.TimeAccountId && (countEmptyShift || s.WorkingMinutes > 0));
         }
+
+        /// <summary>
+        /// Whether a used shift of the day books to an account of the formula; with <paramref name="allShifts"/> false
+        /// only the first used shift counts.
+        /// </summary>
+        public static bool ContainsFormula(this IDataDienstplanEintrag entry, ts_DataTimeAccount.eFormula formula, bool allShifts = true)
+            => entry.ContainsFormula(formula, allShifts, out _);
+
+        /// <summary>As <see cref="ContainsFormula(IDataDienstplanEintrag, ts_DataTimeAccount.eFormula, bool)"/>, giving the first such shift.</summary>
+        public static bool ContainsFormula(this IDataDienstplanEintrag entry, ts_DataTimeAccount.eFormula formula, bool allShifts, out IShift shift)
+        {
+            var shifts = entry.GetWorkShifts().Where(s => s != null);
+            if (!allShifts) shifts = shifts.Take(1);
+            shift = shifts.FirstOrDefault(s => s.TimeAccount != null && s.TimeAccount.Formula == formula);
+            return shift != null;
+        }
     }
 }

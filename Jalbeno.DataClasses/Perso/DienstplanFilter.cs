@@ -35,8 +35,59 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>Days of these roster types instead of <see cref="DutyRosterType"/>.</summary>
         public IList<ts_DataRosterType> DienstplanEintragArten { get; set; }
 
+        /// <summary>What the roster loader reads ahead for the days it reads.</summary>
+        [System.Flags]
+        public enum PreLoading
+        {
+            None = 0,
+            Bonus = 1 << 0,
+            /// <summary>The first watch plan template of the days; the tables hold no such template, so nothing more is read.</summary>
+            LoadFirstWachplanTemplate = 1 << 1,
+            /// <summary>The temporary and the permanent task assignments of the days; the tables hold none apart from the roster, so nothing more is read.</summary>
+            LoadTemporary = 1 << 2,
+            LoadPermanent = 1 << 3,
+        }
+
+        public PreLoading PreLoad { get; set; }
+
+        /// <summary>Only days with a shift (in the slots of <see cref="FilterWorkShiftsFilter"/>) whose type books to one of the accounts.</summary>
+        public IEnumerable<ts_DataTimeAccount> TimeAccounts { get; set; }
+        /// <summary>With <see cref="TimeAccounts"/>: only shifts of those accounts that have times count.</summary>
+        public bool TimeAccountsOnlyWithWorkingtime { get; set; }
+        /// <summary>The shift slots the shift conditions look at.</summary>
+        public WorkShiftsFilter FilterWorkShiftsFilter { get; set; }
+        /// <summary>Only days with a shift type or times in a slot.</summary>
+        public bool NoEmpty { get; set; }
+        /// <summary>Only days with at least so many working minutes (shifts and other working time); 0: any.</summary>
+        public int MinWorkingMinutes { get; set; }
+        /// <summary>Only days on these weekdays (and, with <see cref="WeekdayOrHoliday"/>, public holidays); null or empty: any.</summary>
+        public IList<System.DayOfWeek> Weekdays { get; set; }
+        public bool WeekdayOrHoliday { get; set; }
+
         private void ApplyMore(ts_Query q)
         {
+            var slots = new[] { 1, 2, 3 }.Where(i => FilterWorkShiftsFilter == WorkShiftsFilter.None || ((int)FilterWorkShiftsFilter & (1 << (i - 1))) != 0).ToList();
+            if (TimeAccounts != null)
+            {
+                var accountIds = TimeAccounts.Where(n => n != null).Select(n => n.TimeAccountId).ToList();
+                var typeIds = Global.ts_evt.DataCache.GetMasterDataList<ts_DataAZTypen_C, ts_DataAZTypen>().Where(n => accountIds.Contains(n.TimeAccountId)).Select(n => q.P(n.ShiftTypeId)).DefaultIfEmpty("NULL").ToList();
+                q.Where("(" + string.Join(" OR ", slots.Select(i => $"({q.C("ShiftTypeId" + i)} IN ({string.Join(", ", typeIds)})"
+                    + (TimeAccountsOnlyWithWorkingtime ? $" AND {q.C("StartTime" + i)} IS NOT NULL)" : ")"))) + ")");
+            }
+            if (NoEmpty)
+                q.Where("(" + string.Join(" OR ", slots.Select(i => $"{q.C("ShiftTypeId" + i)} <> 0 OR {q.C("StartTime" + i)} IS NOT NULL")) + ")");
+            if (MinWorkingMinutes > 0)
+                q.Where($"({q.C("WorkingMinutes1")} + {q.C("WorkingMinutes2")} + {q.C("WorkingMinutes3")} + {q.C("MiscWorkingMinutes")}) >= {q.P(MinWorkingMinutes)}");
+            if (Weekdays != null && Weekdays.Count > 0)
+            {
+                var condition = $"EXTRACT(DOW FROM {q.C("Date")}) IN ({string.Join(", ", Weekdays.Select(d => q.P((int)d)))})";
+                if (WeekdayOrHoliday)
+                {
+                    var holidays = Period.Days.Where(d => Global.ts_evt.BasicCache.IsHoliday(d)).Select(d => q.P(d.Date)).DefaultIfEmpty("NULL");
+                    condition += $" OR {q.C("Date")} IN ({string.Join(", ", holidays)})";
+                }
+                q.Where("(" + condition + ")");
+            }
             if (Contracts != null) q.In("ContractId", Contracts.Select(n => n.ContractId));
             if (ContracralviVia != null) q.In("ContractId", ContracralviVia.Select(n => n.ContractId).Distinct());
             var departments = Department != null ? new[] { Department }.Concat(Departments ?? Enumerable.Empty<ts_DataDepartment>()) : Departments;

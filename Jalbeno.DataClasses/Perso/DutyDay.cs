@@ -24,6 +24,13 @@ namespace Jalbeno.DataClasses.Perso
         public DutyDay(Date date, ts_DataRosterType rosterType, ts_DataContract contract)
             : this(NewRow(date, rosterType, contract)) { }
 
+        /// <summary>A new (unsaved) day of the contract's work plan holding only bonuses.</summary>
+        public DutyDay(Date date, ts_DataContract contract, IList<ts_DataBonusRosterData> bonuses)
+            : this(date, ts_DataRosterType_C.GetArbeitsplan(), contract)
+        {
+            BonusList = bonuses;
+        }
+
         /// <summary>A new (unsaved) day of the contract's work plan holding only absences.</summary>
         public DutyDay(Date date, ts_DataContract contract, IList<AbsentWorkShift> absentWorkShifts)
             : this(date, ts_DataRosterType_C.GetArbeitsplan(), contract)
@@ -98,6 +105,134 @@ namespace Jalbeno.DataClasses.Perso
         public bool IsDayOffCountManual { get => DutyRoster.IsDayOffCountManual; set => DutyRoster.IsDayOffCountManual = value; }
         public bool IsVerified { get => DutyRoster.IsVerified; set => DutyRoster.IsVerified = value; }
 
+        public bool HasWorkBreakSettings => DutyRoster.HasWorkBreakSettings;
+        public DutyRosterWorkBreakSettings WorkBreakSettings { get => DutyRoster.WorkBreakSettings; set => DutyRoster.WorkBreakSettings = value; }
+        public bool HasPauseCorridorSettings { get => DutyRoster.HasPauseCorridorSettings; set => DutyRoster.HasPauseCorridorSettings = value; }
+
+        /// <summary>The row of the day exists with the day (see the constructors), so there is nothing to create.</summary>
+        public void CreateDutyRosterEntry() { }
+
+        public bool Save(Security.ts_DataUser userContext) => Save();
+        public bool ShiftTimesChanged => DutyRoster.ShiftTimesChanged;
+        public bool CompareOriginalValueWith(ts_DataDutyRoster other) => DutyRoster.CompareOriginalValueWith(other);
+        public void ApplyDataFrom(ts_DataDutyRoster source) { DutyRoster.ApplyDataFrom(source); m_shifts.Clear(); }
+
+        /// <summary>Whether the day lies in a month closed for the department (month-end closing).</summary>
+        public bool IsLocked => ContractDepartment?.WorkArea?.Department is { } department && department.MonthClosedUntil >= Date.Date;
+        /// <summary>Whether the day is a free day: a used shift books to the free-day account.</summary>
+        public bool IsFree => this.ContainsFormula(ts_DataTimeAccount.eFormula.FreieTage);
+        /// <summary>The work percent of the contract on the day: that of its part-time period, else that of its contract type.</summary>
+        public double WorkPercent => Contract?.GetPartTimePeriod(Date)?.WorkPercent ?? Contract?.ContractType?.WorkPercent ?? 100;
+        /// <summary>The planning state of the first used shift; Plan when the day has none.</summary>
+        public ts_DataDutyRoster.PlanningStatus Status => WorkShifts.FirstOrDefault(n => !n.IsEmpty)?.PlanningStatus ?? ts_DataDutyRoster.PlanningStatus.Plan;
+        public DateTime? GetFirstVon() => GetOverallPeriod()?.Start;
+        public DateTime? GetLatestBis() => GetOverallPeriod()?.End;
+        /// <summary>The number of shifts with times.</summary>
+        public int CountWorkShifts => GetPeriods().Count();
+        /// <summary>The worked minutes of the shifts that count as working time (not absences).</summary>
+        public int GetPresentWorkingMinutes() => GetWorkShifts().Where(n => n.TimeAccount == null || !n.TimeAccount.IsAbsenceAccount).Sum(n => n.WorkingMinutes);
+
+        /// <summary>The kind of shift of the day for holiday compensation: free, absence or working time; null without a used shift.</summary>
+        public ts_DataHolidayCompensationRule.ts_ShiftType? GetShiftType()
+            => !GetWorkShifts().Any() ? null
+                : IsFree ? ts_DataHolidayCompensationRule.ts_ShiftType.Frei
+                : GetWorkShifts().Any(n => n.TimeAccount != null && n.TimeAccount.IsAbsenceAccount) ? ts_DataHolidayCompensationRule.ts_ShiftType.Abwesenheit
+                : ts_DataHolidayCompensationRule.ts_ShiftType.Arbeitszeit;
+
+        /// <summary>
+        /// The share of the day's used shifts that book to an account of the formula (1 when all do, 0.5 for one of
+        /// two); 0 when none does.
+        /// </summary>
+        public double AccountValue(ts_DataTimeAccount.eFormula formula)
+        {
+            var shifts = GetWorkShifts().ToList();
+            return shifts.Count == 0 ? 0 : (double)shifts.Count(n => n.TimeAccount != null && n.TimeAccount.Formula == formula) / shifts.Count;
+        }
+
+        private IList<ts_DataCostUnitWorkingTime> m_costUnitWorkingTime;
+        /// <summary>The working time of the day booked to cost units; read when first asked for unless the roster preloaded it.</summary>
+        public IList<ts_DataCostUnitWorkingTime> CostUnitWorkingTime
+        {
+            get
+            {
+                if (m_costUnitWorkingTime == null && DutyRoster.CostUnitWorkingTimes == null && !IsNew)
+                    ts_DataDutyRoster_C.LoadCostUnitWorkingTime(new[] { DutyRoster });
+                return m_costUnitWorkingTime ??= DutyRoster.CostUnitWorkingTimes ?? new List<ts_DataCostUnitWorkingTime>();
+            }
+            set => m_costUnitWorkingTime = value;
+        }
+
+        /// <summary>The person's dates on the day the person could be cast on (artistic rosters); null when none were loaded.</summary>
+        public IList<CastShift> PossibleShifts { get; set; }
+
+        /// <summary>The day of the contract in the debit plan (Sollplan); null when there is no debit plan or no such day.</summary>
+        public DutyDay GetRegularPlanDutyRosterEntry()
+        {
+            var debitPlan = ts_DataRosterType_C.GetSollplan();
+            if (debitPlan == null || debitPlan.DutyRosterTypeId == DutyRosterTypeId || Contract == null)
+                return null;
+            var row = new ts_DataDutyRoster_C(DutyRoster.Connection ?? ts_evt.aktConnection,
+                new DienstplanFilter(new Zeitraum(Date.Date, Date.Date)) { Contract = Contract, DutyRosterType = debitPlan }).FirstOrDefault();
+            return row == null ? null : new DutyDay(row);
+        }
+
+        /// <summary>
+        /// The regular working minutes of the day given the contract's minutes: none when a used shift books to an
+        /// account without regular working time; the debit row's manual value when it has one.
+        /// </summary>
+        public int GetRegularWorkingTime(int regularWorkingTime, ts_DataDutyRoster debit = null)
+        {
+            if (GetWorkShifts().Any(n => n.TimeAccount != null && n.TimeAccount.NoRegularWorkingTime))
+                return 0;
+            return debit != null && debit.RegularWorkingTimeIsManual ? debit.RegularWorkingTimeMinutes : regularWorkingTime;
+        }
+
+        /// <summary>
+        /// Works out the hours of the day. With CalculateTimes, each shift with times gets its length less the unpaid
+        /// breaks entered in it; without entered breaks (and unless the day has no break) the statutory breaks of the
+        /// working time are taken off the longest shift. Unless entered by hand, the regular working time is set from
+        /// the contract (<see cref="GetRegularWorkingTime"/>). With creditable working time (Yes, forceAug) a day of
+        /// absence without times is credited its regular time.
+        /// </summary>
+        public void BerechneStunden(IList<DutyRosterPolicies.IDutyRosterEntryWarning> warnings, ts_DataDutyRoster debit,
+            ts_DataDutyRoster.UseCreditableWorkingTime useCreditableWorkingTime = ts_DataDutyRoster.UseCreditableWorkingTime.No)
+        {
+            if (CalculateTimes)
+            {
+                var blocks = GetWorkBlocks();
+                var shifts = GetWorkShifts().OfType<DutyDayShift>().Where(n => n.Period.HasValue).ToList();
+                for (var i = 0; i < shifts.Count && i < blocks.Count; i++)
+                {
+                    var period = shifts[i].Period.Value;
+                    shifts[i].WorkingMinutes = (int)(period.End - period.Start).TotalMinutes
+                        - (int)blocks[i].Breaks.Where(b => !b.IsPaidBreak).Sum(b => (b.Period.End - b.Period.Start).TotalMinutes);
+                }
+                if (!HasNoBreak && !HasWorkBreakSettings && shifts.Count > 0 && Contract != null)
+                {
+                    var workingTime = shifts.Sum(n => n.WorkingMinutes);
+                    var breakMinutes = Contract.BrakeRulesByDate(Date2).Break.Where(b => workingTime > b.AfterWorkingMinutes).Sum(b => b.DurationMinutes);
+                    var longest = shifts.OrderByDescending(n => n.WorkingMinutes).First();
+                    longest.WorkingMinutes = Math.Max(0, longest.WorkingMinutes - breakMinutes);
+                }
+            }
+
+            var regularWorkingTime = Contract == null ? 0 : Contract.WorkingMinutesByDate(Date, false);
+            if (!RegularWorkingTimeIsManual)
+                RegularWorkingTimeMinutes = GetRegularWorkingTime(regularWorkingTime, debit);
+
+            if (useCreditableWorkingTime is ts_DataDutyRoster.UseCreditableWorkingTime.Yes or ts_DataDutyRoster.UseCreditableWorkingTime.forceAug)
+            {
+                var absence = WorkShifts.FirstOrDefault(n => !n.IsEmpty && !n.Period.HasValue && n.TimeAccount != null && n.TimeAccount.IsAbsenceAccount);
+                if (absence != null)
+                    absence.WorkingMinutes = regularWorkingTime;
+            }
+        }
+
+        public void BerechneStunden(ts_DataDutyRoster debit) => BerechneStunden(null, debit);
+
+        /// <summary>As <see cref="GetRegularWorkingTime"/>: the regular minutes as the time accounts of the shifts let them count.</summary>
+        public int GetRegularWorkingTimeByTimeAccount(int regularWorkingTime, ts_DataDutyRoster debit) => GetRegularWorkingTime(regularWorkingTime, debit);
+
         /// <summary>No used shift, no note and no minutes beside the shifts.</summary>
         public bool IsEmpty => !GetWorkShifts().Any() && string.IsNullOrEmpty(Note) && OtherWorkingMinutes == 0 && PaidOffWorkingMinutes == 0;
         /// <summary>Whether a shift of the day has times.</summary>
@@ -105,8 +240,15 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>Whether a shift of the day has a shift type.</summary>
         public bool HasArbeitszeitTypen() => WorkShifts.Any(n => n.ShiftType != null);
         /// <summary>The times of the shifts that have some, in slot order.</summary>
-        public IEnumerable<Zeitraum> GetPeriods() => GetWorkShifts().Where(n => n.Period.HasValue).Select(n => n.Period.Value);
+        public IList<Zeitraum> GetPeriods() => GetWorkShifts().Where(n => n.Period.HasValue).Select(n => n.Period.Value).ToList();
         public int GetNumberOfShifts() => GetWorkShifts().Count();
+        /// <summary>The day as text: with "StartEnd" the times of its shifts (start-end), joined by the separator; else as ToString().</summary>
+        public string ToString(string format, string separator)
+            => format == "StartEnd" ? string.Join(separator, GetPeriods().Select(p => $"{p.Start:HH:mm}-{p.End:HH:mm}")) : ToString();
+        /// <summary>The notes of the day's shifts in slot order, joined by the separator (empty notes left out).</summary>
+        public string GetShiftNotesSummary(string separator) => string.Join(separator, WorkShifts.Select(n => n.Note).Where(n => !string.IsNullOrEmpty(n)));
+        /// <summary>Whether the day's shifts have one shift type only.</summary>
+        public bool HasSingleAzTyp() => WorkShifts.Where(n => n.ShiftType != null).Select(n => n.ShiftType).Distinct().Count() == 1;
 
         /// <summary>The bonuses of the contract on the day; read when first asked for unless the roster preloaded them.</summary>
         public IList<ts_DataBonusRosterData> BonusList
@@ -119,9 +261,28 @@ namespace Jalbeno.DataClasses.Perso
         IEnumerable<IWorkShift> IDataDienstplanEintrag.WorkShifts => WorkShifts;
         IShift IDataDienstplanEintrag.GetWorkShift(ts_Schicht shift) => GetWorkShift(shift);
 
-        /// <summary>One block per shift with times, in slot order, with the shift's working minutes.</summary>
+        /// <summary>
+        /// One block per shift with times, in slot order, with the shift's working minutes; the breaks entered on the
+        /// day go to the block they start in.
+        /// </summary>
         public List<ts_DataDutyRoster.WorkTimeBlock> GetWorkBlocks()
-            => GetWorkShifts().Where(n => n.Period.HasValue).Select(n => new ts_DataDutyRoster.WorkTimeBlock(n.Period.Value, n.WorkingMinutes)).ToList();
+        {
+            var blocks = GetWorkShifts().Where(n => n.Period.HasValue).Select(n =>
+            {
+                var block = new ts_DataDutyRoster.WorkTimeBlock(n.Period.Value, n.WorkingMinutes);
+                if (n is IWorkShift shift) block.ShiftList.Add(shift);
+                return block;
+            }).ToList();
+            foreach (var workBreak in WorkBreakSettings?.WorkBreaks ?? new List<DutyRosterWorkBreak>())
+            {
+                var start = Date.Date + workBreak.StartTime;
+                var block = blocks.FirstOrDefault(b => b.Start <= start && start < b.End) ?? blocks.FirstOrDefault(b => b.Start <= start.AddDays(1) && start.AddDays(1) < b.End);
+                if (block == null) continue;
+                if (start < block.Start) start = start.AddDays(1);
+                block.Breaks.Add(new ts_DataDutyRoster.BreakData(new Zeitraum(start, start + workBreak.Duration), workBreak.IsPaid));
+            }
+            return blocks;
+        }
 
         /// <summary>From the first start to the last end of the shifts with times; null when none has times.</summary>
         public Zeitraum? GetOverallPeriod()

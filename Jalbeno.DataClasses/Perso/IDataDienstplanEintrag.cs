@@ -21,7 +21,7 @@ namespace Jalbeno.DataClasses.Perso
         IShift GetWorkShift(ts_Schicht shift);
         /// <summary>The used shifts in slot order.</summary>
         System.Collections.Generic.IEnumerable<IShift> GetWorkShifts();
-        System.Collections.Generic.IEnumerable<Jalbeno.Framework.Tools.Zeitraum> GetPeriods();
+        System.Collections.Generic.IList<Jalbeno.Framework.Tools.Zeitraum> GetPeriods();
         bool HasArbeitszeit();
         int GetNumberOfShifts();
         int WorkingMinutes { get; }
@@ -46,5 +46,16 @@ namespace Jalbeno.DataClasses.Perso
         System.Collections.Generic.IList<CastShift> GetCastShifts();
         /// <summary>The absences on the day (artistic rosters); null when none were loaded.</summary>
         System.Collections.Generic.IList<AbsentWorkShift> ArtisticAbsentWorkShift { get; }
+        bool IsFree { get; }
+        double WorkPercent { get; }
+        ts_DataDutyRoster.PlanningStatus Status { get; }
+        DateTime? GetFirstVon();
+        DateTime? GetLatestBis();
+        int CountWorkShifts { get; }
+        int GetPresentWorkingMinutes();
+        System.Collections.Generic.IList<ts_DataCostUnitWorkingTime> CostUnitWorkingTime { get; }
+        int GetRegularWorkingTime(int regularWorkingTime, ts_DataDutyRoster debit = null);
+        bool HasWorkBreakSettings { get; }
+        DutyRosterWorkBreakSettings WorkBreakSettings { get; }
     }
 }

@@ -29,5 +29,11 @@ namespace Jalbeno.DataClasses.Perso
         System.Collections.Generic.IList<Formulas.Interfaces.CellFormatAndText> GetShortCaption(bool issueWorkingMinutes, DutyDay entry);
         /// <summary>Whether the row's contract work area is valid on the day (else the cell is no contract cell).</summary>
         bool IsMatchingContract(ts_DataContractDepartment contractPerso, DateTime date);
+        /// <summary>Loads the roster of the department for the period, roster type and users given.</summary>
+        void LoadData(Zeitraum period, ts_DataRosterType art, DateTime startSumWeek, System.Collections.Generic.IList<Formulas.FormulaInstanz> shiftFormulas,
+            System.Collections.Generic.IEnumerable<ts_DataContractDepartment> contracts = null, System.Collections.Generic.IEnumerable<ts_DataBonus> bonuses = null,
+            Security.ts_DataUser userContext = null);
+        /// <summary>Saves the entry (checked and calculated as the roster saves its entries).</summary>
+        bool Save(DutyDay entry);
     }
 }

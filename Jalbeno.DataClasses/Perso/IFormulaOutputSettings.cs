@@ -4,7 +4,7 @@ namespace Jalbeno.DataClasses.Perso
     public interface IFormulaOutputSettings
     {
         ts_DataTimeAccount TimeAccount { get; }
-        /// <summary>The other account the values are booked into; null when none.</summary>
+        /// <summary>The account the values are booked into (a report column's own account when it names no other).</summary>
         ts_DataTimeAccount InAccount { get; }
         bool IsMinute { get; }
         float Factor { get; }

@@ -14,5 +14,13 @@ namespace Jalbeno.DataClasses.Perso
         int WorkingMinutes { get; }
         /// <summary>The time account the shift type books to; null without a shift type.</summary>
         ts_DataTimeAccount TimeAccount { get; }
+        /// <summary>The shift or absence type; null when the slot has none.</summary>
+        ts_DataAZTypen ShiftType { get; }
+        /// <summary>Whether the slot is working time (it has times).</summary>
+        bool IsWorkingTime { get; }
+        /// <summary>The slot (1 to 3) of the day.</summary>
+        ts_Schicht Shift { get; }
+        /// <summary>The font the slot shows in.</summary>
+        System.Drawing.FontStyle FontStyle { get; }
     }
 }

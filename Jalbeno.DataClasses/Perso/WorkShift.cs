@@ -16,14 +16,16 @@ namespace Jalbeno.DataClasses.Perso
     /// </summary>
     public class WorkShift : IAppointment
     {
-        public int DutyRosterId { get; init; }
+        public virtual int DutyRosterId { get; init; }
+        /// <summary>The roster row (day entry) the shift belongs to.</summary>
+        public ts_DataDutyRoster DailyEntry => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataDutyRoster_C, ts_DataDutyRoster>(DutyRosterId);
         /// <summary>The slot in the roster row, 1 to 3.</summary>
         public int ShiftNo { get; init; }
         /// <summary>Unique per shift and the same on every read: the roster row and the slot.</summary>
         public string Id => $"{DutyRosterId}-{ShiftNo}";
         public Date Date { get; init; }
-        public ts_DataContract Contract { get; init; }
-        public ts_DataContractDepartment ContractDepartment { get; init; }
+        public virtual ts_DataContract Contract { get; init; }
+        public virtual ts_DataContractDepartment ContractDepartment { get; init; }
         public TimeSpan? StartTime { get; init; }
         public TimeSpan? EndTime { get; init; }
         /// <summary>The text of the roster cell: the shift type's short name or the times.</summary>

@@ -14,6 +14,7 @@ namespace Jalbeno.DataClasses.Perso
 
         public ts_DataCostUnitWorkingTime_C(TsDBA connection) : base(connection) { }
         public ts_DataCostUnitWorkingTime_C(TsDBA connection, int id) : base(connection, id) { }
+        public ts_DataCostUnitWorkingTime_C(TsDBA connection, ts_DataFilter filter) : base(connection, filter, null) { }
 
         /// <summary>The bookings on the duty roster days of the contracts in the period, of the roster type (the work plan when null).</summary>
         public ts_DataCostUnitWorkingTime_C(TsDBA connection, Zeitraum period, IEnumerable<ts_DataContract> contracts, ts_DataRosterType rosterType)

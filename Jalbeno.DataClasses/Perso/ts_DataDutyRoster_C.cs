@@ -12,5 +12,28 @@ namespace Jalbeno.DataClasses.Perso
 
         /// <summary>The loaded rows as duty days, in date order.</summary>
         public IEnumerable<DutyDay> GetDutyDays() => this.Select(n => new DutyDay(n));
+
+        /// <summary>Reads the cost unit working times of the rows at once; each row keeps its own.</summary>
+        public static void LoadCostUnitWorkingTime(IEnumerable<ts_DataDutyRoster> rosters)
+        {
+            var rows = rosters.Where(n => !n.IsNew).ToList();
+            if (rows.Count == 0) return;
+            var times = new ts_DataCostUnitWorkingTime_C(rows[0].Connection ?? Global.ts_evt.aktConnection, new DutyRosterIdsFilter(rows.Select(n => n.DutyRosterId).ToList()))
+                .ToLookup(n => n.DutyRosterId);
+            foreach (var row in rows)
+                row.CostUnitWorkingTimes = times[row.DutyRosterId].ToList();
+        }
+
+        private sealed class DutyRosterIdsFilter : ts_DataFilter
+        {
+            private readonly List<int> m_ids;
+            public DutyRosterIdsFilter(List<int> ids) { m_ids = ids; }
+            protected internal override void Apply(ts_Query query) => query.In("DutyRosterId", m_ids);
+        }
+
+        /// <summary>Of the debit plan entries, the one of the highest ranked debit plan for each contract and day.</summary>
+        public static IEnumerable<DutyDay> GetLatestDebit(ts_DataDutyRoster_C rosters)
+            => rosters.GetDutyDays().GroupBy(n => (n.ContractId, n.Date.Date))
+                .Select(g => g.OrderByDescending(n => n.DutyRosterTypes?.DutyRosterEntryTypeRank ?? int.MinValue).First());
     }
 }

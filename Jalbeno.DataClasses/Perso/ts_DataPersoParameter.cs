@@ -42,6 +42,22 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The settings of the time account for this tariff: the tariff's own, else the account's.</summary>
         public object GetTimeAccountTarifSettings(ts_DataTimeAccount account) => account?.GetTimeAccountTarifSettings(PersoParameterId);
 
+        public int HolidayCompensationRuleSetId { get => Get<int>("HolidayCompensationRuleSetId"); set => Set("HolidayCompensationRuleSetId", value); }
+        /// <summary>The holiday compensation rules the parameter set follows; null when none is set.</summary>
+        public ts_DataHolidayCompensationRuleSet HolidayCompensationRuleSet => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataHolidayCompensationRuleSet_C, ts_DataHolidayCompensationRuleSet>(HolidayCompensationRuleSetId);
+
+        /// <summary>The statutory breaks of the parameter set (column BreakRules, XML); none when empty.</summary>
+        public BreakRules BreakRules => string.IsNullOrEmpty(Get<string>("BreakRules")) ? new BreakRules()
+            : Jalbeno.Framework.Tools.ts_Serialization.DeserializeFromXmlString<BreakRules>(Get<string>("BreakRules"));
+
+        /// <summary>The duty roster policies of the parameter set (column PolicySettings, XML); none when empty.</summary>
+        public DutyRosterPolicies.DutyRosterPolicySettings PolicySettings
+        {
+            get => string.IsNullOrEmpty(Get<string>("PolicySettings")) ? new DutyRosterPolicies.DutyRosterPolicySettings()
+                : Jalbeno.Framework.Tools.ts_Serialization.DeserializeFromXmlString<DutyRosterPolicies.DutyRosterPolicySettings>(Get<string>("PolicySettings"));
+            set => Set("PolicySettings", value == null ? null : Jalbeno.Framework.Tools.ts_Serialization.SerializeToXmlString(typeof(DutyRosterPolicies.DutyRosterPolicySettings), value));
+        }
+
         public override string ToString() => Name;
 
         /// <summary>The free days per week (PersoParameters.Freitage).</summary>

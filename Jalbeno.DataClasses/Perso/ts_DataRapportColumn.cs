@@ -23,6 +23,15 @@ namespace Jalbeno.DataClasses.Perso
             NotVisible = 2,
         }
 
+        /// <summary>The reports a column is shown in (flags of column InReport); undefined: in all.</summary>
+        [System.Flags]
+        public enum Reports
+        {
+            undefined = 0,
+            Rapport = 1,
+            Lohnjournal = 2,
+        }
+
         /// <summary>The account the column's values are booked into (0 or null: its own).</summary>
         public int? InOtherTimeAccountId { get => Get<int?>("InOtherTimeAccountId"); set => Set("InOtherTimeAccountId", value); }
         public RapportColVisibility Visibility { get => (RapportColVisibility)Get<byte>("Visibility"); set => Set("Visibility", (byte)value); }
@@ -32,8 +41,8 @@ namespace Jalbeno.DataClasses.Perso
         public ts_DataRapport Rapport => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRapport_C, ts_DataRapport>(RapportId);
         /// <summary>The account the column computes (its time account).</summary>
         public ts_DataTimeAccount EffectivTimeAccount => TimeAccount;
-        /// <summary>The other account the column books into; null when it books into none.</summary>
-        public ts_DataTimeAccount InAccount => InOtherTimeAccountId is int id && id > 0 ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTimeAccount_C, ts_DataTimeAccount>(id) : null;
+        /// <summary>The account the column's values are booked into: the other account set, else its own (the report and the month closing book into it).</summary>
+        public ts_DataTimeAccount InAccount => InOtherTimeAccountId is int id && id > 0 ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTimeAccount_C, ts_DataTimeAccount>(id) : TimeAccount;
         /// <summary>Whether the column's values are minutes (its account counts in minutes).</summary>
         public bool IsMinute => TimeAccount?.IsMinute ?? false;
         /// <summary>The other columns of the report that book into this column's account.</summary>
@@ -51,6 +60,21 @@ namespace Jalbeno.DataClasses.Perso
         }
 
         public ts_DataTimeAccount TimeAccount => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTimeAccount_C, ts_DataTimeAccount>(TimeAccountId);
+        /// <summary>The account whose forward the column shows: the one it books into, else its own.</summary>
+        public ts_DataTimeAccount ForwardTimeAccount => InAccount ?? TimeAccount;
+
+        /// <summary>The column's payout rule (column PayOutRule, XML); an empty rule when none is stored.</summary>
+        public PayOutRule PayOutRule => ReadXml<PayOutRule>("PayOutRule");
+        /// <summary>Which values the column puts out (column ColumnSettings, XML); no limits when none are stored.</summary>
+        public OutputColumnSettings OutputColumnSettings => ReadXml<OutputColumnSettings>("ColumnSettings");
+        /// <summary>The wage types of the column's payout bands (column PaymentWageTypesSetting, XML).</summary>
+        public PaymentWageTypesSettings PaymentWageTypes => ReadXml<PaymentWageTypesSettings>("PaymentWageTypesSetting");
+
+        private T ReadXml<T>(string column) where T : new()
+        {
+            var xml = Get<string>(column);
+            return string.IsNullOrWhiteSpace(xml) ? new T() : Jalbeno.Framework.Tools.ts_Serialization.DeserializeFromXmlString<T>(xml);
+        }
         public ts_DataWageType WageType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWageType_C, ts_DataWageType>(WageTypeId);
     }
 }

@@ -60,12 +60,60 @@ namespace Jalbeno.DataClasses.Perso
             Free = FreieTage,
             Sick = Krank,
             Holiday = Urlaub,
+            // Formulas the duty roster, report and export classes name that the tree gives no number for: numbered here.
+            AnzahlSchichten = 9001,
+            ArtisticFee = 9002,
+            BesondereDienstverhinderung = 9003,
+            DailyOvertimeBonus = 9004,
+            Feiertage = 9005,
+            FeiertagsberechnungPauschale = 9006,
+            FreeDay = 9007,
+            FreeDaysWithoutProcessing = 9008,
+            Jahresurlaub = 9009,
+            Konstante = 9010,
+            KrankMeldung = 9011,
+            KrfAlDayOff = 9012,
+            MSONTHeiligabend = 9013,
+            ManuellerUrlaub = 9014,
+            MaxMinuten = 9015,
+            Mehrarbeitsentschädigung = 9016,
+            MinusHoursInPeriod = 9017,
+            Missing = 9018,
+            MonthlyRevenue = 9019,
+            NormalValue = 9020,
+            PaidFreeShiftReportFormula = 9021,
+            Pauschale = 9022,
+            Restanspruch = 9023,
+            SUM = 9024,
+            Sonderurlaub = 9025,
+            SpannezwischenArbeitsbeginUndArbeitsende = 9026,
+            Standard = 9027,
+            Tarif = 9028,
+            Verdiente_oder_genommene_Urlaubstage = 9029,
+            Verrechnungszeit = 9030,
+            WorkingHours = 9031,
+            WorkingQuarter = 9032,
+            WorkingSix_Months = 9033,
+            WorkingWeek = 9034,
+            WorkingWeek2 = 9035,
+            WorkingYear = 9036,
+            YearVacationDays = 9037,
+            Zerlegte_Freistellung = 9038,
+            Zulage_Tagesbasis = 9039,
+            __Krankheitstage = 9040,
+            __UrlaubOhneEntgelt = 9041,
+            ContractFiction = 9042,
         }
 
         /// <summary>Older names of formulas.</summary>
         public static class eFt
         {
             public const eFormula fAzWorktimeForward5 = eFormula.WorkingTimeServices;
+            public const eFormula fAzShiftOvertime1 = eFormula.DailyOvertimeBonus;
+            /// <summary>Flexitime: the weekly overtime, the quarterly payout and the quarterly numerator accounts.</summary>
+            public const eFormula fAzOverFlexi = eFormula.WorkingWeek;
+            public const eFormula fAzOverFlexiOutpay = DefinedFormelTyp.U2_Quarterly;
+            public const eFormula fAzOverFlexiNumerator = DefinedFormelTyp.U2_QuarterlyMonth;
         }
 
         private object m_settings;
@@ -89,6 +137,10 @@ namespace Jalbeno.DataClasses.Perso
         public string InfoChar { get => Get<string>("InfoChar"); set => Set("InfoChar", value); }
         public int? Priority { get => Get<int?>("Priority"); set => Set("Priority", value); }
         public eFormula Formula { get => Get<eFormula>("Formel"); set => Set("Formel", value); }
+        /// <summary>Whether the account books absences (absence, holiday or sickness).</summary>
+        public bool IsAbsenceAccount => Formula is eFormula.Absent or eFormula.Holiday or eFormula.Sick;
+        /// <summary>Whether the account counts free days (formula FreieTage).</summary>
+        public bool IsFree => Formula == eFormula.FreieTage;
         /// <summary>Whether the account's periods are months counted in whole weeks.</summary>
         public bool IsMonthWeekPeriod { get => Get<bool>("IsMonthWeekPeriod"); set => Set("IsMonthWeekPeriod", value); }
         public bool NoRegularWorkingTime { get => Get<bool>("NoRegularWorkingTime"); set => Set("NoRegularWorkingTime", value); }
@@ -161,6 +213,10 @@ namespace Jalbeno.DataClasses.Perso
             }
             return Settings;
         }
+
+        /// <summary>The settings of the account for the tariff, as T (null when of another kind).</summary>
+        public T GetTimeAccountTarifSettings<T>(ts_DataPersoParameter tariff) where T : class
+            => (tariff == null ? Settings : GetTimeAccountTarifSettings(tariff.PersoParameterId)) as T;
 
         /// <summary>The settings of the account for the tariff of the contract's contract type, as T (null when of another kind).</summary>
         public T GetTimeAccountTarifSettings<T>(ts_DataContract contract) where T : class

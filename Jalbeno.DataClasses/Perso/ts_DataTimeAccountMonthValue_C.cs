@@ -8,12 +8,33 @@ namespace Jalbeno.DataClasses.Perso
     {
         public ts_DataTimeAccountMonthValue_C(TsDBA connection) : base(connection) { }
         public ts_DataTimeAccountMonthValue_C(TsDBA connection, int id) : base(connection, id) { }
+        public ts_DataTimeAccountMonthValue_C(TsDBA connection, TimeAccountFilter filter) : base(connection, filter, null) { }
         public ts_DataTimeAccountMonthValue_C(TsDBA connection, ts_DataContract contract) : base(connection, new ByColumn("ContractId", contract.ContractId), null) { }
         public ts_DataTimeAccountMonthValue_C(TsDBA connection, System.Collections.Generic.IEnumerable<ts_DataContract> contracts, Jalbeno.Framework.Tools.PeriodMonth period) : this(connection, period, contracts) { }
         /// <summary>The values of the contracts in the months of the period; null accounts or types: all of them.</summary>
         public ts_DataTimeAccountMonthValue_C(TsDBA connection, Jalbeno.Framework.Tools.PeriodMonth period, System.Collections.Generic.IEnumerable<ts_DataContract> contracts,
             System.Collections.Generic.IEnumerable<ts_DataTimeAccount> accounts = null, System.Collections.Generic.IEnumerable<ts_DataTimeAccountMonthValue.eZmType> types = null)
             : base(connection, new MonthValueFilter(period, contracts, accounts, types), null) { }
+
+        /// <summary>The sum of a contract's month values.</summary>
+        public class ContractValue
+        {
+            public int ContractId { get; set; }
+            public double Value { get; set; }
+        }
+
+        /// <summary>
+        /// The values of the type (zmtAllTypes2: all types) on the accounts in the months, summed per contract: of the
+        /// contracts given, else of the contracts whose department in the value's month is the department.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<ContractValue> LoadZeitkonten(Jalbeno.Framework.Tools.PeriodMonth period, System.Collections.Generic.IEnumerable<ts_DataContract> contracts,
+            ts_DataDepartment department, System.Collections.Generic.IEnumerable<ts_DataTimeAccount> accounts, ts_DataTimeAccountMonthValue.eZmType type)
+        {
+            var values = new ts_DataTimeAccountMonthValue_C(Global.ts_evt.aktConnection, period, contracts, accounts, new[] { type }).AsEnumerable();
+            if (contracts == null && department != null)
+                values = values.Where(n => n.Contract?.GetContractDepartment(n.Period)?.WorkArea?.DepartmentId == department.DepartmentId);
+            return values.GroupBy(n => n.ContractId).Select(g => new ContractValue { ContractId = g.Key, Value = g.Sum(n => n.DataValue) }).ToList();
+        }
 
         private sealed class MonthValueFilter : ts_DataFilter
         {

@@ -11,5 +11,10 @@ namespace Jalbeno.DataClasses.Perso
         public static ts_DataTimeAccount GetFreeDay()
             => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OrderBy(
                 Global.ts_evt.DataCache.GetMasterDataList<ts_DataTimeAccount_C, ts_DataTimeAccount>(), n => n.TimeAccountId), n => n.Formula == ts_DataTimeAccount.eFormula.FreieTage);
+
+        /// <summary>The account of public holidays (formula Feiertage; the first by key); null when there is none.</summary>
+        public static ts_DataTimeAccount GetBankHoliday()
+            => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OrderBy(
+                Global.ts_evt.DataCache.GetMasterDataList<ts_DataTimeAccount_C, ts_DataTimeAccount>(), n => n.TimeAccountId), n => n.Formula == ts_DataTimeAccount.eFormula.Feiertage);
     }
 }

@@ -10,6 +10,10 @@ namespace Jalbeno.DataClasses.Perso
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }
         public int DepartmentId { get => Get<int>("DepartmentId"); set => Set("DepartmentId", value); }
+        /// <summary>The block the work area is printed in (daily rosters sort by it).</summary>
+        public int BlockNo { get => Get<int>("BlockNo"); set => Set("BlockNo", value); }
+        /// <summary>Whether a printed roster starts a new page before the work area.</summary>
+        public bool PageBreakBefore { get => Get<bool>("PageBreakBefore"); set => Set("PageBreakBefore", value); }
         public int Sort { get => Get<int>("Sort"); set => Set("Sort", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
 

@@ -11,7 +11,7 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The day's place in the cycle (0 = its first day).</summary>
         public int DayIndex { get => Get<int>("DayIndex"); set => Set("DayIndex", value); }
         public int? ShiftTypeId { get => Get<int?>("ShiftTypeId"); set => Set("ShiftTypeId", value); }
-        public double DayOffCredit { get => Get<double>("DayOffCredit"); set => Set("DayOffCredit", value); }
+        public int DayOffCredit { get => Get<int>("DayOffCredit"); set => Set("DayOffCredit", value); }
 
         /// <summary>The shift type planned on the day; null for a day without one.</summary>
         public ts_DataAZTypen AzTyp => ShiftTypeId is int id && id > 0 ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataAZTypen_C, ts_DataAZTypen>(id) : null;

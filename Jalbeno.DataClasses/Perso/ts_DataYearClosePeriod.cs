@@ -1,3 +1,4 @@
+using System.Linq;
 namespace Jalbeno.DataClasses.Perso
 {
     /// <summary>A period (months) of a department whose time accounts are closed for the year (table YearClosePeriods).</summary>
@@ -11,7 +12,18 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The last month as yyyyMM.</summary>
         public int EndYearMonth { get => Get<int>("EndYearMonth"); set => Set("EndYearMonth", value); }
         public int YearCloseTypeId { get => Get<int>("YearCloseTypeId"); set => Set("YearCloseTypeId", value); }
-        public byte CloseState { get => Get<byte>("CloseState"); set => Set("CloseState", value); }
+        public CloseStateTypes CloseState { get => (CloseStateTypes)Get<byte>("CloseState"); set => Set("CloseState", (byte)value); }
+
+        /// <summary>The state of a year-close period (column CloseState); the values are chosen here.</summary>
+        public enum CloseStateTypes : byte
+        {
+            Open = 0,
+            Closing = 1,
+            Completed = 2,
+        }
+
+        /// <summary>The department's period of the same year-close type that starts the month after this one ends; null when none is.</summary>
+        public ts_DataYearClosePeriod NextPeriod => Department?.Periods.FirstOrDefault(n => n.YearCloseTypeId == YearCloseTypeId && n.VonYearMonth == BisYearMonth.AddMonths(1));
         public ts_DataYearCloseType YearCloseType => Jalbeno.DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataYearCloseType_C, ts_DataYearCloseType>(YearCloseTypeId);
         public ts_DataDepartment Department => Jalbeno.DataClasses.Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataDepartment_C, ts_DataDepartment>(DepartmentId);
         /// <summary>The first and last month of the period.</summary>

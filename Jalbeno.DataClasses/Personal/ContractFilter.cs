@@ -51,6 +51,11 @@ namespace Jalbeno.DataClasses.Personal
             LoadAll = ContractEngagements | SalaryRules | CostCenter | Medium | DepartmentAssocs | ConnectionAndAddress,
             WithCostAccountingGroupsAndAssets = 1 << 6,
             Activity = 1 << 7,
+            Contract = 1 << 8,
+            WorkArea = 1 << 9,
+            ContractPartTimePeriods = 1 << 10,
+            TaskCast = 1 << 11,
+            Department = 1 << 12,
         }
 
         public PreLoading PreLoadingData { get; set; }
@@ -78,8 +83,17 @@ namespace Jalbeno.DataClasses.Personal
         /// <summary>Contracts of one of the cost centers or of none.</summary>
         public IEnumerable<Jalbeno.DataClasses.Budget.ts_DataCostCenter> CostCenterOrCostCenterNull { get; set; }
 
+        /// <summary>Only contracts of companies, or only of persons (All: both).</summary>
+        public PersonFilter.CompanyPerson CompanyOrPerson { get; set; }
+
         private void ApplyMore(ts_Query q)
         {
+            if (CompanyOrPerson != PersonFilter.CompanyPerson.All)
+            {
+                string P(string c) => q.C(c, "Persons", "Person");
+                var company = $"EXISTS (SELECT 1 FROM {q.T("Salutations", "Salutation")} s WHERE s.{q.C("SalutationId", "Salutations", "Salutation")} = p.{P("SalutationId")} AND s.{q.C("SalutationType", "Salutations", "Salutation")} = {q.P(SalutationType.Company)})";
+                q.Where($"{q.C("PersonId")} IN (SELECT p.{P("PersonId")} FROM {q.T("Persons", "Person")} p WHERE {(CompanyOrPerson == PersonFilter.CompanyPerson.Company ? company : "NOT " + company)})");
+            }
             if (IsBudgetRelevant != null) q.Equal("IsBudgetRelevant", IsBudgetRelevant);
             if (CostUnits != null) q.In("CostUnitId", CostUnits.Select(n => n.CostUnitId));
             if (CostCenterOrCostCenterNull != null)

@@ -54,6 +54,14 @@ namespace Jalbeno.DataClasses.Personal
         public IEnumerable<ts_DataContactCategory> ContactCategories { get; set; }
         /// <summary>With contract criteria: keep persons without any contract as well.</summary>
         public bool WithNoContract { get; set; }
+        /// <summary>Persons cast (not canceled) in an activity within Period.</summary>
+        public bool CastInPeriod { get; set; }
+        /// <summary>Cover casts count for CastInPeriod and CastInModule too.</summary>
+        public bool IncludeCoverCasted { get; set; }
+        /// <summary>Persons cast (not canceled) in an activity of a production whose owner group has one of these modules.</summary>
+        public ts_Module CastInModule { get; set; }
+        /// <summary>Persons with a supplementary datum of one of these types.</summary>
+        public IEnumerable<ts_DataPersonAdditionalDataType> Traits { get; set; }
 
         /// <summary>Whether the person's salutation is of the gender (always true for Both).</summary>
         public static bool IsSexSalutationType(Sex sex, ts_DataPerson person)
@@ -69,6 +77,24 @@ namespace Jalbeno.DataClasses.Personal
         {
             string Outer(string column) => Connection.TsDBA.Quote(q.Table) + "." + q.C(column);
             if (PersonIds != null) q.In("PersonId", PersonIds);
+            if (Traits != null)
+                q.Where($"{q.C("PersonId")} IN (SELECT a.{q.C("PersonId", "PersonAdditionalData", "PersonAdditionalDatas")} FROM {q.T("PersonAdditionalData", "PersonAdditionalDatas")} a WHERE a.{q.C("PersonAdditionalDataTypeId", "PersonAdditionalData", "PersonAdditionalDatas")} IN ({string.Join(", ", Traits.Select(n => q.P(n.PersonAdditionalDataTypeId)).DefaultIfEmpty("NULL"))}))");
+            if (CastInPeriod || CastInModule != ts_Module.None)
+            {
+                string Cast(string c) => "c." + q.C(c, "Casts", "Cast");
+                string Act(string c) => "a." + q.C(c, "Activities", "Activity");
+                var conditions = new List<string> { $"{Cast("PersonId")} = {Outer("PersonId")}", $"NOT {Cast("IsCanceled")}" };
+                if (!IncludeCoverCasted) conditions.Add($"NOT {Cast("IsCover")}");
+                if (CastInPeriod && Period is Zeitraum cp)
+                {
+                    if (cp.Start != DateTime.MinValue) conditions.Add($"{Act("Date")} >= {q.P(cp.Start.Date)}");
+                    if (cp.End != DateTime.MaxValue) conditions.Add($"{Act("Date")} <= {q.P(cp.End.Date)}");
+                }
+                if (CastInModule != ts_Module.None)
+                    conditions.Add($"EXISTS (SELECT 1 FROM {q.T("Productions", "Production")} p JOIN {q.T("OwnerGroups", "OwnerGroup")} g ON g.{q.C("OwnerGroupId", "OwnerGroups", "OwnerGroup")} = p.{q.C("OwnerGroupId", "Productions", "Production")} "
+                                   + $"WHERE p.{q.C("ProductionId", "Productions", "Production")} = {Act("ProductionId")} AND (g.{q.C("Modul", "OwnerGroups", "OwnerGroup")} & {q.P((short)CastInModule)}) <> 0)");
+                q.Where($"EXISTS (SELECT 1 FROM {q.T("Casts", "Cast")} c JOIN {q.T("Activities", "Activity")} a ON {Act("ActivityId")} = {Cast("ActivityId")} WHERE {string.Join(" AND ", conditions)})");
+            }
             if (ActiveInactiveFilter == FilterActiveInactivePersons.ActiveOnly) q.Where($"NOT {q.C("IsInactive")}");
             if (ActiveInactiveFilter == FilterActiveInactivePersons.InactiveOnly) q.Where(q.C("IsInactive"));
             if (CompanyOrPerson != CompanyPerson.All)

@@ -18,12 +18,27 @@ namespace Jalbeno.DataClasses.Personal
         /// <summary>The time the contract works in the work area (the period of the entry).</summary>
         public Zeitraum WorkAreaPeriod => Period;
 
-        public ts_DataContract Contract => ts_evt.DataCache.ContainsPrimaryKey<ts_DataContract>(ContractId)
+        /// <summary>The contract row the assignment was read through; null when read on its own.</summary>
+        internal ts_DataContract OwnerContract { get; set; }
+
+        public ts_DataContract Contract => OwnerContract is { } owner && owner.ContractId == ContractId ? owner : ts_evt.DataCache.ContainsPrimaryKey<ts_DataContract>(ContractId)
             ? ts_evt.DataCache.GetDataByPrimaryKey<ts_DataContract_C, ts_DataContract>(ContractId)
             : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId).Find(_ => true);
         public ts_DataWorkArea WorkArea => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWorkArea_C, ts_DataWorkArea>(WorkAreaId);
 
         /// <summary>The assignment's sort (order) number.</summary>
         public short Sort => SortKey;
+
+        public int? PrimaryRoleTypeId { get => Get<int?>("PrimaryRoleTypeId"); set => Set("PrimaryRoleTypeId", value); }
+        /// <summary>The work area group (role type) the person mainly works in; null when none is set.</summary>
+        public Jalbeno.DataClasses.Dispo.ts_DataRoleType PrimaryWorkAreaGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Dispo.ts_DataRoleType_C, Jalbeno.DataClasses.Dispo.ts_DataRoleType>(PrimaryRoleTypeId);
+        /// <summary>Whether the contract shows only in this work area's department.</summary>
+        public bool IsOnlyVisibeInDepartment { get => Get<bool?>("IsOnlyVisibeInDepartment") ?? false; set => Set("IsOnlyVisibeInDepartment", value); }
+        public System.Drawing.Color BackColor { get => System.Drawing.Color.FromArgb(Get<int>("BackColor")); set => Set("BackColor", value.ToArgb()); }
+        public System.Drawing.Color ForeColor { get => System.Drawing.Color.FromArgb(Get<int>("ForeColor")); set => Set("ForeColor", value.ToArgb()); }
+        /// <summary>The contracts whose work area assignment copies its shifts from this contract (CopyShiftFromContractId).</summary>
+        public System.Collections.Generic.IList<ts_DataContract> CopyShiftToContracts => IsNew ? new System.Collections.Generic.List<ts_DataContract>()
+            : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(
+                new ts_DataContractDepartment_C(Connection ?? ts_evt.aktConnection, new ByColumn("CopyShiftFromContractId", ContractId)), n => n.Contract)));
     }
 }

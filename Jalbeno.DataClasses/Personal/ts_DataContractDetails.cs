@@ -20,7 +20,7 @@ namespace Jalbeno.DataClasses.Personal
         public ePayType PayType { get => Get<ePayType>("PayType"); set => Set("PayType", value); }
         public bool JourneyIsOrganizedByUs { get => Get<bool>("JourneyIsOrganizedByUs"); set => Set("JourneyIsOrganizedByUs", value); }
         public bool AccommodationIsOrganizedByUs { get => Get<bool>("AccommodationIsOrganizedByUs"); set => Set("AccommodationIsOrganizedByUs", value); }
-        public double? GuestLeavedays { get => Get<double?>("GuestLeaveDays"); set => Set("GuestLeaveDays", value); }
+        public double GuestLeavedays { get => Get<double?>("GuestLeaveDays") ?? 0; set => Set("GuestLeaveDays", value); }
         public int SpecialLeaveDays { get => Get<int>("SpecialLeaveDays"); set => Set("SpecialLeaveDays", value); }
         public int HandicappedLeaveDays { get => Get<int>("HandicappedLeaveDays"); set => Set("HandicappedLeaveDays", value); }
 

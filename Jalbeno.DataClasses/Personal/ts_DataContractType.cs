@@ -9,6 +9,10 @@ namespace Jalbeno.DataClasses.Personal
         public int ContractTypeId => Get<int>("ContractTypeId");
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
+        public int? PersContractValidationTypeId { get => Get<int?>("PersContractValidationTypeId"); set => Set("PersContractValidationTypeId", value); }
+        /// <summary>The approval workflow of the type's contracts (null when they need none).</summary>
+        public ts_DataPersContractValidationType PersContractValidationType
+            => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPersContractValidationType_C, ts_DataPersContractValidationType>(PersContractValidationTypeId);
 
         public override string ToString() => Name;
 
@@ -45,6 +49,14 @@ namespace Jalbeno.DataClasses.Personal
         public double Dues { get => Get<double?>("Dues") ?? 0; set => Set("Dues", (float)value); }
         public double WorkPercent { get => Get<double>("WorkPercent"); set => Set("WorkPercent", (float)value); }
         public int PersoParameterId { get => Get<int>("PersoParameterId"); set => Set("PersoParameterId", value); }
+        public int? EntitlementRuleModelId { get => Get<int?>("EntitlementRuleModelId"); set => Set("EntitlementRuleModelId", value); }
+        /// <summary>The holiday entitlement model of the contract type; null when none is set.</summary>
+        public Jalbeno.DataClasses.Perso.ts_DataEntitlementModel EntitlementRuleModels => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Perso.ts_DataEntitlementModel_C, Jalbeno.DataClasses.Perso.ts_DataEntitlementModel>(EntitlementRuleModelId);
+        public int? JubileeModellId { get => Get<int?>("JubileeModellId"); set => Set("JubileeModellId", value); }
+        /// <summary>The jubilee entitlement model of the contract type; null when none is set.</summary>
+        public Jalbeno.DataClasses.Perso.ts_DataEntitlementModel JubileeModell => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Perso.ts_DataEntitlementModel_C, Jalbeno.DataClasses.Perso.ts_DataEntitlementModel>(JubileeModellId);
+        /// <summary>Overtime minutes per week that are not paid (worked before overtime counts).</summary>
+        public int UnpaidOvertimeMinutes { get => Get<int>("UnpaidOvertimeMinutes"); set => Set("UnpaidOvertimeMinutes", value); }
         public Jalbeno.DataClasses.Perso.ts_DataPersoParameter PersoParameter => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Jalbeno.DataClasses.Perso.ts_DataPersoParameter_C, Jalbeno.DataClasses.Perso.ts_DataPersoParameter>(PersoParameterId);
 
         private System.Collections.Generic.List<ts_DataContractTypePeriod> m_periods;
@@ -60,6 +72,8 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataContractTypePeriod CurrentPeriod => GetPeriod(System.DateTime.Today);
 
         public int GetNumberOfWorkdays(System.DateTime date) => GetPeriod(date)?.NumberOfWorkdays ?? 0;
+        /// <summary>The working days per week of the current period (0 when none is set).</summary>
+        public int WorkingDaysCount => GetNumberOfWorkdays(System.DateTime.Today);
         /// <summary>The weekly target hours today.</summary>
         public double WoSollAz => (GetPeriod(System.DateTime.Today)?.WeekMinutes ?? 0) / 60.0;
         public double DebitServicesCountPerWeek => GetPeriod(System.DateTime.Today)?.DebitServicesCount ?? 0;

@@ -31,9 +31,25 @@ namespace Jalbeno.DataClasses.Personal
                 Global.ts_evt.DataCache.GetDataByPrimaryKeysOrDefault<Jalbeno.DataClasses.Perso.ts_DataWorkArea_C, Jalbeno.DataClasses.Perso.ts_DataWorkArea>(departments.SelectMany(n => n).Select(n => n.WorkAreaId).Distinct().ToList());
         }
 
+        /// <summary>Reads the engagements (roles) of the contracts at once.</summary>
+        public static ts_DataContractEngagement_C LoadContractRole(System.Collections.Generic.IEnumerable<ts_DataContract> contracts) => ContractCollectionExtensions.LoadContractRole(contracts);
+        /// <summary>Reads the salary rules of the contracts at once.</summary>
+        public static ts_DataContractSalaryRules_C LoadSalaryRules(System.Collections.Generic.IEnumerable<ts_DataContract> contracts) => ContractCollectionExtensions.LoadSalaryRules(contracts);
+
         /// <summary>Reads the persons of the contracts at once.</summary>
         public ts_DataPerson_C LoadPersonen(Jalbeno.DataClasses.Global.PersonPreload preload = Jalbeno.DataClasses.Global.PersonPreload.None)
             => new ts_DataPerson_C(Connection, new PersonFilter { PersonIds = this.Select(n => n.PersonId).Distinct().ToList() });
+
+        /// <summary>
+        /// The work area assignments that meet the filter's period (overlapping it) and departments or work areas, in
+        /// the order given.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<ts_DataContractDepartment> FilterPersoContracts(System.Collections.Generic.IEnumerable<ts_DataContractDepartment> contracts, ContractFilter filter)
+            => contracts.Where(n => n != null
+                && (filter.Start == null && filter.End == null || n.Period.OverlapsWith(filter.Period, Jalbeno.Framework.Tools.PeriodComparisonType.Overlaps))
+                && (filter.Departments == null || filter.Departments.Any(d => d.DepartmentId == n.WorkArea?.DepartmentId))
+                && (filter.Workareas == null || filter.Workareas.Any(w => w.WorkAreaId == n.WorkAreaId))
+                && (!filter.OnlyMainDepartment || n.IsMainWorkArea));
 
         private sealed class ContractsDepartmentFilter : ts_DataFilter
         {

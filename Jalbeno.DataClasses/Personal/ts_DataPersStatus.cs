@@ -38,6 +38,8 @@ namespace Jalbeno.DataClasses.Personal
 
         public bool IsCompensation => CompensationWeekValue.HasValue;
         public bool IsCanceled => StatusStatus >= eStatusStatus.rejected;
+        /// <summary>Not approved yet: an inquiry, a request or a conditional approval.</summary>
+        public bool IsUnconfirmed => StatusStatus < eStatusStatus.approved;
 
         /// <summary>From the start time of the first day (midnight without one) to the end time of the last (its end without one).</summary>
         public DateTime Start { get => StartDate.Date + (StartTime ?? TimeSpan.Zero); set { StartDate = value.Date; StartTime = value.TimeOfDay; } }
@@ -124,5 +126,23 @@ namespace Jalbeno.DataClasses.Personal
 
         /// <summary>The colours of the status's type.</summary>
         public Jalbeno.Framework.BackAndForeColor Colors => StatusTyp is { } type ? new Jalbeno.Framework.BackAndForeColor(type.BackColor, type.ForeColor) : new Jalbeno.Framework.BackAndForeColor();
+
+        /// <summary>
+        /// What the entry says on a day: the person's name, the status type, the hours when the entry begins or ends that
+        /// day, the note in brackets (each when asked for).
+        /// </summary>
+        public string GetInfoByDate(Date date, bool withName, bool withStatusType, bool withNote)
+        {
+            var day = date.ToDateTime().Date;
+            var parts = new System.Collections.Generic.List<string>();
+            if (withName) parts.Add(Person?.Fullname);
+            if (withStatusType) parts.Add(StatusTyp?.Name);
+            var startsThatDay = StartTime.HasValue && StartDate.Date == day;
+            var endsThatDay = EndTime.HasValue && EndDate.Date == day;
+            if (startsThatDay || endsThatDay)
+                parts.Add($"{(startsThatDay ? Start : day):t}-{(endsThatDay ? End : day.AddDays(1).AddMinutes(-1)):t}");
+            if (withNote && !string.IsNullOrEmpty(Summary)) parts.Add($"({Summary})");
+            return string.Join(" ", System.Linq.Enumerable.Where(parts, n => !string.IsNullOrEmpty(n)));
+        }
     }
 }

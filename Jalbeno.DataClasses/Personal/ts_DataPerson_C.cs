@@ -8,5 +8,6 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataPerson_C(TsDBA connection, int personId) : base(connection, personId) { }
 
         public ts_DataPerson_C(TsDBA connection, PersonFilter filter) : base(connection, filter, null) { }
+        public ts_DataPerson_C(TsDBA connection, PersonFilter filter, Security.ts_DataUser userContext) : base(connection, filter, userContext) { }
     }
 }

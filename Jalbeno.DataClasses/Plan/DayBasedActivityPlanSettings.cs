@@ -22,7 +22,6 @@ namespace Jalbeno.DataClasses.Plan
         public bool WithProductionFilter { get; set; }
         public bool OnlyProductionPeriod { get; set; }
         public bool OnlyProductionRows { get; set; }
-        public CastComparisionType CastComparisionType { get; set; }
         public bool HighlightSundays { get; set; }
     }
 }

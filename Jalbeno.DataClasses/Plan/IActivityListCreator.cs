@@ -8,7 +8,7 @@ namespace Jalbeno.DataClasses.Plan
         ts_DataPlanColumn CreateColumn(ts_DataPlanLayout plan, string header, int width);
         ts_DataPlanColumnContent CreateContent(ts_DataPlanColumn col, string fieldname, bool footer = false);
         ts_DataPlanColumnContent CreateDateContent(ts_DataPlanColumn col, string format);
-        ts_DataPlanColumnContent CreateTimesContent(ts_DataPlanColumn col, ts_TimeFormat format);
+        ts_DataPlanColumnContent CreateTimesContent(ts_DataPlanColumn col, ts_TimeFormat format = ts_TimeFormat.HH_mm___HH_mm);
         ts_DataPlanColumnContent CreateProductionNoContent(ts_DataPlanColumn col, string fieldformat, bool allSeasons);
         ts_DataPlanColumnContent CreateSubscriptionContent(ts_DataPlanColumn col, string innerfield);
     }

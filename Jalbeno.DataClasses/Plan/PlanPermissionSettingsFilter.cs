@@ -9,12 +9,15 @@ namespace Jalbeno.DataClasses.Plan
     public class PlanPermissionSettingsFilter : ts_DataFilter
     {
         public bool OnlyPublicUsers { get; set; }
-        public IList<ts_DataUser> Users { get; set; }
+        public IEnumerable<ts_DataUser> Users { get; set; }
+        /// <summary>Only the permissions of this layout, when set.</summary>
+        public ts_DataPlanLayout Plan { get; set; }
         public bool FilterByUserOrAllPublic { get; set; }
 
         protected internal override void Apply(ts_Query q)
         {
             var isPublic = $"{q.C("PublishInWeb")} = {q.P(SharingStatus.Public)}";
+            if (Plan != null) q.Equal("PlanLayoutId", Plan.PlanLayoutId);
             if (OnlyPublicUsers) q.Where(isPublic);
             else if (Users != null)
             {

@@ -33,6 +33,10 @@ namespace Jalbeno.DataClasses.Plan
             public System.Collections.Generic.List<string> Subscriptions { get; set; } = new System.Collections.Generic.List<string>();
             public bool UsePressfilter { get; set; }
             public bool DisableCastCheck { get; set; }
+            /// <summary>The owner groups (tree node names) whose productions' activities the plan shows.</summary>
+            public System.Collections.Generic.List<string> OwnerGroups { get; set; } = new System.Collections.Generic.List<string>();
+            /// <summary>What the cast comparison of the plan looks at.</summary>
+            public CastComparisionType CastComparisionType { get; set; }
             public bool UseSubscriptionColors { get; set; }
             public bool UsePageSettingsFromTemplate { get; set; }
             public Jalbeno.Framework.FontInfo InternalCategoryFont { get; set; } = new Jalbeno.Framework.FontInfo();

@@ -40,8 +40,12 @@ namespace Jalbeno.DataClasses.Plan
         /// <summary>The text between two activities in a cell ("\n" for a new line).</summary>
         public string AppointmentSeperator { get; set; }
         public bool UseTextFields { get; set; }
+        /// <summary>Whether the column's sum is printed below the table.</summary>
+        public bool PrintSum { get; set; }
         /// <summary>The day colors (Sundays, holidays, ...) the column's cells take.</summary>
         public SystemDayBasedColors UsedSystemDayBasedColors { get; set; }
+        /// <summary>The tab stops of the column's cells.</summary>
+        public List<PlanColumnTabulator> Tabulators { get; set; } = new List<PlanColumnTabulator>();
         #endregion
 
         #region filter
@@ -55,6 +59,8 @@ namespace Jalbeno.DataClasses.Plan
         /// <summary>Stages whose name is not printed in the cells.</summary>
         public List<ts_DataLocation> NoPrintStages { get; set; } = new List<ts_DataLocation>();
         public bool OrderByStage { get; set; }
+        /// <summary>Whether activities on stages away from the house are placed by day only, not by their times.</summary>
+        public bool IgnoreTimesOnForeignStages { get; set; }
         public bool ProductionStageFilter { get; set; }
         public ProductionPlanFilter ProductionPlanFilter { get; set; }
         public PlanColumnPersonsFilterStyle FilterStyle { get; set; }

@@ -47,6 +47,7 @@ namespace Jalbeno.DataClasses.Plan
             ts_DataPlanLayout.PlanLayoutType.PersonReport => new ts_DataPersonReport(),
             ts_DataPlanLayout.PlanLayoutType.AddressPlan => new ts_DataAddressPlan(),
             ts_DataPlanLayout.PlanLayoutType.DispoActivityCastPlan => new ActivityCastPlan.ts_DataDispoActivityCastPlan(),
+            ts_DataPlanLayout.PlanLayoutType.CastAllocationStatus => new CastAndPersStatusPlan.ts_DataCastAndPersStatusPlan(),
             _ => new ts_DataPlanLayout(),
         };
 

@@ -22,7 +22,6 @@ namespace Jalbeno.DataClasses.Plan
             /// <summary>The saved filters (tree node names).</summary>
             public List<string> Stages { get; set; } = new List<string>();
             public List<string> Genres { get; set; } = new List<string>();
-            public List<string> OwnerGroups { get; set; } = new List<string>();
             public List<string> ActivityStatusNames { get; set; } = new List<string>();
             public List<string> ActivityVariantNames { get; set; } = new List<string>();
             /// <summary>Which filters the user is offered when the plan is generated, and whether the production filter starts active.</summary>

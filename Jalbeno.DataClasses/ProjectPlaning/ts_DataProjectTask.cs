@@ -9,7 +9,7 @@ namespace Jalbeno.DataClasses.ProjectPlaning
 {
     /// <summary>A task of a production's project plan, possibly under a parent task (table ProjectTasks).</summary>
     [ts_Table("ProjectTaskId", "ProjectTasks", "ProjectTask")]
-    public class ts_DataProjectTask : ts_DataBase
+    public class ts_DataProjectTask : ts_DataBase, IProductionTask
     {
         private IList<ts_DataProjectTaskMember> m_members;
 
@@ -34,6 +34,28 @@ namespace Jalbeno.DataClasses.ProjectPlaning
         /// <summary>The persons assigned to the task.</summary>
         public IList<ts_DataProjectTaskMember> ProjectTaskPersons
             => m_members ??= IsNew ? new List<ts_DataProjectTaskMember>() : new ts_DataProjectTaskMember_C(Connection ?? ts_evt.aktConnection, this).ToList();
+
+        public int? WorkAreaId { get => Get<int?>("WorkAreaId"); set => Set("WorkAreaId", value); }
+        public Perso.ts_DataWorkArea WorkArea => WorkAreaId is int id ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.ts_DataWorkArea_C, Perso.ts_DataWorkArea>(id) : null;
+        public Dispo.ts_DataProduction Production => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Dispo.ts_DataProduction_C, Dispo.ts_DataProduction>(ProductionId);
+        public ts_DataProjectTaskType ProjectTaskTyp => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProjectTaskType_C, ts_DataProjectTaskType>(ProjectTaskTypeId);
+        public ts_DataProjectTaskType ProjectTaskType => ProjectTaskTyp;
+        public DateTime StartDate => StartDateTime.Date;
+        public DateTime EndDate => EndDateTime.Date;
+        /// <summary>The task's key among the rows of the project plan.</summary>
+        public string TaskIdentifier => "ProjectTask" + ProjectTaskId;
+        /// <summary>The links that end at the task.</summary>
+        public IList<ts_DataProjectTaskDependency> ProductionTaskConnection { get; set; }
+        /// <summary>The links that start at the task.</summary>
+        public IList<ts_DataProjectTaskDependency> Successor { get; set; }
+
+        /// <summary>The tasks under the task, and theirs, down the tree.</summary>
+        public IEnumerable<ts_DataProjectTask> AllChilds()
+        {
+            if (IsNew) return new List<ts_DataProjectTask>();
+            var childs = new ts_DataProjectTask_C(Connection ?? ts_evt.aktConnection, new ByColumn("ParentProjectTaskId", ProjectTaskId)).ToList();
+            return childs.Concat(childs.SelectMany(n => n.AllChilds())).ToList();
+        }
 
         public override string ToString() => Name;
     }

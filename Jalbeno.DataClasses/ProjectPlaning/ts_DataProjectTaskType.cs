@@ -18,6 +18,9 @@ namespace Jalbeno.DataClasses.ProjectPlaning
         public ts_DataActivityType ActivityType => ActivityTypeId is int id
             ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(id) : null;
 
+        /// <summary>The activity types the task type takes in besides its own.</summary>
+        public ContainedActivityTypes ContainsActivities => new ContainedActivityTypes(Get<string>("ContainsActivityTypes"));
+
         public override string ToString() => Name;
     }
 }

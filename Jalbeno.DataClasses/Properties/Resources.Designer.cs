@@ -21,6 +21,9 @@ namespace Jalbeno.DataClasses.Properties
         /// <summary>Looks up a localized string similar to Saison.</summary>
         public static string BasicCastsByRoleGroupPosition_Season => ResourceManager.GetString("BasicCastsByRoleGroupPosition_Season", Culture);
 
+        /// <summary>Looks up a localized string similar to TourInventoryConverter_GetInstrumentsGroupedByContractConverter.</summary>
+        public static string TourInventoryConverter_GetInstrumentsGroupedByContractConverter => ResourceManager.GetString("TourInventoryConverter_GetInstrumentsGroupedByContractConverter", Culture);
+
         /// <summary>Looks up a localized string similar to Alle Spielstätten.</summary>
         public static string TreeViewHelper_GetAllStageCaption => ResourceManager.GetString("TreeViewHelper_GetAllStageCaption", Culture);
     }

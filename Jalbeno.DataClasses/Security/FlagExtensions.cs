@@ -22,6 +22,7 @@ namespace Jalbeno.DataClasses.Security
         public static bool IsFlaggedWith(this ContactDataPermission value, ContactDataPermission flag) => Has((long)value, (long)flag);
         public static bool IsFlaggedWith(this ContactDataPermission value, FlagType type, params ContactDataPermission[] flags) => Has(value, type, flags);
         public static bool IsFlaggedWith(this DienstplanArtenPermission value, DienstplanArtenPermission flag) => Has((long)value, (long)flag);
+        public static bool IsFlaggedWith(this Dispo.ActivityChanges value, FlagType type, params Dispo.ActivityChanges[] flags) => Has(value, type, flags);
         /// <summary>A stored options value (an int column) tested against one option.</summary>
         public static bool IsFlaggedWith<T>(this int value, T flag) where T : struct, Enum => Has(value, Convert.ToInt64(flag));
 

@@ -5,6 +5,8 @@ namespace Jalbeno.DataClasses.Security
     public class ts_DataPermission_C : ts_DataBase_C<ts_DataPermission>
     {
         public ts_DataPermission_C(TsDBA connection) : base(connection) { }
+        /// <summary>The rights of all users and groups in the area.</summary>
+        public ts_DataPermission_C(TsDBA connection, ts_DataPermission.ts_PermissionArea area) : base(connection, new ByColumn("PermissionArea", area), null) { }
 
         /// <summary>The rights of the user and of the groups the user belongs to, optionally of one area.</summary>
         public ts_DataPermission_C(TsDBA connection, ts_DataUser user, ts_DataPermission.ts_PermissionArea? area = null)

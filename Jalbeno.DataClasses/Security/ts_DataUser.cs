@@ -26,6 +26,7 @@ namespace Jalbeno.DataClasses.Security
 
         public bool IsDbo => UserName == "dbo";
         public bool IsGroup => UserType == UserType.UserGroup;
+        public bool IsDatabaseRole => UserType == UserType.DatabaseRole;
         /// <summary>A Windows account (domain\name).</summary>
         public bool IsWindowsUser => UserName?.Contains('\\') == true;
         /// <summary>The account name without domain and without the group mark '#'.</summary>
@@ -33,6 +34,10 @@ namespace Jalbeno.DataClasses.Security
         public string FullUserName => PersObject == null ? PureUsername : $"{PersObject.FullName} ({PureUsername})";
 
         public ts_DataPerson PersObject => PersonId == null ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId.Value);
+
+        /// <summary>A user is the same user wherever it was read (its groups, a validation step's group, ...).</summary>
+        public override bool Equals(object obj) => obj is ts_DataUser other && (ReferenceEquals(this, other) || (!IsNew && !other.IsNew && UserID == other.UserID));
+        public override int GetHashCode() => IsNew ? base.GetHashCode() : UserID;
 
         /// <summary>The groups this user is a member of.</summary>
         public IList<ts_DataUser> MemberOfGroups => m_memberOfGroups ??= IsNew ? new List<ts_DataUser>() : new ts_DataUser_C(Connection ?? ts_evt.aktConnection, new UserFilter { GroupsOfUserId = UserID }).ToList();
@@ -79,6 +84,39 @@ namespace Jalbeno.DataClasses.Security
 
         /// <summary>The seasons the user may see.</summary>
         public IList<ts_DataSeasonPermission> SeasonUser => IsNew ? new List<ts_DataSeasonPermission>() : new ts_DataSeasonPermission_C(Connection ?? ts_evt.aktConnection, this);
+
+        /// <summary>
+        /// Options of the duty roster right (Permissions.OptionsFlag of the area DutyRoster); the tree gives no values
+        /// for them, these are chosen here.
+        /// </summary>
+        [Flags]
+        public enum DutyRosterRightOptions
+        {
+            None = 0,
+            WithoutReadPastRoster = 1 << 0,
+            WithoutReleasedRoster = 1 << 1,
+            EditLockedShiftDayPlan = 1 << 2,
+        }
+
+        private IList<Perso.ts_DataDepartment> DepartmentsWithDutyRosterOption(DutyRosterRightOptions option)
+        {
+            var ownerGroups = UserGroups.Where(n => n.PermissionArea == ts_DataPermission.ts_PermissionArea.DutyRoster && (n.OptionsFlag & (int)option) != 0)
+                .Select(n => n.OwnerGroupId).ToHashSet();
+            return ownerGroups.Count == 0 ? new List<Perso.ts_DataDepartment>()
+                : ts_evt.DataCache.GetMasterDataList<Perso.ts_DataDepartment_C, Perso.ts_DataDepartment>().Where(n => ownerGroups.Contains(n.OwnerGroupId)).ToList();
+        }
+
+        /// <summary>The departments whose rosters the user may read only from the last week on.</summary>
+        public IList<Perso.ts_DataDepartment> DepartmentWithoutReadPastRosterRights => DepartmentsWithDutyRosterOption(DutyRosterRightOptions.WithoutReadPastRoster);
+        /// <summary>The departments whose rosters the user may read only where they are released.</summary>
+        public IList<Perso.ts_DataDepartment> DepartmentWithoutReleasedRosterRights => DepartmentsWithDutyRosterOption(DutyRosterRightOptions.WithoutReleasedRoster);
+        /// <summary>Whether the user may edit the department's roster while a debit plan locks it (dbo may).</summary>
+        public bool CanEditLockedShiftDayPlan(Perso.ts_DataDepartment department)
+            => IsDbo || (GetUserGroup(department.OwnerGroup, ts_DataPermission.ts_PermissionArea.DutyRoster)?.OptionsFlag & (int)DutyRosterRightOptions.EditLockedShiftDayPlan) > 0;
+
+        /// <summary>Whether the user may write the duty rosters of the owner group.</summary>
+        public bool CanWriteRoleScenario(ts_DataOwnerGroup ownerGroup) => RightInGroup(ownerGroup, ts_DataPermission.ts_PermissionArea.Roles) >= GroupRight.Write;
+        public bool CanWriteDutyRoster(ts_DataOwnerGroup ownerGroup) => RightInGroup(ownerGroup, ts_DataPermission.ts_PermissionArea.DutyRoster) >= GroupRight.Write;
 
         public override string ToString() => UserName;
     }

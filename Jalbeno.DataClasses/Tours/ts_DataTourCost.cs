@@ -18,6 +18,9 @@ namespace Jalbeno.DataClasses.Tours
         /// <summary>The projected (estimated) costs.</summary>
         public double EstimatedCostValue { get => Get<double?>("ProjectedCosts") ?? 0; set => Set("ProjectedCosts", (decimal)value); }
         public double? ActualCosts { get => Get<double?>("ActualCosts"); set => Set("ActualCosts", (decimal?)value); }
+        /// <summary>The kind of cost or income (legacy column CostTypeId).</summary>
+        public int? CostTypeId { get => Get<int?>("CostTypeId"); set => Set("CostTypeId", value); }
+        public ts_DataProductionCostType CostType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProductionCostType_C, ts_DataProductionCostType>(CostTypeId);
         public override string ToString() => Description;
     }
 }

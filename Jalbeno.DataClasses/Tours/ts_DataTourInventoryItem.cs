@@ -20,6 +20,7 @@ namespace Jalbeno.DataClasses.Tours
         public ts_DataResourceObject ResourceObject => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataResourceObject_C, ts_DataResourceObject>(ResourceObjectId);
         /// <summary>The case the object travels in, if any.</summary>
         public int? CaseResourceObjectId { get => Get<int?>("CaseResourceObjectId"); set => Set("CaseResourceObjectId", value); }
+        public ts_DataCaseResourceObject CaseResourceObject => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataResourceObject_C, ts_DataResourceObject>(CaseResourceObjectId) as ts_DataCaseResourceObject;
         /// <summary>The contract of the person the object belongs to on the tour (its owner's membership), if any.</summary>
         public ts_DataContract Contract
         {

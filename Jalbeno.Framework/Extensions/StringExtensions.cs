@@ -31,6 +31,9 @@ namespace Jalbeno.Framework.Extensions
         public static string AddWithBrackets(this string text, string value) =>
             string.IsNullOrEmpty(value) ? text ?? string.Empty : text.AddWithSpace("(" + value + ")");
 
+        /// <summary>"text (value, value2)"; empty values left out.</summary>
+        public static string AddWithBrackets(this string text, string value, string value2) => text.AddWithBrackets(value.Add(value2, ", "));
+
         /// <summary>Equal ignoring case; two nulls are equal.</summary>
         public static bool EqualsIC(this string text, string other) => string.Equals(text, other, StringComparison.OrdinalIgnoreCase);
 

@@ -36,6 +36,8 @@ namespace Jalbeno.Framework.Tools
         public bool IsEmpty => Start.IsEmpty && End.IsEmpty;
 
         public bool Contains(YearMonth month) => Start <= month && month <= End;
+        /// <summary>Whether the day lies in the months (counted in whole weeks with <paramref name="isMonthWeekPeriod"/>).</summary>
+        public bool ContainsDate(DateTime date, bool isMonthWeekPeriod) => GetPeriod(isMonthWeekPeriod).ContainsDate(date);
 
         public int GetTotalMonth() => End.GetMonthDifference(Start) + 1;
 

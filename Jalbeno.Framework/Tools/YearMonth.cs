@@ -70,6 +70,7 @@ namespace Jalbeno.Framework.Tools
         public int GetMonthDifference(YearMonth other) => (Year * 12 + Month) - (other.Year * 12 + other.Month);
 
         public string GetMonthName() => CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(Month);
+        public string GetMonthName(bool abbreviated) => FirstDay.GetMonthName(abbreviated);
 
         public override string ToString() => IsEmpty ? string.Empty : FirstDay.ToString("MMMM yyyy", CultureInfo.CurrentCulture);
         public string ToString(string format) => IsEmpty ? string.Empty : FirstDay.ToString(format, CultureInfo.CurrentCulture);

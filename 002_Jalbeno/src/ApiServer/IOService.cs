@@ -99,7 +99,7 @@ public class IOService
         // The file and its folders are made first, so FileMode.Open does not fail on a new path.
         await CreateFileAndDirectoriesIfNotExists(filePath);
 
-        var fileStream = new FileStream(filePath, fileMode, FileAccess.ReadWrite);
+        var fileStream = new FileStream(filePath, fileMode, FileAccess.Write);
             
         try {
             await _semaphoreSlim.WaitAsync();
@@ -107,7 +107,6 @@ public class IOService
             // Rewinds the source so the whole stream is copied even if it was read before.
             byteStream.Position = 0;
             await byteStream.CopyToAsync(fileStream);
-            fileStream.Position = 0;
             await fileStream.FlushAsync();
         }
         catch (Exception e)

@@ -319,8 +319,7 @@ public class SettingService : ISettingsService
 	/// <param name="value">The value.</param>
 	private void AddOrSetUserSetting<T>(string section, string key, T value)
 	{
-		// The cache is set before the save starts, so reads see the new value even while the write
-		// is still pending.
+		// The cache is set before the save, which then completes before this returns.
 		SyncUserCache(section, key, value);
 
 		var serialized = Serialization.Serialize(value); 
@@ -379,11 +378,11 @@ public class SettingService : ISettingsService
 	/// <param name="key">The key.</param>
 	/// <param name="userId">The user identifier.</param>
 	/// <param name="value">The value.</param>
-	private async void AddOrSetValueToDatabase(string section, string key, int? userId, string value)
+	private void AddOrSetValueToDatabase(string section, string key, int? userId, string value)
 	{
 		ArgumentNullException.ThrowIfNull(value);
 
-		var val = await GetSettingModelFromDatabase(section, key, userId);
+		var val = GetSettingModelFromDatabase(section, key, userId).Result;
 
 		if (val is null)
 		{
@@ -393,12 +392,12 @@ public class SettingService : ISettingsService
 				Section = section,
 				IsGlobalSetting = userId == null ? true : false,
 			};
-			await _ctx.Settings.AddAsync(val);
+			_ctx.Settings.Add(val);
 		}
 
 		val.DataValue = value;
 
-		await _ctx.SaveChangesAsync();
+		_ctx.SaveChanges();
 	}
 
 	private async Task<Setting?> GetSettingModelFromDatabase(string section, string key, int? userId = null)

@@ -1,5 +1,5 @@
 using Hangfire;
-using Hangfire.SqlServer;
+using Hangfire.PostgreSql;
 
 namespace Jalbeno.AppServer.Startup;
 
@@ -18,7 +18,7 @@ public static class ConfigureHangfireService
                     .UseRecommendedSerializerSettings();
 
                 if (featureFlags.Hangfire.UseSqlServer && !string.IsNullOrEmpty(connectionString))
-                    config.UseSqlServerStorage(connectionString);
+                    config.UsePostgreSqlStorage(c => c.UseNpgsqlConnection(connectionString));
             });
             services.AddHangfireServer();
 

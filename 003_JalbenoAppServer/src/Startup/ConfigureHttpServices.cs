@@ -27,6 +27,8 @@ public static class ConfigureHttpServices
             {
                 options.Filters.Add(new AuthorizeFilter());
                 options.Conventions.Add(new SetActionGroupNames());
+                // The projects' Nullable setting is not meant to make every non-nullable property required.
+                options.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true;
             })
             .AddJsonOptions(options =>
             {
@@ -35,6 +37,8 @@ public static class ConfigureHttpServices
             });
         // The serializer of the Giraffe (F#) endpoints, which some services use too.
         services.AddGiraffe();
+        // The chat posts' hub (mapped by Program).
+        services.AddSignalR();
         // The options the controllers write with, for whoever writes JSON itself (ExceptionMiddleware).
         services.AddSingleton<JsonSerializerOptions>(provider =>
             provider.GetRequiredService<IOptions<JsonOptions>>().Value.JsonSerializerOptions);

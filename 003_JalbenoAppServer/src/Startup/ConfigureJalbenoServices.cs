@@ -53,16 +53,18 @@ public static class ConfigureJalbenoServices
 
         // The licence manager can only be made from a verified licence; without one the callers get
         // none (null) and answer as unlicensed.
-        // (007's SecurityService, which only SetLicense asks, does not build yet: none is passed.)
+        // 007's SecurityService is handed on; only SetLicense asks it (whether the user is a SecurityAdmin).
+        services.AddScoped<ISecurityService, SecurityService>();
         services.AddScoped<ILicenseManager>(provider => CreateLicenseManager(provider.GetService<ISecurityService>(),
             provider.GetRequiredService<ILogger<LicenseData>>()));
 
-        // The legacy services reach the program's services through these; their message boxes are
-        // Windows Forms (PLAN.md, Decision 9), so a legacy service that needs one can't be made here.
+        // The legacy services reach the program's services through these. Their message boxes are Windows Forms
+        // (PLAN.md, Decision 9): no implementation of IMessageService can even be loaded on Linux, so a legacy
+        // service gets none (null) and fails only where it would show a message.
         services.AddScoped<IContainerProvider, ContainerProvider>();
         services.AddTransient<IStartupFilter, DependencyHelperStartupFilter>();
         services.AddScoped<IConverterContext, ConverterContext>();
-        services.AddScoped<IMessageService>(_ => throw new PlatformNotSupportedException("IMessageService shows Windows Forms message boxes."));
+        services.AddScoped<IMessageService>(_ => null!);
 
         services.AddScoped<CastRuleManager>();
         services.AddDbContext<DashboardDbContext>((provider, options) =>
@@ -72,9 +74,16 @@ public static class ConfigureJalbenoServices
         services.AddScoped<ApiKeyValidator>();
         services.AddScoped<ApiKeyAuthorizationFilter>();
         services.AddScoped<ClientUpdateApiKeyAuthorizationFilter>();
+        // The external callers of the [Authorize] routes under _api/v1 (api/PersonAttachments' twin) sign in with their
+        // API key: the cookie scheme hands such a request to the key's scheme.
+        services.AddAuthentication().AddScheme<Microsoft.AspNetCore.Authentication.AuthenticationSchemeOptions, ApiKeyAuthenticationHandler>(ApiKeyAuthenticationHandler.SchemeName, null);
+        services.PostConfigure<Microsoft.AspNetCore.Authentication.Cookies.CookieAuthenticationOptions>(Jalbeno.ApiServer.Authentication.AuthenticationDefaults.AuthenticationScheme,
+            options => options.ForwardDefaultSelector = context => context.Request.Path.StartsWithSegments("/_api/v1") && context.Request.Headers.ContainsKey("X-API-Key")
+                ? ApiKeyAuthenticationHandler.SchemeName : null);
 
         services.AddScoped<ActivityService>();
         services.AddScoped<ChatMemberService>();
+        services.AddScoped<Jalbeno.ApiServer.Updates.Client.ClientUpdateService>();
         services.AddScoped<ContactDataService>();
         services.AddScoped<ContractApplicationService>();
         services.AddScoped<ExternalPersonApiService>();
@@ -89,11 +98,64 @@ public static class ConfigureJalbenoServices
         services.AddScoped<RoleService>();
         // The activity exports registered as IActivityExport, by name and version.
         services.AddSingleton<IExportManager, ExportManager>();
+        // Every export version by name+version, the manager again, and RunExportJob as the job "exportjob".
+        new ExportModuleCore().RegisterTypes(new ServiceCollectionContainerRegistry(services));
+        services.AddSingleton<Jalbeno.Core.Attachments.IProductionAttachmentToolsService, ProductionAttachmentToolsService>();
+        services.AddTransient<Common.Logging.ILog>(_ => Common.Logging.LogManager.GetLogger("Jalbeno"));
+        // The legacy layer's user (ts_evt.Security.User, who the exports say made them) is the caller of each request.
+        services.AddTransient<IStartupFilter, Jalbeno.DataClasses.Global.LegacyUserStartupFilter>();
+        // The legacy service locator (Dependency.Resolve, which ExportTask uses) over the program's services, and the
+        // file transfer providers (008) by their ids, with which a finished export is uploaded.
+        services.AddTransient<IStartupFilter, ServiceLocatorStartupFilter>();
+        new Jalbeno.Core.FileTransfer.CoreFileTransferModule().RegisterTypes(new ServiceCollectionContainerRegistry(services));
+        services.AddScoped<Jalbeno.Core.Services.ITrustedCertificateStorageService, Jalbeno.Core.Services.TrustedCertificateStorageService>();
+        services.AddScoped<Jalbeno.Core.Certificates.IInvalidCertificateCallback, Jalbeno.ApiServer.FileTransfer.InvalidCertificateCallback>();
         services.AddScoped<PlanExportService>();
         services.AddScoped<SchoolHolidayService>();
         services.AddScoped<UserAuthenticatiionFactorService>();
         services.AddScoped<UserService>();
+        services.AddScoped<Jalbeno.Services.BackgroundJobDefinitions.AutomaticBackgroundJobService>();
         services.AddSingleton<Jalbeno.ApiServer.PushNotificationService.PushNotificationService>();
+        // 011's activity and cast services (the only IActivityService and ICastService) and what they take.
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityService, Jalbeno.Dispo.Activities.ActivityService>();
+        services.AddScoped<Jalbeno.Core.Interfaces.ICastService, Jalbeno.Dispo.Cast.CastService>();
+        services.AddScoped<Jalbeno.Core.History.IHistoryService, Jalbeno.Core.History.HistoryService>();
+        services.AddScoped<Jalbeno.DataClasses.Dispo.IActivityDepartmentInformationService, ActivityDepartmentInformationService>();
+        services.AddScoped<ProductionDepartmentInformationService>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IUserService, Jalbeno.Core.Services.UserService>();
+        services.AddScoped<Jalbeno.Core.Services.IValidationService, Jalbeno.Core.Services.ValidationService>();
+        services.AddScoped<Jalbeno.Core.Mailing.INotificationService, Jalbeno.Core.Mailing.NotificationService>();
+        services.AddScoped<Jalbeno.Framework.Composite.Events.IEventAggregator, Jalbeno.Framework.Composite.Events.EventAggregator>();
+        services.AddScoped<Jalbeno.Core.Features.IUserFeatureService, Jalbeno.Core.Features.UserFeatureService>();
+        services.AddScoped<Jalbeno.Core.Features.IFeatureService, Jalbeno.Core.Features.FeatureService>();
+        services.AddScoped<Jalbeno.Dispo.ActivityRequests.IActivityRequestNotifyingService, Jalbeno.Dispo.ActivityRequests.ActivityRequestNotifyingService>();
+        // The schedule data import the background job "ScheduleDataImport" runs (002's ScheduleDataImportJob).
+        services.AddScoped<Jalbeno.Dispo.Import.ScheduleDataImportController>();
+        services.AddScoped<Jalbeno.Dispo.Import.IScheduleDataImportManager, Jalbeno.Dispo.Import.ScheduleDataImportManager>();
+        services.AddScoped<Jalbeno.Dispo.Import.IScheduleDataImportProvider, Jalbeno.Dispo.Import.EvisScheduleDataImportProvider>();
+        services.AddScoped<Jalbeno.Dispo.Import.ScheduleDataImporter>();
+        // The web calendar: its data providers (the personal one in its newer version 2.0, which has the same id as
+        // 011's 1.0), their manager and the calendar service.
+        services.AddScoped<Jalbeno.ApiServer.Dispo.CastService>();
+        services.AddScoped<Jalbeno.Dispo.WebCalendar.IWebCalendarDataProvider, Jalbeno.Dispo.WebCalendar.PersonalAppointmentWebCalenderProvider20>();
+        services.AddScoped<Jalbeno.Dispo.WebCalendar.WebCalendarDataProviderManager>();
+        services.AddScoped<Jalbeno.Dispo.WebCalendar.IWebCalendarDataProviderManager>(provider => provider.GetRequiredService<Jalbeno.Dispo.WebCalendar.WebCalendarDataProviderManager>());
+        services.AddScoped<Jalbeno.Dispo.WebCalendar.IWebCalendarService, Jalbeno.Dispo.WebCalendar.WebCalendarService>();
+        // The plan export (api/plans): the plans' permissions and the documents' compatibility mode chosen by
+        // ts_evt.DocumentCompatibilityModeId. The generator configurations of the activity based plans are not registered:
+        // their builders take an IConverterConditionSerializerService, which nothing in the tree implements.
+        services.AddTransient<Jalbeno.Core.Documents.IDocumentCompatibilityMode>(_ => new Jalbeno.Core.Documents.IDocumentCompatibilityMode[]
+        {
+            new Jalbeno.Core.Documents.Office2007To2013CompatibilityMode(), new Jalbeno.Core.Documents.Office97To2003CompatibilityMode(),
+            new Jalbeno.Core.Documents.OpenOfficeCompatibilityMode(),
+        }.First(mode => mode.Id == Jalbeno.DataClasses.Global.ts_evt.DocumentCompatibilityModeId));
+        services.AddScoped<Jalbeno.Core.Interfaces.IPlanPermissionsSettingsService, Jalbeno.Core.Services.PlanPermissionsSettingsService>();
+        // 016's duty roster shifts (the only IWorkShiftDataService), which 002's Exchange calendar job (made by
+        // Hangfire) and its WcfAppointmentService read.
+        services.AddScoped<Jalbeno.Perso.EinsatzPlan.IWorkShiftDataService, Jalbeno.Perso.EinsatzPlan.WorkShiftDataService>();
+        // 016's shift service (the only IShiftService), which the report classes take and the print builders fetch
+        // through the legacy service locator (Dependency.Resolve).
+        services.AddScoped<Jalbeno.Core.Interfaces.IShiftService, Jalbeno.Perso.Services.ShiftService>();
     }
 
     private static ILicenseManager? CreateLicenseManager(ISecurityService? securityService, ILogger logger)

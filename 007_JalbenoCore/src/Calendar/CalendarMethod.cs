@@ -16,6 +16,11 @@ namespace Jalbeno.Core.Calendar
         /// The end user is supposed to confirm the events.
         /// Actually not supported/realized by Outlook.
         /// </summary>
-        Request
+        Request,
+
+        /// <summary>
+        /// No method asked for (a web calendar's subscription): written as METHOD:PUBLISH.
+        /// </summary>
+        Unknown
     }
 }

@@ -130,7 +130,7 @@ namespace Jalbeno.Core.Commands
 		{
 			// The stored procedures return nothing useful, so the reader is drained by an empty
 			// callback. Empty names are sent as DBNull rather than as empty strings.
-			Action<SqlDataReader> callback = reader => { };
+			Action<System.Data.Common.DbDataReader> callback = reader => { };
 			DataClasses.Global.ts_evt.aktConnection.ExecuteReader(sql, callback, System.Data.CommandType.Text,
 				new SqlParameter("@roleName", string.IsNullOrEmpty(role.Name) ? (object)DBNull.Value : role.Name),
 				new SqlParameter("@memberName", string.IsNullOrEmpty(user.UserName) ? (object)DBNull.Value : user.UserName));
@@ -205,7 +205,7 @@ namespace Jalbeno.Core.Commands
 			}
 
 			var permissions = new List<Tuple<string, bool>>();
-			Action<SqlDataReader> callback = reader =>
+			Action<System.Data.Common.DbDataReader> callback = reader =>
 			{
 				while (reader.Read())
 				{
@@ -311,7 +311,7 @@ namespace Jalbeno.Core.Commands
 					// by name, ignoring case.
 					if (copiedPermissions.Roles.Count > 0 && !user.IsDbo)
 					{
-						var privUserRoles = user.UserGroupMembers.Select(n => n.UserGroup.UserName).ToList();
+						var privUserRoles = user.MemberOfGroups.Select(n => n.UserName).ToList();
 						// Role names that differ only by case collapse to the first group found.
 						// An unknown name gives GetOrDefault's result to DatabaseRole.
 						var roleName = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataUser_C, ts_DataUser>()

@@ -38,10 +38,10 @@ namespace Jalbeno.Core.DataModel
         {
             // Copies the values from the status once, so later changes to the status do not show
             // up here.
-            this.StartDate = status.StartDate;
-            this.EndDate = status.EndDate;
-            this.StartTime = status.StartTime;
-            this.EndTime = status.EndTime;
+            this.StartDate = Date.FromDateTime(status.StartDate);
+            this.EndDate = Date.FromDateTime(status.EndDate);
+            this.StartTime = status.StartTime.HasValue ? status.Start : null;
+            this.EndTime = status.EndTime.HasValue ? status.End : null;
             this.Contract = status.Contract;
             this.Person = status.Person;
             this.Shift = status.StatusTyp;
@@ -266,14 +266,14 @@ namespace Jalbeno.Core.DataModel
         /// <returns>Returns the description for a status.</returns>
         public static string GetLeaveDescription(eStatusStatus item)
         {
-            // Request is checked before Final, so a value that carries both flags reads as a
+            // request is checked before approved, so a value that carries the bits of both reads as a
             // request.
-            if (item.HasFlag(eStatusStatus.Request))
+            if (item.HasFlag(eStatusStatus.request))
             {
                 return Properties.Resources.ShiftNote_Leave_Request;
             }
             
-            if (item.HasFlag(eStatusStatus.Final))
+            if (item.HasFlag(eStatusStatus.approved))
             {
                 return Properties.Resources.ShiftNote_Leave_Approved;
             }
@@ -289,13 +289,13 @@ namespace Jalbeno.Core.DataModel
         /// <returns>Returns the sick description for a status.</returns>
         public static string GetSickDescription(eStatusStatus item)
         {
-            // PreFinalRequest is checked first, so it wins when PreFinal is set as well.
-            if (item.HasFlag(eStatusStatus.PreFinalRequest))
+            // request is checked first, so it wins when the bits of approved are set as well.
+            if (item.HasFlag(eStatusStatus.request))
             {
                 return Properties.Resources.ShiftNote_Sick_Request;
             }
 
-            if (item.HasFlag(eStatusStatus.PreFinal))
+            if (item.HasFlag(eStatusStatus.approved))
             {
                 return Properties.Resources.ShiftNote_Sick_Approved;
             }
@@ -310,12 +310,12 @@ namespace Jalbeno.Core.DataModel
         /// <returns>Returns the sick description for a status.</returns>
         public static string GetSickPrintName(eStatusStatus item)
         {
-            if (item.HasFlag(eStatusStatus.PreFinalRequest))
+            if (item.HasFlag(eStatusStatus.request))
             {
                 return Properties.Resources.ShiftNote_SickPrint_Request;
             }
 
-            if (item.HasFlag(eStatusStatus.PreFinal))
+            if (item.HasFlag(eStatusStatus.approved))
             {
                 return Properties.Resources.ShiftNote_SickPrint_Approved;
             }

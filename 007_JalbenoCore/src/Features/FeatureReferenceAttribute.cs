@@ -12,6 +12,11 @@ namespace Jalbeno.Core.Features
     )]
     public class FeatureReferenceAttribute : Attribute
     {
+        public FeatureReferenceAttribute(string featureId)
+        {
+            FeatureId = featureId;
+        }
+
         /// <summary>
         /// Unique identifier for the feature.
         /// </summary>

@@ -13,6 +13,12 @@ namespace Jalbeno.Core.FieldConverter
     /// </summary>
     public class RoleCastOrNN
     {
+        public RoleCastOrNN([NotNull] ts_DataRole role, [CanBeNull] PossibleCast cast)
+        {
+            Role = role;
+            Cast = cast;
+        }
+
         [NotNull]
         public ts_DataRole Role { get; }
 

@@ -92,7 +92,7 @@ namespace Jalbeno.Core.Gantt
             // Dispo work areas of the user's departments are added only when some loaded task is
             // of the deployment-of-services category. Otherwise only the tasks' own work areas are
             // used.
-            if (Tasks.Any(n => n?.ProjectTaskType?.ActivityType != null && n.ProjectTaskType.ActivityType.ActivityTypeCategory == ActivityTypeCategory.DeploymentOfServices))
+            if (Tasks.Any(n => n?.ProjectTaskType?.ActivityType != null && n.ProjectTaskType.ActivityType.ActivityTypeCategory == Jalbeno.DataTypes.Enums.ActivityTypeCategory.DeploymentOfServices))
             {
                 workareas = ts_evt.BasicCache.DepartmentOfCurrentUser.Where(n => n.OwnerGroup.Modul == ts_Module.Dispo).SelectMany(n => n.Arbeitsbereiche);
             }

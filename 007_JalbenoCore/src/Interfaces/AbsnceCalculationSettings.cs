@@ -226,7 +226,7 @@ namespace Jalbeno.Core.Interfaces
             {
                 if (status.StartTimeDefault1.HasValue)
                 {
-                    if(status.StartTimeDefault1.Value.Hour >= 14)
+                    if(status.StartTimeDefault1.Value.Hours >= 14)
                     {
                         return true;
                     }
@@ -246,7 +246,7 @@ namespace Jalbeno.Core.Interfaces
             {
                 if (status.EndTimeDefault1.HasValue)
                 {
-                    if (status.EndTimeDefault1.Value.Hour <= 14)
+                    if (status.EndTimeDefault1.Value.Hours <= 14)
                     {
                         return true;
                     }

@@ -8,6 +8,12 @@ namespace Jalbeno.Core.Interfaces
     /// </summary>
     public class CastChange : ICastChange
     {
+        public CastChange(ts_DataCast newCast, ts_DataCast oldCast)
+        {
+            NewCast = newCast;
+            OldCast = oldCast;
+        }
+
         public ts_DataCast NewCast { get; private set; }
         public ts_DataCast OldCast { get; private set; }
         public string HistoryNote { get; set; }

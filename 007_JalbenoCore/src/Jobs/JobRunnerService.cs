@@ -69,7 +69,7 @@ public class JobRunnerService : IJobRunnerService
 
     private void ParseArgumentsAndRunJob(string[] arguments, Framework.CommandLineParser.CommandLineParser parser, IJob job)
     {
-        var toolOptionArguments = job.GetArguments();
+        var toolOptionArguments = job.GetArguments().ToList();
         // This job's arguments are added before parsing, so the parser fills them from the command
         // line before Run receives them.
         parser.Arguments.AddRange(toolOptionArguments);

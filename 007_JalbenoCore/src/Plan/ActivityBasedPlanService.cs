@@ -67,7 +67,7 @@ namespace Jalbeno.Core.Plan
         {
             // Null layout, null path, or missing or empty conditions all give an empty list
             // instead of an exception, so callers can always enumerate the result.
-            if (planLayout == null || planLayout.ContentPath == null || planLayout.Condition == null || planLayout.Condition.Count == 0)
+            if (planLayout == null || planLayout.ContentPath == null || planLayout.Condition == null || planLayout.Condition.Length == 0)
             {
                 return new List<Framework.Conditions.ICondition>();
             }

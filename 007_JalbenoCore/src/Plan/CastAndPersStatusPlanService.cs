@@ -10,6 +10,7 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Interfaces;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Plan.CastAndPersStatusPlan;
+using Jalbeno.DataTypes.Enums;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
@@ -134,9 +135,9 @@ namespace Jalbeno.Core.Plan
                 {
                     XmlSetting = new ActivityConverterFieldInnerSetting
                     {
-                        Categories = new CollectionWithFunctions<ts_Category>
+                        Categories = new CollectionWithFunctions<ActivityTypeCategory>
                         {
-                            ts_Category.Performance
+                            ActivityTypeCategory.Performance
                         },
                         OutputStyle = ListOutputFunction.Count
                     }
@@ -148,10 +149,10 @@ namespace Jalbeno.Core.Plan
                 {
                     XmlSetting = new ActivityConverterFieldInnerSetting
                     {
-                        Categories = new CollectionWithFunctions<ts_Category>
+                        Categories = new CollectionWithFunctions<ActivityTypeCategory>
                         {
-                            ts_Category.Rehearsal,
-                            ts_Category.SiteVisit
+                            ActivityTypeCategory.Rehearsal,
+                            ActivityTypeCategory.BuildingRehearsal
                         },
                         OutputStyle = ListOutputFunction.Count
                     }

@@ -17,7 +17,7 @@ namespace Jalbeno.Core.PlanGenerator
     /// Base for plan document builders: it configures field conditions, page setup, header, footer
     /// and extra body text, while subclasses supply the converters and the table content.
     /// </summary>
-    public abstract class ActivityBasedPlanDocumentBuilderBase : IDocumentBuilder<ts_DataActivityBasedPlanBase>
+    public abstract partial class ActivityBasedPlanDocumentBuilderBase : IDocumentBuilder<ts_DataActivityBasedPlanBase>
     {
         private readonly IConverterConditionSerializerService m_conditionSerializerService;
         private readonly IMessageService m_messageService;
@@ -128,7 +128,7 @@ namespace Jalbeno.Core.PlanGenerator
             // null, and CreateContent then falls back to GetCondition.
             foreach (var field in planObject.PlanCols.SelectMany(n => n.Layout))
             {
-                if (string.IsNullOrWhiteSpace(field.ContentPath) || field.Condition.Count == 0)
+                if (string.IsNullOrWhiteSpace(field.ContentPath) || string.IsNullOrEmpty(field.Condition))
                 {
                     field.ConditionObjects = null;
                     continue;
@@ -162,7 +162,7 @@ namespace Jalbeno.Core.PlanGenerator
         {
             // Template page settings are used only when a template is set and the plan asks for
             // them; otherwise the plan's own margins, orientation and paper size apply.
-            var useTemplatePageSettings = planObject.TemplateId.HasValue && planObject.PlanSettings.UsePageSettingsFromTemplate;
+            var useTemplatePageSettings = planObject.TemplateId != 0 && planObject.PlanSettings.UsePageSettingsFromTemplate;
             doc.UseMarginsFromTemplate = useTemplatePageSettings;
             doc.UseLandscapeFromTemplate = useTemplatePageSettings;
             doc.UsePaperKindFromTemplate = useTemplatePageSettings;

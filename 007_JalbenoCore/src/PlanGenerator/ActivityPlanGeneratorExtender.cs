@@ -65,7 +65,7 @@ namespace Jalbeno.Core.PlanGenerator
 
         #region Font
 
-        private FontInfo GetActivityFontInfo(FontInfo info, IActivity activity, Jalbeno.DataClasses.Plan.AvtivityBasedPlanSettings settings)
+        private FontInfo GetActivityFontInfo(FontInfo info, IActivity activity, ts_DataActivityBasedPlanBase.ActivityBasedPlanSettings settings)
         {
             // Internal category font is the base for every activity; the status style and
             // strikeout are then layered on top of it.

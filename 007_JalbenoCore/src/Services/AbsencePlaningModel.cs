@@ -128,7 +128,7 @@ namespace Jalbeno.Core.Services
         {
             float preValue;
 
-            if (planingParameter.PlaningMode == AbsencePlaningModes.None)
+            if ((AbsencePlaningModes)planingParameter.PlaningModeValue == AbsencePlaningModes.None)
                 return;
 
             // Widening happens only when the period does not already end on a Sunday. A period
@@ -158,12 +158,12 @@ namespace Jalbeno.Core.Services
 
             // Modes up to SimpleMinimum target DayCount days per week. Higher modes use 7, so they
             // fill every free day of the week.
-            float planingCount = planingParameter.PlaningMode <= AbsencePlaningModes.SimpleMinimum ? planingParameter.DayCount : 7;
+            float planingCount = (AbsencePlaningModes)planingParameter.PlaningModeValue <= AbsencePlaningModes.SimpleMinimum ? planingParameter.DayCount : 7;
 
             // Modes below SimpleMinimum stop early once the booked total covers the whole span.
             // Example: 4 weeks with DayCount 2 need 8 days, so 8 or more booked days skip all
             // weeks, even if one week holds none.
-            if (planingParameter.PlaningMode < AbsencePlaningModes.SimpleMinimum &&
+            if ((AbsencePlaningModes)planingParameter.PlaningModeValue < AbsencePlaningModes.SimpleMinimum &&
                  plannedWeekAbsences.Sum() >= numWeeks * planingParameter.DayCount)
             {
                 return;
@@ -184,7 +184,7 @@ namespace Jalbeno.Core.Services
                 // parameter with higher priority are not counted here, though they do block days
                 // further down.
                 float weekAbsenceDays = PlannedAbsences.Where(n => n.StatusTyp == absenceReason || n.StatusTyp == optionalAbsenceReason)
-                                                       .Sum(n => n.GetOverlappingDaysByDatePeriod(currentWeek));
+                                                       .Sum(n => (float)n.GetOverlappingDaysByDatePeriod(currentWeek));
 
                 // The last week is cut to Period.End before filling, so the backwards walk starts
                 // on the last day of the period and never books past it.
@@ -389,7 +389,7 @@ namespace Jalbeno.Core.Services
 
             // The record's own day value is returned so that half-day types add their share to the
             // weekly count.
-            return newAbsence.Days;
+            return (float)newAbsence.Days;
         }
 
         private float[] GetWeekAbsenceCounts(ts_DataAZTypen planingParameterStatusTyp, ts_DataAZTypen planingParameterOptionalStatusTyp, int numWeeks, DateTime start)
@@ -405,7 +405,7 @@ namespace Jalbeno.Core.Services
                 weekCounts[i] = PlannedAbsences.Where(n => ( n.StatusTyp == planingParameterStatusTyp || 
                                                            n.StatusTyp == planingParameterOptionalStatusTyp ) &&
                                                           n.Start.GetKWfromDate() == week)
-                                               .Sum(n => n.Days);
+                                               .Sum(n => (float)n.Days);
                 week++;
             }
 

@@ -5,7 +5,7 @@ using Jalbeno.DataClasses.Interfaces;
 
 namespace Jalbeno.Core.Services;
 
-public class CashFundValidationType : IValidationType
+public partial class CashFundValidationType : IValidationType
 {
     private ts_DataCostCenter m_costCenter;
 

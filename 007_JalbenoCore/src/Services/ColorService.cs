@@ -34,6 +34,13 @@ namespace Jalbeno.Core.Services
         private readonly ConcurrentDictionary<ts_Category, CategoryColors>
             m_categoryColorsDictionary;
 
+        public ColorService([NotNull] ISettingsService settingsService)
+        {
+            m_settingsService = settingsService;
+            m_systemColorsDictionary = new ConcurrentDictionary<SystemColorType, Color>();
+            m_categoryColorsDictionary = new ConcurrentDictionary<ts_Category, CategoryColors>();
+        }
+
         #region Public
 
         public int AlphaMediumTransparency => 170;

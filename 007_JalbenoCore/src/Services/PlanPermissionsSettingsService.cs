@@ -12,7 +12,7 @@ using Jalbeno.Framework.Tools;
 namespace Jalbeno.Core.Services
 {
 	[UsedImplicitly]
-	public class PlanPermissionsSettingsService : Interfaces.IPlanPermissionsSettingsService
+	public partial class PlanPermissionsSettingsService : Interfaces.IPlanPermissionsSettingsService
 	{
 		private readonly ISecurityService m_securityService;
 		private readonly Lazy<ts_DataPlanLayoutPermission_C> m_planPermissionSettingsDal;
@@ -61,7 +61,7 @@ namespace Jalbeno.Core.Services
 			}
 
 			// Publishing counts as allowed if any one relevant setting permits it.
-			bool allowed = relevantPlanPermissions.Aggregate(false, (current, setting) => current | setting.PublishInWeb);
+			bool allowed = relevantPlanPermissions.Aggregate(false, (current, setting) => current | setting.PublishInWeb != DataClasses.Production.SharingStatus.NotUsed);
 
 			// The allowed window runs from the earliest start to the latest end across all
 			// settings. For example, settings for Jan–Mar and Jun–Aug together cover a Feb–Jul

@@ -131,8 +131,8 @@ namespace Jalbeno.Core.ToolTips
     [NotNull]
     public static string GetActivityToolTipText([NotNull] ts_DataActivity activity)
     {
-      // Categories above Elements show the title as entered. Lower categories show it upper-cased.
-      var tooltip = (activity.ActivityType.Category > ts_DataActivityType.ActivityTypeCategory.Elements)
+      // Categories above the work processes (daily tasks, measures, auditions) show the title as entered. Those show it upper-cased.
+      var tooltip = (activity.ActivityType.Category > Jalbeno.DataTypes.Enums.ActivityTypeCategory.Audition)
         ? Properties.Resources.ToolTipTools_GetActivityToolTipText_Title.AddWithSpace(activity.Title)
         : Properties.Resources.ToolTipTools_GetActivityToolTipText_Title.AddWithSpace(activity.Title.ToUpper());
 

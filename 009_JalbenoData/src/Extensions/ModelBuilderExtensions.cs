@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Jalbeno.Data.Extensions;
 
@@ -15,18 +16,25 @@ public static class ModelBuilderExtensions
     }
 
     /// <summary>
-    /// SQL Server stored dates without a time zone (datetime, smalldatetime), so do these columns; the
-    /// classes were written without nullable annotations, so their text columns take NULL.
+    /// SQL Server stored dates without a time zone (datetime, smalldatetime), so do these columns, and took
+    /// a date of any kind as it is (Npgsql refuses a UTC DateTime for them); the classes were written without
+    /// nullable annotations, so their text columns take NULL.
     /// </summary>
     public static ModelBuilder MapSqlServerTypes(this ModelBuilder modelBuilder)
     {
         foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(t => t.GetDeclaredProperties()))
         {
             if ((Nullable.GetUnderlyingType(property.ClrType) ?? property.ClrType) == typeof(DateTime))
+            {
                 property.SetColumnType("timestamp without time zone");
+                property.SetValueConverter(AsStoredDate);
+            }
             else if (property.ClrType == typeof(string) && !property.IsKey() && !property.IsForeignKey())
                 property.IsNullable = true;
         }
         return modelBuilder;
     }
+
+    private static readonly ValueConverter<DateTime, DateTime> AsStoredDate =
+        new(v => DateTime.SpecifyKind(v, DateTimeKind.Unspecified), v => v);
 }

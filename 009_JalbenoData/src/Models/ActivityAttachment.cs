@@ -32,6 +32,7 @@ namespace Jalbeno.Data.Models
 
         public int Um { get; set; }
 
+        [System.Text.Json.Serialization.JsonIgnore]
         public virtual Activity Activity { get; set; }
 
         public virtual Attachment Attachment { get; set; }

@@ -13,5 +13,15 @@ public enum AutomaticBackgroundJobType
     /// <summary>
     /// Log-Bereinigungsjob.
     /// </summary>
-    LogCleanupJob = 2
+    LogCleanupJob = 2,
+
+    /// <summary>
+    /// Spielplandaten-Import.
+    /// </summary>
+    ScheduleDataImport = 3,
+
+    /// <summary>
+    /// Spielplan-Export (012's RunExportJob, "exportjob").
+    /// </summary>
+    ScheduleExport = 4
 }

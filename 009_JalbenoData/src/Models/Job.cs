@@ -41,6 +41,8 @@ namespace Jalbeno.Data.Models
         {
             public const string ExchangeSynchronisation = "jalbeno.agentjobs.exchangesynchronisation";
             public const string LogCleanup = "jalbeno.agentjobs.logcleanup";
+            public const string ScheduleDataImport = "jalbeno.agentjobs.scheduledataimport";
+            public const string ScheduleExport = "jalbeno.agentjobs.scheduleexport";
 
             /// <summary>
             /// Any unknown or null string throws ArgumentException, so check IsValidJobType first
@@ -52,6 +54,8 @@ namespace Jalbeno.Data.Models
                 {
                     case ExchangeSynchronisation: return AutomaticBackgroundJobType.ExchangeJob;
                     case LogCleanup: return AutomaticBackgroundJobType.LogCleanupJob;
+                    case ScheduleDataImport: return AutomaticBackgroundJobType.ScheduleDataImport;
+                    case ScheduleExport: return AutomaticBackgroundJobType.ScheduleExport;
                     default: throw new ArgumentException("Invalid job type");
                 }
             }
@@ -62,6 +66,8 @@ namespace Jalbeno.Data.Models
                 {
                     case AutomaticBackgroundJobType.ExchangeJob: return ExchangeSynchronisation;
                     case AutomaticBackgroundJobType.LogCleanupJob: return LogCleanup;
+                    case AutomaticBackgroundJobType.ScheduleDataImport: return ScheduleDataImport;
+                    case AutomaticBackgroundJobType.ScheduleExport: return ScheduleExport;
                     default: throw new ArgumentException("Invalid job type");
                 }
             }
@@ -70,6 +76,8 @@ namespace Jalbeno.Data.Models
             {
                 yield return ExchangeSynchronisation;
                 yield return LogCleanup; 
+                yield return ScheduleDataImport;
+                yield return ScheduleExport;
             }
 
             /// <summary>

@@ -8,6 +8,10 @@ namespace Jalbeno.DataTypes.Enums;
 [System.ComponentModel.TypeConverter(typeof(LocalizedEnumConverter))]
 public enum ActivityTypeCategory : short
 {
+    /// <summary>
+    /// Abwesenheit (an activity that books a person's absence; the tree gives no number for it: chosen here, below the public range)
+    /// </summary>
+    Absence = 10,
     #region Arbeitsprozesse
     /// <summary>
     /// "Tagesspezifische Meldungen"
@@ -21,6 +25,10 @@ public enum ActivityTypeCategory : short
     /// Vorsingen
     /// </summary>
     Audition = 70,
+    /// <summary>
+    /// Dienstleistungseinsatz (a deployment of service staff; the tree gives no number for it: chosen here, after Audition)
+    /// </summary>
+    DeploymentOfServices = 80,
     #endregion
     #region Proben
     /// <summary>

@@ -99,6 +99,67 @@ namespace Jalbeno.Dispo.Activities
 		}
 		#endregion
 
+		#region Check
+
+		public void CheckActivity(ts_DataActivity activity, CheckObject<ts_DataActivity> check, HashSet<ts_DataCast> noCheckCastList, bool disableRoomCollisionDetection = false, IList<ts_DataActivity> subActivitiesToCheck = null, bool checkCastAlways = false)
+		{
+			var subActivities = subActivitiesToCheck ?? new List<ts_DataActivity>(0);
+			check.CheckObjects.AddRange(CheckSubactivities(subActivities));
+
+			// Room, resource and cast clashes are looked for among the activities of the same day.
+			var activitiesAtTheSameDay = new ts_DataActivity_C(ts_evt.aktConnection, new ActivityFilter { Start = activity.Date.Date, End = activity.Date.Date.AddDays(1).AddTicks(-1) });
+			if (!disableRoomCollisionDetection)
+				CheckActivityOverlapping(activity, subActivities, activitiesAtTheSameDay, check);
+			CheckRessources(activity, activitiesAtTheSameDay, check);
+			CheckResourceObjects(activity, activitiesAtTheSameDay, check);
+			check.CheckObjects.AddRange(CheckSubscription(activity));
+
+			// The cast is checked when time or place changed, or always on request.
+			if (checkCastAlways || activity.ActivityChanges.IsFlaggedWith(FlagType.Any, ActivityChanges.DateTime, ActivityChanges.Start, ActivityChanges.End, ActivityChanges.Location, ActivityChanges.New))
+				check.CheckObjects.AddRange(CheckCastOverlapping(null, GetCastForCastCheck(activity, subActivities, noCheckCastList), activity, false));
+
+			check.PerformReject += ActivityCheckItemPerformReject;
+			if (check.Messages.Any(n => n.Type == MessageType.Warning))
+				check.PerformApply += ActivityCheckItemPerformApplyWithOptional;
+		}
+
+		public IList<CheckObject<ts_DataActivity>> CheckForDelete(IEnumerable<ts_DataActivity> activities)
+		{
+			return activities.SelectMany(CheckForDelete).ToList();
+		}
+
+		public IList<CheckObject<ts_DataActivity>> CheckForDelete(ts_DataActivity activity)
+		{
+			var check = GetActivityCheckObject(activity);
+			if (!m_userService.IsActivityWritable(activity))
+				check.AddWarning(Properties.Resources.ActivityService_SaveActivity_PermissionDenied, true);
+			AddAndMergeDeletedCast(check, GetCast2Delete(activity));
+			return new List<CheckObject<ts_DataActivity>> { check };
+		}
+
+		public List<CheckObject<ts_DataCast>> GetCast2Delete(ts_DataActivity activity)
+		{
+			var result = new List<CheckObject<ts_DataCast>>();
+			foreach (var cast in activity.GetCastWithoutCanceled())
+			{
+				var chk = m_castService.CreateNewCheckObject(cast, false, true);
+				chk.PerformApply += CastDeleteChkOnPerformApply;
+				result.Add(chk);
+			}
+			return result;
+		}
+
+		public HashSet<ts_DataCast> GetCast2Ignore(ts_DataActivity activity, IEnumerable<ts_DataCast> additionalCast2Ignore = null)
+		{
+			// Canceled cast needs no check.
+			var result = new HashSet<ts_DataCast>(activity.Cast.Where(n => n.IsCanceled));
+			if (additionalCast2Ignore != null)
+				result.UnionWith(additionalCast2Ignore);
+			return result;
+		}
+
+		#endregion
+
 		#region Private methods
 
 		[NotNull]
@@ -250,8 +311,8 @@ namespace Jalbeno.Dispo.Activities
 			var activitiesAtTheSameTime = activitiesAtTheSameDay.Where(n => n.ActivityId != activity.ActivityId && !subActivities.Select(n2 => n2.ActivityId).Contains(n.ActivityId) && !n.Stage.NoOverlapCheck && !n.ActivityType.NoOverlap).ToList();
 			// Reservation requests are split from all other statuses. Only the others can block a
 			// room, and requests are reported only as optional info.
-			var contractedActivitiesToCheckAgainst = activitiesAtTheSameTime.Where(n => n.ActivityStatus.Status != ts_AuffStatus.BelegungsAnfrage).ToList();
-			var requestedActivitiesToCheckAgainst  = activitiesAtTheSameTime.Where(n => n.ActivityStatus.Status == ts_AuffStatus.BelegungsAnfrage).ToList();
+			var contractedActivitiesToCheckAgainst = activitiesAtTheSameTime.Where(n => n.ActivityStatus.Status != ts_AuffStatus.request).ToList();
+			var requestedActivitiesToCheckAgainst  = activitiesAtTheSameTime.Where(n => n.ActivityStatus.Status == ts_AuffStatus.request).ToList();
 
 			if (IsOverlappingCheckRequired(activity))
 			{
@@ -263,7 +324,7 @@ namespace Jalbeno.Dispo.Activities
 			{
 				// A request is never checked by IsOverlappingCheckRequired, so its clashes with
 				// contracted activities are added here as info instead.
-				if (activity.ActivityStatus.Status == ts_AuffStatus.BelegungsAnfrage)
+				if (activity.ActivityStatus.Status == ts_AuffStatus.request)
 				{
 					check.Messages.AddRange(CheckRoomOverlapping(activity, contractedActivitiesToCheckAgainst));
 				}
@@ -303,7 +364,7 @@ namespace Jalbeno.Dispo.Activities
 			return otherActivities.Where(n => n.LocationId == activity.LocationId
 											   && n.Period.OverlapsWith(activity.Period, PeriodComparisonType.IncludesIntersection)
 				)
-						 .Select(overActi => new Message(overActi.ActivityStatus.Status == ts_AuffStatus.Option || overActi.ActivityStatus.Status == ts_AuffStatus.BelegungsAnfrage || activity.ActivityStatus.Status == ts_AuffStatus.Option || activity.ActivityStatus.Status == ts_AuffStatus.BelegungsAnfrage
+						 .Select(overActi => new Message(overActi.ActivityStatus.Status == ts_AuffStatus.optional || overActi.ActivityStatus.Status == ts_AuffStatus.request || activity.ActivityStatus.Status == ts_AuffStatus.optional || activity.ActivityStatus.Status == ts_AuffStatus.request
 							 ? MessageType.Information
 							 : MessageType.Warning, true, string.Format(Properties.Resources.ActivityService_CheckActivityOverlapping_OverlapsWithActivityText, overActi)))
 						 .ToList();
@@ -314,7 +375,7 @@ namespace Jalbeno.Dispo.Activities
 			var isAffected = activity.ActivityChanges.IsFlaggedWith(FlagType.Any, ActivityChanges.DateTime, ActivityChanges.Start, ActivityChanges.End, ActivityChanges.Location, ActivityChanges.ActivityType, ActivityChanges.New);
 			// Requests, canceled activities and stages or types marked for no overlap check are
 			// left out, even when time or place changed.
-			var noChechRequired = activity.Stage.NoOverlapCheck || activity.ActivityType.NoOverlap || activity.ActivityStatus.Status == ts_AuffStatus.BelegungsAnfrage || activity.IsCanceled;
+			var noChechRequired = activity.Stage.NoOverlapCheck || activity.ActivityType.NoOverlap || activity.ActivityStatus.Status == ts_AuffStatus.request || activity.IsCanceled;
 
 			return isAffected && !noChechRequired;
 		}
@@ -512,6 +573,40 @@ namespace Jalbeno.Dispo.Activities
 
 		#region Member
 		[CanBeNull]
+		public ts_DataActivity GetNewActivity(ts_DataActivity copyFrom, bool copyCast)
+		{
+			return CreateNewActivity(copyFrom, copyCast, copyFrom.StartTime, copyFrom.EndTime);
+		}
+
+		public IList<ts_DataCast> CastRoles(ts_DataActivity activity, IEnumerable<ts_DataRole> roles, bool replaceCast)
+		{
+			var result = new List<ts_DataCast>();
+			foreach (var role in roles)
+			{
+				// A role already cast is skipped, or its cast is canceled when it is to be replaced.
+				var existing = activity.GetCastWithoutCanceled().Where(n => n.RoleId == role.RoleId).ToList();
+				if (existing.Count > 0 && !replaceCast) continue;
+				existing.ForEach(m_castService.Cancel);
+				result.Add(m_castService.CreateNewCast(activity, role));
+			}
+			return result;
+		}
+
+		public void SwapActivities(ts_DataActivity sourceActivity, ts_DataActivity targetActivity)
+		{
+			if (!CanSwapActivities(sourceActivity, targetActivity)) return;
+			// Date, times and stage change places.
+			var date = sourceActivity.Date; var start = sourceActivity.StartTime; var end = sourceActivity.EndTime; var stage = sourceActivity.Stage;
+			sourceActivity.Date = targetActivity.Date; sourceActivity.StartTime = targetActivity.StartTime; sourceActivity.EndTime = targetActivity.EndTime; sourceActivity.Stage = targetActivity.Stage;
+			targetActivity.Date = date; targetActivity.StartTime = start; targetActivity.EndTime = end; targetActivity.Stage = stage;
+		}
+
+		public void ApplyProductionDefaultJourneyTimetable(ts_DataActivity activity, bool force = false)
+		{
+			ApplyProductionDefaultJourneyTimetable(activity, force, null);
+		}
+
+		[CanBeNull]
 		public ts_DataActivity GetNewActivity(DateTime date, ts_DataLocation defaultStage)
 		{
 			return GetNewActivity(new NewActivityInformation(date) { Stage = defaultStage, PrintStart = true, PrintEnd = true });
@@ -581,8 +676,8 @@ namespace Jalbeno.Dispo.Activities
 					if (ts_evt.Security.IsMemberInDatabaseRole("EditActivityRequests"))
 					{
 						newActivity.ActivityStatus = ts_DataActivityStatus_C.GetDefaultRequestStatus();
-						overviewAllowsAddNewActType = ts_DataActivityType_C.GetDefault(newActivity.Stage, informations.IsMorning.HasValue && informations.IsMorning.Value || newActivity.Start.Hour < 15, informations.Date.DayOfWeek, ts_evt.DataCache.GetMasterDataList<ts_DataActivityType_C, ts_DataActivityType>().Where(n => n.Category != ts_Category.UserDefined99).ToList());
-						newActivity.ActivityType = overviewAllowsAddNewActType ?? ts_evt.DataCache.GetMasterDataList<ts_DataActivityType_C, ts_DataActivityType>().Where(n => n.Category != ts_Category.UserDefined99).First();
+						overviewAllowsAddNewActType = ts_DataActivityType_C.GetDefault(newActivity.Stage, informations.IsMorning.HasValue && informations.IsMorning.Value || newActivity.Start.Hour < 15, informations.Date.DayOfWeek, ts_evt.DataCache.GetMasterDataList<ts_DataActivityType_C, ts_DataActivityType>().Where(n => n.Category != (ActivityTypeCategory)99).ToList());
+						newActivity.ActivityType = overviewAllowsAddNewActType ?? ts_evt.DataCache.GetMasterDataList<ts_DataActivityType_C, ts_DataActivityType>().Where(n => n.Category != (ActivityTypeCategory)99).First();
 					}
 				}
 				else
@@ -659,13 +754,13 @@ namespace Jalbeno.Dispo.Activities
 			switch (status.Status)
 			{
 				// Pending statuses are shown in italics and ended or canceled ones struck out.
-				case ts_AuffStatus.BelegungsAnfrage:
-				case ts_AuffStatus.Schattenaufstellung:
-				case ts_AuffStatus.Option:
+				case ts_AuffStatus.request:
+				case ts_AuffStatus.unconfirmed:
+				case ts_AuffStatus.optional:
 					return FontStyle.Italic;
-				case ts_AuffStatus.Abgesagt:
-				case ts_AuffStatus.Finaler_Abruf:
-				case ts_AuffStatus.Kulissenhaltung:
+				case ts_AuffStatus.canceled:
+				case ts_AuffStatus.canceledExtern:
+				case ts_AuffStatus.canceledrequest:
 					return FontStyle.Strikeout;
 				default:
 					return FontStyle.Regular;
@@ -735,7 +830,7 @@ namespace Jalbeno.Dispo.Activities
 					ActivityChanges.Start,
 					ActivityChanges.Location))
 				{
-					if (activity.ActivityStatus.Status == ts_AuffStatus.Option)
+					if (activity.ActivityStatus.Status == ts_AuffStatus.optional)
 						notifyRequester = true;
 					if (activity.ActivityStatus.IsRoomReservationStatus)
 						notifyPlaningManager = true;

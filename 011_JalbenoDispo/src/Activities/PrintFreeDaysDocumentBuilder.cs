@@ -29,10 +29,10 @@ namespace Jalbeno.Dispo.Activities
         {
             // The header names rehearsals only when Performance is set, and then adds performances
             // with a " / " separator.
-            string categories = m_settings.Performance ? ts_Category.Rehearsal.ConvertToString() : string.Empty;
+            string categories = m_settings.Performance ? ActivityTypeCategory.Rehearsal.ConvertToString() : string.Empty;
             if (m_settings.Performance)
             {
-                categories = categories.Add(ts_Category.Performance.ConvertToString(), " / ");
+                categories = categories.Add(ActivityTypeCategory.Performance.ConvertToString(), " / ");
             }
 
             m_document.Elements.Add(

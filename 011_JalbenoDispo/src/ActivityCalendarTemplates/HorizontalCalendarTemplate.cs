@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Jalbeno.Core;
 using Jalbeno.Core.FieldConverter.Conditions;
-using Jalbeno.DataClasses.Enums;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Dispo.Properties;
 using Jalbeno.Framework.Converter.Interfaces;

@@ -1,11 +1,9 @@
 using Jalbeno.Core;
-using Jalbeno.DataClasses.Document;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Localization;
 
 namespace Jalbeno.Dispo.ActivityCalendarTemplates
 {

@@ -33,7 +33,7 @@ namespace Jalbeno.Dispo.Cast
         /// Gets or sets the measure type in activity list.
         /// </summary>
         /// <value>The measure type in activity.</value>
-        public IList<ts_DataMeasureTypeInActivity> MeasureTypeInActivity { get; private set; }
+        public IList<ts_DataMeasureTypesInActivity> MeasureTypeInActivity { get; private set; }
 
         /// <summary>
         /// Gets or sets the measure participations.
@@ -52,7 +52,7 @@ namespace Jalbeno.Dispo.Cast
             Activity = activity;
             // Both lists are loaded once here; every later change goes through this class so they
             // stay in step with the stored data.
-            MeasureTypeInActivity = new ts_DataMeasureTypeInActivity_C(Jalbeno.DataClasses.Global.ts_evt.aktConnection, Activity);
+            MeasureTypeInActivity = new ts_DataMeasureTypesInActivity_C(Jalbeno.DataClasses.Global.ts_evt.aktConnection, Activity);
             MeasureParticipations = new ts_DataMeasureParticipation_C(Jalbeno.DataClasses.Global.ts_evt.aktConnection, Activity.Cast);
         }
 
@@ -86,7 +86,7 @@ namespace Jalbeno.Dispo.Cast
             // as it is rather than filled up.
             if (MeasureParticipations.All(n => n.PersonId != cast.PersonId))
             {
-                foreach (ts_DataMeasureTypeInActivity item in MeasureTypeInActivity)
+                foreach (ts_DataMeasureTypesInActivity item in MeasureTypeInActivity)
                 {
                     SetMeasureParticipation(cast, item.MeasureType, true);
                 }
@@ -230,7 +230,7 @@ namespace Jalbeno.Dispo.Cast
 
             foreach (ts_DataMeasureType item in filteredOutItems)
             {
-                ts_DataMeasureTypeInActivity measure = ts_evt.DataCache.GetDataNew<ts_DataMeasureTypeInActivity_C, ts_DataMeasureTypeInActivity>();
+                ts_DataMeasureTypesInActivity measure = ts_evt.DataCache.GetDataNew<ts_DataMeasureTypesInActivity_C, ts_DataMeasureTypesInActivity>();
                 measure.Activity = Activity;
                 measure.MeasureType = item;
                 MeasureTypeInActivity.Add(measure);

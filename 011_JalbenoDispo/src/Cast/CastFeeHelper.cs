@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Dispo.View;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;

@@ -16,6 +16,7 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Extensions;
+using ConverterFieldSettings = Jalbeno.Core.FieldConverter.ConverterFieldSettings;
 
 namespace Jalbeno.Dispo.Cast
 {
@@ -96,7 +97,7 @@ namespace Jalbeno.Dispo.Cast
                 Roles = roles,
                 Activities = activities,
                 WithCanceledActivities = m_reportSettings.ActivityFilter.Status == null || m_reportSettings.ActivityFilter.Status.Any(s => s.IsCancelStatus),
-                WithCanceledCast = m_reportSettings.WithCanceled != ConverterFieldSettings.WithCanceledFlags.None,
+                WithCanceledCast = m_reportSettings.WithCanceled != CastMatrix.WithCanceled.NoCanceled,
                 WithCover = m_reportSettings.WithCover,
                 RoleType = m_reportSettings.RoleType
             };
@@ -196,7 +197,7 @@ namespace Jalbeno.Dispo.Cast
                 var pcm = new ProductionCastMatrix
                 {
                     Production = production,
-                    CastMatrix = new CastMatrix(CastMatrix.OrderRoles(production, roleListEx).ToList(), activityListEx, castList, false, m_reportSettings.WithCanceled != ConverterFieldSettings.WithCanceledFlags.None, false, m_reportSettings.ActivityFilter.Period, null),
+                    CastMatrix = new CastMatrix(CastMatrix.OrderRoles(production, roleListEx).ToList(), activityListEx, castList, false, m_reportSettings.WithCanceled != CastMatrix.WithCanceled.NoCanceled, false, m_reportSettings.ActivityFilter.Period, null),
                     ProductionTeam = new List<ts_DataBasicCast>(),
                     PersStatus = statusListEx
                 };

@@ -9,6 +9,7 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Perso.PersBedarf;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Dispo.Properties;
 using Jalbeno.Framework;
@@ -80,6 +81,118 @@ namespace Jalbeno.Dispo.Cast
             return true;
         }
 
+
+        public IList<ICheckObjects> DeleteCast(IList<ts_DataCast> castList, string historyNote = null, bool? defaultChecked = null, bool allFromTheSameActivityShowPersonName = false)
+        {
+            // A single cast is ticked for deletion by default, several are not.
+            bool isChecked = defaultChecked ?? castList.Count == 1;
+            List<ICheckObjects> result = new List<ICheckObjects>();
+            foreach (ts_DataCast cast in castList)
+            {
+                // Locked cast is not deleted but returned with its message, to be deleted on apply.
+                if (!cast.IsLocked && !IsPersonLockedByBasicCast(cast))
+                {
+                    DeleteCast(cast, historyNote);
+                    continue;
+                }
+
+                CheckObject<ts_DataCast> check = new CheckObject<ts_DataCast>(cast, GetDeleteMessage(cast, allFromTheSameActivityShowPersonName), isChecked);
+                check.AddWarning(Resources.CastService_DeleteCast_CanNotDeleteCastMessage);
+                check.PerformApply += (sender, e) => DeleteCast(e.Data, historyNote);
+                result.Add(check);
+            }
+
+            return result;
+        }
+
+        public ts_DataCast CreateNewCast([NotNull] ts_DataActivity activity, [NotNull] ts_DataRole role)
+        {
+            // The new slot comes after the role's cast already in the activity.
+            ts_DataCast cast = NewCast(activity, role, activity.Cast.Where(n => n.RoleId == role.RoleId).Select(n => (int)n.CastOrderIndex).DefaultIfEmpty(0).Max() + 1);
+            activity.Cast.Add(cast);
+            return cast;
+        }
+
+        public ts_DataCast CreateNewCast([NotNull] ts_DataActivity activity, [NotNull] ts_DataRole role, [NotNull] ts_DataPerson person, int pos, DateTime? start, DateTime? end, [CanBeNull] ts_DataContract contract = null, double? shiftCount = null, bool? isLocked = null)
+        {
+            ts_DataCast cast = NewCast(activity, role, pos);
+            cast.Person = person;
+            if (start.HasValue)
+            {
+                cast.Start = start.Value;
+            }
+
+            if (end.HasValue)
+            {
+                cast.End = end.Value;
+            }
+
+            cast.ContractId = contract?.ContractId;
+            cast.CreditableValue = shiftCount;
+            if (isLocked.HasValue)
+            {
+                cast.IsLocked = isLocked.Value;
+            }
+
+            activity.Cast.Add(cast);
+            return cast;
+        }
+
+        private static ts_DataCast NewCast(ts_DataActivity activity, ts_DataRole role, int pos)
+        {
+            ts_DataCast cast = DataClasses.Global.ts_evt.DataCache.GetDataNew<ts_DataCast_C, ts_DataCast>();
+            cast.Activity = activity;
+            cast.Role = role;
+            cast.CastOrderIndex = (short)pos;
+            // The new cast takes the first status of the master data (by sort order).
+            ts_DataCastStatus status = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataCastStatus_C, ts_DataCastStatus>().OrderBy(n => n.Sort).FirstOrDefault();
+            if (status != null)
+            {
+                cast.CastStatusID = status.CastStatusId;
+                cast.IsSecret = status.DefaultSecretState;
+            }
+
+            return cast;
+        }
+
+        public bool IsPersonLockedInRole([NotNull] ts_DataRole role, [NotNull] ts_DataPerson person, [NotNull] ts_DataActivity activity)
+        {
+            // A role locked for the season may be cast only with the persons of its basic cast at the date.
+            if (!ts_DataRole_Season.IsRoleLocked(role))
+            {
+                return false;
+            }
+
+            return !role.BasicCast.Any(n => n.PersonId == person.PersonId && n.Period.ContainsDate(activity.Date));
+        }
+
+        public List<ts_DataCast> AddCastByCountDown([NotNull] ts_DataActivity activity, [NotNull] ts_DataCountDown countDown)
+        {
+            // The cast of the countdown's roles in the main activity is taken over, with the role offsets.
+            ts_DataActivity mainActivity = activity.ParentActivity ?? activity;
+            List<ts_DataCast> result = new List<ts_DataCast>();
+            foreach (ts_DataCountDownRoles countdownRole in countDown.CountDownRoles)
+            {
+                foreach (ts_DataCast cast in mainActivity.GetCastWithoutCanceled().Where(n => n.RoleId == countdownRole.RoleId).ToList())
+                {
+                    if (activity.Cast.Any(n => n.RoleId == cast.RoleId && n.PersonId == cast.PersonId && !n.IsCanceled))
+                    {
+                        continue;
+                    }
+
+                    result.Add(CreateNewCast(activity, cast.Role, cast.Person, cast.CastOrderIndex, activity.Start.AddMinutes(countdownRole.StartOffsetMinutes), activity.End.AddMinutes(countdownRole.EndOffsetMinutes), cast.Contract));
+                }
+            }
+
+            return result;
+        }
+
+        public bool WinsQualificationBonus([NotNull] ts_DataRole role, [NotNull] ts_DataContract contract)
+        {
+            // The bonus goes to a contract whose person holds one of the qualifications the role asks for.
+            HashSet<ts_DataQualification> roleQualifications = role.QualificationSet;
+            return roleQualifications.Count > 0 && contract.PersonQualifications.Any(n => roleQualifications.Contains(n.Qualification));
+        }
 
         private string GetDeleteMessage(ts_DataCast cast, bool allFromTheSameActivityShowPersonName = false)
         {
@@ -654,7 +767,7 @@ namespace Jalbeno.Dispo.Cast
         /// <returns>true: Die zugesicherten Auftritte wurden überschritten, false: Die zugesicherten Auftritte wurden nicht überschritten</returns>
         public bool CheckContractedAndRealPerformanceCount([NotNull] ts_DataCast cast, out int limit, out int countPerformances)
         {
-            if (BestMatchingContractsManager.GetBestMatchingContractRole(cast) == null)
+            if (cast.Contract == null || BestMatchingContractsManager.GetBestMatchingContractRole(cast.Contract, cast.Role, cast.Activity.Date) == null)
             {
                 limit = 0;
                 countPerformances = 0;
@@ -828,7 +941,7 @@ namespace Jalbeno.Dispo.Cast
 
                 if (log)
                 {
-                    m_historyService.LogCastChanges(XHMode.Deleted, cast, null);
+                    m_historyService.LogCastChanges(XHMode.Deleted, cast, null, null);
                 }
             }
         }
@@ -979,7 +1092,7 @@ namespace Jalbeno.Dispo.Cast
             ts_DataActivityType type = activity.ActivityType;
             // Only auto-cast roles of the activity type's role groups are returned, and only those
             // the current user may at least view at AUSGABE level.
-            return activity.Production.Roles.Where(r => IsRoleAutoCastedInActivity(r, type) && r.Permission >= DataTools.CurrentUserPermission.AUSGABE).ToList();
+            return activity.Production.Roles.Where(r => IsRoleAutoCastedInActivity(r, type) && r.Permission >= Framework.Data.RowPermission.Read).ToList();
         }
 
         public bool IsRoleAutoCastedInActivity([NotNull] ts_DataRole role, [NotNull] ts_DataActivityType type)

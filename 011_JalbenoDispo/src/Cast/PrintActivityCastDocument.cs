@@ -216,7 +216,7 @@ public class PrintActivityCastDocument : IPrintActivityCast
 		// For performances with the production team, team casts come from the basic casts valid on
 		// the activity date instead of from the cast query; Union drops duplicates as PossibleCast
 		// defines equality.
-		if (auff.ActivityType.Category == ts_Category.Performance && settings.WithProductionTeam)
+		if (auff.ActivityType.Category == ActivityTypeCategory.Performance && settings.WithProductionTeam)
 		{
 			possibleCasts =
 				(casts.Where(n => !n.Role.IsProductionTeam)

@@ -47,7 +47,7 @@ namespace Jalbeno.Dispo.Cast
             m_document.PageMargins.Left = 8;
             m_document.PaperKind = System.Drawing.Printing.PaperKind.A4;
             m_document.Landscape = true;
-            Dependency.Resolve<IDocumentBuilder>(null).SetFooterDefault(m_document);
+            Dependency.Resolve<IDocumentBuilder>().SetFooterDefault(m_document);
         }
 
         private List<Tuple<ts_DataProduction, Dictionary<ts_DataPerson, ts_DataBasicCast>>> LoadData()

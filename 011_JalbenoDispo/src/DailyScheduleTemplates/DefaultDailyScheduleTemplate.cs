@@ -5,7 +5,7 @@ using Jalbeno.Core.FieldConverter.ConverterFieldSettings;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.Personal.PersonFilter;
+using static Jalbeno.DataClasses.Personal.PersonFilter;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataTypes.Enums;
 using Jalbeno.Framework;

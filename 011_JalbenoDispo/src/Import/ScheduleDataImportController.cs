@@ -59,7 +59,7 @@ namespace Jalbeno.Dispo.Import
       {
         // The encoding is forced to Ansi after loading, whatever was stored, because Ansi is the
         // only encoding this controller offers.
-        settings.FileEncoding = FileEncoding.Ansi;
+        settings.FileEncoding = FileEncoding.Default;
       }
 
       return settings;
@@ -72,6 +72,17 @@ namespace Jalbeno.Dispo.Import
     /// <c>true</c> wenn mehrere Profile unterstützt werden; sonst <c>false</c>.
     /// </value>
     public override bool SupportsMultiSettings => false;
+
+    /// <summary>
+    /// Without multiple profiles there are no named settings: the one profile is the job's auto settings.
+    /// </summary>
+    public override System.Collections.Generic.List<string> GetSettingNames() => new System.Collections.Generic.List<string>();
+
+    public override IDataImportSettings GetSetting(string name) => this.LoadAutoSettings();
+
+    public override void AddOrSetSetting(string name, IDataImportSettings setting) => this.SaveAutoSettings(setting);
+
+    public override void DeleteSetting(string name) => throw new NotSupportedException();
 
     /// <summary>
     /// Holt den Namen des import Settings controls, welches erstellt werden soll
@@ -105,7 +116,7 @@ namespace Jalbeno.Dispo.Import
     public override FileEncoding[] GetSupportedFileEncodings()
     {
       // Keep this list in step with the Ansi values set in LoadAutoSettings and CreateNewSettings.
-      return new[] { FileEncoding.Ansi };
+      return new[] { FileEncoding.Default };
     }
 
     /// <summary>
@@ -199,7 +210,7 @@ namespace Jalbeno.Dispo.Import
       // can find the same provider again later.
       return new ScheduleDataImportSettings()
       {
-        FileEncoding = FileEncoding.Ansi,
+        FileEncoding = FileEncoding.Default,
         ScheduleDataImportProviderSettings = this.m_provider.GetNewSettings(),
         ScheduleDataImportProviderId = this.m_provider.Id
       };

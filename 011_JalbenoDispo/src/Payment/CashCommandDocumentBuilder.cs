@@ -138,7 +138,7 @@ namespace Jalbeno.Dispo.Payment
                        : new DynamicConverter<CashCommandFilter>(
                                                                  cashCommandFilter,
                                                                  "filter.",
-                                                                 converterFields: new IConverterField[]
+                                                                 fields: new IConverterField[]
                                                                                {
                                                                                    new DynamicStringConverterField<CashCommandFilter>("AllFilter", c => c.ToString()),
                                                                                    new DynamicPeriodConverterField<CashCommandFilter>("billingPeriod", (a, setting) => Tuple.Create(a.BillingPeriod ?? ts_DateTime.BaseDatePeriod, setting.Pattern)),
@@ -164,7 +164,7 @@ namespace Jalbeno.Dispo.Payment
             return new DynamicConverter<object>(
                                                 new object(),
                                                 "document.",
-                                                converterFields: new IConverterField[]
+                                                fields: new IConverterField[]
                                                               {
                                                                   new DynamicListConverterField<object, Tuple<ts_DataCurrency, double, double>, DynamicConverter<Tuple<ts_DataCurrency, double, double>>>(
                                                                                                                                                                                                                           "totalSums",
@@ -172,7 +172,7 @@ namespace Jalbeno.Dispo.Payment
                                                                                                                                                                                                                           (o, items) => new DynamicConverter<Tuple<ts_DataCurrency, double, double>>(
                                                                                                                                                                                                                                                                                                      items,
                                                                                                                                                                                                                                                                                                      "sum.",
-                                                                                                                                                                                                                                                                                                     converterFields: new IConverterField[]
+                                                                                                                                                                                                                                                                                                     fields: new IConverterField[]
                                                                                                                                                                                                                                                                                                                    {
                                                                                                                                                                                                                                                                                                                        new DynamicNumberConverterField<Tuple<ts_DataCurrency, double, double>>("value"          , t => t.Item2 , "N2"),
                                                                                                                                                                                                                                                                                                                        new DynamicNumberConverterField<Tuple<ts_DataCurrency, double, double>>("valueWithTax"   , t => t.Item3, "N2"),
@@ -183,7 +183,7 @@ namespace Jalbeno.Dispo.Payment
                                                                                                                                                                                                                                                                                                     ),
                                                                                                                                                                                                                           (item, filter) => false)
                                                               },
-                                                converters: new List<Func<object, IConverter>> { o => new CommonDocumentDataConverter(new CommonDocumentData()) }
+                                                directSubConverter: new List<Func<object, IConverter>> { o => new CommonDocumentDataConverter(new CommonDocumentData()) }
                                                );
         }
 

@@ -15,6 +15,12 @@ namespace Jalbeno.Dispo.Payment
         private readonly ts_DataCashCommand m_cashCommand;
         private readonly System.Lazy<System.Collections.Generic.IList<BudgetItemGroup>> m_budgetItemGroups;
 
+        public CashCommandDocumentData(ts_DataCashCommand cashCommand)
+        {
+            m_cashCommand = cashCommand;
+            m_budgetItemGroups = new System.Lazy<System.Collections.Generic.IList<BudgetItemGroup>>(LoadBudgetItemGroups);
+        }
+
         [NotNull]
         public System.Collections.Generic.IList<BudgetItemGroup> BudgetItemGroups
         {

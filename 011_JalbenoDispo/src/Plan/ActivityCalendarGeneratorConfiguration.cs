@@ -48,15 +48,15 @@ namespace Jalbeno.Dispo.Plan
         {
             get { return new[]
             {
-                nameof(GeneralPlanSettingsPage),
-                nameof(GeneralPlanFilterPage),
-                nameof(FontSetupPage),
-                nameof(HighlightChangesPage),
-                nameof(PageSetupPage),
-                nameof(TimeSettingsPage),
-                nameof(PlanColumnsSettingsPage),
-                nameof(ProductionPlanSettingsPage),
-                nameof(ActivityCalendarSettingsPage)
+                "GeneralPlanSettingsPage",
+                "GeneralPlanFilterPage",
+                "FontSetupPage",
+                "HighlightChangesPage",
+                "PageSetupPage",
+                "TimeSettingsPage",
+                "PlanColumnsSettingsPage",
+                "ProductionPlanSettingsPage",
+                "ActivityCalendarSettingsPage"
             }; }
         }
         /// <summary>
@@ -71,24 +71,24 @@ namespace Jalbeno.Dispo.Plan
 
             List<string> r = new List<string>()
             {
-                nameof(WithLockedSettings)
+                "WithLockedSettings"
             };
             if (p.ActivityCalendarSettings.WithProductionFilter || p.ActivityCalendarSettings.ShowMultiProductionFilter)
             {
-                r.Add(nameof(ActivityBasedProductionGenreSettings));
+                r.Add("ActivityBasedProductionGenreSettings");
 
                 // The production plan control is shown only when the production filter is enabled
                 // and the cast check is not disabled. The multi-production filter alone adds only
                 // the genre control.
                 if (p.ActivityCalendarSettings.WithProductionFilter && !p.ActivityCalendarSettings.DisableCastCheck)
                 {
-                    r.Add(nameof(ActivityBasedProductionPlanSettings));
+                    r.Add("ActivityBasedProductionPlanSettings");
                 }
             }
 
             if (p.ActivityCalendarSettings.ShowVariantFilter)
             {
-                r.Add(nameof(AlternativeSettings));
+                r.Add("AlternativeSettings");
             }
 
             return r.ToArray();

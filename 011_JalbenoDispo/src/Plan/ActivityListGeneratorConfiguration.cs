@@ -30,7 +30,7 @@ namespace Jalbeno.Dispo.Plan
         {
             m_builder = builder;
             m_planPermissionsSettingsService = planPermissionsSettingsService;
-            m_conv = ActivityPlanTools.CreateActivityListConverter(null);
+            m_conv = ActivityPlanTools.CreateActivityListConverter(null, 0, null, null, null);
             m_conv.MoveNext();
         }
 
@@ -45,13 +45,13 @@ namespace Jalbeno.Dispo.Plan
         {
             get { return new[]
             {
-                nameof(ActivityListMainPage),
-                nameof(FontSetupPage),
-                nameof(ActivityListFilterPage),
-                nameof(HighlightChangesPage),
-                nameof(PageSetupPage),
-                nameof(ActivityListColumnsSettingsPage),
-                nameof(CastComparisionSettingsPage)
+                "ActivityListMainPage",
+                "FontSetupPage",
+                "ActivityListFilterPage",
+                "HighlightChangesPage",
+                "PageSetupPage",
+                "ActivityListColumnsSettingsPage",
+                "CastComparisionSettingsPage"
             }; }
         }
         public string[] GetSettingsControlNames(ts_DataActivityBasedPlanBase plan)
@@ -64,36 +64,36 @@ namespace Jalbeno.Dispo.Plan
 
             if (p.ActivitySettings.HighlightChanges)
             {
-                list.Add(nameof(HighlightChangesSettings));
+                list.Add("HighlightChangesSettings");
             }
             if (p.ActivitySettings.ShowActivityCategorieFilter)
             {
-                list.Add(nameof(ActivityTypeSettings));
+                list.Add("ActivityTypeSettings");
             }
             if (p.ActivitySettings.ShowProductionGenreFilter)
             {
-                list.Add(nameof(ActivityBasedProductionGenreSettings));
+                list.Add("ActivityBasedProductionGenreSettings");
             }
             // Unlike the calendar and master plan, this control is added only when the cast check
             // is disabled.
             if (p.ActivitySettings.OnlyProductionFilter && p.ActivitySettings.DisableCastCheck)
             {
-                list.Add(nameof(ActivityBasedProductionPlanSettings));
+                list.Add("ActivityBasedProductionPlanSettings");
             }
             if (p.ActivitySettings.ShowSubscriptionFilter)
             {
-                list.Add(nameof(SubscriptionSettings));
+                list.Add("SubscriptionSettings");
             }
             if (p.ActivitySettings.ShowStageFilter)
             {
-                list.Add(nameof(StageSettings));
+                list.Add("StageSettings");
             }
             if (p.ActivitySettings.ShowVariantFilter)
             {
-                list.Add(nameof(AlternativeSettings));
+                list.Add("AlternativeSettings");
             }
 
-            list.Add(nameof(WithLockedSettings));
+            list.Add("WithLockedSettings");
 
             return list.ToArray();
         }

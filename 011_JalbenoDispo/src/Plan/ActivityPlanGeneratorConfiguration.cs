@@ -33,7 +33,7 @@ namespace Jalbeno.Dispo.Plan
             m_planPermissionsSettingsService = planPermissionsSettingsService;
             m_sfConv = new MasterPlanSpecialFieldsConverter(null);
             m_sfConv.MoveNext();
-            m_appConv = new AppointmentConverter(null, ts_DateTime.BaseDatePeriod);
+            m_appConv = new AppointmentConverter(null, ts_DateTime.BaseDatePeriod, null);
             m_appConv.MoveNext();
         }
 
@@ -48,14 +48,14 @@ namespace Jalbeno.Dispo.Plan
         {
             get { return new[]
             {
-                nameof(FontSetupPage),
-                nameof(GeneralPlanFilterPage),
-                nameof(GeneralPlanSettingsPage),
-                nameof(HighlightChangesPage),
-                nameof(PageSetupPage),
-                nameof(PlanColumnsSettingsPage),
-                nameof(ProductionPlanSettingsPage),
-                nameof(TimeSettingsPage)
+                "FontSetupPage",
+                "GeneralPlanFilterPage",
+                "GeneralPlanSettingsPage",
+                "HighlightChangesPage",
+                "PageSetupPage",
+                "PlanColumnsSettingsPage",
+                "ProductionPlanSettingsPage",
+                "TimeSettingsPage"
             }; }
         }
         /// <summary>
@@ -71,24 +71,24 @@ namespace Jalbeno.Dispo.Plan
 
             List<string> r = new List<string>()
             {
-                nameof(WithLockedSettings)
+                "WithLockedSettings"
             };
             if (p.MasterPlanSettings.WithProductionFilter || p.MasterPlanSettings.ShowMultiProductionFilter)
             {
-                r.Add(nameof(ActivityBasedProductionGenreSettings));
+                r.Add("ActivityBasedProductionGenreSettings");
                 
                 if (p.MasterPlanSettings.WithProductionFilter && !p.MasterPlanSettings.DisableCastCheck)
                 {
-                    r.Add(nameof(ActivityBasedProductionPlanSettings));
+                    r.Add("ActivityBasedProductionPlanSettings");
                 }
             }
             if (p.MasterPlanSettings.HighlightChanges)
             {
-                r.Add(nameof(HighlightChangesSettings));
+                r.Add("HighlightChangesSettings");
             }
             if (p.MasterPlanSettings.ShowVariantFilter)
             {
-                r.Add(nameof(AlternativeSettings));
+                r.Add("AlternativeSettings");
             }
 
             return r.ToArray();

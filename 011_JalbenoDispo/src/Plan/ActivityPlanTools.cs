@@ -6,6 +6,7 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Core.DataModel;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.FieldConverter.Converter.Contract;
+using ConverterFields = Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Dispo.Cast;
 using Jalbeno.Dispo.Properties;
 using Jalbeno.DataClasses.Dispo;

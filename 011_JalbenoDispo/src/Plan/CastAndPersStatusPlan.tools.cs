@@ -2,27 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Core.DataClasses.Interfaces;
 using Jalbeno.Core.FieldConverter;
-using Jalbeno.Core.FieldConverter.Internals;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.ConverterFields.Base;
-using Jalbeno.Core.FieldConverter.Extensions;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.DataClasses.System;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Converter;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Core;
-using Jalbeno.Core.BusinessLogic;
-using Jalbeno.Core.BusinessLogic.Svc;
-using Jalbeno.Core.BusinessLogic.Svc.Messages;
-using Jalbeno.Core.BusinessLogic.Util;
-using ActivityCastData = Jalbeno.Dispo.Cast.ActivityCastData;
+using ActivityCastData = Jalbeno.Dispo.Plan.ActivityCastData;
 
 namespace Jalbeno.Dispo.Plan
 {
@@ -88,7 +80,7 @@ namespace Jalbeno.Dispo.Plan
                     new DynamicCastConverterField<CastAndPersStatusData>(
                         (data, sett) => data.ActivityCastData.Where(n => n.Cast != null).SelectMany(acd => acd.Cast),
                         data => null,
-                        "cast"),
+                        "cast", string.Empty),
                     new DynamicActivityConverterField<CastAndPersStatusData>(
                         "activities", 
                         c => c.ActivityCastData.Select(a => a.Activity).Distinct()),
@@ -108,11 +100,11 @@ namespace Jalbeno.Dispo.Plan
                     new DynamicNumberConverterField<CastAndPersStatusData>(
                         "workingTimeHoursSum", 
                         data => data.ActivityCastData.Sum(acd => acd.WorkingTime.GetTimeSpan().TotalMinutes) / 60,
-                        Format: "N2"),
+                        defaultNumberFormat: "N2"),
                     new DynamicNumberConverterField<CastAndPersStatusData>(
                         "castTimeHoursSum", 
                         data => data.ActivityCastData.Sum(acd => acd.CastTime.GetTimeSpan().TotalMinutes) / 60,
-                        Format: "N2"),
+                        defaultNumberFormat: "N2"),
                     new DynamicNumberConverterField<CastAndPersStatusData>(
                         "SetupTimeAfterEndHoursSum", 
                         data => data.ActivityCastData.Sum(acd => acd.SetupTimeAfterEnd) / 60),
@@ -124,7 +116,7 @@ namespace Jalbeno.Dispo.Plan
                         data => data.ActivityCastData.Sum(acd => acd.SetupTimeBeforeStart) / 60),
                     new DynamicNumberConverterField<CastAndPersStatusData>(
                         "FeeSum", 
-                        data => data.ActivityCastData.Sum(acd => acd.Fees?.Sum(f=> f.Fee) ?? 0), Format: "N2"){Obsolete = new ObsoleteAttribute("Use Fees")},
+                        data => data.ActivityCastData.Sum(acd => acd.Fees?.Sum(f=> f.Fee) ?? 0), defaultNumberFormat: "N2"){Obsolete = new ObsoleteAttribute("Use Fees")},
                     new DynamicNumberConverterField<CastAndPersStatusData>(
                         "FeeActivityCount", 
                         data => data.ActivityCastData.Sum(acd => acd.Fees != null && acd.Fees.Any(f => f.Fee > 0) ? 1 : 0)){Obsolete = new ObsoleteAttribute("Use Fees")}
@@ -240,7 +232,7 @@ namespace Jalbeno.Dispo.Plan
         {
             if (group == null)
             {
-                return new PeriodConverter();
+                return new PeriodConverter(default);
             }
 
             // Only date groups produce a period; the date alone is passed to Zeitraum.

@@ -12,14 +12,12 @@ using Jalbeno.Core.FieldConverter.Converter.SpecialPlanConverter;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.DataModel;
 using Jalbeno.Core.Services;
-using Jalbeno.Core.Settings.SettingsObject;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Templates;
 using Jalbeno.Dispo.Plan.DailySchedule;
 using Jalbeno.Dispo.Plan.DailySchedule.Models;
 using Jalbeno.Framework;
@@ -182,7 +180,7 @@ namespace Jalbeno.Dispo.Plan
 		{
 			var dict = new List<DailyScheduleSection>();
 			var activitiesByDate = activities.Where(n => n.Date == date).ToList();
-			var activitiesOnlyRehearsal = activitiesByDate.Where(a => !a.ActivityType.IsPublic && a.ActivityType.Category != ts_Category.SoloTraining);
+			var activitiesOnlyRehearsal = activitiesByDate.Where(a => !a.ActivityType.IsPublic && a.ActivityType.Category != Jalbeno.DataTypes.Enums.ActivityTypeCategory.SoloRehearsal);
 			var mainPlanColumns = columns.Where(pc => pc.Function == ColumnFunction.NoFunction).ToList();
 			var collectiveRehersalPlanColumns = columns.Where(pc => pc.Function == ColumnFunction.CollectiveRehearsal).ToList();
 			var soliRehearsalPlanColumns = columns.Where(pc => pc.Function == ColumnFunction.SoliRehearsal).ToList();
@@ -204,7 +202,7 @@ namespace Jalbeno.Dispo.Plan
 					case SectionType.Collective:
 						// Collective sections hold the solo trainings of the day; activitiesByDate
 						// is already filtered by date, so the extra date test changes nothing.
-						secActivities = activitiesByDate.Where(a => a.ActivityType.Category == ts_Category.SoloTraining && a.Date == date).ToList();
+						secActivities = activitiesByDate.Where(a => a.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.SoloRehearsal && a.Date == date).ToList();
 						planCols = soliRehearsalPlanColumns;
 						type = DailyScheduleSectionType.SoliSection;
 						break;
@@ -344,7 +342,7 @@ namespace Jalbeno.Dispo.Plan
 			                     (string name) => {
 				                     fileName = name;
 			                     },
-			                     FileErrorAction.Strict, filter,
+			                     FileErrorAction.None, filter,
 			                     true, defaultFilter);
 			return fileName;
 		}
@@ -394,7 +392,7 @@ namespace Jalbeno.Dispo.Plan
 			// The template is copied into the temp folder under its own file name, overwriting any
 			// earlier copy.
 			using (FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
-			using (Stream templateStream = m_documentOutputService.GetTemplateStream(config.DailySchedule.Template, forMailMerge : false))
+			using (Stream templateStream = m_documentOutputService.GetTemplateStream(config.DailySchedule.Template))
 				templateStream.CopyTo(fileStream);
 
 			var newDoc = WordTools.GetNewDocumentFromTemplate(fileName, forMailMerge: false);
@@ -416,9 +414,9 @@ namespace Jalbeno.Dispo.Plan
 				// alphabetical entry per person with all their casts.
 				var data = allCasts.GroupBy(n => n.Person).OrderBy(n => n.Key.KeyName).Select(n => Tuple.Create(n.Key, (IEnumerable<ts_DataCast>)n));
 				Document doc = null;
-				using (Stream templateStream = documentOutputService.GetTemplateStream(template, forMailMerge: true))
+				using (Stream templateStream = documentOutputService.GetTemplateStream(template))
 				{
-					doc = WordTools.CreateNewDocumentFromTemplate(templateStream, forMailMerge: false);
+					doc = WordTools.CreateNewDocumentFromTemplate(templateStream, createDocumentFromTemplate: false);
 				}
 				WordTools.ExecuteMailMerge(doc, new FieldConverterDataSource(new Core.FieldConverter.PeriodConverter(new Zeitraum(date)), "period"), null);
 				WordTools.MailMergeWithRegions(doc, "castlist", () => new FieldConverterDataSource(new Core.FieldConverter.PersonCastConverter(data), "castlist"));
@@ -462,7 +460,7 @@ namespace Jalbeno.Dispo.Plan
 				if (performanceSection != null)
 					return new DailyScheduleSection(performanceSection, config.DailySchedule.PlanCols.Where(pc => pc.Function == ColumnFunction.NoFunction).ToList(), new List<ts_DataActivity>(), new[] { activity }, activity.Date, DailyScheduleSectionType.PerformanceSection);
 			}
-			else if (activity.ActivityType.Category == ts_Category.SoloTraining)
+			else if (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.SoloRehearsal)
 			{
 				var collectiveSection = config.DailySchedule.DailyScheduleSettings.Sections.FirstOrDefault(s => s.Type == SectionType.Collective);
 				if (collectiveSection != null)
@@ -559,7 +557,7 @@ namespace Jalbeno.Dispo.Plan
 					// entries. Solo trainings are excluded so a coach's other engagements are
 					// listed, not the session being printed.
 					dicCoachToActivities = allCoaches.Distinct().ToDictionary(a => a,
-						a => activitiesOfCoaches.Where(c => c.PersonId == a.PersonId).Select(c => c.Activity).Where(act => act.ActivityType.Category != ts_Category.SoloTraining).ToList());
+						a => activitiesOfCoaches.Where(c => c.PersonId == a.PersonId).Select(c => c.Activity).Where(act => act.ActivityType.Category != Jalbeno.DataTypes.Enums.ActivityTypeCategory.SoloRehearsal).ToList());
 				}
 			}
 
@@ -776,7 +774,7 @@ namespace Jalbeno.Dispo.Plan
 
 			// Shading is set after EndRow on the cell object itself, so only this header cell is
 			// coloured.
-			cell.CellFormat.Shading.BackgroundPatternColor = m_colorService.GetSystemColor(SystemColorType.SecondHeaderBackground);
+			cell.CellFormat.Shading.BackgroundPatternColor = m_colorService.GetSystemColor(SystemColorType.GroupHeaderPrint);
 		}
 
 		private void WritePersStatus(DocumentBuilder builder, DailySchedulePlanConfiguration config, IList<ScheduleData> scheduleData)

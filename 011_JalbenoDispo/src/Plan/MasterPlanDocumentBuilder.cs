@@ -551,7 +551,7 @@ namespace Jalbeno.Dispo.Plan
                 ProductionTravelSteps = model.ProductionTravelSteps
             }) {SettingsDictionary = settingsDic};
             masterPlanFieldConverter.MoveNext();
-            var content = this.m_activityBasedPlanGeneratorService.CreateContent(sett.Column.Layout, sett.PlanGeneratorSettings, masterPlanFieldConverter, cellElement.Doc);
+            var content = this.m_activityBasedPlanGeneratorService.CreateContent(sett.Column.Layout, sett.PlanGeneratorSettings, masterPlanFieldConverter, cellElement.Doc, false);
             cellElement.ChildElements.AddRange(content);
             this.m_activityBasedPlanGeneratorService.AlignChildelementsWithCell(cellElement);
         }
@@ -602,7 +602,7 @@ namespace Jalbeno.Dispo.Plan
                         Format = cellElement.ChildElements.Last().Format
                     });
                 }
-                var content = this.m_activityBasedPlanGeneratorService.CreateContent(sett.Column.Layout, sett.PlanGeneratorSettings, conv, cellElement.Doc);
+                var content = this.m_activityBasedPlanGeneratorService.CreateContent(sett.Column.Layout, sett.PlanGeneratorSettings, conv, cellElement.Doc, false);
                 conCount = content.Count > 0;
                 cellElement.ChildElements.AddRange(content);
                 this.m_activityBasedPlanGeneratorService.AlignChildelementsWithCell(cellElement);
@@ -635,7 +635,7 @@ namespace Jalbeno.Dispo.Plan
                 var row = table.Rows[0];
                 row.Cells[0].ColSpan = row.Cells.Count;
                 row.Cells[0].ChildElements.Add(element);
-                row.Cells[0].Format = row.Cells[0].Format.Clone(m_colorService.GetSystemColor(SystemColorType.TableHeader));
+                row.Cells[0].Format = row.Cells[0].Format.Clone(m_colorService.GetSystemColor(SystemColorType.HeaderBackColor));
             }
 
             // The column header is always the last header row, which is row 1 when the group
@@ -649,7 +649,7 @@ namespace Jalbeno.Dispo.Plan
                 format.Font = info.GetFont();
                 format.Capitalized = info.GetCapitalized();
                 headerRow.Cells[i].IsTextWrapped = true;
-                headerRow.Cells[i].Format = format.Clone(m_colorService.GetSystemColor(SystemColorType.TableHeader));
+                headerRow.Cells[i].Format = format.Clone(m_colorService.GetSystemColor(SystemColorType.HeaderBackColor));
                 var text = new TextElement(m_doc, plan.PlanCols[i].ColumnHeader) {Format = format};
                 headerRow.Cells[i].ChildElements.Add(text);
                 table.Cols[i].ColWidth = plan.PlanCols[i].ColumnWidth;

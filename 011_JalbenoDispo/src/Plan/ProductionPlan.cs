@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using Jalbeno.Core;
-using Jalbeno.Core.Cache;
 using Jalbeno.Core.Documents;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.FieldConverter.ConverterFields;
@@ -416,7 +415,7 @@ namespace Jalbeno.Dispo.Plan
             // converter.
             Dictionary<string, Func<ProductionPlanExecutionSettings, IConverter>> converterNameDic = new Dictionary<string, Func<ProductionPlanExecutionSettings, IConverter>>
             {
-                { "period.", a => a != null ? new PeriodConverter(a.Period) : new PeriodConverter()},
+                { "period.", a => a != null ? new PeriodConverter(a.Period) : new PeriodConverter(default)},
                 { "document.", a => new CommonDocumentDataConverter(new CommonDocumentData())}
             };
 

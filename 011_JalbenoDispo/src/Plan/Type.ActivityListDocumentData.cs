@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using Jalbeno.Core;
 using Jalbeno.Core.Artistic;
 using Jalbeno.Core.DataModel;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
+using Jalbeno.Dispo.Cast;
 
 namespace Jalbeno.Dispo.Plan
 {

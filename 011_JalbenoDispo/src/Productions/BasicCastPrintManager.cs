@@ -18,6 +18,7 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
+using ActivityCastPlan = Jalbeno.DataClasses.Plan.ActivityCastPlan;
 
 namespace Jalbeno.Dispo.Productions
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Jalbeno.Core.Document.DocumentConverterData;
-using Jalbeno.Core.Document.DocumentGenerator;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.DataClasses;
@@ -10,9 +8,9 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
-using Jalbeno.Dispo.Localizable;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Guard;
+using ActivityCastPlan = Jalbeno.DataClasses.Plan.ActivityCastPlan;
 
 namespace Jalbeno.Dispo.Productions
 {

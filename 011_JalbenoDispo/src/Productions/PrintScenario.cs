@@ -166,7 +166,7 @@ namespace Jalbeno.Dispo.Productions
             }
 
             Dependency.Resolve<IDocumentOutputService>()
-                .SaveDocument(fileFormat, string.Empty, doc, false, saveAuto: true);
+                .SaveDocument(fileFormat, string.Empty, doc, false);
         }
 
 

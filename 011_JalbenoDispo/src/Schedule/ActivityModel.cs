@@ -272,7 +272,7 @@ namespace Jalbeno.Dispo.Schedule
 		{
 			// Performances show production numbers joined with "/"; all other categories show the
 			// rehearsal number.
-			get { return m_activity.ActivityType.Category == ts_Category.Performance ? m_activity.GetProductionNumbers("/") : m_activity.ProbenNr(); }
+			get { return m_activity.ActivityType.Category == ActivityTypeCategory.Performance ? m_activity.GetProductionNumbers("/") : m_activity.ProbenNr(); }
 		}
 
 		public string Note

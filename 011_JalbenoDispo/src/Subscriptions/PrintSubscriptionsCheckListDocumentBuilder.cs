@@ -10,7 +10,6 @@ using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.Dispo.DocumentHelper;
 using Jalbeno.Dispo.Properties;
 using Jalbeno.Framework.Document;
 using static Jalbeno.DataClasses.Dispo.ts_DataActivitySubscription;

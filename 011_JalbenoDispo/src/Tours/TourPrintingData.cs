@@ -24,7 +24,7 @@ namespace Jalbeno.Dispo.Tours
     /// Groups bonuses by the pair of contract and cost unit, so one contract can appear in several
     /// groups.
     /// </summary>
-    public IEnumerable<IGrouping<Tuple<ts_DataContract, DataClasses.ts_DataCostUnit>, ts_DataBonusRosterData>> BonusesGroupedByContractCostUnit
+    public IEnumerable<IGrouping<Tuple<ts_DataContract, DataClasses.Dispo.ts_DataCostUnit>, ts_DataBonusRosterData>> BonusesGroupedByContractCostUnit
     {
       get
       {
@@ -61,7 +61,7 @@ namespace Jalbeno.Dispo.Tours
     }
 
     private readonly Lazy<IList<IGrouping<ts_DataContract, ts_DataBonusRosterData>>> m_bonusesGroupedByContract;
-    private readonly Lazy<IList<IGrouping<Tuple<ts_DataContract, DataClasses.ts_DataCostUnit>, ts_DataBonusRosterData>>> m_bonusesGroupedByContractCostUnit;
+    private readonly Lazy<IList<IGrouping<Tuple<ts_DataContract, DataClasses.Dispo.ts_DataCostUnit>, ts_DataBonusRosterData>>> m_bonusesGroupedByContractCostUnit;
     private readonly Lazy<IList<DepartmentBonusSum>> m_departmentBonusSums;
     private readonly Lazy<double> m_totalSum;
   }

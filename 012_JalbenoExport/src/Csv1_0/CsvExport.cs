@@ -15,6 +15,7 @@ using DataClasses.Security;
 using Framework.Extensions;
 using Framework.Tools;
 using Jalbeno.Export.Csv;
+using Jalbeno.Export.Csv2_0;
 
 /// <summary>
 /// Registers the general settings page of the export forms assembly for this export.
@@ -184,7 +185,7 @@ public class CsvExport : CsvActivityExportBase
         WriteDataToFile(persons, new PersonsDataBuilder(), personsFile);
         exportedFiles.Add(personsFile);
 
-        ts_DataSaleState_C saleStates = ts_evt.DataCache.GetMasterDataList<ts_DataSaleState_C, ts_DataSaleState>();
+        var saleStates = ts_evt.DataCache.GetMasterDataList<ts_DataSaleState_C, ts_DataSaleState>();
         string saleStateFile = Path.Combine(exportPath, "salestates.csv");
         WriteDataToFile(saleStates, new SaleStateDataBuilder(), saleStateFile);
         exportedFiles.Add(saleStateFile);

@@ -4,25 +4,18 @@ using System.Linq;
 using System.Text;
 using Jalbeno.Core;
 using Jalbeno.Core.Export;
-using Jalbeno.Export.Builder;
-using Jalbeno.Export.Csv.Builder;
-using Jalbeno.Export.Model;
+using Jalbeno.Export.Csv2_0;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
-using Jalbeno.DataClasses.Archiv;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.Kasse;
-using Jalbeno.DataClasses.P2000;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.DataClasses;
-using Jalbeno.Export.Csv.Builder.BaseGeneration_1_0;
 using Jalbeno.Export.Csv;
-using Jalbeno.Export.Csv.Builder.Mail_1_3;
 
 namespace Jalbeno.Export.Csv1_1
 {

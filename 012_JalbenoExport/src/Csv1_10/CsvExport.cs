@@ -7,10 +7,10 @@ using Jalbeno.Framework.Csv.MetaData;
 using Jalbeno.Core;
 using Jalbeno.Core.Export;
 using Jalbeno.Export.Csv;
+using Jalbeno.Export.Csv2_0;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Core.Attachments;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Common;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Dispo.Ticketing;
 using Jalbeno.DataClasses.Global;
@@ -296,25 +296,25 @@ namespace Jalbeno.Export.Csv1_10
             metaDataDefinitions.Add(((BasicCastDataBuilder)new BasicCastDataBuilder()).GetMetaData(availableCultures));
 
             targetFile = Path.Combine(targetDirectory, "bjbdepartments.csv");
-            ts_DataBuehnenJahrbuchDepartment_C bjbDepartmentData = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchDepartment_C, ts_DataBuehnenJahrbuchDepartment>();
+            var bjbDepartmentData = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchDepartment_C, ts_DataBuehnenJahrbuchDepartment>();
             WriteDataToFile(bjbDepartmentData, new BuehnenJahrbuchDepartmentDataBuilder(), targetFile, fileEncoding);
             exportedFiles.Add(targetFile);
             metaDataDefinitions.Add(((BuehnenJahrbuchDepartmentDataBuilder)new BuehnenJahrbuchDepartmentDataBuilder()).GetMetaData(availableCultures));
 
             targetFile = Path.Combine(targetDirectory, "bjbsubdevisions.csv");
-            ts_DataBuehnenJahrbuchSubdivision_C bjbSubDivisionsData = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchSubdivision_C, ts_DataBuehnenJahrbuchSubdivision>();
+            var bjbSubDivisionsData = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchSubdivision_C, ts_DataBuehnenJahrbuchSubdivision>();
             WriteDataToFile(bjbSubDivisionsData, new BuehnenJahrbuchSubdivisionDataBuilder(), targetFile, fileEncoding);
             exportedFiles.Add(targetFile);
             metaDataDefinitions.Add(((BuehnenJahrbuchSubdivisionDataBuilder)new BuehnenJahrbuchSubdivisionDataBuilder()).GetMetaData(availableCultures));
 
             targetFile = Path.Combine(targetDirectory, "bjbfunctions.csv");
-            ts_DataBuehnenJahrbuchFunction_C bjbFunctionsData = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchFunction_C, ts_DataBuehnenJahrbuchFunction>();
+            var bjbFunctionsData = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchFunction_C, ts_DataBuehnenJahrbuchFunction>();
             WriteDataToFile(bjbFunctionsData, new BuehnenJahrbuchFunctionDataBuilder(), targetFile, fileEncoding);
             exportedFiles.Add(targetFile);
             metaDataDefinitions.Add(((BuehnenJahrbuchFunctionDataBuilder)new BuehnenJahrbuchFunctionDataBuilder()).GetMetaData(availableCultures));
 
             targetFile = Path.Combine(targetDirectory, "bjbforms.csv");
-            ts_DataBuehnenJahrbuchForm_C bjbFormsData = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchForm_C, ts_DataBuehnenJahrbuchForm>();
+            var bjbFormsData = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchForm_C, ts_DataBuehnenJahrbuchForm>();
             WriteDataToFile(bjbFormsData, new BuehnenJahrbuchFormDataBuilder(), targetFile, fileEncoding);
             exportedFiles.Add(targetFile);
             metaDataDefinitions.Add(((BuehnenJahrbuchFormDataBuilder)new BuehnenJahrbuchFormDataBuilder()).GetMetaData(availableCultures));

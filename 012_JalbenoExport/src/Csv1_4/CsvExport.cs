@@ -7,6 +7,7 @@ using Jalbeno.Core.Export;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Export.Csv;
+using Jalbeno.Export.Csv2_0;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Tools;
 using Jalbeno.DataClasses;

@@ -10,7 +10,9 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Export.Csv;
+using Jalbeno.Export.Csv2_0;
 using Jalbeno.Framework.Csv;
+using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Export.Csv1_5
@@ -199,7 +201,7 @@ namespace Jalbeno.Export.Csv1_5
             #region ContactCategories
 
             //ContactCategories (Adresskategorie)
-            ts_DataContactCategory_C contactCategories = ts_evt.DataCache.GetMasterDataList<ts_DataContactCategory_C, ts_DataContactCategory>();
+            var contactCategories = ts_evt.DataCache.GetMasterDataList<ts_DataContactCategory_C, ts_DataContactCategory>();
             string contactCategoriesFilePath = Path.Combine(exportDir, "contactcategories.csv");
             WriteDataToFile(contactCategories, new ContactCategoriesDataBuilder(), contactCategoriesFilePath);
             generatedFilesList.Add(contactCategoriesFilePath);
@@ -221,25 +223,25 @@ namespace Jalbeno.Export.Csv1_5
 
             // Bühnenjahrbucht Departments (Ressorts)
             string bjbDepartmentsFilePath = Path.Combine(exportDir, "bjbdepartments.csv");
-            ts_DataBuehnenJahrbuchDepartment_C bjbDepartments = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchDepartment_C, ts_DataBuehnenJahrbuchDepartment>();
+            var bjbDepartments = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchDepartment_C, ts_DataBuehnenJahrbuchDepartment>();
             WriteDataToFile(bjbDepartments, new BuehnenJahrbuchDepartmentDataBuilder(), bjbDepartmentsFilePath);
             generatedFilesList.Add(bjbDepartmentsFilePath);
 
             // Bühnenjahrbucht Subdivisions (Departmentgliederung)
             string bjbSubdevisionsFilePath = Path.Combine(exportDir, "bjbsubdevisions.csv");
-            ts_DataBuehnenJahrbuchSubdivision_C bjbSubdevisions = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchSubdivision_C, ts_DataBuehnenJahrbuchSubdivision>();
+            var bjbSubdevisions = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchSubdivision_C, ts_DataBuehnenJahrbuchSubdivision>();
             WriteDataToFile(bjbSubdevisions, new BuehnenJahrbuchSubdivisionDataBuilder(), bjbSubdevisionsFilePath);
             generatedFilesList.Add(bjbSubdevisionsFilePath);
 
             // Bühnenjahrbucht Functions (Funktion)
             string bjbFunctionsFilePath = Path.Combine(exportDir, "bjbfunctions.csv");
-            ts_DataBuehnenJahrbuchFunction_C bjbFunctions = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchFunction_C, ts_DataBuehnenJahrbuchFunction>();
+            var bjbFunctions = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchFunction_C, ts_DataBuehnenJahrbuchFunction>();
             WriteDataToFile(bjbFunctions, new BuehnenJahrbuchFunctionDataBuilder(), bjbFunctionsFilePath);
             generatedFilesList.Add(bjbFunctionsFilePath);
             
             // Bühnenjahrbucht Forms (Formen)
             string bjbFormsFilePath = Path.Combine(exportDir, "bjbforms.csv");
-            ts_DataBuehnenJahrbuchForm_C bjbForms = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchForm_C, ts_DataBuehnenJahrbuchForm>();
+            var bjbForms = ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchForm_C, ts_DataBuehnenJahrbuchForm>();
             WriteDataToFile(bjbForms, new BuehnenJahrbuchFormDataBuilder(), bjbFormsFilePath);
             generatedFilesList.Add(bjbFormsFilePath);
 
@@ -269,7 +271,7 @@ namespace Jalbeno.Export.Csv1_5
 
             #region SaleStates
 
-            ts_DataSaleState_C saleStates = ts_evt.DataCache.GetMasterDataList<ts_DataSaleState_C, ts_DataSaleState>();
+            var saleStates = ts_evt.DataCache.GetMasterDataList<ts_DataSaleState_C, ts_DataSaleState>();
             string saleStatesFilePath = Path.Combine(exportDir, "salestates.csv");
             WriteDataToFile(saleStates, new SaleStateDataBuilder(), saleStatesFilePath);
             generatedFilesList.Add(saleStatesFilePath);

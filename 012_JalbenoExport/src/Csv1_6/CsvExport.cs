@@ -10,6 +10,7 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Export.Csv;
+using Jalbeno.Export.Csv2_0;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
@@ -263,7 +264,7 @@ public class CsvExport : CsvActivityExportBase
         int itemProgress = 0;
         // Reports zero before the header is written, so an empty data set still reports a start
         // with a total of 0.
-        ReportProgress(itemProgress, itemsTotalCount.ToDouble());
+        ReportProgress(itemProgress, itemsTotalCount);
 
         // The file is always overwritten rather than appended, and it uses the platform's default
         // encoding.
@@ -275,7 +276,7 @@ public class CsvExport : CsvActivityExportBase
                 {
                     // Pre-incremented so the last row reports a progress equal to the total, e.g.
                     // 3 items report 1, 2, 3 of 3.
-                    ReportProgress(++itemProgress, itemsTotalCount.ToDouble());
+                    ReportProgress(++itemProgress, itemsTotalCount);
                     csvWriter.WriteRecord(dataBuilder.GetData(item));
                 }
             }

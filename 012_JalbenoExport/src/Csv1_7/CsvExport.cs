@@ -3,9 +3,9 @@ using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Jalbeno.Core.Plugins;
 using Jalbeno.Core.Export;
 using Jalbeno.Export.Csv;
+using Jalbeno.Export.Csv2_0;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Plan;
@@ -226,7 +226,7 @@ namespace Jalbeno.Export.Csv1_7
             exportedFiles.Add(bjbContractsFile);
 
             // Publish-Flag einblenden
-            ts_DataPersonField_C personField = ts_DataPersonField_C.GetPublishField();
+            var personField = ts_DataPersonField_C.GetPublishField();
             var personFieldData = new ts_DataPersonFieldData_C(ts_evt.aktConnection, personField);
 
             // The person export must run after casts, basic casts and contracts are loaded,

@@ -14,7 +14,7 @@ using Jalbeno.Framework.Localization;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Core.Export;
 using Jalbeno.Export.Csv;
-using Jalbeno.Export.Csv1_8.Sheets;
+using Jalbeno.Export.Csv2_0;
 using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.Export.Csv1_8;

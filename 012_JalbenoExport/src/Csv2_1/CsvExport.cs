@@ -15,8 +15,6 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Export.Csv;
-using Jalbeno.Export.Csv.Plugins;
-using Jalbeno.Export.Forms.Forms;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Csv.MetaData;
@@ -366,21 +364,21 @@ namespace Jalbeno.Export.Csv2_1
             // from an earlier export into the same folder are deleted so they do not appear stale.
             if (csvExportSettings.DataSettings.ExportBJB)
             {
-                ts_DataBuehnenJahrbuchDepartment_C bjbDepartements =
+                var bjbDepartements =
                     ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchDepartment_C, ts_DataBuehnenJahrbuchDepartment>();
                 var bjbDepartmentDataBuilder = new BuehnenJahrbuchDepartmentDataBuilder();
                 WriteDataToFile(bjbDepartements, bjbDepartmentDataBuilder, bjbDepartmentPath, fileEncoding);
                 exportedFiles.Add(bjbDepartmentPath);
                 csvFileList.Add(bjbDepartmentDataBuilder.GetMetaData(culturesToDo));
 
-                ts_DataBuehnenJahrbuchSubdivision_C bjbSubDevisions =
+                var bjbSubDevisions =
                     ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchSubdivision_C, ts_DataBuehnenJahrbuchSubdivision>();
                 var bjbSubdivisionDataBuilder = new BuehnenJahrbuchSubdivisionDataBuilder();
                 WriteDataToFile(bjbSubDevisions, bjbSubdivisionDataBuilder, bjbSubDividionPath, fileEncoding);
                 exportedFiles.Add(bjbSubDividionPath);
                 csvFileList.Add(bjbSubdivisionDataBuilder.GetMetaData(culturesToDo));
 
-                ts_DataBuehnenJahrbuchFunction_C bjbFunctions =
+                var bjbFunctions =
                     ts_evt.DataCache.GetMasterDataList<ts_DataBuehnenJahrbuchFunction_C, ts_DataBuehnenJahrbuchFunction>();
                 var bjbFunctionDataBuilder = new BuehnenJahrbuchFunctionDataBuilder();
                 WriteDataToFile(bjbFunctions, bjbFunctionDataBuilder, bjbFunctionsPath, fileEncoding);

@@ -193,7 +193,7 @@ namespace Jalbeno.Export.Eventim
               writer.WriteAttributeString("EventTypeId", termin.ActivityTypeId.ToString());
               writer.WriteAttributeString("EventTypeName", termin.ActivityType.Name);
               writer.WriteElementStringIfNotEmpty("EventTypePublishName", termin.ActivityType.PrintName);
-              writer.WriteElementStringIfNotEmpty("IsPerformance", (termin.ActivityType.Category == ts_Category.ts_Performance).ToString().ToLower());
+              writer.WriteElementStringIfNotEmpty("IsPerformance", (termin.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
               writer.WriteEndElement();
 
               // Booking state is written only when details and a sale state both exist; otherwise
@@ -238,7 +238,7 @@ namespace Jalbeno.Export.Eventim
               {
                   infos.AppendLineIfNotEmpty(pressetext.Creator).AppendLineIfNotEmpty(pressetext.L10).AppendLineIfNotEmpty(pressetext.L20).AppendLineIfNotEmpty(pressetext.L30).AppendLineIfNotEmpty(pressetext.L40).AppendLineIfNotEmpty(pressetext.L50).AppendLineIfNotEmpty(pressetext.L60).AppendLineIfNotEmpty(pressetext.L70);
               }
-              else if (termin.ActivityType.Category == ts_Category.ts_Performance)
+              else if (termin.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance)
               {
                   ts_DataProduction sket = termin.Production;
                   infos.AppendLineIfNotEmpty(sket.Creator).AppendLineIfNotEmpty(sket.L10).AppendLineIfNotEmpty(sket.L20).AppendLineIfNotEmpty(sket.L30).AppendLineIfNotEmpty(sket.L40).AppendLineIfNotEmpty(sket.L50).AppendLineIfNotEmpty(sket.L60).AppendLineIfNotEmpty(sket.L70);

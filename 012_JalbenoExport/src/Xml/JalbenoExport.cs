@@ -175,7 +175,7 @@ namespace Jalbeno.Export.Xml
                 writer.WriteAttributeString("EventTypeId", activity.ActivityTypeId.ToString(CultureInfo.InvariantCulture));
                 writer.WriteAttributeString("EventTypeName", activity.ActivityType.Name);
                 writer.WriteElementStringIfNotEmpty("EventTypePublishName", activity.ActivityType.PrintName);
-                writer.WriteElementStringIfNotEmpty("IsPerformance", (activity.ActivityType.Category == ts_Category.Stuecke).ToString());
+                writer.WriteElementStringIfNotEmpty("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString());
                 writer.WriteEndElement();
 
                 writer.WriteElementStringIfNotEmpty("IsBookable", activity.PublishVK.ToString());

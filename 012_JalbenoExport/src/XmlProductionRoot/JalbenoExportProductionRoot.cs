@@ -184,7 +184,7 @@ public class JalbenoExportProductionRoot : ActivityExportBase
 			writer.WriteAttributeString("EventTypeId", activity.ActivityTypeId.ToString());
 			writer.WriteAttributeString("EventTypeName", activity.ActivityType.Name);
 			writer.WriteAttributeString("EventTypePublishName", activity.ActivityType.PrintName);
-			writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.Production).ToString().ToLower());
+			writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
 			writer.WriteEndElement();
 
 			// PriceCategory is left out when the activity has no effective price category.

@@ -1115,7 +1115,7 @@ namespace Jalbeno.Export.XmlProductionRoot
 			writer.WriteAttributeString("ActivityTypeId", activity.ActivityTypeId.ToString(CultureInfo.InvariantCulture));
 			writer.WriteAttributeString("Name", activity.ActivityType.Name);
 			writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
-			writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.Performance).ToString(CultureInfo.InvariantCulture).ToLower());
+			writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString(CultureInfo.InvariantCulture).ToLower());
 			writer.WriteEndElement();
 
 			WritePriceGroup(writer, activity.EffectivPriceCategory);
@@ -1141,8 +1141,8 @@ namespace Jalbeno.Export.XmlProductionRoot
 			writer.WriteElementStringIfNotEmpty("Note", activity.BemerkungOnly);
 			// The count limited to the selected data is written first, and the count over all
 			// seasons second.
-			writer.WriteElementStringIfNotEmpty("NumberOfPerformance", activity.GetProductionNo(pSelectOnly : true));
-			writer.WriteElementStringIfNotEmpty("NumberOfPerformanceAllSeasons", activity.GetProductionNo(pSelectOnly : false));
+			writer.WriteElementStringIfNotEmpty("NumberOfPerformance", activity.GetProductionNo(true));
+			writer.WriteElementStringIfNotEmpty("NumberOfPerformanceAllSeasons", activity.GetProductionNo(false));
 			if(activity.CostUnit != null)
 			{
 				WriteCostUnitElement(writer, activity.CostUnit, false);

@@ -15,7 +15,6 @@ using Jalbeno.DataClasses.Security;
 using Jalbeno.DataClasses.Tours;
 using Jalbeno.Export.Csv;
 using Jalbeno.Export.Xml;
-using Jalbeno.Export.Xml.Base;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Csv;
 using Jalbeno.Framework.Extensions;
@@ -1196,7 +1195,7 @@ namespace Jalbeno.Export.XmlProductionRoot
             writer.WriteAttributeString("ActivityTypeId", activity.ActivityTypeId.ToString(CultureInfo.InvariantCulture));
             writer.WriteAttributeString("Name", activity.ActivityType.Name);
             writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
-            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.Performance).ToString(CultureInfo.InvariantCulture).ToLower());
+            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString(CultureInfo.InvariantCulture).ToLower());
             writer.WriteEndElement();
 
             WritePriceGroup(writer, activity.EffectivPriceCategory);

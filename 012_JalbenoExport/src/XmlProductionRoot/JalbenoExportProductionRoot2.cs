@@ -291,7 +291,7 @@ namespace Jalbeno.Export.XmlProductionRoot
                 writer.WriteAttributeString("ActivityTypeId", activity.ActivityTypeId.ToString());
                 writer.WriteAttributeString("Name", activity.ActivityType.Name);
                 writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
-                writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.Auff).ToString().ToLower());
+                writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
                 writer.WriteEndElement();
 
                 // The PriceGroup element is left out when no effective price category is set.

@@ -298,7 +298,7 @@ namespace Jalbeno.Export.XmlProductionRoot
 			writer.WriteAttributeString("Name", activity.ActivityType.Name);
 			writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
 			// True only for the category cCatAuff. All other activity types are written as false.
-			writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.cCatAuff).ToString().ToLower());
+			writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
 			writer.WriteEndElement();
 
 			WritePriceGroup(writer, activity.EffectivPriceCategory);

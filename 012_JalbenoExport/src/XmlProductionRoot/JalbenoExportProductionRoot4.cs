@@ -262,7 +262,7 @@ namespace Jalbeno.Export.XmlProductionRoot {
             writer.WriteAttributeString("ActivityTypeId", activity.ActivityTypeId.ToString());
             writer.WriteAttributeString("Name", activity.ActivityType.Name);
             writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
-            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.Performance).ToString().ToLower());
+            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
             writer.WriteEndElement();
 
             WritePriceGroup(writer, activity.EffectivPriceCategory);
@@ -295,7 +295,7 @@ namespace Jalbeno.Export.XmlProductionRoot {
             }
             // With no argument, the number counts within the season; with false, it counts across
             // all seasons, as the element names show.
-            writer.WriteElementStringIfNotEmpty("NumberOfPerformance", activity.GetProductionNo());
+            writer.WriteElementStringIfNotEmpty("NumberOfPerformance", activity.GetProductionNo(true));
             writer.WriteElementStringIfNotEmpty("NumberOfPerformanceAllSeasons", activity.GetProductionNo(false));
 
             writer.WriteElementStringIfNotEmpty("ModifiedOn", activity.LastModified.ToString("s"));

@@ -8,7 +8,6 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.Export.Http;
 using Jalbeno.Export.Xml;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;
@@ -283,7 +282,7 @@ namespace Jalbeno.Export.XmlProductionRoot
 			writer.WriteAttributeString("ActivityTypeId", activity.ActivityTypeId.ToString());
 			writer.WriteAttributeString("Name", activity.ActivityType.Name);
 			writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
-			writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.PERFORMANCE).ToString().ToLower());
+			writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
 			writer.WriteEndElement();
 			WritePriceGroup(writer, activity.EffectivPriceCategory);
 

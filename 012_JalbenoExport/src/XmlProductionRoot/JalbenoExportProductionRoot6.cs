@@ -5,17 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Antrag;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Dispo.Auff;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.Org;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
-using Jalbeno.DataClasses.Procure;
-using Jalbeno.DataClasses.Reservation;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Shop;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Guard;
@@ -349,7 +343,7 @@ namespace Jalbeno.Export.XmlProductionRoot
             writer.WriteAttributeString("ActivityTypeId", activity.ActivityTypeId.ToString());
             writer.WriteAttributeString("Name", activity.ActivityType.Name);
             writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
-            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.Veranstaltung).ToString().ToLower());
+            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
             writer.WriteEndElement();
 
             // PriceGroup

@@ -478,7 +478,7 @@ namespace Jalbeno.Export.XmlProductionRoot
             writer.WriteAttributeString("Name", activity.ActivityType.Name);
             writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
             // IsPerformance is true only for the category of a complete performance.
-            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.Vollständige_Vorstellung).ToString().ToLower());
+            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
 
             writer.WriteEndElement();
 
@@ -512,9 +512,9 @@ namespace Jalbeno.Export.XmlProductionRoot
                 writer.WriteElementStringIfNotEmpty("ChangeNote", activity.AuffDetails.PublicChangeNote);
             }
 
-            writer.WriteElementStringIfNotEmpty("NumberOfPerformance", activity.GetProductionNo());
+            writer.WriteElementStringIfNotEmpty("NumberOfPerformance", activity.GetProductionNo(true));
             // Note that this passes allSeasons as false despite the element's name.
-            writer.WriteElementStringIfNotEmpty("NumberOfPerformanceAllSeasons", activity.GetProductionNo(allSeasons: false));
+            writer.WriteElementStringIfNotEmpty("NumberOfPerformanceAllSeasons", activity.GetProductionNo(false));
             writer.WriteElementStringIfNotEmpty("ModifiedOn", activity.LastModifiedOnWholeActivity.ToString("s"));
 
             //// End of activity element

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using Jalbeno.Export.Convert;
 using Jalbeno.Export.Xml;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
@@ -447,7 +446,7 @@ namespace Jalbeno.Export.XmlProductionRoot
             writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
             // An activity counts as a performance when its type's category is Auff.
             writer.WriteAttributeString("IsPerformance",
-                (activity.ActivityType.Category == ts_Category.Auff).ToString().ToLower());
+                (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
             writer.WriteEndElement();
 
             WritePriceGroup(writer, activity.EffectivPriceCategory);

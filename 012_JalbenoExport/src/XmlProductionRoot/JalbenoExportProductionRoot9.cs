@@ -23,7 +23,7 @@ namespace Jalbeno.Export.XmlProductionRoot {
     [ExportPage("Jalbeno.Export.Forms.Forms.ExtendedGeneralSettingsPage, TS_Export.Forms", 0)]
     [ExportPage("Jalbeno.Export.Forms.Forms.ExtendedFilterSettingsPage, TS_Export.Forms", 10)]
     [ExportPage("Jalbeno.Export.Forms.Forms.ctrlFtpSettings, TS_Export.Forms", 30)]
-    public class JalbenoExportProductionRoot9 : ActivityExportBase {
+    public partial class JalbenoExportProductionRoot9 : ActivityExportBase {
         #region Constants and Fields
 
         private ILookup<int, ts_DataCast> m_casts;
@@ -550,7 +550,7 @@ namespace Jalbeno.Export.XmlProductionRoot {
             writer.WriteAttributeString("ActivityTypeId", activity.ActivityTypeId.ToString());
             writer.WriteAttributeString("Name", activity.ActivityType.Name);
             writer.WriteAttributeString("PublishName", activity.ActivityType.PrintName);
-            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == ts_Category.Performance).ToString().ToLower());
+            writer.WriteAttributeString("IsPerformance", (activity.ActivityType.Category == Jalbeno.DataTypes.Enums.ActivityTypeCategory.Performance).ToString().ToLower());
             writer.WriteEndElement();
 
             WritePriceGroup(writer, activity.EffectivPriceCategory);

@@ -8,7 +8,7 @@ namespace Jalbeno.Perso.BedarfsPlan
     /// <summary>
     /// Implements a qualification plan, i.e. qualifications for each combination of person and play.
     /// </summary>
-    public class Qualifikationsplan
+    public partial class Qualifikationsplan
     {
         /// <summary>
         /// Holds one list of cast entries per person and production; SetQuali stores null when a

@@ -9,7 +9,6 @@ using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Guard;
 using Jalbeno.Framework.Matrix;
-using Jalbeno.Perso.Calendar;
 using Jalbeno.Perso.EinsatzPlan;
 
 namespace Jalbeno.Perso.BedarfsPlan

@@ -6,7 +6,6 @@ using System.Text;
 using Common.Logging;
 using DevExpress.XtraPrinting;
 using Jalbeno.Core.Attachments;
-using Jalbeno.Core.FileStorage;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Mailing;
 using Jalbeno.Core.Settings;

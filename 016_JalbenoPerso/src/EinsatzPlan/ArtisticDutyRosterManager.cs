@@ -7,7 +7,6 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataTypes.Enumerations;
 using Jalbeno.Dispo.Cast;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;

@@ -14,7 +14,7 @@ namespace Jalbeno.Perso.EinsatzPlan
     /// <summary>
     /// Builds the free-day and full-week warnings for the rows of a duty roster.
     /// </summary>
-    public class ArtisticDutyRosterValidator : IDutyRosterValidator
+    public partial class ArtisticDutyRosterValidator : IDutyRosterValidator
     {
         private Dictionary<ts_DataPersoParameter, IList<IDutyRosterEntryValidationRule>> m_validationsDictionary;
 

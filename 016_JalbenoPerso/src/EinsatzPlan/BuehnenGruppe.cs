@@ -3,7 +3,7 @@ using Jalbeno.Perso.Properties;
 
 namespace Jalbeno.Perso.EinsatzPlan
 {
-	public class BuehnenGruppe
+	public partial class BuehnenGruppe
 	{
 		private readonly ts_DataLocation[] m_stages;
 

@@ -13,7 +13,7 @@ using Jalbeno.Perso.Properties;
 
 namespace Jalbeno.Perso.EinsatzPlan
 {
-    public class DienstAufgabenPlaner
+    public partial class DienstAufgabenPlaner
     {
         private readonly IList<ActivityWithJobs> m_activityWithJobs;
         private readonly List<(Zeitraum, ts_Schicht)> m_shiftPeriods;

@@ -355,7 +355,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                     || (contract != null 
                     && m_dutyRosterSecurityManager.GetPermissionByOwnContract(date, contract) == GroupRight.CanWrite)) 
                     && (Department.MonthClosedUntil < date 
-                    || (SettingsServiceExtensions.GetGlobalSetting<bool>(Dependency.Resolve<ISettingsService>(null), m_settingInfo)));
+                    || (SettingsServiceExtensions.GetGlobalSetting<bool>(Dependency.Resolve<ISettingsService>(), m_settingInfo)));
 
         }
 

@@ -11,7 +11,7 @@ namespace Jalbeno.Perso.EinsatzPlan
     /// One date column of the roster matrix, keyed by contract. Every member reads straight through
     /// to the wrapped matrix column.
     /// </summary>
-    public class DienstplanSpalte : IEnumerable<DutyDay>
+    public partial class DienstplanSpalte : IEnumerable<DutyDay>
     {
         private MatrixplanColumn<ts_DataContract, DateTime, DutyDay> m_column;
 

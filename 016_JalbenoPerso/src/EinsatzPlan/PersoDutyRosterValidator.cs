@@ -18,7 +18,7 @@ namespace Jalbeno.Perso.EinsatzPlan
     /// <summary>
 	/// Validates duty roster
 	/// </summary>
-	public class PersoDutyRosterValidator : IDutyRosterValidator
+	public partial class PersoDutyRosterValidator : IDutyRosterValidator
 	{
 		private readonly Dictionary<string, IDutyRosterEntryValidationRule> m_dutyRosterEntryValidationRuleDict;
 

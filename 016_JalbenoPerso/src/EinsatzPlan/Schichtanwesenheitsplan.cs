@@ -17,7 +17,7 @@ namespace Jalbeno.Perso.EinsatzPlan
     /// the department. m_data stays unset until LoadData runs, so the properties below depend on it
     /// having run.
     /// </summary>
-    public class Schichtanwesenheitsplan
+    public partial class Schichtanwesenheitsplan
     {
         #region Fields
 
@@ -161,7 +161,7 @@ namespace Jalbeno.Perso.EinsatzPlan
     /// Shift counts of one work area on one day, keyed by day-time slot. A slot that was never
     /// added has no key and reads as 0.
     /// </summary>
-    public class Schichtanwesenheit
+    public partial class Schichtanwesenheit
     {
         #region Properties
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.Converter.Payment;
-using Jalbeno.Core.FieldConverter.Converter.Tours;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.Framework.Converter.Interfaces;

@@ -11,7 +11,7 @@ namespace Jalbeno.Perso.EinsatzPlan
     /// Day-by-day performances per stage, held as a timetable with stages as rows and days as
     /// columns.
     /// </summary>
-    public class Spielplan
+    public partial class Spielplan
     {
         private readonly Zeitplan<ts_DataLocation, IList<ts_DataActivity>> m_data;
 

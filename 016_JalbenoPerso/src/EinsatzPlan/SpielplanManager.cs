@@ -14,7 +14,6 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Finance.Bookings;
 
 namespace Jalbeno.Perso.EinsatzPlan
 {

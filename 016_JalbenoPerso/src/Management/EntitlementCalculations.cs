@@ -432,7 +432,7 @@ public static class EntitlementCalculations
             // A contract without details gets no guest-leave entry at all, rather than a zero.
             if (nullable.HasValue && contract.ContractDetail != null)
             {
-                ts_DataContractDetail contractDetail = contract.ContractDetail;
+                ts_DataContractDetails contractDetail = contract.ContractDetail;
                 double num = contractDetail.GuestLeavedays;
                 EntitlementCalculations.AddOrSetTimeAccount(leaveTimeAccount, contract, num, string.Empty, monthValueC, yearClose.VonYearMonth);
             }

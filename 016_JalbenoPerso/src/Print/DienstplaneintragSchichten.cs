@@ -9,7 +9,6 @@ using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.EinsatzPlan;
-using TimeAccountSettings = Jalbeno.DataClasses.Perso.TimeAccountSettings;
 
 namespace Jalbeno.Perso.Print
 {

@@ -17,7 +17,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Formulas;
 using Jalbeno.DataClasses.Formulas.Formulas.ShiftEntryFormulas;
-using Jalbeno.DataClasses.General;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;

@@ -8,7 +8,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.DataClasses.DataSetClasses;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Framework.Extensions;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Jalbeno.Core;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.Tools;
@@ -122,7 +123,7 @@ namespace Jalbeno.Perso.Rapport
                 IEnumerable<DutyDay> entries = data.DutyEntries.Where(d => period.ContainsDate(d.Date) && d.DutyRosterTypes == arbeitsplan).Select(e => e as DutyDay);
 
                 urd.TimeAccounts.Add(firstAccount);
-                urd.FetchEintraege(person, entries, firstAccount);
+                urd.FetchEintraege(person, entries, firstAccount, false);
 
                 if (person.HasEintraege)
                 {

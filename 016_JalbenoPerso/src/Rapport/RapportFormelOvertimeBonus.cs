@@ -1,5 +1,4 @@
 using System.Linq;
-using Jalbeno.Core.Base;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.TimeAccountSettings;
 using Jalbeno.Framework.Tools;
@@ -9,7 +8,7 @@ namespace Jalbeno.Perso.Rapport
     /// <summary>
     /// Daily overtime bonus; m_occurCounter is reported as the additional month value.
     /// </summary>
-    public class RapportFormelOvertimeBonus : RapportFormeln
+    public partial class RapportFormelOvertimeBonus : RapportFormeln
     {
         private readonly DailyOvertimeSettings m_settings;
         private readonly bool m_numberOfDays;

@@ -191,7 +191,7 @@ namespace Jalbeno.Perso.Rapport
                 ts_DataCostUnit costUnit = dpe.CostUnitWorkingTime.FirstOrDefault(n => n.CostUnit != null)?.CostUnit;
                 List<CostUnitValue> costUnitValues = new List<CostUnitValue>
                 {
-                    new CostUnitValue(costUnit, services, new Zeitraum(dpe.Date, dpe.Date))
+                    new CostUnitValue(costUnit, services, new Zeitraum(dpe.Date, dpe.Date), null)
                 };
 
                 // Without a cost unit the fee falls back to a plain entry for the day below.

@@ -17,7 +17,6 @@ using Jalbeno.Framework.Tools;
 using Jalbeno.Framework.Tools.FeierTage;
 using Jalbeno.Perso.EinsatzPlan;
 using Jalbeno.Perso.Rapport.Formulas;
-using TimeAccountSettings = Jalbeno.DataClasses.Perso.TimeAccountSettings;
 
 namespace Jalbeno.Perso.Rapport
 {

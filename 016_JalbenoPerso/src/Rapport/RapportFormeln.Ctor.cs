@@ -24,5 +24,8 @@ namespace Jalbeno.Perso.Rapport
             m_contractDeparment = contract?.GetContractDepartment(period);
             m_parameter = contract?.ContractType?.PersoParameter;
         }
+
+        /// <summary>The date of the day index into m_daten (days counted from the period start).</summary>
+        protected System.DateTime GetDateByIndexTime(int index) => m_Zeitraum.Start.Date.AddDays(index);
     }
 }

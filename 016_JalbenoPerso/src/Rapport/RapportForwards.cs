@@ -5,13 +5,9 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Formulas.Formulas.ShiftEntryFormulas;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
-using Jalbeno.DataClasses.Perso.Summen;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Perso.BLL.DayPlanning;
-using Jalbeno.Perso.BLL.Report;
-using TimeAccountSettings = Jalbeno.DataClasses.Perso.TimeAccountSettings;
 
 namespace Jalbeno.Perso.Rapport
 {

@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Linq;
 using Jalbeno.Core.Artistic;
 using Jalbeno.Core.Artistic.PersonPayOffReport;
-using Jalbeno.Core.Common.ActivitySummary;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Csv;

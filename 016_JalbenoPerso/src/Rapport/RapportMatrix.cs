@@ -7,7 +7,6 @@ using DevExpress.Utils;
 using Jalbeno.Core.Artistic.PersonPayOffReport;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Dispo.ActivityAccountingState;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
@@ -16,8 +15,6 @@ using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.Print;
 using Jalbeno.Perso.Rapport;
 using Jalbeno.Perso.Rapport.Formulas;
-using Jalbeno.Perso.Rapport.ZeitraumPeriod;
-using TimeAccountSettings = Jalbeno.DataClasses.Perso.TimeAccountSettings;
 
 
 namespace Jalbeno.Perso.Rapport

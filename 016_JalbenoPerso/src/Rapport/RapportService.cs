@@ -116,7 +116,7 @@ namespace Jalbeno.Perso.Rapport
                 actualContractEntries,
                 plannedContractEntries,
                 new[] { formulaOutputSettings }, forwardBonusMinutenSum, rapportForwards, forwards, transferToTimeAccountValue, 0, forwardkeys,
-                m_formulaInformationRepository, m_shiftService, m_activityDepartmentInformationService);
+                m_formulaInformationRepository, m_shiftService, m_activityDepartmentInformationService, null);
             var zulagendictionary = new Dictionary<string, object>();
             zeitRapport.ComputeZulagen(zulagendictionary);
             // Minute values are turned into hours first. Example: 150 minutes with factor 1.5

@@ -7,7 +7,7 @@ namespace Jalbeno.Perso.Rapport
     /// <summary>
     /// Identifies a sum row by time account or by sum type.
     /// </summary>
-    public class SumTypeAccount
+    public partial class SumTypeAccount
     {
         public SumTypeAccount(WorkingTimeMonthReportData.SumType sumType)
         {

@@ -96,8 +96,8 @@ namespace Jalbeno.Perso.Report
         person.Eintraege.Add(new Eintrag
         {
           Aztyp1 = status2.StatusTyp,
-          Von = status2.StartDate.ToDateTime(),
-          Bis = status2.EndDate.ToDateTime(),
+          Von = status2.StartDate,
+          Bis = status2.EndDate,
           Anzahl1 = anzahl
         });
         person.Summen.AddAnzahl(status2.StatusTyp.TimeAccount, anzahl);
@@ -386,7 +386,7 @@ namespace Jalbeno.Perso.Report
         return dpe.HolidayCount;
       }
 
-      return m_shiftService.GetCalculatableDaysOrMinutes(dpe, timeAccount);
+      return m_shiftService.GetCalculatableDaysOrMinutes(dpe, timeAccount, false);
     }
 
     public class Person

@@ -14,7 +14,7 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.EinsatzPlan;
-using TimeAccountSettings = Jalbeno.DataClasses.Perso.TimeAccountSettings;
+using ts_Module = Jalbeno.DataClasses.ts_Module;
 
 namespace Jalbeno.Perso.Services
 {

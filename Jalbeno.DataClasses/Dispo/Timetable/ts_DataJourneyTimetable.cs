@@ -58,5 +58,20 @@ namespace Jalbeno.DataClasses.Dispo.Timetable
                 return c != 0 ? c : string.Compare(x.JourneyGroup?.Name, y.JourneyGroup?.Name, StringComparison.CurrentCulture);
             }
         }
+
+        /// <summary>What the leg is: the journey group and the direction (two legs of one definition are not added twice).</summary>
+        public (int JourneyGroupId, bool Outward) JourneyTimetableDefinition => (JourneyGroupId, JourneyDirectionIsOutward);
+
+        /// <summary>A new, unsaved leg with the same group, direction, persons and times (for another activity).</summary>
+        public ts_DataJourneyTimetable CopyWithoutSave()
+        {
+            var copy = ts_evt.DataCache.GetDataNew<ts_DataJourneyTimetable_C, ts_DataJourneyTimetable>();
+            copy.JourneyGroupId = JourneyGroupId;
+            copy.JourneyDirectionIsOutward = JourneyDirectionIsOutward;
+            copy.PersonCount = PersonCount;
+            copy.OffsetMinutes = OffsetMinutes;
+            copy.ExactJourneyTimeMinutes = ExactJourneyTimeMinutes;
+            return copy;
+        }
     }
 }

@@ -40,5 +40,12 @@ namespace Jalbeno.DataClasses.Perso.PersBedarf
             get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProduction_C, ts_DataProduction>(ProductionId);
             set => ProductionId = value.ProductionId;
         }
+
+        /// <summary>The roles of the countdown (the production's roles that name it).</summary>
+        public System.Collections.Generic.IList<ts_DataCountDownRoles> CountDownRoles => IsNew ? new System.Collections.Generic.List<ts_DataCountDownRoles>()
+            : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(Stueck?.Roles ?? new System.Collections.Generic.List<ts_DataRole>(), n => n.CountDownId == CountDownId), n => new ts_DataCountDownRoles(n)));
+
+        /// <summary>The point the countdown is planned from (the table keeps none: the start of the activity).</summary>
+        public tsCountdownStartPoint StartPoint => tsCountdownStartPoint.Beginn;
     }
 }

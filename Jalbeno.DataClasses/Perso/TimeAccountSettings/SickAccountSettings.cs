@@ -7,5 +7,7 @@ namespace Jalbeno.DataClasses.Perso.TimeAccountSettings
     public class SickAccountSettings
     {
         public bool DebitTimeFromQuota { get; set; }
+        /// <summary>Whether a sick shift keeps the times of the shift it replaces.</summary>
+        public bool KeepWorkingTimePeriod { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Jalbeno.DataClasses.Perso.TimeAccountSettings
 {
@@ -8,5 +9,7 @@ namespace Jalbeno.DataClasses.Perso.TimeAccountSettings
     {
         public int MinStandbyMinutes { get; set; }
         public int MaxStandbyMinutes { get; set; }
+        /// <summary>The working time windows whose hours count as stand-by.</summary>
+        public List<WorkTimePredicate> WorkItemPredicates { get; set; } = new List<WorkTimePredicate>();
     }
 }

@@ -23,6 +23,8 @@ namespace Jalbeno.DataClasses.Perso.TimeAccountSettings
         public bool CalculateFee { get; set; }
         public List<int> CountAccountAsServiceIds { get; set; } = new List<int>();
         public HolidayBehaviour HolidayBehaviour { get; set; }
+        /// <summary>The holiday categories the behaviour names, with the factor of their services.</summary>
+        public List<HolidayServiceSetting> HolidaySettings { get; set; } = new List<HolidayServiceSetting>();
         public List<int> StageIds { get; set; }
         [XmlIgnore]
         public ts_DataTimeAccount WorkingForwardTimeAccount => WorkingForwardTimeAccountId is int id && id != 0 ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTimeAccount_C, ts_DataTimeAccount>(id) : null;

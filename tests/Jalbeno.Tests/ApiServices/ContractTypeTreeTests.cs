@@ -32,6 +32,7 @@ public class ContractTypeTreeTests : IAsyncLifetime
                 EXECUTE format('ALTER TABLE %s DROP CONSTRAINT %I', r.t, r.conname);
               END LOOP;
             END $$;
+            DELETE FROM {Schema}."ContractTypes"; -- the seed's base contract type: the tree shows only the test's own
             """);
     }
 

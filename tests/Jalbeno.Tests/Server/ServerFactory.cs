@@ -2,6 +2,7 @@ using System.Linq.Expressions;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
+using Jalbeno.Data.Permissions;
 using Jalbeno.DataTypes.Enums;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -49,6 +50,25 @@ public sealed class ServerFactory : WebApplicationFactory<Jalbeno.AppServer.Feat
         return (await FindOrAddUser(scope.ServiceProvider.GetRequiredService<JalbenoContext>(), UserName, UserType.User)).UserId;
     }
 
+    /// <summary>
+    /// The fake-login user as a member of the given database roles (made when missing, as the seed makes them);
+    /// its cached permissions are dropped so that the next request reads them.
+    /// </summary>
+    public async Task<int> EnsureUserInRolesAsync(params string[] roles)
+    {
+        using var scope = Services.CreateScope();
+        var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+        var user = await FindOrAddUser(ctx, UserName, UserType.User);
+        foreach (var name in roles)
+        {
+            var role = await FindOrAddUser(ctx, name, UserType.DatabaseRole);
+            await FindOrAdd(ctx, m => m.UserGroupId == role.UserId && m.UserId == user.UserId,
+                () => new UserGroupMember { UserGroupId = role.UserId, UserId = user.UserId });
+        }
+        UserPermissionsManager.RemoveFromCache(scope.ServiceProvider.GetRequiredService<LazyCache.IAppCache>(), user.UserId);
+        return user.UserId;
+    }
+
     public sealed record AbsenceData(int AdminId, int RequesterId, int ApproverId, int ShiftTypeId);
 
     /// <summary>
@@ -78,6 +98,48 @@ public sealed class ServerFactory : WebApplicationFactory<Jalbeno.AppServer.Feat
         var requester = await FindOrAddUser(ctx, RequesterName, UserType.User, person.PersonId);
         var approver = await FindOrAddUser(ctx, ApproverName, UserType.User);
         return new AbsenceData(admin.UserId, requester.UserId, approver.UserId, shiftType.ShiftTypeId);
+    }
+
+    public sealed record DutyRosterData(int DepartmentId, int PersonId, DateOnly Day);
+
+    /// <summary>
+    /// A duty roster department (of the personnel module) with one person under contract who works 08:00-16:00 on
+    /// a day in the work plan, made when missing.
+    /// </summary>
+    public async Task<DutyRosterData> EnsureDutyRosterDataAsync()
+    {
+        using var scope = Services.CreateScope();
+        var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+        var day = new DateOnly(2025, 3, 4);
+        await ctx.Database.ExecuteSqlRawAsync("""
+            INSERT INTO "DutyRosterTypes" ("DutyRosterTypeId", "Name", "DutyRosterTypeCategory", "IsAlwaysPublic", "LC", "LM")
+            VALUES (0, 'Arbeitsplan', 0, false, now(), now()) ON CONFLICT DO NOTHING
+            """);
+        var status = await FindOrAdd(ctx, x => x.Name == "server", () => new ActivityStatus { Name = "server", PrintName = "server" });
+        var castStatus = await FindOrAdd(ctx, x => x.Name == "server", () => new CastStatus { Name = "server" });
+        var group = await FindOrAdd(ctx, x => x.Name == "server-Dienstplan", () => new OwnerGroup
+            { Name = "server-Dienstplan", Modul = 3, DefaultActivityStatusId = status.ActivityStatusId, DefaultPerformanceCastStatusId = castStatus.CastStatusId });
+        var department = await FindOrAdd(ctx, x => x.Name == "server-Technik", () => new Department { Name = "server-Technik", OwnerGroupId = group.OwnerGroupId });
+        var workArea = await FindOrAdd(ctx, x => x.Name == "server-Bühne", () => new WorkArea { Name = "server-Bühne", DepartmentId = department.DepartmentId, Note = "", ExternalId = "" });
+        var salutation = await FindOrAdd(ctx, x => x.Name == "Herr", () => new Salutation { Name = "Herr" });
+        var person = await FindOrAdd(ctx, x => x.KeyName == "server-dieter", () => new Person
+        {
+            FirstName = "Dieter", LastName = "Dienst", KeyName = "server-dieter", MatchCode = "server-dieter", CompanyName = "",
+            SalutationId = salutation.SalutationId, OwnerGroupId = group.OwnerGroupId,
+        });
+        var contract = await FindOrAdd(ctx, x => x.PersonId == person.PersonId, () => new Jalbeno.Data.Models.Contract
+            { PersonId = person.PersonId, ContractTypeId = 1, OwnerGroupId = group.OwnerGroupId, StartDate = new DateOnly(2025, 1, 1), IsPrimaryContract = true });
+        await FindOrAdd(ctx, x => x.ContractId == contract.ContractId, () => new ContractDepartment
+            { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, IsMainWorkArea = true, Description = "" });
+        var shiftType = await FindOrAdd(ctx, t => t.Name == "server-Dienst",
+            () => new ShiftType { Name = "server-Dienst", TimeAccount = new TimeAccount { Name = "server-Arbeitszeit", YearCloseType = new YearCloseType { Name = "Jahr" } } });
+        await FindOrAdd(ctx, x => x.ContractId == contract.ContractId && x.Date == day, () => new DutyRoster
+        {
+            ContractId = contract.ContractId, Date = day, DutyRosterTypeId = 0, StartTime1 = new TimeOnly(8, 0), EndTime1 = new TimeOnly(16, 0),
+            WorkingMinutes1 = 480, ShiftTypeId1 = shiftType.ShiftTypeId,
+            ShiftNote1 = "", ShiftNote2 = "", ShiftNote3 = "", Note = "", BreakCorridorSettings = "", WorkBreakSettings = "", CalculateTimes = true,
+        });
+        return new DutyRosterData(department.DepartmentId, person.PersonId, day);
     }
 
     private static Task<User> FindOrAddUser(JalbenoContext ctx, string name, UserType type, int? personId = null) =>

@@ -129,7 +129,7 @@ public class ActivityService
 
         var activityTable = ctx.Activities
            .Where(v => v.VariantId == 0)
-           .Where(v => seasons == null || seasons.Count() == 0 || seasons.Any(season => v.Date >= season.StartDate && v.Date <= season.EndDate))
+           .Where(v => seasons.Count() == 0 || seasons.Any(season => v.Date >= season.StartDate && v.Date <= season.EndDate))
            .Where(v => request.ProductionIds.Count == 0 || request.ProductionIds.Contains(v.ProductionId))
            .Where(v => request.ShowCompleted || v.Date >= DateOnly.FromDateTime(DateTime.Today))
            .Where(v => activtiyTypeIds.Count == 0 || activtiyTypeIds.Contains(v.ActivityTypeId));

@@ -30,10 +30,12 @@ public class ActivityTypesController : ControllerBase
     
     private async Task<IEnumerable<SimpleActivityType>> GetAll()
     {
-        // A null colour from the database becomes Color.Empty, which FixColors treats as missing.
+        // A null colour from the database becomes Color.Empty, which FixColors treats as missing (held in a
+        // variable: EF refuses a constant of it in the projection).
+        var empty = Color.Empty;
         return await _ctx.ActivityTypes.Select(v => new SimpleActivityType(v.ActivityTypeId, v.Name, new BackAndForeColor(
-            v.ForeColorColor ?? Color.Empty, 
-            v.BackColorColor ?? Color.Empty))).ToListAsync();
+            v.BackColorColor ?? empty, 
+            v.ForeColorColor ?? empty))).ToListAsync();
     }
     
     private async Task<IEnumerable<SimpleActivityType>> GetAllWithFixedColors()

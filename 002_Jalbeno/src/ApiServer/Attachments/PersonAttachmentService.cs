@@ -18,6 +18,7 @@ using Jalbeno.Framework.Tools;
 using Jalbeno.Shared.Contracts.AttachmentService.ServiceContracts;
 using PersonAttachment = Jalbeno.Data.Models.PersonAttachment;
 using PersonAttachmentContract = Jalbeno.Shared.Contracts.AttachmentService.ServiceContracts.PersonAttachment;
+using PublicPermission = Jalbeno.DataClasses.Personal.PublicPermission;
 
 namespace Jalbeno.ApiServer.Attachments
 {
@@ -29,6 +30,9 @@ namespace Jalbeno.ApiServer.Attachments
     {
         private JalbenoContext aat;
         private UserPermissions aau;
+
+        public PersonAttachmentService(JalbenoContext ctx, UserPermissions permissions, FilesAndAttachmentsService fileService, ILogger<PersonAttachmentService> log)
+            : base(ctx, fileService, log) { aat = ctx; aau = permissions; }
 
         [ApiExplorerSettings(IgnoreApi = true)]
         [HttpPost]
@@ -290,9 +294,9 @@ namespace Jalbeno.ApiServer.Attachments
             {
                 attachmentLink.OwnerGroupId = request.PersonAttachment.OwnerId;
                 attachmentLink.PersonAttachmentCategoryId = request.PersonAttachment.CategoryId;
-                attachmentLink.Category = request.PersonAttachment.PictureUsage;
+                attachmentLink.Category = (SpecialUsages)request.PersonAttachment.PictureUsage;
                 attachmentLink.Note = request.PersonAttachment.Note;
-                attachmentLink.PublicPermission = request.PersonAttachment.PublicPermission;
+                attachmentLink.PublicPermission = (PublicPermission)request.PersonAttachment.PublicPermission;
                 attachmentLink.Sort = request.PersonAttachment.Sort;
             };
 
@@ -407,7 +411,7 @@ namespace Jalbeno.ApiServer.Attachments
             PersonId = personAttachment.PersonId, Name = personAttachment.Attachment.AttachmentName, PersonAttachmentId = personAttachment.PersonAttachmentsId, OwnerId = personAttachment.OwnerGroupId, CategoryId = personAttachment.PersonAttachmentCategoryId,
             CreatedOn = ts_DateTime.Min(personAttachment.Lc, personAttachment.Attachment.Lc), LastModifiedOn = ts_DateTime.Max(personAttachment.Lm, personAttachment.Attachment.Lm),
             FileLength = personAttachment.Attachment.FileLength, Note = personAttachment.Note,
-            OriginalFileName = personAttachment.Attachment.OriginalFileName, PictureUsage = personAttachment.Category.Value, Sort = personAttachment.Sort, PublicPermission = personAttachment.PublicPermission                
+            OriginalFileName = personAttachment.Attachment.OriginalFileName, PictureUsage = (SpecialPictureUsage)personAttachment.Category.GetValueOrDefault(), Sort = personAttachment.Sort, PublicPermission = (Shared.Contracts.AttachmentService.ServiceContracts.PublicPermission)personAttachment.PublicPermission                
         };
 
         private bool CanReadAttachment(PersonAttachment attachment, out string msg)

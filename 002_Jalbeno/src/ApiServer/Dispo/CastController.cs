@@ -46,10 +46,10 @@ public class CastController : ControllerBase
     }
 
     [HttpGet("get-my-casts-include-possibles")]
-    public async Task<ActionResult<List<CastDto>>> GetMyPossibleCasts([FromQuery]DateOnlyPeriod? period)
+    public async Task<ActionResult<List<CastDto>>> GetMyPossibleCasts([FromQuery] DateOnly? start, [FromQuery] DateOnly? end)
     {
         // With no period given, the range starts today with a length argument of 1.
-        period ??= new(DateOnly.FromDateTime(DateTime.Today), 1);
+        DateOnlyPeriod? period = start.HasValue && end.HasValue ? new DateOnlyPeriod(start.Value, end.Value) : new(DateOnly.FromDateTime(DateTime.Today), 1);
         var (uid, pid) = HttpContext.GetUserAndPersonId();
         var permissions = await m_upm.GetUserPermissions(uid.Val);
         // Direct casts and possible or covered-by-others activities are merged before sorting by

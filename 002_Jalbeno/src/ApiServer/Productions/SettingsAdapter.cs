@@ -1,10 +1,11 @@
 using System.Text.Json;
-using Jalbeno.DataClasses;
+using Jalbeno.Core.Settings;
 
 namespace Jalbeno.ApiServer.Settings;
 
 /// <summary>
-/// The current user's stored layout of one web table, kept as JSON among the user's settings under the table's key.
+/// The stored layout of one web table, kept as JSON among the settings of the request's signed-in user under the
+/// table's key (through the request's <see cref="ISettingsService"/>).
 /// </summary>
 public class SettingsAdapter
 {
@@ -20,12 +21,15 @@ public class SettingsAdapter
     /// <summary>Null when the user has stored no layout for this table.</summary>
     public MantineReactTableSettings? GetUserSetting()
     {
-        var json = ts_DataSetting_C.GetUserSetting<string>(Section, _key);
+        var json = Settings.GetUserSetting<string>(new SettingsInfo(Section, _key), null, noGlobalFallback: true);
         return string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize<MantineReactTableSettings>(json);
     }
 
     public void SetUserSetting(MantineReactTableSettings settings)
     {
-        ts_DataSetting_C.SetUserSetting(Section, _key, JsonSerializer.Serialize(settings));
+        Settings.SetUserSetting(new SettingsInfo(Section, _key), JsonSerializer.Serialize(settings));
     }
+
+    private static ISettingsService Settings =>
+        new HttpContextAccessor().HttpContext!.RequestServices.GetRequiredService<ISettingsService>();
 }

@@ -19,6 +19,9 @@ public class PushNotificationSetting
     };
 
 
+    /// <summary>For the settings serializer, which reads the stored keys back.</summary>
+    public PushNotificationSetting() { }
+
     public PushNotificationSetting(VapidDetails vapidDetails)
     {
         PrivateKey = vapidDetails.PrivateKey;

@@ -5,8 +5,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using Milk.Data;
-using Jalbeno.ApiServer.Capabilities;
 using Jalbeno.Core;
 using Jalbeno.Core.Configuration;
 using Jalbeno.Core.Documents;
@@ -19,8 +17,6 @@ using Jalbeno.DataClasses.Security;
 using Jalbeno.Dispo.Plan;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Mailing.Util.Extensions;
-using Jalbeno.WCF.CommonTypes.WebData;
 
 namespace Jalbeno.ApiServer.SchedulePlans
 {
@@ -45,7 +41,7 @@ namespace Jalbeno.ApiServer.SchedulePlans
             // The extension is resolved once and shared by the exporter and the file name, so they
             // always agree.
             var fileFormatExtension = documentCompatibilityMode.GetDefaultDocumentExtension(format);
-            var exporter = documentCompatibilityMode.GetExporter(format, fileFormatExtension);
+            var exporter = documentCompatibilityMode.GetExporter(format, fileFormatExtension, null);
 
             var memoryStream = GetPlan(exporter, currentUser, scheduleId, period, productionId);
             if (memoryStream == null)
@@ -113,7 +109,7 @@ namespace Jalbeno.ApiServer.SchedulePlans
             var ms = new MemoryStream();
             // The document is written into a fresh stream that the caller takes over; the stream
             // is left positioned at its end.
-            exporter.Save(document, ms, null);
+            exporter.Save(document, ms, (string)null);
 
             return ms;
         }

@@ -1,8 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using Milk.Data;
-using Resources;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Security.Claims;
 using System.Threading.Tasks;
-using Jalbeno.ApiServer.Services;
 using Jalbeno.Core.Documents;
 using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Settings;
@@ -22,8 +19,7 @@ using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Authentication;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Mailing.Util.Extensions;
-using Jalbeno.WCF.CommonTypes.WebData;
+using Jalbeno.Web;
 
 namespace Jalbeno.ApiServer.SchedulePlans
 {

@@ -415,6 +415,6 @@ public class CheckDatabaseSchemaController : ControllerBase
         await WriteValueToStream(Response.Body, $"</div>");
         await Response.Body.FlushAsync();
 
-        return Ok();
+        return new EmptyResult();
     }
 }

@@ -30,6 +30,7 @@ using Jalbeno.Framework.Tools;
 using Jalbeno.Shared.Contracts.WebCalendar;
 using Giraffe;
 using PersonalAppointmentsWebCalendarSettings = Jalbeno.Shared.Contracts.WebCalendar.PersonalAppointmentsWebCalendarSettings;
+using WebCalendarProfile = Jalbeno.Shared.Contracts.WebCalendar.WebCalendarProfile;
 
 namespace Jalbeno.ApiServer.WebCalendar
 {
@@ -160,7 +161,7 @@ namespace Jalbeno.ApiServer.WebCalendar
         [HttpGet("get-profile-data-providers")]
         public WebCalendarProfileDataProvider[] GetPersonalWebCalendarProfileDataProviders()
         {
-            var providerManager = new WebCalendarDataProviderManager();
+            var providerManager = HttpContext.GetService<WebCalendarDataProviderManager>();
 
             var webCalendarProviders = providerManager.GetRegisteredProviders();
             var personalWebCalendarProfileDataProviders = webCalendarProviders.Where(p => p.IsPersonal);

@@ -38,8 +38,8 @@ public class AutomaticBackgroundJobDefinitionsController(AutomaticBackgroundJobS
     }
 
     /// <summary>
-    /// Returns an unsaved blank job for the client to fill in; only ExchangeSynchronization and
-    /// LogCleanup have templates.
+    /// Returns an unsaved blank job for the client to fill in; ExchangeSynchronization, LogCleanup,
+    /// ScheduleDataImport and ScheduleExport have templates.
     /// </summary>
     [HttpGet("get-new-job-template")]
     public JobDto GetNewEmptyJob([FromQuery] AutomaticBackgroundJobType jobType)
@@ -96,6 +96,36 @@ public class AutomaticBackgroundJobDefinitionsController(AutomaticBackgroundJobS
                 0,
                 DateTime.MinValue,
                 0),
+            AutomaticBackgroundJobType.ScheduleDataImport => new ScheduleDataImportJobDto(
+                0,
+                "",
+                "",
+                true,
+                new ScheduleDataImportJobSettings(),
+                new TriggerSettings
+                {
+                    DaysOfWeek = [],
+                    Start = DateTime.UtcNow,
+                    StartIsInUtc = true,
+                    Interval = 1,
+                    IntervalUnit = TriggerIntervalUnit.Day,
+                },
+                null),
+            AutomaticBackgroundJobType.ScheduleExport => new ScheduleExportJobDto(
+                0,
+                "",
+                "",
+                true,
+                new ScheduleExportSettings(),
+                new TriggerSettings
+                {
+                    DaysOfWeek = [],
+                    Start = DateTime.UtcNow,
+                    StartIsInUtc = true,
+                    Interval = 1,
+                    IntervalUnit = TriggerIntervalUnit.Day,
+                },
+                null),
             _ => throw new ArgumentOutOfRangeException(nameof(jobType)),
         };
     }

@@ -191,6 +191,18 @@ public class AutomaticBackgroundJobService
                     service => service.Execute(entity.JobId), cronExpression);
                 break;
 
+            case AutomaticBackgroundJobType.ScheduleDataImport:
+                logger.LogInformation("register schedule data import job");
+                RecurringJob.AddOrUpdate<ScheduleDataImportJob>(GetHangfireJobId(kjob),
+                    service => service.Execute(entity.JobId), cronExpression);
+                break;
+
+            case AutomaticBackgroundJobType.ScheduleExport:
+                logger.LogInformation("register schedule export job");
+                RecurringJob.AddOrUpdate<ScheduleExportJob>(GetHangfireJobId(kjob),
+                    service => service.Execute(entity.JobId), cronExpression);
+                break;
+
             default:
                 throw new System.Exception("not supported job type " + kjob.JobType);
         }
@@ -204,6 +216,8 @@ public class AutomaticBackgroundJobService
     {
         AutomaticBackgroundJobType.ExchangeJob => $"exchangejob-{job.JobId}",
         AutomaticBackgroundJobType.LogCleanupJob => $"logcleanupjob-{job.JobId}",
+        AutomaticBackgroundJobType.ScheduleDataImport => $"scheduledataimportjob-{job.JobId}",
+        AutomaticBackgroundJobType.ScheduleExport => $"exportjob-{job.JobId}",
         _ => throw new System.Exception("not supported job type id " + job.JobType)
     };
 

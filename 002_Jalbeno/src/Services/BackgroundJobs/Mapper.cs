@@ -31,6 +31,8 @@ public static class Mapper
         {
             ExchangeJobDto ex => MapToJob(v, Serialization.Serialize(ex.Settings)),
             LogCleanupJobDto l => MapToJob(v, Serialization.Serialize(l.Settings)),
+            ScheduleDataImportJobDto s => MapToJob(v, Serialization.Serialize(s.Settings)),
+            ScheduleExportJobDto e => MapToJob(v, Serialization.Serialize(e.Settings)),
             _ => throw new System.Exception("not supported")
         };
 
@@ -70,6 +72,22 @@ public static class Mapper
             v.Uc,
             v.Lm,
             v.Um),
+        Job.JobTypes.ScheduleDataImport => new ScheduleDataImportJobDto(
+            v.JobId,
+            v.Name,
+            v.Description,
+            v.IsActive,
+            Serialization.Deserialize(v.JobSettings, new ScheduleDataImportJobSettings()),
+            Serialization.Deserialize(v.TriggerSettings, new TriggerSettings()),
+            v.LastSuccessfulExecution),
+        Job.JobTypes.ScheduleExport => new ScheduleExportJobDto(
+            v.JobId,
+            v.Name,
+            v.Description,
+            v.IsActive,
+            Serialization.Deserialize(v.JobSettings, new ScheduleExportSettings()),
+            Serialization.Deserialize(v.TriggerSettings, new TriggerSettings()),
+            v.LastSuccessfulExecution),
         _ => throw new System.Exception("not supported")
     };
 }

@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Dispo.Import;
-using Jalbeno.Services.BackgroundJobs.Core;
 
 namespace Jalbeno.Services.BackgroundJobs;
 
@@ -58,8 +57,8 @@ public class ScheduleDataImportJob(
     private readonly ILog log = log;
 
     /// <summary>
-    /// Run hands over by constructing the import routine's job from the stored dependencies. The
-    /// instance is not kept.
+    /// Run hands over to the import routine's job, made from the stored dependencies and run as the job agent runs it
+    /// (its switch on the command line).
     /// </summary>
-    protected override async Task Run(Job job) => _ = new Jalbeno.Dispo.Import.ScheduleDataImportJob(scheduleDataImportController, _scheduleDataImportManager, log);
+    protected override async Task Run(Job job) => new Jalbeno.Core.Jobs.JobRunnerService(log, [new Jalbeno.Dispo.Import.ScheduleDataImportJob(scheduleDataImportController, _scheduleDataImportManager, log)]).RunJobs(["--scheduledataimport"]);
 }

@@ -4,7 +4,6 @@ using Jalbeno.DataClasses.Kontakt;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Data.Models;
-using Jalbeno.Services.BackgroundJobs.Core;
 
 namespace Jalbeno.Services.BackgroundJobs;
 

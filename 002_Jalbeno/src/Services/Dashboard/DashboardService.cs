@@ -87,10 +87,10 @@ public partial class DashboardService {
 	/// Gives a dictionary that tells for each eTileType if the current instance is having a product license that would allow users to utilize this tile
 	/// </summary>
 	public Dictionary<eTileType, bool> GetTileLicenceMatrix() {
-		// Every enum value gets an entry; only MyAbsence depends on a licence, all others are
-		// always true.
+		// Every kind of tile gets one entry (alias names share a value); only MyAbsence depends on a
+		// licence, all others are always true.
 		var licenceMatrix = new Dictionary<eTileType, bool>();
-		foreach (var tileType in Enum.GetValues(typeof(eTileType))) {
+		foreach (var tileType in Enum.GetValues(typeof(eTileType)).Cast<eTileType>().Distinct()) {
 			if((eTileType) tileType == eTileType.MyAbsence) {
 				licenceMatrix.Add((eTileType) tileType, CompanyHasMyAbsencesLicense);
 			} else {
@@ -151,7 +151,7 @@ public partial class DashboardService {
 		if(entity != null) {
 			var changedEntity = _jalbenoDbContext.Remove(entity);
 			await _jalbenoDbContext.SaveChangesAsync();
-			return changedEntity.State == EntityState.Deleted;
+			return changedEntity.State == EntityState.Detached;
 		}
 		// A missing id throws rather than returning false.
 		throw new Exception("Couldnt delete Tileinstance");

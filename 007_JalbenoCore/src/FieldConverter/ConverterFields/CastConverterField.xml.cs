@@ -48,7 +48,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             XmlSettings.Sortings = new CollectionWithFunctions<Sort>(a => a.ToString(), a => a.ToString());
             XmlSettings.ActivityTypes = new List<int>();
             XmlSettings.ActivityTypeCategories = new CollectionWithFunctions<ActivityTypeCategory>(a => a.ToString(), a => a.ToString());
-            XmlSettings.Categories = new CollectionWithFunctions<ts_Category>(a => a.ToString(), a => a.ToString());
+            XmlSettings.Categories = new CollectionWithFunctions<ActivityTypeCategory>(a => a.ToString(), a => a.ToString());
             // RoleGroups starts with a single 0 entry, so a fresh setting already filters on that
             // role group instead of being empty.
             XmlSettings.RoleGroups = new CollectionWithFunctions<int>(a => a.ToString(), a => a.ToString()) { 0 };
@@ -106,7 +106,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             IncludeAllMultipartProductionParts = true;
             Sortings = new CollectionWithFunctions<Sort>();
             ActivityTypeCategories = new CollectionWithFunctions<ActivityTypeCategory>();
-            Categories = new CollectionWithFunctions<ts_Category>();
+            Categories = new CollectionWithFunctions<ActivityTypeCategory>();
             // Plain List here, with no entries; only the outer constructor seeds the 0 role group.
             RoleGroups = new List<int>();
         }
@@ -177,7 +177,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         [Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<ts_Category>, TS_Framework.Forms", typeof(UITypeEditor))]
         [TypeConverter("Jalbeno.Framework.Forms.GenericExpandableObjectConverterList<ts_Category>, TS_Framework.Forms")]
         [XmlElement("Categories")]
-        public CollectionWithFunctions<ts_Category> Categories
+        public CollectionWithFunctions<ActivityTypeCategory> Categories
         {
             get;
             set;

@@ -59,14 +59,14 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
     }
 
     /// <summary>
-    /// Returns null when no AU or GA rehearsal falls within the expanded period.
+    /// Returns null when no rehearsal or rehearsal start falls within the expanded period.
     /// </summary>
     public ts_DataActivity GetFirstRehearsal(ts_DataProduction data, DatePeriod period)
     {
       DatePeriod season = ProductionDates.ExpandPreRehearsalsSeason(period, data);
 
       return data.GetActivitiesByPeriod(season).Activities
-                 .FirstOrDefault(n => n.ProductionId == data.ProductionId && n.ActivityType.ActivityTypeCategory.EqualsAny(ActivityTypeCategory.RehearsalsAU, ActivityTypeCategory.RehearsalsGA));
+                 .FirstOrDefault(n => n.ProductionId == data.ProductionId && n.ActivityType.ActivityTypeCategory.EqualsAny(Jalbeno.DataTypes.Enums.ActivityTypeCategory.Rehearsal, Jalbeno.DataTypes.Enums.ActivityTypeCategory.RehearsalStart));
     }
     #endregion
 

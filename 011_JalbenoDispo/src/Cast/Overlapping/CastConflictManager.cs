@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 
 using Jalbeno.Core.Interfaces;
+using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
@@ -143,8 +144,8 @@ namespace Jalbeno.Dispo.Cast.Overlapping
 						// is also called with the same booking on both sides.
 						foreach (var otherCast in castOfPerson)
 						{
-							var overlapping = m_castService.CheckCastOverlapping(cast2Check, otherCast, checkForPersons: true, considerAllRoles: false,
-								checks: checkTypes);
+							var overlapping = m_castService.CheckCastOverlapping(cast2Check, otherCast, isWarning: true, checkSameActivity: false,
+								checkRestPeriods: checkTypes);
 							if(overlapping != null)
 							{
 								// The key is ordered (smaller id, larger id), so the pair A/B and
@@ -378,7 +379,7 @@ namespace Jalbeno.Dispo.Cast.Overlapping
 			{
 				if (absenceOverlapping.StartTime != null)
 				{
-					OverlappingStartTime = absenceOverlapping.StartTime.Value;
+					OverlappingStartTime = absenceOverlapping.Start;
 					OverlappingDescription += " ab " + OverlappingStartTime.Value.ToShortTimeString();
 				}
 			}
@@ -387,7 +388,7 @@ namespace Jalbeno.Dispo.Cast.Overlapping
 			{
 				if (absenceOverlapping.EndTime != null)
 				{
-					OverlappingEndTime = absenceOverlapping.EndTime.Value;
+					OverlappingEndTime = absenceOverlapping.End;
 					OverlappingDescription += " bis " + OverlappingEndTime.Value.ToShortTimeString();
 				}
 			}

@@ -10,7 +10,7 @@ namespace Jalbeno.Core
     /// whole day.
     /// </summary>
     [UsedImplicitly]
-    public class EmptyTemplate : ILinePerDayPlanTemplate
+    public class EmptyTemplate : Jalbeno.Dispo.ILinePerDayPlanTemplate
     {
         public string Name => Resources.EmptyTemplate_Name;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Plan;
-using static Jalbeno.Core.ProductionPlanCreator;
+using static Jalbeno.Dispo.ProductionPlanCreator;
 using Jalbeno.Framework.Annotations;
 using Res = Jalbeno.Dispo.Properties.Resources;
 
@@ -11,7 +11,7 @@ namespace Jalbeno.Core
     /// Key data preset for premiere rehearsals; it differs from KeyDataArtTemplate only in passing
     /// true to CreateRehearsalStartCol.
     /// </summary>
-    public class KeyDataArtPlanWithRehearsalCountTemplate : IProductionPlanTemplate
+    public class KeyDataArtPlanWithRehearsalCountTemplate : Jalbeno.Dispo.IProductionPlanTemplate
     {
         public string Name => Res.KeyDataArtPlanWithRehearsalCountTemplate_Name;
 

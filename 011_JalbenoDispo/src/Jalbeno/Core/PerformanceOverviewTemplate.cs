@@ -11,7 +11,7 @@ namespace Jalbeno.Core
     /// grouped activities.
     /// </summary>
     [UsedImplicitly]
-    public class PerformanceOverviewTemplate : IProductionPlanTemplate
+    public class PerformanceOverviewTemplate : Jalbeno.Dispo.IProductionPlanTemplate
     {
         public string Name => Res.PerformanceOverviewTemplate_Name;
 

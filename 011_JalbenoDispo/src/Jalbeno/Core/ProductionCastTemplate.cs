@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Plan;
-using static Jalbeno.Core.ProductionPlanCreator;
+using static Jalbeno.Dispo.ProductionPlanCreator;
 using Jalbeno.Framework.Annotations;
 using static Jalbeno.Framework.Document.TsBorder;
 using Res = Jalbeno.Dispo.Properties.Resources;
@@ -13,7 +13,7 @@ namespace Jalbeno.Core
     /// cell or table borders.
     /// </summary>
     [UsedImplicitly]
-    public class ProductionCastTemplate : IProductionPlanTemplate
+    public class ProductionCastTemplate : Jalbeno.Dispo.IProductionPlanTemplate
     {
         public string Name => Res.ProductionCastTemplate_Name;
 

@@ -14,7 +14,7 @@ namespace Jalbeno.Core
     /// activities with their cast, and absences.
     /// </summary>
     [UsedImplicitly]
-    public class ProductionTemplate : ILinePerDayPlanTemplate
+    public class ProductionTemplate : Jalbeno.Dispo.ILinePerDayPlanTemplate
     {
         public string Name => Resources.ProductionPlanTemplate_Name;
 

@@ -42,7 +42,7 @@ namespace Jalbeno.Dispo.Plan.DailySchedule
         [NotNull]
         private static readonly List<Func<DailyScheduleConverterEntry, IConverter>> m_directSubConverterFunctions = new()
         {
-            a => a == null ? new ActivityConverter(null) : (a.Activity == null ? new EmptyConverter(string.Empty) : new ActivityConverter(a.Activity))
+            a => a == null ? new ActivityConverter((ts_DataActivity)null) : (a.Activity == null ? new EmptyConverter(string.Empty) : new ActivityConverter(a.Activity))
         };
 
         [NotNull]
@@ -182,7 +182,7 @@ namespace Jalbeno.Dispo.Plan.DailySchedule
             // field names alone.
             if (m_converter == null)
             {
-                m_converter = new ActivityConverter(null);
+                m_converter = new ActivityConverter((ts_DataActivity)null);
             }
             return m_converter.GetConditionType(fieldName);
         }

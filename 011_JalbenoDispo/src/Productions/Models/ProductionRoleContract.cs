@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Jalbeno.Contract;
 using Jalbeno.Dispo.Cast;
-using Jalbeno.DataClasses.Actions;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.TimeAccountSettings;
-using Jalbeno.DataTypes.Personal;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;
 

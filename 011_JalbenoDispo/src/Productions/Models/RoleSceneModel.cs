@@ -5,7 +5,6 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Dispo.Role;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.Scenario;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;

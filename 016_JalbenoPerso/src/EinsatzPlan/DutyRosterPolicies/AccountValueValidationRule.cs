@@ -20,7 +20,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies;
 /// Warns when a time-account value computed for one roster entry meets the configured comparison;
 /// the formula of the account decides how the value is derived.
 /// </summary>
-public class AccountValueValidationRule : DutyRosterEntryValidationRuleBase
+public partial class AccountValueValidationRule : DutyRosterEntryValidationRuleBase
 {
 
     public const string ValidationRuleId = "Jalbeno.AccountValueValidationRule";

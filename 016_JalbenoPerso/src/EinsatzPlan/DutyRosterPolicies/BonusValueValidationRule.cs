@@ -16,7 +16,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies;
 /// <summary>
 /// Warns when the sum of one bonus type on a roster entry meets the configured comparison.
 /// </summary>
-public class BonusValueValidationRule : DutyRosterEntryValidationRuleBase
+public partial class BonusValueValidationRule : DutyRosterEntryValidationRuleBase
 {
     private BonusValueValidationRuleConfiguration m_configurationData;
     private ts_DataBonus m_bonus;

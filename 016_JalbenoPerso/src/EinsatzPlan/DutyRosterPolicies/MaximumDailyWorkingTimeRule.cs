@@ -16,7 +16,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies;
 /// Checks one roster entry against a maximum working time, either as the plain sum of the day or
 /// through a 24-hour window that includes the neighbouring days.
 /// </summary>
-public class MaximumDailyWorkingTimeRule : DutyRosterEntryValidationRuleBase
+public partial class MaximumDailyWorkingTimeRule : DutyRosterEntryValidationRuleBase
 {
     #region fields
 

@@ -82,7 +82,7 @@ namespace Jalbeno.Perso.Export.BSO
 
 			var lohndaten = new LinkedList<BsoLohnartDaten>();
 
-			Action<SqlDataReader> a = reader => {
+			Action<System.Data.Common.DbDataReader> a = reader => {
 				while (reader.Read()) {
 					var dienstLohnart = new BsoLohnartDaten();
 					dienstLohnart.Satzart = BsoSatzart.Lohnartendaten;

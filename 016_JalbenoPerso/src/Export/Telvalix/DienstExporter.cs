@@ -9,7 +9,6 @@ using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Perso.Datenverwaltung.Arbeitsplan;
 using Jalbeno.Perso.Properties;
 
 namespace Jalbeno.Perso.Export.Telvalix
@@ -18,7 +17,7 @@ namespace Jalbeno.Perso.Export.Telvalix
    /// Exports actual duty days from the work roster as fixed-width records; the target roster only
    /// supplies start times for absences.
    /// </summary>
-   public class DienstExporter
+   public partial class DienstExporter
    {
       private readonly Zeitraum m_exportPeriode;
       private readonly ts_DataDepartment[] m_abteilungen;

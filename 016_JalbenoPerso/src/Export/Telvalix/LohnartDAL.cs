@@ -51,7 +51,7 @@ namespace Jalbeno.Perso.Export.Telvalix
 			var dba = ts_evt.aktConnection;
 			var lohndaten = new LinkedList<LohnartDatensatz>();
 
-			Action<SqlDataReader> action = reader => {
+			Action<System.Data.Common.DbDataReader> action = reader => {
 				while (reader.Read()) {
 					var l = new LohnartDatensatz();
 					l.Satzart = Satzart.Lohnarten;

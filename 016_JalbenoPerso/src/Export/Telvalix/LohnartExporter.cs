@@ -11,7 +11,7 @@ namespace Jalbeno.Perso.Export.Telvalix
 	/// <summary>
 	/// Writes the RENVAREX wage-type file and collects people with invalid personnel numbers.
 	/// </summary>
-	public class LohnartExporter
+	public partial class LohnartExporter
 	{
 		private readonly YearMonth m_exportMonat;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using Jalbeno.Core.TableImport;
+using Jalbeno.Core.Import;
 using Jalbeno.Framework;
 
 namespace Jalbeno.Perso.Import.DutyRoster

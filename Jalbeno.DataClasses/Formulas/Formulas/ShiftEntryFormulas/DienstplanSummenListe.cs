@@ -37,6 +37,14 @@ namespace Jalbeno.DataClasses.Formulas.Formulas.ShiftEntryFormulas
             }
         }
 
+        /// <summary>The balances up to the month's first day, or with <paramref name="untilEndOfMonth"/> to its end.</summary>
+        public DienstplanSummenListe(ts_DataDepartment department, IEnumerable<ts_DataContract> contracts, IList<ts_DataTimeAccount> timeAccounts, YearMonth month, bool untilEndOfMonth, ts_DataUser userContext = null)
+            : this(department, contracts, timeAccounts, month.FirstDay, untilEndOfMonth, userContext) { }
+
+        /// <summary>What the months (calendar months) book on the accounts.</summary>
+        public DienstplanSummenListe(ts_DataDepartment department, IEnumerable<ts_DataContract> contracts, IList<ts_DataTimeAccount> timeAccounts, PeriodMonth months, bool untilEndOfMonth, ts_DataUser userContext = null)
+            : this(department, contracts, timeAccounts, months.GetPeriod(false), untilEndOfMonth, userContext) { }
+
         public DienstplanSummenListe(ts_DataDepartment department, IEnumerable<ts_DataContract> contracts, IList<ts_DataTimeAccount> timeAccounts, Zeitraum period, bool untilEndOfMonth = false, ts_DataUser userContext = null)
         {
             var summed = untilEndOfMonth ? new Zeitraum(period.Start, new YearMonth(period.End).GetLastDate()) : period;

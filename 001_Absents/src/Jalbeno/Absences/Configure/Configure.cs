@@ -34,10 +34,12 @@ namespace AbsenceApprovals
             {
                 // Endpoints are tried in list order and the first to handle the request wins. If
                 // none does, Giraffe hands the request on to later middleware. The default
-                // dashboard's two routes come first, ahead of the absence list's "/api/" catch-all.
+                // dashboard's routes come first, ahead of the absence list's "/api/" catch-all, and
+                // pass through the same sign-in check as the absence routes.
                 return global::Giraffe.Core.choose(
                     global::Microsoft.FSharp.Collections.ListModule.Append(
-                        global::Jalbeno.Dashboard.Dashboard.giraffeEndpoints,
+                        global::Microsoft.FSharp.Collections.ListModule.Map(global::Jalbeno.Absences.AbsenceEndpoints.GiraffeEndpointConverter.Instance,
+                            global::Microsoft.FSharp.Collections.ListModule.Map(global::Jalbeno.Absences.AbsenceEndpoints.EndpointAuthenticationMapper.Instance, global::Jalbeno.Dashboard.Dashboard.endpoints)),
                         global::Jalbeno.Absences.AbsenceEndpoints.giraffeEndpoints),
                     next);
             }

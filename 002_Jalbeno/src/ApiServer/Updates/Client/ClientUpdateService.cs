@@ -1,8 +1,8 @@
 using System.Text;
 using Microsoft.IdentityModel.Tokens;
+using Jalbeno.Framework.Extensions;
 using Jalbeno.DataTypes.Exceptions;
 using Jalbeno.Core.Settings;
-using Jalbeno.Shared.Contracts.Exceptions;
 using Jalbeno.Shared.Contracts.Settings;
 using Jalbeno.Update.Config;
 

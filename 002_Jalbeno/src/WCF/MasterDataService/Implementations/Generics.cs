@@ -119,7 +119,7 @@ public abstract class GenericReadController<TEntity, TProjection> : GenericReadC
 		var o = await _ctx.FindAsync<TEntity>(id);
 		if (o == null)
 			return default;
-
+		foreach (var reference in _ctx.Entry(o).References) await reference.LoadAsync();
 		return CompiledProjection.Invoke(o);
 	}
 
@@ -129,7 +129,7 @@ public abstract class GenericReadController<TEntity, TProjection> : GenericReadC
 		var o = await _ctx.FindAsync<TEntity>(id.Id);
 		if (o == null)
 			return default;
-
+		foreach (var reference in _ctx.Entry(o).References) await reference.LoadAsync();
 		return CompiledProjection.Invoke(o);
 	}
 }

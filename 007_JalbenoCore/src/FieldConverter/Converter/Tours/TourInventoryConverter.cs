@@ -11,6 +11,7 @@ using Jalbeno.DataClasses.Tours;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Localization;
+using Resources = Jalbeno.DataClasses.Properties.Resources;
 
 namespace Jalbeno.Core.FieldConverter.Converter.Tours
 {
@@ -33,14 +34,14 @@ namespace Jalbeno.Core.FieldConverter.Converter.Tours
              {
                  // Full total: every item's resource object plus the cases those items reference.
                  return GetTotalMonetaryValue(TourInventoryList, false);
-             }, numberFormat: "N2"),
+             }, defaultNumberFormat: "N2"),
 
             new DynamicNumberConverterField<TourInventoryList>("totalmonetaryvaluewithouthandbaggage", TourInventoryList =>
              {
                  // Total restricted to items in a case and to case objects; see the filter in
                  // GetTotalMonetaryValue.
                  return GetTotalMonetaryValue(TourInventoryList, true);
-             }, numberFormat: "N2")
+             }, defaultNumberFormat: "N2")
 
         }.ToDictionary(f => f.Name, StringComparer.OrdinalIgnoreCase);
 
@@ -109,7 +110,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Tours
             // Gruppierte Instrumente
             var instruments = new List<IConverterField>
             {
-                new DynamicNumberConverterField<IGrouping<ts_DataContract, ts_DataTourInventoryItem>>("ValueSum",   Resources.TourInventoryConverter_GetInstrumentsGroupedByContractConverter, a => a.Sum(i => (double?)i.ResourceObject.CurrentMonetaryValue.MonetaryValue), numberFormat: "N2"),
+                new DynamicNumberConverterField<IGrouping<ts_DataContract, ts_DataTourInventoryItem>>("ValueSum",   Resources.TourInventoryConverter_GetInstrumentsGroupedByContractConverter, a => a.Sum(i => (double?)i.ResourceObject.CurrentMonetaryValue.MonetaryValue), defaultNumberFormat: "N2"),
                 new DynamicListConverterField<IGrouping<ts_DataContract, ts_DataTourInventoryItem>, ts_DataResourceObject, ResourceObjectConverter>("PersonTourInstrumentlist", a => a.Select(i => i.ResourceObject as ts_DataInstrumentResourceObject), (objects, enumerable) =>
                  {
                      // Reuses the sequence when it is already a list, to avoid enumerating it
@@ -146,7 +147,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Tours
             // Gruppierte Instrumente
             var instruments = new List<IConverterField>
             {
-                new DynamicNumberConverterField<IGrouping<ts_DataCaseResourceObject, ts_DataTourInventoryItem>>("ValueSum",   Resources.TourInventoryConverter_GetInstrumentsGroupedByContractConverter, a => a.Sum(i => (double?)i.ResourceObject.CurrentMonetaryValue.MonetaryValue), numberFormat: "N2"),
+                new DynamicNumberConverterField<IGrouping<ts_DataCaseResourceObject, ts_DataTourInventoryItem>>("ValueSum",   Resources.TourInventoryConverter_GetInstrumentsGroupedByContractConverter, a => a.Sum(i => (double?)i.ResourceObject.CurrentMonetaryValue.MonetaryValue), defaultNumberFormat: "N2"),
                 new DynamicListConverterField<IGrouping<ts_DataCaseResourceObject, ts_DataTourInventoryItem>, ts_DataResourceObject, ResourceObjectConverter>("CaseTourInstrumentlist", a => a.Select(i => i.ResourceObject as ts_DataInstrumentResourceObject), (objects, enumerable) =>
                  {
                      var list = enumerable as IList<ts_DataResourceObject> ?? enumerable.ToList();

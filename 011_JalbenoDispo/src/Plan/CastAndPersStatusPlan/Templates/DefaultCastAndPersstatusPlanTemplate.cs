@@ -3,7 +3,6 @@ using Jalbeno.Framework;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan.CastAndPersStatusPlan;
-using Jalbeno.DataClasses.Participation;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Interfaces;
 using Jalbeno.Dispo.Cast;

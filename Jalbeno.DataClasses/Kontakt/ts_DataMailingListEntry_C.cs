@@ -1,0 +1,12 @@
+using Jalbeno.DataClasses.Connection;
+
+namespace Jalbeno.DataClasses.Kontakt
+{
+    public class ts_DataMailingListEntry_C : ts_DataBase_C<ts_DataMailingListEntry>
+    {
+        public ts_DataMailingListEntry_C(TsDBA connection) : base(connection) { }
+        public ts_DataMailingListEntry_C(TsDBA connection, int id) : base(connection, id) { }
+        /// <summary>The entries of the mailing list.</summary>
+        public ts_DataMailingListEntry_C(TsDBA connection, ts_DataMailingList list) : base(connection, new ByColumn("MailingListId", list.MailingListId), null) { }
+    }
+}

@@ -1,0 +1,116 @@
+using System.IO.Compression;
+using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Jalbeno.Core.Security;
+using Jalbeno.Data;
+using Jalbeno.Data.Models;
+using Jalbeno.DataTypes.Enums;
+using Jalbeno.Tests.Server;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace Jalbeno.Tests.Export;
+
+/// <summary>Stored exports (PlanExports) listed and run through the program's export routes (issue 20).</summary>
+[Collection(ServerFactory.Collection)]
+public class ExportServerTests(ServerFactory factory)
+{
+    [Fact]
+    public async Task StoredCsvAndXmlExportsAreListedAndAnswerTheSeasonsProductionsAndActivities()
+    {
+        var tag = "exp-" + Guid.NewGuid().ToString("N")[..8];
+        var (titles, activityIds, _) = await SeedAsync(tag);
+        var client = factory.CreateClient();
+        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
+
+        var listed = await client.GetFromJsonAsync<JsonArray>("api/ScheduleExport/GetSimpleScheduleExports");
+        var names = listed!.Select(n => n!.ToJsonString()).ToList();
+        Assert.Contains(names, n => n.Contains(tag + " csv"));
+        Assert.Contains(names, n => n.Contains(tag + " xml"));
+
+        var api = factory.CreateClient();
+        api.DefaultRequestHeaders.Add("X-API-Key", tag + ":secret");
+        foreach (var (name, activityFile, activityMark) in new[] { ("csv", "activities.csv", "\n\"{0}\","), ("xml", ".xml", "ActivityId=\"{0}\"") })
+        {
+            var response = await api.GetAsync($"_api/v2/ExportSchedules/GetExport?name={tag} {name}");
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            using var zip = new ZipArchive(await response.Content.ReadAsStreamAsync());
+            var text = string.Concat(zip.Entries.Select(e => new StreamReader(e.Open()).ReadToEnd()));
+            var activities = new StreamReader(zip.Entries.Single(e => e.Name.EndsWith(activityFile)).Open()).ReadToEnd();
+            Assert.All(titles, t => Assert.Contains(t, text));
+            Assert.All(activityIds, id => Assert.Contains(string.Format(activityMark, id), activities));
+        }
+        Assert.Equal(HttpStatusCode.NotFound, (await api.GetAsync($"_api/v2/ExportSchedules/GetExport?name={tag} none")).StatusCode);
+    }
+
+    [Fact]
+    public async Task TheExportJobWritesTheStoredExportWhenTriggered()
+    {
+        var tag = "expjob-" + Guid.NewGuid().ToString("N")[..8];
+        var (titles, _, xmlExportId) = await SeedAsync(tag);
+        var file = Path.Combine(Path.GetTempPath(), tag + " xml.xml");
+        var userId = await factory.EnsureUserInRolesAsync("JobManagement");
+        var client = factory.CreateClient();
+        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
+        const string route = "api/AutomaticBackgroundJobDefinitions/";
+        var job = await client.GetFromJsonAsync<JsonObject>(route + "get-new-job-template?jobType=ScheduleExport");
+        job!["name"] = tag;
+        job["settings"] = new JsonObject { ["userId"] = userId, ["exportScheduleId"] = xmlExportId };
+        var jobId = (int)(await (await client.PostAsJsonAsync(route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
+        (await client.PostAsJsonAsync(route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
+        for (var i = 0; i < 60 && !File.Exists(file); i++) await Task.Delay(1000);
+        var text = await File.ReadAllTextAsync(file);
+        File.Delete(file);
+        Assert.All(titles, t => Assert.Contains(t, text));
+        (await client.PostAsJsonAsync(route + "delete", new { jobId })).EnsureSuccessStatusCode();
+    }
+
+    /// <summary>A season, two productions played in it with three public performances, an API user and two stored exports.</summary>
+    private async Task<(string[] Titles, int[] ActivityIds, int XmlExportId)> SeedAsync(string tag)
+    {
+        using var scope = factory.Services.CreateScope();
+        var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+        var year = 2090 + Random.Shared.Next(0, 9);
+        var status = new ActivityStatus { Name = tag, PrintName = tag };
+        var castStatus = new CastStatus { Name = tag };
+        var type = new ActivityType { Name = tag, ShortName = tag, Category = ActivityTypeCategory.Performance };
+        var location = new Location { Name = tag, ShortName = tag };
+        var variant = new Variant { Code = tag, VariantName = tag, StartDate = new DateOnly(2000, 1, 1), EndDate = new DateOnly(2100, 1, 1) };
+        var genre = new Genre { Name = tag, MainGenre = new MainGenre { Name = tag } };
+        var section = new DailyScheduleSection { Name = tag };
+        var season = new Season { Name = tag, StartDate = new DateOnly(year, 8, 1), EndDate = new DateOnly(year + 1, 7, 31) };
+        ctx.AddRange(status, castStatus, type, location, variant, genre, section, season);
+        await ctx.SaveChangesAsync();
+        var group = new OwnerGroup { Name = tag, DefaultActivityStatusId = status.ActivityStatusId, DefaultPerformanceCastStatusId = castStatus.CastStatusId };
+        ctx.Add(group);
+        await ctx.SaveChangesAsync();
+        var productions = new[] { tag + " Tosca", tag + " Carmen" }.Select(t => new Production
+            { Title = t, OriginalTitle = t, GenreId = genre.GenreId, DailyScheduleRehearsalSectionId = section.DailyScheduleSectionId, OwnerGroupId = group.OwnerGroupId }).ToArray();
+        ctx.AddRange(productions);
+        await ctx.SaveChangesAsync();
+        ctx.AddRange(productions.Select(p => new ProductionInSeason { ProductionId = p.ProductionId, SeasonId = season.SeasonId }));
+        var activities = new[] { (0, 10), (0, 12), (1, 11) }.Select(a => new DateOnly(year, 10, a.Item2)).Zip(new[] { 0, 0, 1 }, (date, p) => new Activity
+        {
+            ProductionId = productions[p].ProductionId, ActivityTypeId = type.ActivityTypeId, ActivityStatusId = status.ActivityStatusId,
+            LocationId = location.LocationId, VariantId = variant.VariantId, Date = date,
+            StartTime = date.ToDateTime(new TimeOnly(19, 30)), EndTime = date.ToDateTime(new TimeOnly(22, 0)),
+        }).ToArray();
+        ctx.AddRange(activities);
+        ctx.Add(new User
+        {
+            UserName = tag, UserType = UserType.ExternalServiceUser, PasswordHash = PasswordHash.CreateHash("secret"),
+            TreePath = "", Note = "", ResetPasswordToken = "", Lc = DateTime.Now, Lm = DateTime.Now,
+        });
+        var exports = new[] { ("csv", "Jalbeno - CSV v2.2"), ("xml", "Jalbeno XML v12.0") }.Select(e => new PlanExport
+        {
+            PlanExportBez = tag + " " + e.Item1, ExportClass = e.Item2, ValueSeparator = ";",
+            ExportPeriodStart = new DateOnly(year, 9, 1), ExportPeriodEnd = new DateOnly(year, 11, 30),
+        }).ToArray();
+        ctx.AddRange(exports);
+        await ctx.SaveChangesAsync();
+        // The legacy layer keeps its master data (seasons, ...) cached, as after a change through /clearCache.
+        Jalbeno.DataClasses.Global.ts_evt.ClearCache();
+        return (productions.Select(p => p.Title).ToArray(), activities.Select(a => a.ActivityId).ToArray(), exports[1].PlanExportId);
+    }
+}

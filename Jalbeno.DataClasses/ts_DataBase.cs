@@ -74,6 +74,14 @@ namespace Jalbeno.DataClasses
         private IEnumerable<string> ChangedColumns()
             => m_values.Where(kv => !m_original.TryGetValue(kv.Key, out var o) ? kv.Value != null : !Equals(o, kv.Value)).Select(kv => kv.Key);
 
+        /// <summary>Copies the column values, not the key and the change stamps, into another row of the same table.</summary>
+        public void CopyValuesTo(ts_DataBase target)
+        {
+            foreach (var kv in m_values)
+                if (!string.Equals(kv.Key, TableInfo.KeyColumn, StringComparison.OrdinalIgnoreCase) && !new[] { "LC", "UC", "LM", "UM" }.Contains(kv.Key, StringComparer.OrdinalIgnoreCase))
+                    target.m_values[kv.Key] = kv.Value;
+        }
+
         /// <summary>The value of a column as it was loaded (before unsaved changes).</summary>
         protected T GetOriginal<T>(string column) => ConvertValue<T>(m_original.TryGetValue(column, out var v) ? v : null);
 

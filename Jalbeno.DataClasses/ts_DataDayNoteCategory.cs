@@ -18,6 +18,8 @@ namespace Jalbeno.DataClasses
         public DayNotePermissionStatusType PermissionStatus { get => Get<DayNotePermissionStatusType>("PermissionStatus"); set => Set("PermissionStatus", (byte)value); }
         public Perso.ts_DataDepartment Department => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.ts_DataDepartment_C, Perso.ts_DataDepartment>(DepartmentId);
         public bool IssueOnRosterPrint { get => Get<bool>("IssueOnRosterPrint"); set => Set("IssueOnRosterPrint", value); }
+        /// <summary>The height of the category's row on printed rosters (0: as its content needs).</summary>
+        public int RowHigh { get => Get<byte?>("RowHigh") ?? 0; set => Set("RowHigh", (byte)value); }
 
         public override string ToString() => Name;
     }

@@ -21,6 +21,8 @@ namespace Jalbeno.DataClasses
         /// <summary>The personnel module under the name fee reports use.</summary>
         Department = Personal,
         Dienstplan = 3,
+        /// <summary>The technical jobs (Teiltechniken) are planned in the duty roster module.</summary>
+        Outdoor = Dienstplan,
         /// <summary>The duty roster module (Jalbeno.Perso: rosters, time accounts) under its other names.</summary>
         Perso = Dienstplan,
         Duty = Dienstplan,
@@ -36,5 +38,7 @@ namespace Jalbeno.DataClasses
         UndefinedModule = 99,
         /// <summary>Master data shown in the web client's master-data pages.</summary>
         PlzMaster = 10,
+        /// <summary>The production planning (PPS): the scheduling module.</summary>
+        PPS = Dispo,
     }
 }

@@ -60,6 +60,22 @@ VALUES (1, 'Standard', 1, 0, 0, false, false, now(), now());
 INSERT INTO "CommunicationTypes" ("CommunicationTypeId", "Name", "Sort", "IsDefault", "IsCommercial", "Medium", "LC", "LM")
 VALUES (1, 'E-Mail', 0, true, false, 50, now(), now());
 
+-- Variant 0, the main plan that the activity queries read (the other variants are alternative plans).
+INSERT INTO "Variants" ("VariantId", "Code", "VariantName", "Sort", "IsMaster", "CheckOverlap", "LC", "UC", "LM", "UM")
+VALUES (0, '', 'Standard', 0, true, false, now(), 0, now(), 0);
+
+-- Shift type 0, which a duty roster row names in its empty shift slots (its three shift type columns are foreign keys),
+-- with the time account and year close type it needs.
+INSERT INTO "YearCloseTypes" ("YearCloseTypeId", "Name", "DefaultNumberOfMonth", "LC", "UC", "LM", "UM")
+VALUES (0, '', 12, now(), 0, now(), 0);
+INSERT INTO "TimeAccounts" ("TimeAccountId", "Name", "Formel", "IsMonthWeekPeriod", "Unit", "NoRegularWorkingTime", "Module",
+                            "CreditAccount", "YearCloseTypeId", "TransferValueOnYearClose", "LC", "LM")
+VALUES (0, '', 0, false, 0, false, 0, 0, 0, 0, now(), now());
+INSERT INTO "ShiftTypes" ("ShiftTypeId", "Name", "TimeAccountId", "NoPauseDefault", "ForeColor", "UseWorkTimeEveryWeekday", "IsInactive",
+                          "WorktimeIgnoreWorkingPercentage", "Module", "DefaultApproveStatus", "IsCollectiveStatus", "CountOnlyFullDays",
+                          "RequestablePersonStatus", "IsWebQuickAccess", "LC", "LM")
+VALUES (0, '', 0, false, 0, false, false, false, 0, 0, false, false, false, false, now(), now());
+
 -- Rows with given ids leave the identity sequences behind: the next generated id follows the highest one.
 SELECT setval(pg_get_serial_sequence(quote_ident(t), c), 1)
 FROM (VALUES ('ActivityStatuses', 'ActivityStatusId'), ('CastStatuses', 'CastStatusId'),

@@ -581,6 +581,30 @@ public partial class JalbenoContext : DbContext
         modelBuilder.Entity<UserSecret>().Property(e => e.UserName).HasColumnType("citext");
         modelBuilder.Entity<LoginLog>().Property(e => e.UserName).HasColumnType("citext");
 
+        // Columns that only the legacy loaders (Jalbeno.DataClasses Plan/ and WebCalendar/) read and write.
+        modelBuilder.Entity<PlanLayout>(e =>
+        {
+            e.Property<string>("Name");
+            e.Property<int>("PlanArtId");
+            e.Property<string>("PlanSettings");
+            foreach (var field in new[] { "Field1", "Field2", "Field3", "Field4", "Field5" })
+                e.Property<string>(field);
+        });
+        modelBuilder.Entity<PlanPermissionSetting>(e =>
+        {
+            e.Property<int>("PlanLayoutId");
+            e.Property<int>("PublishInWeb");
+            e.Property<DateTime?>("StartDate");
+            e.Property<DateTime?>("EndDate");
+            e.Property<DateTime?>("ShowHistorySince");
+        });
+        modelBuilder.Entity<WebCalendarProfile>(e =>
+        {
+            e.Property<Guid>("PublicProfileId");
+            e.Property<string>("WebCalendarDataProvider");
+            e.Property<string>("WebCalendarDataProviderSettings");
+        });
+
         modelBuilder.MapAuditColumns();
         OnModelCreatingPartial(modelBuilder);
         // After the partial part, which still names SQL Server column types.

@@ -87,7 +87,7 @@ namespace Jalbeno.Dispo
             // engagement has a role are reported; the same filtered grouping feeds both the rows
             // and the grand total.
             var productionFeesGroup = productionFee.Where(n =>
-                    n.Account.Settings.MaturityCostType.EqualsAny(MaturityCostType.Production, MaturityCostType.Both) &&
+                    (n.Account.Settings as FeeAndSalarySettings)?.MaturityCostType.EqualsAny(MaturityCostType.Production, MaturityCostType.Both) == true &&
                     n.ContractEngagement?.Role != null)
                 .GroupBy(n => n.Contract.Person);
 

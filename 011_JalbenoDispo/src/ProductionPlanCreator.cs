@@ -32,10 +32,10 @@ public class ProductionPlanCreator
         var content = col.Layout.Add(path);
 
         var converterFieldActivitySetting = new ActivityConverterFieldSetting();
-        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.MockUpSetRehearsal);
+        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.BuildingRehearsal);
         // ConcatValues lists every matching mock-up date in this column, whereas
         // CreateMockUpSetRehearsal shows only the first one.
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.ConcatValues;
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.List;
         converterFieldActivitySetting.ListSettings.Add(CreateConverterFieldContentSetting("date"));
         content.ConverterSettings = converterFieldActivitySetting.SerializeToXmlString();
     }
@@ -63,10 +63,10 @@ public class ProductionPlanCreator
 
         var content = col.Layout.Add(path);
         var converterFieldActivitySetting = new ActivityConverterFieldSetting();
-        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.MockUpSetRehearsal);
+        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.BuildingRehearsal);
         // FirstValue shows a single date per production, unlike the technical column, which uses
         // ConcatValues for the same category and lists every mock-up date.
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.FirstValue;
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.First;
         converterFieldActivitySetting.ListSettings.Add(CreateConverterFieldContentSetting("date"));
         content.ConverterSettings = converterFieldActivitySetting.SerializeToXmlString();
     }
@@ -142,7 +142,7 @@ public class ProductionPlanCreator
         content.ContentFormat = "\\n[value] ";
 
         var converterFieldSetting = new ProductionCastConverterFieldSettings();
-        converterFieldSetting.XmlSettings.Categories.Add(ts_Category.Activity_Public);
+        converterFieldSetting.XmlSettings.Categories.Add(ActivityTypeCategory.Performance);
         // The tab after each role name lines up with the left tabulator at position 75, which puts
         // the cast names in a second column inside the cell.
         converterFieldSetting.XmlSettings.RoleFormat = "[Name]\\t";
@@ -163,8 +163,8 @@ public class ProductionPlanCreator
         innerContent.ContentFormat = "[value]";
 
         var converterFieldActivitySetting = new ActivityConverterFieldSetting();
-        converterFieldActivitySetting.XmlSetting.Categories.Add(ts_Category.Activity_Public);
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.ConcatValues;
+        converterFieldActivitySetting.XmlSetting.Categories.Add(ActivityTypeCategory.Performance);
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.List;
         converterFieldActivitySetting.Seperator = ", ";
         converterFieldActivitySetting.XmlSetting.GroupHeaderFormat = "[period.start:MMMM]: ";
         converterFieldActivitySetting.XmlSetting.Grouping = nameof(ts_Layout_ActivityGrouping.AppintmentGroupingMonth);
@@ -200,13 +200,13 @@ public class ProductionPlanCreator
         converterFieldActivitySetting.XmlSetting.ActivityTypeCategories = new CollectionWithFunctions<ActivityTypeCategory>(a => a.ConvertToString(), a => a.ConvertToString())
         {
             ActivityTypeCategory.Premiere,
-            ActivityTypeCategory.Last_Rehearsal
+            ActivityTypeCategory.EndRehearsal
         };
         // Premiere and Last_Rehearsal are both accepted; with Distinct and FirstValue the cell
         // shows one stage short name even when several matching activities share it.
         converterFieldActivitySetting.XmlSetting.Distinct = true;
         converterFieldActivitySetting.ListSettings.Add(CreateConverterFieldContentSetting("stage.nameshort"));
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.FirstValue;
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.First;
         content.ConverterSettings = converterFieldActivitySetting.SerializeToXmlString();
     }
 
@@ -224,10 +224,10 @@ public class ProductionPlanCreator
         converterFieldActivitySetting.XmlSetting.ActivityTypeCategories = new CollectionWithFunctions<ActivityTypeCategory>(a => a.ConvertToString(), a => a.ConvertToString())
         {
             ActivityTypeCategory.Premiere,
-            ActivityTypeCategory.Last_Rehearsal
+            ActivityTypeCategory.EndRehearsal
         };
         converterFieldActivitySetting.XmlSetting.Distinct = true;
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.FirstValue;
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.First;
         converterFieldActivitySetting.ListSettings.Add(CreateConverterFieldContentSetting("date"));
         content.ConverterSettings = converterFieldActivitySetting.SerializeToXmlString();
 
@@ -241,11 +241,11 @@ public class ProductionPlanCreator
         nameActivitySetting.XmlSetting.ActivityTypeCategories = new CollectionWithFunctions<ActivityTypeCategory>(a => a.ConvertToString(), a => a.ConvertToString())
         {
             ActivityTypeCategory.Premiere,
-            ActivityTypeCategory.Last_Rehearsal
+            ActivityTypeCategory.EndRehearsal
         };
         nameActivitySetting.XmlSetting.Distinct = true;
         nameActivitySetting.ListSettings.Add(CreateConverterFieldContentSetting("typeshort"));
-        nameActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.FirstValue;
+        nameActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.First;
         innerContent.ConverterSettings = nameActivitySetting.SerializeToXmlString();
     }
 
@@ -256,10 +256,10 @@ public class ProductionPlanCreator
 
         var content = col.Layout.Add("activities");
         var converterFieldActivitySetting = new ActivityConverterFieldSetting();
-        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.StageRehearsal);
-        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.AllRehearsals);
+        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.RehearsalStart);
+        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.Rehearsal);
         converterFieldActivitySetting.ListSettings.Add(CreateConverterFieldContentSetting("date"));
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.FirstValue;
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.First;
         content.ConverterSettings = converterFieldActivitySetting.SerializeToXmlString();
 
         // Without a count the column holds only the first rehearsal date; the count is laid out as
@@ -269,9 +269,9 @@ public class ProductionPlanCreator
 
         var innerContent = col.Layout.Add("activities");
         var contentSetting = new ActivityConverterFieldSetting();
-        contentSetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.StageRehearsal);
-        contentSetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.AllRehearsals);
-        contentSetting.XmlSetting.OutputStyle = ListOutputFunction.StageRehearsalCount;
+        contentSetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.RehearsalStart);
+        contentSetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.Rehearsal);
+        contentSetting.XmlSetting.OutputStyle = ListOutputFunction.Count;
         var countField = Dependency.Resolve<ConverterFieldContentSetting>();
         // Here the format text is put into OutputPath, not OutputFormat, unlike
         // CreateConverterFieldContentSetting, which sets the path and uses "[value]" as the
@@ -289,8 +289,8 @@ public class ProductionPlanCreator
 
         var content = col.Layout.Add("activities");
         var converterFieldActivitySetting = new ActivityConverterFieldSetting();
-        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.StageRehearsal);
-        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.AllRehearsals);
+        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.RehearsalStart);
+        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.Rehearsal);
         converterFieldActivitySetting.ListSettings.Add(CreateConverterFieldContentSetting("date"));
         converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.Period;
         content.ConverterSettings = converterFieldActivitySetting.SerializeToXmlString();
@@ -303,10 +303,10 @@ public class ProductionPlanCreator
 
         var content = col.Layout.Add("activities");
         var converterFieldActivitySetting = new ActivityConverterFieldSetting();
-        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.StageRehearsal);
-        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.AllRehearsals);
+        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.RehearsalStart);
+        converterFieldActivitySetting.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.Rehearsal);
         converterFieldActivitySetting.ListSettings.Add(CreateConverterFieldContentSetting("date"));
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.FirstValue;
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.First;
         // OnlyStageRehearsal is set on both the date part and the count part, so the date and the
         // number in brackets come from the same activity set.
         converterFieldActivitySetting.XmlSetting.OnlyStageRehearsal = true;
@@ -315,9 +315,9 @@ public class ProductionPlanCreator
         var innerContent = col.Layout.Add("activities");
         innerContent.ContentFormat = " ([value])";
         var contentSetting2 = new ActivityConverterFieldSetting();
-        contentSetting2.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.StageRehearsal);
-        contentSetting2.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.AllRehearsals);
-        contentSetting2.XmlSetting.OutputStyle = ListOutputFunction.StageRehearsalCount;
+        contentSetting2.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.RehearsalStart);
+        contentSetting2.XmlSetting.ActivityTypeCategories.Add(ActivityTypeCategory.Rehearsal);
+        contentSetting2.XmlSetting.OutputStyle = ListOutputFunction.Count;
         contentSetting2.XmlSetting.OnlyStageRehearsal = true;
         innerContent.ConverterSettings = contentSetting2.SerializeToXmlString();
     }
@@ -336,7 +336,7 @@ public class ProductionPlanCreator
             var content = col.Layout.Add("activities");
             var converterFieldActivitySetting = new ActivityConverterFieldSetting();
             converterFieldActivitySetting.XmlSetting.ActivityTypes.Add(activityType.ActivityTypeId);
-            converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.StageRehearsalCount;
+            converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.Count;
             content.ConverterSettings = converterFieldActivitySetting.SerializeToXmlString();
         }
     }
@@ -348,8 +348,8 @@ public class ProductionPlanCreator
 
         var content = col.Layout.Add("activities");
         var converterFieldActivitySetting = new ActivityConverterFieldSetting();
-        converterFieldActivitySetting.XmlSetting.Categories.Add(ts_Category.Activity_Public);
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.StageRehearsalCount;
+        converterFieldActivitySetting.XmlSetting.Categories.Add(ActivityTypeCategory.Performance);
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.Count;
         content.ConverterSettings = converterFieldActivitySetting.SerializeToXmlString();
     }
 
@@ -357,7 +357,7 @@ public class ProductionPlanCreator
     /// Width is given by the caller; activities of the given category are grouped by month, one
     /// month per line, each with its count.
     /// </summary>
-    public static void CreateGroupedActivitiesColumn(ts_DataProductionPlan plan, int size, ts_Category category)
+    public static void CreateGroupedActivitiesColumn(ts_DataProductionPlan plan, int size, ActivityTypeCategory category)
     {
         var col = plan.PlanCols.Add(string.Empty);
         col.ColumnWidth = size;
@@ -365,7 +365,7 @@ public class ProductionPlanCreator
         var content = col.Layout.Add("activities");
         var converterFieldActivitySetting = new ActivityConverterFieldSetting();
         converterFieldActivitySetting.XmlSetting.Categories.Add(category);
-        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.ConcatValues;
+        converterFieldActivitySetting.XmlSetting.OutputStyle = ListOutputFunction.List;
         converterFieldActivitySetting.XmlSetting.Grouping = nameof(ts_Layout_ActivityGrouping.AppintmentGroupingMonth);
         converterFieldActivitySetting.XmlSetting.GroupSeperator = "\\n";
         converterFieldActivitySetting.XmlSetting.GroupHeaderFormat = "[period.start:yyyy MMM.]\\t([Count])\\t";

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Dispo.Properties;
@@ -15,7 +16,7 @@ namespace Jalbeno.Dispo
 		public void CreateNewProductionPlan(ts_DataProductionPlan plan)
 		{
 			// Restricts the plan to technical activity types.
-			plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.Technic };
+			plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.TechnicalJob };
 			ProductionPlanCreator.SetPageHeaderSettings(plan, Name);
 			// The technical plan is printed in landscape.
 			plan.PlanSettings.PageSettings.LandScape = true;
@@ -27,7 +28,7 @@ namespace Jalbeno.Dispo
 			ProductionPlanCreator.CreatePremiereStageCol(plan);
 			ProductionPlanCreator.CreatePremiereDateCol(plan);
 			ProductionPlanCreator.CreateMockUpSetRehearsal(plan);
-			ProductionPlanCreator.CreateRehearsalStartCol(excludeLiving: false, plan);
+			ProductionPlanCreator.CreateRehearsalStartCol(withCount: false, plan);
 			ProductionPlanCreator.CreateTechnicalCol(plan);
 			ProductionPlanCreator.CreateRehearsalPeriodCol(plan);
 			ProductionPlanCreator.CreateStageRehearsalCol(plan);

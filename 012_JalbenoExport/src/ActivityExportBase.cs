@@ -10,7 +10,7 @@ namespace Jalbeno.Export
     /// <summary>
     /// Base class for export plugins that are intended to be loaded by <see cref="ExportManager"/>.
     /// </summary>
-    public abstract class ActivityExportBase : IActivityExport
+    public abstract partial class ActivityExportBase : IActivityExport
     {
         /// <summary>
         /// Gets an array of available export formats. Never null, might return an empty array though.

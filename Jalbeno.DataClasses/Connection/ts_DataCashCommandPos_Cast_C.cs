@@ -10,6 +10,9 @@ namespace Jalbeno.DataClasses.Connection
         /// <summary>The position links of the given casts.</summary>
         public ts_DataCashCommandPos_Cast_C(TsDBA connection, IEnumerable<int> castIds) : base(connection, new InFilter("CastId", castIds), null) { }
 
+        /// <summary>The position links of the given casts.</summary>
+        public ts_DataCashCommandPos_Cast_C(TsDBA connection, IEnumerable<Dispo.ts_DataCast> casts) : this(connection, casts.Select(c => c.CastId).ToList()) { }
+
         /// <summary>The casts of the given positions.</summary>
         public static ts_DataCashCommandPos_Cast_C ByPositions(TsDBA connection, IEnumerable<int> positionIds) => new ts_DataCashCommandPos_Cast_C(connection, new InFilter("CashCommandPosId", positionIds));
 

@@ -19,5 +19,7 @@ namespace Jalbeno.DataClasses.Dispo
         ActivityStatus = 128,
         ActivityVariant = 256,
         Secret = 512,
+        /// <summary>Date, start or end moved.</summary>
+        TimeChange = DateTime | Start | End,
     }
 }

@@ -110,6 +110,11 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The engagement cause the casts are counted for (solo or ensemble fees); it does not narrow the list.</summary>
         public Security.EngageCause EngageCause { get; set; }
 
+        /// <summary>Also casts the user may not see (this loader does not narrow by rights, so it does not narrow the list).</summary>
+        public bool ShowCastWithoutRights { get; set; }
+        /// <summary>Casts of roles whose role type is of one of the role type categories.</summary>
+        public IEnumerable<RoleTypeCategory> RoleGroup { get; set; }
+
         /// <summary>Casts of persons of one of the owner groups.</summary>
         public IEnumerable<Security.ts_DataOwnerGroup> ContactGroups { get; set; }
         /// <summary>Casts of activities of productions of one of the owner groups.</summary>
@@ -164,6 +169,11 @@ namespace Jalbeno.DataClasses.Dispo
             var persons = (Persons ?? Enumerable.Empty<Personal.ts_DataPerson>()).Concat(Person == null ? Enumerable.Empty<Personal.ts_DataPerson>() : new[] { Person }).Select(n => n.PersonId).Distinct().ToList();
             if (Persons != null || Person != null) { if (persons.Count == 0) q.Where("FALSE"); else q.In("PersonId", persons); }
             if (Roles != null) q.In("RoleId", Roles.Select(n => n.RoleId));
+            if (RoleGroup != null)
+            {
+                var categories = RoleGroup.Select(n => (short)(byte)n).Distinct().ToList();
+                q.Where(categories.Count == 0 ? "FALSE" : InRoles($"r.{q.C("RoleTypeId", "Roles", "Role")} IN (SELECT t.{q.C("RoleTypeId", "RoleTypes", "RoleType")} FROM {q.T("RoleTypes", "RoleType")} t JOIN {q.T("RoleTypeCategories", "RoleTypeCategory")} c ON c.{q.C("RoleTypeCategoryId", "RoleTypeCategories", "RoleTypeCategory")} = t.{q.C("RoleTypeCategoryId", "RoleTypes", "RoleType")} WHERE c.{q.C("RoleTypeCategory", "RoleTypeCategories", "RoleTypeCategory")} IN ({List(categories)}))"));
+            }
             if (RoleType != null)
             {
                 var types = RoleType.Select(n => n.RoleTypeId).Distinct().ToList();

@@ -318,8 +318,15 @@ namespace Jalbeno.DataClasses.Dispo
             }
         }
         /// <summary>The countdown that created the activity (null for activities made by hand).</summary>
-        public Perso.PersBedarf.ts_DataCountDown CreatedByCountDown => CreatedByCountDownId == null ? null
-            : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.PersBedarf.ts_DataCountDown_C, Perso.PersBedarf.ts_DataCountDown>(CreatedByCountDownId);
+        public Perso.PersBedarf.ts_DataCountDown CreatedByCountDown
+        {
+            get => CreatedByCountDownId == null ? null
+                : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Perso.PersBedarf.ts_DataCountDown_C, Perso.PersBedarf.ts_DataCountDown>(CreatedByCountDownId);
+            set => CreatedByCountDownId = value == null || value.IsNew ? null : value.CountDownId;
+        }
+        /// <summary>The activity type as loaded (the current one for a new activity).</summary>
+        public ts_DataActivityType OriginalActivityType => IsNew ? ActivityType
+            : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivityType_C, ts_DataActivityType>(GetOriginal<int>("ActivityTypeId"));
         /// <summary>A fixed activity is locked: it is not moved, swapped or connected.</summary>
         public bool Locked => IsLocked;
         public bool IsLocked => ActivityStatus?.Status == Jalbeno.DataTypes.Enums.ts_AuffStatus.@fixed;

@@ -32,6 +32,7 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsPerformance => Category >= ActivityTypeCategory.Performance;
         /// <summary>Numbered rehearsals/performances (LfdNr).</summary>
         public bool IsNumbered { get => Get<bool>("LfdNr"); set => Set("LfdNr", value); }
+        public bool LfdNr { get => IsNumbered; set => IsNumbered = value; }
 
         public override string ToString() => Name;
 
@@ -45,6 +46,11 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsPremiere => Category == ActivityTypeCategory.Premiere;
         /// <summary>Whether activities of the type are milestones of the project plan.</summary>
         public bool IsMileStone { get => Get<bool>("IsMileStone"); set => Set("IsMileStone", value); }
+        /// <summary>
+        /// Whether an activity of the type keeps its duration when its start or end is moved. The table has no column
+        /// for it: a type with a default rehearsal duration (morning or evening) keeps its duration.
+        /// </summary>
+        public bool KeepDuration => DefaultRehearsalDurationMorning > System.TimeSpan.Zero || DefaultRehearsalDurationEvening > System.TimeSpan.Zero;
         /// <summary>Not before an audience (everything below public rehearsals).</summary>
         public bool IsInternal => !IsPublic;
         /// <summary>A rehearsal not before an audience.</summary>
@@ -83,6 +89,12 @@ namespace Jalbeno.DataClasses.Dispo
             return groups.Count == 0 || System.Linq.Enumerable.Any(groups, g => user.RightInGroup(g, Security.ts_DataPermission.ts_PermissionArea.Dispo) >= Security.GroupRight.Write);
         }
         /// <summary>Countdown types make sub-activities; all other types main activities.</summary>
+        /// <summary>The countdown type whose templates activities of this type get (ActivityTypes.UseCountDownTypeId).</summary>
+        public ts_DataCountDownType UsedCountDownType
+        {
+            get => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataCountDownType_C, ts_DataCountDownType>(Get<int?>("UseCountDownTypeId"));
+            set => Set("UseCountDownTypeId", value?.CountDownTypeId);
+        }
         public bool IsSubActivityType => IsCountDownTyp;
         public bool IsMainActivityType => !IsCountDownTyp;
         /// <summary>The resource types activities of the type use.</summary>

@@ -44,6 +44,18 @@ namespace Jalbeno.DataClasses.Dispo
             set => PersonId = value.PersonId;
         }
 
+        /// <summary>The person as loaded, before an unsaved change (null for a new cast).</summary>
+        public ts_DataPerson OldPerson => IsNew ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(GetOriginal<int>("PersonId"));
+
+        /// <summary>Whether the cast was deleted.</summary>
+        public bool IsDeleted { get; private set; }
+        public override bool Delete()
+        {
+            var deleted = base.Delete();
+            IsDeleted |= deleted;
+            return deleted;
+        }
+
         /// <summary>The repertoire category of the cast position (its understudy position, in the module of the role's owner group).</summary>
         public ts_DataRepertoireCategory BasicCastCategory { get => System.Linq.Enumerable.FirstOrDefault(ts_evt.DataCache.GetMasterDataList<ts_DataRepertoireCategory_C, ts_DataRepertoireCategory>(),
             n => n.UnderstudyPosition == UnderstudyPosition && (Role?.OwnerGroup == null || n.ShowInModul == Role.OwnerGroup.Modul)); set { if (value != null) UnderstudyPosition = value.UnderstudyPosition; } }

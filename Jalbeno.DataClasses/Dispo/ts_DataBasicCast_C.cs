@@ -18,6 +18,12 @@ namespace Jalbeno.DataClasses.Dispo
             return this;
         }
 
+        /// <summary>Preload hint for the contracts of the casts' persons (with or without canceled ones); they are read on first use anyway. Returns this list.</summary>
+        public ts_DataBasicCast_C LoadContracts(bool withCanceled) => this;
+
+        /// <summary>Preload hint for the role contracts (engagements) of the casts; they are read on first use anyway. Returns this list.</summary>
+        public ts_DataBasicCast_C LoadRolleContract(bool withCanceled) => this;
+
         /// <summary>Reads the roles of all casts into the data cache in one go; returns this list.</summary>
         public ts_DataBasicCast_C LoadRoles()
         {

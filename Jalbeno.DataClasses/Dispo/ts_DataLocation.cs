@@ -7,6 +7,8 @@ namespace Jalbeno.DataClasses.Dispo
         public int LocationId => Get<int>("LocationId");
         public string Name { get => Get<string>("Name"); set => Set("Name", value); }
         public string ShortName { get => Get<string>("ShortName"); set => Set("ShortName", value); }
+        /// <summary>The colours of the location's rows on printed rosters; the table holds none, so these are empty.</summary>
+        public Jalbeno.Framework.BackAndForeColor Colors => new Jalbeno.Framework.BackAndForeColor();
         public int Sort { get => Get<int>("Sort"); set => Set("Sort", value); }
         public string NameEn { get => Get<string>("NameEn"); set => Set("NameEn", value); }
         public int? LocationGroupId { get => Get<int?>("LocationGroupId"); set => Set("LocationGroupId", value); }

@@ -50,6 +50,9 @@ namespace Jalbeno.DataClasses.Dispo
         private System.Collections.Generic.IList<ProductionChild> m_parts;
         public System.Collections.Generic.IList<ProductionChild> ProductionParts { get => m_parts ?? ProductionTimeFlows.GroupBy(f => f.ChildProductionId ?? ProductionId).Select(g => new ProductionChild(g.First())).ToList(); set { m_parts = value; if (value == null) m_timeFlows = null; } }
 
+        /// <summary>The part productions: the productions the parts play (itself for its own entries), in time flow order.</summary>
+        public System.Collections.Generic.IList<ts_DataProduction> Productions => ProductionParts.Select(n => n.ChildProduction).Where(n => n != null).ToList();
+
         /// <summary>The default start time of a performance (only its time of day counts).</summary>
         public System.DateTime DefaultPerformanceStartTime { get => Get<System.DateTime>("DefaultPerformaceStartTime"); set => Set("DefaultPerformaceStartTime", value); }
         /// <summary>The tasks of the production's project plan.</summary>
@@ -145,6 +148,10 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The text of the field with the code (null when the production has none).</summary>
         public string GetFieldData(string code) => ProductionFields.FirstOrDefault(n => string.Equals(n.ProductionFieldType?.Code, code, System.StringComparison.OrdinalIgnoreCase))?.DisplayText;
         private ts_DataProductionFieldData KnownField(ts_DataProductionFieldTypes.KnownFields field) => ProductionFields.FirstOrDefault(n => n.ProductionFieldType?.KnownField == field);
+        /// <summary>Sets the text of a known field where the production has it.</summary>
+        internal void SetKnownField(ts_DataProductionFieldTypes.KnownFields field, string text) { var known = KnownField(field); if (known != null) known.TextValue = text; }
+        /// <summary>The production's web and publishing details.</summary>
+        public ts_DataProductionDetails StueckeDetails => new ts_DataProductionDetails(this);
         /// <summary>The original title field, else the original title.</summary>
         public string Originaltitle { get => KnownField(ts_DataProductionFieldTypes.KnownFields.Originaltitle)?.DisplayText ?? OriginalTitle; set { var known = KnownField(ts_DataProductionFieldTypes.KnownFields.Originaltitle); if (known != null) known.TextValue = value; else OriginalTitle = value; } }
         public string Creator => KnownField(ts_DataProductionFieldTypes.KnownFields.Creator)?.DisplayText;

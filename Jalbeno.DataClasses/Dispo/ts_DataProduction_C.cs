@@ -19,6 +19,28 @@ namespace Jalbeno.DataClasses.Dispo
             return roles;
         }
 
+        /// <summary>The production daily jobs belong to: the first virtual production (null when there is none).</summary>
+        public static ts_DataProduction GetDailyTaskProduction()
+            => System.Linq.Enumerable.FirstOrDefault(new ts_DataProduction_C(Global.ts_evt.aktConnection, new ByColumn("ProductionType", (byte)ProductionType.Virtuell), null));
+        private ts_DataProduction_C(TsDBA connection, ts_DataFilter filter, ts_DataUser user) : base(connection, filter, user) { }
+
+        /// <summary>
+        /// The production solo rehearsals are booked on: the first production (by key) holding an activity whose type is
+        /// of the category SoloRehearsal (null when there is none). The tree gives no rule; this is the plainest the
+        /// schedule view's "only soli rehearsals" filter implies.
+        /// </summary>
+        public static ts_DataProduction GetSoliRehearsalProduction()
+            => System.Linq.Enumerable.FirstOrDefault(new ts_DataProduction_C(Global.ts_evt.aktConnection, new SoliRehearsalProductions(), null));
+
+        private sealed class SoliRehearsalProductions : ts_DataFilter
+        {
+            protected internal override void Apply(ts_Query q)
+            {
+                q.Where($"{q.C("ProductionId")} IN (SELECT a.{q.C("ProductionId", "Activities", "Activity")} FROM {q.T("Activities", "Activity")} a JOIN {q.T("ActivityTypes", "ActivityType")} t ON t.{q.C("ActivityTypeId", "ActivityTypes", "ActivityType")} = a.{q.C("ActivityTypeId", "Activities", "Activity")} WHERE t.{q.C("Category", "ActivityTypes", "ActivityType")} = {q.P((short)Jalbeno.DataTypes.Enums.ActivityTypeCategory.SoloRehearsal)})");
+                q.OrderBy = q.C("ProductionId");
+            }
+        }
+
         /// <summary>Preload hint for the cost units of the productions; they are read on first use anyway.</summary>
         public void LoadCostUnits() { }
 

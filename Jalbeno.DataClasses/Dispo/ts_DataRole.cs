@@ -109,6 +109,8 @@ namespace Jalbeno.DataClasses.Dispo
 
         private List<Role.ts_DataRoleJobStep> JobSteps => IsNew ? new List<Role.ts_DataRoleJobStep>()
             : new Role.ts_DataRoleJobStep_C(Connection ?? ts_evt.aktConnection, this).OrderBy(n => n.Sort).ToList();
+        /// <summary>The role's cast entries in activities.</summary>
+        public IList<ts_DataCast> Casts => IsNew ? new List<ts_DataCast>() : new ts_DataCast_C(Connection ?? ts_evt.aktConnection, new CastFilter { Role = this });
         /// <summary>All job steps of the role, by their sort.</summary>
         public List<Role.ts_DataRoleJobStep> RoleJobStep => JobSteps;
         /// <summary>The role's parts in the scenes of its production.</summary>

@@ -45,6 +45,8 @@ namespace Jalbeno.DataClasses.Dispo
         public override string ToString() => Name;
 
         public int? CollectivePersonId { get => Get<int?>("CollectivePersonId"); set => Set("CollectivePersonId", value); }
+        /// <summary>The person a role of the type is cast with beforehand (a placeholder).</summary>
+        public int? TemplateCastPersonId { get => Get<int?>("TemplateCastPersonId"); set => Set("TemplateCastPersonId", value); }
         /// <summary>Roles of the type are played by a collective (a choir, ...), which stands as one contact.</summary>
         public bool IsCollective => CollectivePersonId != null;
     }

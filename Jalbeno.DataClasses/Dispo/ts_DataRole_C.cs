@@ -62,6 +62,9 @@ namespace Jalbeno.DataClasses.Dispo
         internal ts_DataRole_C(TsDBA connection, ts_DataFilter filter) : base(connection, filter, null) { }
 
         /// <summary>The basic casts of the roles valid in the period, read at once and kept in the data cache.</summary>
+        /// <summary>The basic casts of the roles in the season.</summary>
+        public ts_DataBasicCast_C LoadBesetzungSoli(ts_DataSeason season) => LoadBesetzungSoli(new Jalbeno.Framework.Tools.DatePeriod(season.Period.Start, season.Period.End));
+
         public ts_DataBasicCast_C LoadBesetzungSoli(Jalbeno.Framework.Tools.DatePeriod period)
         {
             var casts = new ts_DataBasicCast_C(Connection, new Global.BasicCastFilter { Roles = this, Period = period.ToDate_DateTimePeriod() });

@@ -8,6 +8,8 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataTechnicalJob_C(TsDBA connection, int id) : base(connection, id) { }
         /// <summary>The technical jobs of the activity.</summary>
         public ts_DataTechnicalJob_C(TsDBA connection, ts_DataActivity activity) : base(connection, new ActivityFilter(activity.ActivityId), null) { }
+        /// <summary>The technical jobs planned for the role.</summary>
+        public ts_DataTechnicalJob_C(TsDBA connection, ts_DataRole role) : base(connection, new ByColumn("RoleId", role.RoleId), null) { }
 
         private sealed class ActivityFilter : ts_DataFilter
         {

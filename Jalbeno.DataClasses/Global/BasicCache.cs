@@ -25,6 +25,10 @@ namespace Jalbeno.DataClasses.Global
 
         public bool IsHoliday(DateTime date) => GetHoliday(date) != null;
 
+        /// <summary>Whether the person belongs to the ensemble on the day: holds a contract (not canceled) that runs on it.</summary>
+        public bool IsEnsemble(Personal.ts_DataPerson person, Date date)
+            => person != null && person.Contracts.Any(c => !c.IsCanceled && c.Period.ContainsDate(date));
+
         /// <summary>What the calendar holds for the day: note, public holiday, school holidays.</summary>
         public DayInfo GetCalenderDay(DateTime date)
         {

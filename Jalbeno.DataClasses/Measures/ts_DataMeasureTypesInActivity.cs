@@ -10,6 +10,25 @@ namespace Jalbeno.DataClasses.Measures
         public int MeasureTypeId { get => Get<int>("MeasureTypeId"); set => Set("MeasureTypeId", value); }
         public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
 
-        public ts_DataMeasureType MeasureType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataMeasureType_C, ts_DataMeasureType>(MeasureTypeId);
+        public ts_DataMeasureType MeasureType
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataMeasureType_C, ts_DataMeasureType>(MeasureTypeId);
+            set => MeasureTypeId = value.MeasureTypeId;
+        }
+
+        public Dispo.ts_DataActivity Activity
+        {
+            get => new Dispo.ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
+            set => ActivityId = value.ActivityId;
+        }
+
+        /// <summary>Whether the link was deleted.</summary>
+        public bool IsDeleted { get; private set; }
+        public override bool Delete()
+        {
+            var deleted = base.Delete();
+            IsDeleted |= deleted;
+            return deleted;
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace Jalbeno.DataClasses.Perso
     /// A person's service in an activity as an artistic roster shows it: the person's casts in the activity, or none
     /// for a possible cast (a date the person could be cast on). One per person and activity.
     /// </summary>
-    public class CastShift
+    public class CastShift : IShift
     {
         public CastShift(ts_DataPerson person, ts_DataActivity activity)
         {
@@ -43,5 +43,16 @@ namespace Jalbeno.DataClasses.Perso
         public override bool Equals(object obj) => obj is CastShift other && Equals(other.Person, Person) && Equals(other.Activity, Activity);
         public override int GetHashCode() => HashCode.Combine(Person, Activity);
         public override string ToString() => $"{Person} {Activity}";
+
+        // A service as a shift of the day (the artistic rosters list them with the shifts): it has the activity's times
+        // and no slot, type or account; its note is its description.
+        Zeitraum? IShift.Period { get => Period; set => throw new NotSupportedException("A service takes its times from the activity."); }
+        string IShift.Note { get => Description; set => Description = value; }
+        Interfaces.IAbsentStatus IShift.AbsentShift => null;
+        string IShift.DisplayString => ToString();
+        ts_DataTimeAccount IShift.TimeAccount => null;
+        ts_DataAZTypen IShift.ShiftType => null;
+        bool IShift.IsWorkingTime => Period.HasValue;
+        ts_Schicht IShift.Shift => default;
     }
 }

@@ -14,6 +14,8 @@ namespace Jalbeno.DataClasses.Perso
     {
         public List<DayTimePartitionPeriod> DayTimePartitionPeriods { get; set; } = new List<DayTimePartitionPeriod>();
         public List<DayTimePartitionPeriod> DefaultShiftBegins { get; set; } = new List<DayTimePartitionPeriod>();
+        /// <summary>The department's break corridor lists, by the working minutes from which they apply.</summary>
+        public List<PauseCorridorSettings> PauseCorridorLists { get; set; } = new List<PauseCorridorSettings>();
 
         /// <summary>The windows shifts should begin in.</summary>
         [XmlIgnore]

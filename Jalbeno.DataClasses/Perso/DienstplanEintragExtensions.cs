@@ -4,6 +4,17 @@ namespace Jalbeno.DataClasses.Perso
 {
     public static class DienstplanEintragExtensions
     {
+        /// <summary>The day's shifts, then its services (with <paramref name="withCasts"/>) and its possible services (with <paramref name="withPossibleCasts"/>).</summary>
+        public static System.Collections.Generic.IEnumerable<IShift> AllShifts(this IDataDienstplanEintrag entry, bool withCasts, bool withPossibleCasts)
+        {
+            var shifts = entry.GetWorkShifts();
+            if (withCasts)
+                shifts = shifts.Concat(entry.GetCastShifts());
+            if (withPossibleCasts && entry is DutyDay day)
+                shifts = shifts.Concat(day.GetPossibleCastShifts());
+            return shifts;
+        }
+
         /// <summary>Whether a shift of the day books to the account; shifts without working time count only with <paramref name="countEmptyShift"/>.</summary>
         public static bool ContainsTimeAccount(this IDataDienstplanEintrag entry, ts_DataTimeAccount account, bool countEmptyShift = false)
         {

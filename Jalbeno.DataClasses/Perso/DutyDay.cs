@@ -109,6 +109,19 @@ namespace Jalbeno.DataClasses.Perso
         public DutyRosterWorkBreakSettings WorkBreakSettings { get => DutyRoster.WorkBreakSettings; set => DutyRoster.WorkBreakSettings = value; }
         public bool HasPauseCorridorSettings { get => DutyRoster.HasPauseCorridorSettings; set => DutyRoster.HasPauseCorridorSettings = value; }
 
+        /// <summary>The break corridors set on the day; none when it has no corridor settings.</summary>
+        public IList<PauseCorridorModel> GetBreakCorridorModels()
+            => !HasPauseCorridorSettings ? new List<PauseCorridorModel>()
+                : Jalbeno.Framework.Tools.ts_Serialization.DeserializeFromXmlString<PauseCorridorSettings>(DutyRoster.GetValue("BreakCorridorSettings") as string)?.Corridors ?? new List<PauseCorridorModel>();
+
+        /// <summary>
+        /// The corridors of the department's list for the day's working time: the first list (the highest minimum
+        /// first) whose minimum the working minutes reach; null when none applies.
+        /// </summary>
+        public IList<PauseCorridorModel> GetFirstMatchingPauseCorridorListFromDepartment()
+            => ContractDepartment?.WorkArea?.Department?.DepartmentWorkingTimeSettings.PauseCorridorLists
+                .OrderByDescending(n => n.MinWorkingMinutes).FirstOrDefault(n => TotalWorkingMinutes >= n.MinWorkingMinutes)?.Corridors;
+
         /// <summary>The row of the day exists with the day (see the constructors), so there is nothing to create.</summary>
         public void CreateDutyRosterEntry() { }
 

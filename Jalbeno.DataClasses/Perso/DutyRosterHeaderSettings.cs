@@ -20,6 +20,9 @@ namespace Jalbeno.DataClasses.Perso
         [XmlIgnore]
         public CriteriaOperator PlaningFilterCriteria => CriteriaOperator.Parse(PlaningFilter);
 
+        /// <summary>The activity filter as the condition the activity loader adds (empty for all activities).</summary>
+        public string GetPrintFilterCriteriaSQLWhere() => new ActivityTsSqlWhereGenerator().Process(PlaningFilterCriteria);
+
         public List<int> AlwaysVisibleStageIds { get; set; } = new List<int>();
 
         /// <summary>The stages shown even on days without activities on them.</summary>

@@ -27,5 +27,9 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The names of the stages whose activities count for qualifications; null for all.</summary>
         public List<string> QualificationActivityStages { get; set; }
         public bool ShowQualificationsForOverlappingDutiesOnly { get; set; }
+        /// <summary>The back colour of every other staff row (ARGB); none when not set.</summary>
+        public int? OddRowColorArgb { get; set; }
+        [System.Xml.Serialization.XmlIgnore]
+        public System.Drawing.Color? OddRowColor => OddRowColorArgb is int argb ? System.Drawing.Color.FromArgb(argb) : null;
     }
 }

@@ -9,6 +9,7 @@ namespace Jalbeno.DataClasses.Perso
     {
         public int FormulaConfigurationId { get; set; }
         public bool IsFirstSection { get; set; }
+        public double ColumnWidth { get; set; } = 10;
 
         /// <summary>The formula configuration; null when it no longer exists.</summary>
         [XmlIgnore]

@@ -14,6 +14,8 @@ namespace Jalbeno.DataClasses.Perso
         public int? CostUnitId { get => Get<int?>("CostUnitId"); set => Set("CostUnitId", value); }
         public int Minutes { get => Get<int>("Minutes"); set => Set("Minutes", value); }
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }
+        /// <summary>The shift slot of the day the minutes belong to (none when the row keeps no slot).</summary>
+        public ts_Schicht Shift { get => Get<ts_Schicht>("Shift"); set => Set("Shift", value); }
 
         /// <summary>The duty roster day the minutes belong to (set by the loader, else read by key).</summary>
         public ts_DataDutyRoster ShiftDay

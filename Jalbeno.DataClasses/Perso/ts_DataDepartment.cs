@@ -91,6 +91,9 @@ namespace Jalbeno.DataClasses.Perso
             : new ts_DataBonusInDepartment_C(Connection ?? ts_evt.aktConnection, this).OrderBy(n => n.Sort).ToList();
         /// <summary>Whether tasks are planned on the roster's days by themselves when shift times change (a layout setting).</summary>
         public bool AutoScheduleTasks => DutyRosterLayoutSettings.AutoScheduleTasks;
+        /// <summary>The day note categories of the department, in their order.</summary>
+        public IList<ts_DataDayNoteCategory> DayNoteCategorys => ts_evt.DataCache.GetMasterDataList<ts_DataDayNoteCategory_C, ts_DataDayNoteCategory>()
+            .Where(n => n.DepartmentId == DepartmentId).OrderBy(n => n.Sort).ToList();
         /// <summary>Whether a task lasts as long as the roster's shift it is planned in (a layout setting).</summary>
         public bool TaskDurationByDutyRosterPeriod => DutyRosterLayoutSettings.TaskDurationByDutyRosterPeriod;
         /// <summary>What the roster's tooltips and prints show besides the shifts (a layout setting).</summary>
@@ -101,6 +104,10 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The contracts that work in one of the department's work areas at some time.</summary>
         public IList<Personal.ts_DataContract> Contracts => IsNew ? new List<Personal.ts_DataContract>()
             : new Personal.ts_DataContract_C(Connection ?? ts_evt.aktConnection, new Personal.ContractFilter { Department = this }).ToList();
+
+        /// <summary>The mailing list the department uses for the purpose; null when it has none.</summary>
+        public Kontakt.ts_DataMailingList GetMailingList(ts_DataDepartmentMailingList.MailingListUsage usage)
+            => IsNew ? null : new ts_DataDepartmentMailingList_C(Connection ?? ts_evt.aktConnection, this).FirstOrDefault(n => n.Usage == usage)?.MailingList;
 
         /// <summary>The department's year-close periods (table YearClosePeriods), in start order.</summary>
         public IList<ts_DataYearClosePeriod> Periods => IsNew ? new List<ts_DataYearClosePeriod>()

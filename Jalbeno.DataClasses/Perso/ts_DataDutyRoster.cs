@@ -109,6 +109,16 @@ namespace Jalbeno.DataClasses.Perso
         public bool CompareOriginalValueWith(ts_DataDutyRoster other)
             => other != null && DataColumns.All(c => Equals(GetOriginal<object>(c), other.GetValue(c)));
 
+        /// <summary>A new row of the same contract and day in the other roster type, with all the day's data and times of this row.</summary>
+        internal ts_DataDutyRoster CopyTo(ts_DataRosterType rosterType)
+        {
+            var copy = new ts_DataDutyRoster { Connection = Connection, Date = Date, ContractId = ContractId, DutyRosterTypeId = rosterType.DutyRosterTypeId };
+            foreach (var column in DataColumns.Concat(new[] { "DebitWorkingMinutes", "RegularWorkingTimeIsManual", "HolidayCount", "CalculateHolidayCount", "PaidOffWorkingMinutes",
+                         "DayOffCredit", "IsDayOffCreditManual", "DayOffCount", "IsDayOffCountManual", "IsVerified" }))
+                copy.Set(column, GetValue(column));
+            return copy;
+        }
+
         /// <summary>Takes over the day's data (shifts, note, settings) of the other row.</summary>
         public void ApplyDataFrom(ts_DataDutyRoster source)
         {

@@ -13,6 +13,18 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The loaded rows as duty days, in date order.</summary>
         public IEnumerable<DutyDay> GetDutyDays() => this.Select(n => new DutyDay(n));
 
+        /// <summary>
+        /// Copies the days of the department's contracts in the period from the source roster type into the target
+        /// type: the target's days there are replaced by copies of the source's.
+        /// </summary>
+        public static void Copy(TsDBA connection, Jalbeno.Framework.Tools.Zeitraum period, ts_DataRosterType source, ts_DataRosterType target, ts_DataDepartment department)
+        {
+            foreach (var old in new ts_DataDutyRoster_C(connection, new DienstplanFilter(period) { Department = department, DutyRosterType = target }).ToList())
+                old.Delete();
+            foreach (var row in new ts_DataDutyRoster_C(connection, new DienstplanFilter(period) { Department = department, DutyRosterType = source }).ToList())
+                row.CopyTo(target).Save();
+        }
+
         /// <summary>Reads the cost unit working times of the rows at once; each row keeps its own.</summary>
         public static void LoadCostUnitWorkingTime(IEnumerable<ts_DataDutyRoster> rosters)
         {

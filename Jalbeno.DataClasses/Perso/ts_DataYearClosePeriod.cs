@@ -30,5 +30,8 @@ namespace Jalbeno.DataClasses.Perso
         public Jalbeno.Framework.Tools.YearMonth VonYearMonth => new Jalbeno.Framework.Tools.YearMonth(StartYearMonth / 100, StartYearMonth % 100);
         public Jalbeno.Framework.Tools.YearMonth BisYearMonth => new Jalbeno.Framework.Tools.YearMonth(EndYearMonth / 100, EndYearMonth % 100);
         public Jalbeno.Framework.Tools.PeriodMonth PeriodMonth => new Jalbeno.Framework.Tools.PeriodMonth(VonYearMonth, BisYearMonth);
+        /// <summary>The time account budgets of the period.</summary>
+        public System.Collections.Generic.IList<ts_DataTimeAccountBudget> TimeAccountBudgets => IsNew ? new System.Collections.Generic.List<ts_DataTimeAccountBudget>()
+            : System.Linq.Enumerable.ToList(new ts_DataTimeAccountBudget_C(Connection ?? Jalbeno.DataClasses.Global.ts_evt.aktConnection, this));
     }
 }

@@ -43,5 +43,9 @@ namespace Jalbeno.DataClasses.Personal
         NormalCategory = 32,
         Cachet = 33,
         Déplacement = 34,
+        /// <summary>A fee the contract pays for the production as a whole (not per cast).</summary>
+        Production = 35,
+        /// <summary>A fee paid both per cast and for the production as a whole.</summary>
+        Both = 36,
     }
 }

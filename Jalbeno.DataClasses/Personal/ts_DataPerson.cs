@@ -23,6 +23,11 @@ namespace Jalbeno.DataClasses.Personal
         public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }
         public int SalutationId { get => Get<int>("SalutationId"); set => Set("SalutationId", value); }
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
+        /// <summary>
+        /// A placeholder person, not a real one: the collective person or the template cast person of a role type.
+        /// </summary>
+        public bool IsEmptyType => !IsNew && ts_evt.DataCache.GetMasterDataList<Dispo.ts_DataRoleType_C, Dispo.ts_DataRoleType>()
+            .Any(n => n.CollectivePersonId == PersonId || n.TemplateCastPersonId == PersonId);
 
         public string FullName => string.Join(" ", new[] { FirstName, LastName }.Where(n => !string.IsNullOrEmpty(n)));
         public string Fullname => FullName;
@@ -98,6 +103,10 @@ namespace Jalbeno.DataClasses.Personal
 
         public ts_DataPersonEmployee PersonEmployee => IsNew ? null : new ts_DataPersonEmployee_C(Connection ?? ts_evt.aktConnection, PersonId).FirstOrDefault();
         public Jalbeno.DataClasses.Budget.ts_DataCostCenter DefaultCostCenter => PersonEmployee?.DefaultCostCenter;
+        private List<Measures.ts_DataMeasureParticipation> m_measureParticipations;
+        /// <summary>The person's participations in measures (trainings, instructions), read on first use.</summary>
+        public IList<Measures.ts_DataMeasureParticipation> MeasureParticipations => m_measureParticipations ??= IsNew ? new List<Measures.ts_DataMeasureParticipation>()
+            : new Measures.ts_DataMeasureParticipation_C(Connection ?? ts_evt.aktConnection, this).ToList();
         public ts_DataOwnerGroup BesitzerGruppe => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
 
         public string Function { get => Get<string>("FunctionName"); set => Set("FunctionName", value); }

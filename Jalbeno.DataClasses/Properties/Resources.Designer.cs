@@ -24,6 +24,15 @@ namespace Jalbeno.DataClasses.Properties
         /// <summary>Looks up a localized string similar to TourInventoryConverter_GetInstrumentsGroupedByContractConverter.</summary>
         public static string TourInventoryConverter_GetInstrumentsGroupedByContractConverter => ResourceManager.GetString("TourInventoryConverter_GetInstrumentsGroupedByContractConverter", Culture);
 
+        /// <summary>Looks up a localized string similar to Aufgaben.</summary>
+        public static string ts_DataRole_Task => ResourceManager.GetString("ts_DataRole_Task", Culture);
+
+        /// <summary>Looks up a localized string similar to Termine.</summary>
+        public static string ts_DataRole_Appointment => ResourceManager.GetString("ts_DataRole_Appointment", Culture);
+
+        /// <summary>Looks up a localized string similar to Rollenverträge.</summary>
+        public static string ts_DataRole_RoleContracts => ResourceManager.GetString("ts_DataRole_RoleContracts", Culture);
+
         /// <summary>Looks up a localized string similar to Alle Spielstätten.</summary>
         public static string TreeViewHelper_GetAllStageCaption => ResourceManager.GetString("TreeViewHelper_GetAllStageCaption", Culture);
     }

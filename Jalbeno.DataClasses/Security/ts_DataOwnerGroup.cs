@@ -9,9 +9,16 @@ namespace Jalbeno.DataClasses.Security
         public string Description { get => Get<string>("Description"); set => Set("Description", value); }
         public short Sort { get => Get<short>("Sort"); set => Set("Sort", value); }
         public ts_Module Modul { get => Get<ts_Module>("Modul"); set => Set("Modul", (short)value); }
+        /// <summary>The basic casts of the group's roles are kept per season (OwnerGroups.BasicCastPerSeason).</summary>
+        public bool BasicCastPerSeason { get => Get<bool>("BasicCastPerSeason"); set => Set("BasicCastPerSeason", value); }
         public bool IsArtistic => Modul is ts_Module.Dispo or ts_Module.OrchesterMitHrTimePlan;
 
         public override string ToString() => Name;
+
+        /// <summary>The first owner group of the jobs' module (by sort) in which the current user may write jobs; null when none.</summary>
+        public static ts_DataOwnerGroup VelmetraPersoFirstWriteRole => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OrderBy(
+            Global.ts_evt.DataCache.GetMasterDataList<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(), n => n.Sort),
+            n => n.Modul == ts_Module.Outdoor && Global.ts_evt.Security.User.RightInGroup(n, ts_DataPermission.ts_PermissionArea.Jobs) == GroupRight.Write);
 
         /// <summary>The modules of the artistic owner groups.</summary>
         public static ts_Module ArtisticModules => ts_Module.Dispo | ts_Module.OrchesterMitHrTimePlan;

@@ -301,6 +301,9 @@ namespace Jalbeno.Framework.Tools
 
         public string ToString(string format) => ToString(format, CultureInfo.CurrentCulture);
 
+        /// <summary>The times of day of the start and the end in the format, e.g. "08:00-12:30".</summary>
+        public string ToString(ts_TimeFormat format) => ts_DateTime.TimeFormat(Start, format) + "-" + ts_DateTime.TimeFormat(End, format);
+
         /// <summary>
         /// "d" style dates when both sides lie at midnight, otherwise date and time; a given format applies to both sides.
         /// One day, a whole month, a whole year and a Monday to Sunday week are written short.

@@ -104,9 +104,7 @@ public static class ConfigureJalbenoServices
         services.AddTransient<Common.Logging.ILog>(_ => Common.Logging.LogManager.GetLogger("Jalbeno"));
         // The legacy layer's user (ts_evt.Security.User, who the exports say made them) is the caller of each request.
         services.AddTransient<IStartupFilter, Jalbeno.DataClasses.Global.LegacyUserStartupFilter>();
-        // The legacy service locator (Dependency.Resolve, which ExportTask uses) over the program's services, and the
-        // file transfer providers (008) by their ids, with which a finished export is uploaded.
-        services.AddTransient<IStartupFilter, ServiceLocatorStartupFilter>();
+        // The file transfer providers (008) by their ids, with which a finished export is uploaded.
         new Jalbeno.Core.FileTransfer.CoreFileTransferModule().RegisterTypes(new ServiceCollectionContainerRegistry(services));
         services.AddScoped<Jalbeno.Core.Services.ITrustedCertificateStorageService, Jalbeno.Core.Services.TrustedCertificateStorageService>();
         services.AddScoped<Jalbeno.Core.Certificates.IInvalidCertificateCallback, Jalbeno.ApiServer.FileTransfer.InvalidCertificateCallback>();
@@ -135,21 +133,36 @@ public static class ConfigureJalbenoServices
         services.AddScoped<Jalbeno.Dispo.Import.IScheduleDataImportProvider, Jalbeno.Dispo.Import.EvisScheduleDataImportProvider>();
         services.AddScoped<Jalbeno.Dispo.Import.ScheduleDataImporter>();
         // The web calendar: its data providers (the personal one in its newer version 2.0, which has the same id as
-        // 011's 1.0), their manager and the calendar service.
+        // 011's 1.0, and the public activities), their manager and the calendar service.
         services.AddScoped<Jalbeno.ApiServer.Dispo.CastService>();
         services.AddScoped<Jalbeno.Dispo.WebCalendar.IWebCalendarDataProvider, Jalbeno.Dispo.WebCalendar.PersonalAppointmentWebCalenderProvider20>();
+        services.AddScoped<Jalbeno.Dispo.WebCalendar.IWebCalendarDataProvider, Jalbeno.Dispo.WebCalendar.PublicActivityWebCalendarDataProvider>();
         services.AddScoped<Jalbeno.Dispo.WebCalendar.WebCalendarDataProviderManager>();
         services.AddScoped<Jalbeno.Dispo.WebCalendar.IWebCalendarDataProviderManager>(provider => provider.GetRequiredService<Jalbeno.Dispo.WebCalendar.WebCalendarDataProviderManager>());
         services.AddScoped<Jalbeno.Dispo.WebCalendar.IWebCalendarService, Jalbeno.Dispo.WebCalendar.WebCalendarService>();
         // The plan export (api/plans): the plans' permissions and the documents' compatibility mode chosen by
-        // ts_evt.DocumentCompatibilityModeId. The generator configurations of the activity based plans are not registered:
-        // their builders take an IConverterConditionSerializerService, which nothing in the tree implements.
+        // ts_evt.DocumentCompatibilityModeId, then the generator configurations of the activity based plans with their
+        // document builders and what these take (the server's document output with its placeholder template service).
         services.AddTransient<Jalbeno.Core.Documents.IDocumentCompatibilityMode>(_ => new Jalbeno.Core.Documents.IDocumentCompatibilityMode[]
         {
             new Jalbeno.Core.Documents.Office2007To2013CompatibilityMode(), new Jalbeno.Core.Documents.Office97To2003CompatibilityMode(),
             new Jalbeno.Core.Documents.OpenOfficeCompatibilityMode(),
         }.First(mode => mode.Id == Jalbeno.DataClasses.Global.ts_evt.DocumentCompatibilityModeId));
         services.AddScoped<Jalbeno.Core.Interfaces.IPlanPermissionsSettingsService, Jalbeno.Core.Services.PlanPermissionsSettingsService>();
+        services.AddSingleton<Jalbeno.Framework.XMLSchemata.XmlSerializerService>();
+        services.AddSingleton<Jalbeno.Framework.Converter.Interfaces.IConverterFieldSettingsSerializerService, Jalbeno.Core.FieldConverter.Tools.ConverterFieldSettingsSerializer>();
+        services.AddSingleton<Jalbeno.Framework.Converter.Interfaces.IConverterConditionSerializerService, Jalbeno.Core.FieldConverter.Tools.ConverterConditionSerializer>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IPlanService, Jalbeno.Core.Services.PlanService>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityBasedPlanService, Jalbeno.Core.Plan.ActivityBasedPlanService>();
+        services.AddScoped<Jalbeno.Core.PlanGenerator.IActivityBasedPlanGeneratorService, Jalbeno.Core.PlanGenerator.ActivityBasedPlanGeneratorService>();
+        services.AddScoped<Jalbeno.Core.Attachments.ITemplateAttachmentToolsService, Jalbeno.ApiServer.TemplateAttachmentToolsServiceDummy>();
+        services.AddScoped<Jalbeno.Core.Documents.IDocumentOutputService, Jalbeno.ApiServer.DocumentOutputServiceServer>();
+        services.AddScoped<Jalbeno.Dispo.Plan.MasterPlanDocumentBuilder>();
+        services.AddScoped<Jalbeno.Dispo.ActivityListDocumentBuilder>();
+        services.AddScoped<Jalbeno.Dispo.Plan.ProductionPlan>();
+        services.AddScoped<Jalbeno.Dispo.Plan.ActivityPlanGeneratorConfiguration>();
+        services.AddScoped<Jalbeno.Dispo.Plan.ActivityListGeneratorConfiguration>();
+        services.AddScoped<Jalbeno.Dispo.Plan.ProductionPlanGeneratorConfiguration>();
         // 016's duty roster shifts (the only IWorkShiftDataService), which 002's Exchange calendar job (made by
         // Hangfire) and its WcfAppointmentService read.
         services.AddScoped<Jalbeno.Perso.EinsatzPlan.IWorkShiftDataService, Jalbeno.Perso.EinsatzPlan.WorkShiftDataService>();

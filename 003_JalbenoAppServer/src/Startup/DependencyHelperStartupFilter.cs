@@ -1,10 +1,13 @@
+using CommonServiceLocator;
 using Jalbeno.Framework.C5;
 
 namespace Jalbeno.AppServer.Startup;
 
 /// <summary>
 /// Hands the program's services to the legacy code that resolves through <see cref="DependencyHelper"/>
-/// (016's print builders): the current request's services, outside a request the application's.
+/// (016's print builders) or the common service locator (Jalbeno.Core.InversionOfControl.Dependency, e.g. the
+/// ExportTask that the export job runs): the current request's services, outside a request (a background job) the
+/// application's. A key names a keyed service.
 /// </summary>
 public class DependencyHelperStartupFilter : IStartupFilter, IServiceProvider
 {
@@ -17,9 +20,21 @@ public class DependencyHelperStartupFilter : IStartupFilter, IServiceProvider
     {
         _applicationServices = app.ApplicationServices;
         DependencyHelper.ContainerProvider = new ContainerProvider(this);
+        var locator = new ServiceProviderLocator(this);
+        ServiceLocator.SetLocatorProvider(() => locator);
         next(app);
     };
 
-    public object? GetService(Type serviceType) =>
-        (_accessor.HttpContext?.RequestServices ?? _applicationServices!).GetService(serviceType);
+    public object? GetService(Type serviceType) => Services.GetService(serviceType);
+
+    private IServiceProvider Services => _accessor.HttpContext?.RequestServices ?? _applicationServices!;
+
+    private sealed class ServiceProviderLocator(DependencyHelperStartupFilter filter) : ServiceLocatorImplBase
+    {
+        protected override object DoGetInstance(Type serviceType, string key) => key == null
+            ? filter.Services.GetRequiredService(serviceType)
+            : filter.Services.GetRequiredKeyedService(serviceType, key);
+
+        protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => filter.Services.GetServices(serviceType);
+    }
 }

@@ -82,6 +82,14 @@ namespace Jalbeno.Core.FieldConverter
         }
 
         /// <summary>
+        /// Without data and prefix: the fields and the child converters chosen by switch name (mail merge).
+        /// </summary>
+        public DynamicConverter(IEnumerable<IConverterField> fields, IDictionary<string, Func<IConverter>> converterSwitch)
+            : this((IList<T>)null, string.Empty, null, fields, null, converterSwitch)
+        {
+        }
+
+        /// <summary>
         /// Prefix zur Bezeichnung der Felder, z.B. person.lastname oder person.person.lastname bei Rekursion
         /// </summary>
         public override string FieldNamePrefix => m_prefix;

@@ -104,6 +104,47 @@ namespace Jalbeno.Core.Interfaces
 		}
 
 		/// <summary>
+		/// Versendet eine Mail ohne Anhang an die im Parameter <paramref name="persons"/> angegebenen Empfänger.
+		/// </summary>
+		/// <param name="service"></param>
+		/// <param name="persons">Liste der Empfänger.</param>
+		/// <param name="personsCC">Liste der cc-Empfänger.</param>
+		/// <param name="personsBCC">Liste der bcc-Empfänger.</param>
+		/// <param name="subject">Betreff der Email.</param>
+		/// <param name="body">Text der Email.</param>
+		public static void SendMailTo(this IMailerService service, [CanBeNull] IList<ts_DataPerson> persons, [CanBeNull] IList<ts_DataPerson> personsCC, [CanBeNull] IList<ts_DataPerson> personsBCC, string subject, string body)
+		{
+			service.SendMailTo(persons, personsCC, personsBCC, subject, body, null);
+		}
+
+		/// <summary>
+		/// Versendet eine Mail ohne Anhang an die Personen, die den Regeln des Verteilers <paramref name="mailingList"/> entsprechen.
+		/// </summary>
+		/// <param name="service"></param>
+		/// <param name="mailingList">Der Verteiler.</param>
+		/// <param name="subject">Betreff der Email.</param>
+		/// <param name="body">Text der Email.</param>
+		public static void SendMailTo(this IMailerService service, [NotNull] ts_DataMailingList mailingList, string subject, string body)
+		{
+			service.SendMailTo(new[] { mailingList }, subject, body, null);
+		}
+
+		/// <summary>
+		/// Versendet eine Mail an die Personen, die den Regeln der Verteiler <paramref name="mailingLists"/> entsprechen (An, CC und BCC nach den Regeln).
+		/// </summary>
+		/// <param name="service"></param>
+		/// <param name="mailingLists">Die Verteiler.</param>
+		/// <param name="subject">Betreff der Email.</param>
+		/// <param name="body">Text der Email.</param>
+		/// <param name="attachments">Liste der Anhänge für die Email.</param>
+		public static void SendMailTo(this IMailerService service, [NotNull] IEnumerable<ts_DataMailingList> mailingLists, string subject, string body, [CanBeNull] IList<AttachmentInfo> attachments)
+		{
+			var an = GetReceiver(mailingLists, out var ccZ, out var bccZ);
+
+			service.SendMailTo(an.ToList(), ccZ.ToList(), bccZ.ToList(), subject, body, attachments);
+		}
+
+		/// <summary>
 		/// Versendet eine Mail mit folgenden Angaben:
 		/// </summary>
 		/// <param name="service"></param>
@@ -131,11 +172,6 @@ namespace Jalbeno.Core.Interfaces
 		}
 
 		/// <summary>
-		/// Liefert die AttachmentInfo anhand der Liste übergebener Dateien.
-		/// </summary>
-		/// <param name="attachments">Die Liste der Dateien.</param>
-		/// <returns>Ein Array mit den Anhängen.</returns>
-		/// <summary>
 		/// The mail text of a template: its field tokens replaced by the converter's current values ("" for no text).
 		/// </summary>
 		public static string GenerateMailText([NotNull] Jalbeno.Framework.Converter.Interfaces.IConverter converter, [CanBeNull] string template)
@@ -143,6 +179,11 @@ namespace Jalbeno.Core.Interfaces
 			return string.IsNullOrEmpty(template) ? string.Empty : converter.EvaluateString(template);
 		}
 
+		/// <summary>
+		/// Liefert die AttachmentInfo anhand der Liste übergebener Dateien.
+		/// </summary>
+		/// <param name="attachments">Die Liste der Dateien.</param>
+		/// <returns>Ein Array mit den Anhängen.</returns>
 		public static AttachmentInfo[] GetAttachmentInfo(IEnumerable<string> attachments)
 		{
 			return attachments.Select(GetAttachmentInfo).ToArray();

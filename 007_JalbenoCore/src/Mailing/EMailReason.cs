@@ -16,6 +16,9 @@ namespace Jalbeno.Core.Mailing
         DutyRosterReleaseHeadOfDepartment,
         ActivityMailMailinglist,
         DutyRosterPrintReceiver,
-        ProductionMailingList
+        ProductionMailingList,
+        // The names the duty roster release uses for the two release mails (aliases: they take no new numbers).
+        DutyRosterRelease = DutyRosterReleaseMailingList,
+        DutyRosterReleaseToDepartment = DutyRosterReleaseHeadOfDepartment,
     }
 }

@@ -767,6 +767,41 @@ namespace Jalbeno.Dispo.Activities
 			}
 		}
 
+		/// <summary>
+		/// The change-log icon of an activity and its tool tip: the latest log entry the current user has not yet
+		/// acknowledged decides it (a canceled activity shows the cancel icon, a new entry the add icon, an entry written
+		/// by hand the manual icon, any other change the change icon); no icon and an unchanged text when there is none.
+		/// </summary>
+		public static void GetChangeLogInformation(ts_DataActivity activity, out Image image, ref string toolTipText)
+		{
+			image = null;
+			ts_DataActivityHistory last = activity.AuffLogUnComfirmd.OrderByDescending(n => n.CreateAt).FirstOrDefault();
+			if (last == null)
+				return;
+			string text;
+			if (activity.IsCanceled)
+			{
+				image = Jalbeno.Core.ImageResources.Cancel_8x8;
+				text = Properties.Resources.ActivityService_GetChangeLogInformation_CanceledToolTip;
+			}
+			else if (last.XhMode == XHMode.New)
+			{
+				image = Jalbeno.Core.ImageResources.Add_8x8;
+				text = Properties.Resources.ActivityService_GetChangeLogInformation_NewToolTip;
+			}
+			else if (last.XhMode == XHMode.TS_XHMode_man)
+			{
+				image = Jalbeno.Core.ImageResources.Manual;
+				text = Properties.Resources.ActivityService_GetChangeLogInformation_ManualToolTip;
+			}
+			else
+			{
+				image = Jalbeno.Core.ImageResources.NotEquals_8x8;
+				text = Properties.Resources.ActivityService_GetChangeLogInformation_ChangeToolTip;
+			}
+			toolTipText = string.Format(Properties.Resources.ActivityService_GetChangeLogInformation_ToolTipFormat, text, last.CreateAt, last.XHDetails);
+		}
+
 		public FontStyle GetFontStyle(ts_DataActivityStatus status, bool isPublic)
 		{
 			return GetFontStyleImp(status, isPublic);

@@ -48,7 +48,7 @@ namespace Jalbeno.Dispo.Cast
         public ActivityMeasureManager(ts_DataActivity activity)
         {
             // The service is resolved once per manager and only used by GetNewCast.
-            m_cvs = Dependency.Resolve<ICastViewService>(null);
+            m_cvs = Dependency.Resolve<ICastViewService>((string)null);
             Activity = activity;
             // Both lists are loaded once here; every later change goes through this class so they
             // stay in step with the stored data.
@@ -249,7 +249,7 @@ namespace Jalbeno.Dispo.Cast
         {
             // Picks a writable role with the lowest role type category; returns null when the user
             // may write no role.
-            ts_DataRole role = Activity.Production.Roles.OrderBy(n => n.RoleType.RoleTypeCategoryId).FirstOrDefault(n => n.Permission == Jalbeno.DataClasses.Security.SQLRight.Write);
+            ts_DataRole role = Activity.Production.Roles.OrderBy(n => n.RoleType.RoleTypeCategoryId).FirstOrDefault(n => n.Permission >= Jalbeno.Framework.Data.RowPermission.Write);
 
             return role != null ? m_cvs.CastService.CreateNewCast(Activity, role) : null;
         }
@@ -260,6 +260,6 @@ namespace Jalbeno.Dispo.Cast
         /// <value>
         /// 	<c>true</c> if this instance is editable; otherwise, <c>false</c>.
         /// </value>
-        public bool IsEditable => Activity.Production.Roles.Any(n => n.Permission == Jalbeno.DataClasses.Security.SQLRight.Write);
+        public bool IsEditable => Activity.Production.Roles.Any(n => n.Permission >= Jalbeno.Framework.Data.RowPermission.Write);
     }
 }

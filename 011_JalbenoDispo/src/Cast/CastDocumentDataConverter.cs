@@ -59,6 +59,8 @@ namespace Jalbeno.Dispo.Cast
             return new ActivityConverter(data.Activity);
         }
 
+        /// <summary>Without data: for the list of fields (mail merge).</summary>
+        public CastDocumentDataConverter() : base((IList<CastDocumentData>)null) { }
         public CastDocumentDataConverter(CastDocumentData productionPartsData) : base(productionPartsData) { }
         public CastDocumentDataConverter(IEnumerable<CastDocumentData> productionPartsData) : base(productionPartsData) { }
 

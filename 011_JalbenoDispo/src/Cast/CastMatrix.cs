@@ -25,6 +25,87 @@ namespace Jalbeno.Dispo.Cast
 
 		private readonly List<ts_DataSeason> m_seasons;
 
+		private readonly bool m_showFees;
+
+		/// <summary>
+		/// The matrix of a production's casting: one row a role and cast position (its basic casts by season), one
+		/// column an activity, in each cell the casts of the role at that position in the activity. A role gets the rows
+		/// of the positions its basic casts or casts use; a role without any gets a row at position 1 only when empty rows
+		/// are shown. Casts of a role not in the list are left out.
+		/// </summary>
+		public CastMatrix([NotNull] IList<ts_DataRole> roles, [NotNull] IEnumerable<ts_DataActivity> activities, [NotNull] IEnumerable<ts_DataCast> casts,
+			bool showFees, bool showState, bool showEmptyRow, Zeitraum period, [CanBeNull] IList<Jalbeno.DataClasses.Security.ts_DataOwnerGroup> groups)
+		{
+			m_showFees = showFees;
+			m_showState = showState;
+			m_period = period;
+			m_seasons = ts_DataSeason_C.GetOverlappingSeasons(period).ToList();
+			List<ts_DataCast> castList = casts.Where(c => roles.Contains(c.Role)).ToList();
+			List<ts_DataBasicCast> basicCasts = roles.Count == 0 ? new List<ts_DataBasicCast>()
+				: new ts_DataBasicCast_C(Jalbeno.DataClasses.Global.ts_evt.aktConnection, new Jalbeno.DataClasses.Global.BasicCastFilter { Roles = roles, Seasons = m_seasons }, null).ToList();
+
+			var rows = new List<BasicCastPositionDataGroup>();
+			foreach (ts_DataRole role in roles)
+			{
+				List<ts_DataBasicCast> roleBasicCasts = basicCasts.Where(b => b.RoleId == role.RoleId).ToList();
+				List<int> positions = roleBasicCasts.Select(b => (int)b.GroupPosition).Concat(castList.Where(c => c.Role == role).Select(c => (int)c.CastOrderIndex)).Distinct().OrderBy(n => n).ToList();
+				if (positions.Count == 0 && showEmptyRow)
+					positions.Add(1);
+				var roleBasicCastPositionList = (from position in positions
+					from season in m_seasons
+					select new BasicCastPositionData(role, position, roleBasicCasts.Where(b => b.GroupPosition == position && b.Period.OverlapsWith(season.Period)).ToList(), season, null)).ToList();
+				AddMergeAndAddRoleSeasonPosition(rows, roleBasicCastPositionList, null);
+			}
+
+			m_data = new Matrixplan<BasicCastPositionDataGroup, ts_DataActivity, IList<CastInformation>>(rows, activities);
+			foreach (ts_DataCast cast in castList)
+			{
+				BasicCastPositionDataGroup row = rows.FirstOrDefault(r => r.Role == cast.Role && r.Position == cast.CastOrderIndex);
+				if (row == null || !m_data.ContainsColumn(cast.Activity))
+					continue;
+				AddCast(row, cast.Activity, new CastInformation(cast, cast.Activity, GetSeasonData(row, cast.Activity), cast.Contract, null,
+					showFees ? DisplayedFeeType.ContractFee : DisplayedFeeType.NoFee, DisplayedNameType.CastPerson, showFees));
+			}
+		}
+
+		/// <summary>The basic cast data of the row in the season of the activity (the first season when none holds it).</summary>
+		public BasicCastPositionData GetSeasonData([NotNull] BasicCastPositionDataGroup row, [NotNull] ts_DataActivity activity)
+		{
+			ts_DataSeason season = m_seasons.FirstOrDefault(s => s.Period.ContainsDate(activity.Start)) ?? m_seasons.FirstOrDefault();
+			return row.GetSeasonData(season, true);
+		}
+
+		/// <summary>
+		/// The casts of a cell as shown: without canceled ones (NoCanceled), with the canceled ones that still matter
+		/// (ImportantCanceled, see FilterImportantCast) or all; null when none is left.
+		/// </summary>
+		[CanBeNull]
+		public IList<CastInformation> GetCastList([NotNull] BasicCastPositionDataGroup row, [NotNull] ts_DataActivity activity, WithCanceled withCanceled)
+		{
+			if (!m_data.TryGetData(row, activity, out IList<CastInformation> data) || data == null)
+				return null;
+			IEnumerable<CastInformation> result = withCanceled switch
+			{
+				WithCanceled.NoCanceled => data.Where(n => !n.IsCanceled),
+				WithCanceled.ImportantCanceled => FilterImportantCast(data),
+				_ => data,
+			};
+			List<CastInformation> list = result.ToList();
+			return list.Count == 0 ? null : list;
+		}
+
+		/// <summary>Adds a cast to its cell.</summary>
+		public void AddCast([NotNull] BasicCastPositionDataGroup row, [NotNull] ts_DataActivity activity, [NotNull] CastInformation information)
+		{
+			IList<CastInformation> data = m_data.GetData(row, activity);
+			if (data == null)
+			{
+				data = new List<CastInformation>();
+				m_data.SetData(row, activity, data);
+			}
+			data.Add(information);
+		}
+
 		private static void AddMergeAndAddRoleSeasonPosition(List<BasicCastPositionDataGroup> basicCastPositionGroupList, List<BasicCastPositionData> roleBasicCastPositionList, [CanBeNull] Dictionary<ts_DataSeason, ts_DataRole_Season> rolesRoleSeasons)
 		{
 			// One group per role and position pair, ordered by position; ToDictionary throws if a

@@ -418,6 +418,16 @@ public partial class CastMatrixManager
         return count;
     }
 
+    /// <summary>
+    /// A new cast of the person in the row's role and position for the activity (times of the activity), as the
+    /// matrix shows it; it is neither saved nor added to the matrix.
+    /// </summary>
+    private CastInformation GetNewCast(BasicCastPositionDataGroup roleData, ts_DataActivity activity, ts_DataPerson person)
+    {
+        var cast = m_castService.CreateNewCast(activity, roleData.Role, person, roleData.Position, null, null);
+        return new CastInformation(cast, activity, m_cm.GetSeasonData(roleData, activity), cast.Contract, null, DisplayedFeeType.NoFee, DisplayedNameType.CastPerson, false);
+    }
+
     private string GetUnsaveableCastMessage(ts_DataCast castItem)
     {
         return string.Format("{0}\n{1:g}-{2:t} {3} ({4})\n{5} - {6}", castItem.Person.Fullname,
@@ -459,7 +469,7 @@ public partial class CastMatrixManager
         {
             var item = new CastMenuItem(bc.Person)
             {
-                Period = bc.Period,
+                Period = DatePeriod.GetDatePeriodFromDateTimePeriod(bc.Period),
                 IsSecret = bc.IsSecret,
                 BasicCastUnderstudyPosition = bc.UnderstudyPosition,
             };
@@ -467,7 +477,7 @@ public partial class CastMatrixManager
             // The period is always set in the initializer above, so this assignment changes
             // nothing, whatever the season count.
             if (seasons.Count > 1)
-                item.Period = bc.Period;
+                item.Period = DatePeriod.GetDatePeriodFromDateTimePeriod(bc.Period);
 
             // A contract counts if its group is the role's owner group or that group's main group.
             // Only the first matching engagement is used up.

@@ -56,6 +56,11 @@ namespace Jalbeno.Dispo.Cast
 		}
 		public DataClasses.Personal.ts_DataPerson Person { get; }
 
+		public CastMenuItem(DataClasses.Personal.ts_DataPerson person)
+		{
+			Person = person;
+		}
+
 		public bool IsSecret { get; set; }
 
 		/// <summary>

@@ -26,6 +26,9 @@ namespace Jalbeno.Dispo.Cast
 			}.ToDictionary(f => f.Name, StringComparer.OrdinalIgnoreCase);
 		}
 
+		/// <summary>Without data: for the list of fields (mail merge).</summary>
+		public CastWorkAreaGroupConverter() : base((IList<IGrouping<ts_DataWorkArea, Tuple<ts_DataContract, RoleCastOrNN>>>)null) { }
+
 		public CastWorkAreaGroupConverter(IGrouping<ts_DataWorkArea, Tuple<ts_DataContract, RoleCastOrNN>> data)
 			: base(data)
 		{ }

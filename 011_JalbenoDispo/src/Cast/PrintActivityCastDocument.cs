@@ -8,7 +8,7 @@ using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
-using Jalbeno.DataClasses.Module;
+using static Jalbeno.DataClasses.Module;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;

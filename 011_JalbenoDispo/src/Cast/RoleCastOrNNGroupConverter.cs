@@ -36,6 +36,8 @@ public class RoleCastOrNNGroupConverter : ConverterBase<IGrouping<ts_DataRole, R
 		return data == null ? new RoleConverter((ts_DataRole)null) : data.Key == null ? new EmptyConverter() : new RoleConverter(data.Key);
 	}
 
+	/// <summary>Without data: for the list of fields (mail merge).</summary>
+	public RoleCastOrNNGroupConverter () : base((IList<IGrouping<ts_DataRole, RoleCastOrNN>>)null) { }
 	public RoleCastOrNNGroupConverter (IGrouping<ts_DataRole, RoleCastOrNN> grouping) : base(grouping) { }
 	public RoleCastOrNNGroupConverter (IList<IGrouping<ts_DataRole, RoleCastOrNN>> cast) : base(cast) { }
 

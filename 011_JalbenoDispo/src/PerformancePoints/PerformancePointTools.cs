@@ -59,6 +59,15 @@ namespace Jalbeno.Dispo.PerformancePoints
       return partProductionPerformancePoints.First() + (partProductionPerformancePoints.Skip(1).Sum() / 2);
     }
 
+    /// <summary>
+    /// The score of one part: the highest points of the role categories of the casts (a person playing several roles
+    /// in the part is scored by the heaviest), zero without cast or categories. The tree gives no rule for the count of
+    /// time flows (acts): it does not change the score.
+    /// </summary>
+    private static double CalculateSinglePartPerformancePoints ([NotNull] IEnumerable<ts_DataCast> cast, int timeFlowCount)
+    {
+      return cast.Where (c => c.Role?.RoleCategory != null).Select (c => c.Role.RoleCategory.Points).DefaultIfEmpty (0).Max();
+    }
 
     # endregion
 

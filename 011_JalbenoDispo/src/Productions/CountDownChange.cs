@@ -9,7 +9,7 @@ namespace Jalbeno.Dispo.Productions
     /// </summary>
     public class CountDownChange : ICountDownChange
     {
-        public CountDownChange(ts_DataActivity countDownActivity, bool remove)
+        public CountDownChange(ts_DataActivity countDownActivity, bool remove = false)
         {
             CountDownActivity = countDownActivity;
             Remove = remove;

@@ -61,7 +61,7 @@ namespace Jalbeno.Dispo.Productions
                 {
                     foreach (var basic in item.CastByPosition.Where(n => n != null))
                     {
-                        basic.GroupPosition = counter;
+                        basic.GroupPosition = (short)counter;
                         basic.Save();
                     }
                     counter++;
@@ -153,7 +153,7 @@ namespace Jalbeno.Dispo.Productions
         {
             var newCast = ts_evt.DataCache.GetDataNew<ts_DataBasicCast_C, ts_DataBasicCast>();
             newCast.Role = cast.Role;
-            newCast.GroupPosition = groupPosition;
+            newCast.GroupPosition = (short)groupPosition;
             newCast.Person = cast.Person;
             newCast.UnderstudyPosition = cast.UnderstudyPosition;
             newCast.IsSecret = cast.IsSecret;
@@ -260,8 +260,8 @@ namespace Jalbeno.Dispo.Productions
                         }
                     }
                     cast = CreateNewCastData(role, period);
-                    cast.GroupPosition = castPosition;
-                    cast.UnderstudyPosition = understudy;
+                    cast.GroupPosition = (short)castPosition;
+                    cast.UnderstudyPosition = (byte)understudy;
                     cast.Person = person;
                     return cast;
                 }
@@ -295,7 +295,7 @@ namespace Jalbeno.Dispo.Productions
                 var later = otherBasicCastOfPosition.Where(n => n.Period.Start > period.End).OrderBy(n => n.Period.Start).FirstOrDefault();
                 if (later != null)
                 {
-                    return later.Period.Start.AddDays(-1);
+                    return new Date(later.Period.Start.AddDays(-1));
                 }
             }
             // Per-season casting ends at the period end. Continuous casting and production teams
@@ -420,7 +420,7 @@ namespace Jalbeno.Dispo.Productions
             }
         }
         public bool AutoCast { get => Role.AutoCast; set => Role.AutoCast = value; }
-        public int PlacardPosition { get => Role.Plakat; set => Role.Plakat = value; }
+        public int PlacardPosition { get => Role.Plakat; set => Role.Plakat = (short)value; }
         public int? StartOffestMinutes
         {
             // Stored as a negative offset and shown as positive. For example, 30 entered is stored
@@ -474,7 +474,7 @@ namespace Jalbeno.Dispo.Productions
                 Cast.PositionInfo.CleanUpMinutes = value;
             }
         }
-        public int LepoPosition { get => Role.Leporello; set => Role.Leporello = value; }
+        public int LepoPosition { get => Role.Leporello; set => Role.Leporello = (short)value; }
         public bool Publish { get => Role.Publish; set => Role.Publish = value; }
         public ts_DataRoleType LeaderGroup { get => Role.RoleType; set => Role.RoleType = value; }
         public int SortNo => Cast.GroupPosition;

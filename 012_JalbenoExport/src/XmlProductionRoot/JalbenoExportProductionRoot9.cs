@@ -23,7 +23,7 @@ namespace Jalbeno.Export.XmlProductionRoot {
     [ExportPage("Jalbeno.Export.Forms.Forms.ExtendedGeneralSettingsPage, TS_Export.Forms", 0)]
     [ExportPage("Jalbeno.Export.Forms.Forms.ExtendedFilterSettingsPage, TS_Export.Forms", 10)]
     [ExportPage("Jalbeno.Export.Forms.Forms.ctrlFtpSettings, TS_Export.Forms", 30)]
-    public partial class JalbenoExportProductionRoot9 : ActivityExportBase {
+    public class JalbenoExportProductionRoot9 : ActivityExportBase {
         #region Constants and Fields
 
         private ILookup<int, ts_DataCast> m_casts;

@@ -657,7 +657,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                     table.Cols[currentColIndex].ColAutoWidth = true;
                 }
                 //Sonntage und Feiertage bekommen beim Tag die hervorhebende Farbe
-                dayCell.Format = dayCell.Format.Clone(m_colorService.GetColorForDate(d, dayCell.Format.BackColor));
+                dayCell.Format = dayCell.Format.Clone(m_colorService.GetColorForDate(d, dayCell.Format.BackColor, true));
 
                 if (dateFont != null)
                 {

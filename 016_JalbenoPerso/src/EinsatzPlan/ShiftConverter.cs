@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Core.FieldConverter;
 using Jalbeno.Core.FieldConverter.ConverterFields;
+using Jalbeno.Core.FieldConverter.Converter;
 using Jalbeno.Core.FieldConverter.Converter.Payment;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Perso;
@@ -172,7 +173,7 @@ namespace Jalbeno.Perso.EinsatzPlan
         /// <summary>
         /// Null while no data is set, because of the null-conditional access.
         /// </summary>
-        public Shift Shift => CurrentData?.Shift;
+        public Shift Shift => CurrentItem?.Shift;
 
         public override string FieldNamePrefix { get; } = "ShiftConverter";
         public override Dictionary<string, IConverterField> Fields => FieldLookup;

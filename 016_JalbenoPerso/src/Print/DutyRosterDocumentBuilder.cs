@@ -37,7 +37,7 @@ using Jalbeno.Perso.Properties;
 
 namespace Jalbeno.Perso.Print
 {
-    public class DutyRosterDocumentBuilder
+    public partial class DutyRosterDocumentBuilder
     {
         private static readonly Color SectionHeaderBackgroundColor = Color.Gray;
 
@@ -308,7 +308,7 @@ namespace Jalbeno.Perso.Print
                 activityFilter.FilterString = department.DutyRosterHeaderSettings.GetPrintFilterCriteriaSQLWhere();
             }
 
-            scheduleManager.LoadSpielplan(activityFilter, configuration.UserContext);
+            scheduleManager.LoadSpielplan(activityFilter, null, configuration.UserContext);
 
             return scheduleManager;
         }
@@ -1826,7 +1826,7 @@ namespace Jalbeno.Perso.Print
             section.ChildElements.Add(footerTable);
         }
 
-        public class BuildParameters
+        public partial class BuildParameters
         {
             public ts_DataDepartment ReferenceDepartment
             {

@@ -37,7 +37,7 @@ namespace Jalbeno.Perso.Rapport
             }
 
             var calculationInfo = withCalculationInfo
-                ? CalculatingInfoForwards(contracts, new PeriodMonth(month.AddMonths(-1), month.AddMonths(-1)), accounts)
+                ? CalculatingInfoForwards(contracts, new PeriodMonth(month, month), accounts)
                 : new Dictionary<ts_DataTimeAccount, IDictionary<ts_DataContract, object>>();
             return new RapportForwards(forward, calculationInfo);
         }

@@ -45,6 +45,31 @@ namespace Jalbeno.DataClasses.Perso.PersBedarf
         public System.Collections.Generic.IList<ts_DataCountDownRoles> CountDownRoles => IsNew ? new System.Collections.Generic.List<ts_DataCountDownRoles>()
             : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(Stueck?.Roles ?? new System.Collections.Generic.List<ts_DataRole>(), n => n.CountDownId == CountDownId), n => new ts_DataCountDownRoles(n)));
 
+        public ts_DataCountDownType CountDownTypes
+        {
+            get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataCountDownType_C, ts_DataCountDownType>(CountDownTypeId);
+            set => CountDownTypeId = value.CountDownTypeId;
+        }
+
+        /// <summary>The jobs of the countdown: the production's roles that name it.</summary>
+        public System.Collections.Generic.IList<ts_DataRole> Aufgaben => IsNew ? new System.Collections.Generic.List<ts_DataRole>()
+            : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(Stueck?.Roles ?? new System.Collections.Generic.List<ts_DataRole>(), n => n.CountDownId == CountDownId));
+
+        /// <summary>The row that stands for the performance itself in a catalog (made by the loader, never stored).</summary>
+        public bool IsPerformance { get; set; }
+
+        /// <summary>
+        /// Offset from the start point and duration of the countdown's activities, notes and print flags: the table
+        /// CountDowns keeps none of them, so they read as 0, empty and null (the activity type's default) until set.
+        /// </summary>
+        public int BeginnOffsetMinutes { get; set; }
+        public int DurationMinutes { get; set; }
+        public string ArtisticNote { get; set; }
+        public string TechnicalNote { get; set; }
+        public string LongNote { get; set; }
+        public bool? PrintStartTime { get; set; }
+        public bool? PrintEndTime { get; set; }
+
         /// <summary>The point the countdown is planned from (the table keeps none: the start of the activity).</summary>
         public tsCountdownStartPoint StartPoint => tsCountdownStartPoint.Beginn;
     }

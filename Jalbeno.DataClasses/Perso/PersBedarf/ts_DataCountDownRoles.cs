@@ -14,5 +14,13 @@ namespace Jalbeno.DataClasses.Perso.PersBedarf
         public int RoleId => Role.RoleId;
         public int StartOffsetMinutes => -(Role.GetStartOffsetMinutes() ?? 0);
         public int EndOffsetMinutes => Role.GetCleanUpMinutes() ?? 0;
+
+        /// <summary>Unlinks the role from its countdown (nothing to do when the role is deleted already).</summary>
+        public bool Delete()
+        {
+            if (Role.IsNew) return true;
+            Role.CountDownId = null;
+            return Role.Save();
+        }
     }
 }

@@ -4,6 +4,7 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Dispo.Plan;
+using Jalbeno.Dispo.WebCalendar;
 using Jalbeno.Tests.DataClasses;
 using Npgsql;
 using Xunit;
@@ -109,5 +110,19 @@ public class DailyScheduleTests : IClassFixture<DailyScheduleTestDatabase>
 
         Assert.Equal(new[] { 4 }, overlapping.Single(n => n.Key.ActivityId == 4).Value.Cast<ts_DataCast>().Select(c => c.CastId));
         Assert.Equal(new[] { 1, 2, 3 }, overlapping.Single(n => n.Key.ActivityId == 1).Value.Cast<ts_DataCast>().Select(c => c.CastId).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void PublicWebCalendarWithCollectivesTakesOnlyTheActivitiesTheCollectivesAreCastIn()
+    {
+        var settings = new PublicActivityWebCalendarSettings
+        {
+            ActivityFilter = new ActivityFilter(new Jalbeno.Framework.Tools.Zeitraum(new DateTime(2025, 3, 3), 3)),
+            CollectiveNodeNames = ["c:100"]
+        };
+
+        var events = new PublicActivityWebCalendarDataProvider().GetCalendarEventIterator(settings).ToList();
+
+        Assert.Equal(new[] { new DateTime(2025, 3, 3, 10, 0, 0), new DateTime(2025, 3, 3, 18, 0, 0) }, events.Select(e => e.Start).OrderBy(n => n));
     }
 }

@@ -4,6 +4,7 @@ using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.TimeAccountSettings;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Tools;
+using Jalbeno.Perso.FormulaInformation;
 using Jalbeno.Perso.Rapport;
 using Npgsql;
 using Xunit;
@@ -24,20 +25,38 @@ public sealed class MonthReportTestDatabase : IAsyncLifetime
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
         CREATE TABLE "Departments" ("DepartmentId" int PRIMARY KEY, "Name" text NOT NULL, "OwnerGroupId" int NOT NULL DEFAULT 1);
         CREATE TABLE "WorkAreas" ("WorkAreaId" int PRIMARY KEY, "DepartmentId" int NOT NULL);
-        CREATE TABLE "ContractTypes" ("ContractTypeId" int PRIMARY KEY, "Name" text NOT NULL, "PersoParameterId" int NULL);
+        CREATE TABLE "ContractTypes" ("ContractTypeId" int PRIMARY KEY, "Name" text NOT NULL, "PersoParameterId" int NULL, "RapportId" int NULL);
         CREATE TABLE "PersoParameters" ("PersoParameterId" int PRIMARY KEY, "Name" text NOT NULL);
-        CREATE TABLE "Contracts" ("ContractId" int PRIMARY KEY, "PersonId" int NOT NULL, "ContractTypeId" int NOT NULL DEFAULT 1);
+        CREATE TABLE "Contracts" ("ContractId" int PRIMARY KEY, "PersonId" int NOT NULL, "ContractTypeId" int NOT NULL DEFAULT 1, "OwnerGroupId" int NOT NULL DEFAULT 1);
         CREATE TABLE "ContractDepartments" ("ContractDepartmentId" int PRIMARY KEY, "ContractId" int NOT NULL, "WorkAreaId" int NOT NULL,
             "StartDate" date NULL, "EndDate" date NULL, "IsMainWorkArea" boolean NOT NULL DEFAULT true);
         CREATE TABLE "TimeAccounts" ("TimeAccountId" int PRIMARY KEY, "Name" text NOT NULL, "Formel" int NOT NULL, "Unit" int NOT NULL, "Settings" text NULL);
+        CREATE TABLE "Rapports" ("RapportId" int PRIMARY KEY, "Name" text NOT NULL, "ShowFreeDays" boolean NOT NULL DEFAULT false);
+        CREATE TABLE "OwnerGroups" ("OwnerGroupId" int PRIMARY KEY, "Name" text NOT NULL, "Modul" smallint NOT NULL);
+        CREATE TABLE "BonusDutyRosterData" ("BonusDutyRosterDataId" int PRIMARY KEY, "Date" date NOT NULL, "ContractId" int NOT NULL, "BonusId" int NOT NULL);
+        CREATE TABLE "TimeAccountMonthValues" ("TimeAccountMonthValueId" int PRIMARY KEY, "ContractId" int NOT NULL, "TimeAccountId" int NOT NULL,
+            "ZmType" int NOT NULL, "DataValue" double precision NOT NULL, "YearMonth" int NOT NULL);
+        CREATE TABLE "YearClosePeriods" ("YearClosePeriodId" int PRIMARY KEY, "DepartmentId" int NOT NULL, "YearCloseTypeId" int NOT NULL,
+            "StartYearMonth" int NOT NULL, "EndYearMonth" int NOT NULL);
+        INSERT INTO "OwnerGroups" VALUES (1, 'Technik', {(int)Jalbeno.DataClasses.ts_Module.Perso});
+        CREATE TABLE "RapportColumns" ("RapportColumnId" int PRIMARY KEY, "RapportId" int NOT NULL, "Sort" smallint NOT NULL DEFAULT 0, "TimeAccountId" int NOT NULL,
+            "Factor" real NOT NULL, "WageTypeId" int NULL, "InOtherTimeAccountId" int NULL, "Visibility" smallint NOT NULL DEFAULT 0, "ShowForward" boolean NOT NULL DEFAULT false,
+            "NumberOfDays" boolean NOT NULL DEFAULT false, "HeaderText1" text NULL, "HeaderText2" text NULL, "PayOutRule" text NULL, "ColumnSettings" text NULL, "PaymentWageTypesSetting" text NULL);
+        INSERT INTO "Rapports" VALUES (1, 'Technik');
+        INSERT INTO "RapportColumns" ("RapportColumnId", "RapportId", "TimeAccountId", "Factor", "WageTypeId") VALUES (1, 1, 1, 1.5, 7), (2, 1, 1, 1.5, NULL);
+        CREATE TABLE "TimeAccountUsages" ("TimeAccountUsageId" int PRIMARY KEY, "TimeAccountId" int NOT NULL, "ContractId" int NOT NULL);
+        CREATE TABLE "WageTypes" ("WageTypeId" int PRIMARY KEY, "WageTypeNo" text NOT NULL, "WageTypeDescription" text NULL, "UnitId" int NULL);
+        CREATE TABLE "Currencies" ("CurrencyId" int PRIMARY KEY, "CurrencyName" text NOT NULL, "Unit" int NOT NULL);
+        INSERT INTO "WageTypes" VALUES (7, '1210', 'Mehrarbeit', NULL), (8, '1220', 'Mehrarbeit ab 2 Std.', NULL);
+        INSERT INTO "Currencies" VALUES (1, 'Stunden', {(int)Jalbeno.DataClasses.CashCommand.CurrencyUnit.Hours});
         CREATE TABLE "DutyRosterTypes" ("DutyRosterTypeId" int PRIMARY KEY, "Name" text NOT NULL, "WorkingTimeForSickRank" int NULL);
         CREATE TABLE "DutyRosters" ("DutyRosterId" int PRIMARY KEY, "Date" date NOT NULL, "ContractId" int NOT NULL, "DutyRosterTypeId" int NOT NULL,
             "StartTime1" time NULL, "EndTime1" time NULL, "WorkingMinutes1" smallint NOT NULL DEFAULT 0,
             "MiscWorkingMinutes" smallint NOT NULL DEFAULT 0, "PaidOffWorkingMinutes" smallint NOT NULL DEFAULT 0);
         INSERT INTO "Departments" VALUES (1, 'Technik', 1);
         INSERT INTO "WorkAreas" VALUES (10, 1);
-        INSERT INTO "ContractTypes" VALUES (1, 'Technik', NULL);
-        INSERT INTO "Contracts" VALUES (100, 1, 1);
+        INSERT INTO "ContractTypes" VALUES (1, 'Technik', NULL, 1);
+        INSERT INTO "Contracts" VALUES (100, 1, 1, 1);
         INSERT INTO "ContractDepartments" VALUES (1, 100, 10, NULL, NULL, true);
         INSERT INTO "DutyRosterTypes" VALUES (0, 'Arbeitsplan', NULL);
         INSERT INTO "DutyRosters" VALUES (1, '2024-03-04', 100, 0, '08:00', '16:30', 480, 0, 0), (2, '2024-03-05', 100, 0, '08:00', '12:00', 240, 60, 0),
@@ -62,7 +81,7 @@ public sealed class MonthReportTestDatabase : IAsyncLifetime
     }
 }
 
-/// <summary>The monthly report's formulas over a month.</summary>
+/// <summary>The monthly report over a month: its formulas chosen and computed as the report (RapportMatrix) does, and the wage positions it gives.</summary>
 [Collection(nameof(Jalbeno.Tests.DataClasses.TsEvtCollection))]
 public class MonthReportDatabaseTests : IClassFixture<MonthReportTestDatabase>
 {
@@ -76,19 +95,35 @@ public class MonthReportDatabaseTests : IClassFixture<MonthReportTestDatabase>
         ts_evt.ClearCache();
     }
 
-    /// <summary>The month sum (minutes) of the monthly overtime formula for the contract's March, its settings stored on the account.</summary>
-    double MonthlyOvertime(MonthlyOvertimeSettings settings)
+    (ts_DataContract contract, ts_DataTimeAccount account, IDataDienstplanEintrag[] entries) Load(MonthlyOvertimeSettings settings)
     {
         _db.ExecuteAsync($"""DELETE FROM "TimeAccounts"; INSERT INTO "TimeAccounts" VALUES (1, 'Mehrarbeit', {(int)DefinedFormelTyp.U2_Monthly}, {(int)ts_DataTimeAccount.zkEinheit.Minuten}, '{TimeAccountSettingsSerializer.Serialize(settings)}');""").Wait();
         ts_evt.ClearCache();
         var contract = new ts_DataContract_C(_db.Connection, 100).Single();
-        var account = new ts_DataTimeAccount_C(_db.Connection, 1).Single();
         var entries = new IDataDienstplanEintrag[March.NumDays];
         foreach (var day in new ts_DataDutyRoster_C(_db.Connection, new DienstplanFilter(new Zeitraum(March.Start, March.End.AddMonths(1))) { Contract = contract }, null).GetDutyDays())
             if (March.ContainsDate(day.Date)) entries[(day.Date - March.Start).Days] = day;
-        var formula = new RapportFormelMonthly(account, March, March, contract, entries, null, new[] { account });
+        return (contract, new ts_DataTimeAccount_C(_db.Connection, 1).Single(), entries);
+    }
+
+    /// <summary>The month sum (minutes) of the monthly overtime formula for the contract's March, its settings stored on the account.</summary>
+    double MonthlyOvertime(MonthlyOvertimeSettings settings)
+    {
+        var (contract, account, entries) = Load(settings);
+        var formula = RapportMatrix.GetRapportFormel(March, March, contract, contract.GetContractDepartment(March), March, entries, entries,
+            new IFormulaOutputSettings[] { new ts_DataRapportColumn { TimeAccountId = 1 } }, 0, null, new double[1], account, 0, new Dictionary<string, int>(), null, null, null, null);
         formula.ComputeZulagen(new Dictionary<string, object>());
         return formula.GetZulageSum().Value;
+    }
+
+    /// <summary>The wage positions (value, wage type number) of a report column (1: with wage type 1210, 2: without) for March, as the report gives them to the payroll.</summary>
+    (double, string)[] WagePositions(int columnId, bool wageTypeRequired)
+    {
+        var (contract, _, entries) = Load(new MonthlyOvertimeSettings { FromMinutes = 600 });
+        var column = ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRapportColumn_C, ts_DataRapportColumn>(columnId);
+        var matrix = new RapportMatrix(March, March, new YearMonth(2024, 3), contract, contract.GetContractDepartment(March), new[] { column }, entries, entries,
+            new List<ts_DataTimeAccountMonthValue>(), null, null, null, new FormulaInformationRepository(null), null, null);
+        return matrix.GetBonus(0, matrix.CalculateColumnValue(0)!, wageTypeRequired, null).Select(n => (n.GetBonusValue(), n.WageType?.Number)).ToArray();
     }
 
     [Fact]
@@ -105,4 +140,17 @@ public class MonthReportDatabaseTests : IClassFixture<MonthReportTestDatabase>
     // March ends a quarter: with the quarter's last month left to the quarterly formula, it gives nothing.
     public void LastMonthOfQuarterIsLeftToTheQuarterlyFormula()
         => Assert.Equal(0, MonthlyOvertime(new MonthlyOvertimeSettings { FromMinutes = 600, WithoutLastMonthOfQuarter = true }));
+
+    [Fact]
+    // 180 overtime minutes times the column's factor 1.5 are 4.5 hours: one position of the column's wage type.
+    public void TheMonthValueIsOnePositionOfTheColumnsWageType()
+        => Assert.Equal(new[] { (4.5, "1210") }, WagePositions(1, true));
+
+    [Fact]
+    // A column without wage type gives the payroll no position when the payroll needs wage types, else one without.
+    public void AColumnWithoutWageTypeGivesPositionsOnlyWhenNoneIsRequired()
+    {
+        Assert.Empty(WagePositions(2, true));
+        Assert.Equal(new[] { (4.5, (string)null) }, WagePositions(2, false));
+    }
 }

@@ -43,10 +43,7 @@ public class MyDutyRosterRouteTests(ServerFactory factory)
         Assert.Empty((await ReadDay())["shifts"]!.AsArray());
     }
 
-    /// <summary>
-    /// A contract of the requester's person, a duty roster type, and the shift type 0 that the legacy data give an
-    /// empty shift slot (the roster's three shift type columns are foreign keys).
-    /// </summary>
+    /// <summary>A contract of the requester's person and a duty roster type (the seed holds shift type 0 for empty slots).</summary>
     private async Task SeedContractAsync()
     {
         using var scope = factory.Services.CreateScope();
@@ -58,12 +55,5 @@ public class MyDutyRosterRouteTests(ServerFactory factory)
         if (!await ctx.DutyRosterTypes.AnyAsync())
             ctx.Add(new DutyRosterType { Name = "server-Dienst" });
         await ctx.SaveChangesAsync();
-        var timeAccountId = await ctx.TimeAccounts.MinAsync(a => a.TimeAccountId);
-        await ctx.Database.ExecuteSqlAsync($"""
-            INSERT INTO "ShiftTypes" ("ShiftTypeId", "Name", "TimeAccountId", "LM", "LC", "NoPauseDefault", "ForeColor", "UseWorkTimeEveryWeekday", "IsInactive",
-                "WorktimeIgnoreWorkingPercentage", "Module", "DefaultApproveStatus", "IsCollectiveStatus", "CountOnlyFullDays", "RequestablePersonStatus", "IsWebQuickAccess")
-            OVERRIDING SYSTEM VALUE VALUES (0, '', {timeAccountId}, now(), now(), false, 0, false, false, false, 0, 0, false, false, false, false)
-            ON CONFLICT DO NOTHING
-            """);
     }
 }

@@ -106,7 +106,7 @@ public class ExchangeCalendarSynchronizer
                 var dictionary =
                     keyValuePair.Value.ToDictionary(a => a.Id.ToString());
 
-                var calendarView = new CalendarView(period.Start, period.End);
+                var calendarView = new CalendarView(period.Start, period.End.AddDays(1)); // period.End is the last day itself
                 calendarView.PropertySet = new PropertySet(BasePropertySet.FirstClassProperties, JalbenoIdExtendedPropertyDefinition);
 
                 _logger.LogInformation($"Searching for appointments between {period.Start:d} and {period.End:d} ...");

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Jalbeno.Dispo.CastShift.Helpers;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Dispo.CastShiftRolePlanning;
 using Jalbeno.DataClasses.Formulas.Formulas;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.TimeAccountSettings;

@@ -20,7 +20,7 @@ namespace Jalbeno.Core
         public void CreateNewProductionPlan(ts_DataProductionPlan plan)
         {
             // Only premiere rehearsal activities feed this plan.
-            plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.PremiereRehearsal };
+            plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.Rehearsal };
 
             SetPageHeaderSettings(plan, Name);
 

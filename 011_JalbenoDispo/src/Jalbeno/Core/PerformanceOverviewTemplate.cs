@@ -3,6 +3,7 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Framework.Annotations;
 using Res = Jalbeno.Dispo.Properties.Resources;
+using ProductionPlanCreator = Jalbeno.Dispo.ProductionPlanCreator;
 
 namespace Jalbeno.Core
 {
@@ -19,7 +20,7 @@ namespace Jalbeno.Core
 
         public void CreateNewProductionPlan(ts_DataProductionPlan plan)
         {
-            plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.PremiereRehearsal, ActivityTypeCategory.Preview };
+            plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.Rehearsal, ActivityTypeCategory.PublicRehearsal };
 
             ProductionPlanCreator.SetPageHeaderSettings(plan, Name);
 
@@ -28,7 +29,7 @@ namespace Jalbeno.Core
             ProductionPlanCreator.CreatePerformanceCountCol(plan);
 
             // One grouped activity column of width 100 for category Undefined.
-            ProductionPlanCreator.CreateGroupedActivitiesColumn(plan, 100, ts_Category.Undefined);
+            ProductionPlanCreator.CreateGroupedActivitiesColumn(plan, 100, ActivityTypeCategory.Performance);
 
         }
     }

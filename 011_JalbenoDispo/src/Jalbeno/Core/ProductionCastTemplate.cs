@@ -21,7 +21,7 @@ namespace Jalbeno.Core
 
         public void CreateNewProductionPlan(ts_DataProductionPlan plan)
         {
-            plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.PremiereRehearsal, ActivityTypeCategory.Performance, ActivityTypeCategory.Preview };
+            plan.ActivityTypeCategories = new List<ActivityTypeCategory> { ActivityTypeCategory.Rehearsal, ActivityTypeCategory.Performance, ActivityTypeCategory.PublicRehearsal };
 
             plan.ShowProductionFilter = true;
 

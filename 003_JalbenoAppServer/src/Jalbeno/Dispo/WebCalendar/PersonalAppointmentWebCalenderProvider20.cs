@@ -20,7 +20,7 @@ namespace Jalbeno.Dispo.WebCalendar {
     /// The settings type is given as an assembly-qualified name string, so renaming the settings
     /// class or assembly needs this string changed too.
     /// </summary>
-    [ExportSettingsType("Jalbeno.Dispo.WebCalendar.PersonalAppointmentsWebCalendarSettings, TS_Dispo")]
+    [ExportSettingsType("Jalbeno.Dispo.WebCalendar.PersonalAppointmentsWebCalendarSettings, Jalbeno.Dispo")]
     public class PersonalAppointmentWebCalenderProvider20 : IWebCalendarDataProvider {
         public const string ProviderId = "PersonalAppointmentsWebCalendarProvider";
 

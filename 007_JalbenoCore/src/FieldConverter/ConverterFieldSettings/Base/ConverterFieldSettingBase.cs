@@ -11,6 +11,9 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base
 {
     public abstract class ConverterFieldSettingBase : IConverterFieldSetting
     {
+        /// <summary>The settings as the XML text a layout stores (of their own type).</summary>
+        public string SerializeToXmlString() => Jalbeno.Framework.Tools.ts_Serialization.SerializeToXmlString(GetType(), this);
+
         /// <summary>
         /// Content of the field represented by this converter field -->
         /// shown in the FieldSetting window

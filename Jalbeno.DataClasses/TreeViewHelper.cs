@@ -96,6 +96,9 @@ namespace Jalbeno.DataClasses
             var keys = Keys(names, "og");
             return All<ts_DataOwnerGroup_C, ts_DataOwnerGroup>().Where(n => keys == null || keys.Contains(n.OwnerGroupId)).ToList();
         }
+
+        /// <summary>The node name of an owner group, as GetGroupsByNames reads it back.</summary>
+        public static string GetNameByGroup(ts_DataOwnerGroup group) => "og:" + group.OwnerGroupId;
         #endregion
 
         #region activity types and states

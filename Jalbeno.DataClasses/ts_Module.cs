@@ -38,7 +38,5 @@ namespace Jalbeno.DataClasses
         UndefinedModule = 99,
         /// <summary>Master data shown in the web client's master-data pages.</summary>
         PlzMaster = 10,
-        /// <summary>The production planning (PPS): the scheduling module.</summary>
-        PPS = Dispo,
     }
 }

@@ -149,7 +149,7 @@ public class ProductionPlanCreator
         // Only owner groups of the PPS module are kept, so cast entries from groups of other
         // modules do not appear in this column.
         converterFieldSetting.XmlSettings.GroupIds.AddRange(
-            ts_evt.DataCache.GetMasterDataList<ts_DataOwnerGroup_C, ts_DataOwnerGroup>().Where(n => n.Modul == ts_Module.PPS)
+            ts_evt.DataCache.GetMasterDataList<ts_DataOwnerGroup_C, ts_DataOwnerGroup>().Where(n => n.Modul == ts_Module.Dispo)
                 .Select(n => n.OwnerGroupId));
 
         content.ConverterSettings = converterFieldSetting.SerializeToXmlString();

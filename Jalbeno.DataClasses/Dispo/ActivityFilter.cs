@@ -245,6 +245,8 @@ namespace Jalbeno.DataClasses.Dispo
         public IEnumerable<Security.ts_DataOwnerGroup> OwnerGroups { get; set; }
         /// <summary>Only activities of productions of these genres (with WithGenreZero also those without genre).</summary>
         public IEnumerable<ts_DataGenre> Genre { get; set; }
+        /// <summary>Activities of productions whose genre belongs to one of the main genres (branches).</summary>
+        public IEnumerable<ts_DataMainGenre> MainGenre { get; set; }
         public bool WithGenreZero { get; set; }
         /// <summary>Only activities of these variants.</summary>
         public IEnumerable<ts_DataVariant> Variants { get; set; }
@@ -291,6 +293,11 @@ namespace Jalbeno.DataClasses.Dispo
                 var condition = genres.Count == 0 ? "FALSE" : $"{genreColumn} IN ({List(genres)})";
                 if (WithGenreZero) condition = $"{condition} OR COALESCE({genreColumn}, 0) = 0";
                 q.Where(InProductions("GenreId", condition));
+            }
+            if (MainGenre != null)
+            {
+                var ids = MainGenre.Select(n => n.MainGenreId).Distinct().ToList();
+                q.Where(ids.Count == 0 ? "FALSE" : InProductions("GenreId", $"p.{q.C("GenreId", "Productions", "Production")} IN (SELECT g.{q.C("GenreId", "Genres", "Genre")} FROM {q.T("Genres", "Genre")} g WHERE g.{q.C("MainGenreId", "Genres", "Genre")} IN ({List(ids)}))"));
             }
             if (ProductionSet != null)
                 q.Where($"{q.C("ProductionId")} IN (SELECT {q.C("ProductionId", "ProductionSetItems", "ProductionSetItem")} FROM {q.T("ProductionSetItems", "ProductionSetItem")} WHERE {q.C("ProductionSetId", "ProductionSetItems", "ProductionSetItem")} = {q.P(ProductionSet.ProductionSetId)})");

@@ -172,7 +172,9 @@ namespace Jalbeno.DataClasses.Dispo
             if (RoleGroup != null)
             {
                 var categories = RoleGroup.Select(n => (short)(byte)n).Distinct().ToList();
-                q.Where(categories.Count == 0 ? "FALSE" : InRoles($"r.{q.C("RoleTypeId", "Roles", "Role")} IN (SELECT t.{q.C("RoleTypeId", "RoleTypes", "RoleType")} FROM {q.T("RoleTypes", "RoleType")} t JOIN {q.T("RoleTypeCategories", "RoleTypeCategory")} c ON c.{q.C("RoleTypeCategoryId", "RoleTypeCategories", "RoleTypeCategory")} = t.{q.C("RoleTypeCategoryId", "RoleTypes", "RoleType")} WHERE c.{q.C("RoleTypeCategory", "RoleTypeCategories", "RoleTypeCategory")} IN ({List(categories)}))"));
+                // The EF model names the code's column RoleTypeCategory1 (a member can't share its class's name).
+                var codeColumn = q.Connection.FindColumn(q.Connection.FindTable("RoleTypeCategories", "RoleTypeCategory"), "RoleTypeCategory") != null ? "RoleTypeCategory" : "RoleTypeCategory1";
+                q.Where(categories.Count == 0 ? "FALSE" : InRoles($"r.{q.C("RoleTypeId", "Roles", "Role")} IN (SELECT t.{q.C("RoleTypeId", "RoleTypes", "RoleType")} FROM {q.T("RoleTypes", "RoleType")} t JOIN {q.T("RoleTypeCategories", "RoleTypeCategory")} c ON c.{q.C("RoleTypeCategoryId", "RoleTypeCategories", "RoleTypeCategory")} = t.{q.C("RoleTypeCategoryId", "RoleTypes", "RoleType")} WHERE c.{q.C(codeColumn, "RoleTypeCategories", "RoleTypeCategory")} IN ({List(categories)}))"));
             }
             if (RoleType != null)
             {

@@ -56,6 +56,8 @@ namespace Jalbeno.DataClasses.Dispo
         public IEnumerable<ts_DataVariant> ActivityVariants { get; set; }
         /// <summary>Productions of one of the genres.</summary>
         public IEnumerable<ts_DataGenre> Genre { get; set; }
+        /// <summary>Productions whose genre belongs to one of the main genres (branches).</summary>
+        public IEnumerable<ts_DataMainGenre> Branches { get; set; }
         /// <summary>Productions whose performance stage is one of these.</summary>
         public IEnumerable<ts_DataLocation> PerformanceStages { get; set; }
         /// <summary>Productions with exactly this title (with Identifier set, also exactly this identifier).</summary>
@@ -74,6 +76,11 @@ namespace Jalbeno.DataClasses.Dispo
             }
             if (OwnerGroups != null) q.In("OwnerGroupId", OwnerGroups.Select(n => n.OwnerGroupId));
             if (Genre != null) q.In("GenreId", Genre.Select(n => n.GenreId));
+            if (Branches != null)
+            {
+                var ids = Branches.Select(n => n.MainGenreId).Distinct().ToList();
+                q.Where(ids.Count == 0 ? "FALSE" : $"{q.C("GenreId")} IN (SELECT g.{q.C("GenreId", "Genres", "Genre")} FROM {q.T("Genres", "Genre")} g WHERE g.{q.C("MainGenreId", "Genres", "Genre")} IN ({List(ids)}))");
+            }
             if (PerformanceStages != null) q.In("PerformanceStageId", PerformanceStages.Select(n => n.LocationId));
             if (ExactTitle != null) q.Equal("Title", ExactTitle);
             if (!string.IsNullOrEmpty(Identifier)) q.Equal("Identifier", Identifier);

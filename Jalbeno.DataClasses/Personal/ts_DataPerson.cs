@@ -199,5 +199,8 @@ namespace Jalbeno.DataClasses.Personal
 
         /// <summary>The person's first e-mail address (business or private); empty when there is none.</summary>
         public string Mail { get => GetContactData(ts_DataCommunicationType.KomTyp.Email, null); set { var entry = ComEntries.Where(e => !string.IsNullOrEmpty(e.DataValue) && e.CommunicationEntryType?.Medium == ts_DataCommunicationType.KomTyp.Email).OrderBy(e => e.Sort).FirstOrDefault(); if (entry != null) entry.DataValue = value; } }
+
+        /// <summary>The person's first fax number (business or private); empty when there is none.</summary>
+        public string Fax { get => GetContactData(ts_DataCommunicationType.KomTyp.Fax, null); set { var entry = ComEntries.Where(e => !string.IsNullOrEmpty(e.DataValue) && e.CommunicationEntryType?.Medium == ts_DataCommunicationType.KomTyp.Fax).OrderBy(e => e.Sort).FirstOrDefault(); if (entry != null) entry.DataValue = value; } }
     }
 }

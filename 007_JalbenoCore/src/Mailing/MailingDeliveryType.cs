@@ -6,7 +6,7 @@ using Jalbeno.Framework.Localization;
 namespace Jalbeno.Core.Mailing
 {
     /// <summary>
-    /// The underlying values are char codes, 'A' = 65, 'B' = 66 and 'C' = 67. XML uses the member
+    /// The underlying values are char codes, 'A' = 65, 'B' = 66, 'C' = 67, 'P' = 80 and 'Z' = 90. XML uses the member
     /// names.
     /// </summary>
     [TypeConverter(typeof(LocalizedEnumConverter))]
@@ -17,6 +17,10 @@ namespace Jalbeno.Core.Mailing
          [XmlEnum(nameof(EMailCC))]
 		EMailCC='B',
          [XmlEnum(nameof(EMailBCC))]
-		EMailBCC='C'
+		EMailBCC='C',
+         [XmlEnum(nameof(PrivateEmail))]
+		PrivateEmail='P',
+         [XmlEnum(nameof(All))]
+		All='Z'
 	}
 }

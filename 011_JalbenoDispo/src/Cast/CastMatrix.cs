@@ -40,7 +40,8 @@ namespace Jalbeno.Dispo.Cast
 			m_showState = showState;
 			m_period = period;
 			m_seasons = ts_DataSeason_C.GetOverlappingSeasons(period).ToList();
-			List<ts_DataCast> castList = casts.Where(c => roles.Contains(c.Role)).ToList();
+			var roleIds = new HashSet<int>(roles.Select(r => r.RoleId));
+			List<ts_DataCast> castList = casts.Where(c => roleIds.Contains(c.RoleId)).ToList();
 			List<ts_DataBasicCast> basicCasts = roles.Count == 0 ? new List<ts_DataBasicCast>()
 				: new ts_DataBasicCast_C(Jalbeno.DataClasses.Global.ts_evt.aktConnection, new Jalbeno.DataClasses.Global.BasicCastFilter { Roles = roles, Seasons = m_seasons }, null).ToList();
 
@@ -48,7 +49,7 @@ namespace Jalbeno.Dispo.Cast
 			foreach (ts_DataRole role in roles)
 			{
 				List<ts_DataBasicCast> roleBasicCasts = basicCasts.Where(b => b.RoleId == role.RoleId).ToList();
-				List<int> positions = roleBasicCasts.Select(b => (int)b.GroupPosition).Concat(castList.Where(c => c.Role == role).Select(c => (int)c.CastOrderIndex)).Distinct().OrderBy(n => n).ToList();
+				List<int> positions = roleBasicCasts.Select(b => (int)b.GroupPosition).Concat(castList.Where(c => c.RoleId == role.RoleId).Select(c => (int)c.CastOrderIndex)).Distinct().OrderBy(n => n).ToList();
 				if (positions.Count == 0 && showEmptyRow)
 					positions.Add(1);
 				var roleBasicCastPositionList = (from position in positions
@@ -57,13 +58,16 @@ namespace Jalbeno.Dispo.Cast
 				AddMergeAndAddRoleSeasonPosition(rows, roleBasicCastPositionList, null);
 			}
 
-			m_data = new Matrixplan<BasicCastPositionDataGroup, ts_DataActivity, IList<CastInformation>>(rows, activities);
+			List<ts_DataActivity> activityList = activities.ToList();
+			m_data = new Matrixplan<BasicCastPositionDataGroup, ts_DataActivity, IList<CastInformation>>(rows, activityList);
+			// Rows and columns are found by key: a cast loads its role and activity as objects of their own.
 			foreach (ts_DataCast cast in castList)
 			{
-				BasicCastPositionDataGroup row = rows.FirstOrDefault(r => r.Role == cast.Role && r.Position == cast.CastOrderIndex);
-				if (row == null || !m_data.ContainsColumn(cast.Activity))
+				BasicCastPositionDataGroup row = rows.FirstOrDefault(r => r.Role.RoleId == cast.RoleId && r.Position == cast.CastOrderIndex);
+				ts_DataActivity activity = activityList.FirstOrDefault(a => a.ActivityId == cast.ActivityId);
+				if (row == null || activity == null)
 					continue;
-				AddCast(row, cast.Activity, new CastInformation(cast, cast.Activity, GetSeasonData(row, cast.Activity), cast.Contract, null,
+				AddCast(row, activity, new CastInformation(cast, activity, GetSeasonData(row, activity), cast.Contract, null,
 					showFees ? DisplayedFeeType.ContractFee : DisplayedFeeType.NoFee, DisplayedNameType.CastPerson, showFees));
 			}
 		}

@@ -70,13 +70,14 @@ public sealed class MonthReportTestDatabase : IAsyncLifetime
         return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
     }
 
-    public Task ExecuteAsync(string sql) => Execute(sql);
+    public Task ExecuteAsync(string sql, string settings = null) => Execute(sql, settings);
 
-    static async Task Execute(string sql)
+    static async Task Execute(string sql, string settings = null)
     {
         await using var connection = new NpgsqlConnection($"{Server};Search Path={Schema}");
         await connection.OpenAsync();
         await using var command = new NpgsqlCommand(sql, connection);
+        if (settings != null) command.Parameters.AddWithValue("settings", settings);
         await command.ExecuteNonQueryAsync();
     }
 }
@@ -97,7 +98,7 @@ public class MonthReportDatabaseTests : IClassFixture<MonthReportTestDatabase>
 
     (ts_DataContract contract, ts_DataTimeAccount account, IDataDienstplanEintrag[] entries) Load(MonthlyOvertimeSettings settings)
     {
-        _db.ExecuteAsync($"""DELETE FROM "TimeAccounts"; INSERT INTO "TimeAccounts" VALUES (1, 'Mehrarbeit', {(int)DefinedFormelTyp.U2_Monthly}, {(int)ts_DataTimeAccount.zkEinheit.Minuten}, '{TimeAccountSettingsSerializer.Serialize(settings)}');""").Wait();
+        _db.ExecuteAsync($"""DELETE FROM "TimeAccounts"; INSERT INTO "TimeAccounts" VALUES (1, 'Mehrarbeit', {(int)DefinedFormelTyp.U2_Monthly}, {(int)ts_DataTimeAccount.zkEinheit.Minuten}, @settings);""", TimeAccountSettingsSerializer.Serialize(settings)).Wait();
         ts_evt.ClearCache();
         var contract = new ts_DataContract_C(_db.Connection, 100).Single();
         var entries = new IDataDienstplanEintrag[March.NumDays];
@@ -152,5 +153,17 @@ public class MonthReportDatabaseTests : IClassFixture<MonthReportTestDatabase>
     {
         Assert.Empty(WagePositions(2, true));
         Assert.Equal(new[] { (4.5, (string)null) }, WagePositions(2, false));
+    }
+
+    [Fact]
+    // The report of the month as the report manager builds it for the contract: its layout's column gives March's
+    // overtime in hours times the factor.
+    public void TheReportManagerBuildsTheContractsMonthReport()
+    {
+        var (contract, _, _) = Load(new MonthlyOvertimeSettings { FromMinutes = 600 });
+        var manager = new RapportManager(new Jalbeno.Core.Interfaces.ReportPeriod(new YearMonth(2024, 3)), new[] { contract }, new FormulaInformationRepository(null), null, null);
+
+        var report = Assert.Single(manager.Rapporte);
+        Assert.Equal(new[] { 4.5, 4.5 }, Enumerable.Range(0, report.Spalten.Length).Select(report.GetColumnMonthValue).ToArray());
     }
 }

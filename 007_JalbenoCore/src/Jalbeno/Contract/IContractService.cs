@@ -23,7 +23,8 @@ namespace Jalbeno.Contract {
 	public enum RehearsalCalculation {
 		No,
 		ByCast,
-		ByRehearsalCountFromContract
+		ByRehearsalCountFromContract,
+		HalfRehearsalEffectiveMatchday
 	}
 
 	public interface IContractService {

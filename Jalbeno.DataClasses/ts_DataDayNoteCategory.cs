@@ -1,3 +1,8 @@
+using System.Drawing;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Conditions;
+using Jalbeno.Framework.Tools;
+
 namespace Jalbeno.DataClasses
 {
     /// <summary>A category (row) of a department's daily notes (table DayNoteCategories).</summary>
@@ -20,6 +25,14 @@ namespace Jalbeno.DataClasses
         public bool IssueOnRosterPrint { get => Get<bool>("IssueOnRosterPrint"); set => Set("IssueOnRosterPrint", value); }
         /// <summary>The height of the category's row on printed rosters (0: as its content needs).</summary>
         public int RowHigh { get => Get<byte?>("RowHigh") ?? 0; set => Set("RowHigh", (byte)value); }
+
+        public string DefaultContentFontFormatXml { get => Get<string>("DefaultContentFontFormatXml"); set => Set("DefaultContentFontFormatXml", value); }
+        /// <summary>The font and colours the category's notes are written with (DefaultContentFontFormatXml; plain when unset).</summary>
+        public FontFormat DefaultContentFontFormat =>
+            !string.IsNullOrEmpty(DefaultContentFontFormatXml) && ts_Serialization.TryDeserializeFromXmlString(typeof(FontFormat), DefaultContentFontFormatXml, out var format)
+                ? (FontFormat)format : new FontFormat { Font = new FontInfo() };
+        /// <summary>The back colour of the category's note cells (empty: none).</summary>
+        public Color BackColor => DefaultContentFontFormat.BackColor ?? Color.Empty;
 
         public override string ToString() => Name;
     }

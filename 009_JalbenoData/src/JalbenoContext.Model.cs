@@ -580,6 +580,8 @@ public partial class JalbenoContext : DbContext
         modelBuilder.Entity<User>().Property(e => e.UserName).HasColumnType("citext");
         modelBuilder.Entity<UserSecret>().Property(e => e.UserName).HasColumnType("citext");
         modelBuilder.Entity<LoginLog>().Property(e => e.UserName).HasColumnType("citext");
+        // The member is named apart from its class; the column keeps the name the legacy loaders read.
+        modelBuilder.Entity<RoleTypeCategory>().Property(e => e.RoleTypeCategory1).HasColumnName("RoleTypeCategory");
 
         // Columns that only the legacy loaders (Jalbeno.DataClasses Plan/ and WebCalendar/) read and write.
         modelBuilder.Entity<PlanLayout>(e =>

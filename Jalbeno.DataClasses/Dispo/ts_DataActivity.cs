@@ -62,6 +62,10 @@ namespace Jalbeno.DataClasses.Dispo
 
         /// <summary>The activity's times as "start - end".</summary>
         public string Times() => Start.ToShortTimeString() + " - " + End.ToShortTimeString();
+        /// <summary>The activity's times as "start - end" in the time format.</summary>
+        public string Times(Jalbeno.Framework.Tools.ts_TimeFormat format) => Jalbeno.Framework.Tools.ts_DateTime.TimeFormat(Start, format) + " - " + Jalbeno.Framework.Tools.ts_DateTime.TimeFormat(End, format);
+        /// <summary>What the department noted on the activity; null when it noted nothing.</summary>
+        public Perso.ts_DataActivityDepartmentData GetDepartmendDetails(Perso.ts_DataDepartment department) => DepartmentDetails.FirstOrDefault(d => d.DepartmentId == department.DepartmentId);
 
         public DateTime StartTime { get => Start; set => Start = value; }
         public DateTime EndTime { get => End; set => End = value; }

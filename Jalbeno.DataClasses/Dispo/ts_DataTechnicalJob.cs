@@ -4,7 +4,7 @@ namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>A technical job planned for an activity: a role of a role type (table TechnicalJobs).</summary>
     [ts_Table("TechnicalJobId", "TechnicalJobs", "TechnicalJob")]
-    public class ts_DataTechnicalJob : ts_DataBase
+    public class ts_DataTechnicalJob : ts_DataBase, Interfaces.ITaskInformation
     {
         public int TechnicalJobId => Get<int>("TechnicalJobId");
         public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
@@ -23,6 +23,10 @@ namespace Jalbeno.DataClasses.Dispo
         public Jalbeno.Framework.Tools.Zeitraum Period => Activity.Period;
         /// <summary>The name of the job's role.</summary>
         public string Name => Role?.Name;
+        /// <summary>A job is staffed by one person.</summary>
+        public int PersonCount => 1;
+        /// <summary>A job has no mark after its count.</summary>
+        public string SpecialName => string.Empty;
         public string GetNameOrWorkAreaShortName() => !string.IsNullOrEmpty(Name) ? Name : RoleType?.ShortName;
 
         private System.Collections.Generic.IList<ts_DataCast> m_cast;

@@ -20,6 +20,9 @@ namespace Jalbeno.DataClasses.Perso
             set { m_category = value; DayNoteCategoryId = value?.DayNoteCategoryId ?? 0; }
         }
 
+        /// <summary>The font and colours the note is written with: those of its category.</summary>
+        public Jalbeno.Framework.Conditions.FontFormat EffectiveFontFormat => Category.DefaultContentFontFormat;
+
         public override string ToString() => Note;
     }
 }

@@ -67,6 +67,13 @@ namespace Jalbeno.DataClasses.Perso
             set { m_dutyRosterHeaderSettings = value; ts_DataSetting_C.SetGlobalSetting("Department", nameof(DutyRosterHeaderSettings), DepartmentId.ToString(), value); }
         }
 
+        /// <summary>The format of the activity cells in the department's printed roster header (global setting Department/HeaderCellFormat of the department's id; empty: the default).</summary>
+        public string HeaderCellFormat
+        {
+            get => ts_DataSetting_C.GetGlobalSetting<string>("Department", nameof(HeaderCellFormat), DepartmentId.ToString(), null);
+            set => ts_DataSetting_C.SetGlobalSetting("Department", nameof(HeaderCellFormat), DepartmentId.ToString(), value);
+        }
+
         private DepartmentWorkingTimeSettings m_departmentWorkingTimeSettings;
         /// <summary>The working times of the department (global setting Department/DepartmentWorkingTimeSettings of the department's id).</summary>
         public DepartmentWorkingTimeSettings DepartmentWorkingTimeSettings

@@ -13,7 +13,7 @@ namespace Jalbeno.Core.Services
     /// Holds the notes of one department for one period. The plan is built by LoadData, and
     /// Categories, GetNote and HasData all read that plan.
     /// </summary>
-    public class DailyNotesPlanManager
+    public partial class DailyNotesPlanManager
     {
         #region Private
         private readonly Zeitraum m_period;

@@ -217,7 +217,7 @@ namespace Jalbeno.Perso.EinsatzPlan
         #endregion
     }
 
-    public class RosterHeaderConverterData
+    public partial class RosterHeaderConverterData
     {
         #region Properties
 

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace Jalbeno.Perso.EinsatzPlan
 {
-    public class SpielplanZeile
+    public partial class SpielplanZeile
     {
         private Matrix<ts_DataActivity> m_data;
         private BuehnenGruppe m_buehne;

@@ -527,7 +527,7 @@ namespace Jalbeno.Perso.Print
             // Maps each single working-time span to the print name of the first standard shift
             // type using it; later shift types with the same span are dropped.
             var namedShifts = dutyRosterManager.ShiftTypes.Where(s => s.PrintName != string.Empty && s.TimeAccount.Formula == ts_DataTimeAccount.eFormula.Standard)
-                .SelectMany(GetSingleShiftEnumerator).Distinct(new DynamicEqualityComparer<Tuple<Zeitraum, string>>((a, b) => Equals(a.Item1, b.Item1))).ToDictionary(s => s.Item1, s => s.Item2);
+                .SelectMany(s => GetSingleShiftEnumerator(new[] { s })).Distinct(new DynamicEqualityComparer<Tuple<Zeitraum, string>>((a, b) => Equals(a.Item1, b.Item1))).ToDictionary(s => s.Item1, s => s.Item2);
 
             Schichtanwesenheitsplan attendances = null;
             if (layout.PrintAttendanceSum)

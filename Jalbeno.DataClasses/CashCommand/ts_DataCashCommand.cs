@@ -95,6 +95,11 @@ namespace Jalbeno.DataClasses.CashCommand
                 position.CashCommand = this;
                 if (!position.Save(out message)) return false;
             }
+            foreach (var duty in (m_positions ?? new List<ICashCommandPosition>()).OfType<ts_DataDutyCashCommandPos>().Where(n => n.IsNew))
+            {
+                duty.CashCommand = this;
+                if (!duty.Save(out message)) return false;
+            }
             return true;
         }
 

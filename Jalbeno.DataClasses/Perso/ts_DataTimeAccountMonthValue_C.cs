@@ -16,6 +16,10 @@ namespace Jalbeno.DataClasses.Perso
             System.Collections.Generic.IEnumerable<ts_DataTimeAccount> accounts = null, System.Collections.Generic.IEnumerable<ts_DataTimeAccountMonthValue.eZmType> types = null)
             : base(connection, new MonthValueFilter(period, contracts, accounts, types), null) { }
 
+        /// <summary>Whether the current user may write month values in the owner group (write right on the duty roster).</summary>
+        public static bool CanCurrentUserWrite(Jalbeno.DataClasses.Security.ts_DataOwnerGroup ownerGroup)
+            => Global.ts_evt.Security.User.RightInGroup(ownerGroup, Jalbeno.DataClasses.Security.ts_DataPermission.ts_PermissionArea.DutyRoster) >= Jalbeno.DataClasses.Security.GroupRight.Write;
+
         /// <summary>The sum of a contract's month values.</summary>
         public class ContractValue
         {

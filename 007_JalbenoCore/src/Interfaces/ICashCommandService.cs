@@ -64,6 +64,11 @@ namespace Jalbeno.Core.Interfaces
         /// <summary>
         /// No merging: a cleared command of exactly the period stops creating a new one.
         /// </summary>
-        Disable
+        Disable,
+
+        /// <summary>
+        /// No merge option chosen (the month closing): the creator makes a new command.
+        /// </summary>
+        None
     }
 }

@@ -9,5 +9,7 @@ namespace Jalbeno.DataClasses
         InUse = 3,
         Billed = 4,
         Canceled = 5,
+        /// <summary>A void booking: never shown among a person's appointments.</summary>
+        Void = 6,
     }
 }

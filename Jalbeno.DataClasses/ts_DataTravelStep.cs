@@ -67,7 +67,7 @@ namespace Jalbeno.DataClasses
             set => TravelStepStatusId = value.TravelStepStatusId;
         }
 
-        public ts_DataTravel Travel => new ts_DataTravel_C(Connection ?? ts_evt.aktConnection, TravelId).Find(_ => true);
+        public ts_DataTravel Travel => LoadedTravel ?? new ts_DataTravel_C(Connection ?? ts_evt.aktConnection, TravelId).Find(_ => true);
         public ts_DataTravelStep ParentStep => ParentStepId == null ? null : new ts_DataTravelStep_C(Connection ?? ts_evt.aktConnection, ParentStepId.Value).Find(_ => true);
         public IList<ts_DataTravelStep> ChildSteps => IsNew ? new List<ts_DataTravelStep>()
             : new ts_DataTravelStep_C(Connection ?? ts_evt.aktConnection, new TravelStepFilter { ParentStepIds = new[] { TravelStepId } }).ToList();
@@ -92,7 +92,11 @@ namespace Jalbeno.DataClasses
         Jalbeno.Framework.BackAndForeColor Jalbeno.Framework.IAppointment.Colors => new Jalbeno.Framework.BackAndForeColor();
         bool Jalbeno.Framework.IAppointment.Highlight => false;
         bool Jalbeno.Framework.IAppointment.AllDay => !StartTime.HasValue;
-        System.Drawing.Image Jalbeno.Framework.IAppointment.AppointmentImage => null;
+        System.Drawing.Image Jalbeno.Framework.IAppointment.AppointmentImage => Image;
+        /// <summary>The image the step shows (<see cref="ts_DataTravelStep_C.SetImages"/>); none until set.</summary>
+        public System.Drawing.Image Image { get; internal set; }
+        /// <summary>The travel read at once for many steps (<see cref="ts_DataTravelStep_C.LoadTravels"/>).</summary>
+        internal ts_DataTravel LoadedTravel { get; set; }
         event System.ComponentModel.PropertyChangedEventHandler System.ComponentModel.INotifyPropertyChanged.PropertyChanged { add { } remove { } }
         string IFormattable.ToString(string format, IFormatProvider formatProvider) => ToString();
         #endregion

@@ -14,6 +14,9 @@ namespace Jalbeno.DataClasses
         Bestand = Dispo,
         /// <summary>The cast planning under the scheduling module.</summary>
         Cast = Dispo,
+        /// <summary>The performance and rehearsal casts the daily schedule templates print, under the scheduling module.</summary>
+        Performance = Dispo,
+        Rehearsal = Dispo,
         Personal = 2,
         /// <summary>Absences (vacation, illness) are kept in the personnel module.</summary>
         Vacation = Personal,

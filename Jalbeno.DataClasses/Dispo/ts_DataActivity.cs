@@ -334,6 +334,8 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>A fixed activity is locked: it is not moved, swapped or connected.</summary>
         public bool Locked => IsLocked;
         public bool IsLocked => ActivityStatus?.Status == Jalbeno.DataTypes.Enums.ts_AuffStatus.@fixed;
+        /// <summary>Orders activities by start, then by id; any other object sorts first.</summary>
+        public int CompareTo(object obj) => obj is ts_DataActivity other ? (Start, ActivityId).CompareTo((other.Start, other.ActivityId)) : 1;
         /// <summary>The current user's right on the activity: write with write permission on its type.</summary>
         public Security.SQLRight Permission => ts_evt.Security?.User == null ? Security.SQLRight.None
             : ActivityType == null || ActivityType.HasCurrentUserWritePermission() ? Security.SQLRight.Write : Security.SQLRight.Read;

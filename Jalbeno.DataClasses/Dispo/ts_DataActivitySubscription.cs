@@ -4,7 +4,7 @@ namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>An activity in a subscription (table ActivitySubscriptions).</summary>
     [ts_Table("ActivitySubscriptionId", "ActivitySubscriptions", "ActivitySubscription")]
-    public class ts_DataActivitySubscription : ts_DataBase
+    public partial class ts_DataActivitySubscription : ts_DataBase
     {
         public int SubscriptionActivityId => Get<int>("ActivitySubscriptionId");
         public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }

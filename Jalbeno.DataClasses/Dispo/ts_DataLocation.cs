@@ -15,6 +15,8 @@ namespace Jalbeno.DataClasses.Dispo
         public bool IsInactive { get => Get<bool>("IsInactive"); set => Set("IsInactive", value); }
         /// <summary>The seats of the location.</summary>
         public short? Plaeze { get => Get<short?>("Places"); set => Set("Places", value); }
+        /// <summary>The share of the places (in percent) subscriptions may take.</summary>
+        public byte? MaxSubscribersPercent { get => Get<byte?>("MaxSubscribersPercent"); set => Set("MaxSubscribersPercent", value); }
 
         /// <summary>The contact whose addresses and communication data are the location's.</summary>
         public int? PersonId { get => Get<int?>("PersonId"); set => Set("PersonId", value); }

@@ -20,6 +20,12 @@ namespace Jalbeno.DataClasses.Dispo
         public string ProductionCode { get => Get<string>("ProductionCode"); set => Set("ProductionCode", value); }
         public int OwnerGroupId { get => Get<int>("OwnerGroupId"); set => Set("OwnerGroupId", value); }
         public int? WorkVersionId { get => Get<int?>("WorkVersionId"); set => Set("WorkVersionId", value); }
+        /// <summary>The work version the production plays (column WorkVersionId); null when none.</summary>
+        public ts_DataWorkVersion WorkVersion
+        {
+            get => WorkVersionId == null ? null : ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWorkVersion_C, ts_DataWorkVersion>(WorkVersionId.Value);
+            set => WorkVersionId = value?.WorkVersionId;
+        }
         public ProductionType ProductionType { get => Get<ProductionType>("ProductionType"); set => Set("ProductionType", (byte)value); }
         /// <summary>A production of several parts: its roles are told apart by the part's title.</summary>
         public bool IsMultiPart => WorkVersionId != null;

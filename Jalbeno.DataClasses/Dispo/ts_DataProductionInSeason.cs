@@ -10,6 +10,8 @@ namespace Jalbeno.DataClasses.Dispo
         public int ProductionId { get => Get<int>("ProductionId"); set => Set("ProductionId", value); }
         /// <summary>The production is only rehearsed in the season; empty (false) where the schema lacks the column.</summary>
         public bool OnlyRehersals => Get<bool>("OnlyRehersals");
+        /// <summary>The number of performances expected in the season; 0 (count the activities) where the schema lacks the column.</summary>
+        public int ExpectedPerformanceCount => Get<int?>("ExpectedPerformanceCount") ?? 0;
         public int SeasonId { get => Get<int>("SeasonId"); set => Set("SeasonId", value); }
         /// <summary>The price category the production is sold in.</summary>
         public int? PriceId { get => Get<int?>("PriceCategoryId"); set => Set("PriceCategoryId", value); }

@@ -13,6 +13,8 @@ namespace Jalbeno.DataClasses.Dispo
         public string ShortName { get => Get<string>("ShortName"); set => Set("ShortName", value); }
         public int RoleTypeCategoryId { get => Get<int>("RoleTypeCategoryId"); set => Set("RoleTypeCategoryId", value); }
         public bool IsProductionTeam { get => Get<bool>("IsProductionTeam"); set => Set("IsProductionTeam", value); }
+        /// <summary>Roles of the type are listed in the budget even when empty; true where the schema lacks the column, so every role is listed.</summary>
+        public bool ShowEmptyInBudget => Get<bool?>("ShowEmptyInBudget") ?? true;
         public bool TemplateAutoCast { get => Get<bool>("TemplateAutoCast"); set => Set("TemplateAutoCast", value); }
         public ts_DataRoleTypeCategory RoleTypeCategory => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleTypeCategory_C, ts_DataRoleTypeCategory>(RoleTypeCategoryId);
 

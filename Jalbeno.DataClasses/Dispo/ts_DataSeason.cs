@@ -25,6 +25,12 @@ namespace Jalbeno.DataClasses.Dispo
                 n => Global.ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Ticketing.ts_DataSeatGroup_C, Ticketing.ts_DataSeatGroup>(n.SeatGroupId)?.SeatingPlanId ?? 0),
                 g => g.Key, g => System.Linq.Enumerable.ToList(g));
 
+        private System.Collections.Generic.Dictionary<Security.ts_DataOwnerGroup, ts_DataSeasonOwnerGroupSetting> m_ownerGroupSettings;
+        /// <summary>The season's cost settings by owner group (table SeasonOwnerGroupSettings), read once.</summary>
+        public System.Collections.Generic.Dictionary<Security.ts_DataOwnerGroup, ts_DataSeasonOwnerGroupSetting> SeasonOwnerGroupSettings => m_ownerGroupSettings ??=
+            System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Where(new ts_DataSeasonOwnerGroupSetting_C(Connection ?? Global.ts_evt.aktConnection, this), n => n.OwnerGroup != null),
+                n => n.OwnerGroup, n => n);
+
         public DatePeriod DatePeriod => DatePeriod.GetDatePeriodFromDateTimePeriod(Period);
         /// <summary>The season that ends last before this one starts; null for the first.</summary>
         public ts_DataSeason PreviousSeason => System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OrderByDescending(

@@ -27,6 +27,8 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>The names of the stages whose activities count for qualifications; null for all.</summary>
         public List<string> QualificationActivityStages { get; set; }
         public bool ShowQualificationsForOverlappingDutiesOnly { get; set; }
+        /// <summary>Where the shifts take their colour from; the shift type by default.</summary>
+        public DutyRosterWorkShiftActivityColorSource WorkShiftActivityColorSource { get; set; }
         /// <summary>The back colour of every other staff row (ARGB); none when not set.</summary>
         public int? OddRowColorArgb { get; set; }
         [System.Xml.Serialization.XmlIgnore]

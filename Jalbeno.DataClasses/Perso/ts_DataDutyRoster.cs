@@ -48,7 +48,11 @@ namespace Jalbeno.DataClasses.Perso
         public int TotalWorkingMinutes => new DutyDay(this).TotalWorkingMinutes;
         /// <summary>The casts of the contract on the day.</summary>
         public System.Collections.Generic.IList<Dispo.ts_DataCast> Cast
-            => System.Linq.Enumerable.ToList(new Dispo.ts_DataCast_C(Connection ?? Global.ts_evt.aktConnection, new Dispo.CastFilter { Contracts = new[] { Contract }, Period = new Jalbeno.Framework.Tools.Zeitraum(Date.Date, Date.Date) }));
+            => LoadedCast ?? System.Linq.Enumerable.ToList(new Dispo.ts_DataCast_C(Connection ?? Global.ts_evt.aktConnection, new Dispo.CastFilter { Contracts = new[] { Contract }, Period = new Jalbeno.Framework.Tools.Zeitraum(Date.Date, Date.Date) }));
+        /// <summary>The casts of the day read at once for many rows (<see cref="ts_DataDutyRoster_C.LoadCast"/>).</summary>
+        internal System.Collections.Generic.IList<Dispo.ts_DataCast> LoadedCast { get; set; }
+        /// <summary>The shifts of the row that hold times.</summary>
+        public System.Collections.Generic.IEnumerable<IShift> GetWorkShifts() => new DutyDay(this).GetWorkShifts();
         /// <summary>The row's three shift slots.</summary>
         public System.Collections.Generic.IList<DutyDayShift> WorkShifts => new DutyDay(this).WorkShifts;
 

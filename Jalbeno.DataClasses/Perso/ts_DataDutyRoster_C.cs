@@ -43,6 +43,17 @@ namespace Jalbeno.DataClasses.Perso
             protected internal override void Apply(ts_Query query) => query.In("DutyRosterId", m_ids);
         }
 
+        /// <summary>Reads the casts of the persons in the period at once; each row keeps those of its contract and day.</summary>
+        public void LoadCast(Jalbeno.Framework.Tools.Zeitraum period, IEnumerable<Personal.ts_DataPerson> persons)
+        {
+            var rows = this.Where(n => !n.IsNew).ToList();
+            if (rows.Count == 0) return;
+            var casts = new Dispo.ts_DataCast_C(rows[0].Connection ?? Global.ts_evt.aktConnection,
+                new Dispo.CastFilter { Period = period, PersonIds = string.Join(",", persons.Select(n => n.PersonId)) }).ToList();
+            foreach (var row in rows)
+                row.LoadedCast = casts.Where(n => n.ContractId == row.ContractId && n.Activity.Start.Date == row.Date.Date).ToList();
+        }
+
         /// <summary>Of the debit plan entries, the one of the highest ranked debit plan for each contract and day.</summary>
         public static IEnumerable<DutyDay> GetLatestDebit(ts_DataDutyRoster_C rosters)
             => rosters.GetDutyDays().GroupBy(n => (n.ContractId, n.Date.Date))

@@ -3,6 +3,7 @@ namespace Jalbeno.Dispo.Activities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.Core;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;

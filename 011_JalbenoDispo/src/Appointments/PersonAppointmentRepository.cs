@@ -176,14 +176,14 @@ public IEnumerable<IAppointment> GetCastAppointments(Zeitraum period, [NotNull] 
         ts_DataUser user = ts_evt.DataCache.GetDataByPrimaryKey<ts_DataUser_C, ts_DataUser>(userId);
 #pragma warning restore CA1062 // Validate arguments of public methods
 
-        // Persons whose category type ranks at or above Artist see only public absence entries.
+        // Persons whose category type ranks at or above Artistic see only public absence entries.
         // Cancelled absences are always included.
         PersStatusFilter filter = new()
         {
             Period = period,
             Person = person,
             WithCanceled = true,
-            OnlyPublic = person.ContactCategory.PersonCategoryType >= ts_DataPersonCategoryType.Artist
+            OnlyPublic = person.ContactCategory.PersonCategoryType >= ts_DataContactCategory.ralviVianCategoryType.Artistic
         };
 
         return new ts_DataPersStatus_C(ts_evt.aktConnection, filter, user);
@@ -196,7 +196,7 @@ public IEnumerable<IAppointment> GetCastAppointments(Zeitraum period, [NotNull] 
             Period = period,
             Person = person,
             WithCanceled = true,
-            OnlyPublic = person.ContactCategory.PersonCategoryType >= ts_DataPersonCategoryType.Artist
+            OnlyPublic = person.ContactCategory.PersonCategoryType >= ts_DataContactCategory.ralviVianCategoryType.Artistic
         };
 
         return new ts_DataPersStatus_C(ts_evt.aktConnection, filter, context);
@@ -247,12 +247,12 @@ private IList<ts_DataTravelStep> GetTravelSteps(Zeitraum period,
             dataTravelStepC.LoadTravels();
         }
 
-        // Void bookings are always dropped. A step counts for the contracts when its travel has no
-        // contract, when no contracts were given, or when its travel's contract is among them. The
+        // Void bookings are always dropped. A step counts for the contracts when no contracts were
+        // given, or when its travel's contract (every travel has one) is among them. The
         // contract list only narrows and is not checked against the person.
         return dataTravelStepC.Where(n =>
-                    n.BookingStatus.Status != ts_DataBookingStatus.StatusVoid &&
-                    (!n.Travel.ContractId.HasValue || contractsInPeriod.Count == 0 || contractsInPeriod.Contains(n.Travel.ContractId.Value)) &&
+                    n.BookingStatus.Status != TravelBookingStatus.Void &&
+                    (contractsInPeriod.Count == 0 || contractsInPeriod.Contains(n.Travel.ContractId)) &&
                     func(n))
                 .ToList();
     }

@@ -14,6 +14,7 @@ using Jalbeno.Framework.Converter.Interfaces;
 using static Jalbeno.Framework.Document.TsBorder;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Tools;
+using ts_Module = Jalbeno.DataClasses.ts_Module;
 
 namespace Jalbeno.Dispo.DailyScheduleTemplates
 {
@@ -316,7 +317,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
         }
 
         /// <summary>
-        /// Absence list: people with status Illness, TimeOff, Dayoff or Maternity, shown as short
+        /// Absence list: people with status absent, shown as short
         /// first name, last name and times, separated by ", ".
         /// </summary>
         private string GetAbsenceSettings()
@@ -325,16 +326,13 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
             {
                 XmlSettings =
                 {
-                    CollectiveOrPersonFilter = CollectivesOrPersonsFilter.Undefined
+                    CollectiveOrPersonFilter = CollectivesOrPersonsFilter.Both
                 }
             };
 
             settings.XmlSettings.Status = new CollectionWithFunctions<eStatusStatus>
             {
-                eStatusStatus.Illness,
-                eStatusStatus.TimeOff,
-                eStatusStatus.Dayoff,
-                eStatusStatus.Maternity
+                eStatusStatus.absent
             };
             settings.Seperator = ", ";
             settings.ListSettings = new System.Collections.Generic.List<ConverterFieldContentSetting>()
@@ -372,7 +370,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
             var settingssoli = new CastConverterFieldSetting();
             settingssoli.XmlSetting.RoleGroups = GetRoleGroups(RoleTypeCategory.Solist);
             settingssoli.XmlSetting.Sortings = new CollectionWithFunctions<Sort> { Sort.StartTime };
-            settingssoli.XmlSetting.SexFilter = Sex.Undefined;
+            settingssoli.XmlSetting.SexFilter = Sex.Both;
             settingssoli.XmlSetting.Modul = ts_Module.Performance;
             settingssoli.XmlSetting.OnlyCoach = false;
             // A newline separator gives every soloist their own line.
@@ -416,7 +414,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
         {
             var setting = new CastConverterFieldSetting();
             setting.XmlSetting.RoleGroups = GetRoleGroups(RoleTypeCategory.Solist);
-            setting.XmlSetting.Grouping = CastGrouping.TimeInterval;
+            setting.XmlSetting.Grouping = CastGrouping.Time;
             setting.XmlSetting.GroupSeperator = @"\n";
             // The section sign separates a placeholder from its format options; the pattern is
             // passed to the converter as it stands.
@@ -465,7 +463,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
             var settings = new CastConverterFieldSetting();
             settings.XmlSetting.RoleGroups = GetRoleGroups(RoleTypeCategory.Leading);
             settings.XmlSetting.Sortings = new CollectionWithFunctions<Sort> { Sort.StartTime, Sort.Instruments };
-            settings.XmlSetting.SexFilter = Sex.Undefined;
+            settings.XmlSetting.SexFilter = Sex.Both;
             settings.XmlSetting.Modul = ts_Module.Performance;
             settings.Seperator = ", ";
             settings.ListSettings = new System.Collections.Generic.List<ConverterFieldContentSetting>()

@@ -33,7 +33,7 @@ namespace Jalbeno.Dispo.Plan
             // The converter is advanced once so that the field-name and field-lookup calls below
             // can run without a data source.
             m_sfConv.MoveNext();
-            m_appConv = new AppointmentConverter(null, ts_DateTime.BaseDatePeriod);
+            m_appConv = new AppointmentConverter(null, ts_DateTime.BaseDatePeriod, null);
             m_appConv.MoveNext();
         }
 

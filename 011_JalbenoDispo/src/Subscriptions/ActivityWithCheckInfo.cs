@@ -1,4 +1,6 @@
+using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Dispo.Properties;

@@ -125,14 +125,14 @@ namespace Jalbeno.Dispo.Subscriptions
         private static IConverter GetSubscriptionConverter(SubscriptionConfirmationLetterData letter)
         {
 			if(letter == null)
-				return new SubscriptionSeasonConverter(null);
+				return new SubscriptionSeasonConverter((ts_DataSubscription)null);
 			return new SubscriptionSeasonConverter(letter.Subscription);
         }
 
         private static IConverter GetReceiverConverter(SubscriptionConfirmationLetterData letter)
         {
 	        if (letter == null)
-		        return new ContactConverter(null);
+		        return new ContactConverter((Jalbeno.DataClasses.Personal.ts_DataPerson)null);
 
 	        // Without a contact person, receiver fields merge as empty text.
 	        if (letter.Subscription.ContactPerson == null)
@@ -223,10 +223,10 @@ namespace Jalbeno.Dispo.Subscriptions
                 {
                     new MailMergeInfoData(
                         "letter",
-                        new SubscriptionConfirmationLetterConverter(null)),
+                        new SubscriptionConfirmationLetterConverter((SubscriptionConfirmationLetterData)null)),
 					new MailMergeInfoData(
 						"subscriptionDates",
-						new SubscriptionActivityOrProductionConverter(null)),
+						new SubscriptionActivityOrProductionConverter((ISubscriptionProductionActivity)null)),
 				};
             }
         }

@@ -82,7 +82,8 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
         Creation,
         SetupTime,
         Rang,
-        StartTime
+        StartTime,
+        Instruments
     }
     #endregion
 }

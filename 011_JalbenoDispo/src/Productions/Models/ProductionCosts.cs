@@ -10,6 +10,15 @@ namespace Jalbeno.Dispo.Productions.Models
     /// </summary>
     public class ProductionCosts
     {
+        /// <summary>
+        /// One entry per cost type, in the order given.
+        /// </summary>
+        public ProductionCosts(Production production, IEnumerable<ts_DataProductionCostType> costTypes, string title, ts_DataProduction dataProduction)
+        {
+            CostsProduction = costTypes.Select(ct => new ProductionCost(ct, production, dataProduction)).ToList();
+            Title = title;
+        }
+
         public IList<ProductionCost> CostsProduction { get; private set; }
 
         public double PerformanceTotalFee => CostsProduction.Sum(f => f.PerformanceTotalFee);

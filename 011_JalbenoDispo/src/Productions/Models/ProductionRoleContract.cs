@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Jalbeno.Contract;
 using Jalbeno.Dispo.Cast;
 using Jalbeno.DataClasses.Dispo;
@@ -24,6 +25,70 @@ namespace Jalbeno.Dispo.Productions.Models
         readonly double? m_overnightFlat;
 
         bool IsEnsemble { get; set; }
+
+        /// <summary>
+        /// Entry of an engagement contract: the contract's person and fees, its performance unit
+        /// (SetPerformanceUnitByContract). Performances are the cast entries that are neither cover
+        /// nor canceled, covers those that are cover and not canceled; without cast entries the
+        /// performance count is unknown (null). Flat fees of the travel and overnight cost types
+        /// become the flat travel and overnight amounts, all other flat fees the rehearsal fee.
+        /// </summary>
+        public ProductionRoleContract([NotNull] BasicCastPositionData role, [NotNull] ts_DataSeason season, [NotNull] ts_DataContractEngagement contractEngagement,
+            [NotNull] IList<CastInformation> castInfo, [CanBeNull] IList<FeeProductionItems> flatFees)
+            : this(role, season, castInfo, contractEngagement.Contract.Person)
+        {
+            m_contractEngagement = contractEngagement;
+            PerformancePayType = SetPerformanceUnitByContract(Jalbeno.Core.InversionOfControl.Dependency.Resolve<IContractService>(), contractEngagement);
+
+            if (flatFees != null && flatFees.Count > 0)
+            {
+                var travel = flatFees.Where(f => f.CostType == MaturityCostType.NvTravelPerformance).ToList();
+                var overnight = flatFees.Where(f => f.CostType == MaturityCostType.NvPerformanceOvernight).ToList();
+                if (travel.Count > 0)
+                    m_travelFlat = travel.Sum(f => f.Fee);
+                if (overnight.Count > 0)
+                    m_overnightFlat = overnight.Sum(f => f.Fee);
+                m_rehearsalFee = flatFees.Where(f => !travel.Contains(f) && !overnight.Contains(f)).Sum(f => f.Fee);
+                RehearsalTotalFee = m_rehearsalFee;
+            }
+
+            SetContactFees();
+        }
+
+        /// <summary>
+        /// Entry of a person without a contract and without cast entries (a basic cast person or an
+        /// empty position): paid by the role's fee (SetRoleFees) in the role's unit.
+        /// </summary>
+        public ProductionRoleContract([NotNull] BasicCastPositionData role, [NotNull] ts_DataSeason season, [CanBeNull] ts_DataPerson person)
+            : this(role, season, new List<CastInformation>(0), person)
+        {
+            PerformancePayType = GetPerformanceUnitByRole(role.Role);
+            SetRoleFees();
+        }
+
+        /// <summary>
+        /// Entry of cast without an engagement contract: a guest on the role fee (fee type RoleFee)
+        /// gets the role's fees; every other fee type counts as an ensemble member, planned at 0.
+        /// </summary>
+        public ProductionRoleContract([NotNull] BasicCastPositionData role, [NotNull] ts_DataSeason season, [NotNull] IList<CastInformation> castInfo, DisplayedFeeType feeType)
+            : this(role, season, castInfo, castInfo.FirstOrDefault()?.Person)
+        {
+            PerformancePayType = GetPerformanceUnitByRole(role.Role);
+            IsEnsemble = feeType != DisplayedFeeType.RoleFee;
+            if (feeType == DisplayedFeeType.RoleFee)
+                SetRoleFees();
+        }
+
+        ProductionRoleContract(BasicCastPositionData role, ts_DataSeason season, IList<CastInformation> castInfo, ts_DataPerson person)
+        {
+            m_role = role;
+            m_season = season;
+            CastInfo = castInfo;
+            Person = person;
+            if (castInfo.Count > 0)
+                PerformanceCount = castInfo.Count(c => !c.IsCover && !c.IsCanceled);
+            CoverPerformanceCount = castInfo.Count(c => c.IsCover && !c.IsCanceled);
+        }
         
 
         public ts_DataContractEngagement.eVAbrechnung? PerformancePayType { get; }

@@ -23,7 +23,7 @@ public static class Mapper
     }
 
     /// <summary>
-    /// Only the two known record types map; any other throws before validation runs.
+    /// Only the known record types map; any other throws before validation runs.
     /// </summary>
     public static Job ToJob(JobDto v)
     {

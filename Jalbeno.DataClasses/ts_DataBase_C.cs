@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Jalbeno.DataClasses.Connection;
+using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.DataClasses
@@ -49,6 +50,7 @@ namespace Jalbeno.DataClasses
             {
                 var item = Create(r);
                 item.Load(r, Connection);
+                ts_evt.DataCache.OnLoaded(item);
                 return item;
             }, CommandType.Text, query.Parameters.ToArray()));
         }

@@ -20,7 +20,7 @@ namespace Jalbeno.DataClasses
 
         public ts_DataPerson Person => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(PersonId);
         public ts_DataOwnerGroup OwnerGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataOwnerGroup_C, ts_DataOwnerGroup>(OwnerGroupId);
-        public ts_DataContract Contract => new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId).Find(_ => true);
+        public ts_DataContract Contract => ts_evt.DataCache.GetLoadedRow<ts_DataContract_C, ts_DataContract>(Connection, ContractId);
 
         /// <summary>The steps of the travel, read on first use.</summary>
         public IList<ts_DataTravelStep> TravelSteps => m_steps ??= IsNew ? new List<ts_DataTravelStep>()

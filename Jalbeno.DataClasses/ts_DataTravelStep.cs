@@ -67,8 +67,8 @@ namespace Jalbeno.DataClasses
             set => TravelStepStatusId = value.TravelStepStatusId;
         }
 
-        public ts_DataTravel Travel => LoadedTravel ?? new ts_DataTravel_C(Connection ?? ts_evt.aktConnection, TravelId).Find(_ => true);
-        public ts_DataTravelStep ParentStep => ParentStepId == null ? null : new ts_DataTravelStep_C(Connection ?? ts_evt.aktConnection, ParentStepId.Value).Find(_ => true);
+        public ts_DataTravel Travel => LoadedTravel ?? ts_evt.DataCache.GetLoadedRow<ts_DataTravel_C, ts_DataTravel>(Connection, TravelId);
+        public ts_DataTravelStep ParentStep => ParentStepId == null ? null : ts_evt.DataCache.GetLoadedRow<ts_DataTravelStep_C, ts_DataTravelStep>(Connection, ParentStepId.Value);
         public IList<ts_DataTravelStep> ChildSteps => IsNew ? new List<ts_DataTravelStep>()
             : new ts_DataTravelStep_C(Connection ?? ts_evt.aktConnection, new TravelStepFilter { ParentStepIds = new[] { TravelStepId } }).ToList();
         public ts_DataLocation Apartment => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataLocation_C, ts_DataLocation>(ApartmentId);

@@ -606,6 +606,18 @@ public partial class JalbenoContext : DbContext
             e.Property<string>("WebCalendarDataProvider");
             e.Property<string>("WebCalendarDataProviderSettings");
         });
+        // Jalbeno.DataClasses Perso/ts_DataTimeAccountMonthValue: the value, its kind and its month (yyyymm).
+        modelBuilder.Entity<TimeAccountMonthValue>(e =>
+        {
+            e.Property<int?>("ToDifferentTimeAccountId");
+            e.Property<int>("ZmType");
+            e.Property<double>("DataValue");
+            e.Property<bool>("IsManualEntry");
+            e.Property<bool>("IsLocked");
+            e.Property<string>("Note");
+            e.Property<int>("Sort");
+            e.Property<int?>("YearMonth");
+        });
 
         modelBuilder.MapAuditColumns();
         OnModelCreatingPartial(modelBuilder);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
@@ -26,13 +27,13 @@ namespace Jalbeno.DataClasses.Dispo
             Stages = new[] { activity.Stage };
         }
 
-        public IEnumerable<int> ActivityIds { get; set; }
+        [XmlIgnore] public IEnumerable<int> ActivityIds { get; set; }
         public int? ProductionId { get; set; }
         public int? ActivityTypeId { get; set; }
         public DateTime? Start { get; set; }
         public DateTime? End { get; set; }
         /// <summary>The span the activities' start lies in (Start to End; an open side is unbounded).</summary>
-        public Zeitraum Period
+        [XmlIgnore] public Zeitraum Period
         {
             get => new Zeitraum(Start, End);
             set
@@ -41,16 +42,19 @@ namespace Jalbeno.DataClasses.Dispo
                 End = value.End == DateTime.MaxValue ? null : value.End;
             }
         }
-        public ts_DataProduction Production { get; set; }
-        public IEnumerable<ts_DataProduction> Productions { get; set; }
+        [XmlIgnore] public ts_DataProduction Production { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataProduction> Productions { get; set; }
         /// <summary>Activities of one of the productions by their keys (with Production and Productions).</summary>
-        public IEnumerable<int> ProductionIds { get; set; }
+        [XmlIgnore] public IEnumerable<int> ProductionIds { get; set; }
         /// <summary>The activity types to read; all when null.</summary>
-        public IEnumerable<ts_DataActivityType> Categories { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataActivityType> Categories { get; set; }
         /// <summary>The stage-rehearsal types among the categories (reports number these rehearsals); null for none.</summary>
-        public IList<ts_DataActivityType> StageRehearsalTypes { get; set; }
-        public IEnumerable<ts_DataLocation> Stages { get; set; }
-        public IEnumerable<ts_DataActivityStatus> Status { get; set; }
+        [XmlIgnore] public IList<ts_DataActivityType> StageRehearsalTypes { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataLocation> Stages { get; set; }
+        /// <summary>Categories, Stages and Genre as a stored profile's settings XML holds them: their keys (unknown keys are left out when read).</summary>
+        [XmlArray(nameof(Categories))] public int[] CategoryIds { get => Categories?.Select(n => n.ActivityTypeId).ToArray(); set => Categories = value == null ? null : Global.ts_evt.DataCache.GetDataByPrimaryKeysOrDefault<ts_DataActivityType_C, ts_DataActivityType>(value); }
+        [XmlArray(nameof(Stages))] public int[] StageIds { get => Stages?.Select(n => n.LocationId).ToArray(); set => Stages = value == null ? null : Global.ts_evt.DataCache.GetDataByPrimaryKeysOrDefault<ts_DataLocation_C, ts_DataLocation>(value); }
+        [XmlIgnore] public IEnumerable<ts_DataActivityStatus> Status { get; set; }
         /// <summary>Also activities the user context may not see (rights are not narrowed here).</summary>
         public bool ShowActivitiesWithoutRights { get; set; }
 
@@ -182,17 +186,17 @@ namespace Jalbeno.DataClasses.Dispo
 
         public PreLoading Preload { get; set; }
         /// <summary>Only activities one of the persons is cast in.</summary>
-        public IEnumerable<Personal.ts_DataPerson> Persons { get; set; }
+        [XmlIgnore] public IEnumerable<Personal.ts_DataPerson> Persons { get; set; }
         /// <summary>Only activities of the types of the base selection.</summary>
         public ts_DataActivityType_C.ts_BaseCategorys? BaseCategories { get; set; }
         /// <summary>With Production(s): also the activities of their parts (child productions) and of the productions they are part of.</summary>
         public bool IncludeParentChildProductions { get; set; }
         /// <summary>Only the activities linked to (sub-activities of) these.</summary>
-        public IEnumerable<ts_DataActivity> ParentActivities { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataActivity> ParentActivities { get; set; }
         /// <summary>Also the sub-activities (those linked to a parent activity); when false only main activities.</summary>
         public bool WithSubActivities { get; set; } = true;
         /// <summary>The order of the list (start, then key, when none is given).</summary>
-        public IEnumerable<Global.ActivitySorting> Sort { get; set; }
+        [XmlIgnore] public IEnumerable<Global.ActivitySorting> Sort { get; set; }
 
         /// <summary>A copy of the filter (lists are shared, not copied).</summary>
         public object Clone() => MemberwiseClone();
@@ -212,7 +216,7 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         /// <summary>Of these activity types only the activities not linked to another one (no parent activity) are read.</summary>
-        public IEnumerable<ts_DataActivityType> NotLinkedTypes { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataActivityType> NotLinkedTypes { get; set; }
 
         private void ApplyMore(ts_Query q)
         {
@@ -240,33 +244,34 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         /// <summary>Only activities on this stage.</summary>
-        public ts_DataLocation Stage { get; set; }
+        [XmlIgnore] public ts_DataLocation Stage { get; set; }
         /// <summary>Only activities of productions of these owner groups.</summary>
-        public IEnumerable<Security.ts_DataOwnerGroup> OwnerGroups { get; set; }
+        [XmlIgnore] public IEnumerable<Security.ts_DataOwnerGroup> OwnerGroups { get; set; }
         /// <summary>Only activities of productions of these genres (with WithGenreZero also those without genre).</summary>
-        public IEnumerable<ts_DataGenre> Genre { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataGenre> Genre { get; set; }
+        [XmlArray(nameof(Genre))] public int[] GenreIds { get => Genre?.Select(n => n.GenreId).ToArray(); set => Genre = value == null ? null : Global.ts_evt.DataCache.GetDataByPrimaryKeysOrDefault<ts_DataGenre_C, ts_DataGenre>(value); }
         /// <summary>Activities of productions whose genre belongs to one of the main genres (branches).</summary>
-        public IEnumerable<ts_DataMainGenre> MainGenre { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataMainGenre> MainGenre { get; set; }
         public bool WithGenreZero { get; set; }
         /// <summary>Only activities of these variants.</summary>
-        public IEnumerable<ts_DataVariant> Variants { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataVariant> Variants { get; set; }
         /// <summary>Only activities in a subscription of these types, with WithFreeSale also those in none (null: no narrowing).</summary>
-        public IEnumerable<ts_DataSubscriptionType> Subscriptions { get; set; }
+        [XmlIgnore] public IEnumerable<ts_DataSubscriptionType> Subscriptions { get; set; }
         public bool WithFreeSale { get; set; }
         /// <summary>Only activities in a subscription of this type (besides Subscriptions).</summary>
-        public ts_DataSubscriptionType Subscription { get; set; }
+        [XmlIgnore] public ts_DataSubscriptionType Subscription { get; set; }
         /// <summary>Only activities of the productions of the set.</summary>
-        public ts_DataProductionSet ProductionSet { get; set; }
+        [XmlIgnore] public ts_DataProductionSet ProductionSet { get; set; }
         /// <summary>Only activities on these days of the week (None: all days).</summary>
         public DayOfWeekFlag DaysOfWeek { get; set; }
         /// <summary>Only activities assigned to these tours.</summary>
-        public IEnumerable<Jalbeno.DataClasses.Tours.ts_DataTour> Tours { get; set; }
+        [XmlIgnore] public IEnumerable<Jalbeno.DataClasses.Tours.ts_DataTour> Tours { get; set; }
         /// <summary>A further condition in SQL, made by the filter editor.</summary>
         public string FilterString { get; set; }
         /// <summary>Whether the activities of the daily-task production are read too (the loader reads them as any other).</summary>
         public bool WithDailyTaskProduktion { get; set; }
         /// <summary>The departments the activities are read for (the loader reads those of all departments).</summary>
-        public IEnumerable<Perso.ts_DataDepartment> Departments { get; set; }
+        [XmlIgnore] public IEnumerable<Perso.ts_DataDepartment> Departments { get; set; }
         /// <summary>Whether locked activities are read too (the tables hold no lock flag, so none is left out).</summary>
         public bool WithLocked { get; set; }
         /// <summary>Whether activities without press text are read too (the tables hold no press text, so none is left out).</summary>

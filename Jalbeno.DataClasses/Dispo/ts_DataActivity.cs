@@ -19,7 +19,8 @@ namespace Jalbeno.DataClasses.Dispo
         public int ActivityStatusId { get => Get<int>("ActivityStatusId"); set => Set("ActivityStatusId", value); }
         public DateTime Date { get => Get<DateTime>("Date"); set => Set("Date", value.Date); }
         public Date Date2 => new Date(Date);
-        public DateTime Start { get => Get<DateTime>("StartTime"); set => Set("StartTime", value); }
+        /// <summary>The start; setting it sets the activity's day (Date) too, as an activity made with only its start gets its day.</summary>
+        public DateTime Start { get => Get<DateTime>("StartTime"); set { Set("StartTime", value); Date = value; } }
         public DateTime End { get => Get<DateTime>("EndTime"); set => Set("EndTime", value); }
         public Zeitraum Period => new Zeitraum(Start, End);
         public bool PrintStartTime { get => Get<bool>("PrintStartTime"); set => Set("PrintStartTime", value); }
@@ -67,7 +68,8 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>What the department noted on the activity; null when it noted nothing.</summary>
         public Perso.ts_DataActivityDepartmentData GetDepartmendDetails(Perso.ts_DataDepartment department) => DepartmentDetails.FirstOrDefault(d => d.DepartmentId == department.DepartmentId);
 
-        public DateTime StartTime { get => Start; set => Start = value; }
+        /// <summary>The start time alone: its callers set the day themselves (Date), some with the time on the base date.</summary>
+        public DateTime StartTime { get => Start; set => Set("StartTime", value); }
         public DateTime EndTime { get => End; set => End = value; }
         public int VariantId { get => Get<int>("VariantId"); set => Set("VariantId", value); }
         public ts_DataVariant Variant { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataVariant_C, ts_DataVariant>(VariantId); set => VariantId = value?.VariantId ?? 0; }
@@ -161,7 +163,7 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The user who created the activity (UC).</summary>
         public Security.ts_DataUser UserCreate => GetValue("UC") is { } uc ? ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<Security.ts_DataUser_C, Security.ts_DataUser>(Convert.ToInt32(uc)) : null;
         /// <summary>The activity this one is linked to as a sub-activity.</summary>
-        public ts_DataActivity ParentActivity { get => LinkedActivityId is int id ? new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true) : null; set => LinkedActivityId = value?.ActivityId; }
+        public ts_DataActivity ParentActivity { get => LinkedActivityId is int id ? ts_evt.DataCache.GetLoadedRow<ts_DataActivity_C, ts_DataActivity>(Connection, id) : null; set => LinkedActivityId = value?.ActivityId; }
         /// <summary>The names of the subscriptions the activity belongs to, separated by ", ".</summary>
         /// <summary>The colours of the activity's first subscription that has any (empty when none has).</summary>
         public Jalbeno.Framework.BackAndForeColor SubscriptionColors => Subscriptions.Select(n => n.Subscription?.Colors)
@@ -175,8 +177,12 @@ namespace Jalbeno.DataClasses.Dispo
         public string SubscriptionsString => string.Join(", ", Subscriptions.Select(n => n.Subscription?.Name).Where(n => !string.IsNullOrEmpty(n)));
         /// <summary>The activity's note alone (the artistic note).</summary>
         public string BemerkungOnly => ArtisticNote ?? string.Empty;
-        /// <summary>The artistic and the technical note, one a line.</summary>
-        public string LongNote { get => string.Join(Environment.NewLine, new[] { ArtisticNote, TechnicalNote }.Where(n => !string.IsNullOrEmpty(n))); set { ArtisticNote = value; TechnicalNote = null; } }
+        private string m_longNote;
+        /// <summary>
+        /// The long note, a note apart from the artistic and the technical one (its callers set all three); the tables hold no
+        /// column for it, so a note set is kept with the object only. Unset, the artistic and the technical note, one a line.
+        /// </summary>
+        public string LongNote { get => m_longNote ?? string.Join(Environment.NewLine, new[] { ArtisticNote, TechnicalNote }.Where(n => !string.IsNullOrEmpty(n))); set => m_longNote = value; }
         public bool IsCanceled => ActivityStatus?.IsCancelStatus == true;
         /// <summary>The project plan's links that end at the activity (set by the project plan).</summary>
         public System.Collections.Generic.IList<ProjectPlaning.ts_DataProjectTaskDependency> ProductionTaskConnection { get; set; }
@@ -339,6 +345,15 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The current user's right on the activity: write with write permission on its type.</summary>
         public Security.SQLRight Permission => ts_evt.Security?.User == null ? Security.SQLRight.None
             : ActivityType == null || ActivityType.HasCurrentUserWritePermission() ? Security.SQLRight.Write : Security.SQLRight.Read;
+
+        /// <summary>Saves the activity, then its details (read or made through AuffDetails) under its id.</summary>
+        public override bool Save(out string message)
+        {
+            if (!base.Save(out message)) return false;
+            if (m_details == null || !m_details.IsDirty && m_details.ActivityId == ActivityId) return true;
+            m_details.ActivityId = ActivityId;
+            return m_details.Save(out message);
+        }
 
         /// <summary>Whether the activity was deleted.</summary>
         public bool IsDeleted { get; private set; }

@@ -11,7 +11,7 @@ namespace Jalbeno.DataClasses.Dispo
         public int ActivityId { get => Get<int>("ActivityId"); set => Set("ActivityId", value); }
         public int ProductionFieldTypeId { get => Get<int>("ProductionFieldTypeId"); set => Set("ProductionFieldTypeId", value); }
         public string TextValue { get => Get<string>("TextValue"); set => Set("TextValue", value); }
-        public ts_DataActivity Activity => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
+        public ts_DataActivity Activity => ts_evt.DataCache.GetLoadedRow<ts_DataActivity_C, ts_DataActivity>(Connection, ActivityId);
 
         public ts_DataProductionFieldTypes ProductionFieldType
             => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataProductionFieldTypes_C, ts_DataProductionFieldTypes>(ProductionFieldTypeId);

@@ -22,8 +22,8 @@ namespace Jalbeno.DataClasses.Dispo
 
         private ts_DataActivity m_activity;
         public ts_DataActivity Activity => m_activity != null && m_activity.ActivityId == ActivityId ? m_activity
-            : m_activity = new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
-        public ts_DataResourceObject ResourceObject => new ts_DataResourceObject_C(Connection ?? ts_evt.aktConnection, ResourceObjectId).Find(_ => true);
+            : m_activity = ts_evt.DataCache.GetLoadedRow<ts_DataActivity_C, ts_DataActivity>(Connection, ActivityId);
+        public ts_DataResourceObject ResourceObject => ts_evt.DataCache.GetLoadedRow<ts_DataResourceObject_C, ts_DataResourceObject>(Connection, ResourceObjectId);
 
         /// <summary>The span the object is blocked for the activity.</summary>
         public Zeitraum BlockingPeriod

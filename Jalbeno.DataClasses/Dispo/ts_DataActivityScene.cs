@@ -41,7 +41,7 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataActivity Activity
         {
             get => m_activity != null && m_activity.ActivityId == ActivityId ? m_activity
-                : m_activity = new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
+                : m_activity = ts_evt.DataCache.GetLoadedRow<ts_DataActivity_C, ts_DataActivity>(Connection, ActivityId);
             set { m_activity = value; ActivityId = value?.ActivityId ?? 0; }
         }
         /// <summary>The start; setting it sets the offset from the activity's start.</summary>

@@ -11,7 +11,7 @@ namespace Jalbeno.DataClasses.Dispo
         public int SubscriptionId { get => Get<int>("SubscriptionId"); set => Set("SubscriptionId", value); }
         /// <summary>The number of the subscription the activity belongs to ("zu Abo-Nr.").</summary>
         public int zuAboNr => SubscriptionId;
-        public ts_DataActivity Activity { get => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true); set => ActivityId = value?.ActivityId ?? 0; }
+        public ts_DataActivity Activity { get => ts_evt.DataCache.GetLoadedRow<ts_DataActivity_C, ts_DataActivity>(Connection, ActivityId); set => ActivityId = value?.ActivityId ?? 0; }
         public ts_DataSubscription Subscription { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSubscription_C, ts_DataSubscription>(SubscriptionId); set => SubscriptionId = value?.SubscriptionId ?? 0; }
 
         /// <summary>The place of the activity among the subscription's activities, by start (1 for the first).</summary>

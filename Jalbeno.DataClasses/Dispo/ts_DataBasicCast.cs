@@ -34,7 +34,7 @@ namespace Jalbeno.DataClasses.Dispo
 
         public ts_DataRole Role
         {
-            get => new ts_DataRole_C(Connection ?? ts_evt.aktConnection, RoleId).Find(_ => true);
+            get => ts_evt.DataCache.GetLoadedRow<ts_DataRole_C, ts_DataRole>(Connection, RoleId);
             set => RoleId = value.RoleId;
         }
 

@@ -58,7 +58,7 @@ namespace Jalbeno.DataClasses.Dispo
 
         public ts_DataActivity Activity
         {
-            get => new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
+            get => ts_evt.DataCache.GetLoadedRow<ts_DataActivity_C, ts_DataActivity>(Connection, ActivityId);
             set => ActivityId = value.ActivityId;
         }
 
@@ -66,13 +66,13 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>The technical job the cast staffs; null for a cast in a role.</summary>
         public ts_DataTechnicalJob ActivityJob
         {
-            get => ActivityJobId is int id ? new ts_DataTechnicalJob_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true) : null;
+            get => ActivityJobId is int id ? ts_evt.DataCache.GetLoadedRow<ts_DataTechnicalJob_C, ts_DataTechnicalJob>(Connection, id) : null;
             set => ActivityJobId = value?.TechnicalJobId;
         }
 
         public ts_DataRole Role
         {
-            get => new ts_DataRole_C(Connection ?? ts_evt.aktConnection, RoleId).Find(_ => true);
+            get => ts_evt.DataCache.GetLoadedRow<ts_DataRole_C, ts_DataRole>(Connection, RoleId);
             set => RoleId = value.RoleId;
         }
 
@@ -84,7 +84,7 @@ namespace Jalbeno.DataClasses.Dispo
 
         public ts_DataContract Contract
         {
-            get => ContractId == null ? null : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId.Value).Find(_ => true);
+            get => ContractId == null ? null : ts_evt.DataCache.GetLoadedRow<ts_DataContract_C, ts_DataContract>(Connection, ContractId.Value);
             set => ContractId = value?.ContractId;
         }
 

@@ -15,7 +15,7 @@ namespace Jalbeno.DataClasses.Dispo
         public double BonusValue { get => Get<double>("BonusValue"); set => Set("BonusValue", (decimal)value); }
         public int? BudgetItemId { get => Get<int?>("BudgetItemId"); set => Set("BudgetItemId", value); }
 
-        public ts_DataCast Cast { get => new ts_DataCast_C(Connection ?? ts_evt.aktConnection, CastId).Find(_ => true); set => CastId = value?.CastId ?? 0; }
+        public ts_DataCast Cast { get => ts_evt.DataCache.GetLoadedRow<ts_DataCast_C, ts_DataCast>(Connection, CastId); set => CastId = value?.CastId ?? 0; }
         public ts_DataBonus Bonus { get => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataBonus_C, ts_DataBonus>(BonusId); set => BonusId = value?.BonusId ?? 0; }
         public ts_DataBudgetItem BudgetItem => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataBudgetItem_C, ts_DataBudgetItem>(BudgetItemId);
     }

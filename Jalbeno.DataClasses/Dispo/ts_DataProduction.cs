@@ -52,9 +52,9 @@ namespace Jalbeno.DataClasses.Dispo
         public System.Collections.Generic.IList<ts_DataProductionTimeFlow> ProductionTimeFlows => m_timeFlows ??= IsNew ? new System.Collections.Generic.List<ts_DataProductionTimeFlow>()
             : new ts_DataProductionTimeFlow_C(Connection ?? ts_evt.aktConnection, this).ToList();
 
-        /// <summary>The parts of the production in time flow order, each once: the productions played in it and itself for its own entries.</summary>
+        /// <summary>The parts of the production in time flow order, each once: the productions played in it and itself for its own entries (itself alone without entries).</summary>
         private System.Collections.Generic.IList<ProductionChild> m_parts;
-        public System.Collections.Generic.IList<ProductionChild> ProductionParts { get => m_parts ?? ProductionTimeFlows.GroupBy(f => f.ChildProductionId ?? ProductionId).Select(g => new ProductionChild(g.First())).ToList(); set { m_parts = value; if (value == null) m_timeFlows = null; } }
+        public System.Collections.Generic.IList<ProductionChild> ProductionParts { get => m_parts ?? (ProductionTimeFlows.Count == 0 ? new[] { new ts_DataProductionTimeFlow { ProductionId = ProductionId } } : ProductionTimeFlows).GroupBy(f => f.ChildProductionId ?? ProductionId).Select(g => new ProductionChild(g.First())).ToList(); set { m_parts = value; if (value == null) m_timeFlows = null; } }
 
         /// <summary>The part productions: the productions the parts play (itself for its own entries), in time flow order.</summary>
         public System.Collections.Generic.IList<ts_DataProduction> Productions => ProductionParts.Select(n => n.ChildProduction).Where(n => n != null).ToList();

@@ -23,7 +23,7 @@ namespace Jalbeno.DataClasses.Dispo
 
         public ts_DataResource Resource
         {
-            get => new ts_DataResource_C(Connection ?? ts_evt.aktConnection, ResourceId).Find(_ => true);
+            get => ts_evt.DataCache.GetLoadedRow<ts_DataResource_C, ts_DataResource>(Connection, ResourceId);
             set => ResourceId = value.ResourceId;
         }
 

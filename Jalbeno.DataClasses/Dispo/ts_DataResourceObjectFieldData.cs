@@ -13,7 +13,7 @@ namespace Jalbeno.DataClasses.Dispo
         public string TextValue { get => Get<string>("Value"); set => Set("Value", value); }
 
         /// <summary>The resource object the value belongs to.</summary>
-        public ts_DataResourceObject Resource => new ts_DataResourceObject_C(Connection ?? ts_evt.aktConnection, ResourceObjectId).Find(_ => true);
+        public ts_DataResourceObject Resource => ts_evt.DataCache.GetLoadedRow<ts_DataResourceObject_C, ts_DataResourceObject>(Connection, ResourceObjectId);
         public ts_DataResourceFieldType ResourceFieldType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataResourceFieldType_C, ts_DataResourceFieldType>(ResourceFieldTypeId);
         public IFieldType FieldType => ResourceFieldType;
         public object DataValue => FieldValue.Parse(ResourceFieldType?.DataType ?? FieldDataType.Text, TextValue);

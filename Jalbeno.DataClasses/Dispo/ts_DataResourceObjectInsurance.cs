@@ -18,7 +18,7 @@ namespace Jalbeno.DataClasses.Dispo
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }
         public string GroupName { get => Get<string>("GroupName"); set => Set("GroupName", value); }
 
-        public ts_DataResourceObject ResourceObject => new ts_DataResourceObject_C(Connection ?? ts_evt.aktConnection, ResourceObjectId).Find(_ => true);
+        public ts_DataResourceObject ResourceObject => ts_evt.DataCache.GetLoadedRow<ts_DataResourceObject_C, ts_DataResourceObject>(Connection, ResourceObjectId);
 
         /// <summary>Whether the insurance covers the day (an open start or end is unbounded).</summary>
         public bool IsValidOn(DateTime day) => (Start == null || Start.Value.Date <= day.Date) && (End == null || End.Value.Date >= day.Date);

@@ -16,6 +16,6 @@ namespace Jalbeno.DataClasses.Dispo
         public string Note { get => Get<string>("Note"); set => Set("Note", value); }
         public int? MonetaryValueTypeId { get => Get<int?>("MonetaryValueTypeId"); set => Set("MonetaryValueTypeId", value); }
 
-        public ts_DataResourceObject ResourceObject => new ts_DataResourceObject_C(Connection ?? ts_evt.aktConnection, ResourceObjectId).Find(_ => true);
+        public ts_DataResourceObject ResourceObject => ts_evt.DataCache.GetLoadedRow<ts_DataResourceObject_C, ts_DataResourceObject>(Connection, ResourceObjectId);
     }
 }

@@ -13,7 +13,7 @@ namespace Jalbeno.DataClasses.Dispo
 
         public ts_DataActivity Activity => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataActivity_C, ts_DataActivity>(ActivityId);
         public ts_DataRoleType RoleType => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleType_C, ts_DataRoleType>(RoleTypeId);
-        public ts_DataRole Role => new ts_DataRole_C(Connection ?? ts_evt.aktConnection, RoleId).Find(_ => true);
+        public ts_DataRole Role => ts_evt.DataCache.GetLoadedRow<ts_DataRole_C, ts_DataRole>(Connection, RoleId);
 
         /// <summary>The job's order: its role's.</summary>
         public int Pos => Role?.Pos ?? 0;

@@ -20,6 +20,13 @@ namespace Jalbeno.DataClasses.Global
 
         private readonly ConcurrentDictionary<Type, Entry> m_entries = new ConcurrentDictionary<Type, Entry>();
 
+        /// <summary>
+        /// The rows the loaders read within each load, by class and key. A load is one flow of ts_Security.RunAs (a server
+        /// request or a job) and ends with it; outside one nothing is kept. The latest read of a key is kept while the
+        /// code that read it still holds the row.
+        /// </summary>
+        private readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, ConcurrentDictionary<(Type, int), WeakReference<ts_DataBase>>> m_loads = new();
+
         private static string Key(object key) => Convert.ToString(key, System.Globalization.CultureInfo.InvariantCulture);
 
         private static Type EntityType(Type type)
@@ -77,6 +84,20 @@ namespace Jalbeno.DataClasses.Global
                     foreach (var row in rows) entry.ByKey[Key(row.PrimaryKey)] = row;
             }
             lock (entry.Lock) return entry.ByKey.TryGetValue(Key(key), out var found) ? (T)found : null;
+        }
+
+        /// <summary>
+        /// A related row by its key: the row read for the key within the current load (see m_loads), so that the same key
+        /// gives the same object there; read anew outside a load or when the load holds none.
+        /// </summary>
+        public T GetLoadedRow<TC, T>(Connection.TsDBA connection, int key) where TC : ts_DataBase_C<T> where T : ts_DataBase, new()
+            => ts_Security.Flow is { } flow && m_loads.TryGetValue(flow, out var rows) && rows.TryGetValue((typeof(T), key), out var held) && held.TryGetTarget(out var row)
+                ? (T)row : ((TC)Activator.CreateInstance(typeof(TC), connection ?? ts_evt.aktConnection, key)).Find(_ => true);
+
+        /// <summary>Keeps a row a loader of T read in the current load.</summary>
+        internal void OnLoaded<T>(T row) where T : ts_DataBase
+        {
+            if (ts_Security.Flow is { } flow && row.PrimaryKey is int key) m_loads.GetOrCreateValue(flow)[(typeof(T), key)] = new WeakReference<ts_DataBase>(row);
         }
 
         public T GetDataByPrimaryKey<TC, T>(object key) where TC : ts_DataBase_C<T> where T : ts_DataBase, new()
@@ -147,6 +168,8 @@ namespace Jalbeno.DataClasses.Global
         {
             var e = EntryOf(row);
             if (e != null) lock (e.Lock) e.ByKey.Remove(Key(row.PrimaryKey));
+            if (ts_Security.Flow is { } flow && m_loads.TryGetValue(flow, out var rows) && row.PrimaryKey is int key)
+                for (var t = row.GetType(); t != typeof(ts_DataBase); t = t.BaseType) rows.TryRemove((t, key), out _);
         }
     }
 }

@@ -29,8 +29,18 @@ namespace Jalbeno.DataClasses.Global
 
         private static async System.Threading.Tasks.Task<string> GetUserName(HttpContext context)
         {
-            // This runs before the program's own authentication middleware, so the signed-in user is read here.
-            var signedIn = await context.AuthenticateAsync();
+            // This runs before the program's own authentication middleware, so the signed-in user is read here. An API
+            // key with a wrong password throws; the authentication middleware meets it again, where ExceptionMiddleware
+            // answers 401 (as for the external API's key filter).
+            AuthenticateResult signedIn;
+            try
+            {
+                signedIn = await context.AuthenticateAsync();
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return null;
+            }
             if (signedIn.Succeeded && signedIn.Principal.Identity?.Name is { Length: > 0 } userName) return userName;
             string key = context.Request.Headers["X-API-Key"];
             if (!string.IsNullOrEmpty(key) && key.Contains(':')) return key.Substring(0, key.IndexOf(':'));

@@ -13,6 +13,9 @@ namespace Jalbeno.DataClasses.Global
         /// <summary>The signed-in user: the one the current request or job runs as (<see cref="RunAs(ts_DataUser)"/>), else the one set here.</summary>
         public ts_DataUser User { get => s_flowUser.Value?.Value ?? m_user; set => m_user = value; }
 
+        /// <summary>The flow that <see cref="RunAs(ts_DataUser)"/> opened and that runs now (a server request, a job); null outside one.</summary>
+        internal static object Flow => s_flowUser.Value;
+
         /// <summary>Lets the current async flow (a server request, a job) run as the user until the result is disposed.</summary>
         public static IDisposable RunAs(ts_DataUser user) => RunAs(() => user);
 

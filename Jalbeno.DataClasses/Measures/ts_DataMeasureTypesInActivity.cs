@@ -18,7 +18,7 @@ namespace Jalbeno.DataClasses.Measures
 
         public Dispo.ts_DataActivity Activity
         {
-            get => new Dispo.ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
+            get => ts_evt.DataCache.GetLoadedRow<Dispo.ts_DataActivity_C, Dispo.ts_DataActivity>(Connection, ActivityId);
             set => ActivityId = value.ActivityId;
         }
 

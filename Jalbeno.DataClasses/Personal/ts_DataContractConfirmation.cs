@@ -36,7 +36,7 @@ namespace Jalbeno.DataClasses.Personal
         public DateTime CreateAt => IsNew ? DateTime.MinValue : Created;
 
         public ts_DataContract Contract => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataContract_C, ts_DataContract>(ContractId);
-        public ts_DataPersonAddress Addressee => new ts_DataPersonAddress_C(Connection ?? ts_evt.aktConnection, PersAdresseId).Find(_ => true);
+        public ts_DataPersonAddress Addressee => ts_evt.DataCache.GetLoadedRow<ts_DataPersonAddress_C, ts_DataPersonAddress>(Connection, PersAdresseId);
 
         public IList<ts_DataContractDateConfirmation> ContractDateConfirmations => IsNew ? new List<ts_DataContractDateConfirmation>()
             : new ts_DataContractDateConfirmation_C(Connection ?? ts_evt.aktConnection, this).ToList();

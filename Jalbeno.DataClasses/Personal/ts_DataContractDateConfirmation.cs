@@ -11,6 +11,6 @@ namespace Jalbeno.DataClasses.Personal
         public int ContractDateId { get => Get<int>("ContractDateId"); set => Set("ContractDateId", value); }
         public bool IsCancellation { get => Get<bool>("IsCancellation"); set => Set("IsCancellation", value); }
 
-        public ts_DataContractDate ContractDate => new ts_DataContractDate_C(Connection ?? ts_evt.aktConnection, ContractDateId).Find(_ => true);
+        public ts_DataContractDate ContractDate => ts_evt.DataCache.GetLoadedRow<ts_DataContractDate_C, ts_DataContractDate>(Connection, ContractDateId);
     }
 }

@@ -19,7 +19,7 @@ namespace Jalbeno.DataClasses.Personal
 
         public ts_DataContractDate ContractDate
         {
-            get => m_contractDate ??= new ts_DataContractDate_C(Connection ?? ts_evt.aktConnection, ContractDateId).Find(_ => true);
+            get => m_contractDate ??= ts_evt.DataCache.GetLoadedRow<ts_DataContractDate_C, ts_DataContractDate>(Connection, ContractDateId);
             internal set => m_contractDate = value;
         }
 

@@ -23,7 +23,7 @@ namespace Jalbeno.DataClasses.Personal
 
         public ts_DataContract Contract => OwnerContract is { } owner && owner.ContractId == ContractId ? owner : ts_evt.DataCache.ContainsPrimaryKey<ts_DataContract>(ContractId)
             ? ts_evt.DataCache.GetDataByPrimaryKey<ts_DataContract_C, ts_DataContract>(ContractId)
-            : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId).Find(_ => true);
+            : ts_evt.DataCache.GetLoadedRow<ts_DataContract_C, ts_DataContract>(Connection, ContractId);
         public ts_DataWorkArea WorkArea => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataWorkArea_C, ts_DataWorkArea>(WorkAreaId);
 
         /// <summary>The assignment's sort (order) number.</summary>

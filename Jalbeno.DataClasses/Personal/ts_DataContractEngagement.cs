@@ -48,13 +48,13 @@ namespace Jalbeno.DataClasses.Personal
 
         public ts_DataContract Contract
         {
-            get => new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId).Find(_ => true);
+            get => ts_evt.DataCache.GetLoadedRow<ts_DataContract_C, ts_DataContract>(Connection, ContractId);
             set => ContractId = value.ContractId;
         }
 
         public ts_DataRole Role
         {
-            get => RoleId is int id ? new ts_DataRole_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true) : null;
+            get => RoleId is int id ? ts_evt.DataCache.GetLoadedRow<ts_DataRole_C, ts_DataRole>(Connection, id) : null;
             set => RoleId = value?.RoleId;
         }
 

@@ -36,7 +36,7 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataContract Contract => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataContract_C, ts_DataContract>(ContractId);
         private ts_DataContractEngagement m_engagement;
         public ts_DataContractEngagement ContractEngagement => ContractEngagementId is not int id ? null
-            : m_engagement?.ContractEngagementId == id ? m_engagement : m_engagement = new ts_DataContractEngagement_C(Connection ?? ts_evt.aktConnection, id).Find(_ => true);
+            : m_engagement?.ContractEngagementId == id ? m_engagement : m_engagement = ts_evt.DataCache.GetLoadedRow<ts_DataContractEngagement_C, ts_DataContractEngagement>(Connection, id);
         public ts_DataTimeAccount Account => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataTimeAccount_C, ts_DataTimeAccount>(AccountId);
         public ts_DataSalaryLevel SalaryLevel => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataSalaryLevel_C, ts_DataSalaryLevel>(SalaryLevelId);
 

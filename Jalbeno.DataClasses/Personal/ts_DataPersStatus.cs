@@ -85,7 +85,7 @@ namespace Jalbeno.DataClasses.Personal
 
         public ts_DataContract Contract
         {
-            get => ContractId == null ? null : new ts_DataContract_C(Connection ?? ts_evt.aktConnection, ContractId.Value).Find(_ => true);
+            get => ContractId == null ? null : ts_evt.DataCache.GetLoadedRow<ts_DataContract_C, ts_DataContract>(Connection, ContractId.Value);
             set => ContractId = value?.ContractId;
         }
 

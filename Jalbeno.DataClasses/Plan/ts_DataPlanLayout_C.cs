@@ -39,6 +39,7 @@ namespace Jalbeno.DataClasses.Plan
         {
             ts_DataPlanLayout.PlanLayoutType.MaterPlan => new ts_DataMasterPlan(),
             ts_DataPlanLayout.PlanLayoutType.ActivityCalender => new ts_DataActivityCalendar(),
+            ts_DataPlanLayout.PlanLayoutType.ProductionPlan => new ts_DataProductionPlan(),
             ts_DataPlanLayout.PlanLayoutType.ActivityList or ts_DataPlanLayout.PlanLayoutType.Cast or ts_DataPlanLayout.PlanLayoutType.DayProgram
                 or ts_DataPlanLayout.PlanLayoutType.RolePlan or ts_DataPlanLayout.PlanLayoutType.Props
                 or ts_DataPlanLayout.PlanLayoutType.ShortProgramList => new ts_DataActivityPlan(),

@@ -101,6 +101,8 @@ public static class ConfigureJalbenoServices
         // Every export version by name+version, the manager again, and RunExportJob as the job "exportjob".
         new ExportModuleCore().RegisterTypes(new ServiceCollectionContainerRegistry(services));
         services.AddSingleton<Jalbeno.Core.Attachments.IProductionAttachmentToolsService, ProductionAttachmentToolsService>();
+        // The legacy code's Common.Logging messages go to the server's own log.
+        Common.Logging.LogManager.Adapter = new Jalbeno.AppServer.Helper.CommonLoggingAdapter();
         services.AddTransient<Common.Logging.ILog>(_ => Common.Logging.LogManager.GetLogger("Jalbeno"));
         // The legacy layer's user (ts_evt.Security.User, who the exports say made them) is the caller of each request.
         services.AddTransient<IStartupFilter, Jalbeno.DataClasses.Global.LegacyUserStartupFilter>();
@@ -132,6 +134,11 @@ public static class ConfigureJalbenoServices
         services.AddScoped<Jalbeno.Dispo.Import.IScheduleDataImportManager, Jalbeno.Dispo.Import.ScheduleDataImportManager>();
         services.AddScoped<Jalbeno.Dispo.Import.IScheduleDataImportProvider, Jalbeno.Dispo.Import.EvisScheduleDataImportProvider>();
         services.AddScoped<Jalbeno.Dispo.Import.ScheduleDataImporter>();
+        // The file formats of 007's imports (DataTableFileDataImporter takes all); new ones each time, as XML and EXCEL keep their file.
+        services.AddTransient<Jalbeno.Core.Import.DataProvider.ITableDataFileImportProvider, Jalbeno.Core.Import.DataProvider.CSVTableDataFileImporter>();
+        services.AddTransient<Jalbeno.Core.Import.DataProvider.ITableDataFileImportProvider, Jalbeno.Core.Import.DataProvider.EXCELTableDataFileImporter>();
+        services.AddTransient<Jalbeno.Core.Import.DataProvider.ITableDataFileImportProvider, Jalbeno.Core.Import.DataProvider.JSONTableDataFileImporter>();
+        services.AddTransient<Jalbeno.Core.Import.DataProvider.ITableDataFileImportProvider, Jalbeno.Core.Import.DataProvider.XMLTableDataFileImporter>();
         // The web calendar: its data providers (the personal one in its newer version 2.0, which has the same id as
         // 011's 1.0, and the public activities), their manager and the calendar service.
         services.AddScoped<Jalbeno.ApiServer.Dispo.CastService>();
@@ -169,6 +176,28 @@ public static class ConfigureJalbenoServices
         // 016's shift service (the only IShiftService), which the report classes take and the print builders fetch
         // through the legacy service locator (Dependency.Resolve).
         services.AddScoped<Jalbeno.Core.Interfaces.IShiftService, Jalbeno.Perso.Services.ShiftService>();
+        // What the legacy code resolves through Dependency.Resolve/ResolveAll or the converter context. The converter
+        // fields' services are transient: in a Hangfire job (the Exchange calendar job) the legacy locator has only the
+        // application's root services, which may not hand out scoped ones; the document builders' ones are scoped.
+        services.AddTransient<Jalbeno.Core.Interfaces.ITaxService, Jalbeno.Core.TaxService>();
+        services.AddTransient<Jalbeno.Contract.IContractService, Jalbeno.Contract.ContractService>();
+        services.AddTransient<Jalbeno.Core.IPersStateService, Jalbeno.Core.PersStateService>();
+        services.AddTransient<IConverterFactory<Jalbeno.DataClasses.Dispo.ts_DataResourceObject, Jalbeno.Core.FieldConverter.Converter.ResourceObjectConverter>, Jalbeno.Core.FieldConverter.ResourceObjectConverterFactory>();
+        services.AddSingleton<Jalbeno.DataClasses.Global.IDataCache>(Jalbeno.DataClasses.Global.ts_evt.DataCache);
+        services.AddScoped<Jalbeno.Core.IAppointmentService, Jalbeno.Core.AppointmentService>();
+        services.AddScoped<Jalbeno.Core.IDocumentBuilder, Jalbeno.Core.Services.DocumentBuilder>();
+        services.AddScoped<Jalbeno.DataClasses.Perso.Report.IFormulaInformationRepository, Jalbeno.Perso.FormulaInformation.FormulaInformationRepository>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IRapportManager, Jalbeno.Perso.Rapport.RapportManager>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingDate>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingDayOfWeek>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingMonth>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingProduction>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingStageGroups>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingStages>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingSubSubscriptionsName>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingSubscriptionsName>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingSubscriptionsSort>();
+        services.AddScoped<Jalbeno.Core.Interfaces.IActivityListGrouping, Jalbeno.Dispo.Activities.ActivityGroupingWeek>();
     }
 
     private static ILicenseManager? CreateLicenseManager(ISecurityService? securityService, ILogger logger)

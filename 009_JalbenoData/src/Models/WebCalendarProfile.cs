@@ -7,7 +7,7 @@ public class WebCalendarProfile
 {
     public int Id { get; set; }
 
-    public int UserId { get; set; }
+    public int? UserId { get; set; }
 
     public string? Description { get; set; }
 
@@ -21,5 +21,5 @@ public class WebCalendarProfile
 
     public int? Uc { get; set; }
 
-    public virtual User User { get; set; }
+    public virtual User? User { get; set; }
 }

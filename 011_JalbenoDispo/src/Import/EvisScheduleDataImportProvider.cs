@@ -631,7 +631,7 @@ namespace Jalbeno.Dispo.Import
 
             if (activity.ActivityType != activityType)
             {
-                logBuilder.Append("\t").AppendFormat("ActivityType: {0}=>{1}", activity.ActivityType.ActivityTypeId, activityType.ActivityTypeId).AppendLine();
+                logBuilder.Append("\t").AppendFormat("ActivityType: {0}=>{1}", activity.ActivityType?.ActivityTypeId, activityType.ActivityTypeId).AppendLine();
                 activity.ActivityType = activityType;
             }
 
@@ -643,7 +643,7 @@ namespace Jalbeno.Dispo.Import
 
             if (activity.Stage != stage)
             {
-                logBuilder.Append("\t").AppendFormat("Stage: {0}=>{1}", activity.Stage.LocationId, stage.LocationId).AppendLine();
+                logBuilder.Append("\t").AppendFormat("Stage: {0}=>{1}", activity.Stage?.LocationId, stage.LocationId).AppendLine();
                 activity.Stage = stage;
             }
 
@@ -714,7 +714,7 @@ namespace Jalbeno.Dispo.Import
 
             if (activity.ActivityStatus != importData.ActivityStatus)
             {
-                logBuilder.Append("\t").AppendFormat("Status: {0}=>{1}", activity.ActivityStatus.Name, importData.ActivityStatus.Name).AppendLine();
+                logBuilder.Append("\t").AppendFormat("Status: {0}=>{1}", activity.ActivityStatus?.Name, importData.ActivityStatus.Name).AppendLine();
                 activity.ActivityStatus = importData.ActivityStatus;
             }
 

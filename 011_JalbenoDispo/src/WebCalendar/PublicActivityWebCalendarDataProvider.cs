@@ -20,7 +20,7 @@ namespace Jalbeno.Dispo.WebCalendar
 	[ExportSettingsPageAttribute("Jalbeno.Dispo.Forms.WebCalendar.WebCalendarProfileGeneralSettingsPage, GardeNix.Forms", 0)]
 	[ExportSettingsPageAttribute("Jalbeno.Dispo.Forms.WebCalendar.PublicActivityWebCalendarActivityFilterSettingsPage, GardeNix.Forms", 10)]
 	[ExportSettingsPageAttribute("Jalbeno.Dispo.Forms.WebCalendar.PublicActivityWebCalendarContentSettingsPage, GardeNix.Forms", 20)]
-	[ExportSettingsTypeAttribute("Jalbeno.Dispo.WebCalendar.PublicActivityWebCalendarSettings, GardeNix")]
+	[ExportSettingsTypeAttribute("Jalbeno.Dispo.WebCalendar.PublicActivityWebCalendarSettings, Jalbeno.Dispo")]
 	public class PublicActivityWebCalendarDataProvider : IWebCalendarDataProvider
 	{
 		public static readonly string DefaultBodyFormat = "[note§f_\\n][noteTechnical§f_\\n][noteLong§f_\\n][statusName][lastModifiedOn§b_ //]";

@@ -21,9 +21,9 @@ namespace Jalbeno.DataClasses.Dispo.Role
         public byte SceneDuration { get => Get<byte>("SceneDuration"); set => Set("SceneDuration", (short)value); }
         public short Sort { get => Get<short>("Sort"); set => Set("Sort", value); }
 
-        public ts_DataRole Role => new ts_DataRole_C(Connection ?? ts_evt.aktConnection, RoleId).Find(_ => true);
+        public ts_DataRole Role => ts_evt.DataCache.GetLoadedRow<ts_DataRole_C, ts_DataRole>(Connection, RoleId);
         /// <summary>The role of the make-up artist doing the step.</summary>
-        public ts_DataRole MakeUpArtistRole => RoleMakeupArtistId == null ? null : new ts_DataRole_C(Connection ?? ts_evt.aktConnection, RoleMakeupArtistId.Value).Find(_ => true);
+        public ts_DataRole MakeUpArtistRole => RoleMakeupArtistId == null ? null : ts_evt.DataCache.GetLoadedRow<ts_DataRole_C, ts_DataRole>(Connection, RoleMakeupArtistId.Value);
         /// <summary>The one person of the role's cast the step is for; null when it is for all.</summary>
         public ts_DataPerson OnlyPerson => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataPerson_C, ts_DataPerson>(OnlyPersonId);
         public ts_DataRoleJobStepCategory RoleJobStepCategory => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRoleJobStepCategory_C, ts_DataRoleJobStepCategory>(RoleJobStepCategoryId);

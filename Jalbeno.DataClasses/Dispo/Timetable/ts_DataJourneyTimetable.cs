@@ -28,7 +28,7 @@ namespace Jalbeno.DataClasses.Dispo.Timetable
 
         private ts_DataActivity m_activity;
         public ts_DataActivity Activity => m_activity != null && m_activity.ActivityId == ActivityId ? m_activity
-            : m_activity = new ts_DataActivity_C(Connection ?? ts_evt.aktConnection, ActivityId).Find(_ => true);
+            : m_activity = ts_evt.DataCache.GetLoadedRow<ts_DataActivity_C, ts_DataActivity>(Connection, ActivityId);
         public ts_DataJourneyGroup JourneyGroup => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataJourneyGroup_C, ts_DataJourneyGroup>(JourneyGroupId);
 
         /// <summary>Minutes the journey takes: the exact time, else the activity's stage travel time.</summary>

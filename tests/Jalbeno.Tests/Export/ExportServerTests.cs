@@ -66,6 +66,42 @@ public class ExportServerTests(ServerFactory factory)
         (await client.PostAsJsonAsync(route + "delete", new { jobId })).EnsureSuccessStatusCode();
     }
 
+    [Fact]
+    public async Task TheXmlExportWritesEachProductionOnceWithTheDefaultCastTheCsvExportNames()
+    {
+        var tag = "expcast-" + Guid.NewGuid().ToString("N")[..8];
+        var (_, activityIds, _) = await SeedAsync(tag);
+        int[] productionIds;
+        int personId, roleId;
+        using (var scope = factory.Services.CreateScope())
+        {
+            // Issue 25: Tosca gets a time-flow entry, Carmen none; Carmen's published role has a first basic cast; both exports write casts.
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var productions = ctx.Productions.Where(p => p.Title.StartsWith(tag)).OrderBy(p => p.ProductionId).ToList();
+            productionIds = productions.Select(p => p.ProductionId).ToArray();
+            var person = new Person { FirstName = "Bea", LastName = tag, KeyName = tag, MatchCode = tag, CompanyName = "", OwnerGroupId = productions[1].OwnerGroupId };
+            var role = new Role { Production = productions[1], Name = tag, PresseSort = 1, RoleType = new RoleType { Name = tag, RoleTypeCategory = new RoleTypeCategory { Name = tag } },
+                OwnerGroupId = productions[1].OwnerGroupId };
+            ctx.AddRange(new ProductionTimeFlow { ProductionId = productionIds[0] }, new BasicCast { Role = role, Person = person, UnderstudyPosition = 1 });
+            foreach (var export in ctx.PlanExports.Where(e => e.PlanExportBez.StartsWith(tag))) export.ExportCastData = true;
+            await ctx.SaveChangesAsync();
+            (personId, roleId) = (person.PersonId, role.RoleId);
+        }
+        var api = factory.CreateClient();
+        api.DefaultRequestHeaders.Add("X-API-Key", tag + ":secret");
+        async Task<string> Export(string name, string file)
+        {
+            using var zip = new ZipArchive(await (await api.GetAsync($"_api/v2/ExportSchedules/GetExport?name={tag} {name}")).EnsureSuccessStatusCode().Content.ReadAsStreamAsync());
+            return new StreamReader(zip.Entries.Single(e => e.Name.EndsWith(file)).Open()).ReadToEnd();
+        }
+        var xml = await Export("xml", ".xml");
+        int Count(string mark) => xml.Split(mark).Length - 1;
+        Assert.All(productionIds, id => Assert.Equal(1, Count($"<Production ProductionId=\"{id}\"")));
+        Assert.All(activityIds, id => Assert.Equal(1, Count($"ActivityId=\"{id}\"")));
+        Assert.Contains($"<DefaultCast Position=\"0\" UnderstudyRank=\"1\" PersonId=\"{personId}\"", xml);
+        Assert.Contains($"\"{roleId}\",\"{personId}\"", await Export("csv", "basiccasts.csv"));
+    }
+
     /// <summary>A season, two productions played in it with three public performances, an API user and two stored exports.</summary>
     private async Task<(string[] Titles, int[] ActivityIds, int XmlExportId)> SeedAsync(string tag)
     {

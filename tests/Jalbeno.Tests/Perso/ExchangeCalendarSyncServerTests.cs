@@ -67,11 +67,72 @@ public class ExchangeCalendarSyncServerTests(ServerFactory factory)
         Assert.Equal([appointment.Id.UniqueId], updated.Select(a => a.Id.UniqueId));
     }
 
-    /// <summary>The appointments of the person's calendar "Dienste" on the day, once one has the subject.</summary>
-    private static async Task<List<Appointment>> WaitForAppointments(DateTime day, string subject)
+    /// <summary>
+    /// Issue 26: the subject reaches a person's contracts through the shift's qualifications (her basic cast in the
+    /// production played that day): the contract fee (IContractService: a monthly salary of 1000 from January to March)
+    /// and the scheduled days of her person statuses of the category (IPersStateService: 3 days).
+    /// </summary>
+    [Fact]
+    public async Task AnExchangeJobWritesTheContractFeeAndThePersonStatusDaysOfTheSubject()
     {
-        var service = new ExchangeService { ImpersonatedUserId = new ImpersonatedUserId(ConnectingIdType.SmtpAddress, Email) };
-        var calendar = await CalendarFolder.Bind(service, new FolderId(WellKnownFolderName.Calendar, Email));
+        var data = await factory.EnsureDutyRosterDataAsync();
+        var absence = await factory.EnsureAbsenceDataAsync();
+        var tag = "server-fee-" + Guid.NewGuid().ToString("N")[..6];
+        var email = tag + "@server-test.invalid";
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var dieter = await ctx.Set<Person>().SingleAsync(p => p.PersonId == data.PersonId);
+            var roster = await ctx.Set<DutyRoster>().Include(r => r.Contract).ThenInclude(c => c.ContractDepartments).FirstAsync(r => r.Contract.PersonId == data.PersonId && r.Date == data.Day);
+            var person = new Person { FirstName = "Frieda", LastName = "Gage", KeyName = tag, MatchCode = tag, CompanyName = "", SalutationId = dieter.SalutationId, OwnerGroupId = dieter.OwnerGroupId };
+            var contract = new Jalbeno.Data.Models.Contract { Person = person, ContractTypeId = 1, OwnerGroupId = dieter.OwnerGroupId, StartDate = new DateOnly(2025, 1, 1), EndDate = new DateOnly(2025, 12, 31), IsPrimaryContract = true };
+            contract.ContractDepartments.Add(new ContractDepartment { WorkAreaId = roster.Contract.ContractDepartments.First().WorkAreaId, IsMainWorkArea = true, Description = "" });
+            var engagement = new ContractEngagement { Contract = contract };
+            var group = new OwnerGroup { Name = tag, Modul = 1, DefaultActivityStatusId = 1, DefaultPerformanceCastStatusId = 1 };
+            var production = new Production { Title = tag, OriginalTitle = tag, OwnerGroup = group,
+                Genre = new Genre { Name = tag, MainGenre = new MainGenre { Name = tag } }, DailyScheduleRehearsalSection = new DailyScheduleSection { Name = tag } };
+            var role = new Role { Name = tag, Production = production, OwnerGroup = group, RoleType = new RoleType { Name = tag, RoleTypeCategory = new RoleTypeCategory { Name = tag } } };
+            ctx.AddRange(engagement, new BasicCast { Role = role, Person = person },
+                new ContractSalaryRule { Contract = contract, ContractEngagement = engagement, AccountId = (await ctx.Set<ShiftType>().SingleAsync(t => t.ShiftTypeId == roster.ShiftTypeId1)).TimeAccountId,
+                    SalaryPro = 1, SalaryValue = 1000, StartDate = new DateOnly(2025, 1, 1), EndDate = new DateOnly(2025, 3, 31), Note = "" },
+                new Activity { Production = production, ActivityStatusId = 1, VariantId = 0, Date = data.Day, Location = new Location { Name = tag, ShortName = tag },
+                    ActivityType = new ActivityType { Name = "Vorstellung", ShortName = tag }, StartTime = data.Day.ToDateTime(new TimeOnly(19, 30)), EndTime = data.Day.ToDateTime(new TimeOnly(22, 0)) },
+                new DutyRoster { Contract = contract, Date = data.Day, DutyRosterTypeId = 0, StartTime1 = new TimeOnly(8, 0), EndTime1 = new TimeOnly(16, 0), WorkingMinutes1 = 480,
+                    ShiftTypeId1 = roster.ShiftTypeId1, ShiftNote1 = "", ShiftNote2 = "", ShiftNote3 = "", Note = "", BreakCorridorSettings = "", WorkBreakSettings = "", CalculateTimes = true },
+                new PersonStatus { Person = person, ShiftTypeId = absence.ShiftTypeId, StartDate = new DateOnly(2025, 3, 10), EndDate = new DateOnly(2025, 3, 12), ApprovalStatus = eStatusStatus.approved },
+                new PersonContactData { Person = person, DataValue = email,
+                    CommunicationType = await ctx.Set<CommunicationType>().FirstOrDefaultAsync(t => t.Medium == KomTyp.kMail) ?? new CommunicationType { Name = "E-Mail", Format = "", Medium = KomTyp.kMail }, Note = "" });
+            await ctx.SaveChangesAsync();
+            scope.ServiceProvider.GetRequiredService<IConfiguration>()["Exchange:ServiceUrl"] = "https://127.0.0.1/EWS/Exchange.asmx";
+        }
+        await factory.EnsureUserInRolesAsync("JobManagement");
+        var client = factory.CreateClient();
+        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
+
+        var job = await client.GetFromJsonAsync<JsonObject>(Route + "get-new-job-template?jobType=ExchangeJob");
+        job!["name"] = tag;
+        job["isActive"] = false;
+        var settings = job["settings"]!;
+        settings["departmentIds"] = new JsonArray(data.DepartmentId);
+        settings["synchronisationRangeStart"] = data.Day.DayNumber - DateOnly.FromDateTime(DateTime.Today).DayNumber;
+        settings["synchronisationRangeLength"] = 1;
+        settings["calendarName"] = "Dienste";
+        settings["subjectFormat"] = "[shift.Qualifications:[person.contracts:[totalFee]]] / [shift.Qualifications:[person.contracts:[contractPeriodPersStatus:[scheduledDays]]]]";
+        var jobId = (int)(await (await client.PostAsJsonAsync(Route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
+        (await client.PostAsJsonAsync(Route + "activate", new { jobId })).EnsureSuccessStatusCode();
+        (await client.PostAsJsonAsync(Route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
+
+        var subject = (3000d).ToString("N2") + " / 3";
+        var appointments = await WaitForAppointments(data.Day.ToDateTime(TimeOnly.MinValue), subject, email);
+        (await client.PostAsJsonAsync(Route + "delete", new { jobId })).EnsureSuccessStatusCode();
+        Assert.Equal([subject], appointments.Select(a => a.Subject));
+    }
+
+    /// <summary>The appointments of the person's calendar "Dienste" on the day, once one has the subject.</summary>
+    private static async Task<List<Appointment>> WaitForAppointments(DateTime day, string subject, string email = Email)
+    {
+        var service = new ExchangeService { ImpersonatedUserId = new ImpersonatedUserId(ConnectingIdType.SmtpAddress, email) };
+        var calendar = await CalendarFolder.Bind(service, new FolderId(WellKnownFolderName.Calendar, email));
         List<Appointment> found = [];
         for (var i = 0; i < 60 && !found.Any(a => a.Subject == subject); i++)
         {

@@ -1,3 +1,4 @@
+using System.Net;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -18,7 +19,7 @@ namespace Jalbeno.Tests.Routes21;
 
 /// <summary>
 /// Issue 21: a person's picture and a document uploaded, listed, read and deleted through api/PersonAttachments, and read
-/// by an external caller with its API key through _api/v1/PersonAttachments.
+/// by an external caller with its API key through _api/v1/PersonAttachments. Issue 27: a refused API key answers 401 there.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class PersonAttachmentRouteTests(ServerFactory factory)
@@ -43,8 +44,7 @@ public class PersonAttachmentRouteTests(ServerFactory factory)
                 ctx.Add(new Permission { UserId = adminId, OwnerGroupId = ownerId, PermissionArea = persons, HasWritePermission = true });
             if (!ctx.Users.Any(u => u.UserName == ApiUser))
             {
-                var apiUser = new User { UserName = ApiUser, UserType = UserType.ExternalServiceUser, PasswordHash = PasswordHash.CreateHash("secret"),
-                    TreePath = "", Note = "", ResetPasswordToken = "", Lc = DateTime.Now, Lm = DateTime.Now };
+                var apiUser = NewApiUser(ApiUser);
                 ctx.Add(apiUser);
                 ctx.SaveChanges();
                 ctx.Add(new Permission { UserId = apiUser.UserId, OwnerGroupId = ownerId, PermissionArea = persons });
@@ -87,4 +87,27 @@ public class PersonAttachmentRouteTests(ServerFactory factory)
         await Post("DeletePersonAttachment", new { personAttachmentId = document });
         Directory.Delete(basePath, true);
     }
+
+    [Fact]
+    public async Task AWrongPasswordAnUnknownUserAndANonExternalUsersNameAsApiKeyAnswer401()
+    {
+        await factory.EnsureUserAsync();
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            if (!ctx.Users.Any(u => u.UserName == ApiUser + "-key")) ctx.Add(NewApiUser(ApiUser + "-key"));
+            ctx.SaveChanges();
+        }
+
+        // The wrong password throws in the sign-in; the other two are refused by the key's check.
+        foreach (var key in new[] { ApiUser + "-key:wrong", "server-nobody:secret", ServerFactory.UserName + ":secret" })
+        {
+            var external = factory.CreateClient();
+            external.DefaultRequestHeaders.Add("X-API-Key", key);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await external.GetAsync("_api/v1/PersonAttachments/Get?personAttachmentId=0")).StatusCode);
+        }
+    }
+
+    private static User NewApiUser(string name) => new() { UserName = name, UserType = UserType.ExternalServiceUser,
+        PasswordHash = PasswordHash.CreateHash("secret"), TreePath = "", Note = "", ResetPasswordToken = "", Lc = DateTime.Now, Lm = DateTime.Now };
 }

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Routes21;
 
-/// <summary>Issue 21: a stored plan layout with a published permission is listed and exported.</summary>
+/// <summary>Issue 21: a stored plan layout with a published permission is listed and exported; issue 25: a production plan with its stored period.</summary>
 [Collection(ServerFactory.Collection)]
 public class PlansRouteTests(ServerFactory factory)
 {
@@ -21,15 +21,17 @@ public class PlansRouteTests(ServerFactory factory)
         using (var scope = factory.Services.CreateScope())
             await scope.ServiceProvider.GetRequiredService<JalbenoContext>().Database.ExecuteSqlAsync($"""
                 WITH t AS (INSERT INTO "Templates" ("Name", "Module", "LC", "LM") VALUES ({name}, 0, now(), now()) RETURNING "TemplateId"),
-                     p AS (INSERT INTO "PlanLayouts" ("OwnerGroupId", "TemplateId", "Name", "PlanArtId", "LC", "LM")
-                           SELECT -1, "TemplateId", {name}, 1, now(), now() FROM t RETURNING "PlanLayoutId")
+                     p AS (INSERT INTO "PlanLayouts" ("OwnerGroupId", "TemplateId", "Name", "PlanArtId", "PlanSettings", "LC", "LM")
+                           SELECT -1, "TemplateId", {name}, 4, '<ProductionPlanSettings><PeriodType>Season</PeriodType><PeriodCount>1</PeriodCount></ProductionPlanSettings>', now(), now() FROM t RETURNING "PlanLayoutId")
                 INSERT INTO "PlanPermissionSettings" ("UserId", "PlanLayoutId", "PublishInWeb", "StartDate", "EndDate", "LC", "LM")
                 SELECT {data.AdminId}, "PlanLayoutId", 2, '2026-01-01', '2026-12-31', now(), now() FROM p
                 """);
 
         var plans = await client.GetStringAsync("api/plans/get-available-plans");
         Assert.Contains($"\"name\":\"{name}\"", plans);
-        var id = System.Text.Json.Nodes.JsonNode.Parse(plans)!.AsArray().Single(p => (string)p!["name"]! == name)!["id"];
+        var plan = System.Text.Json.Nodes.JsonNode.Parse(plans)!.AsArray().Single(p => (string)p!["name"]! == name)!;
+        Assert.Equal((5, 1), ((int)plan["schedulePeriodType"]!, (int)plan["schedulePeriodCount"]!));
+        var id = plan["id"];
 
         // Every document format of the export goes through Aspose, whose licence the stand-in refuses.
         var export = await client.GetAsync($"api/plans/export?planId={id}&start=2026-03-01&end=2026-03-07&format=Excel");

@@ -13,7 +13,8 @@ namespace Jalbeno.Tests.Routes21;
 
 /// <summary>
 /// Issue 21: the web calendar's provider manager is made by DI with the registered providers; a personal profile
-/// exports the user's casts and absences of the stored period as an iCalendar file.
+/// exports the user's casts and absences of the stored period as an iCalendar file. Issue 25: it is no shared profile,
+/// signed in or not, where a profile without an owner is one (the licence refusal keeps the personal list empty).
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class WebCalendarRouteTests(ServerFactory factory)
@@ -57,11 +58,29 @@ public class WebCalendarRouteTests(ServerFactory factory)
             settings = new { includeCastAppointments = true, includeAbsenceAppointments = true, daysOffsetInFuture = 30 },
         });
         var id = await added.Content.ReadFromJsonAsync<Guid>();
+        var shared = Guid.NewGuid();
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var profile = new WebCalendarProfile { Name = tag, Description = "" };
+            var entry = ctx.Add(profile);
+            entry.Property("PublicProfileId").CurrentValue = shared;
+            entry.Property("WebCalendarDataProvider").CurrentValue = "PublicActivityWebCalendarDataProvider";
+            entry.Property("WebCalendarDataProviderSettings").CurrentValue = "";
+            await ctx.SaveChangesAsync();
+        }
         var calendar = await client.GetStringAsync($"api/web-calendar/export/{id}");
         Assert.StartsWith("BEGIN:VCALENDAR", calendar);
         Assert.Contains($"SUMMARY:Vorstellung {tag}", calendar);
         Assert.Contains($"{day:yyyyMMdd}T1930", calendar);
         Assert.Contains("SUMMARY:server-Urlaub", calendar);
         Assert.Empty(await client.GetStringAsync($"api/web-calendar/export/{Guid.NewGuid()}"));
+        foreach (var caller in new[] { client, factory.CreateClient() })
+        {
+            caller.DefaultRequestHeaders.Referrer = caller.BaseAddress; // as the web client sends it: the links are made from it
+            var profiles = JsonNode.Parse(await caller.GetStringAsync("api/web-calendar/get-profiles"))!;
+            Assert.DoesNotContain(id.ToString(), profiles.ToJsonString());
+            Assert.Contains(profiles["sharedProfiles"]!.AsArray(), p => (Guid)p!["id"]! == shared);
+        }
     }
 }

@@ -69,9 +69,9 @@ namespace Jalbeno.ApiServer.SchedulePlans
 
             if (!startDate.HasValue || !endDate.HasValue)
             {
-                // An unparsable or missing start or end gives a null action result rather than a
+                // An unparsable or missing start or end gives an empty result rather than a
                 // bad-request error.
-                return null;
+                return new EmptyResult();
             }
 
             var datePeriod = new Data.DateOnlyPeriod(startDate.Value, endDate.Value);

@@ -2,6 +2,8 @@ using Common.Logging;
 using Microsoft.Extensions.Logging;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Security;
 using Jalbeno.Dispo.Import;
 
 namespace Jalbeno.Services.BackgroundJobs;
@@ -29,10 +31,11 @@ public record ScheduleDataImportJobDto(
 );
 
 /// <summary>
-/// This class has no members, but it gives the import DTO a settings type like the other jobs.
+/// The user in whose name the import runs (the import asks for a member of "Konfigurieren"), as the export job's.
 /// </summary>
 public class ScheduleDataImportJobSettings
 {
+    public int UserId { get; set; }
 }
 
 /// <summary>
@@ -44,7 +47,9 @@ public class ScheduleDataImportJob(
     IScheduleDataImportManager scheduleDataImportManager,
     ILog log,
     ILogger<ScheduleDataImportJob> logger,
-    JalbenoContext ctx
+    JalbenoContext ctx,
+    IServiceProvider services,
+    IHttpContextAccessor accessor
 ) : AbstractJobService<ScheduleDataImportJob>(logger, ctx)
 {
     private readonly ScheduleDataImportController scheduleDataImportController = importController;
@@ -58,7 +63,15 @@ public class ScheduleDataImportJob(
 
     /// <summary>
     /// Run hands over to the import routine's job, made from the stored dependencies and run as the job agent runs it
-    /// (its switch on the command line).
+    /// (its switch on the command line), in the name of the settings' user. The import resolves its importer through
+    /// the legacy service locator, which takes a request's services and outside a request only the application's (no
+    /// scoped ones): this job's own services stand in for a request's while it runs.
     /// </summary>
-    protected override async Task Run(Job job) => new Jalbeno.Core.Jobs.JobRunnerService(log, [new Jalbeno.Dispo.Import.ScheduleDataImportJob(scheduleDataImportController, _scheduleDataImportManager, log)]).RunJobs(["--scheduledataimport"]);
+    protected override async Task Run(Job job)
+    {
+        var settings = Mapper.ToDto(job).Cast<ScheduleDataImportJobDto>().Settings;
+        accessor.HttpContext = new DefaultHttpContext { RequestServices = services };
+        using (ts_Security.RunAs(() => new ts_DataUser_C(ts_evt.aktConnection, settings.UserId).FirstOrDefault()))
+            new Jalbeno.Core.Jobs.JobRunnerService(log, [new Jalbeno.Dispo.Import.ScheduleDataImportJob(scheduleDataImportController, _scheduleDataImportManager, log)]).RunJobs(["--scheduledataimport"]);
+    }
 }

@@ -63,18 +63,19 @@ namespace Jalbeno.DataClasses.Global
 
         /// <summary>
         /// The cached row of the key; a row not cached yet is read on its own when the loader can read by key,
-        /// otherwise with the whole table.
+        /// otherwise with the whole table (once).
         /// </summary>
         public T GetDataByPrimaryKeyOrDefault<TC, T>(object key) where TC : ts_DataBase_C<T> where T : ts_DataBase, new()
         {
             if (key == null) return null;
             var entry = m_entries.GetOrAdd(typeof(T), _ => new Entry());
+            var byKey = key is int && typeof(TC).GetConstructor(new[] { typeof(Connection.TsDBA), typeof(int) }) != null;
             lock (entry.Lock)
             {
                 if (entry.ByKey.TryGetValue(Key(key), out var hit)) return (T)hit;
-                if (entry.Complete) return null;
+                // A row added since the whole table was read (e.g. through the API) is read on its own where it can be.
+                if (entry.Complete && !byKey) return null;
             }
-            var byKey = key is int && typeof(TC).GetConstructor(new[] { typeof(Connection.TsDBA), typeof(int) }) != null;
             if (!byKey) entry = Loaded<TC, T>();
             else
             {

@@ -41,10 +41,11 @@ public class ScheduleDataImportServerTests(ServerFactory factory)
             <time_start>01.01.1900 19:30:00</time_start><time_end>01.01.1900 22:00:00</time_end><ev_rooms_jalbeno_ID>{seed.LocationId}</ev_rooms_jalbeno_ID>
             <activity_status_jalbeno_ID>{seed.TypeId}</activity_status_jalbeno_ID><booking_status_jalbeno_ID>10</booking_status_jalbeno_ID><note/></Entity>
             """);
-        await File.WriteAllTextAsync(Path.Combine(source, "evis.xml"), $"""
+        var file = $"""
             <EntityContainer><ListDescriptor><FullSize>2</FullSize><CurrentSize>2</CurrentSize><Offset>0</Offset><Limit>100</Limit></ListDescriptor>
             <Entities>{string.Concat(entries)}</Entities></EntityContainer>
-            """);
+            """;
+        await File.WriteAllTextAsync(Path.Combine(source, "evis.xml"), file);
         ts_DataSetting_C.SetGlobalSetting("ScheduleDataImport", "Standard", new ScheduleDataImportSettings
         {
             SourceDirectory = source, AfterImportAction = FileAction.MoveFile, MoveFileTargetFolder = done,
@@ -58,9 +59,14 @@ public class ScheduleDataImportServerTests(ServerFactory factory)
         try
         {
             var importer = await CreateJobAsync(client, userId);
-            await TriggerAsync(client, importer, async () => await CountActivitiesAsync(seed.ProductionId) == 2);
-            Assert.Empty(Directory.GetFiles(source));
+            await TriggerAsync(client, importer, async () => Directory.GetFiles(source).Length == 0 && (await ActivitiesAsync(seed.ProductionId)).Count == 2);
             Assert.Contains(Directory.GetFiles(done), f => Path.GetFileName(f).StartsWith("evis"));
+            // The same file again (under another name: a move's time stamp is to the second) updates the two activities:
+            // each has its day, its title and its EVIS id.
+            await File.WriteAllTextAsync(Path.Combine(source, "evis-again.xml"), file);
+            await TriggerAsync(client, importer, () => Task.FromResult(Directory.GetFiles(source).Length == 0));
+            Assert.Equal([("EV-1", new DateOnly(seed.Year, 10, 10), "Tosca"), ("EV-2", new DateOnly(seed.Year, 10, 12), "Tosca")],
+                (await ActivitiesAsync(seed.ProductionId)).Select(a => (a.ActivityDetail?.ExternalAcitivityId, a.Date, a.ArtisticNote)).Order());
 
             // The template's settings name no user.
             var refused = await CreateJobAsync(client, null);
@@ -94,10 +100,11 @@ public class ScheduleDataImportServerTests(ServerFactory factory)
         Assert.True(await done());
     }
 
-    private async Task<int> CountActivitiesAsync(int productionId)
+    private async Task<List<Activity>> ActivitiesAsync(int productionId)
     {
         using var scope = factory.Services.CreateScope();
-        return await scope.ServiceProvider.GetRequiredService<JalbenoContext>().Activities.IgnoreQueryFilters().CountAsync(a => a.ProductionId == productionId);
+        return await scope.ServiceProvider.GetRequiredService<JalbenoContext>().Activities.IgnoreQueryFilters().Include(a => a.ActivityDetail)
+            .Where(a => a.ProductionId == productionId).ToListAsync();
     }
 
     /// <summary>A season, a stage, an activity type, a normal status and the production the EVIS entries are imported into.</summary>

@@ -2,6 +2,7 @@ using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
+using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataTypes.Enums;
 using Jalbeno.Tests.Server;
 using Microsoft.EntityFrameworkCore;
@@ -70,7 +71,8 @@ public class ExchangeCalendarSyncServerTests(ServerFactory factory)
     /// <summary>
     /// Issue 26: the subject reaches a person's contracts through the shift's qualifications (her basic cast in the
     /// production played that day): the contract fee (IContractService: a monthly salary of 1000 from January to March)
-    /// and the scheduled days of her person statuses of the category (IPersStateService: 3 days).
+    /// and the scheduled days of her person statuses of the category (IPersStateService: 3 days), and what remains of
+    /// the category's entitlement in the year (PersStatusEntitlement.GetRemainingDaysTotal: 30 entitled - 3 approved).
     /// </summary>
     [Fact]
     public async Task AnExchangeJobWritesTheContractFeeAndThePersonStatusDaysOfTheSubject()
@@ -102,6 +104,9 @@ public class ExchangeCalendarSyncServerTests(ServerFactory factory)
                 new PersonStatus { Person = person, ShiftTypeId = absence.ShiftTypeId, StartDate = new DateOnly(2025, 3, 10), EndDate = new DateOnly(2025, 3, 12), ApprovalStatus = eStatusStatus.approved },
                 new PersonContactData { Person = person, DataValue = email,
                     CommunicationType = await ctx.Set<CommunicationType>().FirstOrDefaultAsync(t => t.Medium == KomTyp.kMail) ?? new CommunicationType { Name = "E-Mail", Format = "", Medium = KomTyp.kMail }, Note = "" });
+            // The year's entitlement of the status's account, booked in the year's first month (016's EntitlementCalculations.AddOrSetTimeAccount).
+            ctx.Add(new TimeAccountMonthValue { Contract = contract, TimeAccountId = (await ctx.Set<ShiftType>().SingleAsync(t => t.ShiftTypeId == absence.ShiftTypeId)).TimeAccountId })
+                .CurrentValues.SetValues(new Dictionary<string, object> { ["ZmType"] = (int)ts_DataTimeAccountMonthValue.eZmType.Entitlement, ["DataValue"] = 30d, ["YearMonth"] = 202501 });
             await ctx.SaveChangesAsync();
             scope.ServiceProvider.GetRequiredService<IConfiguration>()["Exchange:ServiceUrl"] = "https://127.0.0.1/EWS/Exchange.asmx";
         }
@@ -117,12 +122,12 @@ public class ExchangeCalendarSyncServerTests(ServerFactory factory)
         settings["synchronisationRangeStart"] = data.Day.DayNumber - DateOnly.FromDateTime(DateTime.Today).DayNumber;
         settings["synchronisationRangeLength"] = 1;
         settings["calendarName"] = "Dienste";
-        settings["subjectFormat"] = "[shift.Qualifications:[person.contracts:[totalFee]]] / [shift.Qualifications:[person.contracts:[contractPeriodPersStatus:[scheduledDays]]]]";
+        settings["subjectFormat"] = "[shift.Qualifications:[person.contracts:[totalFee]]] / [shift.Qualifications:[person.contracts:[contractPeriodPersStatus:[scheduledDays]]]] / [shift.Qualifications:[person.contracts:[contractPeriodPersStatus:[RemainingCreditTotal]]]]";
         var jobId = (int)(await (await client.PostAsJsonAsync(Route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
         (await client.PostAsJsonAsync(Route + "activate", new { jobId })).EnsureSuccessStatusCode();
         (await client.PostAsJsonAsync(Route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
 
-        var subject = (3000d).ToString("N2") + " / 3";
+        var subject = (3000d).ToString("N2") + " / 3 / " + (27d).ToString("n1");
         var appointments = await WaitForAppointments(data.Day.ToDateTime(TimeOnly.MinValue), subject, email);
         (await client.PostAsJsonAsync(Route + "delete", new { jobId })).EnsureSuccessStatusCode();
         Assert.Equal([subject], appointments.Select(a => a.Subject));

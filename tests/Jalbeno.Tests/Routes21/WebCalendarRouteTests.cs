@@ -15,6 +15,7 @@ namespace Jalbeno.Tests.Routes21;
 /// Issue 21: the web calendar's provider manager is made by DI with the registered providers; a personal profile
 /// exports the user's casts and absences of the stored period as an iCalendar file. Issue 25: it is no shared profile,
 /// signed in or not, where a profile without an owner is one (the licence refusal keeps the personal list empty).
+/// Issue 26: the shared public-activity profile reads its stored filter and writes its subject template's fields.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class WebCalendarRouteTests(ServerFactory factory)
@@ -35,6 +36,7 @@ public class WebCalendarRouteTests(ServerFactory factory)
         var client = await RouteClient.SignIn(factory, ServerFactory.RequesterName);
         var day = DateOnly.FromDateTime(DateTime.Today).AddDays(Random.Shared.Next(1, 20));
         var tag = "server-wc-" + Guid.NewGuid().ToString("N")[..6];
+        int stageId;
         using (var scope = factory.Services.CreateScope())
         {
             var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
@@ -48,6 +50,7 @@ public class WebCalendarRouteTests(ServerFactory factory)
                 new SeasonPermission { UserId = data.RequesterId, Season = new Season { Name = tag, StartDate = day, EndDate = day } },
                 new PersonStatus { PersonId = personId, ShiftTypeId = data.ShiftTypeId, StartDate = day, EndDate = day });
             await ctx.SaveChangesAsync();
+            stageId = activity.LocationId;
             // The requester's permissions (with the seasons she may see) are read again.
             UserPermissionsManager.RemoveFromCache(scope.ServiceProvider.GetRequiredService<LazyCache.IAppCache>(), data.RequesterId);
         }
@@ -66,7 +69,8 @@ public class WebCalendarRouteTests(ServerFactory factory)
             var entry = ctx.Add(profile);
             entry.Property("PublicProfileId").CurrentValue = shared;
             entry.Property("WebCalendarDataProvider").CurrentValue = "PublicActivityWebCalendarDataProvider";
-            entry.Property("WebCalendarDataProviderSettings").CurrentValue = "";
+            entry.Property("WebCalendarDataProviderSettings").CurrentValue = $"<PublicActivityWebCalendarSettings><ActivityFilter><Stages><int>{stageId}</int></Stages></ActivityFilter>"
+                + "<SubjectFormat>[typeNameLong§f_: ][title] ([date§format_yyyy-MM-dd])</SubjectFormat></PublicActivityWebCalendarSettings>";
             await ctx.SaveChangesAsync();
         }
         var calendar = await client.GetStringAsync($"api/web-calendar/export/{id}");
@@ -75,6 +79,7 @@ public class WebCalendarRouteTests(ServerFactory factory)
         Assert.Contains($"{day:yyyyMMdd}T1930", calendar);
         Assert.Contains("SUMMARY:server-Urlaub", calendar);
         Assert.Empty(await client.GetStringAsync($"api/web-calendar/export/{Guid.NewGuid()}"));
+        Assert.Contains($"SUMMARY:Vorstellung: {tag} ({day:yyyy-MM-dd})", await factory.CreateClient().GetStringAsync($"api/web-calendar/export/{shared}"));
         foreach (var caller in new[] { client, factory.CreateClient() })
         {
             caller.DefaultRequestHeaders.Referrer = caller.BaseAddress; // as the web client sends it: the links are made from it

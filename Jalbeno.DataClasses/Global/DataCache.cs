@@ -69,13 +69,10 @@ namespace Jalbeno.DataClasses.Global
         {
             if (key == null) return null;
             var entry = m_entries.GetOrAdd(typeof(T), _ => new Entry());
-            var byKey = key is int && typeof(TC).GetConstructor(new[] { typeof(Connection.TsDBA), typeof(int) }) != null;
             lock (entry.Lock)
-            {
                 if (entry.ByKey.TryGetValue(Key(key), out var hit)) return (T)hit;
-                // A row added since the whole table was read (e.g. through the API) is read on its own where it can be.
-                if (entry.Complete && !byKey) return null;
-            }
+            // A row added since the whole table was read (e.g. through the API) is read on its own where it can be.
+            var byKey = key is int && typeof(TC).GetConstructor(new[] { typeof(Connection.TsDBA), typeof(int) }) != null;
             if (!byKey) entry = Loaded<TC, T>();
             else
             {

@@ -30,7 +30,7 @@ namespace Jalbeno.Core
             if (account != null && contract != null)
             {
                 var department = contract.GetContractDepartment(persStatus.StartDate)?.WorkArea?.Department;
-                var closePeriod = new DienstplanSummenListe(department, new[] { contract }, account, persStatus.StartDate).ClosePeriod(account);
+                var closePeriod = DienstplanSummenListe.YearClosePeriodAt(department, account, persStatus.StartDate);
                 if (closePeriod != null)
                     year = closePeriod.PeriodMonth.GetPeriod(account.IsMonthWeekPeriod);
                 var sum = new DienstplanSummenListe(department, new[] { contract }, new[] { account }, year).GetSum(contract, account).TimeAccountSum;

@@ -27,10 +27,10 @@ namespace Jalbeno.DataClasses.Formulas.Formulas.ShiftEntryFormulas
         public DienstplanSummenListe(ts_DataDepartment department, IEnumerable<ts_DataContract> contracts, IList<ts_DataTimeAccount> timeAccounts, DateTime date, bool untilEndOfMonth = false, ts_DataUser userContext = null)
         {
             var end = untilEndOfMonth ? new YearMonth(date).GetLastDate() : date.Date;
-            var closePeriods = new ts_DataYearClosePeriod_C(ts_evt.aktConnection).Where(n => n.DepartmentId == department?.DepartmentId).ToList();
+            var closePeriods = ClosePeriods(department);
             foreach (var account in timeAccounts.Distinct())
             {
-                var yearClose = closePeriods.FirstOrDefault(n => n.YearCloseTypeId == account.YearCloseTypeId && n.PeriodMonth.GetPeriod(account.IsMonthWeekPeriod).ContainsDate(date));
+                var yearClose = FindClosePeriod(closePeriods, account, date);
                 m_closePeriods[account.TimeAccountId] = yearClose;
                 var start = yearClose?.PeriodMonth.GetPeriod(account.IsMonthWeekPeriod).Start ?? new DateTime(date.Year, 1, 1);
                 Calculate(contracts, account, new Zeitraum(start, end), userContext);
@@ -55,6 +55,16 @@ namespace Jalbeno.DataClasses.Formulas.Formulas.ShiftEntryFormulas
         /// <summary>The contract's balance of the account; an empty sum when it was not calculated.</summary>
         public SumItem GetSum(ts_DataContract contract, ts_DataTimeAccount timeAccount)
             => m_sums.TryGetValue((contract.ContractId, timeAccount.TimeAccountId), out var sum) ? sum : new SumItem { Caption = timeAccount.Code };
+
+        /// <summary>The department's year-close period of the account that contains the date; null when none does.</summary>
+        public static ts_DataYearClosePeriod YearClosePeriodAt(ts_DataDepartment department, ts_DataTimeAccount timeAccount, DateTime date)
+            => FindClosePeriod(ClosePeriods(department), timeAccount, date);
+
+        private static List<ts_DataYearClosePeriod> ClosePeriods(ts_DataDepartment department)
+            => new ts_DataYearClosePeriod_C(ts_evt.aktConnection).Where(n => n.DepartmentId == department?.DepartmentId).ToList();
+
+        private static ts_DataYearClosePeriod FindClosePeriod(IEnumerable<ts_DataYearClosePeriod> closePeriods, ts_DataTimeAccount account, DateTime date)
+            => closePeriods.FirstOrDefault(n => n.YearCloseTypeId == account.YearCloseTypeId && n.PeriodMonth.GetPeriod(account.IsMonthWeekPeriod).ContainsDate(date));
 
         /// <summary>The year-close period the account was summed over from; null when summed over a given period or the calendar year.</summary>
         public ts_DataYearClosePeriod ClosePeriod(ts_DataTimeAccount timeAccount)

@@ -43,27 +43,7 @@ namespace Jalbeno.Perso.Rapport
         }
 
         /// <summary>Daily overtime summed per calendar week: each week's balance is kept and added to the month.</summary>
-        private void Week(bool printDailyValues, bool onlyDaysWithWorkingTime)
-        {
-            for (var i = 0; i < m_daten.Length; i++)
-            {
-                var entry = m_daten[i];
-                if (!IsCounted(entry, onlyDaysWithWorkingTime))
-                {
-                    continue;
-                }
-
-                m_soll += entry.RegularWorkingTimeMinutes;
-                var day = new RapportEntry(DayOvertime(entry), entry.Date, m_zeitkonto.IsMinute);
-                if (printDailyValues)
-                {
-                    m_ZulageProTag[i] = day;
-                }
-
-                AddToWeek(entry.Date, day.Value);
-                m_ZulageMoSumme.AddCostUnitValues(day);
-            }
-        }
+        private void Week(bool printDailyValues, bool onlyDaysWithWorkingTime) => Daily(printDailyValues, onlyDaysWithWorkingTime, true);
 
         /// <summary>
         /// Monthly overtime against a target of the weekly regular minutes times WEEKS_IN_MONTH_FACTOR, spread over

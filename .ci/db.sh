@@ -1,9 +1,13 @@
 #!/usr/bin/env bash
 # Starts PostgreSQL on 127.0.0.1:5432 and makes the role and database the program and the tests use
-# (PLAN.md, Decision 5). Installs Debian's postgresql package where the machine lacks it.
+# (PLAN.md, Decision 5). Installs Debian's postgresql package where the machine lacks it, and libgdiplus, which
+# System.Drawing draws through on Linux (thumbnails, fonts).
 set -euo pipefail
 if ! command -v pg_ctlcluster >/dev/null 2>&1 || [ -z "$(ls /usr/lib/postgresql 2>/dev/null)" ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq postgresql >/dev/null
+fi
+if ! dpkg -s libgdiplus >/dev/null 2>&1; then
+  apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq libgdiplus >/dev/null
 fi
 ver=$(ls /usr/lib/postgresql | sort -n | tail -1)
 if ! pg_lsclusters -h | grep -q "^$ver main"; then pg_createcluster "$ver" main >/dev/null; fi

@@ -26,6 +26,10 @@ public class Program
 {
     public static int Main(string[] args)
     {
+        // The parts built with Windows Forms ask for that framework's System.Drawing.Common 10.0.0.0; the program runs
+        // on its own 6.0.0 (the last with Unix support).
+        System.Runtime.Loader.AssemblyLoadContext.Default.Resolving += (_, name) =>
+            name.Name == "System.Drawing.Common" ? typeof(System.Drawing.Image).Assembly : null;
         if (ArgsContainRestoreDatabaseCommand(args))
         {
             HandleRestoreDatabaseCommand(args);

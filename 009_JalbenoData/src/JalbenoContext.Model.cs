@@ -619,6 +619,15 @@ public partial class JalbenoContext : DbContext
             e.Property<int?>("YearMonth");
         });
 
+        // Jalbeno.DataClasses Plan/ts_DataPlanExport: the target folder, the zip and upload settings (XML) and the
+        // export's own settings (XML, 012's ExportSettingsHelper).
+        modelBuilder.Entity<PlanExport>(e =>
+        {
+            foreach (var field in new[] { "ExportPfad", "ZipSettings", "FileTransferSettings", "ExtendedFilterSettings" })
+                e.Property<string>(field);
+            e.Property<int?>("MailingListId");
+        });
+
         modelBuilder.MapAuditColumns();
         OnModelCreatingPartial(modelBuilder);
         // After the partial part, which still names SQL Server column types.

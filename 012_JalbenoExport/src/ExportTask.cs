@@ -163,7 +163,7 @@ namespace Jalbeno.Export
 
                 // Skips the folder plus its separator. Example: folder "C:\out" (6 chars) gives
                 // offset 7, so "C:\out\a.csv" becomes "a.csv".
-                var folderOffset = path.Length + (path.EndsWith("\\") ? 0 : 1);
+                var folderOffset = path.Length + (path.EndsWith(Path.DirectorySeparatorChar) ? 0 : 1);
                 using (var fsOut = File.Create(zipFullname))
                 using (var zipStream = new ZipOutputStream(fsOut))
                 {

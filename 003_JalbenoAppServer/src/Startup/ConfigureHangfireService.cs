@@ -10,6 +10,7 @@ public static class ConfigureHangfireService
     {
         if (featureFlags.Hangfire.Enabled)
         {
+            services.AddSingleton<JobActivator, DependencyHelperStartupFilter.JobActivator>();
             services.AddHangfire(config =>
             {
                 config

@@ -176,13 +176,12 @@ public static class ConfigureJalbenoServices
         // 016's shift service (the only IShiftService), which the report classes take and the print builders fetch
         // through the legacy service locator (Dependency.Resolve).
         services.AddScoped<Jalbeno.Core.Interfaces.IShiftService, Jalbeno.Perso.Services.ShiftService>();
-        // What the legacy code resolves through Dependency.Resolve/ResolveAll or the converter context. The converter
-        // fields' services are transient: in a Hangfire job (the Exchange calendar job) the legacy locator has only the
-        // application's root services, which may not hand out scoped ones; the document builders' ones are scoped.
-        services.AddTransient<Jalbeno.Core.Interfaces.ITaxService, Jalbeno.Core.TaxService>();
-        services.AddTransient<Jalbeno.Contract.IContractService, Jalbeno.Contract.ContractService>();
-        services.AddTransient<Jalbeno.Core.IPersStateService, Jalbeno.Core.PersStateService>();
-        services.AddTransient<IConverterFactory<Jalbeno.DataClasses.Dispo.ts_DataResourceObject, Jalbeno.Core.FieldConverter.Converter.ResourceObjectConverter>, Jalbeno.Core.FieldConverter.ResourceObjectConverterFactory>();
+        // What the legacy code resolves through Dependency.Resolve/ResolveAll or the converter context (in a Hangfire
+        // job, from the job's scope: DependencyHelperStartupFilter.JobActivator).
+        services.AddScoped<Jalbeno.Core.Interfaces.ITaxService, Jalbeno.Core.TaxService>();
+        services.AddScoped<Jalbeno.Contract.IContractService, Jalbeno.Contract.ContractService>();
+        services.AddScoped<Jalbeno.Core.IPersStateService, Jalbeno.Core.PersStateService>();
+        services.AddScoped<IConverterFactory<Jalbeno.DataClasses.Dispo.ts_DataResourceObject, Jalbeno.Core.FieldConverter.Converter.ResourceObjectConverter>, Jalbeno.Core.FieldConverter.ResourceObjectConverterFactory>();
         services.AddSingleton<Jalbeno.DataClasses.Global.IDataCache>(Jalbeno.DataClasses.Global.ts_evt.DataCache);
         services.AddScoped<Jalbeno.Core.IAppointmentService, Jalbeno.Core.AppointmentService>();
         services.AddScoped<Jalbeno.Core.IDocumentBuilder, Jalbeno.Core.Services.DocumentBuilder>();

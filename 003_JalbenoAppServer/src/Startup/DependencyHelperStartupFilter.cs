@@ -6,8 +6,8 @@ namespace Jalbeno.AppServer.Startup;
 /// <summary>
 /// Hands the program's services to the legacy code that resolves through <see cref="DependencyHelper"/>
 /// (016's print builders) or the common service locator (Jalbeno.Core.InversionOfControl.Dependency, e.g. the
-/// ExportTask that the export job runs): the current request's services, outside a request (a background job) the
-/// application's. A key names a keyed service.
+/// ExportTask that the export job runs): the current request's services, in a Hangfire job the job's scope (see
+/// <see cref="JobActivator"/>), else the application's. A key names a keyed service.
 /// </summary>
 public class DependencyHelperStartupFilter : IStartupFilter, IServiceProvider
 {
@@ -27,7 +27,28 @@ public class DependencyHelperStartupFilter : IStartupFilter, IServiceProvider
 
     public object? GetService(Type serviceType) => Services.GetService(serviceType);
 
-    private IServiceProvider Services => _accessor.HttpContext?.RequestServices ?? _applicationServices!;
+    private IServiceProvider Services => _accessor.HttpContext?.RequestServices ?? s_jobServices.Value ?? _applicationServices!;
+
+    /// <summary>The services of the background job (Hangfire) that runs on this flow, for the legacy code it calls.</summary>
+    private static readonly AsyncLocal<IServiceProvider?> s_jobServices = new();
+
+    /// <summary>Hangfire's job activator: each job in a scope of its own, which the legacy code of the job resolves from.</summary>
+    public sealed class JobActivator(IServiceScopeFactory factory) : Hangfire.JobActivator
+    {
+        public override Hangfire.JobActivatorScope BeginScope(Hangfire.JobActivatorContext context) => new Scope(factory.CreateScope());
+
+        private sealed class Scope : Hangfire.JobActivatorScope
+        {
+            private readonly IServiceScope _scope;
+            public Scope(IServiceScope scope) => s_jobServices.Value = (_scope = scope).ServiceProvider;
+            public override object Resolve(Type type) => ActivatorUtilities.GetServiceOrCreateInstance(_scope.ServiceProvider, type);
+            public override void DisposeScope()
+            {
+                s_jobServices.Value = null;
+                _scope.Dispose();
+            }
+        }
+    }
 
     private sealed class ServiceProviderLocator(DependencyHelperStartupFilter filter) : ServiceLocatorImplBase
     {

@@ -7,6 +7,7 @@ using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.DataTypes.Enums;
 using Jalbeno.Tests.Server;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -63,6 +64,56 @@ public class ExportServerTests(ServerFactory factory)
         var text = await File.ReadAllTextAsync(file);
         File.Delete(file);
         Assert.All(titles, t => Assert.Contains(t, text));
+        (await client.PostAsJsonAsync(route + "delete", new { jobId })).EnsureSuccessStatusCode();
+    }
+
+    [Fact]
+    public async Task TheExportJobExportsOnlyTheStageTheStoredFilterSettingsSwitchOn()
+    {
+        // Issue 31: Carmen plays on a second stage; the XML export's stored settings (column ExtendedFilterSettings) select the first.
+        var tag = "expstage-" + Guid.NewGuid().ToString("N")[..8];
+        var (_, activityIds, xmlExportId) = await SeedAsync(tag);
+        var file = Path.Combine(Path.GetTempPath(), tag + " xml.xml");
+        var userId = await factory.EnsureUserInRolesAsync("JobManagement");
+        var client = factory.CreateClient();
+        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
+        const string route = "api/AutomaticBackgroundJobDefinitions/";
+        var job = await client.GetFromJsonAsync<JsonObject>(route + "get-new-job-template?jobType=ScheduleExport");
+        job!["name"] = tag;
+        job["settings"] = new JsonObject { ["userId"] = userId, ["exportScheduleId"] = xmlExportId };
+        var jobId = (int)(await (await client.PostAsJsonAsync(route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
+        async Task<string> Run()
+        {
+            (await client.PostAsJsonAsync(route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
+            for (var i = 0; i < 60 && !(File.Exists(file) && File.ReadAllText(file).Contains("</Jalbeno>")); i++) await Task.Delay(1000);
+            var text = await File.ReadAllTextAsync(file);
+            File.Delete(file);
+            return text;
+        }
+        string settings;
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var carmen = ctx.Activities.IgnoreQueryFilters().Single(a => a.ActivityId == activityIds[2]);
+            var stored = new Jalbeno.Export.JalbenoExportProductionRootSettings();
+            (stored.FilterSettings.UseStagesFilter, stored.FilterSettings.Stages) = (true, ["l:" + carmen.LocationId]);
+            settings = Jalbeno.DataClasses.Global.Serialization.Serialize(stored);
+            carmen.Location = new Location { Name = tag + " B", ShortName = tag + " B" };
+            await ctx.SaveChangesAsync();
+        }
+        Jalbeno.DataClasses.Global.ts_evt.ClearCache();
+        var all = await Run();
+        Assert.All(activityIds, id => Assert.Contains($"ActivityId=\"{id}\"", all));
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            ctx.Entry(ctx.PlanExports.Single(e => e.PlanExportId == xmlExportId)).Property("ExtendedFilterSettings").CurrentValue = settings;
+            await ctx.SaveChangesAsync();
+        }
+        var stageA = await Run();
+        Assert.Contains($"ActivityId=\"{activityIds[0]}\"", stageA);
+        Assert.Contains($"ActivityId=\"{activityIds[1]}\"", stageA);
+        Assert.DoesNotContain($"ActivityId=\"{activityIds[2]}\"", stageA);
         (await client.PostAsJsonAsync(route + "delete", new { jobId })).EnsureSuccessStatusCode();
     }
 

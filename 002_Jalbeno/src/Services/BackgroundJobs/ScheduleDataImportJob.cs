@@ -47,9 +47,7 @@ public class ScheduleDataImportJob(
     IScheduleDataImportManager scheduleDataImportManager,
     ILog log,
     ILogger<ScheduleDataImportJob> logger,
-    JalbenoContext ctx,
-    IServiceProvider services,
-    IHttpContextAccessor accessor
+    JalbenoContext ctx
 ) : AbstractJobService<ScheduleDataImportJob>(logger, ctx)
 {
     private readonly ScheduleDataImportController scheduleDataImportController = importController;
@@ -63,14 +61,11 @@ public class ScheduleDataImportJob(
 
     /// <summary>
     /// Run hands over to the import routine's job, made from the stored dependencies and run as the job agent runs it
-    /// (its switch on the command line), in the name of the settings' user. The import resolves its importer through
-    /// the legacy service locator, which takes a request's services and outside a request only the application's (no
-    /// scoped ones): this job's own services stand in for a request's while it runs.
+    /// (its switch on the command line), in the name of the settings' user.
     /// </summary>
     protected override async Task Run(Job job)
     {
         var settings = Mapper.ToDto(job).Cast<ScheduleDataImportJobDto>().Settings;
-        accessor.HttpContext = new DefaultHttpContext { RequestServices = services };
         using (ts_Security.RunAs(() => new ts_DataUser_C(ts_evt.aktConnection, settings.UserId).FirstOrDefault()))
             new Jalbeno.Core.Jobs.JobRunnerService(log, [new Jalbeno.Dispo.Import.ScheduleDataImportJob(scheduleDataImportController, _scheduleDataImportManager, log)]).RunJobs(["--scheduledataimport"]);
     }

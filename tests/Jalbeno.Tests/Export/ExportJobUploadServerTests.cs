@@ -3,7 +3,6 @@ using System.IO.Compression;
 using System.Net;
 using System.Net.Http.Json;
 using System.Net.Sockets;
-using System.Text.Json.Nodes;
 using Jalbeno.Core.FileTransfer.Ftp;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
@@ -65,15 +64,8 @@ public class ExportJobUploadServerTests(ServerFactory factory)
                 await ctx.SaveChangesAsync();
                 exportId = export.PlanExportId;
             }
-            var userId = await factory.EnsureUserInRolesAsync("JobManagement");
-            var client = factory.CreateClient();
-            (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
-            const string route = "api/AutomaticBackgroundJobDefinitions/";
-            var job = await client.GetFromJsonAsync<JsonObject>(route + "get-new-job-template?jobType=ScheduleExport");
-            job!["name"] = tag;
-            job["settings"] = new JsonObject { ["userId"] = userId, ["exportScheduleId"] = exportId };
-            var jobId = (int)(await (await client.PostAsJsonAsync(route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
-            (await client.PostAsJsonAsync(route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
+            var (client, jobId) = await ExportServerTests.CreateExportJobAsync(factory, tag, exportId);
+            (await client.PostAsJsonAsync(ExportServerTests.JobRoute + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
 
             var uploaded = Path.Combine(ftpHome, "exports", tag + ".zip");
             for (var i = 0; i < 60 && !File.Exists(uploaded); i++) await Task.Delay(1000);
@@ -83,7 +75,7 @@ public class ExportJobUploadServerTests(ServerFactory factory)
             Assert.Contains(tag + ".zip", files);
             using (var zip = ZipFile.OpenRead(uploaded))
                 Assert.Equal(files.Where(f => f != tag + ".zip").Order(), zip.Entries.Select(e => e.FullName).Order());
-            (await client.PostAsJsonAsync(route + "delete", new { jobId })).EnsureSuccessStatusCode();
+            (await client.PostAsJsonAsync(ExportServerTests.JobRoute + "delete", new { jobId })).EnsureSuccessStatusCode();
         }
         finally
         {

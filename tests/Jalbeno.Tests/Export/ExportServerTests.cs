@@ -22,6 +22,7 @@ public class ExportServerTests(ServerFactory factory)
     {
         var tag = "exp-" + Guid.NewGuid().ToString("N")[..8];
         var (titles, activityIds, _) = await SeedAsync(tag);
+        await factory.EnsureUserAsync();
         var client = factory.CreateClient();
         (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
 
@@ -46,45 +47,16 @@ public class ExportServerTests(ServerFactory factory)
     }
 
     [Fact]
-    public async Task TheExportJobWritesTheStoredExportWhenTriggered()
-    {
-        var tag = "expjob-" + Guid.NewGuid().ToString("N")[..8];
-        var (titles, _, xmlExportId) = await SeedAsync(tag);
-        var file = Path.Combine(Path.GetTempPath(), tag + " xml.xml");
-        var userId = await factory.EnsureUserInRolesAsync("JobManagement");
-        var client = factory.CreateClient();
-        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
-        const string route = "api/AutomaticBackgroundJobDefinitions/";
-        var job = await client.GetFromJsonAsync<JsonObject>(route + "get-new-job-template?jobType=ScheduleExport");
-        job!["name"] = tag;
-        job["settings"] = new JsonObject { ["userId"] = userId, ["exportScheduleId"] = xmlExportId };
-        var jobId = (int)(await (await client.PostAsJsonAsync(route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
-        (await client.PostAsJsonAsync(route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
-        for (var i = 0; i < 60 && !File.Exists(file); i++) await Task.Delay(1000);
-        var text = await File.ReadAllTextAsync(file);
-        File.Delete(file);
-        Assert.All(titles, t => Assert.Contains(t, text));
-        (await client.PostAsJsonAsync(route + "delete", new { jobId })).EnsureSuccessStatusCode();
-    }
-
-    [Fact]
     public async Task TheExportJobExportsOnlyTheStageTheStoredFilterSettingsSwitchOn()
     {
         // Issue 31: Carmen plays on a second stage; the XML export's stored settings (column ExtendedFilterSettings) select the first.
         var tag = "expstage-" + Guid.NewGuid().ToString("N")[..8];
-        var (_, activityIds, xmlExportId) = await SeedAsync(tag);
+        var (titles, activityIds, xmlExportId) = await SeedAsync(tag);
         var file = Path.Combine(Path.GetTempPath(), tag + " xml.xml");
-        var userId = await factory.EnsureUserInRolesAsync("JobManagement");
-        var client = factory.CreateClient();
-        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
-        const string route = "api/AutomaticBackgroundJobDefinitions/";
-        var job = await client.GetFromJsonAsync<JsonObject>(route + "get-new-job-template?jobType=ScheduleExport");
-        job!["name"] = tag;
-        job["settings"] = new JsonObject { ["userId"] = userId, ["exportScheduleId"] = xmlExportId };
-        var jobId = (int)(await (await client.PostAsJsonAsync(route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
+        var (client, jobId) = await CreateExportJobAsync(factory, tag, xmlExportId);
         async Task<string> Run()
         {
-            (await client.PostAsJsonAsync(route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
+            (await client.PostAsJsonAsync(JobRoute + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
             for (var i = 0; i < 60 && !(File.Exists(file) && File.ReadAllText(file).Contains("</Jalbeno>")); i++) await Task.Delay(1000);
             var text = await File.ReadAllTextAsync(file);
             File.Delete(file);
@@ -103,6 +75,7 @@ public class ExportServerTests(ServerFactory factory)
         }
         Jalbeno.DataClasses.Global.ts_evt.ClearCache();
         var all = await Run();
+        Assert.All(titles, t => Assert.Contains(t, all));
         Assert.All(activityIds, id => Assert.Contains($"ActivityId=\"{id}\"", all));
         using (var scope = factory.Services.CreateScope())
         {
@@ -114,7 +87,21 @@ public class ExportServerTests(ServerFactory factory)
         Assert.Contains($"ActivityId=\"{activityIds[0]}\"", stageA);
         Assert.Contains($"ActivityId=\"{activityIds[1]}\"", stageA);
         Assert.DoesNotContain($"ActivityId=\"{activityIds[2]}\"", stageA);
-        (await client.PostAsJsonAsync(route + "delete", new { jobId })).EnsureSuccessStatusCode();
+        (await client.PostAsJsonAsync(JobRoute + "delete", new { jobId })).EnsureSuccessStatusCode();
+    }
+
+    internal const string JobRoute = "api/AutomaticBackgroundJobDefinitions/";
+
+    /// <summary>Signs in and stores a ScheduleExport job of the stored export, run in the name of a job manager.</summary>
+    internal static async Task<(HttpClient Client, int JobId)> CreateExportJobAsync(ServerFactory factory, string tag, int exportId)
+    {
+        var userId = await factory.EnsureUserInRolesAsync("JobManagement");
+        var client = factory.CreateClient();
+        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
+        var job = await client.GetFromJsonAsync<JsonObject>(JobRoute + "get-new-job-template?jobType=ScheduleExport");
+        job!["name"] = tag;
+        job["settings"] = new JsonObject { ["userId"] = userId, ["exportScheduleId"] = exportId };
+        return (client, (int)(await (await client.PostAsJsonAsync(JobRoute + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!);
     }
 
     [Fact]

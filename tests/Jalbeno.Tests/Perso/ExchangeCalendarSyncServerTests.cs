@@ -34,25 +34,8 @@ public class ExchangeCalendarSyncServerTests(ServerFactory factory)
                 ctx.Add(new PersonContactData { PersonId = data.PersonId, CommunicationType = type, DataValue = Email, Note = "" });
                 await ctx.SaveChangesAsync();
             }
-            // The job reads its connection from the "Exchange" section; the stand-in server answers for any address.
-            scope.ServiceProvider.GetRequiredService<IConfiguration>()["Exchange:ServiceUrl"] = "https://127.0.0.1/EWS/Exchange.asmx";
         }
-        await factory.EnsureUserInRolesAsync("JobManagement");
-        var client = factory.CreateClient();
-        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
-
-        var job = await client.GetFromJsonAsync<JsonObject>(Route + "get-new-job-template?jobType=ExchangeJob");
-        job!["name"] = "exchange-" + Guid.NewGuid().ToString("N")[..8];
-        job["isActive"] = false;
-        var settings = job["settings"]!;
-        settings["departmentIds"] = new JsonArray(data.DepartmentId);
-        settings["synchronisationRangeStart"] = data.Day.DayNumber - DateOnly.FromDateTime(DateTime.Today).DayNumber;
-        settings["synchronisationRangeLength"] = 1;
-        settings["calendarName"] = "Dienste";
-        settings["subjectFormat"] = "Dienst";
-        var jobId = (int)(await (await client.PostAsJsonAsync(Route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
-        (await client.PostAsJsonAsync(Route + "activate", new { jobId })).EnsureSuccessStatusCode();
-        (await client.PostAsJsonAsync(Route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
+        var (client, job, jobId) = await RunJobAsync(data, "exchange-" + Guid.NewGuid().ToString("N")[..8], "Dienst");
 
         var day = data.Day.ToDateTime(TimeOnly.MinValue);
         var appointment = Assert.Single(await WaitForAppointments(day, "Dienst"));
@@ -60,7 +43,7 @@ public class ExchangeCalendarSyncServerTests(ServerFactory factory)
 
         // A second run updates the appointment it wrote (found by its Jalbeno id) instead of adding another.
         job["jobId"] = jobId;
-        settings["subjectFormat"] = "Dienst neu";
+        job["settings"]!["subjectFormat"] = "Dienst neu";
         (await client.PostAsJsonAsync(Route + "update", job)).EnsureSuccessStatusCode();
         (await client.PostAsJsonAsync(Route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
         var updated = await WaitForAppointments(day, "Dienst neu");
@@ -108,29 +91,40 @@ public class ExchangeCalendarSyncServerTests(ServerFactory factory)
             ctx.Add(new TimeAccountMonthValue { Contract = contract, TimeAccountId = (await ctx.Set<ShiftType>().SingleAsync(t => t.ShiftTypeId == absence.ShiftTypeId)).TimeAccountId })
                 .CurrentValues.SetValues(new Dictionary<string, object> { ["ZmType"] = (int)ts_DataTimeAccountMonthValue.eZmType.Entitlement, ["DataValue"] = 30d, ["YearMonth"] = 202501 });
             await ctx.SaveChangesAsync();
-            scope.ServiceProvider.GetRequiredService<IConfiguration>()["Exchange:ServiceUrl"] = "https://127.0.0.1/EWS/Exchange.asmx";
         }
+        var (client, _, jobId) = await RunJobAsync(data, tag,
+            "[shift.Qualifications:[person.contracts:[totalFee]]] / [shift.Qualifications:[person.contracts:[contractPeriodPersStatus:[scheduledDays]]]] / [shift.Qualifications:[person.contracts:[contractPeriodPersStatus:[RemainingCreditTotal]]]]");
+
+        var subject = (3000d).ToString("N2") + " / 3 / " + (27d).ToString("n1");
+        var appointments = await WaitForAppointments(data.Day.ToDateTime(TimeOnly.MinValue), subject, email);
+        (await client.PostAsJsonAsync(Route + "delete", new { jobId })).EnsureSuccessStatusCode();
+        Assert.Equal([subject], appointments.Select(a => a.Subject));
+    }
+
+    /// <summary>
+    /// Signs in as a job manager and makes, activates and triggers an Exchange job that writes the department's duties
+    /// of the day into the calendar "Dienste" with the subject.
+    /// </summary>
+    private async Task<(HttpClient Client, JsonObject Job, int JobId)> RunJobAsync(ServerFactory.DutyRosterData data, string name, string subjectFormat)
+    {
+        // The job reads its connection from the "Exchange" section; the stand-in server answers for any address.
+        factory.Services.GetRequiredService<IConfiguration>()["Exchange:ServiceUrl"] = "https://127.0.0.1/EWS/Exchange.asmx";
         await factory.EnsureUserInRolesAsync("JobManagement");
         var client = factory.CreateClient();
         (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
-
         var job = await client.GetFromJsonAsync<JsonObject>(Route + "get-new-job-template?jobType=ExchangeJob");
-        job!["name"] = tag;
+        job!["name"] = name;
         job["isActive"] = false;
         var settings = job["settings"]!;
         settings["departmentIds"] = new JsonArray(data.DepartmentId);
         settings["synchronisationRangeStart"] = data.Day.DayNumber - DateOnly.FromDateTime(DateTime.Today).DayNumber;
         settings["synchronisationRangeLength"] = 1;
         settings["calendarName"] = "Dienste";
-        settings["subjectFormat"] = "[shift.Qualifications:[person.contracts:[totalFee]]] / [shift.Qualifications:[person.contracts:[contractPeriodPersStatus:[scheduledDays]]]] / [shift.Qualifications:[person.contracts:[contractPeriodPersStatus:[RemainingCreditTotal]]]]";
+        settings["subjectFormat"] = subjectFormat;
         var jobId = (int)(await (await client.PostAsJsonAsync(Route + "create", job)).Content.ReadFromJsonAsync<JsonObject>())!["jobId"]!;
         (await client.PostAsJsonAsync(Route + "activate", new { jobId })).EnsureSuccessStatusCode();
         (await client.PostAsJsonAsync(Route + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
-
-        var subject = (3000d).ToString("N2") + " / 3 / " + (27d).ToString("n1");
-        var appointments = await WaitForAppointments(data.Day.ToDateTime(TimeOnly.MinValue), subject, email);
-        (await client.PostAsJsonAsync(Route + "delete", new { jobId })).EnsureSuccessStatusCode();
-        Assert.Equal([subject], appointments.Select(a => a.Subject));
+        return (client, job, jobId);
     }
 
     /// <summary>The appointments of the person's calendar "Dienste" on the day, once one has the subject.</summary>

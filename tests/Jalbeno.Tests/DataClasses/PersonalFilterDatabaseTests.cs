@@ -2,24 +2,17 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.DataClasses.Connection;
 using Jalbeno.Framework.Tools;
-using Npgsql;
 using Xunit;
 
 namespace Jalbeno.Tests.DataClasses;
 
 /// <summary>A schema of its own with the persons, contracts and salary rules tables (named as the EF model names them).</summary>
-public sealed class PersonalTestDatabase : IAsyncLifetime
+public sealed class PersonalTestDatabase() : LegacySchemaDatabase(Schema)
 {
     public const string Schema = "jalbeno_test_personal";
 
-    static readonly string Server = Environment.GetEnvironmentVariable("JALBENO_TEST_DB")
-                                    ?? "Host=127.0.0.1;Port=5432;Database=jalbeno;Username=jalbeno;Password=jalbeno";
-
-    public TsDBA Connection { get; } = new($"{Server};Search Path={Schema}");
-
-    public Task InitializeAsync() => ExecuteAsync($"""
+    public override Task InitializeAsync() => ExecuteAsync($"""
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
         CREATE TABLE "Salutations" ("SalutationId" int PRIMARY KEY, "Name" text NOT NULL, "SalutationType" smallint NOT NULL);
         CREATE TABLE "Persons" ("PersonId" int PRIMARY KEY, "FirstName" text NOT NULL, "LastName" text NOT NULL,
@@ -46,21 +39,6 @@ public sealed class PersonalTestDatabase : IAsyncLifetime
         INSERT INTO "ContractSalaryRules" VALUES
             (31, 11, NULL, 1, NULL, NULL, 3000, 1), (32, 11, 21, 1, '2024-09-01', NULL, 250, 0), (33, 12, NULL, 1, NULL, NULL, 100, 3);
         """);
-
-    public Task DisposeAsync()
-    {
-        ts_evt.aktConnection = null;
-        ts_evt.ClearCache();
-        return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
-    }
-
-    static async Task ExecuteAsync(string sql)
-    {
-        await using var connection = new NpgsqlConnection($"{Server};Search Path={Schema}");
-        await connection.OpenAsync();
-        await using var command = new NpgsqlCommand(sql, connection);
-        await command.ExecuteNonQueryAsync();
-    }
 }
 
 [Collection(nameof(TsEvtCollection))]

@@ -1,25 +1,18 @@
-using Jalbeno.DataClasses.Connection;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.Tests.DataClasses;
-using Npgsql;
 using Xunit;
 
 namespace Jalbeno.Tests.Dispo;
 
 /// <summary>A schema of its own with the tables the activity filter's list conditions read.</summary>
-public sealed class DispoFilterTestDatabase : IAsyncLifetime
+public sealed class DispoFilterTestDatabase() : LegacySchemaDatabase(Schema)
 {
     public const string Schema = "jalbeno_test_dispo_filter";
 
-    static readonly string Server = Environment.GetEnvironmentVariable("JALBENO_TEST_DB")
-                                    ?? "Host=127.0.0.1;Port=5432;Database=jalbeno;Username=jalbeno;Password=jalbeno";
-
-    public TsDBA Connection { get; } = new($"{Server};Search Path={Schema}");
-
     // Activities 1-4 of production 1 (genre 7), 5 of production 2 (no genre, a guest performance); 2025-03-03 is a Monday.
     // 4 and 5 are performances, the others rehearsals. 1 and 2 are in subscriptions of type 1, 3 in one of type 2, 4 and 5 in none.
-    public Task InitializeAsync() => ExecuteAsync($"""
+    public override Task InitializeAsync() => ExecuteAsync($"""
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
         CREATE TABLE "Activities" ("ActivityId" int PRIMARY KEY, "ProductionId" int NOT NULL, "LocationId" int NOT NULL DEFAULT 1,
             "ActivityTypeId" int NOT NULL DEFAULT 1, "ActivityStatusId" int NOT NULL DEFAULT 1, "VariantId" int NOT NULL DEFAULT 1,
@@ -44,21 +37,6 @@ public sealed class DispoFilterTestDatabase : IAsyncLifetime
         INSERT INTO "Subscriptions" ("SubscriptionId", "Name", "SubscriptionTypeId") VALUES (11, 'P1', 1), (12, 'P2', 1), (21, 'S1', 2);
         INSERT INTO "ActivitySubscriptions" ("ActivityId", "SubscriptionId") VALUES (1, 11), (1, 12), (2, 11), (3, 21);
         """);
-
-    public Task DisposeAsync()
-    {
-        ts_evt.aktConnection = null;
-        ts_evt.ClearCache();
-        return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
-    }
-
-    static async Task ExecuteAsync(string sql)
-    {
-        await using var connection = new NpgsqlConnection($"{Server};Search Path={Schema}");
-        await connection.OpenAsync();
-        await using var command = new NpgsqlCommand(sql, connection);
-        await command.ExecuteNonQueryAsync();
-    }
 }
 
 [Collection(nameof(TsEvtCollection))]

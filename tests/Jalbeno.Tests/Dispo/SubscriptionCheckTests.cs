@@ -1,23 +1,16 @@
-using Jalbeno.DataClasses.Connection;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.Tests.DataClasses;
-using Npgsql;
 using Xunit;
 
 namespace Jalbeno.Tests.Dispo;
 
 /// <summary>A schema of its own: subscription 11 (type with DaysBetweenRule 5) holds activities 1 (03-03, Tosca), 2 (03-10, Tosca), 3 (03-05, Gala).</summary>
-public sealed class SubscriptionCheckTestDatabase : IAsyncLifetime
+public sealed class SubscriptionCheckTestDatabase() : LegacySchemaDatabase(Schema)
 {
     public const string Schema = "jalbeno_test_subscription_checks";
 
-    static readonly string Server = Environment.GetEnvironmentVariable("JALBENO_TEST_DB")
-                                    ?? "Host=127.0.0.1;Port=5432;Database=jalbeno;Username=jalbeno;Password=jalbeno";
-
-    public TsDBA Connection { get; } = new($"{Server};Search Path={Schema}");
-
-    public Task InitializeAsync() => ExecuteAsync($"""
+    public override Task InitializeAsync() => ExecuteAsync($"""
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
         CREATE TABLE "Activities" ("ActivityId" int PRIMARY KEY, "ProductionId" int NOT NULL, "LocationId" int NOT NULL DEFAULT 1,
             "ActivityTypeId" int NOT NULL DEFAULT 1, "ActivityStatusId" int NOT NULL DEFAULT 1, "VariantId" int NOT NULL DEFAULT 1,
@@ -35,21 +28,6 @@ public sealed class SubscriptionCheckTestDatabase : IAsyncLifetime
         INSERT INTO "Subscriptions" ("SubscriptionId", "Name", "SubscriptionTypeId") VALUES (11, 'D1', 1);
         INSERT INTO "ActivitySubscriptions" ("ActivityId", "SubscriptionId") VALUES (1, 11), (2, 11), (3, 11);
         """);
-
-    public Task DisposeAsync()
-    {
-        ts_evt.aktConnection = null;
-        ts_evt.ClearCache();
-        return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
-    }
-
-    static async Task ExecuteAsync(string sql)
-    {
-        await using var connection = new NpgsqlConnection($"{Server};Search Path={Schema}");
-        await connection.OpenAsync();
-        await using var command = new NpgsqlCommand(sql, connection);
-        await command.ExecuteNonQueryAsync();
-    }
 }
 
 [Collection(nameof(TsEvtCollection))]

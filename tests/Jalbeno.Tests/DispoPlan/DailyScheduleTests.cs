@@ -1,31 +1,24 @@
 using Jalbeno.Core;
-using Jalbeno.DataClasses.Connection;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.Dispo.Plan;
 using Jalbeno.Dispo.WebCalendar;
 using Jalbeno.Tests.DataClasses;
-using Npgsql;
 using Xunit;
 
 namespace Jalbeno.Tests.DispoPlan;
 
 /// <summary>A schema of its own with two owner groups' productions, activities, roles, persons and casts.</summary>
-public sealed class DailyScheduleTestDatabase : IAsyncLifetime
+public sealed class DailyScheduleTestDatabase() : LegacySchemaDatabase(Schema)
 {
     public const string Schema = "jalbeno_test_dispo_plan";
-
-    static readonly string Server = Environment.GetEnvironmentVariable("JALBENO_TEST_DB")
-                                    ?? "Host=127.0.0.1;Port=5432;Database=jalbeno;Username=jalbeno;Password=jalbeno";
-
-    public TsDBA Connection { get; } = new($"{Server};Search Path={Schema}");
 
     // Production 1 belongs to owner group 1, production 2 to group 2. On 2025-03-03: rehearsal 1, a solo rehearsal 2
     // linked to 1, an unlinked solo rehearsal 3, and rehearsal 4 of production 2; rehearsal 5 is two days later.
     // Activity 1 has casts of a group-1 role and person (1), a group-2 role (2) and a group-2 person (3); activity 4 of
     // Anna (4), who is also cast in production 1, and of Clara (5), who is not. Anna stands for the chorus (a collective).
-    public Task InitializeAsync() => ExecuteAsync($"""
+    public override Task InitializeAsync() => ExecuteAsync($"""
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
         CREATE TABLE "OwnerGroups" ("OwnerGroupId" int PRIMARY KEY, "Name" text NOT NULL);
         CREATE TABLE "ActivityTypes" ("ActivityTypeId" int PRIMARY KEY, "Name" text NOT NULL, "Category" smallint NOT NULL, "IsInactive" boolean NOT NULL DEFAULT false);
@@ -56,21 +49,6 @@ public sealed class DailyScheduleTestDatabase : IAsyncLifetime
         CREATE TABLE "Seasons" ("SeasonId" int PRIMARY KEY, "Name" text NOT NULL, "StartDate" date NOT NULL, "EndDate" date NOT NULL);
         INSERT INTO "Seasons" VALUES (1, '2024/25', '2024-08-01', '2025-07-31');
         """);
-
-    public Task DisposeAsync()
-    {
-        ts_evt.aktConnection = null;
-        ts_evt.ClearCache();
-        return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
-    }
-
-    static async Task ExecuteAsync(string sql)
-    {
-        await using var connection = new NpgsqlConnection($"{Server};Search Path={Schema}");
-        await connection.OpenAsync();
-        await using var command = new NpgsqlCommand(sql, connection);
-        await command.ExecuteNonQueryAsync();
-    }
 }
 
 [Collection(nameof(TsEvtCollection))]

@@ -1,25 +1,19 @@
-using Jalbeno.DataClasses.Connection;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Perso.DutyRosterRelease;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
-using Npgsql;
+using Jalbeno.Tests.DataClasses;
 using Xunit;
 
 namespace Jalbeno.Tests.Perso;
 
 /// <summary>A schema of its own with the roster, work-area and release-workflow tables (named as the EF model names them).</summary>
-public sealed class DutyRosterTestDatabase : IAsyncLifetime
+public sealed class DutyRosterTestDatabase() : LegacySchemaDatabase(Schema)
 {
     public const string Schema = "jalbeno_test_dutyroster";
 
-    static readonly string Server = Environment.GetEnvironmentVariable("JALBENO_TEST_DB")
-                                    ?? "Host=127.0.0.1;Port=5432;Database=jalbeno;Username=jalbeno;Password=jalbeno";
-
-    public TsDBA Connection { get; } = new($"{Server};Search Path={Schema}");
-
-    public Task InitializeAsync() => ExecuteAsync($"""
+    public override Task InitializeAsync() => ExecuteAsync($"""
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
         CREATE TABLE "Departments" ("DepartmentId" int PRIMARY KEY, "Name" text NOT NULL, "OwnerGroupId" int NOT NULL DEFAULT 1);
         CREATE TABLE "WorkAreas" ("WorkAreaId" int PRIMARY KEY, "DepartmentId" int NOT NULL);
@@ -50,21 +44,6 @@ public sealed class DutyRosterTestDatabase : IAsyncLifetime
         INSERT INTO "DutyRosterPeriodStatuses" VALUES (1, 'Entwurf'), (2, 'Freigegeben'), (3, 'Abgeschlossen');
         INSERT INTO "DutyRosterReleaseWorkflows" VALUES (1, 1, 5, 1, 2), (2, 1, 6, 2, 3), (3, 1, NULL, 2, 1), (4, 2, 5, 1, 2);
         """);
-
-    public Task DisposeAsync()
-    {
-        ts_evt.aktConnection = null;
-        ts_evt.ClearCache();
-        return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
-    }
-
-    static async Task ExecuteAsync(string sql)
-    {
-        await using var connection = new NpgsqlConnection($"{Server};Search Path={Schema}");
-        await connection.OpenAsync();
-        await using var command = new NpgsqlCommand(sql, connection);
-        await command.ExecuteNonQueryAsync();
-    }
 }
 
 [Collection(nameof(Jalbeno.Tests.DataClasses.TsEvtCollection))]

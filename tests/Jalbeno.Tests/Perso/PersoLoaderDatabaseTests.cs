@@ -1,24 +1,18 @@
-using Jalbeno.DataClasses.Connection;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Tools;
-using Npgsql;
+using Jalbeno.Tests.DataClasses;
 using Xunit;
 
 namespace Jalbeno.Tests.Perso;
 
 /// <summary>A schema of its own with contracts, their work areas, month values and working cycles (named as the EF model names them).</summary>
-public sealed class PersoLoaderTestDatabase : IAsyncLifetime
+public sealed class PersoLoaderTestDatabase() : LegacySchemaDatabase(Schema)
 {
     public const string Schema = "jalbeno_test_persoloaders";
 
-    static readonly string Server = Environment.GetEnvironmentVariable("JALBENO_TEST_DB")
-                                    ?? "Host=127.0.0.1;Port=5432;Database=jalbeno;Username=jalbeno;Password=jalbeno";
-
-    public TsDBA Connection { get; } = new($"{Server};Search Path={Schema}");
-
-    public Task InitializeAsync() => ExecuteAsync($"""
+    public override Task InitializeAsync() => ExecuteAsync($"""
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
         CREATE TABLE "Departments" ("DepartmentId" int PRIMARY KEY, "Name" text NOT NULL, "OwnerGroupId" int NOT NULL DEFAULT 1);
         CREATE TABLE "WorkAreas" ("WorkAreaId" int PRIMARY KEY, "DepartmentId" int NOT NULL, "Name" text NULL);
@@ -46,21 +40,6 @@ public sealed class PersoLoaderTestDatabase : IAsyncLifetime
         INSERT INTO "WorkingTimeModelDays" SELECT 100 + i, 1, i, NULL, i FROM generate_series(0, 6) AS i;
         INSERT INTO "ContractWorkingTimeModels" VALUES (1, 100, 1, 2, '2024-01-01', NULL);
         """);
-
-    public Task DisposeAsync()
-    {
-        ts_evt.aktConnection = null;
-        ts_evt.ClearCache();
-        return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
-    }
-
-    static async Task ExecuteAsync(string sql)
-    {
-        await using var connection = new NpgsqlConnection($"{Server};Search Path={Schema}");
-        await connection.OpenAsync();
-        await using var command = new NpgsqlCommand(sql, connection);
-        await command.ExecuteNonQueryAsync();
-    }
 }
 
 [Collection(nameof(Jalbeno.Tests.DataClasses.TsEvtCollection))]

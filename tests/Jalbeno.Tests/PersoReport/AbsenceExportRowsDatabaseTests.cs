@@ -1,26 +1,20 @@
-using Jalbeno.DataClasses.Connection;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.Print;
 using Jalbeno.Perso.Report;
-using Npgsql;
+using Jalbeno.Tests.DataClasses;
 using Xunit;
 
 namespace Jalbeno.Tests.PersoReport;
 
 /// <summary>A schema of its own with two staff contracts of the scheduling module and their absences (person statuses) in March 2024.</summary>
-public sealed class AbsenceExportTestDatabase : IAsyncLifetime
+public sealed class AbsenceExportTestDatabase() : LegacySchemaDatabase(Schema)
 {
     public const string Schema = "jalbeno_test_absenceexport";
 
-    static readonly string Server = Environment.GetEnvironmentVariable("JALBENO_TEST_DB")
-                                    ?? "Host=127.0.0.1;Port=5432;Database=jalbeno;Username=jalbeno;Password=jalbeno";
-
-    public TsDBA Connection { get; } = new($"{Server};Search Path={Schema}");
-
-    public Task InitializeAsync() => ExecuteAsync($"""
+    public override Task InitializeAsync() => ExecuteAsync($"""
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
         CREATE TABLE "Departments" ("DepartmentId" int PRIMARY KEY, "Name" text NOT NULL, "OwnerGroupId" int NOT NULL DEFAULT 1);
         CREATE TABLE "WorkAreas" ("WorkAreaId" int PRIMARY KEY, "DepartmentId" int NOT NULL);
@@ -52,21 +46,6 @@ public sealed class AbsenceExportTestDatabase : IAsyncLifetime
             (1, 1, 10, '2024-03-04', '2024-03-06', NULL), (2, 1, 20, '2024-03-10', '2024-03-10', NULL), (3, 2, 20, '2024-03-11', '2024-03-12', NULL),
             (4, 1, 10, '2024-03-20', '2024-03-20', 0.5);
         """);
-
-    public Task DisposeAsync()
-    {
-        ts_evt.aktConnection = null;
-        ts_evt.ClearCache();
-        return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
-    }
-
-    static async Task ExecuteAsync(string sql)
-    {
-        await using var connection = new NpgsqlConnection($"{Server};Search Path={Schema}");
-        await connection.OpenAsync();
-        await using var command = new NpgsqlCommand(sql, connection);
-        await command.ExecuteNonQueryAsync();
-    }
 }
 
 /// <summary>The entries the absence data export (AbsentData 1.1) writes its rows from: the report data of the chosen accounts.</summary>

@@ -32,8 +32,9 @@ public static class Permissions {
   /// users are dropped rather than expanded further.
   /// </summary>
   public static FSharpList<User> filterUsersAndFlattenUserMembers(IEnumerable<User> users) {
-    var directUsers = SeqModule.ToList(SeqModule.Filter(IsUserFilter.Instance, users));
-    return Operators.op_Append(directUsers, SeqModule.ToList(SeqModule.Choose(MemberUserOrNull.Instance, SeqModule.Collect<User, IEnumerable<UserGroupMember>, UserGroupMember>(UserGroupMembersSelector.Instance, SeqModule.Filter(IsUserGroupFilter.Instance, directUsers)))));
+    var allUsers = SeqModule.ToList(users);
+    var directUsers = SeqModule.ToList(SeqModule.Filter(IsUserFilter.Instance, allUsers));
+    return Operators.op_Append(directUsers, SeqModule.ToList(SeqModule.Choose(MemberUserOrNull.Instance, SeqModule.Collect<User, IEnumerable<UserGroupMember>, UserGroupMember>(UserGroupMembersSelector.Instance, SeqModule.Filter(IsUserGroupFilter.Instance, allUsers)))));
   }
 
   [Serializable]

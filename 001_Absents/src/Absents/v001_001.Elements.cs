@@ -238,7 +238,7 @@ namespace Absents {
           workflowConfigurationProblem = (AbsenceError.WorkflowConfigurationProblem)this;
           // The list entries are joined with the separator shown. An empty list gives an empty
           // string, and a one-entry list gives that entry unchanged.
-          return global::Microsoft.FSharp.Core.StringModule.Concat("\\m", (IEnumerable<string>)workflowConfigurationProblem.item);
+          return global::Microsoft.FSharp.Core.StringModule.Concat("\n", (IEnumerable<string>)workflowConfigurationProblem.item);
         }
         case (int)3: {
           AbsenceError.NotFound notFound;

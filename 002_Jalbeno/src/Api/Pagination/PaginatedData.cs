@@ -24,9 +24,9 @@ public class PaginatedData<T>
     public bool HasPreviousPage => FirstItem > 1;
 
     /// <summary>
-    /// True while FirstItem is below TotalRows, even when this page already reaches the last row.
+    /// True while rows remain beyond the last row of this page.
     /// </summary>
-    public bool HasNextPage => FirstItem < TotalRows;
+    public bool HasNextPage => FirstItem + Data.Count < TotalRows;
 
     /// <summary>
     /// Runs two queries, a count and a page fetch, so rows changing in between can make them

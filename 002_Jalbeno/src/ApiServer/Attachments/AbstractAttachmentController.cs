@@ -158,7 +158,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
 
         var metadata = await GetAttachmentMetadataFromRequest();
 
-        await _fileService.CreateAttachmentAndFile(requestFile.OpenReadStream(), requestFile.FileName, AttachmentStorageCategory);
+        await _fileService.UpdateAttachment(metadata.Attachment, requestFile.OpenReadStream());
 
         ApplyUpdatesFromPartial(metadata, partialMetadata);
 

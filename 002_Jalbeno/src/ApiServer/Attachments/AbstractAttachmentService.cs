@@ -265,6 +265,19 @@ namespace Jalbeno.ApiServer.Attachments
             var path = await GetPath(attachment.StoredFileName);
             attachment.FileLength = (int)(await WriteFileContetToDiskAsync(fileStream, path));
             attachment.OriginalFileName = originalFileName;
+            var thumbnailBasePath = await GetThumbnailBasePath(attachment.Category);
+            if (Directory.Exists(thumbnailBasePath))
+            {
+                var thumbnailFileName = Path.ChangeExtension(attachment.StoredFileName, ".jpg");
+                foreach (var dir in Directory.GetDirectories(thumbnailBasePath))
+                {
+                    var thumbnail = Path.Combine(dir, thumbnailFileName);
+                    if (System.IO.File.Exists(thumbnail))
+                    {
+                        System.IO.File.Delete(thumbnail);
+                    }
+                }
+            }
         }
         
         protected string GetStorageFileName(string originalFileName)

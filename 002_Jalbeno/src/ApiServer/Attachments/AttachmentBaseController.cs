@@ -131,6 +131,14 @@ namespace Jalbeno.ApiServer.Attachments
             return null;
         }
 
+        /// <summary>
+        /// includes what CanRead and CanWrite of the child type read
+        /// </summary>
+        protected virtual IQueryable<TAttachmentMetadata> IncludeForPermissions(IQueryable<TAttachmentMetadata> query)
+        {
+            return query;
+        }
+
         private async Task<TAttachmentMetadata> GetAttachmentMetadataFromRequest()
         {
             var attachmentId = this.Request.TryReadFromRequestHeaderOrQueryParameter("AttachmentId");
@@ -140,9 +148,9 @@ namespace Jalbeno.ApiServer.Attachments
                 throw new BadRequestException("AttachmentId not found in request");
             }
 
-            return await this._jalbenoContext
+            return await this.IncludeForPermissions(this._jalbenoContext
                 .Set<TAttachmentMetadata>()
-                .Include((TAttachmentMetadata v) => v.Attachment)
+                .Include((TAttachmentMetadata v) => v.Attachment))
                 .SingleAsync((TAttachmentMetadata v) => v.Attachment.AttachmentId == attachmentId);
         }
 
@@ -180,6 +188,10 @@ namespace Jalbeno.ApiServer.Attachments
                 Request.LogHeaders(Logger);
 
                 var attachmentMetadata = await GetAttachmentMetadataFromRequest();
+                if (!CanRead(attachmentMetadata))
+                {
+                    throw new ForbiddenException();
+                }
                 var fileInfo = await _fileService.GetFileStreamForAttachmentId(
                     attachmentMetadata.Attachment.AttachmentId);
 
@@ -209,6 +221,10 @@ namespace Jalbeno.ApiServer.Attachments
             public async Task<ActionResult> GetThumbnailFile(int attachmentId, int pixelSize, bool portrait)
             {
                 TAttachmentMetadata attachmentMetadata = await this.GetAttachmentMetadataFromRequest();
+                if (!this.CanRead(attachmentMetadata))
+                {
+                    throw new ForbiddenException();
+                }
 
                 try
                 {
@@ -231,8 +247,12 @@ namespace Jalbeno.ApiServer.Attachments
                     Newtonsoft.Json.JsonConvert.DeserializeObject<TPartialAttachmentMetadata>(requestMetadata);
 
                 var metadata = await GetAttachmentMetadataFromRequest();
+                if (!CanWrite(metadata))
+                {
+                    throw new ForbiddenException();
+                }
 
-                await _fileService.CreateAttachmentAndFile(requestFile.OpenReadStream(), requestFile.FileName, _attachmentStorageCategory);
+                await _fileService.UpdateAttachment(metadata.Attachment, requestFile.OpenReadStream());
                 ApplyUpdatesFromPartial(metadata, partialMetadata);
                 await _jalbenoContext.SaveChangesAsync();
 
@@ -244,6 +264,10 @@ namespace Jalbeno.ApiServer.Attachments
             {
                 var formFile = this.HttpContext.Request.Form.Files.First();
                 var metadata = await GetAttachmentMetadataFromRequest();
+                if (!CanWrite(metadata))
+                {
+                    throw new ForbiddenException();
+                }
 
                 metadata.Attachment.AttachmentName = formFile.FileName;
 
@@ -257,6 +281,10 @@ namespace Jalbeno.ApiServer.Attachments
             public async Task<ActionResult> UpdateMetadata([FromBody] TPartialAttachmentMetadata newMetadata)
             {
                 TAttachmentMetadata metadata = await GetAttachmentMetadataFromRequest();
+                if (!CanWrite(metadata))
+                {
+                    throw new ForbiddenException();
+                }
 
                 if (!ModelState.IsValid)
                 {
@@ -420,7 +448,7 @@ namespace Jalbeno.ApiServer.Attachments
                     try
                     {
                         await stream.DisposeAsync();
-                        await IOService.DeleteIfExists(Path.GetDirectoryName(tempPath), true);
+                        await IOService.DeleteIfExists(tempPath);
                         if (fileInstance != null)
                         {
                             await this._fileService.DeleteAttachment(fileInstance.AttachmentId);

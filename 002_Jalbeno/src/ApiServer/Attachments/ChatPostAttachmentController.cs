@@ -57,8 +57,13 @@ public class ChatPostAttachmentController :
         return await _jalbenoContext.ChatPosts
             .Include(tile => tile.ChatPostAttachments)
             .ThenInclude(dashboardAttachment => dashboardAttachment.Attachment)
+            .Include(v => v.Chat)
+            .ThenInclude(v => v.ChatMembers)
             .SingleOrDefaultAsync(v => v.ChatPostId == attachmentParentId);
     }
+
+    protected override IQueryable<ChatPostAttachment> IncludeForPermissions(IQueryable<ChatPostAttachment> query)
+        => query.Include(v => v.ChatPost).ThenInclude(v => v.Chat).ThenInclude(v => v.ChatMembers);
 
     protected override ts_DataPermission.ts_PermissionArea? GetPermissionArea()
         => ts_DataPermission.ts_PermissionArea.ChatMessageCap;
@@ -68,7 +73,7 @@ public class ChatPostAttachmentController :
 
     protected override int GetAttachmentParentId(ChatPostParam m) => 0;
 
-    protected override bool CanRead(ChatPostAttachment m) => m.ChatPost.ChatMembers.Any(
+    protected override bool CanRead(ChatPostAttachment m) => m.ChatPost.Chat.ChatMembers.Any(
             x => x.UserId == HttpContext.User.GetUserId());
 
     protected override bool CanAdd(ChatPost parent, ChatPostParam m) => true;

@@ -44,6 +44,14 @@ namespace Jalbeno.ApiServer.Attachments
                 .SingleAsync(v => v.MeasureParticipationId == attachmentParentId);
         }
 
+        protected override IQueryable<MeasureParticipationAttachment> IncludeForPermissions(IQueryable<MeasureParticipationAttachment> query)
+        {
+            return query
+                .Include(v => v.MeasureParticipation)
+                .ThenInclude(n => n.Person)
+                .ThenInclude(n => n!.PersonPermissions);
+        }
+
         protected override bool CanWrite(MeasureParticipationAttachment m)
         {
             return GetPermission(m.MeasureParticipation, true);

@@ -152,7 +152,17 @@ public class ChatHub : Hub
     /// </summary>
     public async Task NotifyChatMembers(int chatId)
     {
+        string? userIdClaim = Context.User?.FindFirst(ClaimTypes.NameIdentifier)?.Value;
+        if (userIdClaim == null || !int.TryParse(userIdClaim, out int userId))
+        {
+            return;
+        }
+
         var chatMembers = await _chatMemberService.GetChatMembersByChatIdAsync(chatId);
+        if (!chatMembers.Any(m => m.UserId == userId))
+        {
+            return;
+        }
 
         List<UserPushSubscription> pushSubscriptonsToNotify = [];
 
@@ -160,9 +170,14 @@ public class ChatHub : Hub
         {
             if (_connections.TryGetValue(chatMember.UserId, out HashSet<string>? connections))
             {
-                // The set is enumerated without its lock, so a connect or disconnect at the same
-                // moment can change it mid-loop.
-                foreach (var connectionId in connections)
+                // The set is copied under its lock, so a connect or disconnect at the same
+                // moment cannot change it mid-loop.
+                string[] connectionIds;
+                lock (connections)
+                {
+                    connectionIds = [.. connections];
+                }
+                foreach (var connectionId in connectionIds)
                 {
                     await Clients.Client(connectionId).SendAsync("ReceiveMessageInChat", chatId);
                 }

@@ -38,7 +38,7 @@ public class CastController : ControllerBase
     {
         // The user id selects the permissions, while the person id selects whose casts are loaded.
         var (uid, pid) = HttpContext.GetUserAndPersonId();
-        var period = DateOnlyPeriod.GetDatePeriodOrToday(param.Start, param.End);
+        var period = DateOnlyPeriod.GetDatePeriodOrToday(param.Start == default ? (DateOnly?)null : param.Start, param.End == default ? (DateOnly?)null : param.End);
         var permissions = await m_upm.GetUserPermissions(uid.Val);
         // Entries are sorted by activity start time after loading, so the order does not depend on
         // the database query.

@@ -85,7 +85,13 @@ public class IOService
         {
             var data = new byte[stream.Length];
             await _semaphoreSlim.WaitAsync();
-            await stream.ReadAsync(data, 0, data.Length);
+            var totalRead = 0;
+            while (totalRead < data.Length)
+            {
+                var read = await stream.ReadAsync(data, totalRead, data.Length - totalRead);
+                if (read == 0) break;
+                totalRead += read;
+            }
             return data;
         }
         finally
@@ -132,7 +138,7 @@ public class IOService
             {
                 // The caller owns the returned stream and must dispose it; other readers may share
                 // the file.
-                return new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.Read, 4096, useAsync: true) ;
+                return new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read, 4096, useAsync: true) ;
             }
             
             throw new FileNotFoundException($"The file at path {path} does not exist.");

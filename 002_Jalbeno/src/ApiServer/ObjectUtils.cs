@@ -43,6 +43,13 @@ public static class ObjectUtils
                     
                 // If the target property is null, create a new instance of the collection type
                 if (targetValue == null) {
+                    // Arrays and collections with more than one type argument take the source value as is.
+                    if (targetProp.PropertyType.IsArray ||
+                        (targetProp.PropertyType.IsGenericType &&
+                         targetProp.PropertyType.GetGenericArguments().Length != 1)) {
+                        targetProp.SetValue(objectToUpdate, value);
+                        continue;
+                    }
                     // For generic collections a List of the same element type is created; a
                     // generic interface such as IEnumerable<T> therefore gets a List<T>.
                     targetValue = Activator.CreateInstance(

@@ -68,9 +68,9 @@ namespace Jalbeno.ApiServer.Orchestra
 				throw new BadRequestException("Person already casted in that role");
 			}
 			// Item1 allows writing at all. Item2 selects the cast status: without it the cast gets
-			// the restricted scheduler status. Either flag alone is enough to pass this check.
+			// the restricted scheduler status. Item1 is required to pass this check.
 			var writePermission = OrchesterDepartmentPermissionHelper.HasDutyRosterWritePermission(userFromHttpRequest, contract, ts_DataActivity.Date2);
-			if (!writePermission.Item1 && !writePermission.Item2)
+			if (!writePermission.Item1)
 			{
 				throw new ForbiddenException("Not allowed");
 			}
@@ -92,9 +92,8 @@ namespace Jalbeno.ApiServer.Orchestra
 		}
 
 		/// <summary>
-		/// Mirrors the checks in AddCast but returns false instead of throwing. Here only Item1
-		/// counts, while AddCast also accepts Item2 alone, so this can return false where AddCast
-		/// would succeed.
+		/// Mirrors the checks in AddCast but returns false instead of throwing. As in AddCast,
+		/// only Item1 counts.
 		/// </summary>
 		public bool CanAddCast(int activityId, int contractId, int roleId)
 		{

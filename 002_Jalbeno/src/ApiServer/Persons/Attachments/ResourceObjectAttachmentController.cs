@@ -39,6 +39,6 @@ public class ResourceObjectAttachmentController : AbstractAttachmentController<R
         return await _jalbenoContext.ResourceObjects
             .Include(v => v.ResourceObjectAttachments)
             .ThenInclude(v => v.Attachment)
-            .SingleAsync(v => v.ResourceId == attachmentParentId, CancellationToken.None);
+            .SingleAsync(v => v.ResourceObjectId == attachmentParentId, CancellationToken.None);
     }
 }

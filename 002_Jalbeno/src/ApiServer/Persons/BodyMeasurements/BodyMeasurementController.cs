@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
 using static Jalbeno.ApiServer.Persons.BodyMeasurements.BodyMeasurementDtos;
@@ -11,10 +12,13 @@ public class BodyMeasurementController : ControllerBase
 {
     private readonly BodyMeasurementService bodyMeasurementService;
 
+    private readonly Jalbeno.Data.JalbenoContext ctx;
+
     public BodyMeasurementController(Jalbeno.Data.JalbenoContext ctx, UserPermissions permissions,
         ILogger<BodyMeasurementController> logger)
     {
         this.bodyMeasurementService = new BodyMeasurementService(ctx, permissions);
+        this.ctx = ctx;
     }
 
     public record GetInitialDataAddRequest(int PersonId);
@@ -71,6 +75,14 @@ public class BodyMeasurementController : ControllerBase
         [FromBody] UpdateBodyMeasureRequest request)
     {
         bodyMeasurementService.CheckWritePermission(request.Measurement.PersonId);
+
+        // The stored measurement must belong to the sent person; checked without loading it, so
+        // Update can still attach the sent instance.
+        var exists = await ctx.BodyMeasurements.AnyAsync(v =>
+            v.BodyMeasurementId == request.Measurement.BodyMeasurementId && v.PersonId == request.Measurement.PersonId);
+
+        if (!exists)
+            throw new KeyNotFoundException("Couldnt find Bodymeasurement");
 
         var result = await bodyMeasurementService.Update(request.Measurement);
 

@@ -103,6 +103,7 @@ public class ContactDataService
             if (communicationValue.Exists)
             {
                 var data = await _context.PersonContactData.FirstOrDefaultAsync(data => data.PersonContactDataId == communicationValue.Id);
+                CheckPermissions(data.PersonId, UserPermissions.PermissionType.Write);
                 if (string.IsNullOrWhiteSpace(communicationValue.DataValue))
                 {
                     _context.PersonContactData.Remove(data);
@@ -117,6 +118,7 @@ public class ContactDataService
             {
                 if (!string.IsNullOrWhiteSpace(communicationValue.DataValue))
                 {
+                    CheckPermissions(communicationValue.PersonId, UserPermissions.PermissionType.Write);
                     _context.PersonContactData.Add(new Data.Models.PersonContactData
                     {
                         CommunicationTypeId = communicationValue.CommunicationTypeId,

@@ -95,13 +95,13 @@ public class PersonAddressService
         if (!_permissions.HasPersonAddressWritePermission(ownerGroupId))
             throw new ForbiddenException($"Keine Schreibrechte für Adresse: {dto.AddressId}");
 
-        // The check uses the incoming flag, so changing a secret address to non-secret needs only
-        // write permission.
-        if (dto.IsSecret && !_permissions.HasSecretContactDataPermission(ownerGroupId))
-            throw new ForbiddenException("Keine Berechtigung für geheime Adressen");
-
         var entity = await _ctx.PersonAddresses
                                .FirstAsync(address => address.AddressId == dto.AddressId);
+
+        // The check uses both the stored and the incoming flag, so changing a secret address also
+        // needs secret permission.
+        if ((dto.IsSecret || entity.IsSecret) && !_permissions.HasSecretContactDataPermission(ownerGroupId))
+            throw new ForbiddenException("Keine Berechtigung für geheime Adressen");
 
         entity.Street        = dto.Street;
         entity.PostCode      = dto.PostCode;

@@ -85,6 +85,11 @@ public class PersonRelationService
 
     private async Task<PersonRelationDto> MapPersonRelationToDtoAsync(PersonRelation pr, bool isContactPerson)
     {
+        return await MapPersonRelationToDtoAsync(pr, isContactPerson, new HashSet<int> { pr.PersonId, pr.ChildPersonId });
+    }
+
+    private async Task<PersonRelationDto> MapPersonRelationToDtoAsync(PersonRelation pr, bool isContactPerson, HashSet<int> path)
+    {
         var xPersonRelations = await GetPersonRelationsAsync(pr.ChildPersonId, false);
 
         List<PersonRelationDto> contactPersons = new List<PersonRelationDto>();
@@ -93,7 +98,12 @@ public class PersonRelationService
         {
             foreach (var xPersonRelation in xPersonRelations)
             {
-                contactPersons.Add(await MapPersonRelationToDtoAsync(xPersonRelation, true));
+                bool isNew = path.Add(xPersonRelation.ChildPersonId);
+                contactPersons.Add(await MapPersonRelationToDtoAsync(xPersonRelation, isNew, path));
+                if (isNew)
+                {
+                    path.Remove(xPersonRelation.ChildPersonId);
+                }
             }
         }
 

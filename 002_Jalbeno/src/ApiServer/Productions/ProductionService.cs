@@ -250,7 +250,11 @@ namespace Jalbeno.ApiServer.Productions
             Stage = v.PerformanceStage.Name,
             Work = v.WorkVersion!.Work.Title,
 
-            ProductionFields = service.ctx.ProductionFieldTypes.OrderBy(v => v.SortInSection)
+            ProductionFields = service.ctx.ProductionFieldTypes
+              .Where(n => n.IsVisibleIn != FieldVisibility.Activity && n.DataType != ProductionFieldTypeDataType.Bool
+                                                                     && n.DataType !=
+                                                                     ProductionFieldTypeDataType.Document)
+              .OrderBy(v => v.SortInSection)
               .Select(y => y.ProductionFieldData!
                 .FirstOrDefault(x => x.ProductionId == v.ProductionId)!
                 .TextValue).ToList()

@@ -36,7 +36,7 @@ public class EnvironmentController
   {
     // If sent, ShowDebugControls is explicit, else we default to true in dev and false elsewhere
     string debugControls = _config.GetValue<string>("ShowDebugControls");
-    bool showDebugControls = debugControls == null ? _env.IsDevelopment() : debugControls == "true";
+    bool showDebugControls = debugControls == null ? _env.IsDevelopment() : string.Equals(debugControls, "true", System.StringComparison.OrdinalIgnoreCase);
 
     return new EnvironmentInfo(
         _env.EnvironmentName,

@@ -70,10 +70,10 @@ public class VirtualTable<T>
     public bool HasPreviousPage => FirstItem > 0;
     
     /// <summary>
-    /// Compares the page start, not its end, against the total; e.g. FirstItem 0 with 5 rows gives
-    /// true.
+    /// Compares the page end against the total; e.g. FirstItem 0 with all 5 rows on the page gives
+    /// false.
     /// </summary>
-    public bool HasNextPage => FirstItem < TotalRows;
+    public bool HasNextPage => FirstItem + (Data?.Count ?? 0) < TotalRows;
 
     public static async Task<VirtualTable<T>> CreateAsync(
         IQueryable<T> source, 

@@ -75,13 +75,19 @@ public class Referer
 
     public Referer(HttpRequest request)
     {
-        // A relative referer still parses here, and an empty or missing header leaves Host, Port
-        // and Scheme at their defaults, null for Scheme.
-        if (Uri.TryCreate(request.Headers.Referer, UriKind.RelativeOrAbsolute, out var refererUri))
+        // Only an absolute referer is used; a relative, empty or missing header falls back to
+        // the host, port and scheme of this request.
+        if (Uri.TryCreate(request.Headers.Referer, UriKind.RelativeOrAbsolute, out var refererUri) && refererUri.IsAbsoluteUri)
         {
             Host = refererUri.Host;
             Port = refererUri.Port;
             Scheme = refererUri.Scheme;
+        }
+        else
+        {
+            Host = request.Host.Host;
+            Port = request.Host.Port ?? (request.IsHttps ? 443 : 80);
+            Scheme = request.Scheme;
         }
     }
 }

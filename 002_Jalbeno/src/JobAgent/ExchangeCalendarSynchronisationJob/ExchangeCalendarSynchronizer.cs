@@ -190,7 +190,7 @@ public class ExchangeCalendarSynchronizer
             return true;
         }
 
-        if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateChainErrors) != 0)
+        if (sslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors)
         {
             if (chain != null && chain.ChainStatus != null)
             {
@@ -209,7 +209,7 @@ public class ExchangeCalendarSynchronizer
                 }
             }
 
-            return true;
+            return chain != null && chain.ChainStatus != null;
         }
 
         return false;

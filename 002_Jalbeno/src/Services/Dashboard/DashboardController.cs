@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Mvc;
 using System.Collections.Generic;
 using System.ServiceModel.Security;
 using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
 using Jalbeno.Core.License;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
@@ -17,10 +18,25 @@ namespace Jalbeno.Services.Dashboard
     {
         private DashboardService _dashboardService;
         private PermissionHelper _permissionHelper;
+        private JalbenoContext _ctx;
         public DashboardController(IHttpContextAccessor accessor, LicenseData licences, UserPermissions permissions, JalbenoContext ctx, ISettingsService settings)
         {
             _dashboardService = new DashboardService(accessor);
             _permissionHelper = new PermissionHelper(accessor, licences, permissions, ctx, settings);
+            _ctx = ctx;
+        }
+
+        /// <summary>
+        /// Dashboard admins may change any tile; others only a stored text tile that lists them as editors. The tile is
+        /// read untracked, so the update can still attach the posted one.
+        /// </summary>
+        private bool CurrentUserCanChangeTile(int tileId)
+        {
+            if (_permissionHelper.UserHasRoutePermission(eNavigationTreeNodeId.DashboardAdminTiles))
+                return true;
+            var tile = _ctx.DashboardTiles.AsNoTracking().FirstOrDefault(x => x.DashboardTileId == tileId);
+            var canEditUserIds = tile?.Type == eTileType.TextTile ? new TextTile(tile).Config?.canEditUserIds : null;
+            return canEditUserIds != null && _dashboardService.CurrentUserCanEditTile_s(canEditUserIds);
         }
 
         [HttpGet("tiles")]
@@ -83,6 +99,8 @@ namespace Jalbeno.Services.Dashboard
         [HttpPost("create-tile")]
         public async Task<ActionResult<DashboardTile>> CreateTile(DashboardService.CreateTileParam param)
         {
+            if (!_permissionHelper.UserHasRoutePermission(eNavigationTreeNodeId.DashboardAdminTiles))
+                throw new SecurityAccessDeniedException("You don't have the necessary permissions to do this.");
             var tile = await _dashboardService.CreateTile(param);
             return tile;
         }
@@ -90,18 +108,24 @@ namespace Jalbeno.Services.Dashboard
         [HttpPost("delete-tile")]
         public async Task<ActionResult<bool>> DeleteTile(DeleteTileParam param)
         {
+            if (!_permissionHelper.UserHasRoutePermission(eNavigationTreeNodeId.DashboardAdminTiles))
+                throw new SecurityAccessDeniedException("You don't have the necessary permissions to do this.");
             return await _dashboardService.DeleteTileById(param.TileId);
         }
 
         [HttpPost("update-tile")]
         public async Task<ActionResult<DashboardTile>> UpdateTile([FromBody] UpdateTileParam tile)
         {
+            if (!CurrentUserCanChangeTile(tile.DashboardTileId))
+                throw new SecurityAccessDeniedException("You don't have the necessary permissions to do this.");
             return await _dashboardService.UpdateTile(tile);
         }
 
         [HttpPost("sort-tile")]
         public async Task<ActionResult> SortTile([FromBody] SortTileParam param)
         {
+            if (!_permissionHelper.UserHasRoutePermission(eNavigationTreeNodeId.DashboardAdminTiles))
+                throw new SecurityAccessDeniedException("You don't have the necessary permissions to do this.");
             await _dashboardService.SortTile(param.TileId, param.SortDirection);
             return NoContent();
         }

@@ -214,7 +214,7 @@ public class UserController : ControllerBase
         await _ctx.SaveChangesAsync();
         _logger.LogInformation("Saving user done.");
 
-        // MailSended starts as true and is set to false only when the mail result reports failure.
+        // MailSended starts as true and is set to false when the mail step reports failure or throws.
         var result = new CreateUserResponse(dbUser.UserId, true);
         // A failed or throwing mail step never undoes the user creation; the user stays saved
         // either way.
@@ -231,6 +231,7 @@ public class UserController : ControllerBase
         catch (Exception ex)
         {
             _logger.LogError(ex.Message);
+            result = new CreateUserResponse(dbUser.UserId, false);
         }
 
         return Ok(result);

@@ -194,8 +194,8 @@ public class DashboardService
     }
 
     /// <summary>
-    /// Throws for an unknown id instead of returning false; false only means the entry was not in
-    /// the Deleted state after saving.
+    /// Throws for an unknown id instead of returning false; false only means the entry was not
+    /// detached after saving.
     /// </summary>
     public async Task<bool> DeleteTileById(int id)
     {
@@ -205,7 +205,7 @@ public class DashboardService
         {
             var entityEntry = _dashboardContext.Remove(tileToRemove);
             await _dashboardContext.SaveChangesAsync();
-            return entityEntry.State == EntityState.Deleted;
+            return entityEntry.State == EntityState.Detached;
         }
         else
         {
@@ -234,6 +234,8 @@ public class DashboardService
     {
         var tileToMove = GetDashboardTileById(tileId);
         var tileToReplace = _dashboardContext.DashboardTiles.Where(x => x.OrderNr == newOrderNr).FirstOrDefault();
+        if (tileToMove == null || tileToReplace == null)
+            return false;
 
         tileToReplace.OrderNr = tileToMove.OrderNr;
         tileToMove.OrderNr = (short)newOrderNr;

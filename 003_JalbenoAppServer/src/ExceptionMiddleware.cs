@@ -24,9 +24,9 @@ public class ExceptionMiddleware {
         try {
             await _next(httpContext); // calling next middleware
         } catch (Exception ex) {
-            // The message text is built by interpolation, so the exception is passed as a format
-            // argument, not as the exception parameter.
-            _logger.LogError($"{ex.Message}{ex.StackTrace}", ex);
+            // The message text is passed as a template argument, and the exception as the
+            // exception parameter.
+            _logger.LogError(ex, "{Message}", ex.Message);
             await HttpErrorHelper.WriteProblemDetailsForExceptionToHttpResponse(ex, httpContext.Response, _jsonOptions);
         }
     }

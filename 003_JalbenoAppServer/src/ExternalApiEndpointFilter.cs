@@ -14,7 +14,7 @@ namespace Jalbeno.AppServer
             {
                 var services = context.HttpContext.RequestServices;
                 // A new scope is created here to resolve the settings service for this check.
-                var scope = services.CreateScope();
+                using var scope = services.CreateScope();
                 var settingsService = scope.ServiceProvider
                     .GetRequiredService<ISettingsService>();
                 var apiSettings = settingsService.GetGlobalSettingOrNew<ExternalApiSettings>();

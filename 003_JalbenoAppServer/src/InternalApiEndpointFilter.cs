@@ -9,7 +9,7 @@ namespace Jalbeno.AppServer
         {
             // Paths under /api/internal/ respond only in the Development environment and return
             // 404 everywhere else.
-            if (context.HttpContext.Request.Path.StartsWithSegments("/api/internal/", StringComparison.OrdinalIgnoreCase))
+            if (context.HttpContext.Request.Path.StartsWithSegments("/api/internal", StringComparison.OrdinalIgnoreCase))
             {
                 var services = context.HttpContext.RequestServices;
                 var env = services.GetRequiredService<IWebHostEnvironment>();

@@ -42,9 +42,8 @@ public class LogController : ControllerBase {
         IQueryable<Log> query = db.Logs;
         IQueryable<Log> afterQuery = request.After == null ? query : query.Where(v => v.Id > request.After);
         IQueryable<Log> beforeQuery = request.Before == null ? afterQuery : afterQuery.Where(v => v.Id < request.Before);
-        // Take runs before OrderByDescending, so the database picks which rows come back in no
-        // fixed order, and only those rows are then sorted by id.
-        var logs = await beforeQuery.Take(take).OrderByDescending(v => v.Id).ToListAsync();
+        // Rows are sorted by id, newest first, before Take picks the page.
+        var logs = await beforeQuery.OrderByDescending(v => v.Id).Take(take).ToListAsync();
         // The page bounds are null when no rows match.
         return Ok(
             new LogPage(

@@ -67,7 +67,9 @@ public class Program
 
                 Log.Logger.Information("Start app");
 
-                if (GetFeatureFlags(app.Configuration).Hangfire.Enabled)
+                // Hangfire has a job storage only with both switches on (see ConfigureHangfireService).
+                var hangfireFlags = GetFeatureFlags(app.Configuration).Hangfire;
+                if (hangfireFlags.Enabled && hangfireFlags.UseSqlServer)
                     BackgroundJob.Enqueue<AutomaticBackgroundJobService>(v => v.UpdateAllHangfireJobs());
 
                 app.Run();
@@ -79,6 +81,7 @@ public class Program
             Console.Error.WriteLine(
                 $"Exception: {exc.Message}");
             Log.Logger.Error(exc, "Error while running application");
+            return 1;
         }
         finally
         {

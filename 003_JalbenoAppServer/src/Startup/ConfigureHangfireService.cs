@@ -8,7 +8,8 @@ public static class ConfigureHangfireService
     public static void AddHangfire(this IServiceCollection services, string connectionString,
         FeatureFlags featureFlags)
     {
-        if (featureFlags.Hangfire.Enabled)
+        if (featureFlags.Hangfire.Enabled && featureFlags.Hangfire.UseSqlServer &&
+            !string.IsNullOrEmpty(connectionString))
         {
             services.AddSingleton<JobActivator, DependencyHelperStartupFilter.JobActivator>();
             services.AddHangfire(config =>

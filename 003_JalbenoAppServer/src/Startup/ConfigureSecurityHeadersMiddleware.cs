@@ -38,8 +38,14 @@ public static class ConfigureSecurityHeadersMiddlewareExtensions
             .AddCrossOriginOpenerPolicy(x => x.SameOrigin());
 
         if (strictTransportSecurityOption.Enabled)
-            headerPolicyCollection = headerPolicyCollection
-                .AddStrictTransportSecurityMaxAgeIncludeSubDomains((int)strictTransportSecurityOption.MaxAge.TotalSeconds);
+        {
+            var maxAge = (int)strictTransportSecurityOption.MaxAge.TotalSeconds;
+            headerPolicyCollection = strictTransportSecurityOption.IncludeSubdomains
+                ? (strictTransportSecurityOption.Preload
+                    ? headerPolicyCollection.AddStrictTransportSecurityMaxAgeIncludeSubDomainsAndPreload(maxAge)
+                    : headerPolicyCollection.AddStrictTransportSecurityMaxAgeIncludeSubDomains(maxAge))
+                : headerPolicyCollection.AddStrictTransportSecurityMaxAge(maxAge);
+        }
 
         // The CSP covers only object-src, form-action and frame-ancestors; other directives are
         // not set. ReportOnly sends it as report-only.

@@ -17,6 +17,7 @@ namespace TinyEventStore
         internal static Tuple<state, EventEnvelope<id, @event, header>> RehydrateState<id, state, @event, header>(FSharpFunc<EventEnvelope<id, @event, header>, state> create, FSharpFunc<state, FSharpFunc<EventEnvelope<id, @event, header>, state>> evolve, FSharpOption<Tuple<state, uint, DateTimeOffset>> snapshot, Stream<id, @event, header> oldStream)
         {
             Tuple<state, IEnumerable<EventEnvelope<id, @event, header>>> result;
+            EventEnvelope<id, @event, header> lastFolded = default(EventEnvelope<id, @event, header>);
             if (snapshot != null)
             {
                 Tuple<state, uint, System.DateTimeOffset> snapshot2 = snapshot.Value;
@@ -37,6 +38,7 @@ namespace TinyEventStore
                     var events2 = events;
                     var tail = events2.TailOrNull;
                     var head = events2.HeadOrDefault;
+                    lastFolded = head;
                     result = new Tuple<state, IEnumerable<EventEnvelope<id, @event, header>>>(create.Invoke(head), tail);
                 }
                 else
@@ -48,10 +50,11 @@ namespace TinyEventStore
             }
             var initialState = result.Item1;
             var eventsToEvolve2 = result.Item2;
-            // Last throws on an empty sequence. That happens when a snapshot is already at the
-            // newest version, or when the stream holds exactly one event, because the tail is then
-            // empty.
-            return new Tuple<state, EventEnvelope<id, @event, header>>(ListModule.Fold(evolve, initialState, SeqModule.ToList(eventsToEvolve2)), SeqModule.Last(eventsToEvolve2));
+            // The sequence to evolve is empty when a snapshot is already at the newest version, or
+            // when the stream holds exactly one event. Then the event passed to create is returned,
+            // or the default when there is none.
+            var lastEvolved = SeqModule.TryLast(eventsToEvolve2);
+            return new Tuple<state, EventEnvelope<id, @event, header>>(ListModule.Fold(evolve, initialState, SeqModule.ToList(eventsToEvolve2)), lastEvolved != null ? lastEvolved.Value : lastFolded);
         }
 
         /// <summary>

@@ -113,9 +113,8 @@ namespace Jalbeno.Core
             DateTime? retEnd = null;
 
             // The loop ends once a slice reaches the period end. The comparison uses the
-            // unstripped period.End, so an end with a time of day after midnight is never reached
-            // by a date-only retEnd.
-            while (retEnd == null || retEnd.Value < period.End)
+            // date-only end, so an end with a time of day after midnight is still reached.
+            while (retEnd == null || retEnd.Value < end)
             {
                 var yearMonth = start.GetYearMonth();
                 if (start > yearMonth.FirstDay)

@@ -68,7 +68,7 @@ namespace Jalbeno.Core
 
                 if (Font is not null)
                 {
-                    m_internalName += " Font:" + Font!.Name;
+                    m_internalName += " Font:" + Font!.Name + " " + Font.Size + Font.Unit + " " + Font.Style;
                 }
 
                 if (FontStyle != FontStyle.Regular)

@@ -128,9 +128,9 @@ namespace Jalbeno.Core
                         {
                             m_wageType = wageType;
                         }
-                        // The mapping with no activity type is looked up second and overwrites the
-                        // activity-specific match whenever both exist.
-                        if (Contract.ContractType.Rapport.TimeAccountWageTypeMapping.TryGetValue(Tuple.Create<ts_DataTimeAccount, ts_DataActivityType>(Account, null), out wageType))
+                        // The mapping with no activity type is looked up only when no
+                        // activity-specific match exists.
+                        else if (Contract.ContractType.Rapport.TimeAccountWageTypeMapping.TryGetValue(Tuple.Create<ts_DataTimeAccount, ts_DataActivityType>(Account, null), out wageType))
                         {
                             m_wageType = wageType;
                         }

@@ -99,7 +99,12 @@ namespace Jalbeno.Core.Commands
 				if (!string.IsNullOrEmpty(config.AutoStartControllerTypeName))
 				{
 					Type controllerType = Type.GetType(config.AutoStartControllerTypeName);
-					// An unresolvable controller type name yields a null type passed to Resolve.
+					// An unresolvable controller type name is logged and its command skipped.
+					if (controllerType == null)
+					{
+						m_logger.Error(m => m("Type {0} could not be found.", config.AutoStartControllerTypeName));
+						continue;
+					}
 					var controller = (IAutoStartCommandController)m_containerProvider.Resolve(controllerType);
 					if (!controller.IsAutoStartActivated())
 					{

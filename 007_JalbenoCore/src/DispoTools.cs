@@ -112,7 +112,7 @@ namespace Jalbeno.Core
 
         public static TimeSpan RestPeriodBeforeRehearsal => DispositionSettings.RestPeriodBeforeRehearsal;
 
-        public static TimeSpan RestPeriodBeforeTourPerformance => DispositionSettings.RestPeriodBeforeRehearsal;
+        public static TimeSpan RestPeriodBeforeTourPerformance => DispositionSettings.RestPeriodBeforeTourPerformance;
 
         public static TimeSpan MaxDailyWorkingTime => DispositionSettings.MaxDailyWorkingTime;
         public static bool AllowRoomOverlappings => DispositionSettings.AllowRoomOverlappings;

@@ -89,22 +89,24 @@ namespace Jalbeno.Core.Documents
 			return SaveDocumentInternal(format, fileNameAndPath, null, fileOperationHandler, forceAutoOpen, ownerHandle, randomizeFileName);
 		}
 		/// <summary>
-		/// Writes to the given path with no dialog; it counts as successful only if the file exists
-		/// afterwards, which catches a null exporter.
+		/// Writes to the given path with no dialog; it counts as successful only if an exporter ran
+		/// and the file exists afterwards.
 		/// </summary>
 		public FileOperationResult SilentSaveTsDocument(ts_FileTools.FileFormat format, string fileNameAndPath, TsDocument document)
 		{
+			var saved = false;
 			var fileOperationHandler = new FileOperationHandler(name => {
 				var compatibilityMode = GetCurrentCompatibilityMode();
 				var templateExtension = document.TemplateExtension;
 				var exporter = compatibilityMode.GetExporter(format, System.IO.Path.GetExtension(name), templateExtension);
 				exporter?.Save(document, name);
+				saved = exporter != null;
 			});
 
 			try
 			{
 				fileOperationHandler.Invoke(fileNameAndPath);
-				if (File.Exists(fileNameAndPath)) return FileOperationResult.Successful;
+				if (saved && File.Exists(fileNameAndPath)) return FileOperationResult.Successful;
 				return FileOperationResult.Failed;
 			}
 			catch (Exception e)

@@ -95,10 +95,10 @@ namespace Jalbeno.Core.Documents
 
         protected override ITsDocumentExporter[] GetSupportedExcelExporter()
         {
-            // The spreadsheet list begins with the text exporter, while GetExcelExporter hands out
-            // the spreadsheet exporter for the same extensions.
+            // The spreadsheet list begins with the spreadsheet exporter, matching what
+            // GetExcelExporter hands out for the same extensions.
             return (new ITsDocumentExporter[] { 
-                      new TsDocumentToOpenDocumentTextExporter(), 
+                      new TsDocumentToOpenDocumentSpreadsheetExporter(), 
                       new TsDocumentToAsposeCellsPdfExporter(), 
                       new TsDocumentToAsposeCellsXpsExporter()
                     });

@@ -18,6 +18,8 @@ public static class EnumExtensions
         // Looks up the enum field named by the value's ToString, so flag combinations or undefined
         // numeric values may match no field.
         var memInfo = enumVal.GetType().GetMember(enumVal.ToString());
+        if (memInfo.Length == 0)
+            return null;
         object[] attributes = memInfo[0].GetCustomAttributes(typeof(T), false);
         // Returns null when the field lacks the attribute; only the first match is used.
         return (attributes.Length > 0) ? (T)attributes[0] : null;

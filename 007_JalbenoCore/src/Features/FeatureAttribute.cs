@@ -15,6 +15,6 @@ namespace Jalbeno.Core.Features
         /// <summary>
         /// Full name of a feature type.
         /// </summary>
-        public string FeatureTypeName { get; }
+        public string FeatureTypeName { get; set; }
     }
 }

@@ -51,10 +51,10 @@ namespace Jalbeno.Core.FieldConverter
                 { "person2.", cast => cast == null ? new ContactConverter((ts_DataPerson)null) : new ContactConverter(cast.CastByPosition[1]?.Person) },
                 { "person3.", cast => cast == null ? new ContactConverter((ts_DataPerson)null) : new ContactConverter(cast.CastByPosition[2]?.Person) },
                 { "person4.", cast => cast == null ? new ContactConverter((ts_DataPerson)null) : new ContactConverter(cast.CastByPosition[3]?.Person) },
-                { "basicCast1.", cast => cast == null ? new RolePersonConverter((RolePersonConverterData)null) : GetRolePersonConverterData(cast.CastByPosition[1]) },
-                { "basicCast2.", cast => cast == null ? new RolePersonConverter((RolePersonConverterData)null) : GetRolePersonConverterData(cast.CastByPosition[2]) },
-                { "basicCast3.", cast => cast == null ? new RolePersonConverter((RolePersonConverterData)null) : GetRolePersonConverterData(cast.CastByPosition[3]) },
-                { "basicCast4.", cast => cast == null ? new RolePersonConverter((RolePersonConverterData)null) : GetRolePersonConverterData(cast.CastByPosition[4]) },
+                { "basicCast1.", cast => cast == null ? new RolePersonConverter((RolePersonConverterData)null) : GetRolePersonConverterData(cast.CastByPosition[0]) },
+                { "basicCast2.", cast => cast == null ? new RolePersonConverter((RolePersonConverterData)null) : GetRolePersonConverterData(cast.CastByPosition[1]) },
+                { "basicCast3.", cast => cast == null ? new RolePersonConverter((RolePersonConverterData)null) : GetRolePersonConverterData(cast.CastByPosition[2]) },
+                { "basicCast4.", cast => cast == null ? new RolePersonConverter((RolePersonConverterData)null) : GetRolePersonConverterData(cast.CastByPosition[3]) },
             };
 
               // Sort is formatted with the "0" pattern, so it prints as a whole number.

@@ -83,16 +83,18 @@ namespace Jalbeno.Core.FieldConverter.Conditions
                     alreadyUsedProductionIds = new Dictionary<int, int>(32);
                 }
                 // The first performance seen for a production is recorded and treated as not
-                // matching. Later ones match, but that same first activity keeps failing if
-                // checked again. Example: activities 5 then 9 of production 3 give Negate for 5,
-                // and true for 9.
+                // matching. Later ones go on to the remaining criteria, but that same first activity
+                // keeps failing if checked again. Example: activities 5 then 9 of production 3 give
+                // Negate for 5, and 9 is then checked against the status criteria.
                 if (!alreadyUsedProductionIds.TryGetValue(activity.ProductionId, out var firstActivityId))
                 {
                     alreadyUsedProductionIds.Add(activity.ProductionId, activity.ActivityId);
                     return rule.Negate;
                 }
-                // This result ignores Negate.
-                return firstActivityId != activity.ActivityId;
+                if (firstActivityId == activity.ActivityId)
+                {
+                    return rule.Negate;
+                }
             }
 
             // Check Activity Status

@@ -371,7 +371,7 @@ namespace Jalbeno.Core.FieldConverter
 
             // Expected form is "qualification$<category>.<property>". Both parts may be empty, and
             // only letters, digits and underscores are allowed.
-            var expressionHandler = new Regex(@"^qualification\$(?<category>[\w\d]*)\.(?<property>[\w\d]*)$");
+            var expressionHandler = new Regex(@"^qualification\$(?<category>[\w\d]*)\.(?<property>[\w\d]*)$", RegexOptions.IgnoreCase);
             if (expressionHandler.IsMatch(fieldName))
             {
                 var match = expressionHandler.Match(fieldName);
@@ -392,7 +392,7 @@ namespace Jalbeno.Core.FieldConverter
             fieldValue = string.Empty;
 
             // Expected form is "supplementarydata$<name>".
-            var expressionHandler = new Regex(@"^supplementarydata\$(?<name>[\w\d]*)$");
+            var expressionHandler = new Regex(@"^supplementarydata\$(?<name>[\w\d]*)$", RegexOptions.IgnoreCase);
             if (expressionHandler.IsMatch(fieldName))
             {
                 var match = expressionHandler.Match(fieldName);
@@ -401,7 +401,7 @@ namespace Jalbeno.Core.FieldConverter
                 // Union keeps the first occurrence per Name, so an entry from PrimaerFirma takes
                 // precedence over the person's own entry with the same name. The Name comparison
                 // in Union is exact, and the lookup after it ignores case.
-                var value = person.PrimaerFirma.ZusatzDaten.Union(person.ZusatzDaten, new ProjectionEqualityComparer<ts_DataPersonAdditionalData, string>(d => d.Name))
+                var value = (person.PrimaerFirma?.ZusatzDaten ?? Enumerable.Empty<ts_DataPersonAdditionalData>()).Union(person.ZusatzDaten, new ProjectionEqualityComparer<ts_DataPersonAdditionalData, string>(d => d.Name))
                                                            .Where(data => data.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
                                                            .Select(data => data.ZDValue)
                                                            .FirstOrDefault();

@@ -109,7 +109,7 @@ public class ContractRoleConverter : ConverterBase<ContractEngagementConverterMo
         new DynamicConverterField<ContractEngagementConverterModel>("RehearsalFeeComment",Resources.ContractRoleConverter_ContractRoleConverter_RehearsalFeeComment_Description, (role, s) => role.Data.ContractSalaryRules.FirstOrDefault(n => n.CostType == MaturityCostType.Probe)?.Note){Obsolete=new ObsoleteAttribute("use RehearsalFees:[note]")},
         new DynamicConverterField<ContractEngagementConverterModel>("premiereDate", (role, s) => role.Data.Role.Production.Premiere?.Date.ToString(s.Pattern.IsNullOrEmpty()?"d":s.Pattern) ?? string.Empty){Obsolete = new ObsoleteAttribute("use production....")},
         new DynamicConverterField<ContractEngagementConverterModel>("premiereStage", (role, s) => role.Data.Role.Production.Premiere?.Stage.ToString(s.Pattern) ?? string.Empty){Obsolete = new ObsoleteAttribute("use production....")},
-        new DynamicConverterField<ts_DataContractEngagement>("rehearsalStart", (role, s) => role.Role.Production.GetActivitiesByPeriod(role.Period).FirstRehearsal?.Date.Date.ToString(s.Pattern.IsNullOrEmpty()?"d":s.Pattern) ?? string.Empty){Obsolete = new ObsoleteAttribute("use production....")},
+        new DynamicConverterField<ContractEngagementConverterModel>("rehearsalStart", (role, s) => role.Data.Role.Production.GetActivitiesByPeriod(role.Data.Period).FirstRehearsal?.Date.Date.ToString(s.Pattern.IsNullOrEmpty()?"d":s.Pattern) ?? string.Empty){Obsolete = new ObsoleteAttribute("use production....")},
     }.ToDictionary(a => a.Name, StringComparer.OrdinalIgnoreCase);
 
     /// <summary>

@@ -33,7 +33,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
                                new DynamicConverterField<ts_DataBonusRosterData>(
                                                                                          "Type",
                                                                                          Properties.Resources.BonusEntryConverter_TypeDescription,
-                                                                                         (data, settings, dict) => data.BonusType.Name)
+                                                                                         (data, settings, dict) => data.BonusType?.Name)
                                    { Obsolete = new ObsoleteAttribute("Use bonus.name")}
 
                            }.ToDictionary(f => f.Name, StringComparer.OrdinalIgnoreCase);

@@ -75,12 +75,12 @@ namespace Jalbeno.Core.FieldConverter.Converter
         }
 
         /// <summary>
-        /// Unlike BonusGroupConverter, CurrentItem is enumerated here without a null check.
+        /// A missing CurrentItem yields an entry converter over an empty list.
         /// </summary>
         public override IDictionary<string, Func<IConverter>> GetChildConverter() =>
             new Dictionary<string, Func<IConverter>>(StringComparer.OrdinalIgnoreCase)
             {
-                {"bonusentries", () => new BonusEntryConverter(CurrentItem.ToList()) }
+                {"bonusentries", () => new BonusEntryConverter(CurrentItem?.ToList() ?? new List<ts_DataBonusRosterData>()) }
             };
 
 

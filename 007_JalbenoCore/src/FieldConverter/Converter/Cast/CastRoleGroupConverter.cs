@@ -49,11 +49,11 @@ namespace Jalbeno.Core.FieldConverter.Converter.Cast
         /// </summary>
         private static IConverter GetProductionConverter(CastRoleGroup group)
         {
-            // A non-null group whose Role is null throws here, since Role.Production is
-            // dereferenced unchecked.
+            // A non-null group whose Role is null gives a production converter over null data,
+            // keeping the group's own period.
             return group == null
                        ? new ProductionConverter((ts_DataProduction)null, Framework.Tools.ts_DateTime.BaseDatePeriod)
-                       : new ProductionConverter(group.Role.Production, group.Period);
+                       : new ProductionConverter(group.Role?.Production, group.Period);
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Contract
                     "StartTime",
                     Resources.TravelStepConverter_StartTime_Description,
                     step => step.StartTime,
-                    "d"),
+                    "t"),
                 new DynamicDateTimeConverterField<ts_DataTravelStep>(
                     "End",
                     Resources.TravelStepConverter_End_Description,
@@ -79,7 +79,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Contract
                     "EndTime",
                     Resources.TravelStepConverter_EndTime_Description,
                     step => step.EndTime,
-                    "d"),
+                    "t"),
                 new DynamicNumberConverterField<ts_DataTravelStep>(
                     "NumberOfNights",
                     "",

@@ -84,7 +84,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.JourneyTimetable
         public JourneyTimetableConverter(IEnumerable<ts_DataJourneyTimetable> data) : base(data) { }
 
         /// <inheritdoc/>
-        public override string FieldNamePrefix => "JourneyTimetable";
+        public override string FieldNamePrefix => "JourneyTimetable.";
 
         /// <inheritdoc />
         public override Dictionary<string, IConverterField> Fields => FieldLookUp;

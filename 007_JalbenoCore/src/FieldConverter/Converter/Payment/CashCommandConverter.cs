@@ -33,9 +33,9 @@ public class CashCommandConverter : ConverterBase<ts_DataCashCommand> {
 		// Field names are looked up case-insensitively, so two names differing only by case would
 		// make ToDictionary throw in the static constructor.
 		m_fields = new IConverterField[] {
-			new DynamicStringConverterField<ts_DataCashCommand>("FreeTextAddress", Core.Properties.Resources.CashCommandConverter_CashCommandConverter_FreeTextAdress_Description, cc => cc.FreeTextAddress != string.Empty
+			new DynamicStringConverterField<ts_DataCashCommand>("FreeTextAddress", Core.Properties.Resources.CashCommandConverter_CashCommandConverter_FreeTextAdress_Description, cc => !string.IsNullOrEmpty(cc.FreeTextAddress)
 																																	   ? cc.FreeTextAddress
-																																	   : cc.Person.Adresse),
+																																	   : cc.Person?.Adresse),
 			new DynamicStringConverterField<ts_DataCashCommand>("contractNote", Core.Properties.Resources.CashCommandConverter_CashCommandConverter_ContractNote_Description,
 																cc => cc.ContractNote),
 			new DynamicDateTimeConverterField<ts_DataCashCommand>("StartDate", Core.Properties.Resources.CashCommandConverter_CashCommandConverter_Startdate_Description,
@@ -61,7 +61,7 @@ public class CashCommandConverter : ConverterBase<ts_DataCashCommand> {
 			new DynamicBoolConverterField<ts_DataCashCommand>("hasAgencyFeeTheaterPart",
 																Core.Properties.Resources.CashCommandConverter_CashCommandConverter_HasAgencyFeeTheaterPart_Description, cc => Math.Abs(cc.AgencyFeeTheaterPart) >= 0.001),
 			new DynamicNumberConverterField<ts_DataCashCommand>("tax", Core.Properties.Resources.CashCommandConverter_CashCommandConverter_Tax_Description,
-																cc => cc.Positions.Max(n => n.Tax == null ? 0f : n.Tax.SalesTaxValue), "N2"),
+																cc => cc.Positions.Any() ? cc.Positions.Max(n => n.Tax == null ? 0f : n.Tax.SalesTaxValue) : 0f, "N2"),
 			new DynamicStringConverterField<ts_DataCashCommand>("cashCommandNo",
 																Core.Properties.Resources.CashCommandConverter_CashCommandConverter_CashCommandNo_Description, cc => !cc.CashCommandNo.HasValue
 																																							   ? string.Empty

@@ -160,8 +160,13 @@ public class CashCommandPositionConverter : ConverterBase<ICashCommandPosition>
             return new ContractConverter ((ts_DataContract) null);
         }
 
+        // A position without an order gives an empty converter, as in GetCashCommandConverter.
+        if (position.CashCommand == null)
+        {
+            return new EmptyConverter ();
+        }
+
         // Without a service date, the contract is looked up on the cash date of the parent order.
-        // This line dereferences CashCommand with no null check, unlike GetCashCommandConverter.
         Zeitraum zr = new Zeitraum (position.ServiceDate ?? position.CashCommand.CashDate);
         // A person may have several contracts over time, so the contract is chosen by the period
         // that contains the service or cash date. When none covers that date, the empty converter

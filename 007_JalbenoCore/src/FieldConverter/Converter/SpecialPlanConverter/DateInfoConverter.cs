@@ -86,12 +86,12 @@ namespace Jalbeno.Core.FieldConverter.Converter.SpecialPlanConverter
                 new DailyDepartmentInformationField<ScheduleData>("DepartmentNote", a => new Zeitraum(a.BaseDate)),
                 new TravelStepListConverterField<ScheduleData>("TravelSteps",
                     d => d.TravelSteps,
-                    (data, step) => ((IAppointment) step).Period.ContainsDate(data.Calender.Date, false)),
+                    (data, step) => data.Calender != null && ((IAppointment) step).Period.ContainsDate(data.Calender.Date, false)),
                 new TravelStepListConverterField<ScheduleData>("ProductionTravelSteps",
                     d => d.ProductionTravelSteps,
-                    (data, step) => ((IAppointment) step).Period.ContainsDate(data.Calender.Date, false)),
+                    (data, step) => data.Calender != null && ((IAppointment) step).Period.ContainsDate(data.Calender.Date, false)),
                 new SchoolHolidayListConverterField<ScheduleData>("SchoolHolidays",
-                    a => a.Calender.AllSchoolHolidays,
+                    a => a.Calender?.AllSchoolHolidays ?? Enumerable.Empty<ts_DataSchoolHolidays>(),
                     GetSchoolHolidayConverter,
                     EqualsItemFunction)
             }.ToDictionary(a => a.Name, a => a, StringComparer.OrdinalIgnoreCase);

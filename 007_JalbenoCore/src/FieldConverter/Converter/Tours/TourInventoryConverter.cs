@@ -111,7 +111,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Tours
             var instruments = new List<IConverterField>
             {
                 new DynamicNumberConverterField<IGrouping<ts_DataContract, ts_DataTourInventoryItem>>("ValueSum",   Resources.TourInventoryConverter_GetInstrumentsGroupedByContractConverter, a => a.Sum(i => (double?)i.ResourceObject.CurrentMonetaryValue.MonetaryValue), defaultNumberFormat: "N2"),
-                new DynamicListConverterField<IGrouping<ts_DataContract, ts_DataTourInventoryItem>, ts_DataResourceObject, ResourceObjectConverter>("PersonTourInstrumentlist", a => a.Select(i => i.ResourceObject as ts_DataInstrumentResourceObject), (objects, enumerable) =>
+                new DynamicListConverterField<IGrouping<ts_DataContract, ts_DataTourInventoryItem>, ts_DataResourceObject, ResourceObjectConverter>("PersonTourInstrumentlist", a => a.Select(i => i.ResourceObject as ts_DataInstrumentResourceObject).Where(j => j != null), (objects, enumerable) =>
                  {
                      // Reuses the sequence when it is already a list, to avoid enumerating it
                      // twice. An empty group yields a converter over null rather than an empty
@@ -124,7 +124,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Tours
             };
             // Items with no contract form their own group with a null key. The "Person."
             // sub-converter handles that key by passing a null person.
-            return new DynamicConverter<IGrouping<ts_DataContract, ts_DataTourInventoryItem>>(CurrentItem.GroupBy(item => item.Contract, item => item), groupedByContractTemplateFormat, groupedByContractSubConverter, instruments);
+            return new DynamicConverter<IGrouping<ts_DataContract, ts_DataTourInventoryItem>>(CurrentItem?.GroupBy(item => item.Contract, item => item), groupedByContractTemplateFormat, groupedByContractSubConverter, instruments);
         }
 
         /// <summary>Methode erstellt den Sub-Converter für die Instrumente gruppiert nach dem Koffer - Für die Instrumente, die nicht im Koffer sind, wird ein "Dummy-Koffer" erzeugt</summary>
@@ -148,7 +148,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Tours
             var instruments = new List<IConverterField>
             {
                 new DynamicNumberConverterField<IGrouping<ts_DataCaseResourceObject, ts_DataTourInventoryItem>>("ValueSum",   Resources.TourInventoryConverter_GetInstrumentsGroupedByContractConverter, a => a.Sum(i => (double?)i.ResourceObject.CurrentMonetaryValue.MonetaryValue), defaultNumberFormat: "N2"),
-                new DynamicListConverterField<IGrouping<ts_DataCaseResourceObject, ts_DataTourInventoryItem>, ts_DataResourceObject, ResourceObjectConverter>("CaseTourInstrumentlist", a => a.Select(i => i.ResourceObject as ts_DataInstrumentResourceObject), (objects, enumerable) =>
+                new DynamicListConverterField<IGrouping<ts_DataCaseResourceObject, ts_DataTourInventoryItem>, ts_DataResourceObject, ResourceObjectConverter>("CaseTourInstrumentlist", a => a.Select(i => i.ResourceObject as ts_DataInstrumentResourceObject).Where(j => j != null), (objects, enumerable) =>
                  {
                      var list = enumerable as IList<ts_DataResourceObject> ?? enumerable.ToList();
                      return list.Count > 0
@@ -177,7 +177,7 @@ namespace Jalbeno.Core.FieldConverter.Converter.Tours
 
             // Items outside any case fall into the group with a null key, which acts as the dummy
             // case. The "case." lookup then returns a converter over null.
-            return new DynamicConverter<IGrouping<ts_DataCaseResourceObject, ts_DataTourInventoryItem>>(CurrentItem.GroupBy(item => item.CaseResourceObject, item => item), groupedByCaseTemplateFormat, groupedByCaseSubConverter, instruments, null, subConverter);
+            return new DynamicConverter<IGrouping<ts_DataCaseResourceObject, ts_DataTourInventoryItem>>(CurrentItem?.GroupBy(item => item.CaseResourceObject, item => item), groupedByCaseTemplateFormat, groupedByCaseSubConverter, instruments, null, subConverter);
         }
 
         #endregion

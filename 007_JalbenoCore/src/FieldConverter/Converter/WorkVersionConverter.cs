@@ -65,8 +65,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
                 };
 
         /// <summary>
-        /// The roles argument is ignored; the converter always reads data.Roles, so any filtering
-        /// done beforehand does not reach it.
+        /// The converter reads the roles argument, so any filtering done beforehand is kept.
         /// </summary>
         private static IConverter GetRolesConverter(ts_DataWorkVersion data, IEnumerable<ts_DataWorkVersionRole> roles)
         {
@@ -74,7 +73,7 @@ namespace Jalbeno.Core.FieldConverter.Converter
                 return new WorkVersionRoleConverter(default(ts_DataWorkVersionRole));
             }
 
-            return new WorkVersionRoleConverter(data.Roles);
+            return new WorkVersionRoleConverter(roles);
         }
 
         private static IConverter GetWorkConverter([CanBeNull] ts_DataWorkVersion workVersion)

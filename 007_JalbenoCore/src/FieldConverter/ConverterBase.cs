@@ -628,10 +628,25 @@ namespace Jalbeno.Core.FieldConverter {
 
             // The invariant culture key is set only while the format text is interpolated, so
             // numbers pasted into the expression parse the same way in every culture. It is
-            // removed before evaluation, so later fields use the caller's number format again.
+            // restored to the caller's value before evaluation, so later fields use the caller's number format again.
+            var hadCulture = SettingsDictionary.TryGetValue("DefaultNumberFormatCultureName", out var previousCulture);
             SettingsDictionary["DefaultNumberFormatCultureName"] = "Invariant"; // interpolate string as invariant number format
-            var preformatted = EvaluateString(fieldFormat);
-            SettingsDictionary.Remove("DefaultNumberFormatCultureName");
+            string preformatted;
+            try
+            {
+                preformatted = EvaluateString(fieldFormat);
+            }
+            finally
+            {
+                if (hadCulture)
+                {
+                    SettingsDictionary["DefaultNumberFormatCultureName"] = previousCulture;
+                }
+                else
+                {
+                    SettingsDictionary.Remove("DefaultNumberFormatCultureName");
+                }
+            }
             // Context.Default is shared and gets reset on every expression field, so "nguid" is
             // added again each time. Without the reset, a second Add of the same name could
             // collide with the one from an earlier call.

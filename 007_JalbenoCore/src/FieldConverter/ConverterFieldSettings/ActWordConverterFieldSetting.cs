@@ -59,7 +59,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
             if (XmlSetting is not null
                 && !string.IsNullOrEmpty(XmlSetting.Filter))
             {
-                strB += "$filter_" + XmlSetting.Filter;
+                strB += "§filter_" + XmlSetting.Filter;
             }
 
             if (!string.IsNullOrEmpty(valueName))

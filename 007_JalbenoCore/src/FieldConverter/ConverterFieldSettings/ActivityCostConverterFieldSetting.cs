@@ -98,13 +98,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 		[LocalizedDisplayName("ActivityCostConverterFieldInnerSettings_CostTypes_DisplayName")]
 		[LocalizedCategory("Filter")]
 		[System.ComponentModel.TypeConverter("Jalbeno.Framework.Forms.ExpandableObjectConverterCount, TS_Framework.Forms")]
-		[System.ComponentModel.Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<CostsPer>, TS_Framework.Forms", typeof(UITypeEditor))]
+		[System.ComponentModel.Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<CostTypes>, TS_Framework.Forms", typeof(UITypeEditor))]
 		public CollectionWithFunctions<Jalbeno.DataClasses.Dispo.CostTypes> CostTypes { get; set; }
 
 		[LocalizedDisplayName("ActivityCostConverterFieldInnerSettings_CostsIncome_DisplayName")]
 		[LocalizedCategory("Filter")]
 		[System.ComponentModel.TypeConverter("Jalbeno.Framework.Forms.ExpandableObjectConverterCount, TS_Framework.Forms")]
-		[System.ComponentModel.Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<CostsPer>, TS_Framework.Forms", typeof(UITypeEditor))]
+		[System.ComponentModel.Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<CostIncome>, TS_Framework.Forms", typeof(UITypeEditor))]
 		public CollectionWithFunctions<Jalbeno.DataClasses.Dispo.CostIncome> CostsIncome { get; set; }
 	}
 }

@@ -23,6 +23,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
             // Task area ids are turned to text and back through ToString in both directions.
             TaskAreaIds = new CollectionWithFunctions<int>(a => a.ToString(), a => a.ToString());
             Categories = new CollectionWithFunctions<ts_Category>();
+            ContactCategories = new CollectionWithFunctions<int>();
         }
 
         [LocalizedDisplayName("ActivityCategories")]

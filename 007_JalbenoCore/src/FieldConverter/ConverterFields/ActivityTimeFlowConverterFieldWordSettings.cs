@@ -98,11 +98,11 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
                 }
             }
 
-            // The filter option uses the "$" prefix, unlike the "§" options around it; the filter
+            // The filter option uses the "§" prefix, like the options around it; the filter
             // is written only when it is not empty.
             if (!string.IsNullOrEmpty(filter))
             {
-                item += string.Format("$filter_{0}", filter);
+                item += string.Format("§filter_{0}", filter);
             }
 
             

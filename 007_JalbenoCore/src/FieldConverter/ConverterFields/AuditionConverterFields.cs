@@ -101,15 +101,15 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         /// <returns></returns>
         private string GetPersonValueViaWordConverterFieldSetting(ts_DataPerson person, IConverterFieldSetting parameter, IDictionary<string, object> settingsDictionary)
         {
-            // The hard cast throws when the settings are not AuditionsConverterFieldInnerSetting,
-            // and AuditionTypes must not be null.
+            // The hard cast throws when the settings are not AuditionsConverterFieldInnerSetting;
+            // a null AuditionTypes list is treated like an empty one.
             var setting = (AuditionsConverterFieldInnerSetting)parameter.Settings;
 
             var searchedAuditions = person.Auditions;
 
             // An empty type list means all types; otherwise only auditions whose type id is in the
             // list are kept.
-            if (setting.AuditionTypes.Count > 0)
+            if (setting.AuditionTypes?.Count > 0)
             {
                 searchedAuditions = searchedAuditions.Where(ad => setting.AuditionTypes.Contains(ad.AuditionTypeId)).ToList();
             }
@@ -160,13 +160,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         /// <returns></returns>
         private string GetPersonValueViaConverterFieldSetting(ts_DataPerson person, AuditionsConverterFieldSetting auditionsetting, IDictionary<string, object> settingsDictionary)
         {
-            // The hard cast throws when the settings are not AuditionsConverterFieldInnerSetting,
-            // and AuditionTypes must not be null.
+            // The hard cast throws when the settings are not AuditionsConverterFieldInnerSetting;
+            // a null AuditionTypes list is treated like an empty one.
             var setting = (AuditionsConverterFieldInnerSetting)auditionsetting.Settings;
 
             var searchedAuditions = person.Auditions;
 
-            if (setting.AuditionTypes.Count > 0)
+            if (setting.AuditionTypes?.Count > 0)
             {
                 searchedAuditions = searchedAuditions.Where(ad => setting.AuditionTypes.Contains(ad.AuditionTypeId)).ToList();
             }
@@ -284,7 +284,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 
             // Type ids and type names use the "$" prefix and are pipe-joined, for example
             // "$auditiontypes_1|4".
-            if (additionalSetting != null && additionalSetting.AuditionTypes.Count > 0)
+            if (additionalSetting != null && additionalSetting.AuditionTypes?.Count > 0)
             {
                 item += "$auditiontypes_" + additionalSetting.AuditionTypes.JoinToString("|");
             }

@@ -397,7 +397,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         [LocalizedDisplayName("BarCodeImageConverterFieldSettingsInnerSettings_Module_DisplayName")]
         [LocalizedDescription("BarCodeImageConverterFieldSettingsInnerSettings_Module_Description")]
         [LocalizedCategory("BarCodeImageConverterFieldSettingsInnerSettings_Category_Common")]
-        [TypeConverter(typeof(LocalizedBooleanConverter))]
+        [TypeConverter(typeof(Int32Converter))]
         public int Module { get; set; } = 1;
 
         [LocalizedDisplayName("BarCodeImageConverterFieldSettingsInnerSettings_ShowText_DisplayName")]

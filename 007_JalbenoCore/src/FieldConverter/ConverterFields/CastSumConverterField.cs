@@ -102,10 +102,10 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
                     // Math.Round uses banker's rounding, so 150 minutes (2.5 h) gives "2".
                     return Math.Round((castSumInMinutes / 60d)).ToString("N0");
                 case DurationOutputStyle.HoursAndMinutes:
-                    // The "hh" format shows only the hours within a day, so totals of 24 hours or
-                    // more lose whole days: 1500 minutes renders as "01:00".
+                    // Total hours are shown without wrapping at a day, so 1500 minutes renders
+                    // as "25:00".
                     var ts = new TimeSpan(0, castSumInMinutes, 0);
-                    return ts.ToString(@"hh\:mm");
+                    return string.Format("{0:00}:{1:00}", (int) ts.TotalHours, ts.Minutes);
                 case DurationOutputStyle.Minutes:
                     return castSumInMinutes.ToString("N0");
             }

@@ -281,7 +281,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 
 		[LocalizedDisplayName("AddressTypes_DisplayName")]
 		[LocalizedCategory("Filter")]
-		[Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<ts_DataPersonChild.PersonRelationType>, TS_Framework.Forms", typeof(UITypeEditor))]
+		[Editor("Jalbeno.Framework.Forms.GenericEnumListUIEditor<ts_DataContactCategory.ralviVianCategoryType>, TS_Framework.Forms", typeof(UITypeEditor))]
 		[TypeConverter("Jalbeno.Framework.Forms.GenericExpandableObjectConverterList<ts_DataContactCategory.ralviVianCategoryType>, TS_Framework.Forms")]
 		[XmlElement("AddressTypes")]
 		public CollectionWithFunctions<ts_DataContactCategory.ralviVianCategoryType> AddressTypes { get; set; }

@@ -54,7 +54,7 @@ public class DynamicShiftConverterField<T> : ConverterFieldBase<T>
 
         // Start and end use the time format and shifts are joined by " / ", for example
         // "08:00-12:00 / 13:00-17:00".
-        shiftsString = shiftsString.Add(string.Format("{0}-{1}", shift.Period.Value.Start.ToString(setting.XmlSetting.TimeFormat), shift.Period.Value.End.ToString(setting.XmlSetting.TimeFormat)), " / ");
+        shiftsString = shiftsString.Add(string.Format("{0}-{1}", shift.Period.Value.Start.ToString(setting.XmlSetting?.TimeFormat), shift.Period.Value.End.ToString(setting.XmlSetting?.TimeFormat)), " / ");
         return shiftsString;
     }
 
@@ -97,7 +97,7 @@ public class DynamicShiftConverterField<T> : ConverterFieldBase<T>
             {
                 // The date prefix is joined to earlier days by the separator, giving for example
                 // "01.02.2024: 08:00-12:00" on each line.
-                result = result.Add($"{dataSub.Date.ToString(setting.XmlSetting.DateFormat)}: ", setting.Seperator);
+                result = result.Add($"{dataSub.Date.ToString(setting.XmlSetting?.DateFormat)}: ", setting.Seperator);
                 result += shifts;
             }
         }

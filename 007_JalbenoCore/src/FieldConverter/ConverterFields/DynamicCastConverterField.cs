@@ -502,7 +502,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields {
                     // The title is followed by a vertical tab so the time lands on a new line
                     // within the same header text.
                     if (firstpart && production.production.ChildProduction != production.production.ParentProduction) {
-                        headerString = headerString.AddWithSpace(production.production.ChildProduction.Title + @"\v");
+                        headerString = headerString.AddWithSpace(production.production.ChildProduction.Title + "\v");
                     }
                     // forcedTimes always prints the period; otherwise a period matching the
                     // activity's start and end is left out for the first group of a part only.

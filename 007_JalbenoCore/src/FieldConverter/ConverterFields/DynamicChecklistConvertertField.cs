@@ -87,7 +87,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             IDictionary<string, object> settingsDictionary)
         {
             // Checkliste anhand des übergebenen Objekts(SolutionDocument,Planungsangebot,Angebot, Condition usw.)
-            var checklist = GetListData(data, settingsDictionary);
+            var checklist = GetListData(data, settingsDictionary) ?? Enumerable.Empty<ts_DataCheckListItem>();
 
             // The cast throws if Settings holds a different type; these settings must always carry
             // ChecklistConverterFieldInnerSettings.
@@ -130,7 +130,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         private string GetValueByFieldConverterParameters(FieldConverterParameters fieldConverterParameters, T data,
             IDictionary<string, object> settingsDictionary)
         {
-            var checklist = GetListData(data, settingsDictionary);
+            var checklist = GetListData(data, settingsDictionary) ?? Enumerable.Empty<ts_DataCheckListItem>();
 
             // Matching by OwnerGroup name ignores case. When no owner is found, the filter is
             // skipped and every item stays in.

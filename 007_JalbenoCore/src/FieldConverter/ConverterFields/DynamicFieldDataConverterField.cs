@@ -127,8 +127,8 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 			var stringSpanFilterParameters = Array.Empty<string>();
 			if (parameter is GenericFieldDataConverterFieldSettings fieldSettings)
 			{
-                // The Item setting holds codes joined by '|'; a null Item would throw here.
-                stringSpanFilterParameters = fieldSettings.XmlSettings.Item.Split('|');
+                // The Item setting holds codes joined by '|'; a null Item leaves the filter empty.
+                stringSpanFilterParameters = fieldSettings.XmlSettings.Item?.Split('|') ?? Array.Empty<string>();
 				var conv = GetConverterFunc(data, stringSpanFilterParameters);
 
 				return ConverterTools.GetValueViaConverterFieldSetting(parameter, conv);

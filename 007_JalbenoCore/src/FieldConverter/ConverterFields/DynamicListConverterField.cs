@@ -142,6 +142,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 		private string ValueViaConverterFieldSetting(TData data, DynamicListConverterFieldSettings<TConverter, TConverterListData> settings, IDictionary<string, object> settingsDictionary)
 		{
 			var listData = GetListData(data, settingsDictionary);
+			if (listData == null) return string.Empty;
 			// A null result means the output function already produced the final text in
 			// alternateReturn.
 			listData = FilterListDataByOutputFunction(settings.XmlSettings, listData, out string alternateReturn);

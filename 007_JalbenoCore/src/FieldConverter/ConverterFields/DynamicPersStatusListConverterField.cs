@@ -45,7 +45,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 			this.Description = description ?? Resources.PersStatusListConverterField_Description;
 			this.m_funcAllPersStatus = funcAllPersStatus;
 			this.m_funcPeriod = funcPeriod;
-			this.Name = fieldName;
+			this.Name = fieldName ?? "PersStatusList";
 			this.m_personsFunc = personsFunc;
 		}
 

@@ -52,7 +52,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 				ItemFilter = parameters.Item,
 				DataFormat = parameters.Format,
 				Filter = parameters.Parameters.GetOrDefault(nameof(Filter).ToLower()),
-				DistinctOutput = parameters.Parameters.ContainsKey("disctinctoutput") && parameters.Parameters["disctinctoutput"] == "1",
+				DistinctOutput = (parameters.Parameters.ContainsKey(nameof(DistinctOutput).ToLower()) && parameters.Parameters[nameof(DistinctOutput).ToLower()] == "1") || (parameters.Parameters.ContainsKey("disctinctoutput") && parameters.Parameters["disctinctoutput"] == "1"),
 				CountOnly = parameters.Parameters.ContainsKey(nameof(CountOnly).ToLower()) && parameters.Parameters["countonly"] == "1",
 				Separator = parameters.Parameters.GetOrDefault(nameof(Separator).ToLower(), ", "),
 				Parameters = dic,

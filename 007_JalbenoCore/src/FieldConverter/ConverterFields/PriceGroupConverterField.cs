@@ -40,9 +40,8 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         case PriceOutputValue.Both :
         {
           string price = GetSpecialPrice(data);
-          // Only an exactly empty string falls back to the price group; a null special price is
-          // returned as it is.
-          if (price == string.Empty)
+          // A null or empty special price falls back to the price group.
+          if (string.IsNullOrEmpty(price))
             price = GetPriceGroup(data, parameter);
           return price;
         }

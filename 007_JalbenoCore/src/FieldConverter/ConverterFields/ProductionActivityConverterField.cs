@@ -44,7 +44,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
       {
         IList<ts_DataActivity> activitiesByPeriod = data.GetActivitiesByPeriod(activityFilter.Period).Activities;
 
-        if (innerSettings.IncludeAllMultipartProductionParts)
+        if (!innerSettings.IncludeAllMultipartProductionParts)
           return activitiesByPeriod.Where(n => n.ProductionId == data.ProductionId).ToList();
 
         return activitiesByPeriod;

@@ -70,9 +70,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 								{
 									// Relies on the converter producing exactly one
 									// separator-joined item per cast in list order, so items[i]
-									// belongs to list[i]; a value that itself contains the
-									// separator would shift this mapping.
+									// belongs to list[i]; if a value itself contains the
+									// separator (more items than casts), each cast is formatted on its own instead.
 									string[] items = value.Split(new string[] { parameter.Seperator }, StringSplitOptions.None);
+									if (items.Length > list.Count)
+									{
+										items = list.Select(c => ConverterTools.GetValueViaConverterFieldSetting(parameter, new PossibleCastConverter(new List<ICast> { c }))).ToArray();
+									}
 									for (int i = 0; i < items.Length; i++)
 									{
 										if (list[i].Activity.ActivityType.IsPerformance)

@@ -96,6 +96,10 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 		/// </summary>
 		public override void Configure()
 		{
+			// Settings without columns are new; stored settings keep their own, possibly empty,
+			// sortings.
+			bool isNew = ListSettings == null || ListSettings.Count == 0;
+
 			if (ListSettings == null)
 			{
 				ListSettings = new List<ConverterFieldContentSetting>();
@@ -114,6 +118,11 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 			if (XmlSettings == null)
 			{
 				XmlSettings = new ProductionPlanCastOverlapConverterFieldInnerSettings();
+				isNew = true;
+			}
+
+			if (isNew && XmlSettings.Sortings.Count == 0)
+			{
 				XmlSettings.Sortings.AddRange(new[] { Sort.RoleSort, Sort.CastSort });
 			}
 		}

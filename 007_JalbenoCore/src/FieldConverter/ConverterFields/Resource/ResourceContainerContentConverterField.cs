@@ -36,7 +36,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
         /// <summary>
         ///  Gibt alle Converter Settings der Instanz zurück.
         /// </summary>
-        public override Type SettingsType => typeof(ResourceFieldDataConverterFieldSetting);
+        public override Type SettingsType => typeof(ResourceContainerContentConverterFieldSetting);
 
         /// <summary>
         ///  Die Funktion für die Ausgabe der Daten.
@@ -75,19 +75,19 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
         private string GetValueViaConverterFieldSetting(T o, ResourceContainerContentConverterFieldSetting setting, IDictionary<string, object> settingsDictionary)
         {
             // The settings dictionary is not used on this path; only the inner list setting and
-            // the entry function drive the output.
+            // the entry function drive the output. Without inner settings every entry is output.
             var inner = setting.XmlSetting;
 
             IEnumerable<ts_DataResource> items = this.getEntriesFunc(o);
             // Count ignores formats and separators and returns the plain number of entries,
             // grouped by the current culture, for example 1234 becomes "1,234" with an English
             // culture.
-            if (inner.OutputFunction == OutputFunction.Count)
+            if (inner?.OutputFunction == OutputFunction.Count)
             {
                 return items.Count().ToString("N0");
             }
 
-            if (inner.OutputFunction == OutputFunction.First)
+            if (inner?.OutputFunction == OutputFunction.First)
             {
                 // First and Last return an empty string for no entries, so the converter is never
                 // built around a null element.
@@ -101,7 +101,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
                 items = new[] { items.FirstOrDefault() };
             }
 
-            if (inner.OutputFunction == OutputFunction.Last)
+            if (inner?.OutputFunction == OutputFunction.Last)
             {
                 if (!items.Any())
                 {

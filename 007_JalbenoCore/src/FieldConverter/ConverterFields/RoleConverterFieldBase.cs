@@ -427,9 +427,8 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             {
                 if (basicCastSetting.Settings is RoleConverterFieldInnerSetting settings)
                 {
-                    // The empty result here depends on RoleGroupCategories being non-empty; when
-                    // it is empty, no category filter is applied.
-                    if (settings.RoleTypeIds == null || settings.RoleGroupCategories.Count == 0)
+                    // No category filter is applied when RoleGroupCategories is null or empty.
+                    if (settings.RoleGroupCategories == null || settings.RoleGroupCategories.Count == 0)
                     {
                         return null;
                     }

@@ -36,8 +36,12 @@ namespace Jalbeno.Core.FieldConverter
         public Expression GetOrAddExpression(string expressionText)
         {
             // Wiederholter Aufruf der Methode (siehe DCL)
-            if (m_expressions.TryGetValue(expressionText, out Expression expression))
-                return expression;
+            Expression expression;
+            lock (m_expressionsSync)
+            {
+                if (m_expressions.TryGetValue(expressionText, out expression))
+                    return expression;
+            }
 
             // The lookup is repeated inside the lock. Without it, two threads that both missed the
             // first check would both call Add, and the second Add throws on the duplicate key.

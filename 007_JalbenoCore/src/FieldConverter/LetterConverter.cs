@@ -181,11 +181,11 @@ namespace Jalbeno.Core.FieldConverter
             // keeps all measures in cache order.
             if (person.DataAnrede.SalutationType == SalutationType.Frau)
             {
-                measureMaster = measureMaster.Where(m => m.GenderFilter != ts_DataBodyMeasure.tsGender.Male).OrderBy(m => m.SortMale);
+                measureMaster = measureMaster.Where(m => m.GenderFilter != ts_DataBodyMeasure.tsGender.Male).OrderBy(m => m.SortFemale);
             }
             else if (person.DataAnrede.SalutationType == SalutationType.Mann)
             {
-                measureMaster = measureMaster.Where(m => m.GenderFilter != ts_DataBodyMeasure.tsGender.Female).OrderBy(m => m.SortFemale);
+                measureMaster = measureMaster.Where(m => m.GenderFilter != ts_DataBodyMeasure.tsGender.Female).OrderBy(m => m.SortMale);
             }
 
             foreach (ts_DataBodyMeasurement measurement in person.BodyMeasurements)

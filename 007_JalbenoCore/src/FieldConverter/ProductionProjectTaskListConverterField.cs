@@ -97,9 +97,8 @@ namespace Jalbeno.Core.FieldConverter
         /// <param name="settings">Die Settings.</param>
         void GetTemplateTaskTypeIDs(HashSet<int> ids, ProjectTaskConverterFieldSetting settings)
         {
-            // The text is matched as a substring, so these entries also contain
-            // "ProjectTaskTypeId" and GetTaskTypeIDs reads their trailing number again as a
-            // task-type ID.
+            // The text is matched as a substring; these entries also contain
+            // "ProjectTaskTypeId", but GetTaskTypeIDs skips them.
             var templateTaskTypes = (settings.XmlSettings.TaskTypeNames.Where(n => n.Contains("ProjectTaskTypeIdProductionTemplate"))).ToList();
 
             if (templateTaskTypes.Count <= 0)
@@ -147,7 +146,7 @@ namespace Jalbeno.Core.FieldConverter
         {
             // Only the last number in each entry counts; with "ProjectTaskTypeId7" the ID 7 is
             // added, and an entry without digits is ignored.
-            var tasks = (settings.XmlSettings.TaskTypeNames.Where(n => n.Contains("ProjectTaskTypeId"))).ToList();
+            var tasks = (settings.XmlSettings.TaskTypeNames.Where(n => n.Contains("ProjectTaskTypeId") && !n.Contains("ProjectTaskTypeIdProductionTemplate"))).ToList();
 
             if (tasks.Count <= 0) return;
             foreach (var taskString in tasks)

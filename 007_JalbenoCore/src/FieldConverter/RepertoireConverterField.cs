@@ -220,7 +220,7 @@ public class RepertoireConverterField<T> : ConverterFieldBase<T>
                 global::System.Globalization.CultureInfo.InvariantCulture, out var result))
             return result;
 
-        return 0;
+        return -1;
     }
 
     private RepertoireDataSources GetDataSourceValue(string value)

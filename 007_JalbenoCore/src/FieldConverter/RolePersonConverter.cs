@@ -49,7 +49,7 @@ public class RolePersonConverter : ConverterBase<RolePersonConverterData>
                            data => data?.BasicCast?.GroupPosition, "N2"),
                            new DynamicConverterField<RolePersonConverterData>("setupTimeHours",
                            "Beginn Maskenzeit vor Vst. in Stunden, z.B, 1,5 für 90 Minuten",
-                           (data, settings) => data?.RolePositionInfo?.PreparationStartBeforeMinutes != null ? (data.RolePositionInfo.PreparationStartBeforeMinutes.Value * -1).ToHourString() : string.Empty,
+                           (data, settings) => data?.RolePositionInfo?.PreparationStartBeforeMinutes != null ? data.RolePositionInfo.PreparationStartBeforeMinutes.Value.ToHourString() : string.Empty,
                            null),
                            new DynamicNumberConverterField<RolePersonConverterData>("setupTimeMinutes",
                            "Beginn Maseknzeit vor Vst. in Stunden, z.B. 90 (Minuten) ",

@@ -40,7 +40,7 @@ public class RolePositionInfoConverter : ConverterBase<ts_DataRolePositionInfo>
                           new DynamicStringConverterField<ts_DataRolePositionInfo>("notes", n => n.Notes),
                           new DynamicListConverterField<ts_DataRolePositionInfo,
                           BasicCastsByRoleGroupPosition, BasicCastConverter>("makeupArtists",
-                          arg => BasicCastsByRole.CreateBasicCastsByRoleIgnoreSeason(arg.RoleMakeUpArtist,
+                          arg => arg.RoleMakeUpArtist == null ? new List<BasicCastsByRoleGroupPosition>() : BasicCastsByRole.CreateBasicCastsByRoleIgnoreSeason(arg.RoleMakeUpArtist,
                               arg.RoleMakeUpArtist.BasicCast.Where(n => n.UnderstudyPosition <= 4).OrderBy(b=>b.GroupPosition), 4)
                               .BasicCastsByRoleGroupPosition.ToList(),
                           GetBasicCastConverter,

@@ -68,11 +68,15 @@ public class SalaryLevelConverter : ConverterBase<Tuple<ts_DataSalaryLevel, Zeit
             return new List<Tuple<ts_DataSalaryLevel, Zeitraum?>>(0);
         }
         // Uses the first salary rule that has a level, paired with the engagement's period; if
-        // none has one, the tuple holds a null level.
+        // none has one, the list is empty.
         var csr = contractRole.ContractSalaryRules.FirstOrDefault(n => n.SalaryLevel != null);
+        if (csr == null)
+        {
+            return new List<Tuple<ts_DataSalaryLevel, Zeitraum?>>(0);
+        }
         return new List<Tuple<ts_DataSalaryLevel, Zeitraum?>>
         {
-            Tuple.Create(csr?.SalaryLevel, (Zeitraum?)contractRole.Period)
+            Tuple.Create(csr.SalaryLevel, (Zeitraum?)contractRole.Period)
         };
     }
 
@@ -120,8 +124,7 @@ public class SalaryLevelConverter : ConverterBase<Tuple<ts_DataSalaryLevel, Zeit
 
     private static List<ts_DataSalaryLevelData> GetSalaryLevelData(Tuple<ts_DataSalaryLevel, Zeitraum?> item)
     {
-        // Item1 must not be null here; a tuple from an engagement without a levelled rule would
-        // fail at this point.
+        // Item1 must not be null here; a tuple with a null level would fail at this point.
         var sldQuery = item.Item1.SalaryLevelData.AsEnumerable();
         // A null period means no date restriction: every fee entry of the level is returned.
         if (item.Item2.HasValue)

@@ -42,7 +42,7 @@ public class ShiftNoteConverter : ConverterBase<ShiftNote>
         {
             new DynamicConverterField<ShiftNote>("period", (a, _) => a.GetDatePeriodString()),
             new DynamicConverterField<ShiftNote>("start", (a, _) => a.GetStartString()),
-            new DynamicConverterField<ShiftNote>("end", (a, _) => a.GetDatePeriodString()),
+            new DynamicConverterField<ShiftNote>("end", (a, _) => a.GetEndString()),
             new DynamicDateTimeConverterField<ShiftNote>("startDate",
                 Resources.PersStatusConverter_StartDate_Description,
                 a => a.StartDate.ToDateTime()),

@@ -29,7 +29,7 @@ namespace Jalbeno.Core.FieldConverter
         new DynamicStringConverterField<ts_DataTimeAccountMonthValue>(ConverterField_Note, Properties.Resources.TimeAccountMonthValueConverter_TimeAccountMonthValueConverter_Note_Description, zm => zm.Note),
         new DynamicStringConverterField<ts_DataTimeAccountMonthValue>(ConverterField_MonthName, zm => zm.YearMonth.GetMonthName() ),
         new DynamicStringConverterField<ts_DataTimeAccountMonthValue>(ConverterField_Month, zm => zm.YearMonth.Month.ToString("N0") ),
-        new DynamicStringConverterField<ts_DataTimeAccountMonthValue>(ConverterField_Year, zm => zm.YearMonth.Year.ToString("N0") ),
+        new DynamicStringConverterField<ts_DataTimeAccountMonthValue>(ConverterField_Year, zm => zm.YearMonth.Year.ToString("D") ),
         new DynamicStringConverterField<ts_DataTimeAccountMonthValue>(ConverterField_YearMonth, zm => zm.YearMonth.ToString() )
       }.ToDictionary( a => a.Name, StringComparer.OrdinalIgnoreCase );
 

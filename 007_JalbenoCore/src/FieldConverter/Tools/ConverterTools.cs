@@ -119,7 +119,7 @@ namespace Jalbeno.Core.FieldConverter.Tools {
                 value = GetContentString(value ?? string.Empty, content);
                 // Evaluation runs on the already formatted string, so the format text itself can
                 // hold the expression around the value.
-                if (content.OutputFormat.IndexOf("expression.eval", StringComparison.OrdinalIgnoreCase)>=0) {
+                if (content.OutputFormat?.IndexOf("expression.eval", StringComparison.OrdinalIgnoreCase)>=0) {
                     value = expressionConverter.EvaluateString(value);
                 } // if (format.OutputFormat.IndexOf("expression.eval", StringComparison.OrdinalIgnoreCase)>=0)
                 result.Append(value);
@@ -132,10 +132,9 @@ namespace Jalbeno.Core.FieldConverter.Tools {
             // not empty.
             if (string.IsNullOrEmpty(content.OutputFormat)) return string.Empty;
             // Whitespace codes in the format are decoded before "[value]" is substituted, so codes
-            // inside the value itself are never decoded. The match ignores case. The value is also
-            // used as a regex replacement pattern, so a "$" in the data is read as a substitution
-            // token.
-            return Regex.Replace(DecodeWhitespaceCodes(content.OutputFormat), @"\[value\]", contentValue, RegexOptions.IgnoreCase);
+            // inside the value itself are never decoded. The match ignores case. The value is
+            // inserted literally.
+            return Regex.Replace(DecodeWhitespaceCodes(content.OutputFormat), @"\[value\]", m => contentValue, RegexOptions.IgnoreCase);
         } // public string GetContentString(string OutputValue, ConvertFieldContentSetting Format)
 
         /// <summary>Returns the value for the ConverterContentSetting (converter field, format string, ...)</summary>

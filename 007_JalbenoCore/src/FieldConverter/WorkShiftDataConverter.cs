@@ -22,9 +22,9 @@ namespace Jalbeno.Core.FieldConverter {
                 ),
                 new RepertoireItemListConverterField<WorkShiftData>(
                     "Qualifications", Data =>
-                        Data.Qualifications.Select(q => new RepertoireItem(q) {
+                        Data.Qualifications?.Select(q => new RepertoireItem(q) {
                             Role = q.Role, Person = Data.Shift.Contract.Person
-                        }),
+                        }) ?? Enumerable.Empty<RepertoireItem>(),
                     (Data, items) => new RepertoireItemConverter(items.ToList()), equalsItemFunction: (item, s)=> false
                 )
             }.ToDictionary(f=> f.Name, StringComparer.OrdinalIgnoreCase);

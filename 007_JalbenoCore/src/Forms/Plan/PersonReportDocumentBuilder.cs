@@ -279,9 +279,8 @@ public class PersonReportDocumentBuilder : IDocumentBuilder<ts_DataPersonReport>
                 data = data.OrderBy(l => l.Period).ThenBy(l => l.ActivityId).ThenBy(l => l.Contract.Person.KeyName).ThenBy(l => l.Contract.Person.PersonId);
                 break;
             case ts_DataPersonReport.SortingBy.Contract:
-                // Person KeyName appears twice, so only the Period ordering between the two
-                // actually affects the result.
-                data = data.OrderBy(l => l.Contract.Person.KeyName).ThenBy(l => l.Period).ThenBy(l => l.Contract.Person.KeyName).ThenBy(l => l.Contract.Person.PersonId);
+                // Items are kept together per person and contract, then ordered by period.
+                data = data.OrderBy(l => l.Contract.Person.KeyName).ThenBy(l => l.Contract.Person.PersonId).ThenBy(l => l.Contract.ContractId).ThenBy(l => l.Period);
                 break;
         }
         // Any other sort value leaves the data in the order it was loaded.

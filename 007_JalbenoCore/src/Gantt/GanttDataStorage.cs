@@ -164,6 +164,7 @@ namespace Jalbeno.Core.Gantt
             m_dependencies = null;
             m_taskMembers = null;
             m_contracts = null;
+            m_exceptionDays = null;
             m_deleted = new List<ts_DataProjectTask>();
             m_deletedActivities = new List<ts_DataActivity>();
             m_deletedDependencies = new List<ts_DataProjectTaskDependency>();
@@ -420,8 +421,8 @@ namespace Jalbeno.Core.Gantt
 
         private IEnumerable<Tuple<DateTime, string>> GetExceptionRule()
         {
-            // This uses the period as it stands on first access. A later change of period does not
-            // clear this cache.
+            // This uses the period as it stands on first access. A later change of period after
+            // initialization clears this cache.
             foreach (Date current in m_period.Days)
             {
                 var day = ts_evt.BasicCache.GetCalenderDay(current);

@@ -136,7 +136,7 @@ public static class TimelineHelper
                 var partPeriod = new Zeitraum(period.Start, overlappingPeriod.Value.Start);
                 // Row of the first visible day, counted from the period start.
                 var startRow = partPeriod.NumDays - 1;
-                var endRow = (startRow + appointmentPeriod.NumDays) - 1;
+                var endRow = (startRow + overlappingPeriod.Value.NumDays) - 1;
                 //add offset 1 for description column
                 var offset = GetAppointmentRowIndex(1, maxRows, startRow, endRow, usedCells);
                 // Removes the description-column offset again, so results are zero-based.

@@ -43,7 +43,7 @@ namespace Jalbeno.Core.History
 
         /// <summary>
         /// Acknowledgement is read once and cached; a later change to ConfirmationCurrentUser
-        /// through the setter does not refresh this value.
+        /// through the setter clears this value so it is read again.
         /// </summary>
         private bool? m_isAcknowledged;
 
@@ -232,7 +232,11 @@ namespace Jalbeno.Core.History
         public ts_dataHistoryConfirmations AcknowledgeEntryForCurrentUser
         {
             get => m_activityHistoryEntry.ConfirmationCurrentUser;
-            set => m_activityHistoryEntry.ConfirmationCurrentUser = value;
+            set
+            {
+                m_activityHistoryEntry.ConfirmationCurrentUser = value;
+                m_isAcknowledged = null;
+            }
         }
 
         /// <inheritdoc />

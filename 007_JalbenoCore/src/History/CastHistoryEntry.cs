@@ -106,7 +106,7 @@ namespace Jalbeno.Core.History
                 if (m_isAcknowledged.HasValue is false)
                 {
                     // Computed once from the loaded confirmation; assigning a confirmation later
-                    // does not change the cached result.
+                    // clears the cached result.
                     m_isAcknowledged = AcknowledgeEntryForCurrentUser != null;
                 }
 
@@ -121,7 +121,11 @@ namespace Jalbeno.Core.History
         public ts_dataHistoryConfirmations AcknowledgeEntryForCurrentUser
         {
             get => m_castHistoryEntry.ConfirmationCurrentUser;
-            set => m_castHistoryEntry.ConfirmationCurrentUser = value;
+            set
+            {
+                m_castHistoryEntry.ConfirmationCurrentUser = value;
+                m_isAcknowledged = null;
+            }
         }
 
         /// <inheritdoc />

@@ -103,8 +103,9 @@ namespace Jalbeno.Core.Import
                 using (var client = new HttpClient())
                 {
                     var response = client.GetAsync(url).GetAwaiter().GetResult();
-                    // A failed status code writes no file, yet the caller still adds the target
-                    // name to the list of files to import.
+                    // A failed status code throws, so the caller logs it and adds no file to
+                    // the list of files to import.
+                    response.EnsureSuccessStatusCode();
                     if (response.IsSuccessStatusCode)
                     {
                         using (var stream = File.Open(targetFile, FileMode.Create, FileAccess.Write))
@@ -479,7 +480,7 @@ namespace Jalbeno.Core.Import
                     // The table is built from the saved JSON file, so attachments are found from
                     // the same data that is imported later.
                     var table = dataTableFileDataImporter.GetTable(target, settings2, ref result, ref logBuilder);
-                    foreach (var row in table.Rows.Cast<DataRow>())
+                    foreach (var row in table?.Rows.Cast<DataRow>() ?? Enumerable.Empty<DataRow>())
                     {
                         foreach (var mapping in list1)
                         {

@@ -13,10 +13,12 @@ using System.Text;
 public class EXCELTableDataFileImporter : ITableDataFileImportProvider
 {
     /// <summary>
-    /// Loaded on first use and then kept, so later calls read the same workbook even if a different
-    /// file path is passed.
+    /// Loaded on first use and kept while later calls pass the same file path; a different path
+    /// loads that file instead.
     /// </summary>
     protected Workbook? m_workbook;
+
+    private string? m_workbookFile;
 
     #region Public Methods and Operators
 
@@ -32,10 +34,11 @@ public class EXCELTableDataFileImporter : ITableDataFileImportProvider
 
     protected void ImportWorkbook(string file)
     {
-        // Only the first file opened by this instance is ever loaded.
-        if (m_workbook == null)
+        // The workbook is reloaded only when a different file is requested.
+        if (m_workbook == null || m_workbookFile != file)
         {
             m_workbook = new Workbook(file);
+            m_workbookFile = file;
         }
     }
 

@@ -71,8 +71,8 @@ namespace Jalbeno.Core.Import
                 ((IMappedFieldDataImportController<TData>)importController).GetAvailableFields().ToDictionary<
                     IImportField<TData>, string>((Func<IImportField<TData>, string>)(f => f.ImportFieldId),
                     (IEqualityComparer<string>)StringComparer.OrdinalIgnoreCase);
-            // Every mapped FieldId must be known to the controller, otherwise the whole
-            // configuration is rejected before any file is read.
+            // Every mapped FieldId must be known to the controller (mappings without one are
+            // ignored), otherwise the whole configuration is rejected before any file is read.
             if (!VerifyFields(mappedFieldDataImportSettings, importFields))
                 throw new Exception(Properties.Resources.DataImporter_InvalidSettingsMessage_UnknownFields);
             m_availableImportFields = importFields;
@@ -95,7 +95,7 @@ namespace Jalbeno.Core.Import
         private static bool VerifyFields(IMappedFieldDataImportSettings settings,
             Dictionary<string, IImportField<TData>> importFields)
         {
-            return settings.Mappings.All(mapping => importFields.ContainsKey(mapping.FieldId));
+            return settings.Mappings.All(mapping => string.IsNullOrEmpty(mapping.FieldId) || importFields.ContainsKey(mapping.FieldId));
         }
 
         protected override FileImportResult ImportFromFile(string fileName, Encoding fileEncoding,
@@ -463,8 +463,7 @@ namespace Jalbeno.Core.Import
 
         /// <summary>
         /// Tries each rank group in ascending order and ANDs all non-empty values within a group.
-        /// The first match wins. A group whose values are all empty applies no filter and therefore
-        /// returns the first record in the repository.
+        /// The first match wins. A group whose values are all empty is skipped.
         /// </summary>
         [CanBeNull]
         protected TData FindDataByIdentityFields(List<Tuple<string, MappedIdentityField<TData>>> values,
@@ -474,18 +473,25 @@ namespace Jalbeno.Core.Import
             foreach (var group in values.GroupBy(n => n.Item2.Mapping.IdentityRank).OrderBy(n => n.Key))
             {
                 IEnumerable<TData> datas = m_dataRepository;
+                bool filtered = false;
 
                 foreach (var value in group)
                 {
                     if (!string.IsNullOrEmpty(value.Item1))
                     {
                         var identityField = value.Item2;
+                        filtered = true;
                         datas = datas.Where(p => identityField.Field.Matches(p, value.Item1));
                         // The description accumulates across groups that found nothing, and is
                         // reset to null when no group matches.
                         resultDescription = resultDescription.Add(string.Format(ImportLogPhraseImportingData,
                             identityField.Mapping.FieldNameInFile, value.Item1), ", ");
                     }
+                }
+
+                if (!filtered)
+                {
+                    continue;
                 }
 
                 var first = datas.FirstOrDefault();

@@ -31,6 +31,7 @@ namespace Jalbeno.Dispo.Cast {
 
         private IList<FeeProductionItems> m_feeProductionList;
         private IList<IFeeItem> m_monthlyFeeList;
+        private bool m_monthlyFeeOnlyProduction;
         private IList<FeeCastItems> m_feeItems;
         private IList<ts_DataContract> m_contract;
         private IList<ts_DataCast> m_completeCast;
@@ -383,12 +384,13 @@ namespace Jalbeno.Dispo.Cast {
         /// <param name="onlyProduction">if only production contract, pass true.</param>
         /// <returns>IList of all fees</returns>
         public IList<IFeeItem> GetMonthlyFees(bool onlyProduction) {
-            if (m_monthlyFeeList != null) {
+            if (m_monthlyFeeList != null && m_monthlyFeeOnlyProduction == onlyProduction) {
                 return m_monthlyFeeList;
             }
 
             LoadContractsAndPersons();
             m_monthlyFeeList = new List<IFeeItem>();
+            m_monthlyFeeOnlyProduction = onlyProduction;
 
             // With onlyProduction set, contracts of the Production category are skipped, and only
             // engagement rules are read from the remaining contracts.

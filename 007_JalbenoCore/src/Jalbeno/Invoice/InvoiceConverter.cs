@@ -122,14 +122,20 @@ namespace Jalbeno.Invoice
           {
             "InvoicePosition.", ( data ) =>
             {
-              // Unlike InvoiceConverter, this and the sums entry below do not check for a null
+              // As in InvoiceConverter, this and the sums entry below check for a null
               // invoice.
+              if ( data == null )
+                return new InvoicePositionConverter( ( ts_DataInvoicePosition )null );
+
               return new InvoicePositionConverter( data.InvoicePositions );
             }
           },
           {
             "InvoiceSums.", ( data ) =>
               {
+                if ( data == null )
+                  return new InvoiceSumsConverter( null );
+
                 return new InvoiceSumsConverter( new InvoicePriceCalculator( data ) );
               }
           }

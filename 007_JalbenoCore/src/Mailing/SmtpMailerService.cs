@@ -110,7 +110,7 @@ public class SmtpMailerService : IMailerService
         }
 
         // create smtp client
-        SmtpClient smtpClient = new SmtpClient(m_serverSettings.Server, m_serverSettings.Port)
+        using SmtpClient smtpClient = new SmtpClient(m_serverSettings.Server, m_serverSettings.Port)
         {
             DeliveryMethod = SmtpDeliveryMethod.Network,
             EnableSsl = m_serverSettings.RequiresSSL
@@ -132,7 +132,7 @@ public class SmtpMailerService : IMailerService
         }
 
         // create message
-        MailMessage message = new MailMessage
+        using MailMessage message = new MailMessage
         {
             From = new MailAddress(SenderEmailAddress ?? DefaultSenderEmailAddress, SenderName ?? DefaultSenderName),
             Subject = subject,

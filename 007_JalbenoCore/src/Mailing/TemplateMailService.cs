@@ -121,11 +121,10 @@ public partial class TemplateMailService : ITemplateMailService
 
         if (mailingList != null)
         {
-            // The send result is ignored, and this method reports failure with the collected error
-            // text even after a successful send.
-            TrySendSMTPMail(mailingList, smtpMailerService, subject, body, target, errorLog);
-            sendMail = OperationResult.Failed(errorLog.ToString());
-            return false;
+            // The send result decides the outcome; on failure the collected error text is reported.
+            bool sent = TrySendSMTPMail(mailingList, smtpMailerService, subject, body, target, errorLog);
+            sendMail = sent ? OperationResult.Succeeded() : OperationResult.Failed(errorLog.ToString());
+            return sent;
         }
         else
         {

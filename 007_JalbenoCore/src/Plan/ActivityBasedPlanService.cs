@@ -316,7 +316,7 @@ namespace Jalbeno.Core.Plan
                     return new Zeitraum(week.Start, week.End.AddDays((7 * periodToAdd)));
                 case SchedulePeriodType.Month:
                     var month = start.GetYearMonth().GetZeitraum();
-                    return new Zeitraum(month.Start, month.End.AddMonths(periodToAdd));
+                    return new Zeitraum(month.Start, start.AddMonths(periodToAdd).GetYearMonth().GetZeitraum().End);
                 case SchedulePeriodType.Year:
                     // A whole calendar year; the end moves by periodToAdd years and the start
                     // stays on 1 January.

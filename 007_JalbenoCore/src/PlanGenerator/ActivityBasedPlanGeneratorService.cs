@@ -110,11 +110,11 @@ namespace Jalbeno.Core.PlanGenerator
              **/
 
             var align = cellElement.Format.HorizontalAlignment;
-            // For a justified cell the children keep their own alignment, as the comment above
+            // For a justified cell the children are set to left, as the comment above
             // describes; every other alignment is copied onto all child elements.
             if (align == Jalbeno.Framework.Enums.HAlign.Justified)
             {
-                return;
+                align = Jalbeno.Framework.Enums.HAlign.Left;
             }
 
             foreach (var childElement in cellElement.ChildElements)

@@ -67,11 +67,10 @@ namespace Jalbeno.Core.Regions
 					return false;
 				}
 			}
-			// "No" rejects changes on the root only; the pages are left alone, unlike in
-			// RejectContent.
+			// "No" rejects changes on the root and its pages, as in RejectContent.
 			if (messageServiceResult != MessageServiceResult.Yes)
 			{
-				(contentRoot as ISaveableRejectableContent)?.RejectChanges();
+				RejectContent(contentRoot);
 				return true;
 			}
 			// All items are checked before any is saved, so one item that cannot be saved means

@@ -134,8 +134,8 @@ namespace Jalbeno.Core.Services
 
             var persStatusFilter = new PersStatusFilter()
             {
-                PersAbsenceReasons = settings.PlaningParameters.Select(n => n.StatusTyp).Union(
-                settings.PlaningParameters.Select(n => n.OptionalStatusTyp)).Distinct(),
+                PersAbsenceReasons = settings.PlaningParameters.Where(n => n.StatusTyp != null).Select(n => n.StatusTyp).Union(
+                settings.PlaningParameters.Where(n => n.OptionalStatusTyp != null).Select(n => n.OptionalStatusTyp)).Distinct(),
                 Period = new Zeitraum(period.Start.GetFirstDayInWeek(), period.End.GetLastDayInWeek()),
                 Persons = persArr
             };

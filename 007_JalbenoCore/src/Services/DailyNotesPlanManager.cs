@@ -96,10 +96,18 @@ namespace Jalbeno.Core.Services
         public void SaveNote([NotNull] ts_DataDayNote note)
         {
             ts_evt.aktConnection.StartTransaction();
-            // A failed save throws with the message from Save.
-            if (!note.Save(out string tmpStr))
+            // A failed save rolls the transaction back and throws with the message from Save.
+            try
             {
-                throw new ApplicationException(tmpStr);
+                if (!note.Save(out string tmpStr))
+                {
+                    throw new ApplicationException(tmpStr);
+                }
+            }
+            catch
+            {
+                ts_evt.aktConnection.EndTransaction(false);
+                throw;
             }
             // EndTransaction returns the transaction id, which subscribers receive.
             OnTransactionAdded(ts_evt.aktConnection.EndTransaction());

@@ -126,7 +126,7 @@ namespace Jalbeno.Core.Services
 			return
 				new ts_DataPermission_C(DataClasses.Global.ts_evt.aktConnection, user, ts_DataPermission.ts_PermissionArea.Plan)
 					.Any(ug => ug.HasWritePermission == GroupRight.Allow && ug.OwnerGroupId == group.OwnerGroupId
-					           && ((PlanDataPermissions) ug.OptionsFlag).HasFlag(PlanDataPermissions.ShouldBeRecvieEmailNotifications));
+					           && ((PlanDataPermissions) ug.OptionsFlag).HasFlag(PlanDataPermissions.CanDefinePlanPermissions));
 		}
 
 		private IList<ts_DataPlanLayoutPermission> GetPlanPermissionSettingsForUser([CanBeNull] ts_DataUser user, ts_DataPlanLayout schedule)

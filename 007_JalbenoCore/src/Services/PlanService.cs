@@ -95,10 +95,13 @@ namespace Jalbeno.Core.Services
                 {
                     using (stream)
                     {
-                        // A single Read call is assumed to fill the buffer; the stream must
-                        // support Length.
-                        var buf = new byte[stream.Length];
-                        stream.Read(buf, 0, buf.Length);
+                        // The whole stream is copied into the buffer.
+                        byte[] buf;
+                        using (var ms = new MemoryStream())
+                        {
+                            stream.CopyTo(ms);
+                            buf = ms.ToArray();
+                        }
                         imageElement = CreateImageElement(doc, buf, currentSettings);
                     }
                 }

@@ -229,7 +229,7 @@ namespace Jalbeno.Core.Services
             {
                 return false;
             }
-            return ts_evt.Security.User.UserGroups.Any(ug => ug.OwnerGroup == activity.Production.OwnerGroup && ug.PermissionArea == ts_DataPermission.ts_PermissionArea.Productions && ug.HasWriteRight && ((ActivityDataPermissions)ug.OptionsFlag).HasFlag(ActivityDataPermissions.WriteSecret));
+            return activity.Production != null && ts_evt.Security.User.UserGroups.Any(ug => ug.OwnerGroup == activity.Production.OwnerGroup && ug.PermissionArea == ts_DataPermission.ts_PermissionArea.Productions && ug.HasWriteRight && ((ActivityDataPermissions)ug.OptionsFlag).HasFlag(ActivityDataPermissions.WriteSecret));
         }
 
 

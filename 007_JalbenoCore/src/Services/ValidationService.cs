@@ -514,7 +514,8 @@ namespace Jalbeno.Core.Services
         }
 
         /// <summary>
-        /// Returns null when no validation rule applies; otherwise the status from the rule's
+        /// Returns null when no validation rule applies or the current status is not part of it;
+        /// otherwise the status from the rule's
         /// cancel setting, or the current status when the rule names none, together with the cancel
         /// behaviour.
         /// </summary>
@@ -525,6 +526,7 @@ namespace Jalbeno.Core.Services
             if (type == null) return null;
 
             var orderValidationApprovalStatus = (ts_DataOrderValidationApprovalStatus)GetValidationStatus(order.OrderApprovalStatus, type);
+            if (orderValidationApprovalStatus == null) return null;
             var cancelBehavior = orderValidationApprovalStatus.CancelBehavior;
             var orderApprovalStatus = orderValidationApprovalStatus.CancelOrderStatus;
 
@@ -544,7 +546,7 @@ namespace Jalbeno.Core.Services
             if (type == null)
                 return false;
 
-            return ((ts_DataOrderValidationApprovalStatus)GetValidationStatus(order.OrderApprovalStatus, type)).CanEditCanceledMetaData;
+            return ((ts_DataOrderValidationApprovalStatus)GetValidationStatus(order.OrderApprovalStatus, type))?.CanEditCanceledMetaData == true;
         }
         #endregion
 
@@ -560,7 +562,7 @@ namespace Jalbeno.Core.Services
 
         private bool IsExportAllowed(ts_DataTourStatus tourStatus, TourValidationType tourValidationType)
         {
-            return ((ts_DataTourValidationStatus)GetValidationStatus(tourStatus, tourValidationType)).CanExportData;
+            return ((ts_DataTourValidationStatus)GetValidationStatus(tourStatus, tourValidationType))?.CanExportData == true;
         }
 
         #endregion

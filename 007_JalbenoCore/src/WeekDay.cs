@@ -211,9 +211,9 @@ namespace Jalbeno.Core
     /// </returns>
     public string ToString([CanBeNull]string format, [CanBeNull]IFormatProvider formatProvider)
     {
-      // Only a DateTimeFormatInfo is used as it stands. Any other provider, including a
-      // CultureInfo, falls back to the current culture's format.
-      var dateTimeFormatInfo = formatProvider as DateTimeFormatInfo ?? CultureInfo.CurrentCulture.DateTimeFormat;
+      // A DateTimeFormatInfo, a CultureInfo or any provider supplying a DateTimeFormatInfo is used.
+      // A null or unsupported provider falls back to the current culture's format.
+      var dateTimeFormatInfo = DateTimeFormatInfo.GetInstance(formatProvider);
       switch (format)
       {
         case "N":

@@ -28,7 +28,7 @@ namespace Jalbeno.Core.FileTransfer
                 server.StartsWith("sftp://", StringComparison.OrdinalIgnoreCase))
             {
                 var uri = new Uri(server);
-                return (uri.Host, uri.Port);
+                return (uri.Host, uri.Port < 0 ? 0 : uri.Port);
             }
 
             // Without a scheme, "host:port" is split on the colon; a bare IPv6 address has several

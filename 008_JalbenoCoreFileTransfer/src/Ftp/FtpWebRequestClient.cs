@@ -251,7 +251,7 @@ namespace Jalbeno.Core.FileTransfer.Ftp
 
             using var response = (FtpWebResponse) m_ftpClient.GetResponse();
             using var responseStream = response.GetResponseStream();
-            using Stream outStream = System.IO.File.OpenWrite(localFilePath);
+            using Stream outStream = System.IO.File.Create(localFilePath);
 
             responseStream.CopyTo(outStream);
 

@@ -69,7 +69,7 @@ namespace Jalbeno.Core.FileTransfer.Ssh
             // missing folders.
             CreateDirectoryIfNotExistsImpl(remoteDirectoryName);
 
-            using (var fileStream = new FileStream(localFilePath, FileMode.Open))
+            using (var fileStream = new FileStream(localFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 // The final argument allows an existing remote file to be overwritten.
                 SftpClient.UploadFile(fileStream, remoteFilePath, true);
@@ -126,9 +126,11 @@ namespace Jalbeno.Core.FileTransfer.Ssh
         /// </summary>
         public void DownloadFile(string localFilePath, string remoteFilePath)
         {
+            remoteFilePath = FileTransferTools.GetRemotePath(remoteFilePath);
+
             using (var fs = File.Create(localFilePath))
             {
-                // Unlike the other members, the remote path is passed on without normalization.
+                // As in the other members, the remote path is normalized before use.
                 SftpClient.DownloadFile(remoteFilePath, fs);
             }
         }

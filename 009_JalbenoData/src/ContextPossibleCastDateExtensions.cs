@@ -40,14 +40,21 @@ public static class ContextPossibleCastDateExtensions
             .AsNoTracking()
             .ToListAsync();
         var roleIds = basicCastOfPerson.Select(n => n.Role.RoleId).Distinct();
-        var productionWithCastIds = basicCastOfPerson.Select(n => n.Role.ProductionId).Distinct();
+        var productionWithCastIds = basicCastOfPerson.Select(n => n.Role.ProductionId).Distinct().ToList();
+        var childProductionIdsByParent = productions
+            .SelectMany(p => p.ProductionTimeFlowChildProductions.Select(c => (Parent: p.ProductionId, Child: c.ChildProductionId!.Value)))
+            .Distinct()
+            .ToLookup(n => n.Parent, n => n.Child);
+        var activityProductionIds = productionWithCastIds
+            .Union(childProductionIdsByParent.Where(g => g.Any(productionWithCastIds.Contains)).Select(g => g.Key))
+            .ToList();
         var activitiesActuallyCastPerson = await ctx.ActivitiesWithDefaultFilter(authorisedPeriod.Value)
             .Include(v => v.Production)
             .Include(v => v.ActivityType)
             .Include(v => v.ActivityStatus)
             .Include(v => v.Location)
             .Include(n => n.Casts.Where(nn => roleIds.Contains(nn.RoleId) && !nn.IsCanceled && !nn.IsCover && !nn.IsSecret))
-            .Where(x => productionWithCastIds.Contains(x.ProductionId) && !x.IsSecret)
+            .Where(x => activityProductionIds.Contains(x.ProductionId) && !x.IsSecret)
             .IgnoreQueryFilters()
             .AsNoTracking().ToListAsync();
 
@@ -59,7 +66,9 @@ public static class ContextPossibleCastDateExtensions
         {
             // A standing role applies only when its period covers the activity date and the
             // activity type requires that role type.
-            var basicCasts = basicCastWithProduction[activity.ProductionId].Where(bc =>
+            var basicCasts = basicCastWithProduction[activity.ProductionId]
+                .Concat(childProductionIdsByParent[activity.ProductionId].SelectMany(c => basicCastWithProduction[c]))
+                .Where(bc =>
                 bc.Period.ContainsDate(activity.Date) &&
                 castRuleManager.IsInRoleTypeRequired(activity.ActivityTypeId, bc.Role.RoleTypeId));
             PossibleCastDate? possibleCastDateToAdd = null;

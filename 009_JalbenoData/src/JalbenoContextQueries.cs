@@ -132,8 +132,9 @@ namespace Jalbeno.Data {
     }
 
     public static IQueryable<User> QueryUserWithPersonAndPersonContactData(this JalbenoContext ctx, int userId) {
-      // userId is not applied here; callers must filter for the user themselves.
+      // Only the user with the given userId is returned.
       return ctx.Users
+        .Where(x => x.UserId == userId)
         .Include(x => x.Person)
           .ThenInclude(x => x.PersonContactData)
             .ThenInclude(x => x.CommunicationType);

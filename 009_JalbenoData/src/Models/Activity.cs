@@ -76,9 +76,16 @@ namespace Jalbeno.Data.Models
           return date.ToDateTime(TimeOnly.MinValue).AddTime(EndTime);
         }
 
-        // This also overwrites Date, which Start reads too, so the order in which Start and End
-        // are assigned decides the final Date.
-        set { Date = DateOnly.FromDateTime(value); EndTime = value.Time(); }
+        // This also overwrites Date, which Start reads too, unless the value falls on the day after
+        // Date with a time before StartTime; otherwise the assignment order decides the final Date.
+        set
+        {
+          var time = value.Time();
+          var day = DateOnly.FromDateTime(value);
+          if (!(day == Date.AddDays(1) && time < StartTime))
+            Date = day;
+          EndTime = time;
+        }
 
       }
       /// <summary>

@@ -15,12 +15,12 @@ namespace Jalbeno.Data.Models
             return this.OffsetMinutes;
         }
         /// <summary>
-        /// Outward arrival is offset + travel, for example 30 + 45 = 75. Return arrival is -offset.
-        /// The signs are mirrored from the departure calculation.
+        /// Outward arrival is -offset, for example -75 + 45 = -30. Return arrival is offset + travel.
+        /// Arrival is the departure offset plus the travel minutes.
         /// </summary>
         public int ArrivalOffsetMinutes(int defaultStageTravelMinutes)
         {
-            if (!this.JourneyDirectionIsOutward) return -1 * this.OffsetMinutes;
+            if (this.JourneyDirectionIsOutward) return -1 * this.OffsetMinutes;
             return this.OffsetMinutes + defaultStageTravelMinutes;
         }
 

@@ -345,11 +345,11 @@ public class UserPermissions
 
             if (withSecrete)
             {
-                // The secret filter for addresses tests SecretContactData, not SecretAddress, so a
-                // group with address flags but no SecretContactData drops out when withSecrete is
+                // The secret filter for addresses tests SecretAddress, so a group with address
+                // flags but no SecretAddress drops out when withSecrete is
                 // true.
                 activeGroup = activeGroup.Where(n =>
-                    ((ContactDataPermission)n.Value.OptionsFlag).HasFlag(ContactDataPermission.SecretContactData));
+                    ((ContactDataPermission)n.Value.OptionsFlag).HasFlag(ContactDataPermission.SecretAddress));
             }
 
             return activeGroup.Select(n => n.Key);

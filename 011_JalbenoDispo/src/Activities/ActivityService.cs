@@ -545,7 +545,7 @@ namespace Jalbeno.Dispo.Activities
 					foreach (var basiccast in copyFrom.CastedScenes)
 					{
 						var activityScene = ts_evt.DataCache.GetDataNew<ts_DataActivityScene_C, ts_DataActivityScene>();
-						activityScene.Activity = basiccast.Activity;
+						activityScene.Activity = newActivity;
 						activityScene.PartContent = basiccast.PartContent;
 						activityScene.ScheduledBasicCastFlag = basiccast.ScheduledBasicCastFlag;
 						activityScene.StartOffsetMinutes = basiccast.StartOffsetMinutes;

@@ -37,9 +37,9 @@ namespace Jalbeno.Dispo.Activities
         yield break;
 
       var parentDictionary = new Dictionary<int, ts_DataActivity>();
-      // Ordering by parent id lets a parent be copied before its children, so the child can find
-      // the parent's copy in the dictionary; null parent ids sort first.
-      foreach (var act in activities.OrderBy(n => n.ParentActivityId))
+      // Ordering by depth in the hierarchy lets a parent be copied before its children, so the child
+      // can find the parent's copy in the dictionary; activities without a parent in the input sort first.
+      foreach (var act in OrderParentsFirst(activities))
       {
         // Activities already in the target variant are skipped and are not copied again.
         if (act.Variant == parameter.CopyTargetVariant)
@@ -71,6 +71,23 @@ namespace Jalbeno.Dispo.Activities
 
         yield return newAct;
       }
+    }
+
+    private static IEnumerable<ts_DataActivity> OrderParentsFirst(IEnumerable<ts_DataActivity> activities)
+    {
+      var list = activities.ToList();
+      var byId = new Dictionary<int, ts_DataActivity>();
+      foreach (var a in list)
+        byId[a.ActivityId] = a;
+      return list.OrderBy(a => GetDepth(a, byId));
+    }
+
+    private static int GetDepth(ts_DataActivity act, Dictionary<int, ts_DataActivity> byId)
+    {
+      var depth = 0;
+      while (depth < byId.Count && act.ParentActivityId.HasValue && byId.TryGetValue(act.ParentActivityId.Value, out act))
+        depth++;
+      return depth;
     }
 
     public override RescheduleUiMode UiMode => RescheduleUiMode.CopyToVariant;

@@ -62,7 +62,7 @@ namespace Jalbeno.Dispo.Activities
           if (parameter.TargetEndTime != null)
           {
             // Ende wird geändert
-            act.End = ts_DateTime.BaseDatePeriod.Start.Add(parameter.TargetEndTime.Value);
+            act.End = act.Date.Add(parameter.TargetEndTime.Value);
 
             if (parameter.TargetStartTime != null)
             {

@@ -140,7 +140,7 @@ namespace Jalbeno.Dispo.Activities
                 // depend on the start.
                 IsDefaultStartTime = false;
                 OnPropertyChanged("StartTime");
-                if (!IsDefaultEndTime && ActivityType != null)
+                if (IsDefaultEndTime && ActivityType != null)
                 {
                     OnPropertyChanged("EndTime");
                 }

@@ -53,7 +53,7 @@ public partial class SubscriptionManager
 
         foreach (ts_DataSubscription sub in m_subscriptions)
         {
-            message.Add(this.Schedule(sub), "\n");
+            message = message.Add(this.Schedule(sub), "\n");
         }
 
         if (!message.IsNullOrEmpty())

@@ -106,10 +106,10 @@ public class ActivityListDocumentBuilder : ActivityBasedPlanDocumentBuilderBase
 
         IList<ts_DataActivity> activities = activitiesC;
 
-        // The overlap lookup is built only when both the production-only filter and the disabled
-        // cast check are set; otherwise an empty dictionary is passed, so cast lookups per day
+        // The overlap lookup is built only when the production-only filter is set and the cast
+        // check is enabled; otherwise an empty dictionary is passed, so cast lookups per day
         // simply find nothing.
-        Dictionary<DateTime, List<ICast>> castsDict = settings.ActivityList.OnlyProductionFilter && settings.Plan.PlanSettings.DisableCastCheck
+        Dictionary<DateTime, List<ICast>> castsDict = settings.ActivityList.OnlyProductionFilter && !settings.Plan.PlanSettings.DisableCastCheck
             ? GetProductionPlanOverlapping(settings, new ts_DataActivity_C(ts_evt.aktConnection,
                 new ActivityFilter(settings.ActivityFilter.Period) {Preload = ActivityFilter.PreLoading.None}))
             : new Dictionary<DateTime, List<ICast>>();
@@ -127,9 +127,9 @@ public class ActivityListDocumentBuilder : ActivityBasedPlanDocumentBuilderBase
         }
 
         Dictionary<DateTime, IList<ts_DataPersStatus>> dicStatus = new();
-        // IndexOf must be greater than zero, so a content path that starts with "persstatus" does
-        // not trigger the status preload; only paths containing it after the first character do.
-        if (fields.Any(n => n.IndexOf("persstatus", StringComparison.OrdinalIgnoreCase) > 0))
+        // Any content path containing "persstatus", including one that starts with it, triggers
+        // the status preload.
+        if (fields.Any(n => n.IndexOf("persstatus", StringComparison.OrdinalIgnoreCase) >= 0))
         {
             ts_DataPersStatus_C pscs = new ts_DataPersStatus_C(ts_evt.aktConnection, new PersStatusFilter {PreloadPersons = true, Period = settings.Period});
 

@@ -309,17 +309,18 @@ namespace Jalbeno.Dispo.Budget
 
             foreach (var contract in query)
             {
-                // Each contract goes to the first position whose period overlaps it, whose cost
+                // Each contract goes to every position whose period overlaps it, whose cost
                 // center matches the contract's effective cost center at the contract start, and
                 // whose cost unit is one of the contract's. A contract that matches no position is
                 // dropped.
-                var budgetModel = contractModels.FirstOrDefault(n => n.BudgetPeriod.Period.OverlapsWith(contract.Period)
+                var budgetModels = contractModels.Where(n => n.BudgetPeriod.Period.OverlapsWith(contract.Period)
                         && n.CostCenter == contract.GetEffectiveCostCenter(contract.Period.Start)
-                        && contract.GetEffectivCostUnit().Any(cn => cn == n.CostUnit));
+                        && contract.GetEffectivCostUnit().Any(cn => cn == n.CostUnit)).ToList();
 
                 // Adds to the list the setter put in place, so the cached consumed amount stays
                 // cleared.
-                budgetModel?.ContractList.Add(contract);
+                foreach (var budgetModel in budgetModels)
+                    budgetModel.ContractList.Add(contract);
             }
         }
 

@@ -195,6 +195,7 @@ namespace Jalbeno.Dispo.Cast
             {
                 entry.Delete();
                 MeasureParticipations.Remove(entry);
+                cast.Person.MeasureParticipations.Remove(entry);
             }
         }
 

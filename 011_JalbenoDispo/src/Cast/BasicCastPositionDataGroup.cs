@@ -59,14 +59,20 @@ namespace Jalbeno.Dispo.Cast
         [CanBeNull]
         public BasicCastPositionData GetSeasonData(ts_DataSeason season, bool addNewIfRequired = false)
         {
-            // An existing entry for the season is returned; otherwise a new one is built.
+            // An existing entry for the season is returned; otherwise a new one is built and stored if requested.
             if (Data.TryGetValue(season, out BasicCastPositionData casts))
             {
                 return casts;
             }
 
+            if (!addNewIfRequired)
+            {
+                return null;
+            }
+
             // call constructor to prevent new to show up all over the place
             casts = new BasicCastPositionData(Role, Position, null, season, m_rolesRoleSeasons?[season]);
+            Data[season] = casts;
             return casts;
         }
     }

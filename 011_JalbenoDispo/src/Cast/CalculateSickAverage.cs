@@ -96,7 +96,7 @@ public class CalculateSickAverage
                 foreach (var kvp in employeeGroupedCasts.GroupBy(n => GetGroupFunction(castCountType, n))
                                                          .Select(n => Tuple.Create((object)n.Key, GetCountFunction(castCountType, n))))
                 {
-                    groupedCasts[kvp.Item1] += kvp.Item2;
+                    groupedCasts[kvp.Item1] = groupedCasts.GetValueOrDefault(kvp.Item1) + kvp.Item2;
                     totalCount += kvp.Item2;
                 }
                 // Colleagues add to the department totals, but only requested contracts collect
@@ -125,16 +125,18 @@ public class CalculateSickAverage
                 else
                     continue;
                 if (!periodToSum.Value.OverlapsWith(aPeriod, PeriodComparisonType.OverlapsOrContainsIncludingBoundaries))
-                    return;
+                    continue;
 
                 // Anzahl der Kollegen pro Tag
                 if (contractedDepartments.TryGetValue(persStatusContractDepartment, out var department))
                 {
                     var contractedDepartmentCount = department.Count(n => n.Period.ContainsPeriod(aPeriod, PeriodComparisonType.RightBorderIncluded));
-                    var countToSplit = groupedByDepartment[persStatusContractDepartment][countGroup];
+                    var countToSplit = groupedByDepartment.TryGetValue(persStatusContractDepartment, out var departmentGroups) ? departmentGroups[countGroup] : 0d;
                     var statusList = statusPerPerioden[persStatusContractDepartment];
                     // The trailing +1 counts the current status itself, which the filter excludes.
                     var countOfContractEnd = statusList.Count(n => n.Period.ContainsPeriod(aPeriod, PeriodComparisonType.OverlapsOrContainsIncludingBoundaries) && n != persStatus) + 1;
+                    if (contractedDepartmentCount == countOfContractEnd)
+                        continue;
                     var spilttedCount = countToSplit / (contractedDepartmentCount - countOfContractEnd);
 
                     // The requested contract receives an equal share of the department's count for

@@ -176,8 +176,9 @@ public class CastDocumentData
             }
 
             // Pairs are grouped by the work area of the contract's department in the activity
-            // period. Groups are then ordered by the work area's Sort value.
-            return couples.GroupBy(wa).OrderBy(a => a.Key.Sort).ToList();
+            // period. Groups are then ordered by the work area's Sort value; pairs without a work
+            // area form one group that comes last.
+            return couples.GroupBy(wa).OrderBy(a => a.Key == null).ThenBy(a => a.Key?.Sort).ToList();
         }
     }
 

@@ -45,9 +45,8 @@ namespace Jalbeno.Dispo.Cast
             // A missing part yields an empty converter instead of a production converter holding
             // null.
             if (data.Part == null) return new EmptyConverter();
-            // Reads Activity.Period without a null check, so a part without an activity throws
-            // here.
-            return new ProductionConverter(data.Part, data.Activity.Period);
+            // A part without an activity gets a default period.
+            return new ProductionConverter(data.Part, data.Activity?.Period ?? default(Zeitraum));
         }
 
         static IConverter GetActivityConverter(CastDocumentData data)

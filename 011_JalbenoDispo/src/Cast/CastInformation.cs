@@ -277,12 +277,17 @@ namespace Jalbeno.Dispo.Cast
         }
 
         /// <summary>
-        /// Assumes Cast is not null; a position without a cast throws here. Lines are joined with
+        /// A position without a cast gets an empty text. Lines are joined with
         /// Environment.NewLine.
         /// </summary>
         void MakeStatusText()
         {
             m_statusInformationText = string.Empty;
+            if (Cast == null)
+            {
+                return;
+            }
+
             if (Cast.IsCover)
             {
                 m_statusInformationText = m_statusInformationText.Add(Properties.Resources.CastInformation_CoverText, Environment.NewLine);

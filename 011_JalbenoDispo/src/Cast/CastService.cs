@@ -885,9 +885,9 @@ namespace Jalbeno.Dispo.Cast
         public ts_DataCastStatus GetOrchestraCastStatusForRestrictedScheduler()
         {
             List<ts_DataCastStatus> castStatusList = DataClasses.Global.ts_evt.DataCache.GetMasterDataList<ts_DataCastStatus_C, ts_DataCastStatus>().ToList();
-            // The search order is Choir, then Solo, then Orchestra. The exception is thrown only
+            // The search order is Orchestra, then Solo, then Choir. The exception is thrown only
             // when none of them exists.
-            ts_DataCastStatus orchestra = castStatusList.FirstOrDefault(c => c.CastStatus == ts_DataCastStatus.CastStatusTyp.Choir);
+            ts_DataCastStatus orchestra = castStatusList.FirstOrDefault(c => c.CastStatus == ts_DataCastStatus.CastStatusTyp.Orchestra);
 
             if (orchestra == null)
             {
@@ -896,7 +896,7 @@ namespace Jalbeno.Dispo.Cast
 
             if (orchestra == null)
             {
-                orchestra = castStatusList.FirstOrDefault(c => c.CastStatus == ts_DataCastStatus.CastStatusTyp.Orchestra);
+                orchestra = castStatusList.FirstOrDefault(c => c.CastStatus == ts_DataCastStatus.CastStatusTyp.Choir);
             }
 
             if (orchestra != null)

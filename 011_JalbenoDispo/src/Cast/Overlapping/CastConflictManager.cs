@@ -65,7 +65,7 @@ namespace Jalbeno.Dispo.Cast.Overlapping
 					{
 						Period = filter.Period,
 						Persons = persons,
-						AvailableStatus = AvailableStatus.Available | AvailableStatus.Partially,
+						AvailableStatus = ~AvailableStatus.Available,
 					});
 			}
 			else

@@ -97,6 +97,20 @@ public class ProductionCastConverter : ConverterBase<ProductionCast>
       }
     }
 
+    if (fieldName.StartsWith("person.", StringComparison.OrdinalIgnoreCase))
+    {
+      var cast = data.GetCastByIndex(0);
+      if (cast != null && (!cast.IsSecret || m_outputLockedCast))
+      {
+        var contactConverter = new ContactConverter(data.GetPersonByIndex(0));
+        contactConverter.MoveNext();
+        return contactConverter.GetValue(fieldName.ToLower().Replace("person.", string.Empty), out fieldValue, pattern, parameters);
+      }
+
+      fieldValue = string.Empty;
+      return true;
+    }
+
     if (fieldName.StartsWith("role.", StringComparison.OrdinalIgnoreCase))
     {
       // With no role on the current entry, role fields resolve to empty but are reported as found.

@@ -816,7 +816,7 @@ namespace Jalbeno.Dispo.Import
             string projectName = this.GetStringValue(dataRow, "ev_project_name", ref validationErrors);
             // The work title and the note are optional, so they are read without validation. They
             // may be null when the element was absent for this entity.
-            string workTitle = (string)dataRow["ev_project_worktitel"];
+            string workTitle = dataRow["ev_project_worktitel"] as string;
             DateTime date = this.GetDateTimeValue(dataRow, "date", ref validationErrors);
             // An entry outside any known season is rejected. When the date could not be parsed
             // this runs with DateTime.MinValue, which adds a second error for the same entry.
@@ -873,7 +873,7 @@ namespace Jalbeno.Dispo.Import
                 }
             }
 
-            string note = (string)dataRow["note"];
+            string note = dataRow.Table.Columns.Contains("note") ? dataRow["note"] as string : null;
 
             // All fields are checked before failing, so the log lists every problem of an entry at
             // once.

@@ -25,8 +25,7 @@ namespace Jalbeno.Dispo.Mailing
         /// </summary>
         public bool ReceiverIsSoloist => Receiver != null && Receiver == Soloist;
         /// <summary>
-        /// Activities, Cast and MailingList may be null, but the count fields read Count directly
-        /// and throw when these are null.
+        /// Activities, Cast and MailingList may be null; the count fields then report zero.
         /// </summary>
         [CanBeNull] public IList<ts_DataActivity> Activities { get; set; }
         [CanBeNull] public IList<ts_DataCast> Cast { get; set; }
@@ -73,11 +72,11 @@ namespace Jalbeno.Dispo.Mailing
                 (l, s) => l.ReceiverIsSoloist ? "1" : "0"),
             new DynamicConverterField<ConfirmationLetter>("note", (l, s) => l.Note),
             new DynamicConverterField<ConfirmationLetter>("activitiescount",
-                (l, s) => l.Activities.Count.ToString()),
+                (l, s) => (l.Activities?.Count ?? 0).ToString()),
             new DynamicConverterField<ConfirmationLetter>("castcount",
-                (l, s) => l.Cast.Count.ToString()),
+                (l, s) => (l.Cast?.Count ?? 0).ToString()),
             new DynamicConverterField<ConfirmationLetter>("mailinglistentriescount",
-                (l, s) => l.MailingList.Count.ToString()),
+                (l, s) => (l.MailingList?.Count ?? 0).ToString()),
             new DynamicListConverterField<ConfirmationLetter, ts_DataProduction, ProductionConverter>("productions", l => l.Cast.Select(c => c.Activity.Production).Distinct(),
                 (a, prods) => new ProductionConverter(prods.ToList(), a.Period),
                 (prod, items) => !string.IsNullOrEmpty(prod.Title) && StringExtensions.EqualsAnyIC(prod.Title, items))

@@ -219,7 +219,7 @@ namespace Jalbeno.Dispo.Payment
                                      () => new FieldConverterDataSource(new BudgetItemGroupConverter(data.BudgetItemGroups), "budgetitemgroups"));
 
             doc.MailMergeWithRegions("cashcommandcostunitgroups",
-                                     () => new FieldConverterDataSource(new CostUnitGroupConverter(data.BudgetItemGroups.SelectMany(b => b.CostUnitGroups)), "positionsgrouped"));
+                                     () => new FieldConverterDataSource(new CostUnitGroupConverter(data.BudgetItemGroups.SelectMany(b => b.CostUnitGroups)), "cashcommandcostunitgroups"));
 
             doc.MailMergeWithRegions("cashcommandpositions",
                                      () => new FieldConverterDataSource(new CashCommandPositionConverter(data.CashCommand.Positions.ToList()), "cashcommandpositions"));

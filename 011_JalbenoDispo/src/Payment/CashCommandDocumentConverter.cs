@@ -105,7 +105,7 @@ namespace Jalbeno.Dispo.Payment
                 {
                     "cashCommandPositions", () =>
                     {
-                        return CurrentItem == null
+                        return CurrentItem?.CashCommand == null
                             ? new CashCommandPositionConverter((ICashCommandPosition)null)
                             : new CashCommandPositionConverter(
                                 CurrentItem.CashCommand.Positions.ToList<ICashCommandPosition>());
@@ -116,7 +116,7 @@ namespace Jalbeno.Dispo.Payment
                     {
                         // Same positions as the plain list, but merged by CreateCompactPositions,
                         // whose flag comes from CashCommandConverter.
-                        return CurrentItem == null
+                        return CurrentItem?.CashCommand == null
                             ? new CashCommandPositionConverter((ICashCommandPosition)null)
                             : new CashCommandPositionConverter(CurrentItem.CashCommand.Positions
                                 .CreateCompactPositions(CashCommandConverter.IgnoreDateAndDescriptionForCompactOutput)

@@ -363,7 +363,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
                 ActivityTypeShortName = para.Item,
                 DataFormat = para.Format,
                 Filter = para.Parameters.GetOrDefault("filter"),
-                DistinctOutput = para.Parameters.ContainsKey("disctinctoutput") && para.Parameters["disctinctoutput"] == "1",
+                DistinctOutput = (para.Parameters.ContainsKey("distinctoutput") && para.Parameters["distinctoutput"] == "1") || (para.Parameters.ContainsKey("disctinctoutput") && para.Parameters["disctinctoutput"] == "1"),
                 CountOnly = para.Parameters.ContainsKey("countonly") && para.Parameters["countonly"] == "1",
                 AsDateList = para.Parameters.ContainsKey("asdatelist") && para.Parameters["asdatelist"] == "1",
                 AsDateTimeList = para.Parameters.ContainsKey("asdatetimelist") && para.Parameters["asdatetimelist"] == "1",

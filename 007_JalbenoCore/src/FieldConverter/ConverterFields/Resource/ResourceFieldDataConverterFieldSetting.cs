@@ -78,9 +78,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
             m_converter.Reset();
             m_converter.MoveNext();
 
-            // The parts are added in this order: item, format, separator, group, types. Group and
-            // types use a '$' prefix instead of '§', so code that reads the string back must
-            // accept both.
+            // The parts are added in this order: item, format, separator, group, types.
             var parameters = string.Empty;
 
             var inner = XmlSetting;
@@ -102,13 +100,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
 
             if (inner != null && !string.IsNullOrEmpty(inner.GroupFilter))
             {
-                parameters += $"$Group_{inner.GroupFilter}";
+                parameters += $"§Group_{inner.GroupFilter}";
             }
 
-            // Type ids are joined with '|', for example ids 4 and 7 give "$types_4|7".
+            // Type ids are joined with '|', for example ids 4 and 7 give "§types_4|7".
             if (inner != null && inner.ResourceFieldTypeIds.Count > 0)
             {
-                parameters += $"$types_{inner.ResourceFieldTypeIds.JoinToString("|")}";
+                parameters += $"§types_{inner.ResourceFieldTypeIds.JoinToString("|")}";
             }
 
             return parameters;

@@ -46,9 +46,11 @@ namespace Jalbeno.Core.MailMerge
         private static TAttribute GetAttribute<TAttribute, TEnum>(Enum enumValue)
             where TAttribute : Attribute
         {
-            // The member is looked up by its name. A value that is not a named member gives an
-            // empty array, so memInfo[0] throws outside the try block of the caller.
+            // The member is looked up by its name. A value that is not a named member finds no
+            // member and gives null.
             var memInfo = typeof(TEnum).GetMember(enumValue.ToString());
+            if (memInfo.Length == 0)
+                return null;
             var attributes = memInfo[0].GetCustomAttributes(typeof(TAttribute), false);
             return attributes.Length > 0
                 ? (TAttribute)attributes[0]

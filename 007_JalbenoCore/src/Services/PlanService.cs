@@ -45,7 +45,7 @@ namespace Jalbeno.Core.Services
             if (OutputAdditionalChars(displayText, content, isFormatResult))
             {
 
-                text = text.Append(Regex.Replace(content.ContentFormat, @"\[value\]", displayText ?? string.Empty, RegexOptions.IgnoreCase));
+                text = text.Append(Regex.Replace(content.ContentFormat, @"\[value\]", m => displayText ?? string.Empty, RegexOptions.IgnoreCase));
             }
 
             // Conditions der conditionby=1 am Ende anhängen. Eventuelle Formatierungen der Conditionby=1 bleiben 

@@ -108,7 +108,7 @@ public static class PlanToCsvService
         {
             // The placeholder is replaced after the value is read, so a value that itself contains
             // "[value]" is not expanded again.
-            strTemp = regex.Replace(content.ContentFormat, strTemp);
+            strTemp = regex.Replace(content.ContentFormat, m => strTemp);
 
             // Evaluation runs only when the result contains "expression.eval" (any casing), so
             // plain text never passes through the expression converter.

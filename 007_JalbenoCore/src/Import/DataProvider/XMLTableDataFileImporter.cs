@@ -14,9 +14,12 @@ using System.Text;
 public class XMLTableDataFileImporter : ITableDataFileImportProvider
 {
     /// <summary>
-    /// Loaded on first use and then kept, so later calls ignore any different file path.
+    /// Loaded on first use and kept while later calls pass the same file path; a different path
+    /// loads that file instead.
     /// </summary>
     protected Workbook? m_workbook;
+
+    private string? m_workbookFile;
 
     #region Public Methods and Operators
 
@@ -30,11 +33,12 @@ public class XMLTableDataFileImporter : ITableDataFileImportProvider
 
     protected void ImportWorkbook(string file)
     {
-        if (m_workbook == null)
+        if (m_workbook == null || m_workbookFile != file)
         {
             m_workbook = new Workbook();
             // The XML is placed into a sheet named "Sheet1" starting at row 0, column 0.
             m_workbook.ImportXml(file, "Sheet1", 0, 0);
+            m_workbookFile = file;
         }
     }
 

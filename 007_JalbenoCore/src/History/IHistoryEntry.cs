@@ -33,8 +33,8 @@ namespace Jalbeno.Core.History
         bool Highlight { get; }
 
         /// <summary>
-        /// Implementations cache this on first read, so it may not follow later changes to
-        /// AcknowledgeEntryForCurrentUser.
+        /// Implementations cache this on first read and read it again after
+        /// AcknowledgeEntryForCurrentUser is set.
         /// </summary>
         bool IsAcknowledged { get; }
 

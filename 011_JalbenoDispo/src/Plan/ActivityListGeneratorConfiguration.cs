@@ -74,9 +74,9 @@ namespace Jalbeno.Dispo.Plan
             {
                 list.Add("ActivityBasedProductionGenreSettings");
             }
-            // Unlike the calendar and master plan, this control is added only when the cast check
-            // is disabled.
-            if (p.ActivitySettings.OnlyProductionFilter && p.ActivitySettings.DisableCastCheck)
+            // As in the calendar and master plan, this control is added only when the cast check
+            // is enabled.
+            if (p.ActivitySettings.OnlyProductionFilter && !p.ActivitySettings.DisableCastCheck)
             {
                 list.Add("ActivityBasedProductionPlanSettings");
             }

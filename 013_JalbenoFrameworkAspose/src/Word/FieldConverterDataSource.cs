@@ -106,12 +106,11 @@ namespace Jalbeno.Framework.Aspose.Word
                     if(image !=null)
                     {
                         using(image)
+                        using(var buffer = new MemoryStream())
                         {
-                            var buffer = new byte[image.Length];
-                            // One Read call assumes the whole stream arrives at once and that
-                            // Length is supported.
-                            image.Read(buffer, 0, buffer.Length);
-                            fieldValue = buffer;
+                            // The whole stream is copied into the buffer.
+                            image.CopyTo(buffer);
+                            fieldValue = buffer.ToArray();
                         }
                     }
                     else

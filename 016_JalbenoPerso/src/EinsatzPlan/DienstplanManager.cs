@@ -467,7 +467,16 @@ namespace Jalbeno.Perso.EinsatzPlan
             if (entries.Any(n => n.IsDirty))
             {
                 ts_evt.aktConnection.StartTransaction();
-                entries.ForEach(n => n.Save());
+                // A save that throws rolls the transaction back before the exception is passed on.
+                try
+                {
+                    entries.ForEach(n => n.Save());
+                }
+                catch
+                {
+                    ts_evt.aktConnection.EndTransaction(false);
+                    throw;
+                }
                 OnTransactionAdded(ts_evt.aktConnection.EndTransaction());
             }
         }

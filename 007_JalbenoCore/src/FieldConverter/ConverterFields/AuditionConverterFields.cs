@@ -282,16 +282,16 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
                 item += $"§separator_{Seperator}";
             }
 
-            // Type ids and type names use the "$" prefix and are pipe-joined, for example
-            // "$auditiontypes_1|4".
+            // Type ids and type names use the "§" prefix like the switches above and are pipe-joined,
+            // for example "§auditiontypes_1|4".
             if (additionalSetting != null && additionalSetting.AuditionTypes?.Count > 0)
             {
-                item += "$auditiontypes_" + additionalSetting.AuditionTypes.JoinToString("|");
+                item += "§auditiontypes_" + additionalSetting.AuditionTypes.JoinToString("|");
             }
 
             if (AuditionTypeNames != null && AuditionTypeNames.Count > 0)
             {
-                item += "$types_" + AuditionTypeNames.JoinToString("|");
+                item += "§types_" + AuditionTypeNames.JoinToString("|");
             }
 
             return string.IsNullOrEmpty(item) == false ? $"{item}" : string.Empty;

@@ -256,6 +256,9 @@ public class UserPermissions
     public bool HasSecretContactDataPermission(int ownerGroupId)
         => GetPermissionType(ts_PermissionArea.LogicContactData, ownerGroupId, (int)ContactDataPermission.SecretContactData) != PermissionType.No;
 
+    public bool HasSecretAddressPermission(int ownerGroupId)
+        => GetPermissionType(ts_PermissionArea.LogicContactData, ownerGroupId, (int)ContactDataPermission.SecretAddress) != PermissionType.No;
+
     /// <summary>
     /// Returns null when the user has no DutyRoster row for the group. Otherwise the raw options
     /// flag is cast to the roster flags unchecked.

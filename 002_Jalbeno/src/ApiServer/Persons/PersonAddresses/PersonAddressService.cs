@@ -37,7 +37,7 @@ public class PersonAddressService
 
         // Looks up the owner group a second time; the read check above already proved access, this
         // only decides whether secret rows may be seen.
-        bool hasSecretPermission = _permissions.HasSecretContactDataPermission(await GetOwnerGroupIdAsync(addressId));
+        bool hasSecretPermission = _permissions.HasSecretAddressPermission(await GetOwnerGroupIdAsync(addressId));
 
         // Secret rows are filtered out in the query itself, so a hidden address looks the same as
         // a missing one.
@@ -59,7 +59,7 @@ public class PersonAddressService
 
         // Checked only when the new address is secret; ordinary addresses need just write
         // permission.
-        if (createDto.IsSecret && !_permissions.HasSecretContactDataPermission(ownerGroupId))
+        if (createDto.IsSecret && !_permissions.HasSecretAddressPermission(ownerGroupId))
             throw new ForbiddenException("Keine Berechtigung für geheime Adressen");
 
         // The cast to int? lets MaxAsync return null for a person without addresses, giving a
@@ -100,7 +100,7 @@ public class PersonAddressService
 
         // The check uses both the stored and the incoming flag, so changing a secret address also
         // needs secret permission.
-        if ((dto.IsSecret || entity.IsSecret) && !_permissions.HasSecretContactDataPermission(ownerGroupId))
+        if ((dto.IsSecret || entity.IsSecret) && !_permissions.HasSecretAddressPermission(ownerGroupId))
             throw new ForbiddenException("Keine Berechtigung für geheime Adressen");
 
         entity.Street        = dto.Street;
@@ -145,7 +145,7 @@ public class PersonAddressService
         if (!_permissions.HasPersonAddressReadPermission(await _personService.GetOwnerGroupIdAsync(personId)))
             return new List<int>();
         
-        bool hasSecretPermission = _permissions.HasSecretContactDataPermission(await _personService.GetOwnerGroupIdAsync(personId));
+        bool hasSecretPermission = _permissions.HasSecretAddressPermission(await _personService.GetOwnerGroupIdAsync(personId));
 
         var result = await _ctx.PersonAddresses
             .Where(address => (hasSecretPermission || !address.IsSecret) && address.PersonId == personId)
@@ -161,7 +161,7 @@ public class PersonAddressService
         if (!_permissions.HasPersonAddressReadPermission(await _personService.GetOwnerGroupIdAsync(personId)))
             return new List<PersonAddressDto>();
         
-        bool hasSecretPermission = _permissions.HasSecretContactDataPermission(await _personService.GetOwnerGroupIdAsync(personId));
+        bool hasSecretPermission = _permissions.HasSecretAddressPermission(await _personService.GetOwnerGroupIdAsync(personId));
 
         var result = await _ctx.PersonAddresses
             .Where(address => (hasSecretPermission || !address.IsSecret) && address.PersonId == personId)

@@ -20,7 +20,7 @@ namespace Jalbeno.Tests.Dispo;
 
 /// <summary>
 /// A schema of its own for the cast checks: person 1 cast in a rehearsal 10-14, in a rehearsal 13-16 the same day and in
-/// one a week later (2026-03-02 and 03-09).
+/// one a week later (2026-03-02 and 03-09), and in rehearsals 10-12 and 14-16 on a tour stage (03-16).
 /// </summary>
 public sealed class DispoCastTestDatabase : IAsyncLifetime
 {
@@ -32,7 +32,7 @@ public sealed class DispoCastTestDatabase : IAsyncLifetime
     readonly DbContextOptions<JalbenoContext> _options =
         new DbContextOptionsBuilder<JalbenoContext>().UseNpgsql($"{Server};Search Path={Schema},public").Options;
 
-    public int Morning, Overlapping, NextWeek;
+    public int Morning, Overlapping, NextWeek, TourAfternoon;
     public TsDBA Connection { get; } = new($"{Server};Search Path={Schema}");
 
     public async Task InitializeAsync()
@@ -53,31 +53,34 @@ public sealed class DispoCastTestDatabase : IAsyncLifetime
         var type = new ActivityType { Name = "Probe", ShortName = "P", PrintName = "P", ShortPrintName = "P", NameEn = "", ShortNameEn = "", Category = Jalbeno.DataTypes.Enums.ActivityTypeCategory.Rehearsal };
         var status = new ActivityStatus { Name = "fest", PrintName = "fest" };
         var role = new Role { Name = "Tosca", ShortName = "To" };
-        ctx.AddRange(production, location, type, status, role);
+        var tour = new Location { Name = "Gastspiel", ShortName = "GS", NameEn = "", ShortNameEn = "", FontFormatString = "", Locality = 1 };
+        ctx.AddRange(production, location, tour, type, status, role);
         await ctx.SaveChangesAsync();
-        Activity NewActivity(int day, int from, int to) => new()
+        Activity NewActivity(int day, int from, int to, Location? at = null) => new()
         {
-            ProductionId = production.ProductionId, LocationId = location.LocationId, ActivityTypeId = type.ActivityTypeId, ActivityStatusId = status.ActivityStatusId,
+            ProductionId = production.ProductionId, LocationId = (at ?? location).LocationId, ActivityTypeId = type.ActivityTypeId, ActivityStatusId = status.ActivityStatusId,
             Date = new DateOnly(2026, 3, day), StartTime = new DateTime(2026, 3, day, from, 0, 0), EndTime = new DateTime(2026, 3, day, to, 0, 0),
             ArtisticNote = "", TechnicalNote = "",
         };
-        var activities = new[] { NewActivity(2, 10, 14), NewActivity(2, 13, 16), NewActivity(9, 13, 16) };
+        var activities = new[] { NewActivity(2, 10, 14), NewActivity(2, 13, 16), NewActivity(9, 13, 16), NewActivity(16, 10, 12, tour), NewActivity(16, 14, 16, tour) };
         ctx.AddRange(activities);
         await ctx.SaveChangesAsync();
         var casts = activities.Select(a => new Cast { ActivityId = a.ActivityId, RoleId = role.RoleId, PersonId = 1 }).ToArray();
         ctx.AddRange(casts);
         await ctx.SaveChangesAsync();
-        (Morning, Overlapping, NextWeek) = (casts[0].CastId, casts[1].CastId, casts[2].CastId);
+        (Morning, Overlapping, NextWeek, TourAfternoon) = (casts[0].CastId, casts[1].CastId, casts[2].CastId, casts[4].CastId);
         ts_evt.aktConnection = Connection;
         ts_evt.ClearCache();
-        // The rest periods and the daily limit the check reads (stored, so that it needs not save its defaults).
-        new SettingsService().SetGlobalSetting(new DispositionSettings());
+        // The rest periods and the daily limit the check reads (stored, so that it needs not save its defaults; read afresh).
+        new SettingsService().SetGlobalSetting(new DispositionSettings { RestPeriodBeforeRehearsalMinutes = 60, RestPeriodBeforeTourPerformanceMinutes = 240 });
+        DispoTools.ClearCachedData();
     }
 
     public Task DisposeAsync()
     {
         ts_evt.aktConnection = null;
         ts_evt.ClearCache();
+        DispoTools.ClearCachedData();
         return ExecuteAsync($"DROP SCHEMA IF EXISTS {Schema} CASCADE;");
     }
 
@@ -123,5 +126,13 @@ public class CastConflictTests : IClassFixture<DispoCastTestDatabase>
     public void ACastAWeekLaterIsFree()
     {
         Assert.Empty(NewService().GetUnsavableCasts(new[] { Read(_db.NextWeek) }, null, true, false));
+    }
+
+    [Fact]
+    public void ACastTwoHoursAfterAnotherOnATourStageBreaksTheTourRestPeriod()
+    {
+        var messages = NewService().GetUnsavableCasts(new[] { Read(_db.TourAfternoon) }, null, true, false);
+
+        Assert.StartsWith("04:00h ", Assert.Single(Assert.Single(messages).Value).Description);
     }
 }

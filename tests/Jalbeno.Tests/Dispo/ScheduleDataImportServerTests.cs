@@ -84,6 +84,43 @@ public class ScheduleDataImportServerTests(ServerFactory factory)
         }
     }
 
+    [Fact]
+    public async Task TheImportJobImportsEntitiesWithoutTheOptionalWorkTitleOrNote()
+    {
+        var userId = await factory.EnsureUserInRolesAsync("JobManagement", "Konfigurieren");
+        var client = factory.CreateClient();
+        (await client.PostAsJsonAsync("api/account/fake-login", new { userName = ServerFactory.UserName, password = "" })).EnsureSuccessStatusCode();
+        var seed = await SeedAsync();
+        var source = Directory.CreateTempSubdirectory("evis-").FullName;
+        // Only EV-1 has a work title, and no entity has a note.
+        var entries = new[] { ("EV-1", "<ev_project_worktitel/>", 10), ("EV-2", "", 12) }.Select(e => $"""
+            <Entity><ID>{e.Item1}</ID><ev_project_name>Tosca</ev_project_name>{e.Item2}<date>{e.Item3}.10.{seed.Year} 00:00:00</date>
+            <time_start>01.01.1900 19:30:00</time_start><time_end>01.01.1900 22:00:00</time_end><ev_rooms_jalbeno_ID>{seed.LocationId}</ev_rooms_jalbeno_ID>
+            <activity_status_jalbeno_ID>{seed.TypeId}</activity_status_jalbeno_ID><booking_status_jalbeno_ID>10</booking_status_jalbeno_ID></Entity>
+            """);
+        await File.WriteAllTextAsync(Path.Combine(source, "evis.xml"), $"""
+            <EntityContainer><ListDescriptor><FullSize>2</FullSize><CurrentSize>2</CurrentSize><Offset>0</Offset><Limit>100</Limit></ListDescriptor>
+            <Entities>{string.Concat(entries)}</Entities></EntityContainer>
+            """);
+        ts_DataSetting_C.SetGlobalSetting("ScheduleDataImport", "Standard", new ScheduleDataImportSettings
+        {
+            SourceDirectory = source, AfterImportAction = FileAction.DeleteFile,
+            ScheduleDataImportProviderId = EvisScheduleDataImportProvider.ImportProviderId,
+            ScheduleDataImportProviderSettings = new EvisScheduleDataImportProviderSettings { ProductionId = seed.ProductionId },
+        });
+        try
+        {
+            var importer = await CreateJobAsync(client, userId);
+            await TriggerAsync(client, importer, async () => (await ActivitiesAsync(seed.ProductionId)).Count == 2);
+            (await client.PostAsJsonAsync(Route + "delete", new { jobId = importer })).EnsureSuccessStatusCode();
+        }
+        finally
+        {
+            ts_DataSetting_C.DeleteSetting("ScheduleDataImport", "Standard");
+            Directory.Delete(source, true);
+        }
+    }
+
     private static async Task<int> CreateJobAsync(HttpClient client, int? userId)
     {
         var job = await client.GetFromJsonAsync<JsonObject>(Route + "get-new-job-template?jobType=ScheduleDataImport");

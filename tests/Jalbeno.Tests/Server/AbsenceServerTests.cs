@@ -102,6 +102,16 @@ public class AbsenceServerTests
     }
 
     [Fact]
+    public async Task A_configuration_refused_for_two_reasons_names_each_on_its_own_line()
+    {
+        var (status, body) = await Send((await SignIn(ServerFactory.AdminName)).Client, HttpMethod.Post, "/api/absent-approval/config/create",
+            new ConfigApi.CreateApprovalConfigRequest(Config()));
+
+        Assert.Equal(422, status);
+        Assert.StartsWith("No trigger\nNo approval nodes", body.GetProperty("detail").GetString());
+    }
+
+    [Fact]
     public async Task A_user_files_a_leave_request_for_two_days()
     {
         var requestId = await FileRequest((await StoreConfiguration()).ConfigId);

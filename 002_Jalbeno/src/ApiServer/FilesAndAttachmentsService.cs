@@ -214,19 +214,25 @@ public class FilesAndAttachmentsService
         // back if the update fails.
         var backupFileStream = await GetFileStreamForAttachmentId(updatedFile.AttachmentId);
         byte[] backupByteArray = new byte[backupFileStream.Length];
-        backupFileStream.Read(backupByteArray, 0 , backupByteArray.Length);
+        backupFileStream.ReadExactly(backupByteArray);
         await backupFileStream.DisposeAsync();
 
         using var transaction = await _ctx.Database.BeginTransactionAsync();
         try {
             // The row is saved first and the file written second, so a failed write can still roll
             // back the row.
+            if (stream != null) updatedFile.FileLength = (int)stream.Length;
             _ctx.Update(updatedFile);
             await _ctx.SaveChangesAsync();
             
             if (stream != null) {
-                // FileMode.Open needs the file to exist already.
-                await IOService.WriteStreamToDisk(stream, await GetPathForAttachment(updatedFile), FileMode.Open);
+                // FileMode.Create truncates, so a shorter new file keeps none of the old one's tail.
+                await IOService.WriteStreamToDisk(stream, await GetPathForAttachment(updatedFile), FileMode.Create);
+                // The cached thumbnails of the old content, one folder per size, are dropped.
+                var thumbnailBasePath = await BuildPathFromThumbnailBasePath(updatedFile.Category);
+                if (Directory.Exists(thumbnailBasePath))
+                    foreach (var dir in Directory.GetDirectories(thumbnailBasePath))
+                        File.Delete(Path.Combine(dir, Path.ChangeExtension(updatedFile.StoredFileName, ".jpg")));
             }
 
             await transaction.CommitAsync();
@@ -238,7 +244,7 @@ public class FilesAndAttachmentsService
             try
             {
                 await transaction.RollbackAsync();
-                await IOService.WriteStreamToDisk(new MemoryStream(backupByteArray), await GetAttachmentPathById(updatedFile.AttachmentId), FileMode.Open);
+                await IOService.WriteStreamToDisk(new MemoryStream(backupByteArray), await GetAttachmentPathById(updatedFile.AttachmentId), FileMode.Create);
 
             }
             catch(Exception ex)
@@ -259,7 +265,7 @@ public class FilesAndAttachmentsService
         // delete fails.
         var backupFileStream = await GetFileStreamForAttachmentId(attachmentId);
         byte[] backupByteArray = new byte[backupFileStream.Length];
-        backupFileStream.Read(backupByteArray, 0 , backupByteArray.Length);
+        backupFileStream.ReadExactly(backupByteArray);
         await backupFileStream.DisposeAsync();
         var attachment = await GetAttachmentById(attachmentId);
         var attachmentPath = await GetPathForAttachment(attachment);

@@ -1,15 +1,20 @@
 using System.Net;
 using System.Text;
+using System.Text.Json.Nodes;
 using Jalbeno.ApiServer.Attachments;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
+using Jalbeno.Data.Models;
 using Jalbeno.Tests.Server;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Jalbeno.Tests.Routes;
 
-/// <summary>Issue 22, item 8: a file uploaded in chunks is stored whole.</summary>
+/// <summary>
+/// Issue 22, item 8: a file uploaded in chunks is stored whole. Issue 34: a new file replaces an attachment's content;
+/// a resource object's attachments are found by its own id.
+/// </summary>
 [Collection(ServerFactory.Collection)]
 public class AttachmentUploadRouteTests(ServerFactory factory)
 {
@@ -41,5 +46,58 @@ public class AttachmentUploadRouteTests(ServerFactory factory)
 
         Assert.Equal(string.Concat(chunks), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(basePath, "files")))));
         Directory.Delete(basePath, true);
+    }
+
+    [Fact]
+    public async Task AShorterNewFileWithMetadataReplacesTheAttachmentsContent()
+    {
+        var client = await RouteClient.SignIn(factory, ServerFactory.AdminName);
+        var basePath = Directory.CreateTempSubdirectory("jalbeno-attachments-").FullName;
+        var measureType = new MeasureType { Name = "server-Schulung", MeasureTypeCategory = new() { Name = "server" }, MeasureTypePriority = new() { Name = "server" } };
+        using (var scope = factory.Services.CreateScope())
+        {
+            scope.ServiceProvider.GetRequiredService<ISettingsService>().SetGlobalSetting(new AttachmentServiceSettings { BasePath = basePath });
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            ctx.Add(measureType);
+            ctx.SaveChanges();
+        }
+        var metadata = $"{{\"measureTypeId\":{measureType.MeasureTypeId}}}";
+        using var add = new MultipartFormDataContent
+        {
+            { new ByteArrayContent("alter, langer Inhalt"u8.ToArray()), "file", "plan.txt" }, { new StringContent(metadata), "metadata" },
+            { new StringContent("plan.txt"), "fileName" },
+        };
+        var added = await client.PostAsync("api/measure-type/attachments/add-attachment-file-and-metadata", add);
+        var id = (int)JsonNode.Parse(await added.Content.ReadAsStringAsync())!["attachmentId"]!;
+        using var update = new MultipartFormDataContent
+        {
+            { new ByteArrayContent("neu"u8.ToArray()), "requestFile", "plan.txt" }, { new StringContent(metadata), "requestMetadata" },
+        };
+        var updated = await client.PostAsync($"api/measure-type/attachments/update-attachment-file-and-metadata?AttachmentId={id}", update);
+        Assert.Equal(HttpStatusCode.NoContent, updated.StatusCode);
+
+        Assert.Equal("neu", await client.GetStringAsync($"api/measure-type/attachments/get-file?AttachmentId={id}"));
+        Directory.Delete(basePath, true);
+    }
+
+    [Fact]
+    public async Task AResourceObjectsAttachmentsAreFoundByItsId()
+    {
+        var client = await RouteClient.SignIn(factory, ServerFactory.AdminName);
+        ResourceObjectAttachment link;
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var resource = new Resource { Name = "server-Flügel", OwnerGroupId = ctx.OwnerGroups.Single(g => g.Name == "server-Haus").OwnerGroupId,
+                ResourceType = new() { Name = "server", ResourceTypeCategory = new() { Name = "server" } } };
+            link = new ResourceObjectAttachment { ResourceObject = new() { Name = "server-Flügel 2", Resource = resource },
+                Attachment = new() { AttachmentName = "Foto", OriginalFileName = "foto.jpg", StoredFileName = "foto.jpg" } };
+            ctx.AddRange(new ResourceObject { Name = "server-Flügel 1", Resource = resource }, link);
+            ctx.SaveChanges();
+        }
+
+        var response = await client.GetAsync($"api/resource-objects/attachments/get-attachments?AttachmentContainerId={link.ResourceObjectId}");
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        Assert.Equal(link.AttachmentId, (int)Assert.Single(JsonNode.Parse(await response.Content.ReadAsStringAsync())!.AsArray())!["attachmentId"]!);
     }
 }

@@ -1,16 +1,24 @@
+using System.Text.Json.Nodes;
 using Jalbeno.ApiServer.Dispo;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
 using Jalbeno.Data.Services;
+using Jalbeno.Tests.Routes;
+using Jalbeno.Tests.Server;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 using Xunit;
 
 namespace Jalbeno.Tests.ApiServices;
 
-/// <summary>The casts of the signed-in person (api/Cast/get-my-cast, the calendar), over a schema of their own.</summary>
-public class CastServiceTests : IAsyncLifetime
+/// <summary>
+/// The casts of the signed-in person (api/Cast/get-my-cast, the calendar), over a schema of their own; the route
+/// without a period (issue 34) through the test server.
+/// </summary>
+[Collection(ServerFactory.Collection)]
+public class CastServiceTests(ServerFactory factory) : IAsyncLifetime
 {
     const string Schema = "jalbeno_test_api_cast";
 
@@ -82,5 +90,32 @@ public class CastServiceTests : IAsyncLifetime
         var casts = await new CastService(read, null!).GetCastsForPersonAndPeriod(1, new DateOnlyPeriod(new DateOnly(2026, 3, 1), new DateOnly(2026, 4, 30)), false, permissions);
 
         Assert.Equal(expected, Assert.Single(casts).CastId);
+    }
+
+    [Fact]
+    public async Task GetMyCastWithoutAPeriodReadsTodaysCasts()
+    {
+        var data = await factory.EnsureAbsenceDataAsync();
+        var client = await RouteClient.SignIn(factory, ServerFactory.RequesterName);
+        var today = DateOnly.FromDateTime(DateTime.Today);
+        var tag = "server-cast-" + Guid.NewGuid().ToString("N")[..6];
+        int castId;
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var cast = new Cast { PersonId = (await ctx.Users.SingleAsync(u => u.UserId == data.RequesterId)).PersonId!.Value, CastStatusId = 1 };
+            var production = new Production { Title = tag, OriginalTitle = tag, OwnerGroupId = -1,
+                Genre = new Genre { Name = tag, MainGenre = new MainGenre { Name = tag } }, DailyScheduleRehearsalSection = new DailyScheduleSection { Name = tag } };
+            cast.Activity = new Activity { Production = production, ActivityStatusId = 1, VariantId = 0, Date = today, Location = new Location { Name = tag, ShortName = tag },
+                ActivityType = new ActivityType { Name = tag, ShortName = tag }, StartTime = today.ToDateTime(new TimeOnly(19, 30)), EndTime = today.ToDateTime(new TimeOnly(22, 0)) };
+            cast.Role = new Role { Name = tag, Production = production, OwnerGroupId = -1, RoleType = new RoleType { Name = tag, RoleTypeCategory = new RoleTypeCategory { Name = tag } } };
+            ctx.AddRange(cast, new SeasonPermission { UserId = data.RequesterId, Season = new Season { Name = tag, StartDate = today, EndDate = today } });
+            await ctx.SaveChangesAsync();
+            castId = cast.CastId;
+            UserPermissionsManager.RemoveFromCache(scope.ServiceProvider.GetRequiredService<LazyCache.IAppCache>(), data.RequesterId);
+        }
+
+        var casts = JsonNode.Parse(await client.GetStringAsync("api/Cast/get-my-cast"))!.AsArray();
+        Assert.Contains(casts, c => (int)c!["castId"]! == castId);
     }
 }

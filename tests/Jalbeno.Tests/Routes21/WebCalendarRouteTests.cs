@@ -88,4 +88,23 @@ public class WebCalendarRouteTests(ServerFactory factory)
             Assert.Contains(profiles["sharedProfiles"]!.AsArray(), p => (Guid)p!["id"]! == shared);
         }
     }
+
+    [Fact]
+    public async Task WithoutARefererTheLinksUseTheRequestsHost()
+    {
+        var shared = Guid.NewGuid();
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var entry = ctx.Add(new WebCalendarProfile { Name = "server-ohne-Referer", Description = "" });
+            entry.Property("PublicProfileId").CurrentValue = shared;
+            entry.Property("WebCalendarDataProvider").CurrentValue = "PublicActivityWebCalendarDataProvider";
+            entry.Property("WebCalendarDataProviderSettings").CurrentValue = "";
+            await ctx.SaveChangesAsync();
+        }
+        var client = factory.CreateClient();
+        var profiles = JsonNode.Parse(await client.GetStringAsync("api/web-calendar/get-profiles"))!["sharedProfiles"]!.AsArray();
+        var link = (string)profiles.Single(p => (Guid)p!["id"]! == shared)!["externalLink"]!;
+        Assert.Equal(client.BaseAddress!.GetLeftPart(UriPartial.Authority), new Uri(link).GetLeftPart(UriPartial.Authority));
+    }
 }

@@ -5,6 +5,8 @@ using Jalbeno.ApiServer.Attachments;
 using Jalbeno.Core.Settings;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
+using Jalbeno.Data.Permissions;
+using Jalbeno.DataClasses.Security;
 using Jalbeno.Tests.Server;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -13,7 +15,8 @@ namespace Jalbeno.Tests.Routes;
 
 /// <summary>
 /// Issue 22, item 8: a file uploaded in chunks is stored whole. Issue 34: a new file replaces an attachment's content;
-/// a resource object's attachments are found by its own id.
+/// a resource object's attachments are found by its own id; a measure participation's attachment is deleted by a user who
+/// may write the person's contact data.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class AttachmentUploadRouteTests(ServerFactory factory)
@@ -51,7 +54,8 @@ public class AttachmentUploadRouteTests(ServerFactory factory)
     [Fact]
     public async Task AShorterNewFileWithMetadataReplacesTheAttachmentsContent()
     {
-        var client = await RouteClient.SignIn(factory, ServerFactory.AdminName);
+        await factory.EnsureUserInRolesAsync("StaffAdmin");
+        var client = await RouteClient.SignIn(factory, ServerFactory.UserName);
         var basePath = Directory.CreateTempSubdirectory("jalbeno-attachments-").FullName;
         var measureType = new MeasureType { Name = "server-Schulung", MeasureTypeCategory = new() { Name = "server" }, MeasureTypePriority = new() { Name = "server" } };
         using (var scope = factory.Services.CreateScope())
@@ -99,5 +103,42 @@ public class AttachmentUploadRouteTests(ServerFactory factory)
         var response = await client.GetAsync($"api/resource-objects/attachments/get-attachments?AttachmentContainerId={link.ResourceObjectId}");
         Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
         Assert.Equal(link.AttachmentId, (int)Assert.Single(JsonNode.Parse(await response.Content.ReadAsStringAsync())!.AsArray())!["attachmentId"]!);
+    }
+
+    [Fact]
+    public async Task AMeasureParticipationsAttachmentIsDeletedByAUserWhoMayWriteThePersonsContactData()
+    {
+        var client = await RouteClient.SignIn(factory, ServerFactory.AdminName);
+        var basePath = Directory.CreateTempSubdirectory("jalbeno-attachments-").FullName;
+        MeasureParticipation participation;
+        using (var scope = factory.Services.CreateScope())
+        {
+            scope.ServiceProvider.GetRequiredService<ISettingsService>().SetGlobalSetting(new AttachmentServiceSettings { BasePath = basePath });
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var rita = ctx.Persons.Single(p => p.KeyName == ServerFactory.RequesterName);
+            var adminId = ctx.Users.Single(u => u.UserName == ServerFactory.AdminName).UserId;
+            const int contactData = (int)ts_DataPermission.ts_PermissionArea.ContactData, write = (int)ContactDataPermission.Schreiben;
+            if (!ctx.Permissions.Any(p => p.UserId == adminId && p.OwnerGroupId == rita.OwnerGroupId && p.PermissionArea == contactData))
+                ctx.Add(new Permission { UserId = adminId, OwnerGroupId = rita.OwnerGroupId, PermissionArea = contactData, HasWritePermission = true, OptionsFlag = write });
+            var person = new Person { FirstName = "Theo", LastName = "Teilnehmer", KeyName = "server-theo", MatchCode = "server-theo", CompanyName = "",
+                SalutationId = rita.SalutationId, OwnerGroupId = rita.OwnerGroupId };
+            person.PersonPermissions.Add(new() { OwnerGroupId = rita.OwnerGroupId, OptionsFlag = ContactDataPermission.Schreiben });
+            participation = new MeasureParticipation { Person = person, Description = "", Location = "", AgreementText = "", Lecturer = "",
+                MeasureType = new() { Name = "server-Kurs", MeasureTypeCategory = new() { Name = "server" }, MeasureTypePriority = new() { Name = "server" } } };
+            ctx.Add(participation);
+            ctx.SaveChanges();
+            UserPermissionsManager.RemoveFromCache(scope.ServiceProvider.GetRequiredService<LazyCache.IAppCache>(), adminId);
+        }
+        using var add = new MultipartFormDataContent
+        {
+            { new ByteArrayContent("Zertifikat"u8.ToArray()), "file", "kurs.txt" },
+            { new StringContent($"{{\"measureParticipationId\":{participation.MeasureParticipationId}}}"), "metadata" }, { new StringContent("kurs.txt"), "fileName" },
+        };
+        var added = await client.PostAsync("api/measure-participation/attachments/add-attachment-file-and-metadata", add);
+        var id = (int)JsonNode.Parse(await added.Content.ReadAsStringAsync())!["attachmentId"]!;
+
+        var deleted = await client.PostAsync($"api/measure-participation/attachments/delete-attachment?AttachmentId={id}", null);
+        Assert.Equal(HttpStatusCode.NoContent, deleted.StatusCode);
+        Directory.Delete(basePath, true);
     }
 }

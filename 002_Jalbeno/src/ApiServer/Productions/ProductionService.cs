@@ -185,13 +185,18 @@ namespace Jalbeno.ApiServer.Productions
     private class ProductionTable(ProductionService service, TableConfig tableConfig)
       : VirtualTableBase<ProductionTableRow, ProductionTableRequest>(tableConfig)
     {
-      protected override List<ColumnDefinition> GetColumns(System.Globalization.CultureInfo culture)
-      {
-        var productionFieldType = service.ctx.ProductionFieldTypes
+      /// <summary>
+      /// The field types that get a column, in column order; each row's field values are read through the same query.
+      /// </summary>
+      private IQueryable<ProductionFieldType> ColumnFieldTypes => service.ctx.ProductionFieldTypes
           .Where(n => n.IsVisibleIn != FieldVisibility.Activity && n.DataType != ProductionFieldTypeDataType.Bool
                                                                  && n.DataType !=
                                                                  ProductionFieldTypeDataType.Document)
-          .OrderBy(v => v.SortInSection).ToList();
+          .OrderBy(v => v.SortInSection);
+
+      protected override List<ColumnDefinition> GetColumns(System.Globalization.CultureInfo culture)
+      {
+        var productionFieldType = ColumnFieldTypes.ToList();
 
         Resources.Culture = culture;
         var columns = new List<ColumnDefinition>
@@ -250,11 +255,7 @@ namespace Jalbeno.ApiServer.Productions
             Stage = v.PerformanceStage.Name,
             Work = v.WorkVersion!.Work.Title,
 
-            ProductionFields = service.ctx.ProductionFieldTypes
-              .Where(n => n.IsVisibleIn != FieldVisibility.Activity && n.DataType != ProductionFieldTypeDataType.Bool
-                                                                     && n.DataType !=
-                                                                     ProductionFieldTypeDataType.Document)
-              .OrderBy(v => v.SortInSection)
+            ProductionFields = ColumnFieldTypes
               .Select(y => y.ProductionFieldData!
                 .FirstOrDefault(x => x.ProductionId == v.ProductionId)!
                 .TextValue).ToList()

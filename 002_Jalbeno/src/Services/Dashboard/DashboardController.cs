@@ -35,8 +35,7 @@ namespace Jalbeno.Services.Dashboard
             if (_permissionHelper.UserHasRoutePermission(eNavigationTreeNodeId.DashboardAdminTiles))
                 return true;
             var tile = _ctx.DashboardTiles.AsNoTracking().FirstOrDefault(x => x.DashboardTileId == tileId);
-            var canEditUserIds = tile?.Type == eTileType.TextTile ? new TextTile(tile).Config?.canEditUserIds : null;
-            return canEditUserIds != null && _dashboardService.CurrentUserCanEditTile_s(canEditUserIds);
+            return tile != null && CurrentUserCanEditTile(tile);
         }
 
         [HttpGet("tiles")]
@@ -73,6 +72,14 @@ namespace Jalbeno.Services.Dashboard
             if (tile == null)
                 throw new KeyNotFoundException();
 
+            return Ok(CurrentUserCanEditTile(tile));
+        }
+
+        /// <summary>
+        /// Whether the stored tile lists the current user, or a group of theirs, as an editor.
+        /// </summary>
+        private bool CurrentUserCanEditTile(DashboardTile tile)
+        {
             List<int> canEditUserIds = new List<int>();
 
             // TextTile is the only tile with this implementation atm. Can expand to others if needed by any other tile/feature.
@@ -85,9 +92,7 @@ namespace Jalbeno.Services.Dashboard
                     break;
             }
 
-            bool canEdit = _dashboardService.CurrentUserCanEditTile_s(canEditUserIds);
-
-            return Ok(canEdit);
+            return _dashboardService.CurrentUserCanEditTile_s(canEditUserIds);
         }
 
         [HttpGet("tile-licences")]

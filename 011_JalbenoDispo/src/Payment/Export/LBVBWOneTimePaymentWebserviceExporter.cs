@@ -148,11 +148,12 @@ namespace Jalbeno.Dispo.Payment.Export
                         // Position als verarbeitet markieren
                         position.IsCleared = true;
 
-                        // A failed save is reported but does not set exportHasErrors, although the
-                        // position was already sent; it stays uncleared in storage and may be sent
+                        // A failed save is reported and sets exportHasErrors, because the position
+                        // was already sent; it stays uncleared in storage and may be sent
                         // again.
                         if ( !position.Save( out var failureReason ) )
                         {
+                            exportHasErrors = true;
                             if ( !cashCommandHasBeenProcessed )
                             {
                                 warningMessageBuilder.AppendCashCommandInfo( cashCommand );
@@ -183,7 +184,7 @@ namespace Jalbeno.Dispo.Payment.Export
                 return OperationResult.PartiallySucceeded<string>( warningMessageBuilder.ToString(), Properties.Resources.LBVBWOneTimePaymentWebserviceExporter_Export_ExportPartiallySucceeded );
             }
             
-            // Success can still carry warning text from content errors, warnings or failed saves.
+            // Success can still carry warning text from content errors or warnings.
             return OperationResult.Succeeded<string>( warningMessageBuilder.ToString() );
             
         }

@@ -23,9 +23,9 @@ namespace Jalbeno.Dispo.PerformancePoints
 				.Where(d => d != null && (!excludeZeroPoints || d.PerformancePoints != 0))
 				.GroupBy(d => d.Activity.CostUnit).ToList();
 			m_groups = groupsList.Select(g => new CostUnitPerformancePointMatrixDataGroup(g)).ToList();
-			// One production per entry, not per group, so the list holds duplicates and can be
-			// longer than the group list.
-			m_productions = groupsList.SelectMany(g => g.Select(d => d.Activity.Production)).ToList();
+			// One production per group, taken from its first entry, so the list runs parallel
+			// to the group list.
+			m_productions = groupsList.Select(g => g.First().Activity.Production).ToList();
 		}
 
 		#region IGroupedPerformancePointMatrixData Members

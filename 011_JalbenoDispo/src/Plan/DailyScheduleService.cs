@@ -551,7 +551,7 @@ namespace Jalbeno.Dispo.Plan
 					var allCoaches = m_settingsService.GetGlobalSettingOrNew<SoliRehearsalSettings>().CoachEntries.Where(ce => ce.Coach != null).Select(ce => ce.Coach);
 					var activitiesOfCoaches = new ts_DataCast_C(ts_evt.aktConnection, new CastFilter()
 																	  {
-																		  Period = new Zeitraum(config.Date)
+																		  Period = new Zeitraum(date)
 																	  });
 					// Distinct guards ToDictionary, which would throw on a coach listed in several
 					// entries. Solo trainings are excluded so a coach's other engagements are

@@ -733,9 +733,9 @@ namespace Jalbeno.Dispo.Plan
                 return;
             }
 
-            // Activities of other productions are compared by reference against the selected
-            // production.
-            var otherActivities = activities.Where(n => n.Activity.Production != settings.Settings.Production).ToList();
+            // Activities of other productions are compared by production id against the selected
+            // production and its parts.
+            var otherActivities = activities.Where(n => !settings.Settings.Production.ProductionIds.Contains(n.Activity.Production.ProductionId)).ToList();
             var overlappingCastDic = LoadProductionPlanOverlapping(settings, otherActivities.Select(am => am.Activity).ToList());
 
             var personFilter = new HashSet<int>(settings.Settings.Persons.Select(n => n.PersonId));
@@ -755,7 +755,7 @@ namespace Jalbeno.Dispo.Plan
             // all activities on that day.
             var overlappingCastGroupedByDate = overlappingCastDic.GroupBy(n => n.Key.Date, n => n.Key).ToDictionary(n => n.Key, n => n.SelectMany(n2 => overlappingCastDic[n2]).ToList());
 
-            var productionActivities = activities.Where(n => n.Activity.Production == settings.Settings.Production).ToList();
+            var productionActivities = activities.Where(n => settings.Settings.Production.ProductionIds.Contains(n.Activity.Production.ProductionId)).ToList();
 
             SetAvailablePersons(settings, personStatusByDate, otherActivities, productionActivities);
 
@@ -1196,7 +1196,7 @@ namespace Jalbeno.Dispo.Plan
                 dateInfoElements = Array.Empty<IElement>();
             }
 
-            int pos = 0;
+            int pos = textBoxSpecialFields != null ? plan.DayBasedActivityPlanSettings.MinActivityHeight : 0;
             bool lastHadElements = false;
 
             foreach (var appointment in appointments)

@@ -132,12 +132,12 @@ namespace Jalbeno.Dispo.Plan
             var dayPeriods = CreatePeriodsDictionary(appointments, settings, firstTime, lastTime);
             var content = new List<IElement>();
 
-            var groups = CreateGroups(dayPeriods, settings);
+            var groups = dayPeriods == null ? null : CreateGroups(dayPeriods, settings);
             // CreateGroups always returns a list, so this null result only comes from an earlier
-            // cancel. A cancel that happens later returns an empty array instead.
+            // cancel. Like a later cancel, it returns an empty array.
             if (groups == null)
             {
-                return null;
+                return Array.Empty<IElement>();
             }
 
             var sum = groups.Select(gg => gg.Count()).Sum();
@@ -279,7 +279,7 @@ namespace Jalbeno.Dispo.Plan
                     // This branch drops days that contain no activity of the filtered production.
                     // The dictionary keys are copied with ToList first, so removing entries here
                     // does not break the enumeration.
-                    if (!acts.Any(a => (a is MasterPlanActivityModel x) && x.Activity.Production == settings.Settings.Production))
+                    if (!acts.Any(a => (a is MasterPlanActivityModel x) && settings.Settings.Production != null && settings.Settings.Production.ProductionIds.Contains(x.Activity.Production.ProductionId)))
                     {
                         dayPeriods.Remove(period);
                         continue;
@@ -467,7 +467,7 @@ namespace Jalbeno.Dispo.Plan
                         Plan = settings.Plan,
                         ByProduction = settings.Plan.DayBasedActivityPlanSettings.WithProductionFilter,
                         Production = settings.Settings.Production,
-                        ChangesSinceDate = settings.Settings.ChangesSince
+                        ChangesSinceDate = historySinceDate
                     },
                     ProductionPlanCast = cellProductionCast,
                     SpecialVerticalAlign = times.VerticalAlignment

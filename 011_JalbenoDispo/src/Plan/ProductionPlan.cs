@@ -77,7 +77,7 @@ namespace Jalbeno.Dispo.Plan
             // season start to the latest season end, for example seasons starting on 1 Sep 2023
             // and 1 Sep 2024 give 1 Sep 2023 to the end of the later season. Without seasons the
             // base date period is used.
-            return (productionFilter.Seasons == null) ? ts_DateTime.BaseDatePeriod : new Zeitraum(productionFilter.Seasons.Min(n => n.Start), productionFilter.Seasons.Max(n => n.Ende));
+            return (productionFilter.Seasons == null || !productionFilter.Seasons.Any()) ? ts_DateTime.BaseDatePeriod : new Zeitraum(productionFilter.Seasons.Min(n => n.Start), productionFilter.Seasons.Max(n => n.Ende));
         }
 
         private void CreateTsDocument(ts_DataProductionPlan plan, TsDocument parent, ProductionFilter productionFilter)
@@ -137,7 +137,7 @@ namespace Jalbeno.Dispo.Plan
             
             // These activities fill DisplayedActivities and, filtered to performances, the sum
             // table.
-            var acts = new ts_DataActivity_C(ts_evt.aktConnection, new ActivityFilter(ActivityPeriod(productionFilter)) { Productions = productions, Stages = productionFilter.Stages,Status = productionFilter.ActivityStatus});
+            var acts = new ts_DataActivity_C(ts_evt.aktConnection, new ActivityFilter(ActivityPeriod(productionFilter)) { Productions = productions, Stages = productionFilter.Stages,Status = productionFilter.ActivityStatus, Variants = productionFilter.ActivityVariants});
             plan.DisplayedActivities.AddRange(acts);
 
             if (!plan.HideSums)

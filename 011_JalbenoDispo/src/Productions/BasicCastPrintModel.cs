@@ -66,6 +66,7 @@ namespace Jalbeno.Dispo.Productions
                 if (value == null)
                 {
                     SinglePartTemplateId = 0;
+                    m_singlePartTemplate = null;
                 }
                 else
                 {
@@ -91,6 +92,7 @@ namespace Jalbeno.Dispo.Productions
                 if (value == null)
                 {
                     MultiPartTemplateId = 0;
+                    m_multiPartTemplate = null;
                 }
                 else
                 {

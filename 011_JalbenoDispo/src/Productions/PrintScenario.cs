@@ -89,7 +89,7 @@ namespace Jalbeno.Dispo.Productions
             var tab = new TableElement(doc,
                 models.Count + 5,
                 m_production
-                    .ProductionTimeFlows.SelectMany(n => n.Scenes)
+                    .ProductionTimeFlows.Where(n => n.Scenes != null).SelectMany(n => n.Scenes)
                     .Count() + m_production.ProductionTimeFlows.Count + 2 // Stücktitel und Beschreibungszeile erhalten
                 )
             {

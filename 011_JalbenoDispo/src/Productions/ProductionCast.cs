@@ -35,9 +35,8 @@ namespace Jalbeno.Dispo.Productions
             int castCount = cast.BasicCastsByRoleGroupPosition.Count > 0 ? cast.BasicCastsByRoleGroupPosition.Max(n => n.GroupPosition) : 0;
             if (value < castCount)
             {
-                // The remaining PersonCount is derived from this figure. It counts the basic cast
-                // records that lie outside the loaded group positions, so the later subtraction
-                // leaves only the records still held for the loaded positions.
+                // This figure counts the basic cast records that lie outside the loaded group
+                // positions.
                 int lastBasicCastcountBefore = Role.BasicCast.Count - cast.BasicCastsByRoleGroupPosition.Count;
                 // This keeps the first `value` groups and removes the rest. For example, with 5
                 // groups and a new size of 3, groups 4 and 5 are deleted.
@@ -66,9 +65,8 @@ namespace Jalbeno.Dispo.Productions
                     }
                     counter++;
                 }
-                // Group size comes from the surviving records rather than from the requested
-                // value.
-                value = Role.BasicCast.Count - lastBasicCastcountBefore;
+                // Group size comes from the kept groups rather than from the requested value.
+                value = cast.BasicCastsByRoleGroupPosition.Count;
             }
             Role.PersonCount = value;
         }
@@ -179,7 +177,7 @@ namespace Jalbeno.Dispo.Productions
                         {
                             if (cast.Period.End > period.End)
                             {
-                                var newCast = CopyCast(cast, understudy);
+                                var newCast = CopyCast(cast, cast.GroupPosition);
                                 cast.Role.BasicCast.Add(newCast);
                                 newCast.StartDate = period.End.AddDays(1);
                                 newCast.EndDate = cast.EndDate;
@@ -673,6 +671,7 @@ namespace Jalbeno.Dispo.Productions
                     {
                         var subList = subGroup.OrderBy(n => n.Period.Start).ToList();
                         subList[0].EndDate = subList.Last().EndDate;
+                        subList[0].Save();
                         subList.Skip(1).ForEach(n => n.Delete());
                     }
                     // After merging, the earliest remaining record is opened at the start and the

@@ -151,10 +151,10 @@ namespace Jalbeno.Dispo.Productions
             table.Rows[1].Cells[DuesIndex].Text = Properties.Resources.ProductionCostReportGenerator_DuesValue_Header;
 
             // Plan, actual total and difference form one three-column group under a shared
-            // caption. The caption is set on the TotalIndex cell, while the span starts at
-            // TotalPlan because that column comes first.
+            // caption. The caption is set on the TotalPlan cell, where the span starts
+            // because that column comes first.
             table.Rows[0].Cells[TotalPlan].ColSpan = 3;
-            table.Rows[0].Cells[TotalIndex].Text = Properties.Resources.ProductionCostReportGenerator_Total_Header;
+            table.Rows[0].Cells[TotalPlan].Text = Properties.Resources.ProductionCostReportGenerator_Total_Header;
             table.Rows[1].Cells[TotalIndex].Text = Properties.Resources.ProductionCostReportGenerator_Total_Header2;
             table.Rows[1].Cells[TotalPlan].Text = Properties.Resources.ProductionCostReportGenerator_TotalPlan_Header;
             table.Rows[1].Cells[TotalDiff].Text = Properties.Resources.ProductionCostReportGenerator_TotalDiff_Header;

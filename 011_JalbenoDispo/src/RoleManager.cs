@@ -159,7 +159,7 @@ namespace Jalbeno.Dispo
             };
             check.PerformApply += delegate(object sender, PerformActionEventArgs<List<ts_DataCast>> args)
             {
-                return args.Data.Aggregate(true, (success, d) => d.Delete());
+                return args.Data.Aggregate(true, (success, d) => d.Delete() && success);
             };
             check.Collapsed = true;
             deleatableCast.ForEach(c => check.Messages.Add(new Message(MessageType.Question, true, FormatCast(c))));
@@ -209,7 +209,7 @@ namespace Jalbeno.Dispo
 
             check.PerformApply += delegate(object sender, PerformActionEventArgs<List<ts_DataCast>> args)
             {
-                return args.Data.Aggregate(true, (success, d) => d.Delete());
+                return args.Data.Aggregate(true, (success, d) => d.Delete() && success);
             };
 
             // Unlike the task check, a count mismatch does not return early; the casts are still
@@ -240,7 +240,7 @@ namespace Jalbeno.Dispo
             };
             check.PerformApply += delegate(object sender, PerformActionEventArgs<List<ts_DataCast>> args)
             {
-                return args.Data.Aggregate(true, (success, d) => d.Delete());
+                return args.Data.Aggregate(true, (success, d) => d.Delete() && success);
             };
             // Each cast held by a cash-desk position is shown as an error line.
             commandPositions.ForEach(c => check.Messages.Add(new Message(MessageType.Error, false, FormatCast(c.Key))));
@@ -265,7 +265,7 @@ namespace Jalbeno.Dispo
             };
             check.PerformApply += delegate(object sender, PerformActionEventArgs<List<ts_DataContractEngagement>> args)
             {
-                return args.Data.Aggregate(true, (success, d) => d.Delete());
+                return args.Data.Aggregate(true, (success, d) => d.Delete() && success);
             };
             check.Collapsed = true;
             // A difference between the loaded contracts and the reported count adds a permission

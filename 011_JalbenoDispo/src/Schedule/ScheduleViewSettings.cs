@@ -114,9 +114,8 @@ namespace Jalbeno.Dispo.Schedule
                 // An id of 0 means no department, so no cache lookup is made and null is returned.
                 if (m_department == null && DepartmentId != 0)
                 {
-                    // This uses GetDataByPrimaryKey, while the other lookups use the OrDefault
-                    // variant.
-                    m_department = ts_evt.DataCache.GetDataByPrimaryKey<ts_DataDepartment_C, ts_DataDepartment>(DepartmentId);
+                    // This uses the OrDefault variant, like the other lookups.
+                    m_department = ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataDepartment_C, ts_DataDepartment>(DepartmentId);
                 }
                return m_department;
             }

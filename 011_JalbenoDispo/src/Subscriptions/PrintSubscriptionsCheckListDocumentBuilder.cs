@@ -141,12 +141,12 @@ public class PrintSubscriptionsCheckListDocumentBuilder
             table.Rows[0].Cells[i].Text = i.ToString();
         int rowIndex = 0;
         rowIndex++;
-        // Never reassigned, so the gap check below always measures from DateTime's default rather
-        // than from the previous performance.
+        // Holds the previous performance's date for the gap check; reset for each subscription.
         var date = default(DateTime);
         foreach (var subscriptionActivity in subscriptionActivities)
         {
             var columnIndex = 1;
+            date = default(DateTime);
             table.Rows[rowIndex].Cells[0].Text = subscriptionActivity.Item1.Name;
             if (subscriptionActivity.Item1.SubscriptionMain.WeekDays != DayOfWeekFlag.None)
                 table.Rows[rowIndex].Cells[0].Text += "\n(" +
@@ -197,6 +197,8 @@ public class PrintSubscriptionsCheckListDocumentBuilder
                         child.Format = cellFormatWrong;
                         child.Text += Resources.PrintSubscriptionsCheckListDocumentBuilder_WrongTime;
                     }
+
+                    date = c.Activity.Date;
 
                     if (!string.IsNullOrEmpty(IsHolidayCountManual(subRules.NotOnBankHolidays, activity.Date2)))
                     {

@@ -84,14 +84,14 @@ namespace Jalbeno.Dispo.Subscriptions
             if (data == null)
                 return new ProductionConverter(null);
             if (data.Production == null)
-                return new EmptyConverter();
+                return null;
             return new ProductionConverter(data.Production);
         }
 
         private static IConverter GetProductionConverter(ISubscriptionProductionActivity data)
         {
-            // GetWishProductionConverter never returns null, so the fallback to the activity's
-            // production is never reached.
+            // GetWishProductionConverter returns null when the date has no production of its own,
+            // so the activity's production is used instead.
             return GetWishProductionConverter(data) ?? new ProductionConverter(data?.ActivitySubscription?.Activity?.Production);
         }
 

@@ -70,7 +70,9 @@ namespace Jalbeno.Dispo.WebCalendar
 
 			// Unlike the manager, no default settings are used here; the stored XML is
 			// deserialized as is.
-			var settings = ts_Serialization.DeserializeFromXmlString(Type.GetType(exportInfo.SettingsTypeName), profile.WebCalendarDataProviderSettings);
+			var settings = string.IsNullOrEmpty(exportInfo.SettingsTypeName)
+				? null
+				: ts_Serialization.DeserializeFromXmlString(Type.GetType(exportInfo.SettingsTypeName), profile.WebCalendarDataProviderSettings);
 			var provider = m_providerManager.GetProvider(exportInfo.ProviderId);
 
             // Profiles without an owner are exported as the user named "public"; if none exists

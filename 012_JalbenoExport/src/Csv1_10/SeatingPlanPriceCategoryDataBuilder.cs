@@ -54,7 +54,7 @@ public class SeatingPlanPriceCategoryDataBuilder: CsvDataBuilder<ts_DataSeatingP
         return new CsvFile
                {
                    Name = FileName,
-                   DisplayFormat = "[SeatingPlanId][PriceCategoryId]",
+                   DisplayFormat = "[SeatingPlanId][" + IdentityColumnName + "]",
                    LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatingPlan_PriceCategory>(b => b.SeatingPlanId, cultures),
                    Columns = new[]
                              {

@@ -39,7 +39,7 @@ namespace Jalbeno.Export.Csv2_0 {
             return new CsvFile
             {
                 Name = FileName,
-                DisplayFormat = "[SeatingPlanId][PriceCategoryId]",
+                DisplayFormat = "[SeatingPlanId][" + IdentityColumnName + "]",
                 LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatingPlan_PriceCategory>(b => b.SeatingPlanId, cultures),
                 Columns = new[]
                 {

@@ -41,7 +41,7 @@ namespace Jalbeno.Export.Csv2_2
       var result = new CsvFile
       {
         Name = FileName,
-        DisplayFormat = "[SeatingPlanId][PriceCategoryId]",
+        DisplayFormat = "[SeatingPlanId][" + IdentityColumnName + "]",
         LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatingPlan_PriceCategory>(b => b.SeatingPlanId, cultures),
         Columns = new[]
         {

@@ -173,7 +173,17 @@ namespace Jalbeno.Export.Csv2_0
                          },
                        new Jalbeno.Framework.Csv.MetaData.CsvColumn
                          {
-                           Name = "PlanningStateId", 
+                           Name = "AlternativeTitle", 
+                           DataType = Jalbeno.Framework.Csv.MetaData.CsvDataType.String
+                         },
+                       new Jalbeno.Framework.Csv.MetaData.CsvColumn
+                         {
+                           Name = "Writer", 
+                           DataType = Jalbeno.Framework.Csv.MetaData.CsvDataType.String
+                         },
+                       new Jalbeno.Framework.Csv.MetaData.CsvColumn
+                         {
+                           Name = "ActivityStatusId", 
                            DataType = Jalbeno.Framework.Csv.MetaData.CsvDataType.CreateEnumDataType<ts_AuffStatus>(cultures), 
                            LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataActivity>(a => a.ActivityStatus, 
                                           cultures),

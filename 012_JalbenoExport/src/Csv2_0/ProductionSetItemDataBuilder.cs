@@ -31,8 +31,8 @@ namespace Jalbeno.Export.Csv2_0
         protected override Tuple<string, Func<ts_DataProductionSetItem, object>>[] InitializeFunctions()
         {
             // LastModifiedOn reads LastModifiedValue, not LastModified as the other builders do,
-            // and is written without invariant date formatting. Names and order must match the
-            // Columns array in GetMetaData.
+            // and is written as an invariant long date (yyyy-MM-dd). Names and order must match
+            // the Columns array in GetMetaData.
             return new[]
                    {
                        new Tuple<string, Func<ts_DataProductionSetItem, object>>(IdentityColumnName
@@ -44,7 +44,7 @@ namespace Jalbeno.Export.Csv2_0
                       
                        new Tuple<string, Func<ts_DataProductionSetItem, object>>("LastModifiedOn",
                                                                                     data =>
-                                                                                    data.LastModifiedValue)
+                                                                                    ExportHelper.GetInvariantLongDate(data.LastModifiedValue))
                    };
         }
 

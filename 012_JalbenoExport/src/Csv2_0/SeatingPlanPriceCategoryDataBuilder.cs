@@ -24,6 +24,7 @@ namespace Jalbeno.Export.Csv2_0 {
             return new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>[] {
                 new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>(IdentityColumnName, x => x.SeatingPlanPriceCategoryId),
                 new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("SeatingPlanId", data => data.SeatingPlanId),
+                new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("PriceCategoryId", data => data.PriceCategoryId),
                 new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("LastModifiedOn", data => data.LastModified.GetInvariantLongDate()),
             };
         }
@@ -58,6 +59,12 @@ namespace Jalbeno.Export.Csv2_0 {
                         {
                             new CsvRelation {CsvFile = SeatingPlansDataBuilder.FileName, Column = SeatingPlansDataBuilder.IdentityColumnName},
                         }
+                    },
+                    new CsvColumn
+                    {
+                        Name = "PriceCategoryId",
+                        DataType = CsvDataType.Int,
+                        LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatingPlan_PriceCategory>(a => a.PriceCategoryId, cultures),
                     },
                     ExportHelper.CreateLastModifiedOnCsvColumn(cultures),
                 }

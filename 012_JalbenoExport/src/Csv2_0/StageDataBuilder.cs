@@ -186,7 +186,7 @@ namespace Jalbeno.Export.Csv2_0
                         DataType = CsvDataType.String,
                         LocalizedNames =
                             ExportHelper.CreateLocalizedNamesForProperty<ts_DataPersonAddress>(
-                                a => a.Country == null ? string.Empty : a.Country.Code, cultures)
+                                a => a.Country, cultures)
                     },
                     new CsvColumn
                     {

@@ -127,6 +127,18 @@ namespace Jalbeno.Export.Csv2_1
             return result;
         }
 
+        private static CsvColumn CreateKnownFieldCsvColumn(string name, ts_DataProductionFieldTypes.KnownFields knownField, CultureInfo[] cultures)
+        {
+            var type = ts_evt.DataCache.GetMasterDataList<ts_DataProductionFieldTypes_C, ts_DataProductionFieldTypes>().FirstOrDefault(n => n.KnownField == knownField);
+            string caption = (type != null) ? type.Name : name;
+            return new CsvColumn
+            {
+                Name = name,
+                DataType = CsvDataType.String,
+                LocalizedNames = cultures.Select(n => new LocalizedValue { Value = caption, Culture = n.TwoLetterISOLanguageName }).ToArray()
+            };
+        }
+
 
         /// <summary>
         /// Describes activities.csv for the given cultures: column names, types, localized captions
@@ -147,7 +159,9 @@ namespace Jalbeno.Export.Csv2_1
             columnList.Add(new CsvColumn() { Name = "PrintStartTime", DataType = CsvDataType.Boolean, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataActivity a) => a.PrintStartTime, cultures) });
             columnList.Add(new CsvColumn() { Name = "PrintEndTime", DataType = CsvDataType.Boolean, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataActivity a) => a.PrintEndTime, cultures) });
             columnList.Add(new CsvColumn() { Name = "InternalTitle", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataActivity a) => a.AlternativeTitle, cultures) });
-            columnList.Add(new CsvColumn() { Name = "PlanningStateId", DataType = CsvDataType.CreateEnumDataType<ts_AuffStatus>(cultures), LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataActivity a) => a.ActivityStatus, cultures) });
+            columnList.Add(CreateKnownFieldCsvColumn("AlternativeTitle", ts_DataProductionFieldTypes.KnownFields.INDESIGN1, cultures));
+            columnList.Add(CreateKnownFieldCsvColumn("Writer", ts_DataProductionFieldTypes.KnownFields.INDESIGN2, cultures));
+            columnList.Add(new CsvColumn() { Name = "ActivityStatusId", DataType = CsvDataType.CreateEnumDataType<ts_AuffStatus>(cultures), LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataActivity a) => a.ActivityStatus, cultures) });
             columnList.Add(new CsvColumn() { Name = "PriceGroupId", DataType = CsvDataType.Int, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataActivity a) => a.PriceCategoryId, cultures), Relations = new[] { new CsvRelation() { CsvFile = "pricegroups.csv", Column = "PriceGroupId" } } });
             columnList.Add(new CsvColumn() { Name = "PublishInWeb", DataType = CsvDataType.Boolean, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataActivity a) => a.PublishWeb, cultures) });
             columnList.Add(ExportHelper.CreateDateCsvColumn("StartWebPublishingOn", (ts_DataActivity a) => a.StartWeb, cultures));

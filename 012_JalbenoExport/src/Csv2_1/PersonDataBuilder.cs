@@ -16,9 +16,8 @@ namespace Jalbeno.Export.Csv2_1
         public const string IdentityColumnName = "PersonId";
         
         /// <summary>
-        /// Values are written in this order; the metadata below also declares LinkToPicture between
-        /// Gender and Biography, but no value is produced for it here, so the two lists do not line
-        /// up one to one.
+        /// Values are written in this order; the metadata below declares the same columns, so the two
+        /// lists line up one to one.
         /// </summary>
         protected override Tuple<string, Func<ts_DataPerson, object>>[] InitializeFunctions()
         {
@@ -134,11 +133,6 @@ namespace Jalbeno.Export.Csv2_1
                                     Name = "Gender",
                                     DataType = CsvDataType.String,
                                     LocalizedNames = Csv.ExportHelper.CreateLocalizedNamesForProperty<ts_DataPerson>(a => a.Sex, cultures),
-                                },
-                            new CsvColumn
-                                {
-                                    Name = "LinkToPicture",
-                                    DataType = CsvDataType.String,
                                 },
                             new CsvColumn
                                 {

@@ -32,6 +32,7 @@ namespace Jalbeno.Export.Csv2_1
                 {
                     new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>(IdentityColumnName, data => data.SeatingPlanPriceCategoryId),
                     new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("SeatingPlanId", data => data.SeatingPlanId),
+                    new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("PriceCategoryId", data => data.PriceCategoryId),
                     new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("LastModifiedOn", data => ExportHelper.GetInvariantLongDate(data.LastModified))
                 };
         }
@@ -52,6 +53,7 @@ namespace Jalbeno.Export.Csv2_1
                     Columns = new[] {
                     new CsvColumn { Name = IdentityColumnName, DataType = CsvDataType.Int },
                     new CsvColumn { Name = "SeatingPlanId", DataType = CsvDataType.Int, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatingPlan_PriceCategory>(a => a.SeatingPlanId, cultures), Relations = new[] { new CsvRelation { CsvFile = SeatingPlansDataBuilder.FileName, Column = "SeatingPlanId" } }},
+                    new CsvColumn { Name = "PriceCategoryId", DataType = CsvDataType.Int, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatingPlan_PriceCategory>(a => a.PriceCategoryId, cultures) },
                     ExportHelper.CreateLastModifiedOnCsvColumn(cultures)
                 }
                 };

@@ -258,7 +258,17 @@ namespace Jalbeno.Export.Csv2_2
                                                      },
                                                  new CsvColumn
                                                      {
-                                                         Name = "PlanningStateId",
+                                                         Name = "Writer",
+                                                         DataType = CsvDataType.String,
+                                                         LocalizedNames = cultures.Select(n => new LocalizedValue
+                                                                                                   {
+                                                                                                       Value = "Writer",
+                                                                                                       Culture = n.TwoLetterISOLanguageName
+                                                                                                   }).ToArray()
+                                                     },
+                                                 new CsvColumn
+                                                     {
+                                                         Name = "ActivityStatusId",
                                                          DataType = CsvDataType.CreateEnumDataType<ts_AuffStatus>(cultures),
                                                          LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataActivity>(a => a.ActivityStatus, cultures)
                                                      },

@@ -26,6 +26,7 @@ namespace Jalbeno.Export.Csv2_2
       {
                 new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>(IdentityColumnName, data => data.SeatingPlanPriceCategoryId),
                 new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("SeatingPlanId", data => data.SeatingPlanId),
+                new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("PriceCategoryId", data => data.PriceCategoryId),
                 new Tuple<string, Func<ts_DataSeatingPlan_PriceCategory, object>>("LastModifiedOn", data => ExportHelper.GetInvariantLongDateTime(data.LastModified))
       };
     }
@@ -54,6 +55,13 @@ namespace Jalbeno.Export.Csv2_2
                         => a.SeatingPlanId, cultures),
                       Relations =
                         new[] { new CsvRelation { CsvFile = SeatingPlansDataBuilder.FileName, Column = "SeatingPlanId" } }
+                    },
+                    new CsvColumn
+                    {
+                      Name = "PriceCategoryId",
+                      DataType = CsvDataType.Int,
+                      LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatingPlan_PriceCategory>(a
+                        => a.PriceCategoryId, cultures)
                     },
                     ExportHelper.CreateLastModifiedOnCsvColumn(cultures)
                 }

@@ -874,9 +874,9 @@ namespace Jalbeno.Export.XmlProductionRoot
 					// removed.
 					fieldData.PersDataCategory.Name = name;
 
-					// The field code is used as the element name, so it must be a valid XML name.
+					// The field code with its spaces removed is used as the element name.
 					// Empty values produce no element.
-					writer.WriteElementStringIfNotEmpty(fieldData.PersDataCategory.Code, GetPersonFieldDataExportValue(fieldData));
+					writer.WriteElementStringIfNotEmpty(name, GetPersonFieldDataExportValue(fieldData));
 				}
 			}
 		}

@@ -96,6 +96,7 @@ namespace Jalbeno.Export.XmlProductionRoot {
             writer.WriteElementString("Start-Date", settings.ExportPeriod.Start.ToString("yyyy-MM-dd"));
             writer.WriteElementString("End-Date", settings.ExportPeriod.End.ToString("yyyy-MM-dd"));
             writer.WriteElementString("WithCast", withCast.ToString(CultureInfo.InvariantCulture).ToLower());
+            writer.WriteEndElement();
         }
 
         private void WriteProductions(XmlWriter writer, ts_DataProduction_C productions, IEnumerable<ts_DataActivity> activities, [CanBeNull] IDictionary<ts_DataActivity, List<ts_DataActivity>> subactivities, IPlanExport settings) {

@@ -96,6 +96,7 @@ namespace Jalbeno.Export.XmlProductionRoot
 			// Lower-cased invariant form gives "true" or "false" as XML boolean text, whatever the
 			// current culture.
 			writer.WriteElementString("WithCast", withCast.ToString(System.Globalization.CultureInfo.InvariantCulture).ToLower());
+			writer.WriteEndElement();
 		}
 
 		private void WriteProductions(XmlWriter writer, ts_DataProduction_C productions, IEnumerable<ts_DataActivity> activities, IDictionary<ts_DataActivity, List<ts_DataActivity>> subactivities, IPlanExport settings)

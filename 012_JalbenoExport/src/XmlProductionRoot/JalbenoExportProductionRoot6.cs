@@ -132,6 +132,7 @@ namespace Jalbeno.Export.XmlProductionRoot
             // bool.ToString yields "True" or "False". Lowercasing gives the XML boolean form
             // "true" or "false", the same as the other flag attributes.
             writer.WriteElementString("WithCast", withCast.ToString(CultureInfo.InvariantCulture).ToLower());
+            writer.WriteEndElement();
         }
 
         void WriteProductions(XmlWriter writer, ts_DataProduction_C productions, IEnumerable<ts_DataActivity> activities, IDictionary<ts_DataActivity, List<ts_DataActivity>> subactivities, IPlanExport settings)
@@ -312,16 +313,6 @@ namespace Jalbeno.Export.XmlProductionRoot
             if (activity.AuffDetails != null && !String.IsNullOrEmpty(activity.AuffDetails.ExterneSpielplanID))
             {
                 writer.WriteAttributeString("ExActivityId", activity.AuffDetails.ExterneSpielplanID);
-            }
-
-            // For productions of type Veranstaltung without usable press text, the artistic note
-            // stands in as the title.
-            if (press.IsEmpty() || press.NotInPress)
-            {
-                if (activity.Production.ProductionType == ProductionType.Veranstaltung)
-                {
-                    writer.WriteElementStringIfNotEmpty("Title", activity.ArtisticNote);
-                }
             }
 
             // Stage

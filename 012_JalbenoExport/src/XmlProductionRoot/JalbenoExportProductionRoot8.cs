@@ -146,6 +146,8 @@ namespace Jalbeno.Export.XmlProductionRoot
             writer.WriteElementString("End-Date", settings.ExportPeriod.End.ToString("yyyy-MM-dd"));
             // The invariant culture and lower-casing make the value always "true" or "false".
             writer.WriteElementString("WithCast", withCast.ToString(CultureInfo.InvariantCulture).ToLower());
+
+            writer.WriteEndElement();
         }
 
         private struct BasicCastSoloistExportData
@@ -416,15 +418,6 @@ namespace Jalbeno.Export.XmlProductionRoot
             if (activity.AuffDetails != null && !String.IsNullOrEmpty(activity.AuffDetails.ExterneSpielplanID))
             {
                 writer.WriteAttributeString("ExActivityId", activity.AuffDetails.ExterneSpielplanID);
-            }
-
-            // For concerts without usable press text, the artistic note serves as the title.
-            if (pressetext.IsEmpty() || pressetext.NotInPress)
-            {
-                if (activity.Production.ProductionType == ProductionType.Konzert)
-                {
-                    writer.WriteElementStringIfNotEmpty("Title", activity.ArtisticNote);
-                }
             }
 
             writer.WriteStartElement("Stage");

@@ -214,10 +214,10 @@ namespace Jalbeno.Framework.Aspose.Excel
         paperHeight = (int)ts_Convert.HundredthsOfInchToMillimeters(ps.Width);
       }
 
-      // The zoom is the content height as a percentage of the paper height. For 148.5 mm of rows
-      // on a 297 mm portrait A4 sheet this gives 50. Values outside 10 to 400 leave the zoom
+      // The zoom is the paper height as a percentage of the content height. For 148.5 mm of rows
+      // on a 297 mm portrait A4 sheet this gives 200. Values outside 10 to 400 leave the zoom
       // unchanged.
-      int fitPercent = (int)((ts_Convert.InchToMillimeters(cellHeightInch) / paperHeight) * 100);
+      int fitPercent = (int)((paperHeight / ts_Convert.InchToMillimeters(cellHeightInch)) * 100);
       if (fitPercent >= 10 && fitPercent <= 400)
       {
         wsOut.PageSetup.Zoom = fitPercent;
@@ -252,6 +252,11 @@ namespace Jalbeno.Framework.Aspose.Excel
         if (marker.StartsWith("&=$"))
         {
           string field = marker.Substring(3);
+          if (!string.IsNullOrEmpty(sheetName) && !field.StartsWith(sheetName, StringComparison.InvariantCultureIgnoreCase))
+          {
+            continue;
+          }
+
           GetFieldNameAndParameter(sheetName, field, out string fieldName, out string fieldParameters);
           IConverterFieldSetting? sett;
           GetConverterFieldAndSettings(fieldName, fieldParameters, out sett);

@@ -422,15 +422,15 @@ namespace Jalbeno.Framework.Aspose.Excel
                     }
                     T data;
                     plan.TryGetData(rowKey, colkey, out data);
-                    cells[row, col].PutValue(data);
+                    cells[row, col].PutValue(dataValueDelegate != null ? (object)dataValueDelegate(data) : data);
                     cells[row, col].SetStyle(dataStyle);
 
                     col++;
                 }
                 // This is the row total. R1C1 numbers are 1-based, so row + 1 is this row.
-                // startcol + 1 is the 0-based row-header column, which makes the range begin at
-                // the first data column. col is the last data column in R1C1 terms.
-                cells[row, col].R1C1Formula = string.Format("={0}(R{1}C{2}:R{1}C{3})", aggregateFunction, row + 1, startcol + 1, col);
+                // startcol + 3 is the 1-based number of the first data column, the 0-based column
+                // startcol + 2. col is the last data column in R1C1 terms.
+                cells[row, col].R1C1Formula = string.Format("={0}(R{1}C{2}:R{1}C{3})", aggregateFunction, row + 1, startcol + 3, col);
                 cells[row, col].SetStyle(dataStyle);
             }
             col = startcol + 2;
@@ -452,10 +452,10 @@ namespace Jalbeno.Framework.Aspose.Excel
               
                 cells[row, col].SetStyle(GetSumStyle(m_workbook));
                 // This sums the column from the first data row down to the row above the sum row.
-                // startrow + 2 is the 1-based number of the 0-based row startrow + 1, and the
-                // first data row is the one after that. The current 0-based row equals the 1-based
+                // startrow + 3 is the 1-based number of the first data row, the 0-based row
+                // startrow + 2 just below the header row. The current 0-based row equals the 1-based
                 // number of the row just above it.
-                cells[row, col].R1C1Formula = string.Format("={0}(R{1}C{2}:R{3}C{2})", aggregateFunction, startrow + 2, col + 1, row);
+                cells[row, col].R1C1Formula = string.Format("={0}(R{1}C{2}:R{3}C{2})", aggregateFunction, startrow + 3, col + 1, row);
 
                 string val;
                 m_valueSumRows.TryGetValue(col, out val);
@@ -474,7 +474,7 @@ namespace Jalbeno.Framework.Aspose.Excel
             cells[row, startcol + 1].SetStyle(sumStyle);
 
             cells[row, col].SetStyle(GetSumStyle(m_workbook));
-            cells[row, col].R1C1Formula = string.Format("={0}(R{1}C{2}:R{3}C{2})", aggregateFunction, startrow + 2, col + 1, row);
+            cells[row, col].R1C1Formula = string.Format("={0}(R{1}C{2}:R{3}C{2})", aggregateFunction, startrow + 3, col + 1, row);
 
             cells[startrow, startcol].PutValue(header);
             cells[startrow, startcol].SetStyle(captionStyle);
@@ -706,7 +706,7 @@ namespace Jalbeno.Framework.Aspose.Excel
             if (dotNetFormat.Equals("P", StringComparison.OrdinalIgnoreCase))
             {
                 // Percent is always mapped to this fixed pattern, whatever the precision.
-                return "0,00%";
+                return "0.00%";
             }
             return dotNetFormat;
         }
@@ -744,7 +744,7 @@ namespace Jalbeno.Framework.Aspose.Excel
                 if (!format.ForeColor.ARGBEquals(Color.Empty) && !format.ForeColor.ARGBEquals(Color.Black))
                 {
                     // Black and empty colors are left out, so the default text color applies.
-                    b.Append("&K").Append(ColorToHtmlHexadecimal(format.ForeColor));
+                    b.Append("&K").Append(ColorToHtmlHexadecimal(format.ForeColor).TrimStart('#'));
                 }
                 if (format.HorizontalAlignment == HAlign.Center)
                 {

@@ -98,8 +98,8 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
                 s.Font.Underline = format.Font.Underline ? FontUnderlineType.Single : FontUnderlineType.None;
             }
 
-            // This is called before the empty or transparent check, so it can throw once the
-            // palette is full even when no colour would be added.
+            // This is called before the empty or transparent check; it only throws once the
+            // palette is full and a new colour would be added.
             CheckAndAddColor(format.BackColor);
 
             s.Pattern = BackgroundType.Solid;
@@ -191,17 +191,16 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
         private static void CheckAndAddColor(Color color)
         {
             {
-                // The check runs before every call, so the call throws once the index reaches slot
-                // 0, even for colours already present.
-                if (m_colorIndex <= 0)
-                    throw new IndexOutOfRangeException(Properties.Resources.RendererFactory_CheckAndAddColor_ToMuchColorsError);
-
-
                 if (color.ARGBEquals(Color.Empty) || color.ARGBEquals(Color.Transparent))
                     return;
 
                 if (m_wBook.Colors.Any(c => c.ARGBEquals(color)))
                     return;
+
+                // The check runs only when a colour must be added, so the call throws once the
+                // index reaches slot 0.
+                if (m_colorIndex <= 0)
+                    throw new IndexOutOfRangeException(Properties.Resources.RendererFactory_CheckAndAddColor_ToMuchColorsError);
 
                 m_wBook.ChangePalette(color, m_colorIndex);
                 m_wBook.Colors[m_colorIndex] = color;
@@ -251,7 +250,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
                                 textbox.Top = 1;
                                 textbox.Height -= 2;
                             }
-                            textbox.Left = 1;
+                            textbox.Left += 1;
                             textbox.Width -= 2;
 
                             if (element.Format.BackColor.ARGBEquals(Color.Empty))

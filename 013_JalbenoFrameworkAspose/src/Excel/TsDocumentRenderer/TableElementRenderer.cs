@@ -60,7 +60,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 						// The R/C indices are table-relative and are shifted by ParseFormula. The
 						// range ends at Rows.Count - 2, the last data row before this new totals
 						// row. With 10 rows including the totals row, that is R8.
-						newCell.Formula = $"=SUM(R{table.HeaderColumnCount}C{newCell.ColIndex}:R{table.Rows.Count - 2}C{newCell.ColIndex})";
+						newCell.Formula = $"=SUM(R{table.HeaderRowCount}C{newCell.ColIndex}:R{table.Rows.Count - 2}C{newCell.ColIndex})";
 					}
 					else
 					{
@@ -90,7 +90,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 					    CellsHelper.CellNameToIndex(wSheet.ActiveCell, out rowIndex, out startColumn);
 					    if (rowIndex > startIndex)
 					    {
-					        startIndex = (rowIndex - 1);
+					        startIndex = (rowIndex - 1 - rowE.Index);
 					    }
 			        }
                     continue;
@@ -125,9 +125,9 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 					if (IsPrimitiveOrDateTime(cell.Type) || cell.Formula != null)
 					{
 						if (cell.Formula != null)
-							wCell.Formula = ParseFormula(cell.Formula, startIndex, startColumn);
+							wCell.Formula = ParseFormula(cell.Formula, startIndex, 0);
 						else
-							wCell.PutValue(Convert.ChangeType(cell.Value, cell.Type));
+							wCell.PutValue(Convert.ChangeType(cell.Value, Nullable.GetUnderlyingType(cell.Type) ?? cell.Type));
 
 						if (!string.IsNullOrEmpty(cell.FormatString))
 							style.Custom = ExcelTools.DotNetFormatToExcelFormat(cell.FormatString, cell.Type);

@@ -266,8 +266,8 @@ namespace Jalbeno.Framework.Aspose
             if (wasEmpty)
                 return;
 
-            // Loops while the current node is an element; an unknown element name is never
-            // consumed, so the loop would not advance past it.
+            // Loops while the current node is an element; an unknown element name is skipped
+            // whole, so the loop always advances past it.
             while (reader.MoveToContent() == XmlNodeType.Element)
             {
                 if (reader.LocalName == "Item")
@@ -300,7 +300,10 @@ namespace Jalbeno.Framework.Aspose
                     }
                     reader.ReadEndElement();
                 }
+                else
+                    reader.Skip();
             }
+            reader.ReadEndElement();
         }
 
         /// <summary>

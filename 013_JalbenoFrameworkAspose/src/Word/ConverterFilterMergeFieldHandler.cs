@@ -61,12 +61,13 @@ namespace Jalbeno.Framework.Aspose.Word
                 string strTest = args2.Field.Result;
                 int filterindex = strTest.LastIndexOf("=");
                 // The filter value is the text between the last '=' and the next '»'. If no '»'
-                // follows, IndexOf returns -1 and Substring throws.
-                string strFiltro = strTest.Substring(filterindex + 1, strTest.IndexOf("»", (filterindex + 1)) - filterindex - 1).Trim();
-                // Equals compares the field value with a string, so a non-string value such as a
-                // number never matches and the row is marked for removal. A null FieldValue throws
-                // here.
-                if (!args2.FieldValue.Equals(strFiltro))
+                // follows, the text runs to the end of the result.
+                int closeIndex = strTest.IndexOf("»", (filterindex + 1));
+                if (closeIndex < 0)
+                    closeIndex = strTest.Length;
+                string strFiltro = strTest.Substring(filterindex + 1, closeIndex - filterindex - 1).Trim();
+                // The field value is compared as text with the filter; a null value counts as empty.
+                if (!strFiltro.Equals((args2.FieldValue ?? string.Empty).ToString()))
                 {
                     const string removeCommand = "%RowRemove%";
                     // This marker text is what ConverterFilterMergeFieldNodeChangingHandler looks

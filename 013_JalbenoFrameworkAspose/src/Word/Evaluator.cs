@@ -306,9 +306,13 @@ namespace Jalbeno.Framework.Aspose.Word
             B = new DocumentBuilder(Target);
             B.MoveTo(PosizioneTarget);
             Count1 = B.CurrentSection.Body.Paragraphs.Count;
+            Node Dest = PosizioneTarget;
             foreach (Section sect in Source.Sections) {
-                Node Imported = Target.ImportNode(sect, true, ModalitàStili);
-                B.CurrentSection.AppendContent((Section) Imported);
+                foreach (Node srcNode in sect.Body) {
+                    Node Imported = Target.ImportNode(srcNode, true, ModalitàStili);
+                    Dest.ParentNode.InsertAfter(Imported, Dest);
+                    Dest = Imported;
+                }
             }
             Count2 = B.CurrentSection.Body.Paragraphs.Count;
             // Adding the count of new paragraphs to the old index gives the paragraph at the

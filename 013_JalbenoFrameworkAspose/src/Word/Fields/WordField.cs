@@ -105,7 +105,7 @@ namespace Jalbeno.Framework.Aspose.Word.Fields
 
                         case NodeType.FieldStart:
                             if (((FieldStart) nextNode).FieldType == FieldType.FieldIncludeText)
-                                nextNode = PairNode(StartNode, NodeType.FieldEnd);
+                                nextNode = PairNode(nextNode, NodeType.FieldEnd);
                             else
                                 return false;
                             break;

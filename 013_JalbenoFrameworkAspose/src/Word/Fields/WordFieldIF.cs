@@ -138,6 +138,10 @@ namespace Jalbeno.Framework.Aspose.Word.Fields
             var Num_Op1 = 0;
             var Num_Op2 = 0;
             double ff = 0;
+            double Dbl_Op1 = 0;
+            double Dbl_Op2 = 0;
+            var boolDblOp1 = false;
+            var boolDblOp2 = false;
             var boolFirstMaxIntValue = false;
             var boolSecondMaxIntValue = false;
             var Ita = new CultureInfo("it-IT");
@@ -146,6 +150,8 @@ namespace Jalbeno.Framework.Aspose.Word.Fields
             //raggiungendo int.MaxValue evita exc di overflow
             if (double.TryParse(Op1, System.Globalization.NumberStyles.Any, Ita, out ff))
             {
+                Dbl_Op1 = ff;
+                boolDblOp1 = true;
                 if (ff > int.MaxValue)
                 {
                     Num_Op1 = int.MaxValue;
@@ -159,6 +165,8 @@ namespace Jalbeno.Framework.Aspose.Word.Fields
             }
             if (double.TryParse(Op2, System.Globalization.NumberStyles.Any, Ita, out ff))
             {
+                Dbl_Op2 = ff;
+                boolDblOp2 = true;
                 if (ff > int.MaxValue)
                 {
                     Num_Op2 = int.MaxValue;
@@ -202,26 +210,27 @@ namespace Jalbeno.Framework.Aspose.Word.Fields
             }
             else
             {
-                //operandi stringa
+                //operandi decimali o stringa
+                var cmp = (boolDblOp1 & boolDblOp2) ? Dbl_Op1.CompareTo(Dbl_Op2) : string.Compare(Op1, Op2);
                 switch (strTest)
                 {
                     case ">":
-                        x = string.Compare(Op1, Op2) > 0;
+                        x = cmp > 0;
                         break;
                     case "<":
-                        x = string.Compare(Op1, Op2) < 0;
+                        x = cmp < 0;
                         break;
                     case "<=":
-                        x = string.Compare(Op1, Op2) <= 0;
+                        x = cmp <= 0;
                         break;
                     case ">=":
-                        x = string.Compare(Op1, Op2) >= 0;
+                        x = cmp >= 0;
                         break;
                     case "=":
-                        x = string.Compare(Op1, Op2) == 0;
+                        x = cmp == 0;
                         break;
                     case "<>":
-                        x = string.Compare(Op1, Op2) != 0;
+                        x = cmp != 0;
                         break;
                     default:
                         throw new System.InvalidOperationException("Foglio word scoretto, operatore di test sconosciuto:" + strTest);

@@ -60,7 +60,8 @@ namespace Jalbeno.Framework.Aspose.Word.Fields
                 format = m.Groups["groupformat"].Value;
             }
 
-            var regPartiEsp = @"(?<value>[\d,\.]+)";
+            //il separatore di lista della cultura divide gli argomenti, la virgola decimale resta nel numero
+            var regPartiEsp = @"(?<value>[\d" + Regex.Escape(",.".Replace(System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator, "")) + "]+)";
             var reParti = new Regex(regPartiEsp);
             foreach (Match x in reParti.Matches(espressione))
             {

@@ -35,11 +35,12 @@ namespace Jalbeno.Framework.Aspose.Word.Fields
 
             string dataFormattata;
             
-            // formato data italiana dd mmmm yyyy
-            if (!culture.Name.ToLower().StartsWith("en-"))
-                dataFormattata = DateTime.Now.ToString("d MMMM yyyy", culture);
+            // formato ora secondo il picture del campo, altrimenti ora breve della cultura
+            var picture = rTime.Match(txtCampo).Groups["picture"];
+            if (picture.Success)
+                dataFormattata = DateTime.Now.ToString(Regex.Replace(picture.Value, "am/pm", "tt", RegexOptions.IgnoreCase), culture);
             else
-                dataFormattata = DateTime.Now.ToString("MMMM d, yyyy", culture);
+                dataFormattata = DateTime.Now.ToString("t", culture);
 
             DocumentBuilder builder = new DocumentBuilder((Document)StartNode.Document);
             builder.MoveTo(StartNode);

@@ -53,11 +53,13 @@ namespace Jalbeno.Framework.Aspose.Word
             // Aspect ratio is kept unless ChangeRatio is set, because the flag is inverted here.
             var data = WordTools.TransformImage(args.Field.Start.ParentNode, image, param.Width, param.Height, !param.ChangeRatio, param.NoShrink, param.DisableAdjustOnAncestor, param.DisableZooming);
 
-            using (var stream = new MemoryStream())
+            // The merge engine reads the stream and closes it after the image is inserted.
+            var stream = new MemoryStream();
             {
                 // Saved in the source image's own format, so that format must be one the image can
                 // be saved to.
                 data.Image.Save(stream, image.RawFormat);
+                stream.Position = 0;
                 args.ImageStream = stream;
             }
             

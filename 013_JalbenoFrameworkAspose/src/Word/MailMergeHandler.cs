@@ -179,8 +179,8 @@ namespace Jalbeno.Framework.Aspose.Word
                             
 
                             // The field name is the text before the first space; a code with no
-                            // space throws here.
-                            var fieldName = calculatedValue.Substring(0, calculatedValue.IndexOf(' '));
+                            // space is the name itself.
+                            var fieldName = calculatedValue.IndexOf(' ') < 0 ? calculatedValue : calculatedValue.Substring(0, calculatedValue.IndexOf(' '));
 
                             //Rimuovo i campi presenti in mezzo tra il fieldstart e fieldseparator
                             while (fieldStart.NextSibling.NodeType != NodeType.FieldSeparator)
@@ -196,6 +196,14 @@ namespace Jalbeno.Framework.Aspose.Word
                             }
 
                             fieldStart.NextSibling.Remove();
+                            while (fieldStart.NextSibling != null && fieldStart.NextSibling.NodeType != NodeType.FieldEnd)
+                            {
+                                fieldStart.NextSibling.Remove();
+                            }
+                            if (fieldStart.NextSibling != null)
+                            {
+                                fieldStart.NextSibling.Remove();
+                            }
                             // Returns true if at least one field got a value from the converter,
                             // which tells the row filler to keep the row.
                             retVal |= converter.GetValue(fieldName, out var value);

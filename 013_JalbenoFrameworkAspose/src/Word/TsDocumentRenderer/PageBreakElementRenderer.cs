@@ -32,9 +32,9 @@ namespace Jalbeno.Framework.Aspose.Word.TsDocumentRenderer
             var bReakElement = element as PageBreakElement;
             DocumentBuilder db = new DocumentBuilder(m_doc);
             db.MoveToDocumentEnd();
-            // This shrinks the font of the paragraph's style to 1 pt, so the break paragraph takes
-            // almost no vertical space. It changes the style, not only this paragraph.
-            db.ParagraphFormat.Style.Font.Size = 1;
+            // This shrinks the font of the inserted break to 1 pt, so the break paragraph takes
+            // almost no vertical space. It changes only what is inserted here, not the style.
+            db.Font.Size = 1;
 
             // OnlySectionBreak inserts a column break, not a section or page break.
             if (((PageBreakElement)element).OnlySectionBreak)

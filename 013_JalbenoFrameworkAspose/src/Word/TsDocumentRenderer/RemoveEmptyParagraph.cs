@@ -10,9 +10,13 @@ namespace Jalbeno.Framework.Aspose.Word.TsDocumentRenderer
     {
         public override VisitorAction VisitParagraphEnd(Paragraph paragraph)
         {
-            // A paragraph is removed when it has no child nodes or only whitespace text. The
-            // visitor continues after each removal.
-            if (!paragraph.HasChildNodes || string.IsNullOrEmpty(paragraph.GetText().Trim()))
+            // A paragraph is removed when it has no child nodes or only whitespace text without shapes
+            // or page breaks. The end mark is left out of the page break test, as a body's last
+            // paragraph ends in a section break, the same character. The visitor continues after
+            // each removal.
+            if (!paragraph.HasChildNodes || (string.IsNullOrEmpty(paragraph.GetText().Trim())
+                && paragraph.GetChildNodes(NodeType.Shape, true).Count == 0
+                && !paragraph.GetText().Remove(paragraph.GetText().Length - 1).Contains(ControlChar.PageBreak)))
             {
                 paragraph.Remove();
             }

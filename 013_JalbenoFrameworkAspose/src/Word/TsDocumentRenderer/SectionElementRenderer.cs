@@ -36,9 +36,9 @@ namespace Jalbeno.Framework.Aspose.Word.TsDocumentRenderer
             toMergeDoc.Sections.Clear();
             toMergeDoc.EnsureMinimum();
             toMergeDoc.Sections[0].ClearContent();
-            // The factory targets m_doc, not toMergeDoc, so the child elements render into the
-            // target document itself.
-            RendererFactory rendererFactory = new RendererFactory(m_doc);
+            // The factory targets toMergeDoc, so the child elements render into the
+            // merge content document.
+            RendererFactory rendererFactory = new RendererFactory(toMergeDoc);
             foreach (IElement childElement in sectionElement.ChildElements)
             {
                 rendererFactory.GetRenderer(childElement.Renderer).Render(childElement);

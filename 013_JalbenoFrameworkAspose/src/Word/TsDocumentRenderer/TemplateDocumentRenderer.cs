@@ -142,11 +142,12 @@ namespace Jalbeno.Framework.Aspose.Word.TsDocumentRenderer
                 foreach (string txt in text)
                 {
                     string mytxt = txt;
-                    // Every line but the last gets a line break, so "a", "b" becomes runs
-                    // "a"+NewLine and "b" with no trailing break.
+                    // Every line but the last gets a break, so "a", "b" becomes runs "a"+break and
+                    // "b" with no trailing break: a line break in the paragraph made here, a NewLine
+                    // where a parent takes the runs and splits them into paragraphs.
                     if (cnt < text.Length)
                     {
-                        mytxt = mytxt + Environment.NewLine;
+                        mytxt = mytxt + (textElement.ParentElement == null ? ControlChar.LineBreak : Environment.NewLine);
                     }
 
                     Run run = new(m_doc, mytxt);

@@ -252,8 +252,9 @@ namespace Jalbeno.Framework.Aspose.Word
 
             while (true)
             {
-                // Read before the removal, because a removed node no longer has a sibling.
+                // Read before the removal, because a removed node no longer has a sibling or parent.
                 Node nextNode = curNode.NextSibling;
+                CompositeNode curParent = curNode.ParentNode;
 
                 if (curNode.NodeType == NodeType.FieldSeparator)
                     isAfterSeparator = true;
@@ -272,7 +273,7 @@ namespace Jalbeno.Framework.Aspose.Word
                 else
                 {
                     // No more siblings. Try to move to the next node in a next paragraph
-                    CompositeNode nextPara = (CompositeNode)curNode.ParentNode.NextSibling;
+                    CompositeNode nextPara = (CompositeNode)curParent.NextSibling;
                     // The field may span paragraphs. When a paragraph runs out, the walk goes on
                     // in the next sibling paragraph and skips paragraphs that have no children.
                     curNode = nextPara.FirstChild;

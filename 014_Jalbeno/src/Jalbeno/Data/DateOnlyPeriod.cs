@@ -244,7 +244,7 @@ namespace Jalbeno.Data
             // the following day, so a Zeitraum ending exactly at Start does not overlap.
             if (Start.ToDateTime(TimeOnly.MinValue) < dateTimePeriod.End)
             {
-                return End.ToDateTime(TimeOnly.MinValue).AddDays(1) > dateTimePeriod.Start;
+                return dateTimePeriod.Start - End.ToDateTime(TimeOnly.MinValue) < TimeSpan.FromDays(1);
             }
             return false;
         }
@@ -279,7 +279,7 @@ namespace Jalbeno.Data
             DateTime overlapStartDate = Start.ToDateTime(TimeOnly.MinValue);
             // End is extended to midnight after the last day so the whole final day can intersect
             // with time ranges.
-            DateTime overlapEndDate = End.AddDays(1).ToDateTime(TimeOnly.MinValue);
+            DateTime overlapEndDate = End == DateOnly.MaxValue ? DateTime.MaxValue : End.AddDays(1).ToDateTime(TimeOnly.MinValue);
             if (dateTimePeriod.Start > overlapStartDate) overlapStartDate = dateTimePeriod.Start;
             if (dateTimePeriod.End < overlapEndDate) overlapEndDate = dateTimePeriod.End;
             if (overlapEndDate < overlapStartDate)
@@ -307,7 +307,7 @@ namespace Jalbeno.Data
         {
             // End is compared as midnight after the last day, so a Zeitraum ending at that
             // midnight still counts as contained.
-            return Start.ToDateTime(TimeOnly.MinValue) <= dateTimePeriod.Start && End.AddDays(1).ToDateTime(TimeOnly.MinValue) >= dateTimePeriod.End;
+            return Start.ToDateTime(TimeOnly.MinValue) <= dateTimePeriod.Start && dateTimePeriod.End - End.ToDateTime(TimeOnly.MinValue) <= TimeSpan.FromDays(1);
         }
 
         /// <summary> 
@@ -343,7 +343,7 @@ namespace Jalbeno.Data
         {
             // The upper bound is inclusive at midnight after End, so exactly that midnight is
             // reported as contained.
-            return Start.ToDateTime(TimeOnly.MinValue) <= dateTime && End.AddDays(1).ToDateTime(TimeOnly.MinValue) >= dateTime;
+            return Start.ToDateTime(TimeOnly.MinValue) <= dateTime && dateTime - End.ToDateTime(TimeOnly.MinValue) <= TimeSpan.FromDays(1);
         }
 
         /// <summary> 
@@ -359,7 +359,7 @@ namespace Jalbeno.Data
             DateTime firstMonday = Start.ToDateTime(TimeOnly.MinValue).GetNextWeekday(DayOfWeek.Monday); // der erste Montag nach StartDate (5.8. -> 8.8.)
 
             // der letzte Sonntag vor EndDate (5.8. -> 3.8.)
-            DateTime lastSonndag = End.AddDays(1).ToDateTime(TimeOnly.MinValue).GetLastWeekday(DayOfWeek.Sunday);
+            DateTime lastSonndag = End.ToDateTime(TimeOnly.MinValue).GetLastWeekday(DayOfWeek.Sunday);
 
             // vollständige wochen zählen
             if (firstMonday < lastSonndag) // zeitraum zwischen den oberen datum
@@ -372,6 +372,13 @@ namespace Jalbeno.Data
             // Zaehler ermittlung setzten
             Dictionary<DayOfWeek, int> counter =
             Enum.GetValues(typeof(DayOfWeek)).OfType<DayOfWeek>().ToDictionary(n => n, n2 => week);
+
+            // Ohne vollständige Woche werden die Tage direkt gezählt.
+            if (firstMonday > lastSonndag)
+            {
+                for (DateOnly day = Start; day <= End; day = day.AddDays(1)) counter[day.DayOfWeek]++;
+                return counter;
+            }
 
             // Tage vor firstMonday
             int days = firstMonday.Subtract(Start.ToDateTime(TimeOnly.MinValue)).Days;
@@ -705,7 +712,7 @@ namespace Jalbeno.Data
         {
             // End is exclusive midnight after the last day, so 1.8.-3.8. becomes 1.8. 00:00 to
             // 4.8. 00:00.
-            return new Zeitraum(Start.ToDateTime(TimeOnly.MinValue), this.End.AddDays(1).ToDateTime(TimeOnly.MinValue));
+            return new Zeitraum(Start.ToDateTime(TimeOnly.MinValue), End == DateOnly.MaxValue ? DateTime.MaxValue : this.End.AddDays(1).ToDateTime(TimeOnly.MinValue));
         }
 
         #endregion // Methods

@@ -56,7 +56,8 @@ namespace Jalbeno.Perso.BedarfsPlan
 						cd = new ts_DataCountDown_C(ts_evt.aktConnection, -1).GetNew();
 						cd.Stueck = stueck;
 						cd.AuffTyp = aufftAB.ActivityType;
-						cd.Save(out message);
+						if (!cd.Save(out message))
+							return;
 
 						m_cd.Add(cd);
 					}
@@ -69,7 +70,8 @@ namespace Jalbeno.Perso.BedarfsPlan
 				bail.OwnerGroup = group;
 			}
 			bail.PersonCount = value;
-			bail.Save(out message);
+			if (!bail.Save(out message))
+				return;
 
 			// The cell is written back so a newly created role is found by later reads instead of
 			// being created again.

@@ -154,14 +154,14 @@ namespace Jalbeno.Perso.EinsatzPlan
                     return 7;
                 }
                 //Wenn nicht, die Anzahl der gültigen Tage bestimmen
-                return (totalPeriod.End - d).Days + 1;
+                return (totalPeriod.End - d).Days;
             }
             //Falls am Anfang des Zeitraumes etwas anderes als ein Montag ist und nach dem Ende des Zeitraumes die Breite des Rests (7-actual-day-of-week)
             if (totalPeriod.Start == d)
             {
                 // Counts the days from d to the end of its week. Example: a period starting on
-                // Wednesday gives 7 - (3 - 1) = 5.
-                return 7 - ((int) d.DayOfWeek - 1);
+                // Wednesday gives 7 - (3 - 1) = 5, and one starting on Sunday gives 1.
+                return 7 - (((int) d.DayOfWeek + 6) % 7);
             }
             return -1;
         }

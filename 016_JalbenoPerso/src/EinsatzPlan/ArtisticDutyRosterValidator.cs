@@ -144,6 +144,11 @@ namespace Jalbeno.Perso.EinsatzPlan
                 else
                 {
                     var seasons = ts_DataSeason_C.GetOverlappingSeasons(m_dutyRosterManager.Period).OrderBy(n => n.Start).ToList();
+                    if (seasons.Count == 0)
+                    {
+                        m_compensationDic = new Dictionary<int, List<ts_DataPersStatus>>();
+                        return null;
+                    }
 
                     // The load period runs from the start of the earliest overlapping season to
                     // the end of the latest.

@@ -214,11 +214,11 @@ namespace Jalbeno.Perso.EinsatzPlan
 			var tooltipBuilderEarly = new StringBuilder();
 			var tooltipBuilderLate = new StringBuilder();
 			var tooltipBuilderDay = new StringBuilder();
-			// All bands share one fixed date, and the evening band runs to midnight of the
-			// following day.
-			var frueh = new Zeitraum(new DateTime(1900,1,1, 0, 0 ,0), new DateTime(1900, 1, 1, 12, 0, 0));
-			var mittag = new Zeitraum(new DateTime(1900,1,1, 12, 0 ,0), new DateTime(1900, 1, 1, 17, 0, 0));
-			var abend = new Zeitraum(new DateTime(1900,1,1, 17, 0 ,0), new DateTime(1900, 1, 2, 0, 0, 0));
+			// All bands lie on the base date that Time() puts times of day on, and the evening
+			// band runs to midnight of the following day.
+			var frueh = new Zeitraum(ts_DateTime.GetTime(0, 0), ts_DateTime.GetTime(12, 0));
+			var mittag = new Zeitraum(ts_DateTime.GetTime(12, 0), ts_DateTime.GetTime(17, 0));
+			var abend = new Zeitraum(ts_DateTime.GetTime(17, 0), ts_DateTime.GetTime(24, 0));
 
 			int currentCountSoll = 0;
 			int currentCountIst = 0;
@@ -287,7 +287,8 @@ namespace Jalbeno.Perso.EinsatzPlan
 					dictMaxIst.Add(anf.Von, currentCountIst);
 				}
 
-				var period = new Zeitraum(anf.Von, anf.Bis);
+				var vonTime = anf.Von.Time();
+				var period = new Zeitraum(vonTime, vonTime + (anf.Bis - anf.Von));
 				AddToTooltip(period, anf, tooltipBuilderEarly, frueh);
 				AddToTooltip(period, anf, tooltipBuilderDay, mittag);
 				AddToTooltip(period, anf, tooltipBuilderLate, abend);

@@ -618,7 +618,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             // Matrix data must load before formulas, since entry formulas read rows from the
             // roster built there.
             LoadMatrixData();
-            LoadShiftFormulas(shiftFormulas);
+            LoadShiftFormulas(shiftFormulas, null, m_formulaSunday);
         }
 
         public void LoadShiftFormulas(IList<FormulaInstanz> shiftFormulas, [CanBeNull] ts_DataContract contract = null, DateTime? formulaDate = null)
@@ -1423,7 +1423,7 @@ namespace Jalbeno.Perso.EinsatzPlan
 
             // Breaks whose threshold the working time exceeds are added to the shift length.
             // Example: 480 minutes with a 30 minute break after 360 gives 510.
-            var breaks = dpe.Contract.BrakeRulesByDate(dpe.Date2).Break.Where(workBreak => workingTime > workBreak.AfterWorkingMinutes);
+            var breaks = dpe.Contract.BrakeRulesByDate(dpe.Date2).Break.Where(workBreak => workingTime > workBreak.AfterWorkingMinutes).ToList();
 
             foreach (var workBreak in breaks)
             {

@@ -58,9 +58,9 @@ public class DutyRosterShiftInDefaultPeriodValueValidationRule : DutyRosterEntry
             }
         }
 
-        // The allowed windows are joined with "/" into the message text; priority and colour are
-        // also passed as format arguments, and the warning is given the fixed value 10.
-        warning = new DutyRosterEntryWarning(string.Format(Resources.DutyRosterShiftInDefaultPeriodValueValidationRule_ValidateEntryFailed_ShiftStartInvalid, settings.DefaultShiftBeginPeriods.JoinToString("/", n=> n.ToString()), m_configurationData.Priority, m_configurationData.Color), 10);
+        // The allowed windows are joined with "/" into the message text; the warning is given the
+        // configured priority and colour.
+        warning = new DutyRosterEntryWarning(string.Format(Resources.DutyRosterShiftInDefaultPeriodValueValidationRule_ValidateEntryFailed_ShiftStartInvalid, settings.DefaultShiftBeginPeriods.JoinToString("/", n=> n.ToString())), m_configurationData.Priority, m_configurationData.Color);
         return false;
     }
 

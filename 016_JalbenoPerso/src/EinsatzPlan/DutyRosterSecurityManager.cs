@@ -136,7 +136,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             {
                 // Without an editable roster type the plan is locked, unless the user may edit
                 // locked shift plans and the category is ES.
-                if (!m_userContext.CanEditLockedShiftDayPlan(department) || m_dataRosterType?.DutyRosterTypeCategory != ts_DataRosterType_C.eNamedArt.ES)
+                if (!(m_userContext ?? ts_evt.Security.User).CanEditLockedShiftDayPlan(department) || m_dataRosterType?.DutyRosterTypeCategory != ts_DataRosterType_C.eNamedArt.ES)
                 {
                     return true;
                 }
@@ -167,16 +167,18 @@ namespace Jalbeno.Perso.EinsatzPlan
 
         private GroupRight GetDepartmentPermission(DateTime day, ts_DataDepartment department)
         {
+            // With no user context the globally logged-in user is evaluated instead.
+            var user = m_userContext ?? ts_evt.Security.User;
             // Departments in this list may only see rosters from the last Monday before today
             // onward.
-            if (m_userContext.DepartmentWithoutReadPastRosterRights.Contains(department) &&
+            if (user.DepartmentWithoutReadPastRosterRights.Contains(department) &&
                 day < DateTime.Today.GetLastWeekday(DayOfWeek.Monday))
             {
                 // Leserecht nur letzte Woche analog Sollplan
                 return (GroupRight)(-1);
             }
 
-            if (m_userContext.DepartmentWithoutReleasedRosterRights.Contains(department))
+            if (user.DepartmentWithoutReleasedRosterRights.Contains(department))
             {
                 var worked = GetDutyRosterPeriodStatus(day, department);
                 // For these departments an unreleased or missing roster period hides the day
@@ -187,7 +189,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                 }
             }
 
-            return m_userContext.RightInGroup(department.OwnerGroup, ts_DataPermission.ts_PermissionArea.ts_Tf_DutyRoster);
+            return user.RightInGroup(department.OwnerGroup, ts_DataPermission.ts_PermissionArea.ts_Tf_DutyRoster);
         }
     }
 }

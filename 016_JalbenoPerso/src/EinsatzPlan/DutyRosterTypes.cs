@@ -115,7 +115,7 @@ namespace Jalbeno.Perso.EinsatzPlan
 
             // The check starts on the day after the closed period ends. A closed period ending
             // Wednesday and a week from Monday to Sunday give Thursday to Sunday.
-            if (lastClosedDutyRosterPeriod.End < week.Start)
+            if (lastClosedDutyRosterPeriod.End >= week.Start && lastClosedDutyRosterPeriod.End < week.End)
             {
                 return new Zeitraum(lastClosedDutyRosterPeriod.End.AddDays(1), week.End);
             }

@@ -248,7 +248,7 @@ namespace Jalbeno.Perso.EinsatzPlan
 			SetZeroWorkingTime(countableRegularWTs, entries,
 				tuple => tuple.Actual.WorkShifts.Any(n => n.TimeAccount?.Formula == ts_DataTimeAccount.eFormula.Tarif
 					&& n.TimeAccount.GetTimeAccountTarifSettings<TimeAccountSettings.OtherWorkingTimeAccountSettings>(contract)
-						.PrefersNoRegularWorkingTime), true);
+						?.PrefersNoRegularWorkingTime == true), true);
 			//3) days with working shifts with a totalWorkingTime of 0 -> all types with real 0 working hours included wwt, akt and so on
 			SetZeroWorkingTime(countableRegularWTs, entries,
 				tuple => tuple.Actual.TotalWorkingMinutes == 0 &&

@@ -184,12 +184,12 @@ namespace Jalbeno.Perso.EinsatzPlan
         }
 
         /// <summary>
-        /// Lists only slots that have counts, in dictionary order. The number of fields can
-        /// therefore differ from GetEmptySumsString and from the column sums.
+        /// Lists every day-time slot of the department in its slot order, with 0 for missing
+        /// slots, so the fields line up with GetEmptySumsString and the column sums.
         /// </summary>
         public string GetAllSumsString()
         {
-            return PeriodCount.JoinToString(" / ", n => n.Value.ToString(), JoinToStringOptions.OmmitNulls);
+            return Arbeitsbereich.Department.DepartmentWorkingTimeSettings.DayTimePartitionPeriods.JoinToString(" / ", n => GetNum(n.Period).ToString(), JoinToStringOptions.OmmitNulls);
         }
 
         /// <summary>

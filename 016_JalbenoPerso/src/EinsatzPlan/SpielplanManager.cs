@@ -212,6 +212,7 @@ namespace Jalbeno.Perso.EinsatzPlan
         // Dropped so the next GetAuffuehrungsanforderungenManager call builds it from the new
         // schedule.
         m_activityRequirementsManager = null;
+        m_stageGroups = null;
     }
         #endregion
 

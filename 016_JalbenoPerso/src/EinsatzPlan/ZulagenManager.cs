@@ -123,7 +123,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             // saved as they are.
             if (zulage.IsNew)
             {
-                if (GetDienstplanEintrag(zulage.Contract) != null)
+                if (GetDienstplanEintrag(zulage.Contract) != null && !GetDienstplanEintrag(zulage.Contract).BonusList.Contains(zulage))
                 {
                     GetDienstplanEintrag(zulage.Contract).BonusList.Add(zulage);
                 }

@@ -179,12 +179,14 @@ namespace Jalbeno.Perso.EinsatzPlan
                 }
             }
 
-            // Errors are only reported through the event. Planning runs afterwards whatever the
-            // result, including GeneralError and TerminationError.
+            // Errors are only reported through the event. Planning runs afterwards for every
+            // result except TerminationError.
             if (ValidationError != null && result != ValidationResult.Ok)
             {
                 ValidationError.Invoke(this, new ValidationErrorEventArgs(checkObjects));
             }
+            if (result == ValidationResult.TerminationError)
+                return false;
             return ZyklusPlanen();
         }
 

@@ -51,8 +51,7 @@ namespace Jalbeno.Perso.Export.BSO
 					[Persons].[PersonnelNo], RS.RapportColumnId,
 					CASE WHEN [zkm].[ZmType] IN ({5}) OR [z].Formel IN (3010, 3013, 2020) THEN abs(sum([zkm].[DataValue])) ELSE sum(zkm.DataValue) END AS Value,
 					[z].[Unit], [Persons].[PersonId], [Persons].[LastName], [Persons].[FirstName], [v].[ContractId], zkm.ZmType
-				FROM [DienstplanArten] AS [da]
-					INNER JOIN [WorkAreas] ON [WorkAreas].[DepartmentId] = [da].[DepartmentId] 
+				FROM [WorkAreas] 
 					INNER JOIN [ContractDepartments] AS [vp] ON [vp].[WorkAreaId] = [WorkAreas].[WorkAreaId] 
 					INNER JOIN [Contracts] AS [v] ON [v].[ContractId] = [vp].[ContractId] 
 					INNER JOIN [ContractTypes] AS [vv] ON [vv].[ContractTypeId] = [v].[ContractTypeId] 
@@ -121,9 +120,10 @@ namespace Jalbeno.Perso.Export.BSO
 
 					dienstLohnart.PersonId = reader.GetInt32(4);
 					dienstLohnart.PersName = (reader.IsDBNull(5) ? String.Empty : reader.GetString(5)).Add((reader.IsDBNull(6) ? String.Empty : reader.GetString(6)), ", ");
-					// Compares only the month, not the year, with the settlement cut-off: months
+					// Compares year and month with the settlement cut-off: months
 					// up to it get key '2', later ones 'N'.
-					if (month.Month <= ts_evt.VerrechnungsErhaltenBis.Month) {
+					if (month.Year < ts_evt.VerrechnungsErhaltenBis.Year
+						|| (month.Year == ts_evt.VerrechnungsErhaltenBis.Year && month.Month <= ts_evt.VerrechnungsErhaltenBis.Month)) {
 						dienstLohnart.Verrechnungsschluessel = '2';
 					}
 					else {

@@ -29,8 +29,7 @@ namespace Jalbeno.Perso.Export.Telvalix
 			// wage type code.
 			var statement = String.Format(@"SELECT Persons.PersonnelNo, rs.HeaderText1, SUM(zkm.DataValue) AS Value, z.Unit,  
 						Persons.PersonId, Persons.LastName, Persons.FirstName, z.ExportTag 
-					FROM DienstplanArten AS da 
-					INNER JOIN WorkAreas ON WorkAreas.DepartmentId = da.DepartmentId 
+					FROM WorkAreas 
 					INNER JOIN ContractDepartments AS vp ON vp.WorkAreaId = WorkAreas.WorkAreaId
 					INNER JOIN Contracts AS v ON v.ContractId = vp.ContractId 
 					INNER JOIN ContractTypes AS vv ON vv.ContractTypeId = v.ContractTypeId

@@ -316,7 +316,7 @@ namespace Jalbeno.Perso.FormulaInformation
             bool taskDuration = entry.ContractDepartment?.WorkArea?.Department?.TaskDurationByDutyRosterPeriod == true;
             var costUnitWorkingTimes = ((IEnumerable)entry.CostUnitWorkingTime).Cast<ts_DataCostUnitWorkingTime>()
                                                                                 .Select(n => Tuple.Create(n.CostUnit, n.Minutes))
-                                                                                .Union(((IEnumerable)entry.Cast).Cast<ts_DataCast>()
+                                                                                .Concat(((IEnumerable)entry.Cast).Cast<ts_DataCast>()
                                                                                                                .Select(n => Tuple.Create(n.Activity.CostUnit,
                                                                                                                                          taskDuration
                                                                                                                                              ? entry.TotalWorkingMinutes

@@ -103,7 +103,7 @@ public class ReleaseDutiesJob : IJob
         }
         catch (Exception e)
         {
-            m_log.Error(m => m("Freigabe von Dienstplaneinträgen fehlgeschlagen", e));
+            m_log.Error(m => m("Freigabe von Dienstplaneinträgen fehlgeschlagen"), e);
         }
     }
 

@@ -227,7 +227,10 @@ public static class EntitlementCalculations
                     leaveDays = EntitlementCalculations.GetLeaveDaysByTimeSpan(entitlementRuleModels, lastDay, dateTime);
                 }
                 else
+                {
                     contractCountMissingBirthday = contractCountMissingBirthday.Add(contract.Person.KeyName, ", ");
+                    return (false, 0);
+                }
             }
         }
         else
@@ -532,9 +535,9 @@ public static class EntitlementCalculations
             if (!(startDate1.HasValue & startDate2.HasValue ? startDate1.GetValueOrDefault() > startDate2.GetValueOrDefault() : false))
             {
                 startDate1 = _contract .StartDate;
-                DateTime dateTime = startDate1.Value.AddDays((double)maxDaysBetweenContracts);
+                DateTime dateTime = startDate1.Value.AddDays(-(double)maxDaysBetweenContracts);
                 DateTime? endDate = orderedContract.EndDate;
-                if ( endDate.HasValue && dateTime < endDate.GetValueOrDefault() )
+                if ( endDate.HasValue && dateTime > endDate.GetValueOrDefault() )
                     return _contract;
                 _contract = orderedContract;
             }

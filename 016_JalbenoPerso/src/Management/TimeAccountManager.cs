@@ -113,6 +113,10 @@ namespace Jalbeno.Perso.Management
 
                     foreach(var dDataModel in this.Data)
                     {
+                        dDataModel.InitOtherAccountValue(0);
+                        dDataModel.InitTransferToResult(0);
+                        dDataModel.InitOtherTransferToResults(0);
+
                         if(dTransferDict.TryGetValue(dDataModel.Contract.ContractId, out var dosList))
                         {
                             // Only consumption whose source is this manager's account counts.
@@ -165,7 +169,7 @@ namespace Jalbeno.Perso.Management
             {
                 monthValue = ts_evt.DataCache.GetDataNew<ts_DataTimeAccountMonthValue_C, ts_DataTimeAccountMonthValue>();
 
-                monthValue.YearMonth = this.m_yearMonth;
+                monthValue.YearMonth = month;
 
                 monthValue.Contract = contract;
 

@@ -156,9 +156,9 @@ public class TimeAccountTransferDataModel : INotifyPropertyChanged
         {
             // Only the magnitude is kept.
             m_transferToValue = Math.Abs(value);
-            // A smaller transfer can grow the result; the carry-forward is raised to it, and that
-            // setter caps it at the result.
-            if (NextPeriodForwardValue < ResultValue)
+            // A larger transfer can shrink the result, so the carry-forward is lowered to stay
+            // within it.
+            if (NextPeriodForwardValue > ResultValue)
             {
                 NextPeriodForwardValue = ResultValue;
             }

@@ -121,9 +121,17 @@ namespace Jalbeno.Perso.Print
 
         private void CreateTsDocTableNote(IEnumerable<IGrouping<int, DutyDay>> data)
         {
-            TableElement te = new TableElement(m_doc, COL_COUNT);
+            TableElement te = new TableElement(m_doc, COL_COUNT * Math.Max(1, data.Count()));
             te.SetDefaultRowHeight(5, HeightRule.Auto);
             SetColWidth(te);
+            for (int b = 1; b < data.Count(); b++)
+            {
+                int bandX = b * COL_COUNT;
+                te.Cols[COL_NAME + bandX].ColWidth = COL_NAME_WIDTH;
+                te.Cols[COL_SHIFT + bandX].ColWidth = COL_SHIFT_WIDTH;
+                te.Cols[COL_NOTE + bandX].ColWidth = COL_NOTE_WIDTH;
+                te.Cols[COL_TASK + bandX].ColWidth = m_printTasks ? COL_TASK_WIDTH : COL_SPACE_WIDTH;
+            }
 
             int count = 0;
             foreach (var dg in data)
@@ -146,11 +154,13 @@ namespace Jalbeno.Perso.Print
             TsFormat formatGroupSub = (TsFormat)formatGroup.Clone();
             formatGroupSub.BackColor = System.Drawing.Color.DarkGray;
 
-            // Blocks go in side by side, and each starts again at row 0, but all use columns 0 to
-            // 3. So in this layout, later blocks write into the same cells as earlier ones.
+            // Blocks go in side by side, and each starts again at row 0 in its own band of
+            // COL_COUNT columns.
+            int startY = 0;
             foreach (var lineSpan in data)
             {
                 int i = 0;
+                int startX = startY * COL_COUNT;
                 string group = string.Empty;
                 string groupSub = string.Empty;
                 foreach (DutyDay ds in lineSpan)
@@ -161,7 +171,7 @@ namespace Jalbeno.Perso.Print
                         // Each note change adds a full-width heading row, so the pre-sized row
                         // count is overrun. AddNewRow appends one row at the end to keep enough
                         // rows for the entries that follow.
-                        CellElement Cell_group_sub = te.Rows[i].Cells[COL_NAME];
+                        CellElement Cell_group_sub = te.Rows[i].Cells[COL_NAME + startX];
                         te.AddNewRow();
                         i++;
                         Cell_group_sub.Text = groupSub;
@@ -174,26 +184,26 @@ namespace Jalbeno.Perso.Print
                     if (group != ds.ContractDepartment.WorkArea.Name)
                     {
                         group = ds.ContractDepartment.WorkArea.Name;
-                        CellElement Cell_group_sub = te.Rows[i].Cells[COL_NAME];
+                        CellElement Cell_group_sub = te.Rows[i].Cells[COL_NAME + startX];
                         te.AddNewRow();
                         i++;
                         Cell_group_sub.Text = group;
                         Cell_group_sub.ColSpan = COL_COUNT;
                         Cell_group_sub.Format = formatGroupSub;
                     }
-                    CellElement Cell_Name = te.Rows[i].Cells[COL_NAME];
+                    CellElement Cell_Name = te.Rows[i].Cells[COL_NAME + startX];
                     Cell_Name.Text = ds.Contract.PersonName;
                     Cell_Name.Format = format;
 
-                    CellElement Cell_Shift = te.Rows[i].Cells[COL_SHIFT];
+                    CellElement Cell_Shift = te.Rows[i].Cells[COL_SHIFT + startX];
                     Cell_Shift.Text = ds.ToString("StartEnd", ", ");
                     Cell_Shift.Format = format;
 
-                    CellElement Cell_Note = te.Rows[i].Cells[COL_NOTE];
+                    CellElement Cell_Note = te.Rows[i].Cells[COL_NOTE + startX];
                     Cell_Note.Text = ((IShift)ds.GetWorkShift(ts_Schicht.ArbeitsschichtOrginal)).Note;
                     Cell_Note.Format = format;
 
-                    CellElement Cell_Task = te.Rows[i].Cells[COL_TASK];
+                    CellElement Cell_Task = te.Rows[i].Cells[COL_TASK + startX];
                     if (m_printTasks)
                     {
                         PrintTask(ds.Cast, Cell_Task, format);
@@ -201,6 +211,7 @@ namespace Jalbeno.Perso.Print
 
                     i++;
                 }
+                startY++;
                 // Count ends as the largest number of rows any block used, headings included. For
                 // example, blocks with 3 and 5 rows plus 2 and 1 headings give 6.
                 count = Math.Max(i, count);

@@ -507,8 +507,11 @@ namespace Jalbeno.Perso.Print {
                 DateTime key = pair.Key;
                 // In landscape, days outside the report month are skipped. Such a day still ends
                 // its week when it is a Sunday or the last index, so a week-sum row can follow.
-                if (rapportMatrix.YearMonth.Year != 0 && currentRapportPrintSettings.Landscape && !rapportMatrix.YearMonth.GetZeitraum().ContainsDate(key, false))
+                if (rapportMatrix.YearMonth.Year != 0 && currentRapportPrintSettings.Landscape && !rapportMatrix.YearMonth.GetZeitraum().ContainsDate(key, false)) {
+                    if ((int)key.DayOfWeek == 0 || indexByDate2 == index)
+                        tabRowIndex = this.SetWeekSum(rapportMatrix, tab, currentRapportPrintSettings, fixCol, allDataCols, tabRowIndex, key, index);
                     continue;
+                }
                 int col = 0;
                 // Days outside the visible period get no row, but the week-sum check below still
                 // runs for them.

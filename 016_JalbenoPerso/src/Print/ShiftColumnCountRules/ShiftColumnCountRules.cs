@@ -13,7 +13,7 @@ namespace Jalbeno.Perso.Print.ShiftColumnCountRules
             if (min == -1 && max == -1 || (min == 0 && max == -1))
                 return new AutoShiftColumnCountRule(rapportPrintSettings);
 
-            if (min == -1 && max > 0)
+            if ((min == -1 || min == 0) && max > 0)
                 return new AutoShiftColumnCountRuleWithUpperBound(rapportPrintSettings);
 
             if (min > 0 && max == -1)

@@ -68,8 +68,8 @@ namespace Jalbeno.Perso.Print
         #region Public methods
 
         /// <summary>
-        /// Yields rows department by department; GetTimeAccountRows runs over every contract passed
-        /// in, not only those in the group.
+        /// Yields rows department by department; GetTimeAccountRows runs over the contracts of
+        /// each group only.
         /// </summary>
         public IEnumerable<TimeAccountRow> GetDataForMerge(RalviViaDocumentParameter parameter,
             TimeAccountReportSettingsModel settings)
@@ -78,7 +78,7 @@ namespace Jalbeno.Perso.Print
 
             foreach (IGrouping<ts_DataDepartment, ts_DataContract> item in lookup)
             {
-                foreach (TimeAccountRow temp in GetTimeAccountRows(item.Key, parameter.Contracts,
+                foreach (TimeAccountRow temp in GetTimeAccountRows(item.Key, item.ToList(),
                     parameter.Period.PeriodMonth, settings.Accounts))
                 {
                     yield return temp;
@@ -155,7 +155,7 @@ namespace Jalbeno.Perso.Print
                 // Counts the contracts with weekly time, used as the divisor for the department's
                 // average weekly hours.
                 int divider = 0;
-                IEnumerable<TimeAccountRow> r = GetTimeAccountRows(item.Key, parameter.Contracts,
+                IEnumerable<TimeAccountRow> r = GetTimeAccountRows(item.Key, item.ToList(),
                     parameter.Period.PeriodMonth, columns);
 
                 foreach (TimeAccountRow temp in r)

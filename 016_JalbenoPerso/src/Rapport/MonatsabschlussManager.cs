@@ -158,10 +158,10 @@ namespace Jalbeno.Perso.Rapport
                 }
             }
 
-            // Only dirty values are saved, and new values only when non-zero, so an untouched zero
-            // entry is never written; the first failed save stops the run and returns its message,
-            // leaving later values unsaved.
-            foreach (var value in m_timeAccountValuesDAL.Where(n => n.IsDirty && (n.IsNew == false || n.DataValue != 0)))
+            // Only dirty values are saved, and zero values only when existing and entered by hand,
+            // so an automatic zero entry is never written; the first failed save stops the run and
+            // returns its message, leaving later values unsaved.
+            foreach (var value in m_timeAccountValuesDAL.Where(n => n.IsDirty && (n.DataValue != 0 || (n.IsNew == false && n.IsManualEntry))))
             {
                 string message;
                 if (!value.Save(out message))

@@ -192,7 +192,7 @@ namespace Jalbeno.Perso.Rapport
                 // A field bound to a Variant applies only to contracts whose report sheet name
                 // matches; all other cases still return true with an empty value, so the field is
                 // treated as handled and blanked.
-                if (fieldConverter.Variant == null || fieldConverter.Variant == data.Contract.ContractType.Rapport.Mappe)
+                if (fieldConverter?.Variant == null || fieldConverter.Variant == data.Contract.ContractType.Rapport.Mappe)
                 {
                     if (m_fields.ContainsKey(fieldName))
                     {

@@ -48,6 +48,10 @@ namespace Jalbeno.Perso.Rapport
                 // into one run.
                 if (m_daten[i] == null)
                 {
+                    if (lastFreeday > -1)
+                    {
+                        CalcBonus(lastFreeday, firsFreeDay, firstWorkday);
+                    }
                     firstWorkday = -1;
                     firsFreeDay = -1;
                     lastFreeday = -1;

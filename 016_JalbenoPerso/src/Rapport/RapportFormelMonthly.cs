@@ -129,8 +129,9 @@ if (forwards == null)
 }
 
 
-// Quarterly overtime less what was already paid monthly; this result can be negative.
-return CalculateQuarter(qos) - forwards.MonthlyPaidOutMinutes;
+// Quarterly overtime less what was already paid monthly, unless the quarterly settings already
+// subtract it; this result can be negative.
+return CalculateQuarter(qos) - (qos != null && qos.SubstractMonthlyHours ? 0 : forwards.MonthlyPaidOutMinutes);
 }
 
         public override void ComputeZulagen(Dictionary<string, object> dataCache)
@@ -158,7 +159,7 @@ else if (m_zeitkonto.Formula == DefinedFormelTyp.U2_QuarterlyMonth)
     // one, the quarterly part is 0 and only the monthly deduction is applied.
     QuarterlyOvertimeSettings quarterlyOvertimeSettings = null;
 
-    ts_DataTimeAccount quarterlyTimeAccount = m_allTimeAccount.FirstOrDefault(n => n.Formula == DefinedFormelTyp.U2_Quarterly);
+    ts_DataTimeAccount quarterlyTimeAccount = m_allTimeAccount.FirstOrDefault(n => n != null && n.Formula == DefinedFormelTyp.U2_Quarterly);
 
     if (quarterlyTimeAccount != null)
     {

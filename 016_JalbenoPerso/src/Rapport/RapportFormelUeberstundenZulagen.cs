@@ -289,8 +289,9 @@ namespace Jalbeno.Perso.Rapport
                             diffZeiten = 0.0f;
                         }
 
-                        // Stops once the current cycle reaches the end of the accounting period.
-                        if (workShiftTimePeriod.End >= m_AbrZeitraum.End)
+                        // Stops at a cycle that runs past the end of the accounting period (the next
+                        // month books it), or after the last day of the cycle that ends with it.
+                        if (workShiftTimePeriod.End > m_AbrZeitraum.End || entry.Date >= m_AbrZeitraum.End)
                         {
                             break;
                         }

@@ -1397,7 +1397,7 @@ namespace Jalbeno.Perso.Rapport
             // (vorher keiner vorhanden war, wahrscheinlich Datum eingabe geändert wurde)
             // soll aber ein Freitag laut MinEinträgen pro Woche (bis zum Ende der Woche) errechnet werden
             if (DebitActualTimeAccountTools.GetDebitActualFreeDayChangeByMinCountFreeDay(actualEntries.Select(e => e != null && e.HasArbeitszeit()
-                                                                                       && currentActualEntry.Status == ts_DataDutyRoster.PlanningStatus.Plan).ToList(),
+                                                                                       && e.Status == ts_DataDutyRoster.PlanningStatus.Plan).ToList(),
                 i, settings, currentActualEntry.Date))
 
                 return DebitActualTimeAccountTools.GetDebitActualChangeValue(currentActualEntry.WorkingMinutes, settings);

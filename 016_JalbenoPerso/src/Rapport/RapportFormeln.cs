@@ -80,6 +80,7 @@ namespace Jalbeno.Perso.Rapport
             }
 
             bool isMatching = false;
+            bool isIncluded = false;
             foreach (var item in timeAccountFilterRules)
             {
                 // Rules with no time account never count as present, but an include rule without
@@ -94,14 +95,14 @@ namespace Jalbeno.Perso.Rapport
                 {
                     if (contains)
                     {
-                        return true;
+                        isIncluded = true;
                     }
 
                     isMatching = true;
                 }
             }
 
-            return !isMatching;
+            return isIncluded || !isMatching;
         }
 
         /// <summary>
@@ -116,6 +117,7 @@ namespace Jalbeno.Perso.Rapport
             }
 
             bool isMatching = false;
+            bool isIncluded = false;
             foreach (var item in timeAccountFilterRules)
             {
                 bool contains = item.TimeAccount != null && hasTimeAccountFunc(item.TimeAccount, true);
@@ -128,14 +130,14 @@ namespace Jalbeno.Perso.Rapport
                 {
                     if (contains)
                     {
-                        return true;
+                        isIncluded = true;
                     }
 
                     isMatching = true;
                 }
             }
 
-            return !isMatching;
+            return isIncluded || !isMatching;
         }
 
         public virtual Zeitraum GetAccountingPeriod()

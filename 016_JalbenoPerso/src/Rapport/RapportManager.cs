@@ -176,6 +176,7 @@ namespace Jalbeno.Perso.Rapport
         private void Clear()
         {
             m_rapporte = null;
+            m_raports = null;
             m_timeAccounts = null;
         }
 
@@ -309,16 +310,16 @@ namespace Jalbeno.Perso.Rapport
                 return period;
             }
 
-            // Any column with a null TimeAccount would throw here. No overtime column at all means
+            // Columns without a TimeAccount are skipped. No overtime column at all means
             // there is nothing to extend.
-            if (!RaportLayout.SelectMany(n => n.RapportColumns).Any(n => n.TimeAccount.Formula == ts_DataTimeAccount.eFormula.ab1183_1253_Ueberstunden))
+            if (!RaportLayout.SelectMany(n => n.RapportColumns).Any(n => n.TimeAccount != null && n.TimeAccount.Formula == ts_DataTimeAccount.eFormula.ab1183_1253_Ueberstunden))
             {
                 return period;
             }
 
             foreach (ts_DataContract contract in contracts)
             {
-                ts_DataTimeAccount ta = contract.ContractType.Rapport.RapportColumns.Select(n => n.TimeAccount).FirstOrDefault(n => n.Formula == ts_DataTimeAccount.eFormula.ab1183_1253_Ueberstunden && ((OvertimeBonusTimeAccountSettings)contract.ContractType.PersoParameter.GetTimeAccountTarifSettings(n)).OvertimeBonus == ts_DataPersoParameter.ts_UeberStdZu.ZA_Arbeitszyklus);
+                ts_DataTimeAccount ta = contract.ContractType.Rapport.RapportColumns.Select(n => n.TimeAccount).FirstOrDefault(n => n != null && n.Formula == ts_DataTimeAccount.eFormula.ab1183_1253_Ueberstunden && ((OvertimeBonusTimeAccountSettings)contract.ContractType.PersoParameter.GetTimeAccountTarifSettings(n)).OvertimeBonus == ts_DataPersoParameter.ts_UeberStdZu.ZA_Arbeitszyklus);
                 if (ta == null)
                 {
                     continue;
@@ -371,7 +372,7 @@ namespace Jalbeno.Perso.Rapport
                         foreach (var group in m_contracts.GroupBy(n => n.ContractType))
                         {
                             // visiblePeriod is discarded here; only the load range counts.
-                            var period = InitializePeriod(group.Key.Rapport.RapportColumns.Select(n => n.TimeAccount).ToList(), group.Key.PersoParameter, group.Key.Rapport.ShowFreeDays, yearMonth, out Zeitraum visiblePeriod);
+                            var period = InitializePeriod(group.Key.Rapport.RapportColumns.Where(n => n.TimeAccount != null).Select(n => n.TimeAccount).ToList(), group.Key.PersoParameter, group.Key.Rapport.ShowFreeDays, yearMonth, out Zeitraum visiblePeriod);
                             // This uses Contracts, that is all contracts, inside the per-group
                             // loop, so the cycle extension is repeated for each contract type.
                             totalPeriod = totalPeriod.Expand(ExpandPeriodForWorkTimePeriodBonus(Contracts, yearMonth, period));
@@ -381,7 +382,7 @@ namespace Jalbeno.Perso.Rapport
                 return (periods.Cast<object>().ToArray(), totalPeriod);
             }
 
-            totalPeriod = ExpandPeriod(m_contracts.SelectMany(n => n.ContractType.Rapport.RapportColumns).Select(n => n.TimeAccount).Distinct().ToList(), default, totalPeriod, totalPeriod);
+            totalPeriod = ExpandPeriod(m_contracts.SelectMany(n => n.ContractType.Rapport.RapportColumns).Where(n => n.TimeAccount != null).Select(n => n.TimeAccount).Distinct().ToList(), default, totalPeriod, totalPeriod);
             return (m_reportPeriod.Periods.Cast<object>().ToArray(), totalPeriod);
         }
 
@@ -449,7 +450,7 @@ namespace Jalbeno.Perso.Rapport
 
             if (!NoArtisticFees)
             {
-                if (contracts.Select(n => n.ContractType.Rapport).SelectMany(n => n.RapportColumns).Select(n => n.TimeAccount).Any(n => n.Formula.EqualsAny(ts_DataTimeAccount.eFormula.ab50_4020_Bonus, ts_DataTimeAccount.eFormula.ab21_2000_Gagen)))
+                if (contracts.Select(n => n.ContractType.Rapport).SelectMany(n => n.RapportColumns).Select(n => n.TimeAccount).Any(n => n != null && n.Formula.EqualsAny(ts_DataTimeAccount.eFormula.ab50_4020_Bonus, ts_DataTimeAccount.eFormula.ab21_2000_Gagen)))
                 {
                     // Roles and salary rules are loaded before the fee manager computes cast,
                     // monthly and production fees.

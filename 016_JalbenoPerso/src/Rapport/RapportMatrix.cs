@@ -736,7 +736,7 @@ namespace Jalbeno.Perso.Rapport
 			}
 
 			var rule = m_spalten[col].PayOutRule;
-			if (!rule.IsTransfer)
+			if (rule == null || !rule.IsTransfer)
 			{
 				return null;
 			}
@@ -986,10 +986,9 @@ namespace Jalbeno.Perso.Rapport
 						m_zulagenWo[wo, colindex] += RapportEntry.ConvertMinutesAndHours(m_zulagenWo[wo, index], m_spalten[index].IsMinute, m_spalten[colindex].IsMinute) * notVisibleDifferentAccountCol.Factor;
 					}
 
-					// This is an assignment, not a sum, so with several sources only the last one
-					// counted is kept. The value is in hours and uses the source column's own
-					// factor.
-					m_bonusMonthSumFromOtherAccounts[colindex] = m_spalten[index].Factor * (m_spalten[index].IsMinute ? m_zulageMoSumme[index].Value.ToHour() : m_zulageMoSumme[index].Value);
+					// Each source's month sum is added. The value is in hours and uses the source
+					// column's own factor.
+					m_bonusMonthSumFromOtherAccounts[colindex] += m_spalten[index].Factor * (m_spalten[index].IsMinute ? m_zulageMoSumme[index].Value.ToHour() : m_zulageMoSumme[index].Value);
 					updatedColIndexList.Add(colindex);
 				}
 			}

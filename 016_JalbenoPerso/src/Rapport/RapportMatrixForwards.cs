@@ -137,7 +137,7 @@ namespace Jalbeno.Perso.Rapport
                               + rm.GetColumnAvailableValue(col);
                 var values = rm.GetTimeAccountValues(col);
                 var oldForward = values?.Where(a => a.ZmType == ts_DataTimeAccountMonthValue.eZmType.Forward).Sum(n => n.DataValue);
-                return forward + oldForward ?? 0;
+                return forward + (oldForward ?? 0);
             }
             return 0;
         }

@@ -336,7 +336,7 @@ namespace Jalbeno.Perso.Report
           };
 
           // Summen holen
-          if (Settings.ShowVacationData)
+          if (Settings?.ShowVacationData == true)
           {
             FetchSumDetails(person, sum);
           }
@@ -348,7 +348,7 @@ namespace Jalbeno.Perso.Report
             FetchDispoStatusEintraege(person, absendDispoList);
 
           // People without entries are kept only when empty entries are requested.
-          if (person.HasEintraege || Settings.ShowEmptyEntries)
+          if (person.HasEintraege || Settings?.ShowEmptyEntries == true)
             dataSource.Add(person);
         } // foreach vertrag
       }

@@ -13,6 +13,7 @@ namespace Jalbeno.Shared.Contracts.AttachmentService.ServiceContracts
     {
         #region Person Attachments
 
+        [OperationContract]
         GetPersonAttachmentResponse GetPersonAttachment(GetPersonAttachmentRequest request);
 
         [OperationContract]

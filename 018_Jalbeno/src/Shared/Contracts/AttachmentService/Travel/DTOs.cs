@@ -36,10 +36,10 @@ namespace Jalbeno.Shared.Contracts.AttachmentService.Travel
         public string FileName { get; set; }
 
         /// <summary>
-        /// Only this stream member uses MessageBodyMember, while the other attachment requests mark
-        /// their stream as a DataMember.
+        /// This stream member is a DataMember, as the other attachment requests mark
+        /// their stream.
         /// </summary>
-        [MessageBodyMember(Order = 3)]
+        [DataMember(Order = 3)]
         public Stream Stream { get; set; }
 
         /// <summary>

@@ -43,7 +43,7 @@ public class UpdateDutyRosterPeriodStatusAttachmentDataRequest : IDisposable
     [DataMember(Order = 2)]
     public string FileName { get; set; }
 
-    [MessageBodyMember(Order = 1)]
+    [DataMember(Order = 3)]
     public Stream Stream { get; set; }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class AddDutyRosterPeriodStatusAttachmentRequest : IDisposable
     [DataMember(Order = 2)]
     public int DutyRosterPeriodStatusId { get; set; }
 
-    [MessageBodyMember(Order = 1)]
+    [DataMember(Order = 3)]
     public Stream Stream { get; set; }
 
     /// <summary>

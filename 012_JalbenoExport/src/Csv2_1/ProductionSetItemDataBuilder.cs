@@ -25,8 +25,7 @@ public class ProductionSetItemDataBuilder
 	
 	protected override Tuple<string, Func<ts_DataProductionSetItem, object>>[] InitializeFunctions() {
 		
-		// LastModifiedOn is taken from LastModifiedValue and passed without GetInvariantLongDate
-		// formatting.
+		// LastModifiedOn is taken from LastModifiedValue and written by GetInvariantLongDate.
 		return new[] {
 			new Tuple<string, Func<ts_DataProductionSetItem, object>>(IdentityColumnName,
 				data => data.ProductionSetItemId),
@@ -38,7 +37,7 @@ public class ProductionSetItemDataBuilder
 				data => data.ProductionId),
 			
 			new Tuple<string, Func<ts_DataProductionSetItem, object>>("LastModifiedOn",
-				data => data.LastModifiedValue),
+				data => ExportHelper.GetInvariantLongDate(data.LastModifiedValue)),
 		};
 	}
 	

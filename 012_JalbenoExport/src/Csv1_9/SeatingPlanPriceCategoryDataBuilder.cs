@@ -47,12 +47,12 @@ namespace Jalbeno.Export.Csv1_9
         /// </summary>
         public CsvFile GetMetaData(params CultureInfo[] cultures)
         {
-            // DisplayFormat refers to [SeatingPlanId][PriceCategoryId], but only SeatingPlanId is
-            // among the columns written here.
+            // DisplayFormat refers to SeatingPlanId and the identity column, both among the
+            // columns written here.
             var csvFile = new CsvFile
             {
                 Name = FileName,
-                DisplayFormat = "[SeatingPlanId][PriceCategoryId]",
+                DisplayFormat = "[SeatingPlanId][" + IdentityColumnName + "]",
                 LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataSeatingPlan_PriceCategory>(b => b.SeatingPlanId, cultures),
                 Columns = new[]
                         {

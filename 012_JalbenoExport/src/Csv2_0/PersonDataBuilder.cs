@@ -109,11 +109,10 @@ namespace Jalbeno.Export.Csv2_0
 
 
         /// <summary>
-        /// Describes persons.csv for receivers. The metadata lists a LinkToPicture column that has
-        /// no matching entry in InitializeFunctions, so these columns do not line up one to one
-        /// with the exported values. DisplayFormat builds the label from the LastName and FirstName
-        /// columns, so renaming either column breaks that label. PrimaryContactCategoryId links to
-        /// the ContactCategoryId column of contactcategories.csv.
+        /// Describes persons.csv for receivers, with the columns of InitializeFunctions, so they
+        /// line up one to one with the exported values. DisplayFormat builds the label from the
+        /// LastName and FirstName columns, so renaming either column breaks that label.
+        /// PrimaryContactCategoryId links to the ContactCategoryId column of contactcategories.csv.
         /// </summary>
         public CsvFile GetMetaData(params CultureInfo[] cultures)
         {
@@ -167,11 +166,6 @@ namespace Jalbeno.Export.Csv2_0
                         Name = "Gender",
                         DataType = CsvDataType.String,
                         LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataPerson>(a => a.Sex, cultures)
-                    },
-                    new CsvColumn
-                    {
-                        Name = "LinkToPicture",
-                        DataType = CsvDataType.String
                     },
                     new CsvColumn
                     {

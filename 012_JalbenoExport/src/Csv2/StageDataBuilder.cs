@@ -77,7 +77,7 @@ namespace Jalbeno.Export.Csv2
                     new CsvColumn() {Name = "CareOf", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataPersonAddress>(a => a.Co, cultures)},
                     new CsvColumn() {Name = "Zip", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataPersonAddress>(a => a.PostCode, cultures)},
                     new CsvColumn() {Name = "City", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataPersonAddress>(a => a.City, cultures)},
-                    new CsvColumn() {Name = "Country", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataPersonAddress>(a => a.Country == null ? string.Empty : a.Country.Code, cultures)},
+                    new CsvColumn() {Name = "Country", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataPersonAddress>(a => a.Country, cultures)},
                     new CsvColumn() {Name = "Homepage", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForEnumValue(ts_DataCommunicationType.KomTyp.WWW, cultures)},
                     new CsvColumn() {Name = "Phone", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForEnumValue(ts_DataCommunicationType.KomTyp.Phone, cultures)},
                     new CsvColumn() {Name = "IsTourPerformanceStage", DataType = CsvDataType.Boolean, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty<ts_DataLocation>(a => a.IsTourPerformanceStage, cultures)},

@@ -137,7 +137,7 @@ namespace Jalbeno.Export.Csv2_1
                                       new CsvColumn { Name = "CareOf", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataPersonAddress a) => a.Co, cultures) },
                                       new CsvColumn { Name = "Zip", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataPersonAddress a) => a.PostCode, cultures) },
                                       new CsvColumn { Name = "City", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataPersonAddress a) => a.City, cultures) },
-                                      new CsvColumn { Name = "Country", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataPersonAddress a) => a.Country == null ? string.Empty : a.Country.Code, cultures) },
+                                      new CsvColumn { Name = "Country", DataType = CsvDataType.String, LocalizedNames = ExportHelper.CreateLocalizedNamesForProperty((ts_DataPersonAddress a) => a.Country, cultures) },
 
                                       new CsvColumn
                                       {

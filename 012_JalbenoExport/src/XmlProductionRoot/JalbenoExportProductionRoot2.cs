@@ -124,6 +124,7 @@ namespace Jalbeno.Export.XmlProductionRoot
             // Invariant culture plus lower-casing always gives "true" or "false" whatever the
             // thread culture.
             writer.WriteElementString("WithCast", withCast.ToString(CultureInfo.InvariantCulture).ToLower());
+            writer.WriteEndElement();
         }
 
         private void WriteProductions(

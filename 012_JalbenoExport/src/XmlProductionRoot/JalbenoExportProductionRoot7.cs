@@ -157,9 +157,7 @@ namespace Jalbeno.Export.XmlProductionRoot
                 // activity in the export period is not written.
                 WriteProductions(writer, parentActivities.LoadStuecke(true), parentActivities, subActivities, settings);
 
-                // Closes the root element; the Exportsettings element opened in WriteSettings is
-                // never closed explicitly, so the root end and the writer's disposal close the
-                // open elements in order.
+                // Closes the root element.
                 writer.WriteEndElement();
             }
 
@@ -190,13 +188,12 @@ namespace Jalbeno.Export.XmlProductionRoot
         /// <param name="withCast">Whether to export the cast or not.</param>
         private static void WriteSettings(XmlWriter writer, IPlanExport settings, bool withCast)
         {
-            // This element is left open on purpose by this method; everything written afterwards,
-            // including the Seasons element, ends up inside it.
             writer.WriteStartElement("Exportsettings");
             writer.WriteElementString("Start-Date", settings.ExportPeriod.Start.ToString("yyyy-MM-dd"));
             writer.WriteElementString("End-Date", settings.ExportPeriod.End.ToString("yyyy-MM-dd"));
             // Lower-cased invariant text gives "true" or "false" as XML expects.
             writer.WriteElementString("WithCast", withCast.ToString(CultureInfo.InvariantCulture).ToLower());
+            writer.WriteEndElement();
         }
 
         /// <summary>
@@ -445,18 +442,6 @@ namespace Jalbeno.Export.XmlProductionRoot
             if (activity.AuffDetails is object && !string.IsNullOrEmpty(activity.AuffDetails.ExterneSpielplanID))
             {
                 writer.WriteAttributeString("ExActivityId", activity.AuffDetails.ExterneSpielplanID);
-            }
-
-            // Writes a Title from the artistic note; WritePresstext below does the same again
-            // under the same condition, so such an activity can carry two Title elements.
-            if (presstext.IsEmpty() || presstext.NotInPress)
-            {
-                // If the production has type other (the most productons have), we take the artistic note as title, cause
-                // there is no FilmTitle and TV-Sendung
-                if (activity.Production.ProductionType == ProductionType.Sonstige)
-                {
-                    writer.WriteElementStringIfNotEmpty("Title", activity.ArtisticNote);
-                }
             }
 
             writer.WriteStartElement("Stage");

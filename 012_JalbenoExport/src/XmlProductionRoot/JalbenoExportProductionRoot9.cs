@@ -528,15 +528,6 @@ namespace Jalbeno.Export.XmlProductionRoot {
                 writer.WriteAttributeString("ExActivityId", activity.AuffDetails.ExterneSpielplanID);
             }
 
-            // The Title written here can be written again by WritePresstext under the same
-            // condition. In that case the output holds two Title elements.
-            if (pressetext.IsEmpty() || pressetext.NotInPress) {
-                // Stehstar
-                if (activity.Production.ProductionType == ProductionType.Silaiqueen) {
-                    writer.WriteElementStringIfNotEmpty("Title", activity.ArtisticNote);
-                }
-            }
-
             WriteStageElement(writer, activity.Stage);
 
             if (activity.AuffDetails != null && activity.AuffDetails.SaleState != null) {

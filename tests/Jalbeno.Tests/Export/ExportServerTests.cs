@@ -2,6 +2,7 @@ using System.IO.Compression;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json.Nodes;
+using System.Xml.Linq;
 using Jalbeno.Core.Security;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
@@ -138,6 +139,63 @@ public class ExportServerTests(ServerFactory factory)
         Assert.All(activityIds, id => Assert.Equal(1, Count($"ActivityId=\"{id}\"")));
         Assert.Contains($"<DefaultCast Position=\"0\" UnderstudyRank=\"1\" PersonId=\"{personId}\"", xml);
         Assert.Contains($"\"{roleId}\",\"{personId}\"", await Export("csv", "basiccasts.csv"));
+    }
+
+    [Fact]
+    public async Task TheOlderXmlExportsCloseTheirSettingsBeforeTheSeasons()
+    {
+        // Issue 36: XML v2.0 and v4.0 to v8.0 left Exportsettings open, so the seasons were written inside it.
+        var tag = "expset-" + Guid.NewGuid().ToString("N")[..8];
+        var (titles, _, xmlExportId) = await SeedAsync(tag);
+        var api = factory.CreateClient();
+        api.DefaultRequestHeaders.Add("X-API-Key", tag + ":secret");
+        foreach (var version in new[] { "2.0", "4.0", "5.0", "6.0", "7.0", "8.0" })
+        {
+            using (var scope = factory.Services.CreateScope())
+            {
+                var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+                ctx.PlanExports.Single(e => e.PlanExportId == xmlExportId).ExportClass = "Jalbeno XML v" + version;
+                await ctx.SaveChangesAsync();
+            }
+            using var zip = new ZipArchive(await (await api.GetAsync($"_api/v2/ExportSchedules/GetExport?name={tag} xml")).EnsureSuccessStatusCode().Content.ReadAsStreamAsync());
+            var root = XDocument.Load(zip.Entries.Single(e => e.Name.EndsWith(".xml")).Open()).Root!;
+            Assert.Equal(["Start-Date", "End-Date", "WithCast"], root.Element("Exportsettings")!.Elements().Select(e => e.Name.LocalName));
+            Assert.Contains(titles[0], root.Element("Seasons")!.ToString());
+        }
+    }
+
+    [Fact]
+    public async Task TheXmlExportV11WritesTheMainPagePersonFieldsOfItsPersonsUnderTheirCodesWithoutSpaces()
+    {
+        // Issue 36: v11 named the element by the field code as stored; a code with a space is no XML name, so the export aborted.
+        var tag = "exppf-" + Guid.NewGuid().ToString("N")[..8];
+        var (_, _, xmlExportId) = await SeedAsync(tag);
+        var file = Path.Combine(Path.GetTempPath(), tag + " xml.xml");
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var production = ctx.Productions.Where(p => p.Title.StartsWith(tag)).OrderBy(p => p.ProductionId).First();
+            var person = new Person { FirstName = "Bea", LastName = tag, KeyName = tag, MatchCode = tag, CompanyName = "", OwnerGroupId = production.OwnerGroupId };
+            var role = new Role { Production = production, Name = tag, PresseSort = 1, RoleType = new RoleType { Name = tag, RoleTypeCategory = new RoleTypeCategory { Name = tag } },
+                OwnerGroupId = production.OwnerGroupId };
+            var field = new PersonField { Name = tag, Code = "Stage " + tag, DataType = Jalbeno.DataClasses.FieldDataType.Text, Lm = DateTime.Now, Lc = DateTime.Now };
+            ctx.AddRange(new BasicCast { Role = role, Person = person, UnderstudyPosition = 1 },
+                new PersonFieldData { Person = person, PersonField = field, TextValue = "Bea on stage", Lm = DateTime.Now, Lc = DateTime.Now });
+            var export = ctx.PlanExports.Single(e => e.PlanExportId == xmlExportId);
+            (export.ExportClass, export.ExportCastData) = ("Jalbeno XML v11.0RC", true);
+            var stored = new Jalbeno.Export.JalbenoExportProductionRootSettings();
+            stored.DataSettings.ExportPersonList = true;
+            ctx.Entry(export).Property("ExtendedFilterSettings").CurrentValue = Jalbeno.DataClasses.Global.Serialization.Serialize(stored);
+            await ctx.SaveChangesAsync();
+        }
+        Jalbeno.DataClasses.Global.ts_evt.ClearCache();
+        var (client, jobId) = await CreateExportJobAsync(factory, tag, xmlExportId);
+        (await client.PostAsJsonAsync(JobRoute + "trigger-once", new { jobId })).EnsureSuccessStatusCode();
+        for (var i = 0; i < 60 && !(File.Exists(file) && File.ReadAllText(file).Contains("</Jalbeno>")); i++) await Task.Delay(1000);
+        var xml = await File.ReadAllTextAsync(file);
+        File.Delete(file);
+        Assert.Contains($"<Stage{tag}>Bea on stage</Stage{tag}>", xml);
+        (await client.PostAsJsonAsync(JobRoute + "delete", new { jobId })).EnsureSuccessStatusCode();
     }
 
     /// <summary>A season, two productions played in it with three public performances, an API user and two stored exports.</summary>

@@ -23,7 +23,7 @@ public sealed class MonthReportTestDatabase : IAsyncLifetime
 
     public Task InitializeAsync() => ExecuteAsync($"""
         DROP SCHEMA IF EXISTS {Schema} CASCADE; CREATE SCHEMA {Schema}; SET search_path TO {Schema};
-        CREATE TABLE "Departments" ("DepartmentId" int PRIMARY KEY, "Name" text NOT NULL, "OwnerGroupId" int NOT NULL DEFAULT 1);
+        CREATE TABLE "Departments" ("DepartmentId" int PRIMARY KEY, "Name" text NOT NULL, "OwnerGroupId" int NOT NULL DEFAULT 1, "MAYearMonth" int NULL);
         CREATE TABLE "WorkAreas" ("WorkAreaId" int PRIMARY KEY, "DepartmentId" int NOT NULL);
         CREATE TABLE "ContractTypes" ("ContractTypeId" int PRIMARY KEY, "Name" text NOT NULL, "PersoParameterId" int NULL, "RapportId" int NULL);
         CREATE TABLE "PersoParameters" ("PersoParameterId" int PRIMARY KEY, "Name" text NOT NULL);
@@ -165,5 +165,93 @@ public class MonthReportDatabaseTests : IClassFixture<MonthReportTestDatabase>
 
         var report = Assert.Single(manager.Rapporte);
         Assert.Equal(new[] { 4.5, 4.5 }, Enumerable.Range(0, report.Spalten.Length).Select(report.GetColumnMonthValue).ToArray());
+    }
+
+    /// <summary>Runs SQL on the test schema and drops the cached rows.</summary>
+    void Sql(string sql)
+    {
+        _db.ExecuteAsync(sql).Wait();
+        ts_evt.ClearCache();
+    }
+
+    /// <summary>Stores a time account (formula, settings) beside the one Load stores.</summary>
+    void AddAccount(int id, ts_DataTimeAccount.eFormula formula, object settings)
+        => _db.ExecuteAsync($"""INSERT INTO "TimeAccounts" VALUES ({id}, 'Konto {id}', {(int)formula}, {(int)ts_DataTimeAccount.zkEinheit.Minuten}, {(settings == null ? "NULL" : "@settings")});""",
+            settings == null ? null : TimeAccountSettingsSerializer.Serialize(settings)).Wait();
+
+    [Fact]
+    // A layout column whose time account is gone does not stop the month report: the other columns keep their values.
+    public void AColumnWithoutTimeAccountDoesNotStopTheMonthReport()
+    {
+        var (contract, _, _) = Load(new MonthlyOvertimeSettings { FromMinutes = 600 });
+        Sql("""INSERT INTO "RapportColumns" ("RapportColumnId", "RapportId", "Sort", "TimeAccountId", "Factor") VALUES (3, 1, 1, 99, 1);""");
+        try
+        {
+            var manager = new RapportManager(new Jalbeno.Core.Interfaces.ReportPeriod(new YearMonth(2024, 3)), new[] { contract }, new FormulaInformationRepository(null), null, null);
+
+            var report = Assert.Single(manager.Rapporte);
+            Assert.Equal(new[] { 4.5, 4.5 }, new[] { 0, 1 }.Select(report.GetColumnMonthValue).ToArray());
+        }
+        finally
+        {
+            Sql("""DELETE FROM "RapportColumns" WHERE "RapportColumnId" = 3;""");
+        }
+    }
+
+    [Fact]
+    // February is closed and March has no stored values yet: the forward into April is March's 4.5 hours.
+    public void TheForwardWithoutStoredMonthValuesIsTheReportsValue()
+    {
+        var (contract, _, _) = Load(new MonthlyOvertimeSettings { FromMinutes = 600 });
+        Sql("""UPDATE "Departments" SET "MAYearMonth" = 202402;""");
+        try
+        {
+            var forwards = RapportMatrixForwards.GetRepportForwards(new[] { contract }, new DateTime(2024, 3, 31), new FormulaInformationRepository(null), null, null);
+
+            Assert.Equal(4.5, forwards.GetForward(contract.GetContractDepartment(March), contract.ContractType.Rapport.RapportColumns[0].TimeAccount));
+        }
+        finally
+        {
+            Sql("""UPDATE "Departments" SET "MAYearMonth" = NULL;""");
+        }
+    }
+
+    [Fact]
+    // Two hidden columns book into a third column's account: its month sum in hours holds both (3 h times 1.5 each).
+    public void AColumnSumsTheMonthValuesOfAllHiddenColumnsBookingIntoIt()
+    {
+        var (contract, _, entries) = Load(new MonthlyOvertimeSettings { FromMinutes = 600 });
+        AddAccount(2, DefinedFormelTyp.U2_Monthly, null);
+        AddAccount(3, DefinedFormelTyp.U2_Monthly, new MonthlyOvertimeSettings { FromMinutes = 600 });
+        Sql("""
+            INSERT INTO "Rapports" VALUES (2, 'Sammelkonto') ON CONFLICT DO NOTHING;
+            DELETE FROM "RapportColumns" WHERE "RapportId" = 2;
+            INSERT INTO "RapportColumns" ("RapportColumnId", "RapportId", "Sort", "TimeAccountId", "Factor", "InOtherTimeAccountId", "Visibility")
+                VALUES (21, 2, 0, 2, 1, NULL, 0), (22, 2, 1, 1, 1.5, 2, 2), (23, 2, 2, 3, 1.5, 2, 2);
+            """);
+        var columns = new[] { 21, 22, 23 }.Select(id => ts_evt.DataCache.GetDataByPrimaryKeyOrDefault<ts_DataRapportColumn_C, ts_DataRapportColumn>(id)).ToArray();
+
+        var matrix = new RapportMatrix(March, March, new YearMonth(2024, 3), contract, contract.GetContractDepartment(March), columns, entries, entries,
+            new List<ts_DataTimeAccountMonthValue>(), null, null, null, new FormulaInformationRepository(null), null, null);
+
+        Assert.Equal(9, matrix.GetZulageSumInHour(0));
+    }
+
+    [Fact]
+    // March ends the quarter: 30000 quarter minutes above 28000, less the 500 paid monthly, leave 1500 for the
+    // quarterly account; the quarter-month account takes the same 1500 and does not subtract the 500 a second time.
+    public void TheQuarterMonthSubtractsTheMonthlyPaidMinutesOnce()
+    {
+        var (contract, _, entries) = Load(new MonthlyOvertimeSettings { FromMinutes = 600 });
+        AddAccount(2, DefinedFormelTyp.U2_Quarterly, new QuarterlyOvertimeSettings { FromMinutes = 28000, SubstractMonthlyHours = true });
+        AddAccount(3, DefinedFormelTyp.U2_QuarterlyMonth, null);
+        var quarterly = new ts_DataTimeAccount_C(_db.Connection, 2).Single();
+        var quarterMonth = new ts_DataTimeAccount_C(_db.Connection, 3).Single();
+        var forwards = new QuertalyForwards { QuartalWorkingMinutes = 30000, MonthlyPaidOutMinutes = 500 };
+
+        var formula = new RapportFormelMonthly(quarterMonth, March, March, contract, entries, forwards, new[] { quarterMonth, quarterly });
+        formula.ComputeZulagen(new Dictionary<string, object>());
+
+        Assert.Equal(1500, formula.GetZulageSum().Value);
     }
 }

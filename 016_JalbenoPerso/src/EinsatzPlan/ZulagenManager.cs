@@ -123,9 +123,10 @@ namespace Jalbeno.Perso.EinsatzPlan
             // saved as they are.
             if (zulage.IsNew)
             {
-                if (GetDienstplanEintrag(zulage.Contract) != null && !GetDienstplanEintrag(zulage.Contract).BonusList.Contains(zulage))
+                var eintrag = GetDienstplanEintrag(zulage.Contract);
+                if (eintrag != null && !eintrag.BonusList.Contains(zulage))
                 {
-                    GetDienstplanEintrag(zulage.Contract).BonusList.Add(zulage);
+                    eintrag.BonusList.Add(zulage);
                 }
             }
             zulage.Save();

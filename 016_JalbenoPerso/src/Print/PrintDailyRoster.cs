@@ -124,14 +124,7 @@ namespace Jalbeno.Perso.Print
             TableElement te = new TableElement(m_doc, COL_COUNT * Math.Max(1, data.Count()));
             te.SetDefaultRowHeight(5, HeightRule.Auto);
             SetColWidth(te);
-            for (int b = 1; b < data.Count(); b++)
-            {
-                int bandX = b * COL_COUNT;
-                te.Cols[COL_NAME + bandX].ColWidth = COL_NAME_WIDTH;
-                te.Cols[COL_SHIFT + bandX].ColWidth = COL_SHIFT_WIDTH;
-                te.Cols[COL_NOTE + bandX].ColWidth = COL_NOTE_WIDTH;
-                te.Cols[COL_TASK + bandX].ColWidth = m_printTasks ? COL_TASK_WIDTH : COL_SPACE_WIDTH;
-            }
+            SetColWidth(te, data);
 
             int count = 0;
             foreach (var dg in data)
@@ -400,7 +393,7 @@ namespace Jalbeno.Perso.Print
             te.Cols[COL_TASK].ColWidth = m_printTasks ? COL_TASK_WIDTH : COL_SPACE_WIDTH;
         }
 
-        private void SetColWidth(TableElement te, IEnumerable<IGrouping<int, WorkShift>> data)
+        private void SetColWidth<T>(TableElement te, IEnumerable<T> data)
         {
             // A null data leaves the column widths unset. With an empty sequence no column is
             // touched.

@@ -277,9 +277,9 @@ namespace Jalbeno.Data
         public Zeitraum? GetOverlappingPeriod(Zeitraum dateTimePeriod)
         {
             DateTime overlapStartDate = Start.ToDateTime(TimeOnly.MinValue);
-            // End is extended to midnight after the last day so the whole final day can intersect
-            // with time ranges.
-            DateTime overlapEndDate = End == DateOnly.MaxValue ? DateTime.MaxValue : End.AddDays(1).ToDateTime(TimeOnly.MinValue);
+            // End is extended to midnight after the last day (DateTimePeriod) so the whole final day
+            // can intersect with time ranges.
+            DateTime overlapEndDate = DateTimePeriod().End;
             if (dateTimePeriod.Start > overlapStartDate) overlapStartDate = dateTimePeriod.Start;
             if (dateTimePeriod.End < overlapEndDate) overlapEndDate = dateTimePeriod.End;
             if (overlapEndDate < overlapStartDate)

@@ -132,8 +132,8 @@ namespace Jalbeno.Core.Commands
 			// callback. Empty names are sent as DBNull rather than as empty strings.
 			Action<System.Data.Common.DbDataReader> callback = reader => { };
 			DataClasses.Global.ts_evt.aktConnection.ExecuteReader(sql, callback, System.Data.CommandType.Text,
-				new SqlParameter("@roleName", string.IsNullOrEmpty(role.Name) ? (object)DBNull.Value : role.Name),
-				new SqlParameter("@memberName", string.IsNullOrEmpty(user.UserName) ? (object)DBNull.Value : user.UserName));
+				new SqlParameter("@roleName", string.IsNullOrEmpty(role.Name) ? DBNull.Value : role.Name),
+				new SqlParameter("@memberName", string.IsNullOrEmpty(user.UserName) ? DBNull.Value : user.UserName));
 		}
 
 
@@ -200,7 +200,7 @@ namespace Jalbeno.Core.Commands
 				WHERE usu.IsAliased = 0 AND usu.IsSqlRole = 1
 					AND usu.Name NOT IN ('public', 'db_accessadmin', 'db_ddladmin', 'db_backupoperator', 'db_datareader', 'db_datawriter', 'db_denydatareader', 'db_denydatawriter')
 				ORDER BY usu.Name";
-					parameters.Add(new SqlParameter("@userName", string.IsNullOrEmpty(user.UserName) ? (object)DBNull.Value : user.UserName));
+					parameters.Add(new SqlParameter("@userName", string.IsNullOrEmpty(user.UserName) ? DBNull.Value : user.UserName));
 				}
 			}
 

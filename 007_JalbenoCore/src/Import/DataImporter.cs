@@ -442,7 +442,7 @@ namespace Jalbeno.Core.Import
             return files;
         }
 
-        private void Download(IDataImportSettings settings, StringBuilder logBuilder, HttpClient client, string sourceUrl, IList<FileWithSettings> list)
+        private void Download(IDataImportSettings settings, StringBuilder logBuilder, HttpClient client, string sourceUrl, IList<FileWithSettings> files)
         {
             // QueryParameter is appended as is, so it has to carry its own "?" or "&".
             var stringTask = client.GetStringAsync(sourceUrl + settings.QueryParameter);
@@ -469,20 +469,20 @@ namespace Jalbeno.Core.Import
             MappedFieldDataImportSettings mappedFieldDataImportSettings = settings as MappedFieldDataImportSettings;
             if (mappedFieldDataImportSettings is not null)
             {
-                var list1 = mappedFieldDataImportSettings.Mappings.Where(n => n.IsAttachment).ToList();
+                var attachmentMappings = mappedFieldDataImportSettings.Mappings.Where(n => n.IsAttachment).ToList();
                 
-                if (list1.Count > 0)
+                if (attachmentMappings.Count > 0)
                 {
                     ts_FileTools.EnsureDirectoryExists(Path.Combine(settings.GetDownloadTargetFolder(), "attachments"));
                     var dataTableFileDataImporter = new DataTableFileDataImporter();
-                    var settings2 = GetSettings(target);
+                    var fileFormatSettings = GetSettings(target);
                     var result = new FileImportResult();
                     // The table is built from the saved JSON file, so attachments are found from
                     // the same data that is imported later.
-                    var table = dataTableFileDataImporter.GetTable(target, settings2, ref result, ref logBuilder);
+                    var table = dataTableFileDataImporter.GetTable(target, fileFormatSettings, ref result, ref logBuilder);
                     foreach (var row in table?.Rows.Cast<DataRow>() ?? Enumerable.Empty<DataRow>())
                     {
-                        foreach (var mapping in list1)
+                        foreach (var mapping in attachmentMappings)
                         {
                             // Skip attachments if IsFieldOptional = true && field does not exist.
                             if (mapping.IsFieldOptional && !row.Table.Columns.Contains(mapping.FieldNameInFile)) continue;
@@ -521,7 +521,7 @@ namespace Jalbeno.Core.Import
             }
             // BaseUri lets DoPostImportEvents build the same application and attachment addresses
             // for deleting them later.
-            list.Add(new FileWithSettings { FileName = target, BaseUri = sourceUrl });
+            files.Add(new FileWithSettings { FileName = target, BaseUri = sourceUrl });
         }
 
         private void Download(HttpClient client, string uri, string targetFile)

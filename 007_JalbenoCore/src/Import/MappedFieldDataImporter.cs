@@ -55,10 +55,7 @@ namespace Jalbeno.Core.Import
 
         protected override IEnumerable<FileInfo> GetFilesToImport(DirectoryInfo directory)
         {
-            return directory.GetFiles().Where((fi =>
-            {
-                return m_dataImporter.SupportsFormat(fi.Extension);
-            }));
+            return directory.GetFiles().Where(fi => m_dataImporter.SupportsFormat(fi.Extension));
         }
 
         protected override void Configure(IDataImportController importController, IDataImportSettings importSettings)
@@ -68,9 +65,8 @@ namespace Jalbeno.Core.Import
             // Field ids are matched case-insensitively. A controller that returns two fields whose
             // ids differ only in case makes ToDictionary throw.
             Dictionary<string, IImportField<TData>> importFields =
-                ((IMappedFieldDataImportController<TData>)importController).GetAvailableFields().ToDictionary<
-                    IImportField<TData>, string>((Func<IImportField<TData>, string>)(f => f.ImportFieldId),
-                    (IEqualityComparer<string>)StringComparer.OrdinalIgnoreCase);
+                ((IMappedFieldDataImportController<TData>)importController).GetAvailableFields()
+                    .ToDictionary(f => f.ImportFieldId, StringComparer.OrdinalIgnoreCase);
             // Every mapped FieldId must be known to the controller (mappings without one are
             // ignored), otherwise the whole configuration is rejected before any file is read.
             if (!VerifyFields(mappedFieldDataImportSettings, importFields))
@@ -80,12 +76,12 @@ namespace Jalbeno.Core.Import
             // Identity mappings are kept sorted by IdentityRank, so lower ranks are tried first
             // when matching. The cast assumes every identity mapping points at a field that
             // implements IIdentityField.
-            m_identityMappings = m_importFieldMappings.Where((m => m.Mapping.IsIdentityMapping))
-                .OrderBy((m => m.Mapping.IdentityRank)).Select((n => new MappedIdentityField<TData>()
+            m_identityMappings = m_importFieldMappings.Where(m => m.Mapping.IsIdentityMapping)
+                .OrderBy(m => m.Mapping.IdentityRank).Select(n => new MappedIdentityField<TData>()
                 {
                     Mapping = n.Mapping,
                     Field = (IIdentityField<TData>)n.Field
-                })).ToList();
+                }).ToList();
             Settings = mappedFieldDataImportSettings;
             // The repository is loaded once per configuration and then reused for every row and
             // every file.
@@ -115,18 +111,18 @@ namespace Jalbeno.Core.Import
         public HashSet<string> GetFieldNames()
         {
             return m_importFieldMappings
-                .Select((n => n.Mapping.FieldNameInFile)).ToHashSet<string>(StringComparer.InvariantCultureIgnoreCase);
+                .Select(n => n.Mapping.FieldNameInFile).ToHashSet(StringComparer.InvariantCultureIgnoreCase);
         }
 
         public void ImportFromTable(DataTable table, ref FileImportResult result, ref StringBuilder logBuilder, string baseUri)
         {
-            // Row counter for the log starts at 1, so the first data row is logged as line 1.
-            int num = 1;
+            // The first data row is logged as line 1.
+            int lineNumber = 1;
             DataColumnCollection columns = table.Columns;
-            List<string> stringList = new List<string>(columns.Count);
+            List<string> columnNames = new List<string>(columns.Count);
             foreach (DataColumn column in columns)
-                stringList.Add(column.ColumnName);
-            if (!VerifyFieldNames(stringList, Settings, logBuilder))
+                columnNames.Add(column.ColumnName);
+            if (!VerifyFieldNames(columnNames, Settings, logBuilder))
             {
                 logBuilder.AppendLine(Properties.Resources.DataImporter_ImportLogPhrase_VerificationFailed);
                 result.Cancelled = true;
@@ -140,11 +136,11 @@ namespace Jalbeno.Core.Import
                 foreach (DataRow record in table.Rows)
                 {
                     logBuilder.AppendLine(
-                        string.Format(Properties.Resources.DataImporter_ImportLogPhrase_ImportingLine, num++));
+                        string.Format(Properties.Resources.DataImporter_ImportLogPhrase_ImportingLine, lineNumber++));
                     List<Tuple<string, MappedIdentityField<TData>>> identityValues = GetIdentityValues(record);
                     // A row with no identity value at all can only lead to a new record. Without
                     // creation support it is counted as skipped.
-                    if (identityValues.All((n => string.IsNullOrEmpty(n.Item1))) && !SupportsDataCreation)
+                    if (identityValues.All(n => string.IsNullOrEmpty(n.Item1)) && !SupportsDataCreation)
                     {
                         logBuilder.AppendLine(Properties.Resources.DataImporter_ImportLogPhrase_IdentityValueIsMissing);
                         ++result.NumSkipped;
@@ -155,7 +151,6 @@ namespace Jalbeno.Core.Import
                         TData foundData;
                         if (useImportData)
                         {
-                            object data = record[DataObjectColumnName];
                             // The cast assumes the column holds a TData instance. Any other
                             // non-null value throws InvalidCastException here.
                             if (!record.IsNull(DataObjectColumnName) && record[DataObjectColumnName] is not DBNull)
@@ -232,33 +227,32 @@ namespace Jalbeno.Core.Import
         /// </summary>
         public bool ImportRecord(DataRow record, TData data, Dictionary<string, object> dataCache, IMappedFieldDataImportSettings settings, StringBuilder logBuilder, string baseUri)
         {
-            List<MappedImportField<TData>> list = this.GetValidatedImportingFields(record, data, logBuilder).ToList<MappedImportField<TData>>();
-            foreach (MappedImportField<TData> mappedImportField in list.Where((n => !n.Mapping.IsAttachment)))
+            List<MappedImportField<TData>> importingFields = GetValidatedImportingFields(record, data, logBuilder).ToList();
+            foreach (MappedImportField<TData> mappedImportField in importingFields.Where(n => !n.Mapping.IsAttachment))
             {
-                string importValue = this.GetImportValue(mappedImportField.Mapping, record);
+                string importValue = GetImportValue(mappedImportField.Mapping, record);
                 try
                 {
-                    MappedFieldDataImporter<TData>.ConfigureField(mappedImportField.Field,
-                        mappedImportField.Mapping.FieldConfiguration);
+                    ConfigureField(mappedImportField.Field, mappedImportField.Mapping.FieldConfiguration);
                     // Values before and after are compared as strings, with null treated as empty,
                     // so only real changes are logged.
-                    string str1 = mappedImportField.Field.GetCurrentValue(data) ?? string.Empty;
+                    string valueBefore = mappedImportField.Field.GetCurrentValue(data) ?? string.Empty;
                     mappedImportField.Field.SetValue(data, importValue, dataCache, logBuilder);
-                    string str2 = mappedImportField.Field.GetCurrentValue(data) ?? string.Empty;
-                    if (!string.Equals(str1, str2))
-                        logBuilder.AppendLine($"\t\t{mappedImportField.Field.ImportFieldId}: {str1} => {str2}");
+                    string valueAfter = mappedImportField.Field.GetCurrentValue(data) ?? string.Empty;
+                    if (!string.Equals(valueBefore, valueAfter))
+                        logBuilder.AppendLine($"\t\t{mappedImportField.Field.ImportFieldId}: {valueBefore} => {valueAfter}");
                 }
                 catch (Exception ex)
                 {
                     logBuilder.Append(
                         $"\t\t{mappedImportField.Field.ImportFieldId}: {Properties.Resources.DataImporter_ImportLogPhrase_UnknownExceptionOnImportingValue}");
-                    MappedFieldDataImporter<TData>.AppendExceptionLogText(logBuilder, ex);
+                    AppendExceptionLogText(logBuilder, ex);
                 }
             }
 
             try
             {
-                if (!this.SaveData(data, settings, logBuilder, record, baseUri))
+                if (!SaveData(data, settings, logBuilder, record, baseUri))
                 {
                     // A failed save aborts the row only for a new record. For an existing record
                     // the attachments are still applied and true is returned. The cast requires
@@ -269,7 +263,7 @@ namespace Jalbeno.Core.Import
                     }
                 }
 
-                foreach (MappedImportField<TData> mappedImportField in list.Where((n => n.Mapping.IsAttachment)))
+                foreach (MappedImportField<TData> mappedImportField in importingFields.Where(n => n.Mapping.IsAttachment))
                 {
                     string importValue = GetImportValue(mappedImportField.Mapping, record);
                     try
@@ -289,7 +283,7 @@ namespace Jalbeno.Core.Import
                     {
                         logBuilder.Append(
                             $"\t\t{mappedImportField.Field.ImportFieldId}: {Properties.Resources.DataImporter_ImportLogPhrase_UnknownExceptionOnImportingValue}");
-                        MappedFieldDataImporter<TData>.AppendExceptionLogText(logBuilder, ex);
+                        AppendExceptionLogText(logBuilder, ex);
                     }
                 }
 
@@ -299,7 +293,7 @@ namespace Jalbeno.Core.Import
             {
                 logBuilder.AppendLine(Properties.Resources
                     .DataImporter_ImportLogPhrase_SavePersonDataFailed);
-                MappedFieldDataImporter<TData>.AppendExceptionLogText(logBuilder, ex);
+                AppendExceptionLogText(logBuilder, ex);
                 return false;
             }
         }
@@ -377,22 +371,21 @@ namespace Jalbeno.Core.Import
         private IEnumerable<MappedImportField<TData>> GetImportingFields(IMappedFieldDataImportSettings settings,
             StringBuilder logBuilder = null)
         {
-            foreach (FieldMapping field in settings.Mappings.Where(n => !string.IsNullOrEmpty(n.FieldId)))
+            foreach (FieldMapping mapping in settings.Mappings.Where(n => !string.IsNullOrEmpty(n.FieldId)))
             {
-                IImportField<TData> field1;
-                if (m_availableImportFields.TryGetValue(field.FieldId, out field1))
+                if (m_availableImportFields.TryGetValue(mapping.FieldId, out IImportField<TData> importField))
                 {
-                    ConfigureField(field1, field.FieldConfiguration);
+                    ConfigureField(importField, mapping.FieldConfiguration);
                     yield return new MappedImportField<TData>()
                     {
-                        Mapping = field,
-                        Field = field1
+                        Mapping = mapping,
+                        Field = importField
                     };
                 }
                 else if (logBuilder != null)
                 {
                     logBuilder.AppendLine(string.Format(
-                        Properties.Resources.DataImporter_ImportLogPhrase_InternalErrorFieldNotFound, field.FieldId));
+                        Properties.Resources.DataImporter_ImportLogPhrase_InternalErrorFieldNotFound, mapping.FieldId));
                 }
             }
         }
@@ -534,28 +527,27 @@ namespace Jalbeno.Core.Import
                 return false;
             }
 
-            bool flag = true;
-            HashSet<string> stringSet = new HashSet<string>((IEnumerable<string>)header,
-                (IEqualityComparer<string>)new DynamicEqualityComparer<string>((Func<string, string, bool>)((a, b) =>
-                    string.Equals(a, b, StringComparison.OrdinalIgnoreCase))));
+            bool allFound = true;
+            HashSet<string> headerNames = new HashSet<string>(header,
+                new DynamicEqualityComparer<string>((a, b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase)));
             foreach (FieldMapping mapping in settings.Mappings)
             {
                 if (!mapping.IsFixedValueField && !mapping.IsFieldOptional)
                 {
                     if (settings.ImportSource != ImportSource.Rest || mapping.IsIdentityMapping)
                     {
-                        if (!stringSet.Contains(mapping.FieldNameInFile))
+                        if (!headerNames.Contains(mapping.FieldNameInFile))
                         {
                             logBuilder.AppendLine(string.Format(
                                 Properties.Resources.DataImporter_ImportLogPhrase_FieldNotFound,
                                 mapping.FieldNameInFile));
-                            flag = false;
+                            allFound = false;
                         }
                     }
                 }
             }
 
-            return flag;
+            return allFound;
         }
 
         protected override void LogCustomConfiguration(StringBuilder logBuilder, IDataImportSettings settings)

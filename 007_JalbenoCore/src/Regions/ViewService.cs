@@ -54,7 +54,7 @@ namespace Jalbeno.Core.Regions
 				list.AddRange(pagedContent.PageHost.Pages.OfType<ISaveableContent>());
 			}
 			// Returns true without asking when nothing has changed.
-			if (!list.Any((ISaveableContent sc) => sc.HasChanges))
+			if (!list.Any(sc => sc.HasChanges))
 			{
 				return true;
 			}
@@ -89,9 +89,9 @@ namespace Jalbeno.Core.Regions
 				}
 			}
 			// HasChanges is read again, so items that no longer have changes are not saved.
-			foreach (ISaveableContent item2 in list.Where((ISaveableContent sc) => sc.HasChanges))
+			foreach (ISaveableContent changedItem in list.Where(sc => sc.HasChanges))
 			{
-				OperationResult operationResult = item2.Save();
+				OperationResult operationResult = changedItem.Save();
 				if (operationResult.CanceledByUser)
 				{
 					return false;
@@ -150,8 +150,7 @@ namespace Jalbeno.Core.Regions
 
 		public bool SaveView(IView view, bool askToSave = false)
 		{
-			SaveableRejectableContentHandler saveableRejectableContentHandler = new SaveableRejectableContentHandler(m_messageService);
-			return saveableRejectableContentHandler.SaveContent(view, askToSave);
+			return new SaveableRejectableContentHandler(m_messageService).SaveContent(view, askToSave);
 		}
 
 		public IView GetView(string name)
@@ -161,29 +160,24 @@ namespace Jalbeno.Core.Regions
 				return null;
 			}
 			// Returns the first view with that name across all regions, or null if none has it.
-			return m_regionManager.Regions.SelectMany((IRegion region) => region.Views, (IRegion region, IView view) => new
-			{
-				region = region,
-				view = view
-			}).Where(a => a.view.ViewName == name).Select(a => a.view)
-				.FirstOrDefault();
+			return m_regionManager.Regions.SelectMany(region => region.Views).Where(view => view.ViewName == name).FirstOrDefault();
 		}
 
 		public bool CanShowView(string viewId)
 		{
-			if (!m_viewConfigurations.TryGetValue(viewId, out IViewConfiguration value))
+			if (!m_viewConfigurations.TryGetValue(viewId, out IViewConfiguration configuration))
 			{
 				m_loger.Warn(m => m(Resources.ViewService_CanShowView_ViewWithIdNotRegisteredLogText, viewId));
 				return false;
 			}
-			IViewSecurityPolicy securityPolicy = GetSecurityPolicy(value);
+			IViewSecurityPolicy securityPolicy = GetSecurityPolicy(configuration);
 			// CreateCachedObject returns the default policy when no type is set, so this is null
 			// only if the default or a resolved type is null.
 			if (securityPolicy == null)
 			{
 				return false;
 			}
-			return securityPolicy.HasAccess(value);
+			return securityPolicy.HasAccess(configuration);
 		}
 
 		[CanBeNull]
@@ -248,13 +242,13 @@ namespace Jalbeno.Core.Regions
 
 		public IView ShowView(string viewId, object parameter, bool openNew = false, string region = null)
 		{
-			if (!m_viewConfigurations.TryGetValue(viewId, out IViewConfiguration value))
+			if (!m_viewConfigurations.TryGetValue(viewId, out IViewConfiguration configuration))
 			{
 				m_loger.Error(m => m("ViewConfiguration with Id '{0}' not found.", viewId));
 				m_messageService.ShowError(string.Format(Resources.ViewService_ShowView_ViewNotRegistered, viewId));
 				return null;
 			}
-			return ShowView(value, region, parameter, openNew);
+			return ShowView(configuration, region, parameter, openNew);
 		}
 
 		[CanBeNull]
@@ -275,7 +269,7 @@ namespace Jalbeno.Core.Regions
 		[CanBeNull]
 		private IRegion GetRegionOfView(IView view)
 		{
-			return m_regionManager.Regions.Where((IRegion region) => region.Views.Contains(view)).FirstOrDefault();
+			return m_regionManager.Regions.Where(region => region.Views.Contains(view)).FirstOrDefault();
 		}
 	}
 }

@@ -126,10 +126,10 @@ namespace Jalbeno.Dispo.Cast
 			// With a single part or none, the roles come back unchanged and unmaterialised.
 			if (production.ProductionParts.Count > 1)
 			{
-				Dictionary<int, int> productionOrder = production.ProductionParts.ToDictionary((ProductionChild n) => n.ChildProductionId, (ProductionChild n) => n.Sort);
+				Dictionary<int, int> productionOrder = production.ProductionParts.ToDictionary(n => n.ChildProductionId, n => n.Sort);
 				// Roles sort first by the Sort value of their production part, then by Pos; a role
 				// whose production is not a part gets 0 and sorts first.
-				return roles.OrderBy((ts_DataRole n) => productionOrder.TryGetValue(n.ProductionId, out var value) ? value : 0).ThenBy((ts_DataRole n) => n.Pos).ToList();
+				return roles.OrderBy(n => productionOrder.TryGetValue(n.ProductionId, out var value) ? value : 0).ThenBy(n => n.Pos).ToList();
 			}
 			return roles;
 		}
@@ -150,7 +150,7 @@ namespace Jalbeno.Dispo.Cast
 				// With m_showState set, a cancelled cast entry stays only if its contract date is
 				// not cancelled, or is cancelled but still confirmed; without a contract date it
 				// is dropped.
-				return list.Where((CastInformation a) => !a.IsCanceled || a.ContractDate != null && (!a.ContractDate.IsCanceled || (a.ContractDate.IsCanceled && a.ContractDate.Status.StatusTyp == ts_DataPersContractDateStatus.CDStatusTyp.Bestätigt)));
+				return list.Where(a => !a.IsCanceled || a.ContractDate != null && (!a.ContractDate.IsCanceled || (a.ContractDate.IsCanceled && a.ContractDate.Status.StatusTyp == ts_DataPersContractDateStatus.CDStatusTyp.Bestätigt)));
 			}
 			return list;
 		}
@@ -164,20 +164,20 @@ namespace Jalbeno.Dispo.Cast
 			ts_DataActivity activity = item.Activity;
 			ts_DataRole role = item.Role;
 			// A role can span several position groups, so every group for that role is searched.
-			foreach (BasicCastPositionDataGroup item2 in Roles.Where((BasicCastPositionDataGroup r) => r.Role == role))
+			foreach (BasicCastPositionDataGroup row in Roles.Where(r => r.Role == role))
 			{
-				IList<CastInformation> data = m_data.GetData(item2, activity);
+				IList<CastInformation> data = m_data.GetData(row, activity);
 				if (data == null)
 				{
 					continue;
 				}
 				// The index is not stepped back after RemoveAt, so an entry directly following a
 				// removed match is not checked in this pass.
-				for (int num = 0; num < data.Count; num++)
+				for (int index = 0; index < data.Count; index++)
 				{
-					if (data[num].Cast == item)
+					if (data[index].Cast == item)
 					{
-						data.RemoveAt(num);
+						data.RemoveAt(index);
 					}
 				}
 			}

@@ -27,7 +27,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
         private readonly IConverterFieldSettingsSerializerService m_converterFieldSettingsSerializerService;
         /// <summary>
         /// Widths of the three columns each activity table uses: stage, main content and leading
-        /// team; the literals 35, 110 and 40 in the layout methods repeat these values.
+        /// team.
         /// </summary>
         private const int FirstColumnWidth = 35;
         private const int SecondColumnWidth = 110;
@@ -122,10 +122,10 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
         /// </summary>
         private void CreateCollectiveLayout(ActivityListCreator creator, ts_DataPlanLayout plan)
         {
-            var column = creator.CreateColumn(plan, string.Empty, 35);
+            var column = creator.CreateColumn(plan, string.Empty, FirstColumnWidth);
             column.Function = ColumnFunction.Collective;
 
-            column = creator.CreateColumn(plan, string.Empty, 110);
+            column = creator.CreateColumn(plan, string.Empty, SecondColumnWidth);
             // With CharsNotContentAddicted set, the trailing tab is kept as a separator between
             // the time range and the stage name.
             var content = creator.CreateTimesContent(column, ts_TimeFormat.HH_mm___HH_mm);
@@ -141,7 +141,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
             // ties the column to the ensemble table.
             column.Function = ColumnFunction.Collective;
 
-            column = creator.CreateColumn(plan, string.Empty, 40);
+            column = creator.CreateColumn(plan, string.Empty, ThirdColumnWidth);
             column.Function = ColumnFunction.Collective;
         }
 
@@ -158,7 +158,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
 
         private static void CreateStageColumn(ActivityListCreator creator, ColumnFunction function, ts_DataPlanLayout plan)
         {
-            var column = creator.CreateColumn(plan, string.Empty, 35);
+            var column = creator.CreateColumn(plan, string.Empty, FirstColumnWidth);
             column.Function = function;
 
             var content = creator.CreateContent(column, "stage.name");
@@ -188,7 +188,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
         /// </summary>
         private void CreatePerformanceColumn(ActivityListCreator creator, ts_DataPlanLayout plan)
         {
-            var column = creator.CreateColumn(plan, string.Empty, 110);
+            var column = creator.CreateColumn(plan, string.Empty, SecondColumnWidth);
             column.Function = ColumnFunction.Performance;
 
             var content = creator.CreateTimesContent(column, ts_TimeFormat.HH_mm___HH_mm);
@@ -239,7 +239,7 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
         /// </summary>
         private void CreateRehearsalColumn(ActivityListCreator creator, ts_DataPlanLayout plan)
         {
-            var column = creator.CreateColumn(plan, string.Empty, 110);
+            var column = creator.CreateColumn(plan, string.Empty, SecondColumnWidth);
             column.Function = ColumnFunction.Rehearsal;
 
             // The first times entry prints the range; the second only adds a tab after it and the

@@ -455,13 +455,13 @@ namespace Jalbeno.Contract.Budget
 
             foreach (ts_DataSalaryLevelData dt in cr.SalaryLevelData)
             {
-                var period2 = dt.ValidPeriod.GetOverlappingPeriod(period);
-                if (period2 == null)
+                var overlappingPeriod = dt.ValidPeriod.GetOverlappingPeriod(period);
+                if (overlappingPeriod == null)
                 {
                     continue;
                 }
 
-                var sum = new SummenDAL(period2.Value, new[] { ct }).GetDataReader(SummenDAL.SumArt.Working).FirstOrDefault();
+                var sum = new SummenDAL(overlappingPeriod.Value, new[] { ct }).GetDataReader(SummenDAL.SumArt.Working).FirstOrDefault();
 
                 if (sum != null)
                 {
@@ -477,14 +477,14 @@ namespace Jalbeno.Contract.Budget
             double returnValue = 0;
             foreach (ts_DataSalaryLevelData dt in cr.SalaryLevelData)
             {
-                var period2 = dt.ValidPeriod.GetOverlappingPeriod(period);
+                var overlappingPeriod = dt.ValidPeriod.GetOverlappingPeriod(period);
 
-                if (period2 == null)
+                if (overlappingPeriod == null)
                 {
                     continue;
                 }
 
-                returnValue += CalculateFeeByHourlyFee(ct, period2.Value, dt.HourlyRate);
+                returnValue += CalculateFeeByHourlyFee(ct, overlappingPeriod.Value, dt.HourlyRate);
             }
 
             return returnValue;

@@ -201,7 +201,7 @@ namespace Jalbeno.Perso.EinsatzPlan
 																   DateTime tag)
 		{
 			// The sweep below needs the demands in ascending start order.
-			var list = anforderungen.Where(anforderung => anforderung.RoleType == gruppe && anforderung.Date == tag)
+			var sortedDemands = anforderungen.Where(anforderung => anforderung.RoleType == gruppe && anforderung.Date == tag)
 				.OrderBy(anforderung => anforderung.Von)
 				.ThenBy(anforderung => anforderung.Bis);
 			var dictMaxSoll = new Dictionary<DateTime, int>();
@@ -226,7 +226,7 @@ namespace Jalbeno.Perso.EinsatzPlan
 			// Sweep: every start or end time becomes a point holding the running total. Example: A
 			// 10–14 with Soll 2 and B 12–16 with Soll 3 give 10:2, 12:5, 14:3, 16:0, so a band
 			// containing 12:00 peaks at 5.
-			foreach (var anf in list)
+			foreach (var anf in sortedDemands)
 			{
 				//alle, die jetzt "aufhören" müssen "abgezogen" werden
 				for (int j = stacked.Count - 1; j >= 0; j--)
@@ -266,21 +266,21 @@ namespace Jalbeno.Perso.EinsatzPlan
 				stacked.Add(anf);
 				currentCountSoll += anf.SollZahl;
 				currentCountIst += anf.IstZahl;
-				int val2 = 0;
+				int startPointValue = 0;
 				// The same applies to a point already present at this start time, for example
 				// where another demand ended.
-				if (dictMaxSoll.TryGetValue(anf.Von, out val2))
+				if (dictMaxSoll.TryGetValue(anf.Von, out startPointValue))
 				{
-					dictMaxSoll[anf.Von] = val2 + anf.SollZahl;
+					dictMaxSoll[anf.Von] = startPointValue + anf.SollZahl;
 				}
 				else
 				{
 					dictMaxSoll.Add(anf.Von, currentCountSoll);
 				}
 
-				if (dictMaxIst.TryGetValue(anf.Von, out val2))
+				if (dictMaxIst.TryGetValue(anf.Von, out startPointValue))
 				{
-					dictMaxIst[anf.Von] = val2 + anf.IstZahl;
+					dictMaxIst[anf.Von] = startPointValue + anf.IstZahl;
 				}
 				else
 				{

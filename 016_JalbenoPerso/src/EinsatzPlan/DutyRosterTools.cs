@@ -44,13 +44,13 @@ namespace Jalbeno.Perso.EinsatzPlan
       dpe.HasNoBreak = shiftType.NoPauseDefault;
       if (shiftType.HasDefaultWorkingTimes)
       {
-        Zeitraum? nullable;
+        Zeitraum? defaultPeriod;
         // A template with exactly one default period fills only the chosen shift; otherwise all
         // three shifts are overwritten by ApplyWorkingTimes.
-        if (shiftType.IsSingleArbeitszeit(out nullable))
+        if (shiftType.IsSingleArbeitszeit(out defaultPeriod))
         {
           workShift.ShiftType = shiftType.PlaningType;
-          ((IShift) workShift).Period = nullable;
+          ((IShift) workShift).Period = defaultPeriod;
           workShift.ColorsRaw = shiftType.Colors;
           workShift.PlanningStatus = ts_DataDutyRoster.PlanningStatus.Planned;
           // The early return skips nothing else, since all other fields are already set.
@@ -94,9 +94,9 @@ namespace Jalbeno.Perso.EinsatzPlan
       // Exactly three shifts: WorkShifts must have at least three entries.
       for (int Zaehler = 0; Zaehler < 3; ++Zaehler)
       {
-        Zeitraum? nullable = Zaehler == 0 ? shift.DefaultTimes1 : (Zaehler == 1 ? shift.DefaultTimes2 : shift.DefaultTimes3);
+        Zeitraum? defaultPeriod = Zaehler == 0 ? shift.DefaultTimes1 : (Zaehler == 1 ? shift.DefaultTimes2 : shift.DefaultTimes3);
         IWorkShift ws = dpe.WorkShifts[Zaehler];
-        if (nullable.HasValue)
+        if (defaultPeriod.HasValue)
         {
           ws.ShiftType = shift.PlaningType;
           ws.ColorsRaw = shift.Colors;
@@ -109,7 +109,7 @@ namespace Jalbeno.Perso.EinsatzPlan
           ((IShift) ws).Note = string.Empty;
           ws.ShiftType = (ts_DataAZTypen) null;
         }
-        ((IShift) ws).Period = nullable;
+        ((IShift) ws).Period = defaultPeriod;
       }
       if (string.IsNullOrEmpty(shift.Note))
         return;
@@ -162,25 +162,25 @@ namespace Jalbeno.Perso.EinsatzPlan
       IEnumerable<ts_DataDutyRoster.BreakData> source = DutyRosterTools.GetBreaks(e);
       if (!includePaidBreaks)
         source = source.Where<ts_DataDutyRoster.BreakData>((Func<ts_DataDutyRoster.BreakData, bool>) (b => !b.IsPaidBreak));
-      double num1 = 0.0;
+      double breakMinutes = 0.0;
       foreach (ts_DataDutyRoster.BreakData breakData in source)
       {
         Zeitraum? overlappingPeriod = breakData.Period.GetOverlappingPeriod(overlapsTimePeriod);
         if (overlappingPeriod.HasValue)
-          num1 += overlappingPeriod.Value.GetTimeSpan().TotalMinutes;
+          breakMinutes += overlappingPeriod.Value.GetTimeSpan().TotalMinutes;
       }
       // Worked minutes come from the planned shift periods; cast shift minutes are added on top,
       // and paid-off or unplanned shifts without a period add nothing.
-      int num2 = Enumerable.Sum<IWorkShift>(Enumerable.Where<IWorkShift>((IEnumerable<IWorkShift>) e.WorkShifts, (Func<IWorkShift, bool>) (n => ((IShift) n).Period.HasValue)), (Func<IWorkShift, int>) (n => ((IShift) n).Period.Value.OverlapsMinutesWith(overlapsTimePeriod)));
+      int workedMinutes = Enumerable.Sum<IWorkShift>(Enumerable.Where<IWorkShift>((IEnumerable<IWorkShift>) e.WorkShifts, (Func<IWorkShift, bool>) (n => ((IShift) n).Period.HasValue)), (Func<IWorkShift, int>) (n => ((IShift) n).Period.Value.OverlapsMinutesWith(overlapsTimePeriod)));
       // Period.Value is read without a HasValue check, so every cast shift with positive
       // WorkingMinutes must carry a period.
-      int num3 = Enumerable.Sum<CastShift>(Enumerable.Where<CastShift>((IEnumerable<CastShift>) e.GetCastShifts(), (Func<CastShift, bool>) (n => n.WorkingMinutes > 0)), (Func<CastShift, int>) (n => n.Period.Value.OverlapsMinutesWith(overlapsTimePeriod)));
-      if (num3 > 0)
-        num2 += num3;
+      int castShiftMinutes = Enumerable.Sum<CastShift>(Enumerable.Where<CastShift>((IEnumerable<CastShift>) e.GetCastShifts(), (Func<CastShift, bool>) (n => n.WorkingMinutes > 0)), (Func<CastShift, int>) (n => n.Period.Value.OverlapsMinutesWith(overlapsTimePeriod)));
+      if (castShiftMinutes > 0)
+        workedMinutes += castShiftMinutes;
       // Break minutes are summed as double and truncated once, so fractional break minutes are
       // dropped together rather than per break. Example: 120 worked minutes minus 30.5 break
       // minutes gives 90.
-      return num2 - (int) num1;
+      return workedMinutes - (int) breakMinutes;
     }
 
     public static int GetOverlapsMinutes(
@@ -193,7 +193,7 @@ namespace Jalbeno.Perso.EinsatzPlan
       if (!includePaidBreaks)
         source = source.Where<ts_DataDutyRoster.BreakData>((Func<ts_DataDutyRoster.BreakData, bool>) (b => !b.IsPaidBreak));
       // The predicate decides how many minutes of each period count, for breaks and work alike.
-      int num = Enumerable.Sum<ts_DataDutyRoster.BreakData>(source, (Func<ts_DataDutyRoster.BreakData, int>) (b => predicate.GetMinutes(b.Period)));
+      int breakMinutes = Enumerable.Sum<ts_DataDutyRoster.BreakData>(source, (Func<ts_DataDutyRoster.BreakData, int>) (b => predicate.GetMinutes(b.Period)));
       IEnumerable<Zeitraum?> periods;
       if (e.CastShift != null)
       {
@@ -211,7 +211,7 @@ namespace Jalbeno.Perso.EinsatzPlan
       }
       // Shifts without a period are skipped; the result can be negative if counted breaks exceed
       // counted work.
-      return Enumerable.Sum<Zeitraum?>(Enumerable.Where<Zeitraum?>(periods, (Func<Zeitraum?, bool>) (p => p.HasValue)), (Func<Zeitraum?, int>) (p => predicate.GetMinutes(p.Value))) - num;
+      return Enumerable.Sum<Zeitraum?>(Enumerable.Where<Zeitraum?>(periods, (Func<Zeitraum?, bool>) (p => p.HasValue)), (Func<Zeitraum?, int>) (p => predicate.GetMinutes(p.Value))) - breakMinutes;
     }
   }
 }

@@ -21,22 +21,22 @@ public static class EntitlementCalculations
         // settings. Only FullLeaveDaysFromMonth has a non-zero default.
         if ((contract.ContractDetail?.NonTariffLeaveDays ?? 0) > 0 || contract.ContractType.EntitlementRuleModels?.CalculationModelSettings is not HolidayCalculationModelSettings calculationModelSettings)
             return new EntitlementCalculations.CalculationSettings();
-        EntitlementCalculations.CalculationSettings calculationSettings1 = new EntitlementCalculations.CalculationSettings();
+        EntitlementCalculations.CalculationSettings settings = new EntitlementCalculations.CalculationSettings();
         
         // MinDemandAfterMonthCount is only taken over when FullDemandAfterMonthCount is set.
         if (calculationModelSettings.FullDemandAfterMonthCount.HasValue)
         {
-            calculationSettings1.FullLeaveDaysFromMonth = calculationModelSettings.FullDemandAfterMonthCount.Value;
-            calculationSettings1.MinDemandAfterMonthCount = calculationModelSettings.MinDemandAfterMonthCount;
+            settings.FullLeaveDaysFromMonth = calculationModelSettings.FullDemandAfterMonthCount.Value;
+            settings.MinDemandAfterMonthCount = calculationModelSettings.MinDemandAfterMonthCount;
         }
         if (calculationModelSettings.MaxDays.HasValue)
-            calculationSettings1.MaxLeaveDays = calculationModelSettings.MaxDays.Value;
-        calculationSettings1.RoundUp = calculationModelSettings.RoundUp;
-        calculationSettings1.BasedOnPeriodOfEmployment = calculationModelSettings.BasedOnPeriodOfEmployment;
-        calculationSettings1.StoreEntitlementInMonthOfEmploymentStart = calculationModelSettings.StoreEntitlementInMonthOfEmploymentStart;
-        calculationSettings1.MaxDaysBetweenContracts = calculationModelSettings.MaxDaysBetweenContracts;
-        calculationSettings1.BasedOnWeeksOfEmployment = calculationModelSettings.BasedOnWeeksOfEmployment;
-        return calculationSettings1;
+            settings.MaxLeaveDays = calculationModelSettings.MaxDays.Value;
+        settings.RoundUp = calculationModelSettings.RoundUp;
+        settings.BasedOnPeriodOfEmployment = calculationModelSettings.BasedOnPeriodOfEmployment;
+        settings.StoreEntitlementInMonthOfEmploymentStart = calculationModelSettings.StoreEntitlementInMonthOfEmploymentStart;
+        settings.MaxDaysBetweenContracts = calculationModelSettings.MaxDaysBetweenContracts;
+        settings.BasedOnWeeksOfEmployment = calculationModelSettings.BasedOnWeeksOfEmployment;
+        return settings;
     }
 
     public static void CalculateHoliday(
@@ -63,14 +63,14 @@ public static class EntitlementCalculations
         {
             Zeitraum period = contract.Period;
             // Contracts with no overlap with the close year are skipped entirely.
-            Zeitraum? nullable = period.GetOverlappingPeriod(yearClose.PeriodMonth.GetPeriod(false), PeriodComparisonType.IsContained);
-            if (nullable.HasValue)
+            Zeitraum? periodInCloseYear = period.GetOverlappingPeriod(yearClose.PeriodMonth.GetPeriod(false), PeriodComparisonType.IsContained);
+            if (periodInCloseYear.HasValue)
             {
-                period = nullable.Value;
+                period = periodInCloseYear.Value;
                 int fullMonth = period.FullMonth;
                 EntitlementCalculations.CalculationSettings calculationSettings = EntitlementCalculations.GetCalculationSettings(contract);
                
-                var leaveDaysInfo = CalculateLeaveDays(yearClose, ref contractCountMissingBirthday, ref contractCountMissingFirstContract, leaveTimeAccount, contract, fullMonth, calculationSettings, nullable.Value);
+                var leaveDaysInfo = CalculateLeaveDays(yearClose, ref contractCountMissingBirthday, ref contractCountMissingFirstContract, leaveTimeAccount, contract, fullMonth, calculationSettings, periodInCloseYear.Value);
                 var twy = leaveDaysInfo.Item1;
                 var leaveDays = leaveDaysInfo.Item2;
 
@@ -79,17 +79,17 @@ public static class EntitlementCalculations
                 if (twy)
                 {
                     double numberOfSpecialHolidayDays = CalculateSpecialLeaveDays(contract, fullMonth, calculationSettings, leaveDays);
-                    double num = CalculateHandicappedLeaveDays(contract, fullMonth, calculationSettings);
+                    double handicappedLeaveDays = CalculateHandicappedLeaveDays(contract, fullMonth, calculationSettings);
                     string note = string.Empty;
                     if (numberOfSpecialHolidayDays > 0.0)
                     {
                         note = note.AddWithSpace(string.Format(Resources.YearClose_SpecialLeaveDays, numberOfSpecialHolidayDays));
                         leaveDays += numberOfSpecialHolidayDays;
                     }
-                    if (num > 0.0)
+                    if (handicappedLeaveDays > 0.0)
                     {
-                        note = note.Add(string.Format(Resources.YearClose_HandicappedLeaveDays, num), "/");
-                        leaveDays += num;
+                        note = note.Add(string.Format(Resources.YearClose_HandicappedLeaveDays, handicappedLeaveDays), "/");
+                        leaveDays += handicappedLeaveDays;
                     }
                     YearMonth yearMonth = yearClose.VonYearMonth;
                     // Storing in the hire month needs both the setting and a computed month. That
@@ -98,28 +98,28 @@ public static class EntitlementCalculations
                         yearMonth = calculationSettings.MonthOfEmploymentStartInCloseYear.Value;
                     // If the contract type has no working-day count, it is derived as 7 minus the
                     // free days per week. For example, 2 free days gives 5.
-                    int num2 = contract.ContractType.WorkingDaysCount;
-                    if (num2 == 0)
-                        num2 = (int)(7.0 - contract.ContractType.PersoParameter.FreeDaysPerWeek);
-                    double num3 = leaveDays;
-                    int num4 = 0;
+                    int workingDaysPerWeek = contract.ContractType.WorkingDaysCount;
+                    if (workingDaysPerWeek == 0)
+                        workingDaysPerWeek = (int)(7.0 - contract.ContractType.PersoParameter.FreeDaysPerWeek);
+                    double leaveDaysBeforeProRata = leaveDays;
+                    int parentalLeaveMonths = 0;
                     // Each part-time period reduces the already reduced leaveDays, so several
                     // periods compound. Each step is rounded.
                     foreach (ts_DataContractPartTimePeriods wdPeriod in contract.ContractPartTimePeriods.Where<
-                        ts_DataContractPartTimePeriods>((Func<ts_DataContractPartTimePeriods, bool>)(n => n.Period.OverlapsWith(nullable.Value, PeriodComparisonType.IsContained))))
+                        ts_DataContractPartTimePeriods>((Func<ts_DataContractPartTimePeriods, bool>)(n => n.Period.OverlapsWith(periodInCloseYear.Value, PeriodComparisonType.IsContained))))
                     {
                         period = wdPeriod.Period;
-                        Zeitraum ovrPeriod = period.GetOverlappingPeriod(nullable.Value).Value;
+                        Zeitraum ovrPeriod = period.GetOverlappingPeriod(periodInCloseYear.Value).Value;
                         if (wdPeriod.IsParentalLeavePeriod)
-                            num4 += ovrPeriod.FullMonth;
-                        else if (EntitlementCalculations.NeedsEntitlementProRata(wdPeriod, num2, contract))
-                            leaveDays = EntitlementCalculations.CalculateLeaveDaysProRata(nullable, wdPeriod, num2, ovrPeriod, leaveDays);
+                            parentalLeaveMonths += ovrPeriod.FullMonth;
+                        else if (EntitlementCalculations.NeedsEntitlementProRata(wdPeriod, workingDaysPerWeek, contract))
+                            leaveDays = EntitlementCalculations.CalculateLeaveDaysProRata(periodInCloseYear, wdPeriod, workingDaysPerWeek, ovrPeriod, leaveDays);
                     }
-                    // The parental-leave deduction uses num3, the entitlement before any pro-rata
-                    // cut. For example, 30 days, 12 months and 3 parental months give 7.5, which
+                    // The parental-leave deduction uses the entitlement before any pro-rata cut.
+                    // For example, 30 days, 12 months and 3 parental months give 7.5, which
                     // rounds to 8 days deducted.
-                    if (num4 > 0)
-                        leaveDays -= System.Math.Round(num3 / (double)yearClose.PeriodMonth.GetTotalMonth() * (double)num4, MidpointRounding.AwayFromZero);
+                    if (parentalLeaveMonths > 0)
+                        leaveDays -= System.Math.Round(leaveDaysBeforeProRata / (double)yearClose.PeriodMonth.GetTotalMonth() * (double)parentalLeaveMonths, MidpointRounding.AwayFromZero);
                     EntitlementCalculations.AddOrSetTimeAccount(leaveTimeAccount, contract, leaveDays, note, monthValueC, yearMonth);
                     ++contractCountCalculated;
                 }
@@ -130,14 +130,13 @@ public static class EntitlementCalculations
     private static double CalculateLeaveDaysProRata(Zeitraum? period, ts_DataContractPartTimePeriods wdPeriod, int workingDays, Zeitraum ovrPeriod, double leaveDays)
     {
         int numDays = period.Value.NumDays;
-        // num1 is the percentage of working days lost, and num2 is the share of the contract
-        // period covered. For example, with 5 normal and 3 part-time days, num1 is 40. An overlap
-        // of 182 of 365 days gives num2 of about 49.9. Then 30 days lose 30*0.499*0.4 ≈ 5.98,
+        // For example, with 5 normal and 3 part-time days, lostWorkingDaysPercent is 40. An overlap
+        // of 182 of 365 days gives coveredPercent of about 49.9. Then 30 days lose 30*0.499*0.4 ≈ 5.98,
         // which rounds to 24.
-        float num1 = 100f - (float) wdPeriod.WorkingDaysCount / (float) workingDays * 100f;
-        float num2 = (float) ovrPeriod.NumDays / (float) numDays * 100f;
-        double num3 = leaveDays * (double) num2 / 100.0 * (double) num1 / 100.0;
-        leaveDays = Math.Round(leaveDays - num3, MidpointRounding.AwayFromZero);
+        float lostWorkingDaysPercent = 100f - (float) wdPeriod.WorkingDaysCount / (float) workingDays * 100f;
+        float coveredPercent = (float) ovrPeriod.NumDays / (float) numDays * 100f;
+        double reduction = leaveDays * (double) coveredPercent / 100.0 * (double) lostWorkingDaysPercent / 100.0;
+        leaveDays = Math.Round(leaveDays - reduction, MidpointRounding.AwayFromZero);
         return leaveDays;
     }
 
@@ -188,33 +187,25 @@ public static class EntitlementCalculations
                 }
                 DateTime date = firstContractOfPerson.StartDate.Value;
                 YearMonth yearMonth = new YearMonth(date, leaveTimeAccount.IsMonthWeekPeriod);
-                EntitlementCalculations.CalculationSettings calculationSettings1 = calculationSettings;
 
                 YearMonth year = yearClose.VonYearMonth;
                 
                 // The class instance is shared with the caller, so setting
                 // MonthOfEmploymentStartInCloseYear here is what CalculateHoliday later reads to
                 // choose the storage month.
-                calculationSettings1.MonthOfEmploymentStartInCloseYear = new YearMonth? (new YearMonth(year.Year, yearMonth.Month));
-                YearMonth? nullable1 = calculationSettings.MonthOfEmploymentStartInCloseYear;
-                YearMonth vonYearMonth1 = yearClose.VonYearMonth;
+                calculationSettings.MonthOfEmploymentStartInCloseYear = new YearMonth? (new YearMonth(year.Year, yearMonth.Month));
+                YearMonth? monthOfEmploymentStart = calculationSettings.MonthOfEmploymentStartInCloseYear;
+                YearMonth closeYearStart = yearClose.VonYearMonth;
                 // This moves the hire month into the close year. If it falls before the close
                 // year's first month, it is pushed 12 months later. For example, a close year
                 // starting 2024-04 with hire month February gives 2024-02, which becomes 2025-02.
-                if (nullable1.HasValue ? nullable1.GetValueOrDefault() < vonYearMonth1 : false)
+                if (monthOfEmploymentStart.HasValue ? monthOfEmploymentStart.GetValueOrDefault() < closeYearStart : false)
                 {
-                    nullable1 = calculationSettings.MonthOfEmploymentStartInCloseYear;
-                    
-                    YearMonth vonYearMonth5 = nullable1.Value;
-                    
-                    calculationSettings.MonthOfEmploymentStartInCloseYear = new YearMonth? (vonYearMonth5.AddMonths(12));
+                    calculationSettings.MonthOfEmploymentStartInCloseYear = new YearMonth? (monthOfEmploymentStart.Value.AddMonths(12));
                 }
-                ts_DataEntitlementModel entitlementRuleModels1 = entitlementRuleModels;
-                DateTime beginDate = date;
-                YearMonth vonYearMonth2 = yearClose.VonYearMonth;
-                DateTime firstDate = vonYearMonth2.GetFirstDate(leaveTimeAccount.IsMonthWeekPeriod);
+                DateTime firstDate = yearClose.VonYearMonth.GetFirstDate(leaveTimeAccount.IsMonthWeekPeriod);
                 bool storeEntitlementInMonthOfEmploymentStart = calculationSettings.StoreEntitlementInMonthOfEmploymentStart;
-                leaveDays = EntitlementCalculations.GetJubileeDaysByTimeSpan(entitlementRuleModels1, beginDate, firstDate, storeEntitlementInMonthOfEmploymentStart);
+                leaveDays = EntitlementCalculations.GetJubileeDaysByTimeSpan(entitlementRuleModels, date, firstDate, storeEntitlementInMonthOfEmploymentStart);
             }
             else
             {
@@ -267,7 +258,7 @@ public static class EntitlementCalculations
       EntitlementCalculations.CalculationSettings calculationSettings,
       double leaveDays)
     {
-        double num = 0.0;
+        double specialLeaveDays = 0.0;
         if (contract.ContractDetail != null && contract.ContractDetail.SpecialLeaveDays > 0)
         {
             // The distribution table is used only for partial years with a set matching the exact
@@ -278,18 +269,18 @@ public static class EntitlementCalculations
                 // This picks the rule with the largest MonthCount that does not exceed the months
                 // worked. If none fits, the value is 0.
                 ExtraDayDistributionRule distributionRule = leaveDayDistributionSet != null ? leaveDayDistributionSet.DistributionRules.OrderByDescending<ExtraDayDistributionRule, int>((Func<ExtraDayDistributionRule, int>)(n => n.MonthCount)).FirstOrDefault<ExtraDayDistributionRule>((Func<ExtraDayDistributionRule, bool>)(n => n.MonthCount <= numberOfMonth)) : (ExtraDayDistributionRule)null;
-                num = (double)(distributionRule != null ? distributionRule.ExtraDayCount : 0);
+                specialLeaveDays = (double)(distributionRule != null ? distributionRule.ExtraDayCount : 0);
             }
             else
             {
-                num = (double)EntitlementCalculations.GetProportionalDays((double)contract.ContractDetail.SpecialLeaveDays, numberOfMonth, calculationSettings.FullLeaveDaysFromMonth, 0.0, false);
+                specialLeaveDays = (double)EntitlementCalculations.GetProportionalDays((double)contract.ContractDetail.SpecialLeaveDays, numberOfMonth, calculationSettings.FullLeaveDaysFromMonth, 0.0, false);
                 // The cap applies only to prorated special days. It limits the total of base plus
                 // special days to MaxLeaveDays.
-                if (calculationSettings.MaxLeaveDays > 0.0 && leaveDays + num > calculationSettings.MaxLeaveDays)
-                    num = calculationSettings.MaxLeaveDays - leaveDays;
+                if (calculationSettings.MaxLeaveDays > 0.0 && leaveDays + specialLeaveDays > calculationSettings.MaxLeaveDays)
+                    specialLeaveDays = calculationSettings.MaxLeaveDays - leaveDays;
             }
         }
-      return num;
+      return specialLeaveDays;
     }
 
     public static string CalculateAnniversaryDays(
@@ -297,8 +288,8 @@ public static class EntitlementCalculations
       IList<ts_DataContract> contracts,
       ts_DataTimeAccount anniversaryTimeAccount)
     {
-        Dictionary<ts_DataContract, double> dictionary = new Dictionary<ts_DataContract, double>();
-        string text = string.Empty;
+        Dictionary<ts_DataContract, double> jubileeDaysByContract = new Dictionary<ts_DataContract, double>();
+        string messages = string.Empty;
         foreach (ts_DataContract contract in (IEnumerable<ts_DataContract>) contracts)
         {
             if ( ( contract.ContractType.JubileeModell != null ) && contract.ContractType.JubileeModell.Modell.Count != 0 )
@@ -306,14 +297,13 @@ public static class EntitlementCalculations
                 // A jubilee model without jubilee settings is reported by contract type name and
                 // not calculated.
                 if ( !( contract.ContractType.JubileeModell.CalculationModelSettings is JubileeCalculationModelSettings calculationModelSettings ) )
-                    text = text.AddLine( $"{string.Format( Resources.YearClose_CalculateAnniversaryDays_CheckSettingsText, ( object ) contract.ContractType.Name) } {Resources.YearClose_CalculateAnniversaryDays_CheckSettings_MessageText}");
+                    messages = messages.AddLine( $"{string.Format( Resources.YearClose_CalculateAnniversaryDays_CheckSettingsText, contract.ContractType.Name) } {Resources.YearClose_CalculateAnniversaryDays_CheckSettings_MessageText}");
                 else
                 {
                     IList<ts_DataContract> orderedContractsOfModule = EntitlementCalculations.GetOrderedContractsOfModule(contract);
                     ts_DataContract firstContractOfPerson = EntitlementCalculations.GetFirstContractOfPerson(contract, orderedContractsOfModule, calculationModelSettings.MaxDays);
                     if (firstContractOfPerson == null || !firstContractOfPerson.StartDate.HasValue)
                     {
-                        string text1 = text;
                         YearMonth bisYearMonth = yearClose.BisYearMonth;
                         DatePeriod datePeriod = bisYearMonth.GetDatePeriod(false);
                         var contractDepartment  = contract.GetContractDepartment(datePeriod);
@@ -322,7 +312,7 @@ public static class EntitlementCalculations
                             : string.Empty;
                         string personWithDepartment = contract.PersonName.AddWithBrackets(workareaDepartmentName);
                         string personContractMessage = $"{personWithDepartment} {Resources.YearClose_CalculateAnniversaryDays_NoEntryDate}";
-                        text = text1.AddLine(personContractMessage);
+                        messages = messages.AddLine(personContractMessage);
                         // A person without a usable first contract is reported with their
                         // department, if any. Nothing is stored for them.
                         continue;
@@ -334,13 +324,13 @@ public static class EntitlementCalculations
                     // Anniversary days are measured up to the first day of the close year with
                     // monthly blending, not just full years.
                     double jubileeDaysByTimeSpan = EntitlementCalculations.GetJubileeDaysByTimeSpan(jubileeModell, start, firstDate, false);
-                    dictionary.Add(contract, jubileeDaysByTimeSpan);
+                    jubileeDaysByContract.Add(contract, jubileeDaysByTimeSpan);
                 }
             }
         }
         // The time-account values are only loaded when there is something to store.
-        if (dictionary.Count == 0)
-            return text;
+        if (jubileeDaysByContract.Count == 0)
+            return messages;
         ts_DataTimeAccountMonthValue_C monthValueC = new ts_DataTimeAccountMonthValue_C(ts_evt.aktConnection, new PeriodMonth(yearClose.VonYearMonth, yearClose.BisYearMonth), (IEnumerable<ts_DataContract>)contracts, (IEnumerable<ts_DataTimeAccount>)new ts_DataTimeAccount[1]
         {
           anniversaryTimeAccount
@@ -348,12 +338,11 @@ public static class EntitlementCalculations
         {
           ts_DataTimeAccountMonthValue.eZmType.Entitlement
         });
-        foreach (KeyValuePair<ts_DataContract, double> keyValuePair in dictionary)
+        foreach (KeyValuePair<ts_DataContract, double> keyValuePair in jubileeDaysByContract)
         {
-            KeyValuePair<ts_DataContract, double> zMontage = keyValuePair;
-            EntitlementCalculations.AddOrSetTimeAccount(anniversaryTimeAccount, zMontage.Key, zMontage.Value, string.Empty, monthValueC, yearClose.VonYearMonth);
+            EntitlementCalculations.AddOrSetTimeAccount(anniversaryTimeAccount, keyValuePair.Key, keyValuePair.Value, string.Empty, monthValueC, yearClose.VonYearMonth);
         }
-        return text;
+        return messages;
     }
 
     private static IList<ts_DataContract> GetOrderedContractsOfModule(ts_DataContract contract)
@@ -376,43 +365,43 @@ public static class EntitlementCalculations
         // This counts whole years and leftover months from beginDate to periodStart. For example,
         // begin 2015-09 and period start 2024-01 give 9 years and -8 months, which becomes 8 years
         // and 4 months.
-        int num1 = periodStart.Year - beginDate.Year;
-        int num2 = periodStart.Month - beginDate.Month;
-        if (num2 < 0)
+        int years = periodStart.Year - beginDate.Year;
+        int months = periodStart.Month - beginDate.Month;
+        if (months < 0)
         {
-            --num1;
-            num2 += 12;
+            --years;
+            months += 12;
         }
         // With onlyFullEntitlement, any leftover month counts as a full extra year, and a start
         // after periodStart counts as zero years. So 8 years and 4 months becomes 9 years and 0
         // months.
         if (onlyFullEntitlement)
         {
-            if (num1 < 0)
-                num1 = 0;
-            if (num2 > 0)
+            if (years < 0)
+                years = 0;
+            if (months > 0)
             {
-                num2 = 0;
-                ++num1;
+                months = 0;
+                ++years;
             }
         }
-        if (num1 < -1 && num2 > 12)
+        if (years < -1 && months > 12)
         {
-            ++num1;
-            num2 -= 12;
+            ++years;
+            months -= 12;
         }
         // Each lookup takes the first rule in list order whose FromYear is reached. The result
         // therefore depends on the order of modell.Modell.
-        ts_DataEntitlementRule dataEntitlementRule1 = modell.Modell.FirstOrDefault<ts_DataEntitlementRule>((Func<ts_DataEntitlementRule, bool>) (m => num1 >= m.FromYear));
-        ts_DataEntitlementRule dataEntitlementRule2 = modell.Modell.FirstOrDefault<ts_DataEntitlementRule>((Func<ts_DataEntitlementRule, bool>) (m => num1 + 1 >= m.FromYear));
-        double num4;
+        ts_DataEntitlementRule rule = modell.Modell.FirstOrDefault<ts_DataEntitlementRule>((Func<ts_DataEntitlementRule, bool>) (m => years >= m.FromYear));
+        ts_DataEntitlementRule nextYearRule = modell.Modell.FirstOrDefault<ts_DataEntitlementRule>((Func<ts_DataEntitlementRule, bool>) (m => years + 1 >= m.FromYear));
+        double days;
         // If only a FromYear 0 rule is reached one year ahead, its full Days apply with no monthly
         // blending.
-        if (dataEntitlementRule1 == null && dataEntitlementRule2 != null && dataEntitlementRule2.FromYear == 0)
-            num4 = (double) dataEntitlementRule2.Days;
+        if (rule == null && nextYearRule != null && nextYearRule.FromYear == 0)
+            days = (double) nextYearRule.Days;
         else
-            num4 = (dataEntitlementRule1 == null ? 0.0 : (double) dataEntitlementRule1.Days * (double) (12 - num2) / 12.0) + (dataEntitlementRule2 == null ? 0.0 : (double) dataEntitlementRule2.Days * (double) num2 / 12.0);
-        return Rounding.RoundValue(num4, Round.OneTenth);
+            days = (rule == null ? 0.0 : (double) rule.Days * (double) (12 - months) / 12.0) + (nextYearRule == null ? 0.0 : (double) nextYearRule.Days * (double) months / 12.0);
+        return Rounding.RoundValue(days, Round.OneTenth);
     }
 
     public static void CalculateGuestHolidays(
@@ -431,13 +420,13 @@ public static class EntitlementCalculations
         foreach (ts_DataContract contract in (IEnumerable<ts_DataContract>)contracts)
         {
             Zeitraum period = contract.Period;
-            Zeitraum? nullable = period.GetOverlappingPeriod(yearClose.PeriodMonth.GetPeriod(leaveTimeAccount.IsMonthWeekPeriod), PeriodComparisonType.IsContained);
+            Zeitraum? periodInCloseYear = period.GetOverlappingPeriod(yearClose.PeriodMonth.GetPeriod(leaveTimeAccount.IsMonthWeekPeriod), PeriodComparisonType.IsContained);
             // A contract without details gets no guest-leave entry at all, rather than a zero.
-            if (nullable.HasValue && contract.ContractDetail != null)
+            if (periodInCloseYear.HasValue && contract.ContractDetail != null)
             {
                 ts_DataContractDetails contractDetail = contract.ContractDetail;
-                double num = contractDetail.GuestLeavedays;
-                EntitlementCalculations.AddOrSetTimeAccount(leaveTimeAccount, contract, num, string.Empty, monthValueC, yearClose.VonYearMonth);
+                double guestLeaveDays = contractDetail.GuestLeavedays;
+                EntitlementCalculations.AddOrSetTimeAccount(leaveTimeAccount, contract, guestLeaveDays, string.Empty, monthValueC, yearClose.VonYearMonth);
             }
         }
     }
@@ -494,12 +483,12 @@ public static class EntitlementCalculations
             return days;
         // For example, 30 days over 7 months gives 17.5, which rounds to 18 half away from zero.
         // With round-up, 17.1 would become 18.
-        double num1 = days / 12.0 * (double) month;
-        double num2 = roundUp ? Math.Ceiling(num1) : Math.Round(num1, MidpointRounding.AwayFromZero);
+        double exactDays = days / 12.0 * (double) month;
+        double roundedDays = roundUp ? Math.Ceiling(exactDays) : Math.Round(exactDays, MidpointRounding.AwayFromZero);
         // Once the full-demand month is reached, the minimum demand acts as a floor.
         if (month >= roundToYear)
-            num2 = Math.Max(num2, minDemandAfterMonthCount);
-        return num2;
+            roundedDays = Math.Max(roundedDays, minDemandAfterMonthCount);
+        return roundedDays;
     }
 
     internal static double GetLeaveDaysByTimeSpan(

@@ -211,10 +211,9 @@ namespace Jalbeno.Perso.Print {
 
 
             int offset = 0;
-            int num3 = 0;
-            // offset, offsetOutput and num3 are each 0 or 1 and record whether the optional
-            // factor, output and credit rows exist; every later row index is rt plus their sum
-            // plus the fixed position of the row after them.
+            int offsetCredit = 0;
+            // offset (factor row), offsetOutput and offsetCredit are 1 when their optional row
+            // exists, else 0; every later row index is rt plus their sum plus its fixed position.
             int offsetOutput = 0;
             // This row holds the carried-forward values; the optional and fixed summary rows
             // follow it in a fixed order that the index arithmetic below depends on.
@@ -225,14 +224,14 @@ namespace Jalbeno.Perso.Print {
             // computes its row index from the flags returned by the earlier ones.
             offset = AddFactorRow(rt, tab, currentRapportPrintSettings, rapportMatrix, offset);
             offsetOutput = AddOutputRow(rt, tab, currentRapportPrintSettings, rapportMatrix, offsetOutput, offset);
-            num3 = AddCreditRow(rt, tab, currentRapportPrintSettings, rapportMatrix, num3, offset, offsetOutput);
+            offsetCredit = AddCreditRow(rt, tab, currentRapportPrintSettings, rapportMatrix, offsetCredit, offset, offsetOutput);
             // Correction, payout, transfer and account rows are always added, at positions +1 to
             // +4 after the credit row. Example: with a factor row and a credit row but no output
             // row, the correction row is rt + 1 + 0 + 1 + 1 = rt + 3.
-            AddCorrectionRow(rt, tab, currentRapportPrintSettings, offset, num3, offsetOutput);
-            AddPayoutRow(rt, tab, currentRapportPrintSettings, offset, num3, offsetOutput);
-            AddTransferToRow(rt, tab, currentRapportPrintSettings, offset, num3, offsetOutput);
-            AddAccountRow(rt, tab, currentRapportPrintSettings, offset, num3, offsetOutput);
+            AddCorrectionRow(rt, tab, currentRapportPrintSettings, offset, offsetCredit, offsetOutput);
+            AddPayoutRow(rt, tab, currentRapportPrintSettings, offset, offsetCredit, offsetOutput);
+            AddTransferToRow(rt, tab, currentRapportPrintSettings, offset, offsetCredit, offsetOutput);
+            AddAccountRow(rt, tab, currentRapportPrintSettings, offset, offsetCredit, offsetOutput);
 
             // The transfer cell shows the sum of transfers into and out of the column.
             double GetTransferValue(int col) {
@@ -260,17 +259,17 @@ namespace Jalbeno.Perso.Print {
                 if (rapportMatrix.HasFaktorCol | rapportMatrix.HasDifferentAccountCol)
                 {
                     var appliedFaktor = rapportMatrix.GetColumnOutputValue(index);
-                    SetValueAndFormatCell(appliedFaktor, tab.Rows[rt+offset+offsetOutput+num3].Cells[startCol]);
+                    SetValueAndFormatCell(appliedFaktor, tab.Rows[rt+offset+offsetOutput+offsetCredit].Cells[startCol]);
                 }
 
                 var rapportMatrixCorrections = rapportMatrix.GetCorrections(index);
-                SetValueAndFormatCell(rapportMatrixCorrections, tab.Rows[rt + offset + offsetOutput + num3 + 1].Cells[startCol]);
+                SetValueAndFormatCell(rapportMatrixCorrections, tab.Rows[rt + offset + offsetOutput + offsetCredit + 1].Cells[startCol]);
                 var payOutBeforeFactor = rapportMatrix.GetPayOutBeforeFactorValue(index);
                 var payOutAfterFactor = rapportMatrix.GetPayOutAfterFactorValue(index);
                 var payout = rapportMatrix.GetYearPayoutValue(index);
                 var sumPayouts = payOutBeforeFactor + payOutAfterFactor + payout;
-                SetValueAndFormatCell(sumPayouts, tab.Rows[rt + offset + offsetOutput + num3 + 2].Cells[startCol]);
-                SetValueAndFormatCell(transferValue, tab.Rows[rt + offset + offsetOutput + num3 + 3].Cells[startCol]);
+                SetValueAndFormatCell(sumPayouts, tab.Rows[rt + offset + offsetOutput + offsetCredit + 2].Cells[startCol]);
+                SetValueAndFormatCell(transferValue, tab.Rows[rt + offset + offsetOutput + offsetCredit + 3].Cells[startCol]);
                 // The account value starts from the column output value plus transfers, then adds
                 // corrections, the payout after factor and the carried-forward value. Payouts
                 // before factor and year payouts are shown in the payout row but are not added
@@ -284,9 +283,9 @@ namespace Jalbeno.Perso.Print {
                                     spalten.PayOutRule.IsTransfer || rapportMatrix.Contract.TimeAccountUsage.Where(n => n.TimeAccountId == spalten.EffectivTimeAccount.TimeAccountId).Any(n => n.OutputBehavior == TimeAccountOutputBehavior.Consumed);
                 if (isAccountConsumed) {
                     var accountingPost = columnOutputValue + rapportMatrixCorrections + payOutAfterFactor + rapportMatrix.GetForward(index);
-                    SetValueAndFormatCell(accountingPost, tab.Rows[rt + offset + offsetOutput + num3 + 4].Cells[startCol]);
+                    SetValueAndFormatCell(accountingPost, tab.Rows[rt + offset + offsetOutput + offsetCredit + 4].Cells[startCol]);
                 } else {
-                    SetValueAndFormatCell(spalten.InAccount.Name, true, tab.Rows[rt + offset + offsetOutput + num3 + 4].Cells[startCol]);
+                    SetValueAndFormatCell(spalten.InAccount.Name, true, tab.Rows[rt + offset + offsetOutput + offsetCredit + 4].Cells[startCol]);
                 }
                 startCol++;
             }
@@ -402,7 +401,7 @@ namespace Jalbeno.Perso.Print {
                 if (rapportMatrix.IsVisible(index))
                 {
                     if((ts_DataClass)rapportMatrix.Spalten[index].WageType != null)
-                        SetValueAndFormatCell((object)rapportMatrix.Spalten[index].WageType.Number, true, tab.Rows[rt].Cells[startCol]);
+                        SetValueAndFormatCell(rapportMatrix.Spalten[index].WageType.Number, true, tab.Rows[rt].Cells[startCol]);
                     ++startCol;
                 }
             }
@@ -410,7 +409,7 @@ namespace Jalbeno.Perso.Print {
 
         private void SetWageTypeRowHeader(int rt, TableElement tab, RapportPrintMatrixSettings currentRapportPrintSettings)
         {
-            SetValueAndFormatCell((object) Properties.Resources.RapportPrint_WageTypeCaption, false,tab.Rows[rt].Cells[0], null, HAlign.Left);
+            SetValueAndFormatCell(Properties.Resources.RapportPrint_WageTypeCaption, false,tab.Rows[rt].Cells[0], null, HAlign.Left);
             tab.Rows[rt].Cells[0].ColSpan = currentRapportPrintSettings.SummaryRowHeaderColSpan;
         }
 
@@ -527,26 +526,22 @@ namespace Jalbeno.Perso.Print {
                     IDataDienstplanEintrag dienstplanEintrag1 = pair.Value;
                     IDataDienstplanEintrag dienstplanEintrag2 = pair2.Value;
                     ts_Schicht? dayOffShift = dayOffLabeler == null ? null : DienstplaneintragSchichten.GetDayOfLabelShift(dienstplanEintrag1);
-                    // This is the zero-based shift column that takes the day-off label. The shift
-                    // number is capped at the column count, so a later shift lands in the last
-                    // column.
-                    int? nullable1 = dayOffShift.HasValue ? Math.Min((int)dayOffShift.Value, shiftColumnCount) - 1 : (int?)null;
-                    int num1 = 0;
+                    // Zero-based. The shift number is capped at the column count, so a later shift
+                    // lands in the last column.
+                    int? dayOffLabelColumn = dayOffShift.HasValue ? Math.Min((int)dayOffShift.Value, shiftColumnCount) - 1 : (int?)null;
+                    int regularTimeColumnsBefore = 0;
                     for (int index1 = 0; index1 < currentRapportPrintSettings.ShiftCount; ++index1) {
-                        // num1 counts the extra regular-time columns already inserted, so num2 is
-                        // the actual-shift column and col1 the regular-time column directly to its
-                        // right.
-                        int num2 = 2 + index1 + num1;
-                        int col1 = 2 + index1 + 1 + num1;
+                        int shiftCol = 2 + index1 + regularTimeColumnsBefore;
+                        int regularTimeCol = 2 + index1 + 1 + regularTimeColumnsBefore;
                         string text = string.Empty;
                         if (dienstplanEintrag1 != null) {
-                            bool flag = false;
+                            bool autoSizeText = false;
                             if (dienstplanEintrag1.Contract.OwnerGroup.IsArtistic) {
-                                List<IShift> list = dienstplanEintrag1.AllShifts(true, false).ToList();
-                                if (index1 < list.Count) {
-                                    text = list[index1].ToString();
-                                    if (list[index1].FontStyle != Drawing.FontStyle.Regular)
-                                        tab.Rows[tabRowIndex].Cells[2 + index1].Format.Font = new Drawing.Font(tab.Format.Font, list[index1].FontStyle);
+                                List<IShift> shifts = dienstplanEintrag1.AllShifts(true, false).ToList();
+                                if (index1 < shifts.Count) {
+                                    text = shifts[index1].ToString();
+                                    if (shifts[index1].FontStyle != Drawing.FontStyle.Regular)
+                                        tab.Rows[tabRowIndex].Cells[2 + index1].Format.Font = new Drawing.Font(tab.Format.Font, shifts[index1].FontStyle);
                                 }
                             } else if (dienstplanEintrag1 is DutyDay dd && dd.DutyRoster != null) {
                                 // Only the first three shifts have their own columns for
@@ -557,19 +552,19 @@ namespace Jalbeno.Perso.Print {
                                     text = workShift.DisplayString;
                                     if (workShift.Period != null && currentRapportPrintSettings.FormatSettings.ShowCostUnits)
                                         text = text.Add(dd.CostUnitWorkingTime.Where(n => n.Shift == shift).JoinToString(", ", n => n.CostUnit?.Number), "/");
-                                    if ((ts_DataClass)workShift.ShiftType != null && nullable1.HasValue && (nullable1.Value == index1 && dienstplanEintrag1.IsFree) && dayOffLabeler != null)
+                                    if ((ts_DataClass)workShift.ShiftType != null && dayOffLabelColumn.HasValue && (dayOffLabelColumn.Value == index1 && dienstplanEintrag1.IsFree) && dayOffLabeler != null)
                                         text = text.AddWithSpace(dayOffLabeler.GetLabel(dienstplanEintrag1));
                                 }
                                 if (index1 == currentRapportPrintSettings.ShiftWithNote) {
                                     // The note column gets the holiday or balance information and
                                     // the note of shift 1 only when the column is wider than 20 or
                                     // the cell is still empty.
-                                    if (tab.Cols[num2].ColWidth > 20.0 || string.IsNullOrEmpty(text)) {
+                                    if (tab.Cols[shiftCol].ColWidth > 20.0 || string.IsNullOrEmpty(text)) {
                                         if (rapportMatrix.Contract.ContractType.Rapport.ShowHoildayBalanceInfo)                                            
                                             text = text.AddWithSpace(this.m_holidayBalanceService.GetHolidayOrBalanceInfo(dienstplanEintrag1));
                                         text = text.AddWithSpace(dd.GetWorkShift(ts_Schicht.Shift_1).Note);
                                         tab.Rows[tabRowIndex].Cells[2 + index1].Format.WordWrap = false;
-                                        flag = true;
+                                        autoSizeText = true;
                                     }
                                     // The "*" shows that the day has more shifts than the report
                                     // has columns.
@@ -577,28 +572,28 @@ namespace Jalbeno.Perso.Print {
                                         text += "*";
                                 }
                             }
-                            this.SetValueAndFormatCell(text, flag, tab.Rows[tabRowIndex].Cells[num2], null, HAlign.Left);
+                            this.SetValueAndFormatCell(text, autoSizeText, tab.Rows[tabRowIndex].Cells[shiftCol], null, HAlign.Left);
                         }
                         if (currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns && dienstplanEintrag2 != null && index1 <= 2)
-                            tab.Rows[tabRowIndex].Cells[col1].Text = dienstplanEintrag2.GetWorkShift((ts_Schicht)(index1 + 1)).DisplayString;
+                            tab.Rows[tabRowIndex].Cells[regularTimeCol].Text = dienstplanEintrag2.GetWorkShift((ts_Schicht)(index1 + 1)).DisplayString;
                         if (currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns)
-                            ++num1;
+                            ++regularTimeColumnsBefore;
                     }
                     if (dienstplanEintrag1 != null) {
                         // Break columns sit directly in front of fixCol: first the unpaid breaks,
                         // then the paid ones. Breaks beyond the column count are not printed.
                         col = fixCol - unpaidBreakColumnCount - paidBreakColumnCount;
                         List<ts_DataDutyRoster.WorkTimeBlock> workBlocks = dienstplanEintrag1.GetWorkBlocks();
-                        List<ts_DataDutyRoster.BreakData> list1 = workBlocks.SelectMany(wb => wb.Breaks).Where(b => !b.IsPaidBreak).ToList();
+                        List<ts_DataDutyRoster.BreakData> unpaidBreaks = workBlocks.SelectMany(wb => wb.Breaks).Where(b => !b.IsPaidBreak).ToList();
                         for (int index1 = 0; index1 < unpaidBreakColumnCount; ++index1) {
-                            if (index1 < list1.Count)
-                                this.SetValueAndFormatCell(list1[index1].Period.ToString(ts_TimeFormat.HHMM), false, tab.Rows[tabRowIndex].Cells[col], null, HAlign.Left);
+                            if (index1 < unpaidBreaks.Count)
+                                this.SetValueAndFormatCell(unpaidBreaks[index1].Period.ToString(ts_TimeFormat.HHMM), false, tab.Rows[tabRowIndex].Cells[col], null, HAlign.Left);
                             ++col;
                         }
-                        List<ts_DataDutyRoster.BreakData> list2 = workBlocks.SelectMany(wb => wb.Breaks).Where(b => b.IsPaidBreak).ToList();
+                        List<ts_DataDutyRoster.BreakData> paidBreaks = workBlocks.SelectMany(wb => wb.Breaks).Where(b => b.IsPaidBreak).ToList();
                         for (int index1 = 0; index1 < paidBreakColumnCount; ++index1) {
-                            if (index1 < list2.Count)
-                                this.SetValueAndFormatCell(list2[index1].Period.ToString(ts_TimeFormat.HHMM), false, tab.Rows[tabRowIndex].Cells[col], null, HAlign.Left);
+                            if (index1 < paidBreaks.Count)
+                                this.SetValueAndFormatCell(paidBreaks[index1].Period.ToString(ts_TimeFormat.HHMM), false, tab.Rows[tabRowIndex].Cells[col], null, HAlign.Left);
                             ++col;
                         }
                     }
@@ -655,15 +650,15 @@ namespace Jalbeno.Perso.Print {
             tabRowIndex++;
             tab.AddNewRow();
             int startCol;
-            // num2 is the number of days since Monday. Example: for a Wednesday, DayOfWeek 3 gives
-            // 2, so the regular time is taken from row-2 to row.
-            int num2 = (int)d.DayOfWeek == 0 ? 6 : (int)d.DayOfWeek - 1;
+            // Example: for a Wednesday, DayOfWeek 3 gives 2, so the regular time is taken from
+            // row-2 to row.
+            int daysSinceMonday = (int)d.DayOfWeek == 0 ? 6 : (int)d.DayOfWeek - 1;
             tab.Rows[tabRowIndex].Format.BackColor = Drawing.Color.LightGray;
             tab.Rows[tabRowIndex].Cells[0].ColSpan = currentRapportPrintSettings.SummaryRowHeaderColSpan;
             if (currentRapportPrintSettings.IsArtisticContract)
                 tab.Rows[tabRowIndex].Cells[0].Text = string.Format(Properties.Resources.RapportPrint_ArtisticCalendarWeekInformationText, d.GetKWfromDate());
             else
-                tab.Rows[tabRowIndex].Cells[0].Text = string.Format(Properties.Resources.RapportPrint_CWDebitInformationText, d.GetKWfromDate(), rapportMatrix.RegulareWorkingTimeMinutes4(row - num2, row).MinutesToHour());
+                tab.Rows[tabRowIndex].Cells[0].Text = string.Format(Properties.Resources.RapportPrint_CWDebitInformationText, d.GetKWfromDate(), rapportMatrix.RegulareWorkingTimeMinutes4(row - daysSinceMonday, row).MinutesToHour());
             int weekIndexByDate = rapportMatrix.GetWeekIndexByDate(d);
             startCol = fixCol;
             for (int index = 0; index < allDataCols; ++index) {
@@ -677,22 +672,22 @@ namespace Jalbeno.Perso.Print {
         }
 
         private int GetCountVisibleDataCols(int allDataCols, Rapport.RapportMatrix rapportMatrix) {
-            int num = 0;
+            int visibleCount = 0;
             for(int index = 0; index < allDataCols; ++index) {
                 if(rapportMatrix.IsVisible(index))
-                    ++num;
+                    ++visibleCount;
             }
-            return num;
+            return visibleCount;
         }
 
         private string GetHeaderText(Rapport.RapportMatrix rapportMatrix, RapportPrintMatrixSettings currentRapportPrintSettings) {
             string str1 = Properties.Resources.RapportPrint_AccountingColCaption;
             string str2;
-            List<ts_DataDepartment> list = rapportMatrix.Contract.ContracralviVia.Where(n => n.IsMainWorkArea && n.Period.OverlapsWith(rapportMatrix.VisiblePeriod)).Select(n => n.WorkArea.Department).ToList();
+            List<ts_DataDepartment> mainDepartments = rapportMatrix.Contract.ContracralviVia.Where(n => n.IsMainWorkArea && n.Period.OverlapsWith(rapportMatrix.VisiblePeriod)).Select(n => n.WorkArea.Department).ToList();
             // With several main departments in the period, all of them are listed and the report's
             // own department is written in upper case.
-            if(list.Count > 1)
-                str2 = list.JoinToString("/", n => (ts_DataClass)n == (ts_DataClass)rapportMatrix.ContractDepartment.WorkArea.Department ? n.Name.ToUpper() : n.Name);
+            if(mainDepartments.Count > 1)
+                str2 = mainDepartments.JoinToString("/", n => (ts_DataClass)n == (ts_DataClass)rapportMatrix.ContractDepartment.WorkArea.Department ? n.Name.ToUpper() : n.Name);
             else
                 str2 = rapportMatrix.ContractDepartment.WorkArea.Department.DutyRosterHeaderName;
             // The fields are tab-separated to line up with the three tab stops of the title cell:
@@ -703,37 +698,37 @@ namespace Jalbeno.Perso.Print {
             string str6 = str4 + "\t" + rapportMatrix.Contract.Person.PersonnelNo;
             string str7 = str5 + "\t" + (rapportMatrix.YearMonth.Year == 0 ? rapportMatrix.VisiblePeriod.PrettyPrint(string.Empty) : rapportMatrix.YearMonth.GetMonthName() + " " + rapportMatrix.YearMonth.Year.ToString());
             if(currentRapportPrintSettings.IsPersoContract && rapportMatrix.YearMonth.Year != 0) {
-                bool flag = rapportMatrix.YearMonth <= rapportMatrix.ContractDepartment.WorkArea.Department.MAYearMonth;
-                str6 += "\t" + (flag ? Properties.Resources.RapportPrint_ClosedText : Properties.Resources.RapportPrint_NotClosedText);
+                bool isClosed = rapportMatrix.YearMonth <= rapportMatrix.ContractDepartment.WorkArea.Department.MAYearMonth;
+                str6 += "\t" + (isClosed ? Properties.Resources.RapportPrint_ClosedText : Properties.Resources.RapportPrint_NotClosedText);
             }
             return str7.AddLine(str6);
         }
 
         private TableElement GetDataTable(Rapport.RapportMatrix rapportMatrix, int shiftColumnCount, int unpaidBreakColumnCount, int paidBreakColumnCount, int fixCol, int visibleDataCols, RapportPrintMatrixSettings currentRapportPrintSettings, int allDataCols) {
             // Shift and break columns are 15 wide unless the contract type sets a positive width.
-            int num1 = 15;
+            int shiftColumnWidth = 15;
             if (rapportMatrix.Contract.ContractType.Rapport.FormatSettings.ShiftColumnWidth > 0)
-                num1 = rapportMatrix.Contract.ContractType.Rapport.FormatSettings.ShiftColumnWidth;
-            int num2 = 15;
+                shiftColumnWidth = rapportMatrix.Contract.ContractType.Rapport.FormatSettings.ShiftColumnWidth;
+            int breakColumnWidth = 15;
             if (rapportMatrix.Contract.ContractType.Rapport.FormatSettings.ShiftBreakColumnWidth > 0)
-                num2 = rapportMatrix.Contract.ContractType.Rapport.FormatSettings.ShiftBreakColumnWidth;
-            bool flag = false;
+                breakColumnWidth = rapportMatrix.Contract.ContractType.Rapport.FormatSettings.ShiftBreakColumnWidth;
+            bool addFillerColumn = false;
             // The data columns share what is left after day (5), date (8), shift and break
             // columns. Example: paper 190, 3 shift columns of 15 and no breaks over 10 data
             // columns gives (190-13-45)/10 = 13.2.
-            double num3 = (currentRapportPrintSettings.PaperWith - 5 - 8 - num1*shiftColumnCount - num2 * (unpaidBreakColumnCount + paidBreakColumnCount)) / (double)Math.Max(visibleDataCols, 1);
+            double dataColumnWidth = (currentRapportPrintSettings.PaperWith - 5 - 8 - shiftColumnWidth*shiftColumnCount - breakColumnWidth * (unpaidBreakColumnCount + paidBreakColumnCount)) / (double)Math.Max(visibleDataCols, 1);
             // Columns wider than 16 are limited to 15, and one extra empty column is added to take
             // up the remaining width.
-            if (num3 > 16.0) {
-                num3 = 15.0;
-                flag = true;
+            if (dataColumnWidth > 16.0) {
+                dataColumnWidth = 15.0;
+                addFillerColumn = true;
             }
             // If the fixed columns already use more than the paper width, data columns get a
             // minimum width of 5.
-            if (num3 < 0.0)
-                num3 = 5.0;
+            if (dataColumnWidth < 0.0)
+                dataColumnWidth = 5.0;
             // HeaderRowCount 2 repeats the title row and the caption row on each page.
-            TableElement container1 = new TableElement(this.m_document, fixCol + visibleDataCols + (flag ? 1 : 0), 2) {
+            TableElement container1 = new TableElement(this.m_document, fixCol + visibleDataCols + (addFillerColumn ? 1 : 0), 2) {
                 Format = {Font = new Drawing.Font("Arial Narrow", rapportMatrix.Contract.ContractType.Rapport.IsLandscape ? 7.5f : 8f)},
                 HeaderRowCount = (ushort) 2
             };
@@ -758,42 +753,41 @@ namespace Jalbeno.Perso.Print {
             row2.Cells[0].Text = Properties.Resources.RapportPrint_DayColCaption;
             container1.Cols[1].ColWidth = 8.0;
             row2.Cells[1].Text = Properties.Resources.RapportPrint_DateColCaption;
-            bool flag2 = false;
-            int num4 = 0;
+            bool isRegularTimeColumn = false;
+            int regularTimeColumns = 0;
             for (int index = 0; index < currentRapportPrintSettings.ShiftColumnCount; ++index) {
                 if(currentRapportPrintSettings.IsArtisticContract) {
-                    container1.Cols[2 + index].ColWidth = num1;
+                    container1.Cols[2 + index].ColWidth = shiftColumnWidth;
                     row2.Cells[2 + index].Text = string.Format(Properties.Resources.RapportPrint_ShiftHeaderText, index + 1);
                 } else if (index == currentRapportPrintSettings.ShiftColumnWithNoteIndex && index > 2) {
-                    container1.Cols[2 + index].ColWidth = num1;
+                    container1.Cols[2 + index].ColWidth = shiftColumnWidth;
                     row2.Cells[2 + index].Text = Properties.Resources.RapportPrint_NoteHaederText;
                 } else if (index == currentRapportPrintSettings.ShiftColumnWithNoteIndex) {
-                    container1.Cols[2 + index].ColWidth = num1 + 0.9;
+                    container1.Cols[2 + index].ColWidth = shiftColumnWidth + 0.9;
                     string format = currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns ? Properties.Resources.RapportPrint_LastActualShiftHeaderText : Properties.Resources.RapportPrint_LastShiftHeaderText;
-                    row2.Cells[2 + index].Text = string.Format(format, index + 1 - num4);
+                    row2.Cells[2 + index].Text = string.Format(format, index + 1 - regularTimeColumns);
                 } else {
-                    container1.Cols[2 + index].ColWidth = num1;
-                    if (flag2) {
-                        row2.Cells[2 + index].Text = string.Format(Properties.Resources.RapportPrint_RegularShiftHeaderText, index - num4);
-                        ++num4;
+                    container1.Cols[2 + index].ColWidth = shiftColumnWidth;
+                    if (isRegularTimeColumn) {
+                        row2.Cells[2 + index].Text = string.Format(Properties.Resources.RapportPrint_RegularShiftHeaderText, index - regularTimeColumns);
+                        ++regularTimeColumns;
                     } else {
                         string format = currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns ? Properties.Resources.RapportPrint_ActualShiftHeaderText : Properties.Resources.RapportPrint_ShiftHeaderText;
-                        row2.Cells[2 + index].Text = string.Format(format, index + 1 - num4);
+                        row2.Cells[2 + index].Text = string.Format(format, index + 1 - regularTimeColumns);
                     }
                 }
                 // With regular-time columns, every even index is an actual shift and the next
-                // column holds its regular time; num4 counts these so the shift numbers stay 1, 2,
-                // 3.
-                flag2 = currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns && index % 2 == 0;
+                // column holds its regular time; counting these keeps the shift numbers 1, 2, 3.
+                isRegularTimeColumn = currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns && index % 2 == 0;
             }
             int index1 = fixCol - unpaidBreakColumnCount - paidBreakColumnCount;
             for (int index2 = 0; index2 < unpaidBreakColumnCount; ++index2) {
-                container1.Cols[index1].ColWidth = num2;
+                container1.Cols[index1].ColWidth = breakColumnWidth;
                 row2.Cells[index1].Text = Properties.Resources.RapportPrint_UnpaidBreakColumnCaption.AddWithSpace(unpaidBreakColumnCount == 1 ? string.Empty : $"{index2 + 1}");
                 ++index1;
             }
             for (int index2 = 0; index2 < paidBreakColumnCount; ++index2) {
-                container1.Cols[index1].ColWidth = num2;
+                container1.Cols[index1].ColWidth = breakColumnWidth;
                 row2.Cells[index1].Text = Properties.Resources.RapportPrint_PaidBreakColumnCaption.AddWithSpace(paidBreakColumnCount == 1 ? string.Empty : $"{index2 + 1}");
                 ++index1;
             }
@@ -803,7 +797,7 @@ namespace Jalbeno.Perso.Print {
                     if (container1.Cols[startCol].ColWidth < 0.0 || container1.Cols[startCol].ColWidth > (double)byte.MaxValue)
                         container1.Cols[startCol].ColWidth = 5.0;
                     // The range check above is overwritten by this assignment in every case.
-                    container1.Cols[startCol].ColWidth = num3;
+                    container1.Cols[startCol].ColWidth = dataColumnWidth;
                     SetValueAndFormatCell(rapportMatrix.GetCaption(index2, false), !(row2.TextAngle == 90), row2.Cells[startCol], null, HAlign.Left, VAlign.Top);
                     ++startCol;
                 }
@@ -821,14 +815,14 @@ namespace Jalbeno.Perso.Print {
         }
 
         private int GetWorkingTimeColIndex(Rapport.RapportMatrix rapportMatrix, int fixCol) {
-            int num = 0;
+            int visibleIndex = 0;
             for (int index = 0; index < rapportMatrix.Spalten.Length; ++index) {
                 if (rapportMatrix.IsVisible(index)) {
                     // Returns the table column of the first visible working-hours column, or -1
                     // when there is none, so no cell gets the working-time prefixes.
                     if (rapportMatrix.Spalten[index].TimeAccount.Formula == ts_DataTimeAccount.eFormula.WorkingHours)
-                        return num + fixCol;
-                    ++num;
+                        return visibleIndex + fixCol;
+                    ++visibleIndex;
                 }
             }
             return -1;

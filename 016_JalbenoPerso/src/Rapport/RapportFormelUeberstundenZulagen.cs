@@ -204,20 +204,20 @@ namespace Jalbeno.Perso.Rapport
                 if (ind >= daten.Length)
                     break;
 
-                int num5;
+                int weeklyMinutes;
                 double calculated;
                 if (settings.IsWeeklyOvertimeBonusFixValue)
                 {
-                    num5 = settings.WeeklyOrMonthlyOvertimeBonusFromMinutes;
+                    weeklyMinutes = settings.WeeklyOrMonthlyOvertimeBonusFromMinutes;
                 }
                 else
                 {
                     // A part-time period covering the day takes precedence over the contract
                     // type's regular minutes.
                     ts_DataContractPartTimePeriods timePeriod = contract.ContractWorkingTimePeriods.FirstOrDefault(n => n.Period.ContainsDate(day));
-                    num5 = (timePeriod == null ? contract.ContractType.RegularWorkingTimeMinutes : timePeriod.RegularWorkingTimeMinutes) + settings.WeeklyOrMonthlyOvertimeBonusFromMinutes;
+                    weeklyMinutes = (timePeriod == null ? contract.ContractType.RegularWorkingTimeMinutes : timePeriod.RegularWorkingTimeMinutes) + settings.WeeklyOrMonthlyOvertimeBonusFromMinutes;
                 }
-                calculated = num5 * 4.348 / daysInMonth;
+                calculated = weeklyMinutes * 4.348 / daysInMonth;
                 targetMinutesExact += calculated;
 
                 if (daten[ind] != null)

@@ -1278,7 +1278,7 @@ namespace Jalbeno.Perso.Rapport
 
 			payoutRest = reportColumn.EffectivTimeAccount.CreditType == ts_DataTimeAccount.tsCreditAccountType.Debit ? payoutRest * -1 : payoutRest;
 
-			var list = new List<IRoleBonusFee>(source.Count);
+			var positions = new List<IRoleBonusFee>(source.Count);
 			var groupedCostunitValues = source.GroupBy(n => Tuple.Create(n.GetCostUnit(), n.Period, n.BonusType)).ToList();
 			var factor = useFactor ? reportColumn.Factor : 1;
 
@@ -1307,37 +1307,37 @@ namespace Jalbeno.Perso.Rapport
 				{
 					payoutRest = Math.Round(payoutRest - monthvalue, 2, MidpointRounding.AwayFromZero);
 
-					list.Add(AddPosition(reportColumn, wageType, monthvalue, entry.Key.Item1, entry.Key.Item2, entry.Key.Item3, entry.Where(n => n.Note != null).JoinToString(", ", n => n.Note)));
+					positions.Add(AddPosition(reportColumn, wageType, monthvalue, entry.Key.Item1, entry.Key.Item2, entry.Key.Item3, entry.Where(n => n.Note != null).JoinToString(", ", n => n.Note)));
 				}
 				else
 				{
 					// Otherwise a group is paid only up to the remaining total. Example: a rest of
 					// 5 and a group of 8 gives a position of 5, and 3 goes back into source with a
 					// rest of 0.
-					double val1;
+					double positionValue;
 					if (payoutRest >= monthvalue && monthvalue >= 0)
 					{
-						val1 = monthvalue;
+						positionValue = monthvalue;
 						payoutRest = Math.Round(payoutRest - monthvalue, 2, MidpointRounding.AwayFromZero);
 					}
 					else
 					{
-						val1 = payoutRest;
+						positionValue = payoutRest;
 						payoutRest = 0;
-						var costUnitValue = new CostUnitValue(entry.Key.Item1, monthvalue - val1, entry.Key.Item2, entry.Key.Item3);
+						var costUnitValue = new CostUnitValue(entry.Key.Item1, monthvalue - positionValue, entry.Key.Item2, entry.Key.Item3);
 						source.Add(costUnitValue);
 					}
 
-					if (val1 > 0)
+					if (positionValue > 0)
 					{
-						list.Add(AddPosition(reportColumn, wageType, val1, entry.Key.Item1, entry.Key.Item2, entry.Key.Item3, entry.Where(n => n.Note != null).JoinToString(", ", n => n.Note)));
+						positions.Add(AddPosition(reportColumn, wageType, positionValue, entry.Key.Item1, entry.Key.Item2, entry.Key.Item3, entry.Where(n => n.Note != null).JoinToString(", ", n => n.Note)));
 					}
 
 					// Outside Debitentry, the method stops as soon as the total is used up. Groups
 					// not yet reached stay in source.
 					if (reportColumn.EffectivTimeAccount.CreditType != ts_DataTimeAccount.tsCreditAccountType.Debitentry && payoutRest <= 0)
 					{
-						return list;
+						return positions;
 					}
 				}
 			}
@@ -1347,10 +1347,10 @@ namespace Jalbeno.Perso.Rapport
 			// including a negative one.
 			if ((Math.Round(payoutRest, 2, MidpointRounding.AwayFromZero) > 0) || ((reportColumn.EffectivTimeAccount.CreditType == ts_DataTimeAccount.tsCreditAccountType.Debitentry) && Math.Round(payoutRest, 2, MidpointRounding.AwayFromZero) != 0))
 			{
-				list.Add(AddPosition(reportColumn, wageType, payoutRest, null, m_period, null, null));
+				positions.Add(AddPosition(reportColumn, wageType, payoutRest, null, m_period, null, null));
 			}
 
-			return list;
+			return positions;
 		}
 
 		private IRoleBonusFee AddPosition(ts_DataRapportColumn reportColumn, ts_DataWageType? wageType, double posVal, ts_DataCostUnit? costUnit, Zeitraum period, ts_DataBonus bonus, string? description)

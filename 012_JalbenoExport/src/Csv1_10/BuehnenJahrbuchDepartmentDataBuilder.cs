@@ -35,9 +35,9 @@ namespace Jalbeno.Export.Csv1_10
         {
             return new Tuple<string, Func<ts_DataBuehnenJahrbuchDepartment, object>>[]
             {
-                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchDepartment, object>>(BuehnenJahrbuchDepartmentDataBuilder.IdentityColumnName, data => (object) data.DepartmentId),
+                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchDepartment, object>>(BuehnenJahrbuchDepartmentDataBuilder.IdentityColumnName, data => data.DepartmentId),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchDepartment, object>>(@"Name", (data => data.Name)),
-                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchDepartment, object>>(@"Sort", data => (object) data.Sort),
+                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchDepartment, object>>(@"Sort", data => data.Sort),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchDepartment, object>>(@"LastModifiedOn", (data => ExportHelper.GetInvariantLongDate(data.LastModified))),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchDepartment, object>>(@"LastModifiedBy", (data => ExportHelper.GetUserName(data.UserModified)))
             };

@@ -33,10 +33,10 @@ namespace Jalbeno.Export.Csv1_10
         {
             return new Tuple<string, Func<ts_DataBuehnenJahrbuchForm, object>>[]
             {
-                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(BuehnenJahrbuchFormDataBuilder.IdentityColumnName, data => (object) data.FormId),
-                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(@"DepartmentId", (data => (object) data.DepartmentId)),
+                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(BuehnenJahrbuchFormDataBuilder.IdentityColumnName, data => data.FormId),
+                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(@"DepartmentId", (data => data.DepartmentId)),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(@"Name", (data => data.Name)),
-                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(@"Sort", data => (object) data.OrderIndex),
+                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(@"Sort", data => data.OrderIndex),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(@"DisplayName", (data => data.DisplayName)),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(@"LastModifiedOn", (data => ExportHelper.GetInvariantLongDate(data.LastModified))),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchForm, object>>(@"LastModifiedBy", (data => ExportHelper.GetUserName(data.UserModified)))

@@ -36,10 +36,10 @@ namespace Jalbeno.Export.Csv1_10
         {
             return new Tuple<string, Func<ts_DataBuehnenJahrbuchFunction, object>>[]
             {
-                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(BuehnenJahrbuchFunctionDataBuilder.IdentityColumnName, data => (object) data.FunctionId),
-                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(@"SubdivisionId", (data => (object) data.SubdivisionId)),
+                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(BuehnenJahrbuchFunctionDataBuilder.IdentityColumnName, data => data.FunctionId),
+                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(@"SubdivisionId", (data => data.SubdivisionId)),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(@"Name", (data => data.Name)),
-                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(@"Sort", data => (object) data.Sort),
+                Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(@"Sort", data => data.Sort),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(@"SortByGender", (data => ExportHelper.ConvertBoolToString(data.SortByGender))),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(@"LastModifiedOn", (data => ExportHelper.GetInvariantLongDate(data.LastModified))),
                 Tuple.Create<string, Func<ts_DataBuehnenJahrbuchFunction, object>>(@"LastModifiedBy", (data => ExportHelper.GetUserName(data.UserModified)))

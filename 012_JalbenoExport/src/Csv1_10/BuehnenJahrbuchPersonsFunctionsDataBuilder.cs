@@ -31,9 +31,9 @@ namespace Jalbeno.Export.Csv1_10
         {
             return new Tuple<string, Func<ts_DataContract, object>>[]
             {
-                Tuple.Create<string, Func<ts_DataContract, object>>(@"PersonId", data => (object) data.PersonId),
-                Tuple.Create<string, Func<ts_DataContract, object>>(@"FunctionId", (data => (object) data.BJBAufgabeNr)),
-                Tuple.Create<string, Func<ts_DataContract, object>>(@"Sort", data => (object) data.BJBSort),
+                Tuple.Create<string, Func<ts_DataContract, object>>(@"PersonId", data => data.PersonId),
+                Tuple.Create<string, Func<ts_DataContract, object>>(@"FunctionId", (data => data.BJBAufgabeNr)),
+                Tuple.Create<string, Func<ts_DataContract, object>>(@"Sort", data => data.BJBSort),
                 Tuple.Create<string, Func<ts_DataContract, object>>(@"PositionDescription", (data => data.BJBGenPos)),
                 Tuple.Create<string, Func<ts_DataContract, object>>(@"LastModifiedOn", (data => ExportHelper.GetInvariantLongDate(data.LastModified))),
                 Tuple.Create<string, Func<ts_DataContract, object>>(@"LastModifiedBy", (data => ExportHelper.GetUserName(data.UserModified)))

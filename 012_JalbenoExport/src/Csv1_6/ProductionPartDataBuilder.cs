@@ -18,11 +18,11 @@ public class ProductionPartDataBuilder : CsvDataBuilder<ProductionChild>
         new Tuple<string, Func<ProductionChild, object>>[5]
         {
             new Tuple<string, Func<ProductionChild, object>>("ParentProductionId",
-                (Func<ProductionChild, object>)(data => (object)data.ParentProductionId)),
+                (Func<ProductionChild, object>)(data => data.ParentProductionId)),
             new Tuple<string, Func<ProductionChild, object>>("ChildProductionId",
-                (Func<ProductionChild, object>)(data => (object)data.ChildProductionId)),
+                (Func<ProductionChild, object>)(data => data.ChildProductionId)),
             new Tuple<string, Func<ProductionChild, object>>("Sort",
-                (Func<ProductionChild, object>)(data => (object)data.Sort)),
+                (Func<ProductionChild, object>)(data => data.Sort)),
             new Tuple<string, Func<ProductionChild, object>>("LastModifiedOn",
                 (Func<ProductionChild, object>)(data => ExportHelper.GetInvariantLongDate(data.LastModified))),
             new Tuple<string, Func<ProductionChild, object>>("LastModifiedBy",

@@ -21,20 +21,20 @@ public class RoleDataBuilder : CsvDataBuilder<ts_DataRole>
         // IsStarRole, so consumers that read by position depend on that order.
         return new Tuple<string, Func<ts_DataRole, object>>[11]
         {
-            new Tuple<string, Func<ts_DataRole, object>>("RoleId", (Func<ts_DataRole, object>)(data => (object)data.RoleId)),
+            new Tuple<string, Func<ts_DataRole, object>>("RoleId", (Func<ts_DataRole, object>)(data => data.RoleId)),
             new Tuple<string, Func<ts_DataRole, object>>("RoleCategoryId",
-                (Func<ts_DataRole, object>)(data => (object)data.RoleTypeId)),
+                (Func<ts_DataRole, object>)(data => data.RoleTypeId)),
             new Tuple<string, Func<ts_DataRole, object>>("ProductionId",
-                (Func<ts_DataRole, object>)(data => (object)data.ProductionId)),
-            new Tuple<string, Func<ts_DataRole, object>>("Name", (Func<ts_DataRole, object>)(data => (object)ExportHelper.ConvertLineBreaks(data.RoleExport))),
-            new Tuple<string, Func<ts_DataRole, object>>("Sort0", (Func<ts_DataRole, object>)(data => (object)data.Pos)),
-            new Tuple<string, Func<ts_DataRole, object>>("Sort1", (Func<ts_DataRole, object>)(data => (object)data.Leporello)),
-            new Tuple<string, Func<ts_DataRole, object>>("Sort2", (Func<ts_DataRole, object>)(data => (object)data.Plakat)),
-            new Tuple<string, Func<ts_DataRole, object>>("IsStarRole", (Func<ts_DataRole, object>)(data => (object)ExportHelper.ConvertBoolToString(data.IsStarRole))),
+                (Func<ts_DataRole, object>)(data => data.ProductionId)),
+            new Tuple<string, Func<ts_DataRole, object>>("Name", (Func<ts_DataRole, object>)(data => ExportHelper.ConvertLineBreaks(data.RoleExport))),
+            new Tuple<string, Func<ts_DataRole, object>>("Sort0", (Func<ts_DataRole, object>)(data => data.Pos)),
+            new Tuple<string, Func<ts_DataRole, object>>("Sort1", (Func<ts_DataRole, object>)(data => data.Leporello)),
+            new Tuple<string, Func<ts_DataRole, object>>("Sort2", (Func<ts_DataRole, object>)(data => data.Plakat)),
+            new Tuple<string, Func<ts_DataRole, object>>("IsStarRole", (Func<ts_DataRole, object>)(data => ExportHelper.ConvertBoolToString(data.IsStarRole))),
             new Tuple<string, Func<ts_DataRole, object>>("LastModifiedOn", (Func<ts_DataRole, object>)(production => ExportHelper.GetInvariantLongDate(production.LastModified))),
             new Tuple<string, Func<ts_DataRole, object>>("LastModifiedBy", (Func<ts_DataRole, object>)(production => ExportHelper.GetUserName(production.UserModified)))
             ,
-            new Tuple<string, Func<ts_DataRole, object>>("IsProductionteam", (Func<ts_DataRole, object>)(production => (object)ExportHelper.ConvertBoolToString(production.IsProductionTeam)))
+            new Tuple<string, Func<ts_DataRole, object>>("IsProductionteam", (Func<ts_DataRole, object>)(production => ExportHelper.ConvertBoolToString(production.IsProductionTeam)))
         };
     }
 }

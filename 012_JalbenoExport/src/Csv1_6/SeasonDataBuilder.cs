@@ -17,10 +17,10 @@ namespace Jalbeno.Export.Csv1_6
             // output does not depend on the machine's culture.
             return new Tuple<string, Func<ts_DataSeason, object>>[6]
             {
-                new Tuple<string, Func<ts_DataSeason, object>>("SeasonId", (Func<ts_DataSeason, object>) (season => (object) season.SeasonId)),
-                new Tuple<string, Func<ts_DataSeason, object>>("Name", (Func<ts_DataSeason, object>) (season => (object) season.Name.ConvertLineBreaks())),
-                new Tuple<string, Func<ts_DataSeason, object>>("Start", (Func<ts_DataSeason, object>) (season => (object) season.Start.GetInvariantLongDate())),
-                new Tuple<string, Func<ts_DataSeason, object>>("End", (Func<ts_DataSeason, object>) (season => (object) season.Ende.GetInvariantLongDate())),
+                new Tuple<string, Func<ts_DataSeason, object>>("SeasonId", (Func<ts_DataSeason, object>) (season => season.SeasonId)),
+                new Tuple<string, Func<ts_DataSeason, object>>("Name", (Func<ts_DataSeason, object>) (season => season.Name.ConvertLineBreaks())),
+                new Tuple<string, Func<ts_DataSeason, object>>("Start", (Func<ts_DataSeason, object>) (season => season.Start.GetInvariantLongDate())),
+                new Tuple<string, Func<ts_DataSeason, object>>("End", (Func<ts_DataSeason, object>) (season => season.Ende.GetInvariantLongDate())),
                 new Tuple<string, Func<ts_DataSeason, object>>("LastModifiedOn", (Func<ts_DataSeason, object>) (production => production.LastModified.GetInvariantLongDate())),
                 new Tuple<string, Func<ts_DataSeason, object>>("LastModifiedBy", (Func<ts_DataSeason, object>) (production => production.UserModified.GetUserName()))
             };

@@ -139,18 +139,18 @@ public sealed class AppendEventsResult<id, state, @event, header> : OperationRes
     {
         if (this != null)
         {
-            var num = 0;
+            var hash = 0;
             // Fields are mixed in reverse declaration order, each step folding in the running
-            // value shifted both ways; with num = 4, (4 << 6) + (4 >> 2) = 257. Reordering the
+            // value shifted both ways; with hash = 4, (4 << 6) + (4 >> 2) = 257. Reordering the
             // steps changes every hash, and the per-field hashes must use the same comparer as
             // Equals(object, IEqualityComparer) so that equal results hash alike.
-            num = -1640531527 + (this.previousEvents.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (this.previousStream.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<state>(comp, this.previousState) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (this.newEvents.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (this.newStream.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<state>(comp, this.newState) + ((num << 6) + (num >> 2)));
-            return num;
+            hash = -1640531527 + (this.previousEvents.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (this.previousStream.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<state>(comp, this.previousState) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (this.newEvents.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (this.newStream.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<state>(comp, this.newState) + ((hash << 6) + (hash >> 2)));
+            return hash;
         }
         else
         {
@@ -168,12 +168,11 @@ public sealed class AppendEventsResult<id, state, @event, header> : OperationRes
         if (this != null)
         {
             // Any object of another type, including null, is never equal.
-            if (obj is AppendEventsResult<id, state, @event, header> ? true : false)
+            if (obj is AppendEventsResult<id, state, @event, header> result)
             {
-                var result = obj as AppendEventsResult<id, state, @event, header>;
                 // Fields are compared through the supplied comparer in declaration order, newState
                 // first, and the check stops at the first mismatch.
-                return (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<state>(comp, this.newState, result.newState)) && (this.newStream.Equals((object)result.newStream, comp)) && (this.newEvents.Equals((object)result.newEvents, comp)) && (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<state>(comp, this.previousState, result.previousState)) && (this.previousStream.Equals((object)result.previousStream, comp)) && (this.previousEvents.Equals((object)result.previousEvents, comp));
+                return (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<state>(comp, this.newState, result.newState)) && (this.newStream.Equals(result.newStream, comp)) && (this.newEvents.Equals(result.newEvents, comp)) && (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<state>(comp, this.previousState, result.previousState)) && (this.previousStream.Equals(result.previousStream, comp)) && (this.previousEvents.Equals(result.previousEvents, comp));
             }
             else
             {
@@ -236,9 +235,8 @@ public sealed class AppendEventsResult<id, state, @event, header> : OperationRes
     {
         // A null or differently typed object fails this test, so only instances of this exact
         // generic type reach the typed Equals.
-        if (obj is AppendEventsResult<id, state, @event, header>)
+        if (obj is AppendEventsResult<id, state, @event, header> result)
         {
-            var result = obj as AppendEventsResult<id, state, @event, header>;
             return Equals(result);
         }
         else

@@ -41,22 +41,22 @@ namespace TinyEventStore
             new(streamId, header, command, FSharpOption<CorrelationId>.Some(TinyEventStore.CorrelationId.New()), null, CommandId.New(), null, DateTimeOffset.UtcNow);
 
         public int CompareTo(CommandEnvelope<TId, TCommand, commandHeader> obj) =>
-            obj == null ? 1 : EnvelopeComparers.CompareCommandEnvelopes(this, obj, null);
+            obj == null ? 1 : EnvelopeComparers.CompareCommandEnvelopes(this, obj);
 
         public int CompareTo(object obj) => CompareTo((CommandEnvelope<TId, TCommand, commandHeader>)obj);
 
         public int CompareTo(object obj, IComparer comp) =>
-            obj == null ? 1 : EnvelopeComparers.CompareCommandEnvelopesWith(comp, this, (CommandEnvelope<TId, TCommand, commandHeader>)obj, null);
+            obj == null ? 1 : EnvelopeComparers.CompareCommandEnvelopesWith(comp, this, (CommandEnvelope<TId, TCommand, commandHeader>)obj);
 
-        public int GetHashCode(IEqualityComparer comp) => EnvelopeComparers.HashCommandEnvelope(comp, this, null);
+        public int GetHashCode(IEqualityComparer comp) => EnvelopeComparers.HashCommandEnvelope(comp, this);
 
         public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
 
         public bool Equals(object obj, IEqualityComparer comp) =>
-            obj is CommandEnvelope<TId, TCommand, commandHeader> that && EnvelopeComparers.CommandEnvelopesEqual(this, that, comp, null);
+            obj is CommandEnvelope<TId, TCommand, commandHeader> that && EnvelopeComparers.CommandEnvelopesEqual(this, that, comp);
 
         public bool Equals(CommandEnvelope<TId, TCommand, commandHeader> obj) =>
-            obj != null && EnvelopeComparers.CommandEnvelopesEqual(this, obj, LanguagePrimitives.GenericEqualityComparer, null);
+            obj != null && EnvelopeComparers.CommandEnvelopesEqual(this, obj, LanguagePrimitives.GenericEqualityComparer);
 
         public override bool Equals(object obj) => Equals(obj as CommandEnvelope<TId, TCommand, commandHeader>);
 

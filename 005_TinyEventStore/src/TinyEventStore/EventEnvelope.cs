@@ -50,21 +50,21 @@ namespace TinyEventStore
                 correlationId, version, DateTimeOffset.UtcNow, header);
 
         public int CompareTo(EventEnvelope<streamId, @event, header> obj) =>
-            obj == null ? 1 : EnvelopeComparers.CompareEventEnvelopes(this, obj, null);
+            obj == null ? 1 : EnvelopeComparers.CompareEventEnvelopes(this, obj);
 
         public int CompareTo(object obj) => CompareTo((EventEnvelope<streamId, @event, header>)obj);
 
         public int CompareTo(object obj, IComparer comp) =>
-            obj == null ? 1 : EnvelopeComparers.CompareEventEnvelopesWith(comp, this, (EventEnvelope<streamId, @event, header>)obj, null);
+            obj == null ? 1 : EnvelopeComparers.CompareEventEnvelopesWith(comp, this, (EventEnvelope<streamId, @event, header>)obj);
 
-        public int GetHashCode(IEqualityComparer comp) => EnvelopeComparers.HashEventEnvelope(comp, this, null);
+        public int GetHashCode(IEqualityComparer comp) => EnvelopeComparers.HashEventEnvelope(comp, this);
 
         public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
 
         public bool Equals(object obj, IEqualityComparer comp) =>
-            obj is EventEnvelope<streamId, @event, header> that && EnvelopeComparers.EventEnvelopesEqual(this, that, comp, null);
+            obj is EventEnvelope<streamId, @event, header> that && EnvelopeComparers.EventEnvelopesEqual(this, that, comp);
 
-        public bool Equals(EventEnvelope<streamId, @event, header> obj) => obj != null && EnvelopeComparers.EventEnvelopeEquals(this, obj, null);
+        public bool Equals(EventEnvelope<streamId, @event, header> obj) => obj != null && EnvelopeComparers.EventEnvelopeEquals(this, obj);
 
         public override bool Equals(object obj) => Equals(obj as EventEnvelope<streamId, @event, header>);
 

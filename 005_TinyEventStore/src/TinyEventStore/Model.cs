@@ -121,20 +121,20 @@ namespace TinyEventStore
         /// </summary>
         public int GetHashCode(global::System.Collections.IEqualityComparer comp) {
             if (this != null) {
-                int num = 0;
+                int hash = 0;
                 // The fields are folded in reverse order, events first and id last. Each step adds
                 // the field hash to the running value shifted left by 6 plus the running value
                 // shifted right by 2. Starting from 0, the first step gives -1640531527 plus the
                 // events hash, because (0 << 6) + (0 >> 2) is 0. For a running value of 4, the
                 // shift term is 256 + 1 = 257. The sums rely on unchecked integer wraparound.
-                num = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ICollection<EventEnvelope<TId, TEvent, THeader>>>(comp, this.eventList) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<DateTimeOffset>(comp, this.modifiedAt) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<DateTimeOffset>(comp, this.createdAt) + ((num << 6) + (num >> 2)));
+                hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ICollection<EventEnvelope<TId, TEvent, THeader>>>(comp, this.eventList) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<DateTimeOffset>(comp, this.modifiedAt) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<DateTimeOffset>(comp, this.createdAt) + ((hash << 6) + (hash >> 2)));
                 // A version above int.MaxValue turns negative in this cast, so 4294967295 becomes
                 // -1. This changes only the hash, never equality.
-                num = -1640531527 + ((int)this.version + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<TId>(comp, this.streamId) + ((num << 6) + (num >> 2)));
-                return num;
+                hash = -1640531527 + ((int)this.version + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<TId>(comp, this.streamId) + ((hash << 6) + (hash >> 2)));
+                return hash;
             }
             return 0;
         }
@@ -237,16 +237,10 @@ namespace TinyEventStore
         public int Tag {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
             get {
-                int result;
                 // Any value that is not the EventId case reports 0. That makes 0 the command case
                 // and 1 the event case, the same numbering that comparison, equality and hashing
                 // use.
-                if (this is global::TinyEventStore.CausationId.EventId) {
-                    result = 1;
-                } else {
-                    result = 0;
-                }
-                return result;
+                return this is global::TinyEventStore.CausationId.EventId ? 1 : 0;
             }
         }
 
@@ -267,39 +261,23 @@ namespace TinyEventStore
         public int CompareTo(global::TinyEventStore.CausationId obj) {
             if (this != null) {
                 if (obj != null) {
-                    int num;
-                    global::TinyEventStore.CausationId causationId = this;
-                    int result;
-                    if (causationId is global::TinyEventStore.CausationId.EventId) {
-                        result = 1;
-                    } else {
-                        result = 0;
-                    }
-                    num = result;
-                    int num2;
-                    global::TinyEventStore.CausationId causationId2 = obj;
-                    int result2;
-                    if (causationId2 is global::TinyEventStore.CausationId.EventId) {
-                        result2 = 1;
-                    } else {
-                        result2 = 0;
-                    }
-                    num2 = result2;
+                    int thisTag = this.Tag;
+                    int otherTag = obj.Tag;
                     // The tags match here, so both sides are the same case and the casts below
                     // cannot fail.
-                    if (num == num2) {
+                    if (thisTag == otherTag) {
                         if (this is global::TinyEventStore.CausationId.CommandId) {
                             var commandId = (global::TinyEventStore.CausationId.CommandId)this;
-                            var commandId2 = (global::TinyEventStore.CausationId.CommandId)obj;
-                            return commandId.item.CompareTo(commandId2.item);
+                            var otherCommandId = (global::TinyEventStore.CausationId.CommandId)obj;
+                            return commandId.item.CompareTo(otherCommandId.item);
                         }
                         var eventId = (global::TinyEventStore.CausationId.EventId)this;
-                        var eventId2 = (global::TinyEventStore.CausationId.EventId)obj;
-                        return eventId.item.CompareTo(eventId2.item);
+                        var otherEventId = (global::TinyEventStore.CausationId.EventId)obj;
+                        return eventId.item.CompareTo(otherEventId.item);
                     }
                     // Tags are only 0 or 1, so the result is -1 or 1 and cannot overflow. For a
                     // command against an event, 0 - 1 gives -1.
-                    return num - num2;
+                    return thisTag - otherTag;
                 }
                 return 1;
             }
@@ -321,35 +299,19 @@ namespace TinyEventStore
             var other = (TinyEventStore.CausationId)obj;
             if (this != null) {
                 if (obj != null) {
-                    int num;
-                    global::TinyEventStore.CausationId causationId = this;
-                    int result;
-                    if (causationId is global::TinyEventStore.CausationId.EventId) {
-                        result = 1;
-                    } else {
-                        result = 0;
-                    }
-                    num = result;
-                    int num2;
-                    var causationId2 = other;
-                    int result2;
-                    if (causationId2 is global::TinyEventStore.CausationId.EventId) {
-                        result2 = 1;
-                    } else {
-                        result2 = 0;
-                    }
-                    num2 = result2;
-                    if (num == num2) {
+                    int thisTag = this.Tag;
+                    int otherTag = other.Tag;
+                    if (thisTag == otherTag) {
                         if (this is global::TinyEventStore.CausationId.CommandId) {
                             var commandId = (global::TinyEventStore.CausationId.CommandId)this;
-                            var commandId2 = (global::TinyEventStore.CausationId.CommandId)other;
-                            return commandId.item.CompareTo(commandId2.item, comp);
+                            var otherCommandId = (global::TinyEventStore.CausationId.CommandId)other;
+                            return commandId.item.CompareTo(otherCommandId.item, comp);
                         }
                         var eventId = (global::TinyEventStore.CausationId.EventId)this;
-                        var eventId2 = (global::TinyEventStore.CausationId.EventId)other;
-                        return eventId.item.CompareTo(eventId2.item, comp);
+                        var otherEventId = (global::TinyEventStore.CausationId.EventId)other;
+                        return eventId.item.CompareTo(otherEventId.item, comp);
                     }
-                    return num - num2;
+                    return thisTag - otherTag;
                 }
                 return 1;
             }
@@ -366,18 +328,18 @@ namespace TinyEventStore
         /// </summary>
         public int GetHashCode(global::System.Collections.IEqualityComparer comp) {
             if (this != null) {
-                var num = 0;
+                var hash = 0;
                 if (this is global::TinyEventStore.CausationId.CommandId) {
                     var commandId = (global::TinyEventStore.CausationId.CommandId)this;
-                    num = 0;
-                    num = -1640531527 + (commandId.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                    hash = 0;
+                    hash = -1640531527 + (commandId.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
                 }
                 else {
                     var eventId = (global::TinyEventStore.CausationId.EventId)this;
-                    num = 1;
-                    num = -1640531527 + (eventId.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                    hash = 1;
+                    hash = -1640531527 + (eventId.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
                 }
-                return num;
+                return hash;
             }
             return 0;
         }
@@ -392,18 +354,18 @@ namespace TinyEventStore
 
         public bool Equals(object obj, global::System.Collections.IEqualityComparer comp) {
             if (this != null) {
-                // A null or foreign argument leaves causationId null. That fails both case tests
-                // and returns false.
-                var causationId = (null == obj) ? null : (obj as TinyEventStore.CausationId);
-                if (this is TinyEventStore.CausationId.CommandId && causationId is TinyEventStore.CausationId.CommandId) {
+                // A null or foreign argument leaves other null. That fails both case tests and
+                // returns false.
+                var other = obj as TinyEventStore.CausationId;
+                if (this is TinyEventStore.CausationId.CommandId && other is TinyEventStore.CausationId.CommandId) {
                     var commandId = (TinyEventStore.CausationId.CommandId)this;
-                    var commandId2 = (TinyEventStore.CausationId.CommandId)causationId;
-                    return commandId.item.Equals(commandId2.item, comp);
+                    var otherCommandId = (TinyEventStore.CausationId.CommandId)other;
+                    return commandId.item.Equals(otherCommandId.item, comp);
                 }
-                if (this is TinyEventStore.CausationId.EventId && causationId is TinyEventStore.CausationId.EventId) {
+                if (this is TinyEventStore.CausationId.EventId && other is TinyEventStore.CausationId.EventId) {
                     var eventId = (TinyEventStore.CausationId.EventId)this;
-                    var eventId2 = (TinyEventStore.CausationId.EventId)causationId;
-                    return eventId.item.Equals(eventId2.item, comp);
+                    var otherEventId = (TinyEventStore.CausationId.EventId)other;
+                    return eventId.item.Equals(otherEventId.item, comp);
                 }
                 return false;
             }
@@ -417,33 +379,17 @@ namespace TinyEventStore
         public bool Equals(TinyEventStore.CausationId obj) {
             if (this != null) {
                 if (obj != null) {
-                    int num;
-                    TinyEventStore.CausationId causationId = this;
-                    int result;
-                    if (causationId is global::TinyEventStore.CausationId.EventId) {
-                        result = 1;
-                    } else {
-                        result = 0;
-                    }
-                    num = result;
-                    int num2;
-                    TinyEventStore.CausationId causationId2 = obj;
-                    int result2;
-                    if (causationId2 is global::TinyEventStore.CausationId.EventId) {
-                        result2 = 1;
-                    } else {
-                        result2 = 0;
-                    }
-                    num2 = result2;
-                    if (num == num2) {
+                    int thisTag = this.Tag;
+                    int otherTag = obj.Tag;
+                    if (thisTag == otherTag) {
                         if (this is global::TinyEventStore.CausationId.CommandId) {
                             var commandId = (global::TinyEventStore.CausationId.CommandId)this;
-                            var commandId2 = (global::TinyEventStore.CausationId.CommandId)obj;
-                            return commandId.item.Equals(commandId2.item);
+                            var otherCommandId = (global::TinyEventStore.CausationId.CommandId)obj;
+                            return commandId.item.Equals(otherCommandId.item);
                         }
                         var eventId = (global::TinyEventStore.CausationId.EventId)this;
-                        var eventId2 = (global::TinyEventStore.CausationId.EventId)obj;
-                        return eventId.item.Equals(eventId2.item);
+                        var otherEventId = (global::TinyEventStore.CausationId.EventId)obj;
+                        return eventId.item.Equals(otherEventId.item);
                     }
                     return false;
                 }

@@ -113,40 +113,28 @@ public bool Equals(object obj, IEqualityComparer comp){
 }
 
 public Guid Value(){
-    var _tmp1 = this;
-    {
-        return global::TinyEventStore.EventId.ToRawValue(_tmp1);
-    }
+    return ToRawValue(this);
 }
 
     /// <summary>
     /// Each call wraps a freshly generated Guid, so two calls give distinct ids in practice.
     /// </summary>
     public static EventId New(){
-    var setId = Guid.NewGuid();
-    {
-        return global::TinyEventStore.EventId.NewEventId(setId);
-    }
+    return NewEventId(Guid.NewGuid());
 }
 
     /// <summary>
     /// Reading the field of a null argument throws NullReferenceException.
     /// </summary>
-    public static Guid ToRawValue(EventId _arg1){
-    var x = _arg1.item;
-    {
-        return x;
-    }
+    public static Guid ToRawValue(EventId id){
+    return id.item;
 }
 
     /// <summary>
     /// Any Guid is wrapped as given, with no check on its value.
     /// </summary>
     public static EventId FromRawValue(Guid rawValue){
-    var id = rawValue;
-    {
-        return global::TinyEventStore.EventId.NewEventId(id);
-    }
+    return NewEventId(rawValue);
 }
     /// <summary>
     /// The constructor is internal, so code outside the assembly creates ids only through this
@@ -263,37 +251,25 @@ public bool Equals(object obj, IEqualityComparer comp){
 }
 
 public Guid Value(){
-    var _tmp1 = this;
-    {
-        return global::TinyEventStore.CorrelationId.ToRawValue(_tmp1);
-    }
+    return ToRawValue(this);
 }
 
     public static CorrelationId New(){
-    var setId = Guid.NewGuid();
-    {
-        return global::TinyEventStore.CorrelationId.NewCorrelationId(setId);
-    }
+    return NewCorrelationId(Guid.NewGuid());
 }
 
     /// <summary>
     /// A null argument throws NullReferenceException.
     /// </summary>
-    public static Guid ToRawValue(CorrelationId _arg1){
-    var x = _arg1.item;
-    {
-        return x;
-    }
+    public static Guid ToRawValue(CorrelationId id){
+    return id.item;
 }
 
     /// <summary>
     /// Any Guid is accepted unchecked.
     /// </summary>
     public static CorrelationId FromRawValue(Guid rawValue){
-    var id = rawValue;
-    {
-        return global::TinyEventStore.CorrelationId.NewCorrelationId(id);
-    }
+    return NewCorrelationId(rawValue);
 }
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
 public static CorrelationId NewCorrelationId(Guid item){
@@ -400,37 +376,25 @@ public bool Equals(object obj, IEqualityComparer comp){
 }
 
 public Guid Value(){
-    var _tmp1 = this;
-    {
-        return global::TinyEventStore.CommandId.ToRawValue(_tmp1);
-    }
+    return ToRawValue(this);
 }
 
     public static CommandId New(){
-    var setId = Guid.NewGuid();
-    {
-        return global::TinyEventStore.CommandId.NewCommandId(setId);
-    }
+    return NewCommandId(Guid.NewGuid());
 }
 
     /// <summary>
     /// A null argument throws NullReferenceException.
     /// </summary>
-    public static Guid ToRawValue(CommandId _arg1){
-    var x = _arg1.item;
-    {
-        return x;
-    }
+    public static Guid ToRawValue(CommandId id){
+    return id.item;
 }
 
     /// <summary>
     /// Any Guid is accepted unchecked.
     /// </summary>
     public static CommandId FromRawValue(Guid rawValue){
-    var id = rawValue;
-    {
-        return global::TinyEventStore.CommandId.NewCommandId(id);
-    }
+    return NewCommandId(rawValue);
 }
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
 public static CommandId NewCommandId(Guid item){

@@ -137,26 +137,22 @@ namespace TinyEventStore
             // is unchecked.
             unchecked
             {
-                int num = 0;
+                int hash = 0;
                 // Hash folds fields in reverse declaration order, previousEvents first and
-                // newState last, each step mixing the running value as num = seed + (fieldHash +
-                // (num << 6) + (num >> 2)). The seed is the same constant every time, so the
+                // newState last, each step mixing the running value as hash = seed + (fieldHash +
+                // (hash << 6) + (hash >> 2)). The seed is the same constant every time, so the
                 // result depends on field order. Keep this order in step with Equals, or equal
                 // records could hash differently.
-                num = -1640531527 + (previousEvents.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (previousStream.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                int num2 = -1640531527;
-                state i = previousState;
+                hash = -1640531527 + (previousEvents.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (previousStream.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
                 // The state type is generic, so its hash goes through the F# generic hasher with
                 // the supplied comparer. A null or unit state hashes without a call on the
                 // instance.
-                num = num2 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<state>(comp, i) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (sideEffects.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (newEvents.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (newStream.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                int num3 = -1640531527;
-                i = newState;
-                return num3 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<state>(comp, i) + ((num << 6) + (num >> 2)));
+                hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<state>(comp, previousState) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (sideEffects.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (newEvents.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (newStream.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                return -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<state>(comp, newState) + ((hash << 6) + (hash >> 2)));
             }
         }
 
@@ -175,42 +171,27 @@ namespace TinyEventStore
             // the branch that falls through is unreachable in practice.
             if (this != null)
             {
-                CommandResult<id, state, @event, header, sideEffect>? commandResult;
                 // A different type or a null obj is never equal. Matching is on the exact closed
                 // generic type, so a result with other type arguments is always unequal.
-                if ((commandResult = obj as CommandResult<id, state, @event, header, sideEffect>) != null)
+                if (obj is CommandResult<id, state, @event, header, sideEffect> other)
                 {
-                    state i = newState;
-                    state i2 = commandResult.newState;
                     // Fields are compared in declaration order and the first mismatch returns
                     // false. The cheaper state check therefore runs before the list walks.
-                    if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, i, i2))
+                    if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, newState, other.newState))
                     {
-                        Stream<id, @event, header> stream = newStream;
-                        Stream<id, @event, header> stream2 = commandResult.newStream;
                         // Streams and lists compare structurally with the same comparer, so nested
                         // states and events inside them follow the caller's equality rules.
-                        if (stream.Equals(stream2, comp))
+                        if (newStream.Equals(other.newStream, comp))
                         {
-                            FSharpList<EventEnvelope<id, @event, header>> fSharpList = newEvents;
-                            FSharpList<EventEnvelope<id, @event, header>> fSharpList2 = commandResult.newEvents;
-                            if (fSharpList.Equals(fSharpList2, comp))
+                            if (newEvents.Equals(other.newEvents, comp))
                             {
-                                FSharpList<sideEffect> fSharpList3 = sideEffects;
-                                FSharpList<sideEffect> fSharpList4 = commandResult.sideEffects;
-                                if (fSharpList3.Equals(fSharpList4, comp))
+                                if (sideEffects.Equals(other.sideEffects, comp))
                                 {
-                                    i = previousState;
-                                    i2 = commandResult.previousState;
-                                    if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, i, i2))
+                                    if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, previousState, other.previousState))
                                     {
-                                        stream = previousStream;
-                                        stream2 = commandResult.previousStream;
-                                        if (stream.Equals(stream2, comp))
+                                        if (previousStream.Equals(other.previousStream, comp))
                                         {
-                                            fSharpList = previousEvents;
-                                            fSharpList2 = commandResult.previousEvents;
-                                            return fSharpList.Equals(fSharpList2, comp);
+                                            return previousEvents.Equals(other.previousEvents, comp);
                                         }
                                         return false;
                                     }
@@ -227,7 +208,7 @@ namespace TinyEventStore
                 return false;
             }
             // Reached only when this is null, which returns true only when obj is also null.
-            return !(obj != null);
+            return obj == null;
         }
 
         /// <summary>
@@ -292,11 +273,9 @@ namespace TinyEventStore
             {
                 if (obj != null)
                 {
-                    state state = newState;
-                    state state2 = obj.newState;
                     // GenericEqualityERIntrinsic handles null, unit and arrays structurally, so a
                     // state without Equals still compares by content.
-                    if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(state, state2))
+                    if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(newState, obj.newState))
                     {
                         if (newStream.Equals(obj.newStream))
                         {
@@ -304,9 +283,7 @@ namespace TinyEventStore
                             {
                                 if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(sideEffects, obj.sideEffects))
                                 {
-                                    state = previousState;
-                                    state2 = obj.previousState;
-                                    if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(state, state2))
+                                    if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(previousState, obj.previousState))
                                     {
                                         if (previousStream.Equals(obj.previousStream))
                                         {
@@ -326,7 +303,7 @@ namespace TinyEventStore
                 }
                 return false;
             }
-            return !(obj != null);
+            return obj == null;
         }
 
         /// <summary>
@@ -336,87 +313,11 @@ namespace TinyEventStore
         /// </summary>
         public sealed override bool Equals(object obj)
         {
-            CommandResult<id, state, @event, header, sideEffect>? commandResult;
-            if ((commandResult = obj as CommandResult<id, state, @event, header, sideEffect>) != null)
+            if (obj is CommandResult<id, state, @event, header, sideEffect> other)
             {
-                return Equals(commandResult);
+                return Equals(other);
             }
             return false;
-        }
-    }
-
-    /// <summary>
-    /// Record of the three functions a store needs, all of them supplied by the caller. The class
-    /// compares by reference, because F# function values cannot be compared structurally.
-    /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed class ImpureStore<id, state, command, @event, header, sideEffect>
-    {
-        /// <summary>
-        /// Curried decide: from a state and a command it produces, as a Task, either an Ok of
-        /// (event, header) pairs plus side effects, or an Error string.
-        /// </summary>
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpFunc<state, FSharpFunc<command, Task<FSharpResult<Tuple<FSharpList<Tuple<@event, header>>, FSharpList<sideEffect>>, string>>>> decideFn;
-
-        /// <summary>
-        /// Appends a single envelope. Storing several events needs one call per envelope, and each
-        /// call can fail on its own with an Error string.
-        /// </summary>
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpFunc<EventEnvelope<id, @event, header>, Task<FSharpResult<Unit, string>>> appendFn;
-
-        /// <summary>
-        /// Curried rehydrate: it takes an initial state and a fold step of state, then envelope,
-        /// and gives back a function from a stream to the rebuilt state.
-        /// </summary>
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpFunc<state, FSharpFunc<FSharpFunc<state, FSharpFunc<EventEnvelope<id, @event, header>, state>>, FSharpFunc<Stream<id, @event, header>, state>>> rehydrateFn;
-
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public FSharpFunc<state, FSharpFunc<command, Task<FSharpResult<Tuple<FSharpList<Tuple<@event, header>>, FSharpList<sideEffect>>, string>>>> decide
-        {
-            [DebuggerNonUserCode]
-            get
-            {
-                return decideFn;
-            }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public FSharpFunc<EventEnvelope<id, @event, header>, Task<FSharpResult<Unit, string>>> append
-        {
-            [DebuggerNonUserCode]
-            get
-            {
-                return appendFn;
-            }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public FSharpFunc<state, FSharpFunc<FSharpFunc<state, FSharpFunc<EventEnvelope<id, @event, header>, state>>, FSharpFunc<Stream<id, @event, header>, state>>> rehydrate
-        {
-            [DebuggerNonUserCode]
-            get
-            {
-                return rehydrateFn;
-            }
-        }
-
-        [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(ImpureStore<, , , , , >))]
-        public ImpureStore(FSharpFunc<state, FSharpFunc<command, Task<FSharpResult<Tuple<FSharpList<Tuple<@event, header>>, FSharpList<sideEffect>>, string>>>> decide, FSharpFunc<EventEnvelope<id, @event, header>, Task<FSharpResult<Unit, string>>> append, FSharpFunc<state, FSharpFunc<FSharpFunc<state, FSharpFunc<EventEnvelope<id, @event, header>, state>>, FSharpFunc<Stream<id, @event, header>, state>>> rehydrate)
-        {
-            // Functions are stored as passed. Invoking one when it is null fails only at call
-            // time.
-            decideFn = decide;
-            appendFn = append;
-            rehydrateFn = rehydrate;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ImpureStore<id, state, command, @event, header, sideEffect>, string>, Unit, string, string, ImpureStore<id, state, command, @event, header, sideEffect>>("%+A")).Invoke(this);
         }
     }
 }

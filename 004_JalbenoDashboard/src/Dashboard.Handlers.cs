@@ -48,7 +48,7 @@ namespace Jalbeno.Dashboard
 
         internal sealed partial class GetDefaultDashboardHandler
         {
-            public override Task<FSharpResult<DashboardConfig, string>> Invoke(HttpContext ctx, Unit _arg1)
+            public override Task<FSharpResult<DashboardConfig, string>> Invoke(HttpContext ctx, Unit noInput)
             {
                 var sm = new GetDashboardStateMachine();
                 sm.Data.MethodBuilder = AsyncTaskMethodBuilder<FSharpResult<DashboardConfig, string>>.Create();

@@ -110,25 +110,25 @@ namespace Jalbeno.Dashboard
                     if (obj != null)
                     {
                         // Cases are ranked by tag, RichText 0 and TimeTracker 1, so any rich text
-                        // sorts before a time tracker. The difference i - x is then always -1, 0
-                        // or 1.
-                        int i = (this is CardContent._TimeTracker)?1:0;
-                        int x = (obj is CardContent._TimeTracker)?1:0;
-                        if (i == x)
+                        // sorts before a time tracker. The difference thisTag - otherTag is then
+                        // always -1, 0 or 1.
+                        int thisTag = this.Tag;
+                        int otherTag = obj.Tag;
+                        if (thisTag == otherTag)
                         {
                             if (this is CardContent.RichText)
                             {
-                                CardContent.RichText i_ = (CardContent.RichText)this;
-                                CardContent.RichText x_ = (CardContent.RichText)(object)obj;
+                                CardContent.RichText thisText = (CardContent.RichText)this;
+                                CardContent.RichText otherText = (CardContent.RichText)obj;
                                 // Two rich texts order by ordinal UTF-16 comparison, independent
                                 // of culture. Only the sign of the result counts, not its size.
                                 // Null text sorts before any non-null text.
-                                return string.CompareOrdinal(i_.item, x_.item);
+                                return string.CompareOrdinal(thisText.item, otherText.item);
                             }
                             // Two TimeTrackers hold no data, so they always compare as equal.
                             return 0;
                         }
-                        return i - x;
+                        return thisTag - otherTag;
                     }
                     return 1;
                 }
@@ -154,30 +154,30 @@ namespace Jalbeno.Dashboard
                 // This follows the same ordering as CompareTo(CardContent). The comparer goes
                 // unused because the only data is a string, and an argument of another type makes
                 // the cast throw.
-                Dashboard.CardContent i = (Dashboard.CardContent)obj;
+                Dashboard.CardContent other = (Dashboard.CardContent)obj;
                 if (this != null)
                 {
-                    if ((Dashboard.CardContent)obj != null)
+                    if (other != null)
                     {
-                        int x = (this is CardContent._TimeTracker)?1:0;
-                        int x_ = (i is CardContent._TimeTracker)?1:0;
-                        if (x == x_)
+                        int thisTag = this.Tag;
+                        int otherTag = other.Tag;
+                        if (thisTag == otherTag)
                         {
                             if (this is CardContent.RichText)
                             {
-                                CardContent.RichText x_2 = (CardContent.RichText)this;
-                                CardContent.RichText i_ = (CardContent.RichText)(object)i;
-                                return string.CompareOrdinal(x_2.item, i_.item);
+                                CardContent.RichText thisText = (CardContent.RichText)this;
+                                CardContent.RichText otherText = (CardContent.RichText)other;
+                                return string.CompareOrdinal(thisText.item, otherText.item);
                             }
                             return 0;
                         }
-                        return x - x_;
+                        return thisTag - otherTag;
                     }
                     return 1;
                 }
                 else
                 {
-                    if ((Dashboard.CardContent)obj != null)
+                    if (other != null)
                     {
                         return -1;
                     }
@@ -192,13 +192,13 @@ namespace Jalbeno.Dashboard
                     if (this is CardContent.RichText)
                     {
                         CardContent.RichText richText = (CardContent.RichText)this;
-                        int i = 0;
-                        string item = richText.item;
+                        int hash = 0;
+                        string text = richText.item;
                         // The running value starts at 0, so both shift terms add nothing here.
                         // Text with hash h gives -1640531527 + h, and null text counts as 0,
                         // giving -1640531527.
-                        i = -1640531527 + ((item == null ? 0 : item.GetHashCode()) + ((i << 6) + (i >> 2)));
-                        return i;
+                        hash = -1640531527 + ((text == null ? 0 : text.GetHashCode()) + ((hash << 6) + (hash >> 2)));
+                        return hash;
                     }
                     // TimeTracker holds no data, so every TimeTracker hashes to 1.
                     return ((this is CardContent._TimeTracker) ? 1 : 0);
@@ -215,20 +215,20 @@ namespace Jalbeno.Dashboard
             {
                 if (this != null)
                 {
-                    Dashboard.CardContent i = obj as Dashboard.CardContent;
-                    if (i != null)
+                    Dashboard.CardContent other = obj as Dashboard.CardContent;
+                    if (other != null)
                     {
-                        int x = (this is CardContent._TimeTracker)?1:0;
-                        int x_ = (i is CardContent._TimeTracker)?1:0;
-                        if (x == x_)
+                        int thisTag = this.Tag;
+                        int otherTag = other.Tag;
+                        if (thisTag == otherTag)
                         {
                             if (this is CardContent.RichText)
                             {
-                                CardContent.RichText i_ = (CardContent.RichText)this;
-                                CardContent.RichText x_2 = (CardContent.RichText)i;
+                                CardContent.RichText thisText = (CardContent.RichText)this;
+                                CardContent.RichText otherText = (CardContent.RichText)other;
                                 // Rich text equality is ordinal and case-sensitive, matching the
                                 // ordinal ordering, so equal values also compare as 0.
-                                return string.Equals(i_.item, x_2.item);
+                                return string.Equals(thisText.item, otherText.item);
                             }
                             return true;
                         }
@@ -248,15 +248,15 @@ namespace Jalbeno.Dashboard
                 {
                     if (obj != null)
                     {
-                        int i = (this is CardContent._TimeTracker)?1:0;
-                        int x = (obj is CardContent._TimeTracker)?1:0;
-                        if (i == x)
+                        int thisTag = this.Tag;
+                        int otherTag = obj.Tag;
+                        if (thisTag == otherTag)
                         {
                             if (this is CardContent.RichText)
                             {
-                                CardContent.RichText i_ = (CardContent.RichText)this;
-                                CardContent.RichText x_ = (CardContent.RichText)(object)obj;
-                                return string.Equals(i_.item, x_.item);
+                                CardContent.RichText thisText = (CardContent.RichText)this;
+                                CardContent.RichText otherText = (CardContent.RichText)obj;
+                                return string.Equals(thisText.item, otherText.item);
                             }
                             return true;
                         }
@@ -274,10 +274,10 @@ namespace Jalbeno.Dashboard
             {
                 // Unlike CompareTo(object), an argument of another type gives false instead of
                 // throwing.
-                Dashboard.CardContent i = obj as Dashboard.CardContent;
-                if (i != null)
+                Dashboard.CardContent other = obj as Dashboard.CardContent;
+                if (other != null)
                 {
-                    return Equals(i);
+                    return Equals(other);
                 }
                 return false;
             }
@@ -466,55 +466,32 @@ namespace Jalbeno.Dashboard
                         // Cards order by title first, then Id, icon, content and colour, and the
                         // first field that differs decides. A missing title (None) sorts before
                         // any present one.
-                        int i = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, (FSharpOption<string>)this.title, (FSharpOption<string>)obj.title);
-                        if (i < 0)
+                        int comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.title, obj.title);
+                        if (comparison != 0)
                         {
-                            return i;
+                            return comparison;
                         }
-                        if (0 < i)
-                        {
-                            return i;
-                        }
-                        int x;
-                        IComparer comparer = LanguagePrimitives.GenericComparer;
-                        int i_ = this.id;
-                        int x_ = obj.id;
                         // Gives -1, 0 or 1 from two comparisons instead of subtracting, so ids far
                         // apart, such as int.MinValue and 1, cannot overflow into the wrong sign.
                         // For ids 1 and 3 the result is -1.
-                        x = (i_ > x_ ? 1 : 0) - (i_ < x_ ? 1 : 0);
-                        if (x < 0)
+                        comparison = (this.id > obj.id ? 1 : 0) - (this.id < obj.id ? 1 : 0);
+                        if (comparison != 0)
                         {
-                            return x;
+                            return comparison;
                         }
-                        if (0 < x)
+                        comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.icon, obj.icon);
+                        if (comparison != 0)
                         {
-                            return x;
+                            return comparison;
                         }
-                        i = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, (FSharpOption<string>)this.icon, (FSharpOption<string>)obj.icon);
-                        if (i < 0)
-                        {
-                            return i;
-                        }
-                        if (0 < i)
-                        {
-                            return i;
-                        }
-                        comparer = LanguagePrimitives.GenericComparer;
-                        Dashboard.CardContent i_2 = this.content;
-                        Dashboard.CardContent x_2 = obj.content;
                         // Content is dereferenced without a null check, so comparing a card whose
                         // content is null throws NullReferenceException.
-                        x_ = i_2.CompareTo(x_2, comparer);
-                        if (x_ < 0)
+                        comparison = this.content.CompareTo(obj.content, LanguagePrimitives.GenericComparer);
+                        if (comparison != 0)
                         {
-                            return x_;
+                            return comparison;
                         }
-                        if (0 < x_)
-                        {
-                            return x_;
-                        }
-                        return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, (FSharpOption<string>)this.color, (FSharpOption<string>)obj.color);
+                        return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.color, obj.color);
                     }
                     return 1;
                 }
@@ -537,59 +514,38 @@ namespace Jalbeno.Dashboard
 
             public int CompareTo(object obj, IComparer comp)
             {
-                Dashboard.DashboardCard i = (Dashboard.DashboardCard)obj;
+                Dashboard.DashboardCard other = (Dashboard.DashboardCard)obj;
                 if (this != null)
                 {
-                    if ((Dashboard.DashboardCard)obj != null)
+                    if (other != null)
                     {
-                        int x = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.title, (FSharpOption<string>)i.title);
-                        if (x < 0)
+                        int comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.title, other.title);
+                        if (comparison != 0)
                         {
-                            return x;
+                            return comparison;
                         }
-                        if (0 < x)
+                        comparison = (this.id > other.id ? 1 : 0) - (this.id < other.id ? 1 : 0);
+                        if (comparison != 0)
                         {
-                            return x;
+                            return comparison;
                         }
-                        int x_;
-                        int i_ = this.id;
-                        int x_2 = i.id;
-                        x_ = (i_ > x_2 ? 1 : 0) - (i_ < x_2 ? 1 : 0);
-                        if (x_ < 0)
+                        comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.icon, other.icon);
+                        if (comparison != 0)
                         {
-                            return x_;
+                            return comparison;
                         }
-                        if (0 < x_)
+                        comparison = this.content.CompareTo(other.content, comp);
+                        if (comparison != 0)
                         {
-                            return x_;
+                            return comparison;
                         }
-                        x = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.icon, (FSharpOption<string>)i.icon);
-                        if (x < 0)
-                        {
-                            return x;
-                        }
-                        if (0 < x)
-                        {
-                            return x;
-                        }
-                        Dashboard.CardContent i_2 = this.content;
-                        Dashboard.CardContent x_3 = i.content;
-                        x_ = i_2.CompareTo(x_3, comp);
-                        if (x_ < 0)
-                        {
-                            return x_;
-                        }
-                        if (0 < x_)
-                        {
-                            return x_;
-                        }
-                        return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.color, (FSharpOption<string>)i.color);
+                        return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.color, other.color);
                     }
                     return 1;
                 }
                 else
                 {
-                    if ((Dashboard.DashboardCard)obj != null)
+                    if (other != null)
                     {
                         return -1;
                     }
@@ -601,20 +557,20 @@ namespace Jalbeno.Dashboard
             {
                 if (this != null)
                 {
-                    int i = 0;
+                    int hash = 0;
                     // Fields are folded in the reverse of their declaration order, colour first
                     // and title last. Each step adds the field's hash to the running value shifted
                     // left by six plus the running value shifted right by two. Sums wrap on
                     // overflow instead of throwing. Equal cards always hash alike because the same
                     // five fields decide Equals.
-                    i = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.color) + ((i << 6) + (i >> 2)));
+                    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.color) + ((hash << 6) + (hash >> 2)));
                     // Content is called without a null check, so every card must carry content or
                     // hashing throws NullReferenceException.
-                    i = -1640531527 + (this.content.GetHashCode(comp) + ((i << 6) + (i >> 2)));
-                    i = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.icon) + ((i << 6) + (i >> 2)));
-                    i = -1640531527 + (this.id + ((i << 6) + (i >> 2)));
-                    i = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.title) + ((i << 6) + (i >> 2)));
-                    return i;
+                    hash = -1640531527 + (this.content.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.icon) + ((hash << 6) + (hash >> 2)));
+                    hash = -1640531527 + (this.id + ((hash << 6) + (hash >> 2)));
+                    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.title) + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
                 return 0;
             }
@@ -628,24 +584,20 @@ namespace Jalbeno.Dashboard
             {
                 if (this != null)
                 {
-                    Dashboard.DashboardCard i = obj as Dashboard.DashboardCard;
-                    if (i != null)
+                    Dashboard.DashboardCard other = obj as Dashboard.DashboardCard;
+                    if (other != null)
                     {
                         // The given comparer is passed on to every field, Content included. The
                         // check stops at the first field that differs.
-                        if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.title, i.title))
+                        if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this.title, other.title))
                         {
-                            // object.Equals boxes both ids and compares their values, so this is
-                            // plain integer equality.
-                            if (object.Equals(this.id, i.id))
+                            if (this.id == other.id)
                             {
-                                if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.icon, i.icon))
+                                if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this.icon, other.icon))
                                 {
-                                    Dashboard.CardContent x = this.content;
-                                    Dashboard.CardContent x_ = i.content;
-                                    if (x.Equals(x_, comp))
+                                    if (this.content.Equals(other.content, comp))
                                     {
-                                        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, (FSharpOption<string>)this.color, i.color);
+                                        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this.color, other.color);
                                     }
                                     return false;
                                 }
@@ -673,7 +625,7 @@ namespace Jalbeno.Dashboard
                         // check. Content must not be null here either.
                         if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<string>>(this.title, obj.title))
                         {
-                            if (object.Equals(this.id, obj.id))
+                            if (this.id == obj.id)
                             {
                                 if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<string>>(this.icon, obj.icon))
                                 {
@@ -700,10 +652,10 @@ namespace Jalbeno.Dashboard
             public override sealed bool Equals(object obj)
             {
                 // An argument of another type, or null, gives false.
-                Dashboard.DashboardCard i = obj as Dashboard.DashboardCard;
-                if (i != null)
+                Dashboard.DashboardCard other = obj as Dashboard.DashboardCard;
+                if (other != null)
                 {
-                    return Equals(i);
+                    return Equals(other);
                 }
                 return false;
             }
@@ -749,12 +701,9 @@ namespace Jalbeno.Dashboard
                 {
                     if (obj != null)
                     {
-                        IComparer comparer = LanguagePrimitives.GenericComparer;
-                        FSharpList<Dashboard.DashboardCard> i = this.cards;
-                        FSharpList<Dashboard.DashboardCard> x = obj.cards;
                         // Lists compare lexicographically: the first differing card decides, and a
                         // list that is a prefix of another sorts first.
-                        return i.CompareTo((object)x, comparer);
+                        return this.cards.CompareTo(obj.cards, LanguagePrimitives.GenericComparer);
                     }
                     return 1;
                 }
@@ -775,20 +724,18 @@ namespace Jalbeno.Dashboard
 
             public int CompareTo(object obj, IComparer comp)
             {
-                Dashboard.DashboardConfig i = (Dashboard.DashboardConfig)obj;
+                Dashboard.DashboardConfig other = (Dashboard.DashboardConfig)obj;
                 if (this != null)
                 {
-                    if ((Dashboard.DashboardConfig)obj != null)
+                    if (other != null)
                     {
-                        FSharpList<Dashboard.DashboardCard> x = this.cards;
-                        FSharpList<Dashboard.DashboardCard> x_ = i.cards;
-                        return x.CompareTo((object)x_, comp);
+                        return this.cards.CompareTo(other.cards, comp);
                     }
                     return 1;
                 }
                 else
                 {
-                    if ((Dashboard.DashboardConfig)obj != null)
+                    if (other != null)
                     {
                         return -1;
                     }
@@ -800,11 +747,11 @@ namespace Jalbeno.Dashboard
             {
                 if (this != null)
                 {
-                    int i = 0;
+                    int hash = 0;
                     // The running value starts at 0, so the result is -1640531527 plus the list's
                     // hash, wrapping on overflow.
-                    i = -1640531527 + (this.cards.GetHashCode(comp) + ((i << 6) + (i >> 2)));
-                    return i;
+                    hash = -1640531527 + (this.cards.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
                 return 0;
             }
@@ -818,12 +765,10 @@ namespace Jalbeno.Dashboard
             {
                 if (this != null)
                 {
-                    Dashboard.DashboardConfig i = obj as Dashboard.DashboardConfig;
-                    if (i != null)
+                    Dashboard.DashboardConfig other = obj as Dashboard.DashboardConfig;
+                    if (other != null)
                     {
-                        FSharpList<Dashboard.DashboardCard> x = this.cards;
-                        FSharpList<Dashboard.DashboardCard> x_ = i.cards;
-                        return x.Equals((object)x_, comp);
+                        return this.cards.Equals(other.cards, comp);
                     }
                     return false;
                 }
@@ -851,10 +796,10 @@ namespace Jalbeno.Dashboard
 
             public override sealed bool Equals(object obj)
             {
-                Dashboard.DashboardConfig i = obj as Dashboard.DashboardConfig;
-                if (i != null)
+                Dashboard.DashboardConfig other = obj as Dashboard.DashboardConfig;
+                if (other != null)
                 {
-                    return Equals(i);
+                    return Equals(other);
                 }
                 return false;
             }
@@ -957,13 +902,13 @@ namespace Jalbeno.Dashboard
             /// The zero-based index comes first and the card second, the argument order of an
             /// indexed map.
             /// </summary>
-            public override Dashboard.DashboardCard Invoke(int i, Dashboard.DashboardCard x)
+            public override Dashboard.DashboardCard Invoke(int index, Dashboard.DashboardCard card)
             {
                 // The card's position in the list becomes its Id, counted from one: index 0 gives
                 // Id 1 and index 2 gives Id 3. Title, icon, content and colour carry over
                 // unchanged. A new card is built instead of changing the old one, so whatever Id
                 // the card held before is replaced.
-                return new Dashboard.DashboardCard(x.title, i + 1, x.icon, x.content, x.color);
+                return new Dashboard.DashboardCard(card.title, index + 1, card.icon, card.content, card.color);
             }
 
             internal static readonly Dashboard.RenumberCard Instance = new Dashboard.RenumberCard();

@@ -17,10 +17,9 @@ namespace Rendering
 
             public override string Invoke(StringBuilder builder)
             {
-                // The cast to object makes the call go through virtual dispatch, so the result is
-                // the builder's full accumulated text; a null builder throws
+                // The result is the builder's full accumulated text; a null builder throws
                 // NullReferenceException.
-                return ((object)builder).ToString();
+                return builder.ToString();
             }
 
             /// <summary>
@@ -41,9 +40,9 @@ namespace Rendering
             /// The module argument is ignored, so output is identical to BuilderToString for the
             /// same builder.
             /// </summary>
-            public override string Invoke(TsGen.TsModule _arg1, StringBuilder builder)
+            public override string Invoke(TsGen.TsModule tsModule, StringBuilder builder)
             {
-                return ((object)builder).ToString();
+                return builder.ToString();
             }
 
             internal static readonly ModuleBuilderToString Instance = new ModuleBuilderToString();

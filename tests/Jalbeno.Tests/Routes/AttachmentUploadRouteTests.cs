@@ -14,7 +14,7 @@ using Xunit;
 namespace Jalbeno.Tests.Routes;
 
 /// <summary>
-/// Issue 22, item 8: a file uploaded in chunks is stored whole. Issue 34: a new file replaces an attachment's content;
+/// A file uploaded in chunks is stored whole. A new file replaces an attachment's content;
 /// a resource object's attachments are found by its own id; a measure participation's attachment is deleted by a user who
 /// may write the person's contact data.
 /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Routes;
 
-/// <summary>Issue 22, item 6: the signed-in person's casts with the possible ones, for a period or for today.</summary>
+/// <summary>The signed-in person's casts with the possible ones, for a period or for today.</summary>
 [Collection(ServerFactory.Collection)]
 public class CastRouteTests(ServerFactory factory)
 {

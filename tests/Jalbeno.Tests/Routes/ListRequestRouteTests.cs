@@ -12,8 +12,8 @@ using Xunit;
 namespace Jalbeno.Tests.Routes;
 
 /// <summary>
-/// Issue 22, item 2: a request without its optional texts (here the search string) passes model validation.
-/// Issue 34: the production table leaves out a bool field type's values as it leaves out its column.
+/// A request without its optional texts (here the search string) passes model validation.
+/// The production table leaves out a bool field type's values as it leaves out its column.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class ListRequestRouteTests(ServerFactory factory)

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Routes;
 
-/// <summary>Issue 22, item 12: the server's push keys are made once and stored; TestPush sends to the subscriptions.</summary>
+/// <summary>The server's push keys are made once and stored; TestPush sends to the subscriptions.</summary>
 [Collection(ServerFactory.Collection)]
 public class PushNotificationRouteTests(ServerFactory factory)
 {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Routes;
 
-/// <summary>Issue 22, item 1: a web table's layout belongs to the signed-in user of the request.</summary>
+/// <summary>A web table's layout belongs to the signed-in user of the request.</summary>
 [Collection(ServerFactory.Collection)]
 public class TableSettingsRouteTests(ServerFactory factory)
 {

@@ -2,15 +2,14 @@ using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
-using Jalbeno.Tests.Routes;
 using Jalbeno.Tests.Server;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
-namespace Jalbeno.Tests.Routes21;
+namespace Jalbeno.Tests.Routes;
 
-/// <summary>Issue 21: a user with a person and a contract adds, edits and deletes a shift of their own duty roster.</summary>
+/// <summary>A user with a person and a contract adds, edits and deletes a shift of their own duty roster.</summary>
 [Collection(ServerFactory.Collection)]
 public class MyDutyRosterRouteTests(ServerFactory factory)
 {

@@ -1,13 +1,12 @@
 using Jalbeno.Core.Settings;
 using Jalbeno.Shared.Contracts.Settings;
-using Jalbeno.Tests.Routes;
 using Jalbeno.Tests.Server;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
-namespace Jalbeno.Tests.Routes21;
+namespace Jalbeno.Tests.Routes;
 
-/// <summary>Issue 21: get-update-version answers the version of the update folder's UpdateInfo.json.</summary>
+/// <summary>Get-update-version answers the version of the update folder's UpdateInfo.json.</summary>
 [Collection(ServerFactory.Collection)]
 public class ClientUpdateRouteTests(ServerFactory factory)
 {

@@ -10,16 +10,15 @@ using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
 using Jalbeno.DataClasses.Security;
 using UserType = Jalbeno.DataTypes.Enums.UserType;
-using Jalbeno.Tests.Routes;
 using Jalbeno.Tests.Server;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
-namespace Jalbeno.Tests.Routes21;
+namespace Jalbeno.Tests.Routes;
 
 /// <summary>
-/// Issue 21: a person's picture and a document uploaded, listed, read and deleted through api/PersonAttachments, and read
-/// by an external caller with its API key through _api/v1/PersonAttachments. Issue 27: a refused API key answers 401 there.
+/// A person's picture and a document uploaded, listed, read and deleted through api/PersonAttachments, and read
+/// by an external caller with its API key through _api/v1/PersonAttachments. A refused API key answers 401 there.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class PersonAttachmentRouteTests(ServerFactory factory)

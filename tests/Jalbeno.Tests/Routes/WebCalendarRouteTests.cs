@@ -3,19 +3,18 @@ using System.Text.Json.Nodes;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
-using Jalbeno.Tests.Routes;
 using Jalbeno.Tests.Server;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
-namespace Jalbeno.Tests.Routes21;
+namespace Jalbeno.Tests.Routes;
 
 /// <summary>
-/// Issue 21: the web calendar's provider manager is made by DI with the registered providers; a personal profile
-/// exports the user's casts and absences of the stored period as an iCalendar file. Issue 25: it is no shared profile,
+/// The web calendar's provider manager is made by DI with the registered providers; a personal profile
+/// exports the user's casts and absences of the stored period as an iCalendar file. It is no shared profile,
 /// signed in or not, where a profile without an owner is one (the licence refusal keeps the personal list empty).
-/// Issue 26: the shared public-activity profile reads its stored filter and writes its subject template's fields.
+/// The shared public-activity profile reads its stored filter and writes its subject template's fields.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class WebCalendarRouteTests(ServerFactory factory)

@@ -1,14 +1,13 @@
 using System.Net;
 using Jalbeno.Data;
-using Jalbeno.Tests.Routes;
 using Jalbeno.Tests.Server;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
-namespace Jalbeno.Tests.Routes21;
+namespace Jalbeno.Tests.Routes;
 
-/// <summary>Issue 21: a stored plan layout with a published permission is listed and exported; issue 25: a production plan with its stored period.</summary>
+/// <summary>A stored plan layout with a published permission is listed and exported; a production plan with its stored period.</summary>
 [Collection(ServerFactory.Collection)]
 public class PlansRouteTests(ServerFactory factory)
 {

@@ -12,7 +12,7 @@ namespace Jalbeno.Tests.Api;
 
 /// <summary>
 /// A new relation is stored with the company as its parent: the person and child swap where the type points the other way.
-/// Issue 34: relations that form a cycle are mapped (api/persons/relations/by-person-id) without following it forever.
+/// Relations that form a cycle are mapped (api/persons/relations/by-person-id) without following it forever.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class CreatePersonRelationTests(ServerFactory factory)

@@ -15,7 +15,7 @@ namespace Jalbeno.Tests.ApiServices;
 
 /// <summary>
 /// The casts of the signed-in person (api/Cast/get-my-cast, the calendar), over a schema of their own; the route
-/// without a period (issue 34) through the test server.
+/// without a period through the test server.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class CastServiceTests(ServerFactory factory) : IAsyncLifetime

@@ -6,7 +6,7 @@ namespace Jalbeno.Tests.Core;
 
 public class LicenseManagerTests
 {
-    /// <summary>The public key licences are verified against is not in the tree, so no stored licence passes (PLAN.md, Decision 6).</summary>
+    /// <summary>The public key licences are verified against is not in the tree, so no stored licence passes.</summary>
     [Fact]
     public void EveryStoredLicenceIsRefused()
         => Assert.ThrowsAny<Exception>(() => LicenseManager.GetLicenseData("<License><CustomerName>x</CustomerName></License>"));

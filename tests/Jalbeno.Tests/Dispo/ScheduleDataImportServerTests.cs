@@ -19,7 +19,7 @@ using Xunit;
 namespace Jalbeno.Tests.Dispo;
 
 /// <summary>
-/// The schedule data import job through api/AutomaticBackgroundJobDefinitions (issue 26): it imports an EVIS file of
+/// The schedule data import job through api/AutomaticBackgroundJobDefinitions: it imports an EVIS file of
 /// the profile "Standard" in the name of its settings' user, and the import's own messages reach the server's log.
 /// </summary>
 [Collection(ServerFactory.Collection)]

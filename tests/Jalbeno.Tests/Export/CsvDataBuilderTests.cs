@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Export;
 
-/// <summary>The rows and the metadata that the CSV exports' data builders write (issue 36).</summary>
+/// <summary>The rows and the metadata that the CSV exports' data builders write.</summary>
 public class CsvDataBuilderTests
 {
     /// <summary>A production set item as loaded, changed last at the given time.</summary>

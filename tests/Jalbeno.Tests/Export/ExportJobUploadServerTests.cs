@@ -18,7 +18,7 @@ namespace Jalbeno.Tests.Export;
 
 /// <summary>
 /// The export job of a stored CSV v2.2 export writes into the export's folder, packs a zip and uploads it to an FTP
-/// server (Debian's python3-pyftpdlib, installed by .ci/ftp.sh) on 127.0.0.1 (issue 31).
+/// server (Debian's python3-pyftpdlib, installed by .ci/ftp.sh) on 127.0.0.1.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class ExportJobUploadServerTests(ServerFactory factory)

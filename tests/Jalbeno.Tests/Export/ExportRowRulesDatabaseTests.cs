@@ -47,7 +47,7 @@ public sealed class ExportTestDatabase : IAsyncLifetime
     }
 }
 
-/// <summary>The filter rules that decide which productions, activities and casts an export holds (issue 20).</summary>
+/// <summary>The filter rules that decide which productions, activities and casts an export holds.</summary>
 public class ExportRowRulesDatabaseTests(ExportTestDatabase db) : IClassFixture<ExportTestDatabase>
 {
     private int[] Productions(ProductionFilter filter) => new ts_DataProduction_C(db.Connection, filter).Select(p => p.ProductionId).Order().ToArray();

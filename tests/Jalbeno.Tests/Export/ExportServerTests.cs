@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Export;
 
-/// <summary>Stored exports (PlanExports) listed and run through the program's export routes (issue 20).</summary>
+/// <summary>Stored exports (PlanExports) listed and run through the program's export routes.</summary>
 [Collection(ServerFactory.Collection)]
 public class ExportServerTests(ServerFactory factory)
 {
@@ -50,7 +50,7 @@ public class ExportServerTests(ServerFactory factory)
     [Fact]
     public async Task TheExportJobExportsOnlyTheStageTheStoredFilterSettingsSwitchOn()
     {
-        // Issue 31: Carmen plays on a second stage; the XML export's stored settings (column ExtendedFilterSettings) select the first.
+        // Carmen plays on a second stage; the XML export's stored settings (column ExtendedFilterSettings) select the first.
         var tag = "expstage-" + Guid.NewGuid().ToString("N")[..8];
         var (titles, activityIds, xmlExportId) = await SeedAsync(tag);
         var file = Path.Combine(Path.GetTempPath(), tag + " xml.xml");
@@ -114,7 +114,7 @@ public class ExportServerTests(ServerFactory factory)
         int personId, roleId;
         using (var scope = factory.Services.CreateScope())
         {
-            // Issue 25: Tosca gets a time-flow entry, Carmen none; Carmen's published role has a first basic cast; both exports write casts.
+            // Tosca gets a time-flow entry, Carmen none; Carmen's published role has a first basic cast; both exports write casts.
             var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
             var productions = ctx.Productions.Where(p => p.Title.StartsWith(tag)).OrderBy(p => p.ProductionId).ToList();
             productionIds = productions.Select(p => p.ProductionId).ToArray();
@@ -144,7 +144,7 @@ public class ExportServerTests(ServerFactory factory)
     [Fact]
     public async Task TheOlderXmlExportsCloseTheirSettingsBeforeTheSeasons()
     {
-        // Issue 36: XML v2.0 and v4.0 to v8.0 left Exportsettings open, so the seasons were written inside it.
+        // XML v2.0 and v4.0 to v8.0 left Exportsettings open, so the seasons were written inside it.
         var tag = "expset-" + Guid.NewGuid().ToString("N")[..8];
         var (titles, _, xmlExportId) = await SeedAsync(tag);
         var api = factory.CreateClient();
@@ -167,7 +167,7 @@ public class ExportServerTests(ServerFactory factory)
     [Fact]
     public async Task TheXmlExportV11WritesTheMainPagePersonFieldsOfItsPersonsUnderTheirCodesWithoutSpaces()
     {
-        // Issue 36: v11 named the element by the field code as stored; a code with a space is no XML name, so the export aborted.
+        // v11 named the element by the field code as stored; a code with a space is no XML name, so the export aborted.
         var tag = "exppf-" + Guid.NewGuid().ToString("N")[..8];
         var (_, _, xmlExportId) = await SeedAsync(tag);
         var file = Path.Combine(Path.GetTempPath(), tag + " xml.xml");

@@ -52,7 +52,7 @@ public class ExchangeCalendarSyncServerTests(ServerFactory factory)
     }
 
     /// <summary>
-    /// Issue 26: the subject reaches a person's contracts through the shift's qualifications (her basic cast in the
+    /// The subject reaches a person's contracts through the shift's qualifications (her basic cast in the
     /// production played that day): the contract fee (IContractService: a monthly salary of 1000 from January to March)
     /// and the scheduled days of her person statuses of the category (IPersStateService: 3 days), and what remains of
     /// the category's entitlement in the year (PersStatusEntitlement.GetRemainingDaysTotal: 30 entitled - 3 approved).

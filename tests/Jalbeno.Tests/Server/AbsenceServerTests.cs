@@ -12,7 +12,7 @@ using static Absents.AbstractWorkflow;
 
 namespace Jalbeno.Tests.Server;
 
-/// <summary>The leave-request workflow on the started server, one test a job of issue 7, each user signed in by fake-login.</summary>
+/// <summary>The leave-request workflow on the started server, one test a job, each user signed in by fake-login.</summary>
 [Collection(ServerFactory.Collection)]
 public class AbsenceServerTests
 {

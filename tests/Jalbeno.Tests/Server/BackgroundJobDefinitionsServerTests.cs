@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Server;
 
-/// <summary>A log clean-up job through api/AutomaticBackgroundJobDefinitions, run by the program's Hangfire (issue 16).</summary>
+/// <summary>A log clean-up job through api/AutomaticBackgroundJobDefinitions, run by the program's Hangfire.</summary>
 [Collection(ServerFactory.Collection)]
 public class BackgroundJobDefinitionsServerTests(ServerFactory factory)
 {

@@ -17,8 +17,8 @@ using Xunit;
 namespace Jalbeno.Tests.Server;
 
 /// <summary>
-/// Issue 30: a person's 120x160 portrait gets 48x64 JPEG thumbnails from both thumbnail routes (System.Drawing.Common
-/// 6.0.0 over libgdiplus); a text attachment has no thumbnail. Issue 34: a replaced picture's thumbnail is made anew.
+/// A person's 120x160 portrait gets 48x64 JPEG thumbnails from both thumbnail routes (System.Drawing.Common
+/// 6.0.0 over libgdiplus); a text attachment has no thumbnail. A replaced picture's thumbnail is made anew.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class PersonAttachmentThumbnailServerTests(ServerFactory factory)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Server;
 
-/// <summary>What a new user of the started server sees, one test a job of issue 6.</summary>
+/// <summary>What a new user of the started server sees, one test a job.</summary>
 [Collection(ServerFactory.Collection)]
 public class ServerStartTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Jalbeno.Tests.Server;
 
-/// <summary>The users routes of the started program, for a member of db_securityadmin (issue 15).</summary>
+/// <summary>The users routes of the started program, for a member of db_securityadmin.</summary>
 [Collection(ServerFactory.Collection)]
 public class UserRoutesServerTests(ServerFactory factory)
 {

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
-# Starts PostgreSQL on 127.0.0.1:5432 and makes the role and database the program and the tests use
-# (PLAN.md, Decision 5). Installs Debian's postgresql package where the machine lacks it, and libgdiplus, which
+# Starts PostgreSQL on 127.0.0.1:5432 and makes the role and database the program and the tests use.
+# Installs Debian's postgresql package where the machine lacks it, and libgdiplus, which
 # System.Drawing draws through on Linux (thumbnails, fonts).
 set -euo pipefail
 if ! command -v pg_ctlcluster >/dev/null 2>&1 || [ -z "$(ls /usr/lib/postgresql 2>/dev/null)" ]; then

@@ -12,11 +12,11 @@ namespace Jalbeno.AppServer
             // The cast assumes the registered IMemoryCache is a MemoryCache, and the count is read
             // before clearing so the message reports what was removed.
             MemoryCache cache = (MemoryCache)context.GetRequiredService<IMemoryCache>();
-            int num = cache.Count;
+            int count = cache.Count;
             cache.Clear();
             // Both caches are cleared, so nothing stale survives in either one.
             DataClasses.Global.ts_evt.ClearCache();
-            return $"Es wurden {num} Items aus dem MemoryCache entfernt.";
+            return $"Es wurden {count} Items aus dem MemoryCache entfernt.";
         }
         public static Task ClearTsEvtCache(this HttpContext ctx)
         {

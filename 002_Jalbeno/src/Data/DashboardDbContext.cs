@@ -58,7 +58,7 @@ public class DashboardDbContext : DbContext {
             entity.Property(e => e.Uc).HasColumnName("UC");
             entity.Property(e => e.Um).HasColumnName("UM");
         });
-        // PostgreSQL stands in for SQL Server (PLAN.md, Decision 5): dates as JalbenoContext maps them.
+        // PostgreSQL stands in for SQL Server: dates as JalbenoContext maps them.
         modelBuilder.MapSqlServerTypes();
     }
 }

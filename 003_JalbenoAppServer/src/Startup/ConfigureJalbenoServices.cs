@@ -58,8 +58,8 @@ public static class ConfigureJalbenoServices
         services.AddScoped<ILicenseManager>(provider => CreateLicenseManager(provider.GetService<ISecurityService>(),
             provider.GetRequiredService<ILogger<LicenseData>>()));
 
-        // The legacy services reach the program's services through these. Their message boxes are Windows Forms
-        // (PLAN.md, Decision 9): no implementation of IMessageService can even be loaded on Linux, so a legacy
+        // The legacy services reach the program's services through these. Their message boxes are Windows Forms:
+        // no implementation of IMessageService can even be loaded on Linux, so a legacy
         // service gets none (null) and fails only where it would show a message.
         services.AddScoped<IContainerProvider, ContainerProvider>();
         services.AddTransient<IStartupFilter, DependencyHelperStartupFilter>();

@@ -459,9 +459,8 @@ namespace Jalbeno.ApiServer.Attachments
                         string fileEntry;
                         if (fileInstance != null)
                         {
-                            var originalFileId = (object)fileInstance.AttachmentId;
                             var pathById = await this._fileService.GetAttachmentPathById(fileInstance.AttachmentId);
-                            fileEntry = $"FileId: {originalFileId} \r\nPath: {pathById}";
+                            fileEntry = $"FileId: {fileInstance.AttachmentId} \r\nPath: {pathById}";
                         }
                         else
                         {

@@ -57,38 +57,38 @@ namespace Jalbeno.ApiServer.Orchestra
         public void AddCast(int activityId, int contractId, EditableCastProperties properties)
 		{
 			ts_DataUser userFromHttpRequest = GetUserFromHttpRequest();
-			ts_DataActivity ts_DataActivity = TsDb.GetActivity(activityId);
+			ts_DataActivity activity = TsDb.GetActivity(activityId);
 			ts_DataContract contract = TsDb.GetContract(contractId);
-			ts_DataRole ts_DataRole = TsDb.GetRole(properties.RoleId);
+			ts_DataRole role = TsDb.GetRole(properties.RoleId);
 			// A person may hold a given role in an activity only once. The check is by PersonId,
 			// not ContractId, so a second contract of the same person cannot add the same role
 			// again.
-			if (ts_DataActivity.Cast.Any((ts_DataCast c) => c.RoleId == properties.RoleId && c.PersonId == contract.PersonId))
+			if (activity.Cast.Any((ts_DataCast c) => c.RoleId == properties.RoleId && c.PersonId == contract.PersonId))
 			{
 				throw new BadRequestException("Person already casted in that role");
 			}
 			// Item1 allows writing at all. Item2 selects the cast status: without it the cast gets
 			// the restricted scheduler status. Item1 is required to pass this check.
-			var writePermission = OrchesterDepartmentPermissionHelper.HasDutyRosterWritePermission(userFromHttpRequest, contract, ts_DataActivity.Date2);
+			var writePermission = OrchesterDepartmentPermissionHelper.HasDutyRosterWritePermission(userFromHttpRequest, contract, activity.Date2);
 			if (!writePermission.Item1)
 			{
 				throw new ForbiddenException("Not allowed");
 			}
 			// Status, person and contract are set before UpdateCastProperties, which only copies
 			// the editable fields and the user context, so it never overwrites them.
-			ts_DataCast ts_DataCast = new ts_DataCast_C(ts_evt.aktConnection).GetNew(ts_DataActivity, ts_DataRole);
+			ts_DataCast cast = new ts_DataCast_C(ts_evt.aktConnection).GetNew(activity, role);
 			if (!writePermission.Item2)
 			{
-				ts_DataCast.CastStatus = _castService.GetOrchestraCastStatusForRestrictedScheduler();
+				cast.CastStatus = _castService.GetOrchestraCastStatusForRestrictedScheduler();
 			}
 			else
 			{
-				ts_DataCast.CastStatus = _castService.GetOrchestraCastStatusForScheduler();
+				cast.CastStatus = _castService.GetOrchestraCastStatusForScheduler();
 			}
-			ts_DataCast.Person = contract.Person;
-			ts_DataCast.Contract = contract;
-			UpdateCastProperties(ts_DataCast, userFromHttpRequest, properties);
-			ts_DataCast.Save();
+			cast.Person = contract.Person;
+			cast.Contract = contract;
+			UpdateCastProperties(cast, userFromHttpRequest, properties);
+			cast.Save();
 		}
 
 		/// <summary>
@@ -98,16 +98,16 @@ namespace Jalbeno.ApiServer.Orchestra
 		public bool CanAddCast(int activityId, int contractId, int roleId)
 		{
 			ts_DataUser userFromHttpRequest = GetUserFromHttpRequest();
-			ts_DataActivity ts_DataActivity = TsDb.GetActivity(activityId);
+			ts_DataActivity activity = TsDb.GetActivity(activityId);
 			ts_DataContract contract = TsDb.GetContract(contractId);
 			// The result is discarded. The call is kept so an unknown role id fails the same way
 			// it does in AddCast.
 			TsDb.GetRole(roleId);
-			if (ts_DataActivity.Cast.Any((ts_DataCast c) => c.RoleId == roleId && c.PersonId == contract.PersonId))
+			if (activity.Cast.Any((ts_DataCast c) => c.RoleId == roleId && c.PersonId == contract.PersonId))
 			{
 				return false;
 			}
-			if (!OrchesterDepartmentPermissionHelper.HasDutyRosterWritePermission(userFromHttpRequest, contract, ts_DataActivity.Date2).Item1)
+			if (!OrchesterDepartmentPermissionHelper.HasDutyRosterWritePermission(userFromHttpRequest, contract, activity.Date2).Item1)
 			{
 				return false;
 			}
@@ -160,16 +160,16 @@ namespace Jalbeno.ApiServer.Orchestra
         public void EditCast(EditCastRequest request)
 		{
 			ts_DataUser userFromHttpRequest = GetUserFromHttpRequest();
-			ts_DataCast ts_DataCast = TsDb.GetCast(request.CastId);
-			ts_DataActivity ts_DataActivity = TsDb.GetActivity(ts_DataCast.ActivityId);
+			ts_DataCast cast = TsDb.GetCast(request.CastId);
+			ts_DataActivity activity = TsDb.GetActivity(cast.ActivityId);
 			// The permission is evaluated against the contract stored on the cast before the edit.
-			ts_DataContract contract = TsDb.GetContract(ts_DataCast.ContractId.Value);
-			if (!OrchesterDepartmentPermissionHelper.HasDutyRosterWritePermission(userFromHttpRequest, contract, ts_DataActivity.Date2).Item1)
+			ts_DataContract contract = TsDb.GetContract(cast.ContractId.Value);
+			if (!OrchesterDepartmentPermissionHelper.HasDutyRosterWritePermission(userFromHttpRequest, contract, activity.Date2).Item1)
 			{
 				throw new ForbiddenException("Not allowed");
 			}
-			UpdateCastProperties(ts_DataCast, userFromHttpRequest, request.Properties);
-			ts_DataCast.Save();
+			UpdateCastProperties(cast, userFromHttpRequest, request.Properties);
+			cast.Save();
 		}
 
         /// <summary>
@@ -322,10 +322,9 @@ namespace Jalbeno.ApiServer.Orchestra
 				false, true, 
 				false, null, null, _colorService, activityDepartmentInformationService: _activityDepartmentInformationService);
 			var (paramDepartment, allWorkareas) = OrchesterDepartmentPermissionHelper.GetDepartmentWithPermissions(dom, department);
-			Period cacheItem = paramPeriod;
 			DepartmentScheduleData departmentScheduleData = new DepartmentScheduleData
             {
-				Period = cacheItem,
+				Period = paramPeriod,
 				Department = WithPermission.Map(paramDepartment, Mappings.ToSimpleDepartment),
 				Workareas = allWorkareas.Select((WithPermissions<ts_DataWorkArea> v) => WithPermission.Map(v, Mappings.ToSimpleWorkarea)),
 				WorkareasAndContracts = UnusedDepartmentManager.CastPerAuffManager.Contracts.Select(Mappings.ToDepartmentContractDto).GroupBy((DepartmentContractDto v) => v.WorkArea).Select(delegate (IGrouping<SimpleWorkArea, DepartmentContractDto> v)
@@ -344,32 +343,32 @@ namespace Jalbeno.ApiServer.Orchestra
 				Department = UnusedDepartmentManager.Department
 			};
 			IList<IFormulaConfiguration> formulaConfigurations = UnusedDepartmentManager.Department.FormulaConfigurations;
-			List<(ContractDataDto, Formula, FormulaResult)> list = new List<(ContractDataDto, Formula, FormulaResult)>();
-			foreach (IFormulaConfiguration item2 in formulaConfigurations)
+			List<(ContractDataDto, Formula, FormulaResult)> formulaResults = new List<(ContractDataDto, Formula, FormulaResult)>();
+			foreach (IFormulaConfiguration configuration in formulaConfigurations)
 			{
 				// Formula objects are shared through the department's configuration, so each one
 				// is reset before it is calculated, and no values from an earlier run are carried
 				// over.
-				item2.Formula.Reset();
-				item2.Formula.Calculate(data, item2.FormulaParameter);
-				Formula formula = new Formula(item2.Name, item2.Key, item2.Code);
-				foreach (var item3 in data.ContractsWithCasts)
+				configuration.Formula.Reset();
+				configuration.Formula.Calculate(data, configuration.FormulaParameter);
+				Formula formula = new Formula(configuration.Name, configuration.Key, configuration.Code);
+				foreach (var contractCasts in data.ContractsWithCasts)
 				{
-					double num = Convert.ToDouble(item2.Formula.GetValue(item3.Key));
-					BackAndForeColor format = item2.Formula.GetFormat(item3.Key, item2.FormulaParameter);
+					double value = Convert.ToDouble(configuration.Formula.GetValue(contractCasts.Key));
+					BackAndForeColor format = configuration.Formula.GetFormat(contractCasts.Key, configuration.FormulaParameter);
 					// Zero results are not sent. Clients should treat a missing entry as 0. "#.##"
 					// prints at most two decimals, e.g. 1.5 becomes "1.5" and 0.333 becomes ".33".
-					if (num != 0.0)
+					if (value != 0.0)
 					{
-						ContractDataDto item = Mappings.ToContractDto(item3.Key);
-						FormulaResult item4 = new FormulaResult(num.ToString("#.##"), format);
-						list.Add((item, formula, item4));
+						ContractDataDto contractDto = Mappings.ToContractDto(contractCasts.Key);
+						FormulaResult formulaResult = new FormulaResult(value.ToString("#.##"), format);
+						formulaResults.Add((contractDto, formula, formulaResult));
 					}
 				}
 			}
-			departmentScheduleData.FormulaResults = list;
+			departmentScheduleData.FormulaResults = formulaResults;
 			departmentScheduleData.Formulas = formulaConfigurations.Select((IFormulaConfiguration v) => new Formula(v.Name, v.Key, v.Code)).ToList();
-			List<(int, int, CellData)> list2 = new List<(int, int, CellData)>();
+			List<(int, int, CellData)> scheduledData = new List<(int, int, CellData)>();
 			foreach (DayColSet dayCol in UnusedDepartmentManager.DayCols)
 			{
 				foreach (ActivityOrPeriodCol col in dayCol.Cols)
@@ -398,17 +397,17 @@ namespace Jalbeno.ApiServer.Orchestra
 						FontStyle fontStyle = tsCellSettings.CellStyle.FontStyle;
 						Color backColor = tsCellSettings.CellStyle.BackColor;
 						Color foreColor = tsCellSettings.CellStyle.ForeColor;
-						CellData item6 = new CellData(tsCellSettings.Text?.ToList() ?? new List<FormattedText>(), backColor, foreColor, fontStyle, tsCellSettings.HasAbsenceInfo, tsCellSettings.HasNoContract);
+						CellData cellData = new CellData(tsCellSettings.Text?.ToList() ?? new List<FormattedText>(), backColor, foreColor, fontStyle, tsCellSettings.HasAbsenceInfo, tsCellSettings.HasNoContract);
 						// Cells of columns without an activity are computed but not returned. Each
 						// entry is keyed by activity id and contract id.
 						if (columnHead.ActivityDto != null)
 						{
-							list2.Add((columnHead.ActivityDto.ActivityId, contract.ContractId, item6));
+							scheduledData.Add((columnHead.ActivityDto.ActivityId, contract.ContractId, cellData));
 						}
 					}
 				}
 			}
-			departmentScheduleData.ScheduledData = list2;
+			departmentScheduleData.ScheduledData = scheduledData;
 			// Needs are keyed by (activity id, work area id). Each one is paired with the current
 			// cast sum for the same key, so target and actual can be compared.
 			departmentScheduleData.WorkAreaNeeds = UnusedDepartmentManager.WorkAreaNeedsDict.Select(delegate (KeyValuePair<(int, int), (int, string)> pair)

@@ -101,20 +101,17 @@ public class PersonContactDataService
 
     public async Task UpdatePersonContactData(List<PersonContactDataDto> dtos, int personId)
     {
-        var permissions = this.permissions;
         if (!permissions.HasPersonContactDataWritePermission(await personService.GetOwnerGroupIdAsync(personId)))
         {
             throw new ForbiddenException($"Keine Schreibrechte für Person: {personId}", false);
         }
 
-        var list = await this.context.PersonContactData.Where(personContactData => personId == personContactData.PersonId
+        var personContactDataList = await this.context.PersonContactData.Where(personContactData => personId == personContactData.PersonId
                                                                                    && dtos.Select(v => v.PersonContactDataId).Contains(personContactData.PersonContactDataId)).ToListAsync();
 
-        var personContactDataList = list;
-        var context = this.context;
-        list = await context.PersonContactData.Where(personContactData => personId == personContactData.PersonId 
+        var removedContactData = await context.PersonContactData.Where(personContactData => personId == personContactData.PersonId 
                                                                           && !dtos.Select(v => v.PersonContactDataId).Contains(personContactData.PersonContactDataId)).ToListAsync();
-        context.RemoveRange(list);
+        context.RemoveRange(removedContactData);
         
         foreach (var dto in dtos)
         {

@@ -36,7 +36,7 @@ public class DepartmentsReadController
 		var e = departs
 			.Where(n =>
 				_perms.GetUserGroupIds(ts_PermissionArea.CCR_RosterPersomat).Contains(n.OwnerGroupId)
-				&& (int)n.OwnerGroup.Modul == 4
+				&& (int)n.OwnerGroup.Modul == (int)Jalbeno.DataClasses.ts_Module.OrchesterMitHrTimePlan
 			)
 			.OrderBy(n => n.Name);
 		var e2 = e.Select(n => new { n.DepartmentId, n.Name });

@@ -26,25 +26,25 @@ namespace Jalbeno.Export.Csv1_0
 			{
 				new Tuple<string, Func<ts_DataRole, dynamic>>(
 					RoleFileSchema.RoleIdField.Name,
-					(Func<ts_DataRole, dynamic>) (data => data.RoleId)),
+					data => data.RoleId),
 				new Tuple<string, Func<ts_DataRole, dynamic>>(
 					RoleFileSchema.NameField.Name,
-					(Func<ts_DataRole, dynamic>) (data => data.Name.ConvertLineBreaks())),
+					data => data.Name.ConvertLineBreaks()),
 				new Tuple<string, Func<ts_DataRole, dynamic>>(
 					RoleFileSchema.LeadingTeamIdField.Name,
-					(Func<ts_DataRole, dynamic>) (data => data.RoleTypeId)),
+					data => data.RoleTypeId),
 				new Tuple<string, Func<ts_DataRole, dynamic>>(
 					RoleFileSchema.Sort0Field.Name,
-					(Func<ts_DataRole, dynamic>) (data => data.Pos)),
+					data => data.Pos),
 				new Tuple<string, Func<ts_DataRole, dynamic>>(
 					RoleFileSchema.Sort1Field.Name,
-					(Func<ts_DataRole, dynamic>) (data => data.Leporello)),
+					data => data.Leporello),
 				new Tuple<string, Func<ts_DataRole, dynamic>>(
 					RoleFileSchema.Sort2Field.Name,
-					(Func<ts_DataRole, dynamic>) (data => data.Plakat)),
+					data => data.Plakat),
 				new Tuple<string, Func<ts_DataRole, dynamic>>(
 					RoleFileSchema.IsStarRoleField.Name,
-					(Func<ts_DataRole, dynamic>) (data => data.IsStarRole.ConvertBoolToString())),
+					data => data.IsStarRole.ConvertBoolToString()),
 				new Tuple<string, Func<ts_DataRole, dynamic>>(
 					RoleFileSchema.LastModifiedField.Name,
 					production => production.LastModified.GetInvariantLongDate()),

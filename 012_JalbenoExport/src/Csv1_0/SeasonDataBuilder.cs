@@ -25,16 +25,16 @@ namespace Jalbeno.Export.Csv1_0
 			{
 				new Tuple<string, Func<ts_DataSeason, dynamic>>(
 					SeasonFileSchema.SeasonIdField.Name,
-					(Func<ts_DataSeason, dynamic>)(season => season.SeasonId)),
+					season => season.SeasonId),
 				new Tuple<string, Func<ts_DataSeason, dynamic>>(
 					SeasonFileSchema.NameField.Name,
-					(Func<ts_DataSeason, dynamic>)(season => season.Name.ConvertLineBreaks())),
+					season => season.Name.ConvertLineBreaks()),
 				new Tuple<string, Func<ts_DataSeason, dynamic>>(
 					SeasonFileSchema.StartField.Name,
-					(Func<ts_DataSeason, dynamic>)(season => season.Start.GetInvariantLongDate())),
+					season => season.Start.GetInvariantLongDate()),
 				new Tuple<string, Func<ts_DataSeason, dynamic>>(
 					SeasonFileSchema.EndField.Name,
-					(Func<ts_DataSeason, dynamic>)(season => season.Ende.GetInvariantLongDate())),
+					season => season.Ende.GetInvariantLongDate()),
 				new Tuple<string, Func<ts_DataSeason, dynamic>>(
 					SeasonFileSchema.LastModifiedField.Name,
 					production => production.LastModified.GetInvariantLongDate()),

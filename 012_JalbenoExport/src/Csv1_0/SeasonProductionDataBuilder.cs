@@ -23,9 +23,9 @@ namespace Jalbeno.Export.Csv1_0
 			var funcs = new[]
 			{
 				new Tuple<string, Func<ts_DataProductionInSeason, dynamic>>(
-					SeasonProductionFileSchema.SeasonIdField.Name, (Func<ts_DataProductionInSeason, dynamic>) (data => data.SeasonId)),
+					SeasonProductionFileSchema.SeasonIdField.Name, data => data.SeasonId),
 				new Tuple<string, Func<ts_DataProductionInSeason, dynamic>>(
-					SeasonProductionFileSchema.ProductionIdField.Name, (Func<ts_DataProductionInSeason, dynamic>) (data => data.ProductionId)),
+					SeasonProductionFileSchema.ProductionIdField.Name, data => data.ProductionId),
 				new Tuple<string, Func<ts_DataProductionInSeason, dynamic>>(
 					SeasonProductionFileSchema.LastModifiedField.Name,
 					production => production.LastModified.GetInvariantLongDate()),

@@ -25,19 +25,19 @@ namespace Jalbeno.Export.Csv1_0
 			{
 				new Tuple<string, Func<ts_DataLocation, dynamic>>(
 					StageFileSchema.StageIdField.Name,
-					(Func<ts_DataLocation, dynamic>)(data => data.LocationId)),
+					data => data.LocationId),
 				new Tuple<string, Func<ts_DataLocation, dynamic>>(
 					StageFileSchema.NameField.Name,
-					(Func<ts_DataLocation, dynamic>)(data => data.Name.ConvertLineBreaks())),
+					data => data.Name.ConvertLineBreaks()),
 				new Tuple<string, Func<ts_DataLocation, dynamic>>(
 					StageFileSchema.SortField.Name,
-					(Func<ts_DataLocation, dynamic>)(data => data.Sort)),
+					data => data.Sort),
 				new Tuple<string, Func<ts_DataLocation, dynamic>>(
 					StageFileSchema.ExternalStageField.Name,
-					(Func<ts_DataLocation, dynamic>)(data => 0)),
+					data => 0),
 				new Tuple<string, Func<ts_DataLocation, dynamic>>(
 					StageFileSchema.SeatsField.Name,
-					(Func<ts_DataLocation, dynamic>)(data => data.Plaeze)),
+					data => data.Plaeze),
 				new Tuple<string, Func<ts_DataLocation, dynamic>>(
 					StageFileSchema.LastModifiedField.Name,
 					production => production.LastModified.GetInvariantLongDate()),

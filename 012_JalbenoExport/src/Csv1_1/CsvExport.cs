@@ -309,10 +309,10 @@ namespace Jalbeno.Export.Csv1_1
             // enumerated twice.
             List<TData> itemArray = data.ToList();
             int itemCount = itemArray.Count;
-            int num = 0;
+            int progress = 0;
 
             // Progress starts at 0 of itemCount; with no data, only the header is written.
-            this.ReportProgress(num, itemCount, null);
+            this.ReportProgress(progress, itemCount, null);
 
             using (var writer = new System.IO.StreamWriter(targetFile, false, Encoding.Default))
 			{
@@ -324,7 +324,7 @@ namespace Jalbeno.Export.Csv1_1
 					{
                         // Progress is raised before each row, so it reaches itemCount when the
                         // last row is written.
-                        this.ReportProgress(num = num + 1, itemCount, null);
+                        this.ReportProgress(++progress, itemCount, null);
 						csvWriter.WriteRecord(dataBuilder.GetData(record));
 					}
 				}

@@ -18,14 +18,14 @@ public class ProductionPartDataBuilder : CsvDataBuilder<ProductionChild>
         new Tuple<string, Func<ProductionChild, object>>[5]
         {
             new Tuple<string, Func<ProductionChild, object>>("ParentProductionId",
-                (Func<ProductionChild, object>)(data => data.ParentProductionId)),
+                data => data.ParentProductionId),
             new Tuple<string, Func<ProductionChild, object>>("ChildProductionId",
-                (Func<ProductionChild, object>)(data => data.ChildProductionId)),
+                data => data.ChildProductionId),
             new Tuple<string, Func<ProductionChild, object>>("Sort",
-                (Func<ProductionChild, object>)(data => data.Sort)),
+                data => data.Sort),
             new Tuple<string, Func<ProductionChild, object>>("LastModifiedOn",
-                (Func<ProductionChild, object>)(data => ExportHelper.GetInvariantLongDate(data.LastModified))),
+                data => ExportHelper.GetInvariantLongDate(data.LastModified)),
             new Tuple<string, Func<ProductionChild, object>>("LastModifiedBy",
-                (Func<ProductionChild, object>)(data => ExportHelper.GetUserName(data.UserModified)))
+                data => ExportHelper.GetUserName(data.UserModified))
         };
 }

@@ -17,11 +17,11 @@ public class RoleCategoryDataBuilder : CsvDataBuilder<ts_DataRoleType>
         // file that consumers read.
         return new Tuple<string, Func<ts_DataRoleType, object>>[5]
         {
-            new Tuple<string, Func<ts_DataRoleType, object>>("RoleCategoryId", (Func<ts_DataRoleType, object>)(data => data.RoleTypeId)),
-            new Tuple<string, Func<ts_DataRoleType, object>>("Name", (Func<ts_DataRoleType, object>)(data => ExportHelper.ConvertLineBreaks(data.Name))),
-            new Tuple<string, Func<ts_DataRoleType, object>>("TypeId", (Func<ts_DataRoleType, object>)(data => data.RoleTypeCategoryId)),
-            new Tuple<string, Func<ts_DataRoleType, object>>("LastModifiedOn", (Func<ts_DataRoleType, object>)(production => ExportHelper.GetInvariantLongDate(production.LastModified))),
-            new Tuple<string, Func<ts_DataRoleType, object>>("LastModifiedBy", (Func<ts_DataRoleType, object>)(production => ExportHelper.GetUserName(production.UserModified)))
+            new Tuple<string, Func<ts_DataRoleType, object>>("RoleCategoryId", data => data.RoleTypeId),
+            new Tuple<string, Func<ts_DataRoleType, object>>("Name", data => ExportHelper.ConvertLineBreaks(data.Name)),
+            new Tuple<string, Func<ts_DataRoleType, object>>("TypeId", data => data.RoleTypeCategoryId),
+            new Tuple<string, Func<ts_DataRoleType, object>>("LastModifiedOn", production => ExportHelper.GetInvariantLongDate(production.LastModified)),
+            new Tuple<string, Func<ts_DataRoleType, object>>("LastModifiedBy", production => ExportHelper.GetUserName(production.UserModified))
         };
     }
 }

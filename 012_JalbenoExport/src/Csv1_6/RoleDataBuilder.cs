@@ -21,20 +21,20 @@ public class RoleDataBuilder : CsvDataBuilder<ts_DataRole>
         // IsStarRole, so consumers that read by position depend on that order.
         return new Tuple<string, Func<ts_DataRole, object>>[11]
         {
-            new Tuple<string, Func<ts_DataRole, object>>("RoleId", (Func<ts_DataRole, object>)(data => data.RoleId)),
+            new Tuple<string, Func<ts_DataRole, object>>("RoleId", data => data.RoleId),
             new Tuple<string, Func<ts_DataRole, object>>("RoleCategoryId",
-                (Func<ts_DataRole, object>)(data => data.RoleTypeId)),
+                data => data.RoleTypeId),
             new Tuple<string, Func<ts_DataRole, object>>("ProductionId",
-                (Func<ts_DataRole, object>)(data => data.ProductionId)),
-            new Tuple<string, Func<ts_DataRole, object>>("Name", (Func<ts_DataRole, object>)(data => ExportHelper.ConvertLineBreaks(data.RoleExport))),
-            new Tuple<string, Func<ts_DataRole, object>>("Sort0", (Func<ts_DataRole, object>)(data => data.Pos)),
-            new Tuple<string, Func<ts_DataRole, object>>("Sort1", (Func<ts_DataRole, object>)(data => data.Leporello)),
-            new Tuple<string, Func<ts_DataRole, object>>("Sort2", (Func<ts_DataRole, object>)(data => data.Plakat)),
-            new Tuple<string, Func<ts_DataRole, object>>("IsStarRole", (Func<ts_DataRole, object>)(data => ExportHelper.ConvertBoolToString(data.IsStarRole))),
-            new Tuple<string, Func<ts_DataRole, object>>("LastModifiedOn", (Func<ts_DataRole, object>)(production => ExportHelper.GetInvariantLongDate(production.LastModified))),
-            new Tuple<string, Func<ts_DataRole, object>>("LastModifiedBy", (Func<ts_DataRole, object>)(production => ExportHelper.GetUserName(production.UserModified)))
+                data => data.ProductionId),
+            new Tuple<string, Func<ts_DataRole, object>>("Name", data => ExportHelper.ConvertLineBreaks(data.RoleExport)),
+            new Tuple<string, Func<ts_DataRole, object>>("Sort0", data => data.Pos),
+            new Tuple<string, Func<ts_DataRole, object>>("Sort1", data => data.Leporello),
+            new Tuple<string, Func<ts_DataRole, object>>("Sort2", data => data.Plakat),
+            new Tuple<string, Func<ts_DataRole, object>>("IsStarRole", data => ExportHelper.ConvertBoolToString(data.IsStarRole)),
+            new Tuple<string, Func<ts_DataRole, object>>("LastModifiedOn", production => ExportHelper.GetInvariantLongDate(production.LastModified)),
+            new Tuple<string, Func<ts_DataRole, object>>("LastModifiedBy", production => ExportHelper.GetUserName(production.UserModified))
             ,
-            new Tuple<string, Func<ts_DataRole, object>>("IsProductionteam", (Func<ts_DataRole, object>)(production => ExportHelper.ConvertBoolToString(production.IsProductionTeam)))
+            new Tuple<string, Func<ts_DataRole, object>>("IsProductionteam", production => ExportHelper.ConvertBoolToString(production.IsProductionTeam))
         };
     }
 }

@@ -17,12 +17,12 @@ namespace Jalbeno.Export.Csv1_6
             // output does not depend on the machine's culture.
             return new Tuple<string, Func<ts_DataSeason, object>>[6]
             {
-                new Tuple<string, Func<ts_DataSeason, object>>("SeasonId", (Func<ts_DataSeason, object>) (season => season.SeasonId)),
-                new Tuple<string, Func<ts_DataSeason, object>>("Name", (Func<ts_DataSeason, object>) (season => season.Name.ConvertLineBreaks())),
-                new Tuple<string, Func<ts_DataSeason, object>>("Start", (Func<ts_DataSeason, object>) (season => season.Start.GetInvariantLongDate())),
-                new Tuple<string, Func<ts_DataSeason, object>>("End", (Func<ts_DataSeason, object>) (season => season.Ende.GetInvariantLongDate())),
-                new Tuple<string, Func<ts_DataSeason, object>>("LastModifiedOn", (Func<ts_DataSeason, object>) (production => production.LastModified.GetInvariantLongDate())),
-                new Tuple<string, Func<ts_DataSeason, object>>("LastModifiedBy", (Func<ts_DataSeason, object>) (production => production.UserModified.GetUserName()))
+                new Tuple<string, Func<ts_DataSeason, object>>("SeasonId", season => season.SeasonId),
+                new Tuple<string, Func<ts_DataSeason, object>>("Name", season => season.Name.ConvertLineBreaks()),
+                new Tuple<string, Func<ts_DataSeason, object>>("Start", season => season.Start.GetInvariantLongDate()),
+                new Tuple<string, Func<ts_DataSeason, object>>("End", season => season.Ende.GetInvariantLongDate()),
+                new Tuple<string, Func<ts_DataSeason, object>>("LastModifiedOn", production => production.LastModified.GetInvariantLongDate()),
+                new Tuple<string, Func<ts_DataSeason, object>>("LastModifiedBy", production => production.UserModified.GetUserName())
             };
         }
     }

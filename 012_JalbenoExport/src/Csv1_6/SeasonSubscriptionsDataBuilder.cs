@@ -18,13 +18,13 @@ namespace Jalbeno.Export.Csv1_6
             // properties.
             return new Tuple<string, Func<ts_DataSubscription, object>>[7]
             {
-                new Tuple<string, Func<ts_DataSubscription, object>>("SeasonSubscriptionId", (Func<ts_DataSubscription, object>) (data => data.SubscriptionId)),
-                new Tuple<string, Func<ts_DataSubscription, object>>("SubscriptionId", (Func<ts_DataSubscription, object>) (data => data.SubscriptionTypeId)),
-                new Tuple<string, Func<ts_DataSubscription, object>>("SeasonId", (Func<ts_DataSubscription, object>) (data => data.SeasonId)),
-                new Tuple<string, Func<ts_DataSubscription, object>>("ShortName", (Func<ts_DataSubscription, object>) (data => data.Name.ConvertLineBreaks())),
-                new Tuple<string, Func<ts_DataSubscription, object>>("Name", (Func<ts_DataSubscription, object>) (data => data.LongName.ConvertLineBreaks())),
-                new Tuple<string, Func<ts_DataSubscription, object>>("LastModifiedOn", (Func<ts_DataSubscription, object>) (data => data.LastModified.GetInvariantLongDate())),
-                new Tuple<string, Func<ts_DataSubscription, object>>("LastModifiedBy", (Func<ts_DataSubscription, object>) (data => data.UserModified.GetUserName()))
+                new Tuple<string, Func<ts_DataSubscription, object>>("SeasonSubscriptionId", data => data.SubscriptionId),
+                new Tuple<string, Func<ts_DataSubscription, object>>("SubscriptionId", data => data.SubscriptionTypeId),
+                new Tuple<string, Func<ts_DataSubscription, object>>("SeasonId", data => data.SeasonId),
+                new Tuple<string, Func<ts_DataSubscription, object>>("ShortName", data => data.Name.ConvertLineBreaks()),
+                new Tuple<string, Func<ts_DataSubscription, object>>("Name", data => data.LongName.ConvertLineBreaks()),
+                new Tuple<string, Func<ts_DataSubscription, object>>("LastModifiedOn", data => data.LastModified.GetInvariantLongDate()),
+                new Tuple<string, Func<ts_DataSubscription, object>>("LastModifiedBy", data => data.UserModified.GetUserName())
             };
         }
     }

@@ -20,20 +20,20 @@ namespace Jalbeno.Export.Csv1_6
             // class, with a different flag per type.
             return new Tuple<string, Func<ts_DataLocation, object>>[14]
             {
-                new Tuple<string, Func<ts_DataLocation, object>>("StageId", (Func<ts_DataLocation, object>) (data => data.LocationId)),
-                new Tuple<string, Func<ts_DataLocation, object>>("Name", (Func<ts_DataLocation, object>) (data => data.Name.ConvertLineBreaks())),
-                new Tuple<string, Func<ts_DataLocation, object>>("Sort", (Func<ts_DataLocation, object>) (data => data.Sort)),
-                new Tuple<string, Func<ts_DataLocation, object>>("ExternalStageId", (Func<ts_DataLocation, object>) (data => 0)),
-                new Tuple<string, Func<ts_DataLocation, object>>("Seats", (Func<ts_DataLocation, object>) (data => data.Plaeze)),
-                new Tuple<string, Func<ts_DataLocation, object>>("AddressName", (Func<ts_DataLocation, object>) (data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : data.Person.Fullname)),
-                new Tuple<string, Func<ts_DataLocation, object>>("Street", (Func<ts_DataLocation, object>) (data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : data.Person.Adressen[0].Street)),
-                new Tuple<string, Func<ts_DataLocation, object>>("Zip", (Func<ts_DataLocation, object>) (data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : data.Person.Adressen[0].PostCode)),
-                new Tuple<string, Func<ts_DataLocation, object>>("City", (Func<ts_DataLocation, object>) (data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : data.Person.Adressen[0].City)),
-                new Tuple<string, Func<ts_DataLocation, object>>("Country", (Func<ts_DataLocation, object>) (data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : (data.Person.Adressen[0].Country == null ? string.Empty : data.Person.Adressen[0].Country.Code))),
-                new Tuple<string, Func<ts_DataLocation, object>>("Homepage", (Func<ts_DataLocation, object>) (data => GetCommunicationData(data, ts_DataCommunicationType.KomTyp.Web, false))),
-                new Tuple<string, Func<ts_DataLocation, object>>("Phone", (Func<ts_DataLocation, object>) (data => GetCommunicationData(data, ts_DataCommunicationType.KomTyp.Phone, true))),
-                new Tuple<string, Func<ts_DataLocation, object>>("LastModifiedOn", (Func<ts_DataLocation, object>) (data => data.LastModified.GetInvariantLongDate())),
-                new Tuple<string, Func<ts_DataLocation, object>>("LastModifiedBy", (Func<ts_DataLocation, object>) (data => data.UserModified.GetUserName()))
+                new Tuple<string, Func<ts_DataLocation, object>>("StageId", data => data.LocationId),
+                new Tuple<string, Func<ts_DataLocation, object>>("Name", data => data.Name.ConvertLineBreaks()),
+                new Tuple<string, Func<ts_DataLocation, object>>("Sort", data => data.Sort),
+                new Tuple<string, Func<ts_DataLocation, object>>("ExternalStageId", data => 0),
+                new Tuple<string, Func<ts_DataLocation, object>>("Seats", data => data.Plaeze),
+                new Tuple<string, Func<ts_DataLocation, object>>("AddressName", data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : data.Person.Fullname),
+                new Tuple<string, Func<ts_DataLocation, object>>("Street", data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : data.Person.Adressen[0].Street),
+                new Tuple<string, Func<ts_DataLocation, object>>("Zip", data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : data.Person.Adressen[0].PostCode),
+                new Tuple<string, Func<ts_DataLocation, object>>("City", data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : data.Person.Adressen[0].City),
+                new Tuple<string, Func<ts_DataLocation, object>>("Country", data => data.Person == null || data.Person.Adressen.Count == 0 ? string.Empty : (data.Person.Adressen[0].Country == null ? string.Empty : data.Person.Adressen[0].Country.Code)),
+                new Tuple<string, Func<ts_DataLocation, object>>("Homepage", data => GetCommunicationData(data, ts_DataCommunicationType.KomTyp.Web, false)),
+                new Tuple<string, Func<ts_DataLocation, object>>("Phone", data => GetCommunicationData(data, ts_DataCommunicationType.KomTyp.Phone, true)),
+                new Tuple<string, Func<ts_DataLocation, object>>("LastModifiedOn", data => data.LastModified.GetInvariantLongDate()),
+                new Tuple<string, Func<ts_DataLocation, object>>("LastModifiedBy", data => data.UserModified.GetUserName())
             };
         }
     }

@@ -18,11 +18,11 @@ namespace Jalbeno.Export.Csv1_6
         {
             return new Tuple<string, Func<ts_DataSubscriptionType, object>>[5]
             {
-                new Tuple<string, Func<ts_DataSubscriptionType, object>>("SubscriptionId", (Func<ts_DataSubscriptionType, object>) (data => data.SubscriptionTypeId)),
-                new Tuple<string, Func<ts_DataSubscriptionType, object>>("ShortName", (Func<ts_DataSubscriptionType, object>) (data => data.Name.ConvertLineBreaks())),
-                new Tuple<string, Func<ts_DataSubscriptionType, object>>("Name", (Func<ts_DataSubscriptionType, object>) (data => data.LongName.ConvertLineBreaks())),
-                new Tuple<string, Func<ts_DataSubscriptionType, object>>("LastModifiedOn", (Func<ts_DataSubscriptionType, object>) (data => data.LastModified.GetInvariantLongDate())),
-                new Tuple<string, Func<ts_DataSubscriptionType, object>>("LastModifiedBy", (Func<ts_DataSubscriptionType, object>) (data => data.UserModified.GetUserName()))
+                new Tuple<string, Func<ts_DataSubscriptionType, object>>("SubscriptionId", data => data.SubscriptionTypeId),
+                new Tuple<string, Func<ts_DataSubscriptionType, object>>("ShortName", data => data.Name.ConvertLineBreaks()),
+                new Tuple<string, Func<ts_DataSubscriptionType, object>>("Name", data => data.LongName.ConvertLineBreaks()),
+                new Tuple<string, Func<ts_DataSubscriptionType, object>>("LastModifiedOn", data => data.LastModified.GetInvariantLongDate()),
+                new Tuple<string, Func<ts_DataSubscriptionType, object>>("LastModifiedBy", data => data.UserModified.GetUserName())
             };
         }
     }

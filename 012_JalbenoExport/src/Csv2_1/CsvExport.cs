@@ -811,8 +811,8 @@ namespace Jalbeno.Export.Csv2_1
             // containing just the header row.
             var dataList = data.ToList();
             int count = dataList.Count;
-            var num = 0;
-            ReportProgress(num, count);
+            var progress = 0;
+            ReportProgress(progress, count);
             using (var sw = new StreamWriter(targetFile, false, encoding))
             {
                 using (var actWriter = new CsvWriter(sw))
@@ -829,7 +829,7 @@ namespace Jalbeno.Export.Csv2_1
                     {
                         // Progress is reported before each record, so it runs from 0 of count up
                         // to count of count; with 3 rows the calls are (0,3), (1,3), (2,3), (3,3).
-                        ReportProgress(++num, count);
+                        ReportProgress(++progress, count);
                         actWriter.WriteRecord(dataBuilder.GetData(production));
                     }
                 }

@@ -23,11 +23,11 @@ public class SeasonDataBuilder : CsvDataBuilder<ts_DataSeason>, ICsvMetaDataProv
 		// keeps the time part.
 		return new Tuple<string, Func<ts_DataSeason, object>>[5]
 		{
-			new Tuple<string, Func<ts_DataSeason, object>>(IdentityColumnName, (Func<ts_DataSeason, object>)((ts_DataSeason season) => season.SeasonId)),
-			new Tuple<string, Func<ts_DataSeason, object>>("Name", (Func<ts_DataSeason, object>)((ts_DataSeason season) => ExportHelper.ConvertLineBreaks(season.Name))),
-			new Tuple<string, Func<ts_DataSeason, object>>("Start", (Func<ts_DataSeason, object>)((ts_DataSeason season) => ExportHelper.GetInvariantLongDate(season.Start))),
-			new Tuple<string, Func<ts_DataSeason, object>>("End", (Func<ts_DataSeason, object>)((ts_DataSeason season) => ExportHelper.GetInvariantLongDate(season.Ende))),
-			new Tuple<string, Func<ts_DataSeason, object>>("LastModifiedOn", (Func<ts_DataSeason, object>)((ts_DataSeason production) => ExportHelper.GetInvariantLongDateTime(production.LastModified)))
+			new Tuple<string, Func<ts_DataSeason, object>>(IdentityColumnName, (ts_DataSeason season) => season.SeasonId),
+			new Tuple<string, Func<ts_DataSeason, object>>("Name", (ts_DataSeason season) => ExportHelper.ConvertLineBreaks(season.Name)),
+			new Tuple<string, Func<ts_DataSeason, object>>("Start", (ts_DataSeason season) => ExportHelper.GetInvariantLongDate(season.Start)),
+			new Tuple<string, Func<ts_DataSeason, object>>("End", (ts_DataSeason season) => ExportHelper.GetInvariantLongDate(season.Ende)),
+			new Tuple<string, Func<ts_DataSeason, object>>("LastModifiedOn", (ts_DataSeason production) => ExportHelper.GetInvariantLongDateTime(production.LastModified))
 		};
 	}
 

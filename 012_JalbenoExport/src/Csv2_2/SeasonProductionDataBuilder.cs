@@ -20,9 +20,9 @@ public class SeasonProductionDataBuilder : CsvDataBuilder<ts_DataProductionInSea
 		// Three columns, matching the three CsvColumn entries in GetMetaData in the same order.
 		return new Tuple<string, Func<ts_DataProductionInSeason, object>>[3]
 		{
-			new Tuple<string, Func<ts_DataProductionInSeason, object>>("SeasonId", (Func<ts_DataProductionInSeason, object>)((ts_DataProductionInSeason data) => data.SeasonId)),
-			new Tuple<string, Func<ts_DataProductionInSeason, object>>("ProductionId", (Func<ts_DataProductionInSeason, object>)((ts_DataProductionInSeason data) => data.ProductionId)),
-			new Tuple<string, Func<ts_DataProductionInSeason, object>>("LastModifiedOn", (Func<ts_DataProductionInSeason, object>)((ts_DataProductionInSeason production) => ExportHelper.GetInvariantLongDateTime(production.LastModified)))
+			new Tuple<string, Func<ts_DataProductionInSeason, object>>("SeasonId", (ts_DataProductionInSeason data) => data.SeasonId),
+			new Tuple<string, Func<ts_DataProductionInSeason, object>>("ProductionId", (ts_DataProductionInSeason data) => data.ProductionId),
+			new Tuple<string, Func<ts_DataProductionInSeason, object>>("LastModifiedOn", (ts_DataProductionInSeason production) => ExportHelper.GetInvariantLongDateTime(production.LastModified))
 		};
 	}
 

@@ -23,12 +23,12 @@ public class SeasonSubscriptionsDataBuilder : CsvDataBuilder<ts_DataSubscription
 		// SubscriptionTypeId. ShortName comes from Name, and Name comes from LongName.
 		return new Tuple<string, Func<ts_DataSubscription, object>>[6]
 		{
-			new Tuple<string, Func<ts_DataSubscription, object>>(IdentityColumnName, (Func<ts_DataSubscription, object>)((ts_DataSubscription data) => data.SubscriptionId)),
-			new Tuple<string, Func<ts_DataSubscription, object>>("SubscriptionId", (Func<ts_DataSubscription, object>)((ts_DataSubscription data) => data.SubscriptionTypeId)),
-			new Tuple<string, Func<ts_DataSubscription, object>>("SeasonId", (Func<ts_DataSubscription, object>)((ts_DataSubscription data) => data.SeasonId)),
-			new Tuple<string, Func<ts_DataSubscription, object>>("ShortName", (Func<ts_DataSubscription, object>)((ts_DataSubscription data) => ExportHelper.ConvertLineBreaks(data.Name))),
-			new Tuple<string, Func<ts_DataSubscription, object>>("Name", (Func<ts_DataSubscription, object>)((ts_DataSubscription data) => ExportHelper.ConvertLineBreaks(data.LongName))),
-			new Tuple<string, Func<ts_DataSubscription, object>>("LastModifiedOn", (Func<ts_DataSubscription, object>)((ts_DataSubscription data) => ExportHelper.GetInvariantLongDateTime(data.LastModified)))
+			new Tuple<string, Func<ts_DataSubscription, object>>(IdentityColumnName, (ts_DataSubscription data) => data.SubscriptionId),
+			new Tuple<string, Func<ts_DataSubscription, object>>("SubscriptionId", (ts_DataSubscription data) => data.SubscriptionTypeId),
+			new Tuple<string, Func<ts_DataSubscription, object>>("SeasonId", (ts_DataSubscription data) => data.SeasonId),
+			new Tuple<string, Func<ts_DataSubscription, object>>("ShortName", (ts_DataSubscription data) => ExportHelper.ConvertLineBreaks(data.Name)),
+			new Tuple<string, Func<ts_DataSubscription, object>>("Name", (ts_DataSubscription data) => ExportHelper.ConvertLineBreaks(data.LongName)),
+			new Tuple<string, Func<ts_DataSubscription, object>>("LastModifiedOn", (ts_DataSubscription data) => ExportHelper.GetInvariantLongDateTime(data.LastModified))
 		};
 	}
 

@@ -22,11 +22,11 @@ public class SeatingGroupsDataBuilder : CsvDataBuilder<ts_DataSeatGroup>, ICsvMe
 		// order is not used for this.
 		return new Tuple<string, Func<ts_DataSeatGroup, object>>[5]
 		{
-			new Tuple<string, Func<ts_DataSeatGroup, object>>(IdentityColumnName, (Func<ts_DataSeatGroup, object>)((ts_DataSeatGroup data) => data.SeatingGroupId)),
-			new Tuple<string, Func<ts_DataSeatGroup, object>>("Name", (Func<ts_DataSeatGroup, object>)((ts_DataSeatGroup data) => ExportHelper.ConvertLineBreaks(data.Name))),
-			new Tuple<string, Func<ts_DataSeatGroup, object>>("SeatingPlanId", (Func<ts_DataSeatGroup, object>)((ts_DataSeatGroup data) => data.SeatingPlanId)),
-			new Tuple<string, Func<ts_DataSeatGroup, object>>("OrderNo", (Func<ts_DataSeatGroup, object>)((ts_DataSeatGroup data) => data.OrderNo)),
-			new Tuple<string, Func<ts_DataSeatGroup, object>>("LastModifiedOn", (Func<ts_DataSeatGroup, object>)((ts_DataSeatGroup data) => ExportHelper.GetInvariantLongDateTime(data.LastModified)))
+			new Tuple<string, Func<ts_DataSeatGroup, object>>(IdentityColumnName, (ts_DataSeatGroup data) => data.SeatingGroupId),
+			new Tuple<string, Func<ts_DataSeatGroup, object>>("Name", (ts_DataSeatGroup data) => ExportHelper.ConvertLineBreaks(data.Name)),
+			new Tuple<string, Func<ts_DataSeatGroup, object>>("SeatingPlanId", (ts_DataSeatGroup data) => data.SeatingPlanId),
+			new Tuple<string, Func<ts_DataSeatGroup, object>>("OrderNo", (ts_DataSeatGroup data) => data.OrderNo),
+			new Tuple<string, Func<ts_DataSeatGroup, object>>("LastModifiedOn", (ts_DataSeatGroup data) => ExportHelper.GetInvariantLongDateTime(data.LastModified))
 		};
 	}
 

@@ -424,13 +424,13 @@ namespace Jalbeno.Perso.EinsatzPlan
                             var xlsFormat = GetCellFormat(cellFormatAndText, dutyFont, dayCell.Format);
 
                             //Zahlen als Zahl angeben, da die Summe in Printdocument auch als Zahlen haben möchte.
-                            int num;
+                            int numericValue;
                             // Only a cell with a single numeric entry gets a numeric Value.
                             // Several entries, or text, become child text elements, so such cells
                             // do not count towards numeric totals.
-                            if (entries.Count == 1 && int.TryParse(cellFormatAndText.Text, out num))
+                            if (entries.Count == 1 && int.TryParse(cellFormatAndText.Text, out numericValue))
                             {
-                                dayCell.Value = num;
+                                dayCell.Value = numericValue;
                                 dayCell.Format = GetCellFormat(cellFormatAndText, dutyFont, xlsFormat);
                                 //falls mehr als 1 Shift hat die Zelle Elemente
                             }

@@ -1205,10 +1205,10 @@ namespace Jalbeno.Perso.EinsatzPlan
             {
                 if (noNewTransaction == false)
                 {
-                    int num = ts_evt.aktConnection.EndTransaction();
+                    int transactionId = ts_evt.aktConnection.EndTransaction();
                     if (dirty)
                     {
-                        OnTransactionAdded(num);
+                        OnTransactionAdded(transactionId);
                     }
                 }
             }

@@ -107,7 +107,7 @@ namespace Jalbeno.Perso.EinsatzPlan
           // don't stay on the day.
           ws.ColorsRaw = new BackAndForeColor();
           ((IShift) ws).Note = string.Empty;
-          ws.ShiftType = (ts_DataAZTypen) null;
+          ws.ShiftType = null;
         }
         ((IShift) ws).Period = defaultPeriod;
       }
@@ -145,13 +145,13 @@ namespace Jalbeno.Perso.EinsatzPlan
         return Enumerable.Empty<ts_DataDutyRoster.BreakData>();
       // Cast shifts, when present, replace the work blocks as the break source; cast shifts
       // without a break list are skipped.
-      return entry.CastShift != null ? (entry.CastShift.Where<CastShift>((Func<CastShift, bool>) (n => n.Breaks != null)).SelectMany<CastShift, ts_DataDutyRoster.BreakData>((Func<CastShift, IEnumerable<ts_DataDutyRoster.BreakData>>) (n => n.Breaks))) : entry.GetWorkBlocks().SelectMany<ts_DataDutyRoster.WorkTimeBlock, ts_DataDutyRoster.BreakData>((Func<ts_DataDutyRoster.WorkTimeBlock, IEnumerable<ts_DataDutyRoster.BreakData>>) (wtb => wtb.Breaks));
+      return entry.CastShift != null ? (entry.CastShift.Where<CastShift>(n => n.Breaks != null).SelectMany<CastShift, ts_DataDutyRoster.BreakData>(n => n.Breaks)) : entry.GetWorkBlocks().SelectMany<ts_DataDutyRoster.WorkTimeBlock, ts_DataDutyRoster.BreakData>(wtb => wtb.Breaks);
     }
 
     public static IEnumerable<ts_DataDutyRoster.BreakData> GetBreaks(
       IDutyRoster entry)
     {
-      return entry.GetWorkBlocks().SelectMany<ts_DataDutyRoster.WorkTimeBlock, ts_DataDutyRoster.BreakData>((Func<ts_DataDutyRoster.WorkTimeBlock, IEnumerable<ts_DataDutyRoster.BreakData>>) (wtb => wtb.Breaks));
+      return entry.GetWorkBlocks().SelectMany<ts_DataDutyRoster.WorkTimeBlock, ts_DataDutyRoster.BreakData>(wtb => wtb.Breaks);
     }
 
     public static int GetOverlapsMinutes(
@@ -161,7 +161,7 @@ namespace Jalbeno.Perso.EinsatzPlan
     {
       IEnumerable<ts_DataDutyRoster.BreakData> source = DutyRosterTools.GetBreaks(e);
       if (!includePaidBreaks)
-        source = source.Where<ts_DataDutyRoster.BreakData>((Func<ts_DataDutyRoster.BreakData, bool>) (b => !b.IsPaidBreak));
+        source = source.Where<ts_DataDutyRoster.BreakData>(b => !b.IsPaidBreak);
       double breakMinutes = 0.0;
       foreach (ts_DataDutyRoster.BreakData breakData in source)
       {
@@ -171,10 +171,10 @@ namespace Jalbeno.Perso.EinsatzPlan
       }
       // Worked minutes come from the planned shift periods; cast shift minutes are added on top,
       // and paid-off or unplanned shifts without a period add nothing.
-      int workedMinutes = Enumerable.Sum<IWorkShift>(Enumerable.Where<IWorkShift>((IEnumerable<IWorkShift>) e.WorkShifts, (Func<IWorkShift, bool>) (n => ((IShift) n).Period.HasValue)), (Func<IWorkShift, int>) (n => ((IShift) n).Period.Value.OverlapsMinutesWith(overlapsTimePeriod)));
+      int workedMinutes = Enumerable.Sum<IWorkShift>(Enumerable.Where<IWorkShift>((IEnumerable<IWorkShift>) e.WorkShifts, n => ((IShift) n).Period.HasValue), n => ((IShift) n).Period.Value.OverlapsMinutesWith(overlapsTimePeriod));
       // Period.Value is read without a HasValue check, so every cast shift with positive
       // WorkingMinutes must carry a period.
-      int castShiftMinutes = Enumerable.Sum<CastShift>(Enumerable.Where<CastShift>((IEnumerable<CastShift>) e.GetCastShifts(), (Func<CastShift, bool>) (n => n.WorkingMinutes > 0)), (Func<CastShift, int>) (n => n.Period.Value.OverlapsMinutesWith(overlapsTimePeriod)));
+      int castShiftMinutes = Enumerable.Sum<CastShift>(Enumerable.Where<CastShift>((IEnumerable<CastShift>) e.GetCastShifts(), n => n.WorkingMinutes > 0), n => n.Period.Value.OverlapsMinutesWith(overlapsTimePeriod));
       if (castShiftMinutes > 0)
         workedMinutes += castShiftMinutes;
       // Break minutes are summed as double and truncated once, so fractional break minutes are
@@ -191,27 +191,27 @@ namespace Jalbeno.Perso.EinsatzPlan
     {
       IEnumerable<ts_DataDutyRoster.BreakData> source = DutyRosterTools.GetBreaks(e);
       if (!includePaidBreaks)
-        source = source.Where<ts_DataDutyRoster.BreakData>((Func<ts_DataDutyRoster.BreakData, bool>) (b => !b.IsPaidBreak));
+        source = source.Where<ts_DataDutyRoster.BreakData>(b => !b.IsPaidBreak);
       // The predicate decides how many minutes of each period count, for breaks and work alike.
-      int breakMinutes = Enumerable.Sum<ts_DataDutyRoster.BreakData>(source, (Func<ts_DataDutyRoster.BreakData, int>) (b => predicate.GetMinutes(b.Period)));
+      int breakMinutes = Enumerable.Sum<ts_DataDutyRoster.BreakData>(source, b => predicate.GetMinutes(b.Period));
       IEnumerable<Zeitraum?> periods;
       if (e.CastShift != null)
       {
-        periods = e.GetCastShifts().Where<CastShift>((Func<CastShift, bool>) (n =>
+        periods = e.GetCastShifts().Where<CastShift>(n =>
         {
           // A null ActivityTypes list means every activity counts.
           if (setting.ActivityTypes != null)
             return setting.ActivityTypes.Contains(n.Activity.ActivityType);
           return true;
-        })).Select<CastShift, Zeitraum?>((Func<CastShift, Zeitraum?>) (n => n.Period));
+        }).Select<CastShift, Zeitraum?>(n => n.Period);
       }
       else
       {
-        periods = Enumerable.Select<IShift, Zeitraum?>(e.GetWorkShifts(), (Func<IShift, Zeitraum?>) (w => w.Period));
+        periods = Enumerable.Select<IShift, Zeitraum?>(e.GetWorkShifts(), w => w.Period);
       }
       // Shifts without a period are skipped; the result can be negative if counted breaks exceed
       // counted work.
-      return Enumerable.Sum<Zeitraum?>(Enumerable.Where<Zeitraum?>(periods, (Func<Zeitraum?, bool>) (p => p.HasValue)), (Func<Zeitraum?, int>) (p => predicate.GetMinutes(p.Value))) - breakMinutes;
+      return Enumerable.Sum<Zeitraum?>(Enumerable.Where<Zeitraum?>(periods, p => p.HasValue), p => predicate.GetMinutes(p.Value)) - breakMinutes;
     }
   }
 }

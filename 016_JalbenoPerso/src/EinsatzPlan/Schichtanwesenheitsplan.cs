@@ -141,8 +141,8 @@ namespace Jalbeno.Perso.EinsatzPlan
             foreach (var period in m_manager.Department.DepartmentWorkingTimeSettings.DayTimePartitionPeriods)
             {
                 
-                var num = column.Where(n => n != null).Sum(n => n.GetNum(period.Period));
-                result = result.Add(num.ToString(), " / ");
+                var sum = column.Where(n => n != null).Sum(n => n.GetNum(period.Period));
+                result = result.Add(sum.ToString(), " / ");
             }
 
             return result;

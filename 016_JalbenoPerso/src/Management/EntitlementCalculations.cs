@@ -106,7 +106,7 @@ public static class EntitlementCalculations
                     // Each part-time period reduces the already reduced leaveDays, so several
                     // periods compound. Each step is rounded.
                     foreach (ts_DataContractPartTimePeriods wdPeriod in contract.ContractPartTimePeriods.Where<
-                        ts_DataContractPartTimePeriods>((Func<ts_DataContractPartTimePeriods, bool>)(n => n.Period.OverlapsWith(periodInCloseYear.Value, PeriodComparisonType.IsContained))))
+                        ts_DataContractPartTimePeriods>(n => n.Period.OverlapsWith(periodInCloseYear.Value, PeriodComparisonType.IsContained)))
                     {
                         period = wdPeriod.Period;
                         Zeitraum ovrPeriod = period.GetOverlappingPeriod(periodInCloseYear.Value).Value;
@@ -211,11 +211,10 @@ public static class EntitlementCalculations
             {
                 if (contract.Person.PersDetails != null && contract.Person.PersDetails.DateOfBirth.HasValue)
                 {
-                    DateTime? dateOfBirth1 = contract.Person.PersDetails.DateOfBirth;
-                    DateTime dateTime = dateOfBirth1.Value;
+                    DateTime dateOfBirth = contract.Person.PersDetails.DateOfBirth.Value;
                     YearMonth bisYearMonth = yearClose.BisYearMonth;
                     DateTime lastDay = bisYearMonth.LastDay;
-                    leaveDays = EntitlementCalculations.GetLeaveDaysByTimeSpan(entitlementRuleModels, lastDay, dateTime);
+                    leaveDays = EntitlementCalculations.GetLeaveDaysByTimeSpan(entitlementRuleModels, lastDay, dateOfBirth);
                 }
                 else
                 {
@@ -263,12 +262,12 @@ public static class EntitlementCalculations
         {
             // The distribution table is used only for partial years with a set matching the exact
             // special-day count. Otherwise the days are prorated.
-            if (numberOfMonth < 12 && contract.ContractType.EntitlementRuleModels?.CalculationModelSettings is HolidayCalculationModelSettings calculationModelSettings && calculationModelSettings.SpecialLeaveDayDistributions.Any<SpecialLeaveDayDistributionSet>((Func<SpecialLeaveDayDistributionSet, bool>)(n => n.SpecialLeaveDays == contract.ContractDetail.SpecialLeaveDays)))
+            if (numberOfMonth < 12 && contract.ContractType.EntitlementRuleModels?.CalculationModelSettings is HolidayCalculationModelSettings calculationModelSettings && calculationModelSettings.SpecialLeaveDayDistributions.Any<SpecialLeaveDayDistributionSet>(n => n.SpecialLeaveDays == contract.ContractDetail.SpecialLeaveDays))
             {
-                SpecialLeaveDayDistributionSet leaveDayDistributionSet = calculationModelSettings.SpecialLeaveDayDistributions.FirstOrDefault<SpecialLeaveDayDistributionSet>((Func<SpecialLeaveDayDistributionSet, bool>)(n => n.SpecialLeaveDays == contract.ContractDetail.SpecialLeaveDays));
+                SpecialLeaveDayDistributionSet leaveDayDistributionSet = calculationModelSettings.SpecialLeaveDayDistributions.FirstOrDefault<SpecialLeaveDayDistributionSet>(n => n.SpecialLeaveDays == contract.ContractDetail.SpecialLeaveDays);
                 // This picks the rule with the largest MonthCount that does not exceed the months
                 // worked. If none fits, the value is 0.
-                ExtraDayDistributionRule distributionRule = leaveDayDistributionSet != null ? leaveDayDistributionSet.DistributionRules.OrderByDescending<ExtraDayDistributionRule, int>((Func<ExtraDayDistributionRule, int>)(n => n.MonthCount)).FirstOrDefault<ExtraDayDistributionRule>((Func<ExtraDayDistributionRule, bool>)(n => n.MonthCount <= numberOfMonth)) : (ExtraDayDistributionRule)null;
+                ExtraDayDistributionRule distributionRule = leaveDayDistributionSet != null ? leaveDayDistributionSet.DistributionRules.OrderByDescending<ExtraDayDistributionRule, int>(n => n.MonthCount).FirstOrDefault<ExtraDayDistributionRule>(n => n.MonthCount <= numberOfMonth) : null;
                 specialLeaveDays = (double)(distributionRule != null ? distributionRule.ExtraDayCount : 0);
             }
             else
@@ -353,7 +352,7 @@ public static class EntitlementCalculations
                     contract.Person
             } ,
             Modul = contract.OwnerGroup.Modul
-        } ).OrderByDescending<ts_DataContract, DateTime?>((Func<ts_DataContract, DateTime?>) (c => c.StartDate)).ToList<ts_DataContract>();
+        } ).OrderByDescending<ts_DataContract, DateTime?>(c => c.StartDate).ToList<ts_DataContract>();
     }
 
     private static double GetJubileeDaysByTimeSpan(
@@ -392,8 +391,8 @@ public static class EntitlementCalculations
         }
         // Each lookup takes the first rule in list order whose FromYear is reached. The result
         // therefore depends on the order of modell.Modell.
-        ts_DataEntitlementRule rule = modell.Modell.FirstOrDefault<ts_DataEntitlementRule>((Func<ts_DataEntitlementRule, bool>) (m => years >= m.FromYear));
-        ts_DataEntitlementRule nextYearRule = modell.Modell.FirstOrDefault<ts_DataEntitlementRule>((Func<ts_DataEntitlementRule, bool>) (m => years + 1 >= m.FromYear));
+        ts_DataEntitlementRule rule = modell.Modell.FirstOrDefault<ts_DataEntitlementRule>(m => years >= m.FromYear);
+        ts_DataEntitlementRule nextYearRule = modell.Modell.FirstOrDefault<ts_DataEntitlementRule>(m => years + 1 >= m.FromYear);
         double days;
         // If only a FromYear 0 rule is reached one year ahead, its full Days apply with no monthly
         // blending.
@@ -441,7 +440,7 @@ public static class EntitlementCalculations
     {
         // An existing entitlement value for the same contract, account and month is reused, so
         // reruns overwrite instead of duplicating.
-        ts_DataTimeAccountMonthValue month = zMonatDAL.FirstOrDefault<ts_DataTimeAccountMonthValue>((Func<ts_DataTimeAccountMonthValue, bool>) (aa => aa.ContractId == contract.ContractId && aa.TimeAccount == account && aa.YearMonth == yearMonth && aa.ZmType == ts_DataTimeAccountMonthValue.eZmType.Entitlement));
+        ts_DataTimeAccountMonthValue month = zMonatDAL.FirstOrDefault<ts_DataTimeAccountMonthValue>(aa => aa.ContractId == contract.ContractId && aa.TimeAccount == account && aa.YearMonth == yearMonth && aa.ZmType == ts_DataTimeAccountMonthValue.eZmType.Entitlement);
         if (month == null)
         {
             month = zMonatDAL.GetNew();
@@ -499,7 +498,7 @@ public static class EntitlementCalculations
         // This returns the Days of the first rule, in list order, whose FromYear the age reaches,
         // or 0 if none does.
         int age = ts_DateTime.CalculateAge(start, asOfDate);
-        return modell.Modell.Where<ts_DataEntitlementRule>((Func<ts_DataEntitlementRule, bool>) (modellItem => age >= modellItem.FromYear)).Select<ts_DataEntitlementRule, double>((Func<ts_DataEntitlementRule, double>) (modellItem => (double) modellItem.Days)).FirstOrDefault<double>();
+        return modell.Modell.Where<ts_DataEntitlementRule>(modellItem => age >= modellItem.FromYear).Select<ts_DataEntitlementRule, double>(modellItem => (double) modellItem.Days).FirstOrDefault<double>();
     }
 
     [CanBeNull]
@@ -510,23 +509,22 @@ public static class EntitlementCalculations
     {
         ts_DataContract _contract = contract;
         if (!_contract .StartDate.HasValue)
-            return (ts_DataContract) null;
+            return null;
         // This walks the person's contracts newest first. It relies on the descending StartDate
         // order from GetOrderedContractsOfModule.
         foreach (ts_DataContract orderedContract in (IEnumerable<ts_DataContract>) ordered)
         {
             // Any contract without a start date makes the first contract unknown.
             if (!orderedContract.StartDate.HasValue)
-                return (ts_DataContract) null;
-            DateTime? startDate1 = orderedContract.StartDate;
-            DateTime? startDate2 = contract.StartDate;
+                return null;
+            DateTime? orderedStart = orderedContract.StartDate;
+            DateTime? contractStart = contract.StartDate;
             // Contracts starting after the given contract are ignored.
-            if (!(startDate1.HasValue & startDate2.HasValue ? startDate1.GetValueOrDefault() > startDate2.GetValueOrDefault() : false))
+            if (!(orderedStart.HasValue & contractStart.HasValue ? orderedStart.GetValueOrDefault() > contractStart.GetValueOrDefault() : false))
             {
-                startDate1 = _contract .StartDate;
-                DateTime dateTime = startDate1.Value.AddDays(-(double)maxDaysBetweenContracts);
+                DateTime earliestConnectingEnd = _contract.StartDate.Value.AddDays(-(double)maxDaysBetweenContracts);
                 DateTime? endDate = orderedContract.EndDate;
-                if ( endDate.HasValue && dateTime > endDate.GetValueOrDefault() )
+                if ( endDate.HasValue && earliestConnectingEnd > endDate.GetValueOrDefault() )
                     return _contract;
                 _contract = orderedContract;
             }

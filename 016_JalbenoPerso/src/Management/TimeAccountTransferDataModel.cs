@@ -225,18 +225,18 @@ public class TimeAccountTransferDataModel : INotifyPropertyChanged
     {
         get
         {
-            var num = NextPeriodForwardOtherAccountValue;
+            var otherAccountForward = NextPeriodForwardOtherAccountValue;
             // Conversion is only needed when the accounts use different units and there is
             // something to convert.
             if (Unit != UnitTransferAccount && NextPeriodForwardOtherAccountValue != 0.0)
             {
                 // The day length used for conversion is Monday's working time in hours, or 0 when
                 // the contract type has no current period.
-                num = ts_DataTimeAccount.ConvertUnit(UnitTransferAccount, Unit, NextPeriodForwardOtherAccountValue,
+                otherAccountForward = ts_DataTimeAccount.ConvertUnit(UnitTransferAccount, Unit, NextPeriodForwardOtherAccountValue,
                     Contract.ContractType.CurrentPeriod != null ? ts_Convert.Minutes2Hour(Contract.ContractType.CurrentPeriod.GetWorkingMinutesOfWeekdayOrMaxIfEmpty(DayOfWeek.Monday)) : 0.0, out _);
             }
             // What remains open after this account's and the other account's carry-forwards.
-            return ResultValue - num - NextPeriodForwardValue;
+            return ResultValue - otherAccountForward - NextPeriodForwardValue;
         }
     }
 

@@ -103,39 +103,39 @@ namespace Jalbeno.Perso.Print {
             this.NewDocument();
             // The document orientation follows the first report; each section then sets its own
             // orientation.
-            Rapport.RapportMatrix rapportMatrix1 = ex.FirstOrDefault();
-            if (rapportMatrix1 != null)
-                this.m_document.Landscape = rapportMatrix1.Contract.ContractType.Rapport.IsLandscape;
+            Rapport.RapportMatrix firstMatrix = ex.FirstOrDefault();
+            if (firstMatrix != null)
+                this.m_document.Landscape = firstMatrix.Contract.ContractType.Rapport.IsLandscape;
             // Reports without a contract are skipped.
-            foreach (Rapport.RapportMatrix rapportMatrix2 in ex.Where(n => (ts_DataClass)n?.Contract != null)) {
+            foreach (Rapport.RapportMatrix matrix in ex.Where(n => (ts_DataClass)n?.Contract != null)) {
                 // With PrintOnlyClosedMonths, months after the department's closed month are left
                 // out.
-                if (this.PrintOnlyClosedMonths && rapportMatrix2.YearMonth > rapportMatrix2.ContractDepartment.WorkArea.Department.MAYearMonth)
+                if (this.PrintOnlyClosedMonths && matrix.YearMonth > matrix.ContractDepartment.WorkArea.Department.MAYearMonth)
                     continue;
-                RapportPrintMatrixSettings rps = new RapportPrintMatrixSettings(rapportMatrix2);
+                RapportPrintMatrixSettings rps = new RapportPrintMatrixSettings(matrix);
                 SectionElement se = new SectionElement(this.m_document) {
                     Landscape = rps.Landscape,
-                    SectionName = rapportMatrix2.Contract.Person.KeyName
+                    SectionName = matrix.Contract.Person.KeyName
                 };
                 this.m_document.Elements.Add(se);
                 DayOffLabeler dayOffLabeler = null;
-                if (rapportMatrix2.Contract.ContractType.Rapport.ShowFreeDays)
-                    dayOffLabeler = new DayOffLabeler(rapportMatrix2);
+                if (matrix.Contract.ContractType.Rapport.ShowFreeDays)
+                    dayOffLabeler = new DayOffLabeler(matrix);
                 int shiftColumnCount = rps.ShiftColumnCount;
                 int unpaidBreakColumnCount = rps.UnpaidBreakColumnCount;
                 int paidBreakColumnCount = rps.PaidBreakColumnCount;
                 // The 2 fixed columns are day and date, followed by shift, unpaid-break and
                 // paid-break columns; data columns start at fixCol.
                 int fixCol = shiftColumnCount + unpaidBreakColumnCount + paidBreakColumnCount + 2;
-                int colAz = this.GetWorkingTimeColIndex(rapportMatrix2, fixCol);
-                int allDataCols = rapportMatrix2.Spalten.Length;
-                int visibleDataCols = this.GetCountVisibleDataCols(allDataCols, rapportMatrix2);
-                TableElement table = this.GetDataTable(rapportMatrix2, shiftColumnCount, unpaidBreakColumnCount, paidBreakColumnCount, fixCol, visibleDataCols, rps, allDataCols);
-                int tabRowIndex = this.FillRows(rapportMatrix2, table, dayOffLabeler, shiftColumnCount, unpaidBreakColumnCount, paidBreakColumnCount, rps, fixCol, allDataCols, visibleDataCols, colAz);
-                this.AddFooterRows(tabRowIndex, table, rps, rapportMatrix2, fixCol, allDataCols, visibleDataCols, shiftColumnCount, unpaidBreakColumnCount, paidBreakColumnCount);
+                int colAz = this.GetWorkingTimeColIndex(matrix, fixCol);
+                int allDataCols = matrix.Spalten.Length;
+                int visibleDataCols = this.GetCountVisibleDataCols(allDataCols, matrix);
+                TableElement table = this.GetDataTable(matrix, shiftColumnCount, unpaidBreakColumnCount, paidBreakColumnCount, fixCol, visibleDataCols, rps, allDataCols);
+                int tabRowIndex = this.FillRows(matrix, table, dayOffLabeler, shiftColumnCount, unpaidBreakColumnCount, paidBreakColumnCount, rps, fixCol, allDataCols, visibleDataCols, colAz);
+                this.AddFooterRows(tabRowIndex, table, rps, matrix, fixCol, allDataCols, visibleDataCols, shiftColumnCount, unpaidBreakColumnCount, paidBreakColumnCount);
                 SetBorder(table);
                 se.ChildElements.Add(table);
-                this.AddEndAndFooter(rapportMatrix2, se);
+                this.AddEndAndFooter(matrix, se);
             }
             return this.m_document;
         }
@@ -497,17 +497,17 @@ namespace Jalbeno.Perso.Print {
           int allDataCols,
           int visibleDataCols,
           int colAz) {
-            int indexByDate = rapportMatrix.GetIndexByDate(rapportMatrix.VisiblePeriod.Start, false);
-            int indexByDate2 = rapportMatrix.GetIndexByDate(rapportMatrix.VisiblePeriod.End, false);
+            int firstIndex = rapportMatrix.GetIndexByDate(rapportMatrix.VisiblePeriod.Start, false);
+            int lastIndex = rapportMatrix.GetIndexByDate(rapportMatrix.VisiblePeriod.End, false);
             int tabRowIndex = 1;
-            for (int index = indexByDate; index <= indexByDate2; ++index) {
+            for (int index = firstIndex; index <= lastIndex; ++index) {
                 KeyValuePair<DateTime, IDataDienstplanEintrag> pair = rapportMatrix[index, false];
-                KeyValuePair<DateTime, IDataDienstplanEintrag> pair2 = rapportMatrix[index, true];
+                KeyValuePair<DateTime, IDataDienstplanEintrag> regularPair = rapportMatrix[index, true];
                 DateTime key = pair.Key;
                 // In landscape, days outside the report month are skipped. Such a day still ends
                 // its week when it is a Sunday or the last index, so a week-sum row can follow.
                 if (rapportMatrix.YearMonth.Year != 0 && currentRapportPrintSettings.Landscape && !rapportMatrix.YearMonth.GetZeitraum().ContainsDate(key, false)) {
-                    if ((int)key.DayOfWeek == 0 || indexByDate2 == index)
+                    if (key.DayOfWeek == DayOfWeek.Sunday || lastIndex == index)
                         tabRowIndex = this.SetWeekSum(rapportMatrix, tab, currentRapportPrintSettings, fixCol, allDataCols, tabRowIndex, key, index);
                     continue;
                 }
@@ -523,9 +523,9 @@ namespace Jalbeno.Perso.Print {
                     }
                     this.SetValueAndFormatCell(key, false, tab.Rows[tabRowIndex].Cells[0], "ddd", HAlign.Left);
                     this.SetValueAndFormatCell(key, false, tab.Rows[tabRowIndex].Cells[1], "dd.MM.", HAlign.Left);
-                    IDataDienstplanEintrag dienstplanEintrag1 = pair.Value;
-                    IDataDienstplanEintrag dienstplanEintrag2 = pair2.Value;
-                    ts_Schicht? dayOffShift = dayOffLabeler == null ? null : DienstplaneintragSchichten.GetDayOfLabelShift(dienstplanEintrag1);
+                    IDataDienstplanEintrag entry = pair.Value;
+                    IDataDienstplanEintrag regularEntry = regularPair.Value;
+                    ts_Schicht? dayOffShift = dayOffLabeler == null ? null : DienstplaneintragSchichten.GetDayOfLabelShift(entry);
                     // Zero-based. The shift number is capped at the column count, so a later shift
                     // lands in the last column.
                     int? dayOffLabelColumn = dayOffShift.HasValue ? Math.Min((int)dayOffShift.Value, shiftColumnCount) - 1 : (int?)null;
@@ -534,16 +534,16 @@ namespace Jalbeno.Perso.Print {
                         int shiftCol = 2 + index1 + regularTimeColumnsBefore;
                         int regularTimeCol = 2 + index1 + 1 + regularTimeColumnsBefore;
                         string text = string.Empty;
-                        if (dienstplanEintrag1 != null) {
+                        if (entry != null) {
                             bool autoSizeText = false;
-                            if (dienstplanEintrag1.Contract.OwnerGroup.IsArtistic) {
-                                List<IShift> shifts = dienstplanEintrag1.AllShifts(true, false).ToList();
+                            if (entry.Contract.OwnerGroup.IsArtistic) {
+                                List<IShift> shifts = entry.AllShifts(true, false).ToList();
                                 if (index1 < shifts.Count) {
                                     text = shifts[index1].ToString();
                                     if (shifts[index1].FontStyle != Drawing.FontStyle.Regular)
                                         tab.Rows[tabRowIndex].Cells[2 + index1].Format.Font = new Drawing.Font(tab.Format.Font, shifts[index1].FontStyle);
                                 }
-                            } else if (dienstplanEintrag1 is DutyDay dd && dd.DutyRoster != null) {
+                            } else if (entry is DutyDay dd && dd.DutyRoster != null) {
                                 // Only the first three shifts have their own columns for
                                 // duty-roster days.
                                 if (index1 <= 2) {
@@ -552,8 +552,8 @@ namespace Jalbeno.Perso.Print {
                                     text = workShift.DisplayString;
                                     if (workShift.Period != null && currentRapportPrintSettings.FormatSettings.ShowCostUnits)
                                         text = text.Add(dd.CostUnitWorkingTime.Where(n => n.Shift == shift).JoinToString(", ", n => n.CostUnit?.Number), "/");
-                                    if ((ts_DataClass)workShift.ShiftType != null && dayOffLabelColumn.HasValue && (dayOffLabelColumn.Value == index1 && dienstplanEintrag1.IsFree) && dayOffLabeler != null)
-                                        text = text.AddWithSpace(dayOffLabeler.GetLabel(dienstplanEintrag1));
+                                    if ((ts_DataClass)workShift.ShiftType != null && dayOffLabelColumn.HasValue && (dayOffLabelColumn.Value == index1 && entry.IsFree) && dayOffLabeler != null)
+                                        text = text.AddWithSpace(dayOffLabeler.GetLabel(entry));
                                 }
                                 if (index1 == currentRapportPrintSettings.ShiftWithNote) {
                                     // The note column gets the holiday or balance information and
@@ -561,29 +561,29 @@ namespace Jalbeno.Perso.Print {
                                     // the cell is still empty.
                                     if (tab.Cols[shiftCol].ColWidth > 20.0 || string.IsNullOrEmpty(text)) {
                                         if (rapportMatrix.Contract.ContractType.Rapport.ShowHoildayBalanceInfo)                                            
-                                            text = text.AddWithSpace(this.m_holidayBalanceService.GetHolidayOrBalanceInfo(dienstplanEintrag1));
+                                            text = text.AddWithSpace(this.m_holidayBalanceService.GetHolidayOrBalanceInfo(entry));
                                         text = text.AddWithSpace(dd.GetWorkShift(ts_Schicht.Shift_1).Note);
                                         tab.Rows[tabRowIndex].Cells[2 + index1].Format.WordWrap = false;
                                         autoSizeText = true;
                                     }
                                     // The "*" shows that the day has more shifts than the report
                                     // has columns.
-                                    if (shiftColumnCount < dienstplanEintrag1.GetNumberOfShifts())
+                                    if (shiftColumnCount < entry.GetNumberOfShifts())
                                         text += "*";
                                 }
                             }
                             this.SetValueAndFormatCell(text, autoSizeText, tab.Rows[tabRowIndex].Cells[shiftCol], null, HAlign.Left);
                         }
-                        if (currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns && dienstplanEintrag2 != null && index1 <= 2)
-                            tab.Rows[tabRowIndex].Cells[regularTimeCol].Text = dienstplanEintrag2.GetWorkShift((ts_Schicht)(index1 + 1)).DisplayString;
+                        if (currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns && regularEntry != null && index1 <= 2)
+                            tab.Rows[tabRowIndex].Cells[regularTimeCol].Text = regularEntry.GetWorkShift((ts_Schicht)(index1 + 1)).DisplayString;
                         if (currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns)
                             ++regularTimeColumnsBefore;
                     }
-                    if (dienstplanEintrag1 != null) {
+                    if (entry != null) {
                         // Break columns sit directly in front of fixCol: first the unpaid breaks,
                         // then the paid ones. Breaks beyond the column count are not printed.
                         col = fixCol - unpaidBreakColumnCount - paidBreakColumnCount;
-                        List<ts_DataDutyRoster.WorkTimeBlock> workBlocks = dienstplanEintrag1.GetWorkBlocks();
+                        List<ts_DataDutyRoster.WorkTimeBlock> workBlocks = entry.GetWorkBlocks();
                         List<ts_DataDutyRoster.BreakData> unpaidBreaks = workBlocks.SelectMany(wb => wb.Breaks).Where(b => !b.IsPaidBreak).ToList();
                         for (int index1 = 0; index1 < unpaidBreakColumnCount; ++index1) {
                             if (index1 < unpaidBreaks.Count)
@@ -605,32 +605,32 @@ namespace Jalbeno.Perso.Print {
                             if (!rapportMatrix.GetAccountingPeriod(index1).ContainsDate(key, false))
                                 tab.Rows[tabRowIndex].Cells[col].Pattern = Patterns.LightHorizontal;
                             object o = rapportMatrix.GetBonusObject(index, index1, true);
-                            string formatString = o == null ? (string) null : "#,0.0#";
+                            string formatString = o == null ? null : "#,0.0#";
                             // Only the working-time column gets text prefixes for manual times or
                             // missing breaks. Any prefix turns the value into text, so the number
                             // format is dropped.
-                            if (col == colAz && o != null && dienstplanEintrag1 != null) {
-                                if (!dienstplanEintrag1.CalculateTimes) {
+                            if (col == colAz && o != null && entry != null) {
+                                if (!entry.CalculateTimes) {
                                     o = Properties.Resources.RapportPrint_ManuelWorkTimeText + o?.ToString();
-                                    formatString = (string) null;
+                                    formatString = null;
                                 }
-                                if (dienstplanEintrag1.CalculateTimes && dienstplanEintrag1.HasNoBreak) {
-                                    if (dienstplanEintrag1.HasWorkBreakSettings) {
-                                        if (dienstplanEintrag1.WorkBreakSettings.WorkBreaks.Count == 0) {
+                                if (entry.CalculateTimes && entry.HasNoBreak) {
+                                    if (entry.HasWorkBreakSettings) {
+                                        if (entry.WorkBreakSettings.WorkBreaks.Count == 0) {
                                             o = Properties.Resources.RapportPrint_WithoutBreakText + o?.ToString();
-                                            formatString = (string) null;
+                                            formatString = null;
                                         } else {
                                             o = Properties.Resources.RapportPrint_WithManualBreakText + o?.ToString();
-                                            formatString = (string) null;
+                                            formatString = null;
                                         }
                                     } else {
                                         o = Properties.Resources.RapportPrint_WithoutBreakText + o?.ToString();
-                                        formatString = (string) null;
+                                        formatString = null;
                                     }
                                 }
-                                if (dienstplanEintrag1.RegularWorkingTimeIsManual) {
+                                if (entry.RegularWorkingTimeIsManual) {
                                     o = Properties.Resources.RapportPrint_RegularWorkingTimeIsManual + o?.ToString();
-                                    formatString = (string) null;
+                                    formatString = null;
                                 }
                             }
                             this.SetValueAndFormatCell(o, true, tab.Rows[tabRowIndex].Cells[col], formatString);
@@ -640,7 +640,7 @@ namespace Jalbeno.Perso.Print {
                 }
                 // DayOfWeek 0 is Sunday, so each week closes on Sunday; the last index also closes
                 // a partial week.
-                if ((int)key.DayOfWeek == 0 || indexByDate2 == index)
+                if (key.DayOfWeek == DayOfWeek.Sunday || lastIndex == index)
                     tabRowIndex = this.SetWeekSum(rapportMatrix, tab, currentRapportPrintSettings, fixCol, allDataCols, tabRowIndex, key, index);
             }
             return tabRowIndex;
@@ -652,7 +652,7 @@ namespace Jalbeno.Perso.Print {
             int startCol;
             // Example: for a Wednesday, DayOfWeek 3 gives 2, so the regular time is taken from
             // row-2 to row.
-            int daysSinceMonday = (int)d.DayOfWeek == 0 ? 6 : (int)d.DayOfWeek - 1;
+            int daysSinceMonday = d.DayOfWeek == DayOfWeek.Sunday ? 6 : (int)d.DayOfWeek - 1;
             tab.Rows[tabRowIndex].Format.BackColor = Drawing.Color.LightGray;
             tab.Rows[tabRowIndex].Cells[0].ColSpan = currentRapportPrintSettings.SummaryRowHeaderColSpan;
             if (currentRapportPrintSettings.IsArtisticContract)
@@ -681,27 +681,27 @@ namespace Jalbeno.Perso.Print {
         }
 
         private string GetHeaderText(Rapport.RapportMatrix rapportMatrix, RapportPrintMatrixSettings currentRapportPrintSettings) {
-            string str1 = Properties.Resources.RapportPrint_AccountingColCaption;
-            string str2;
+            string accountingCaption = Properties.Resources.RapportPrint_AccountingColCaption;
+            string departmentHeader;
             List<ts_DataDepartment> mainDepartments = rapportMatrix.Contract.ContracralviVia.Where(n => n.IsMainWorkArea && n.Period.OverlapsWith(rapportMatrix.VisiblePeriod)).Select(n => n.WorkArea.Department).ToList();
             // With several main departments in the period, all of them are listed and the report's
             // own department is written in upper case.
             if(mainDepartments.Count > 1)
-                str2 = mainDepartments.JoinToString("/", n => (ts_DataClass)n == (ts_DataClass)rapportMatrix.ContractDepartment.WorkArea.Department ? n.Name.ToUpper() : n.Name);
+                departmentHeader = mainDepartments.JoinToString("/", n => (ts_DataClass)n == (ts_DataClass)rapportMatrix.ContractDepartment.WorkArea.Department ? n.Name.ToUpper() : n.Name);
             else
-                str2 = rapportMatrix.ContractDepartment.WorkArea.Department.DutyRosterHeaderName;
+                departmentHeader = rapportMatrix.ContractDepartment.WorkArea.Department.DutyRosterHeaderName;
             // The fields are tab-separated to line up with the three tab stops of the title cell:
             // the first line holds captions, the second line values.
-            string str3 = str1 + "\t" + rapportMatrix.Contract.Person.Salutations;
-            string str4 = str2 + "\t" + rapportMatrix.Contract.Person.FirstName + " " + rapportMatrix.Contract.Person.LastName;
-            string str5 = str3 + "\t" + Properties.Resources.RapportPrint_PersonalNoColCaption;
-            string str6 = str4 + "\t" + rapportMatrix.Contract.Person.PersonnelNo;
-            string str7 = str5 + "\t" + (rapportMatrix.YearMonth.Year == 0 ? rapportMatrix.VisiblePeriod.PrettyPrint(string.Empty) : rapportMatrix.YearMonth.GetMonthName() + " " + rapportMatrix.YearMonth.Year.ToString());
+            string captionsToSalutation = accountingCaption + "\t" + rapportMatrix.Contract.Person.Salutations;
+            string valuesToName = departmentHeader + "\t" + rapportMatrix.Contract.Person.FirstName + " " + rapportMatrix.Contract.Person.LastName;
+            string captionsToPersonnelNo = captionsToSalutation + "\t" + Properties.Resources.RapportPrint_PersonalNoColCaption;
+            string values = valuesToName + "\t" + rapportMatrix.Contract.Person.PersonnelNo;
+            string captions = captionsToPersonnelNo + "\t" + (rapportMatrix.YearMonth.Year == 0 ? rapportMatrix.VisiblePeriod.PrettyPrint(string.Empty) : rapportMatrix.YearMonth.GetMonthName() + " " + rapportMatrix.YearMonth.Year.ToString());
             if(currentRapportPrintSettings.IsPersoContract && rapportMatrix.YearMonth.Year != 0) {
                 bool isClosed = rapportMatrix.YearMonth <= rapportMatrix.ContractDepartment.WorkArea.Department.MAYearMonth;
-                str6 += "\t" + (isClosed ? Properties.Resources.RapportPrint_ClosedText : Properties.Resources.RapportPrint_NotClosedText);
+                values += "\t" + (isClosed ? Properties.Resources.RapportPrint_ClosedText : Properties.Resources.RapportPrint_NotClosedText);
             }
-            return str7.AddLine(str6);
+            return captions.AddLine(values);
         }
 
         private TableElement GetDataTable(Rapport.RapportMatrix rapportMatrix, int shiftColumnCount, int unpaidBreakColumnCount, int paidBreakColumnCount, int fixCol, int visibleDataCols, RapportPrintMatrixSettings currentRapportPrintSettings, int allDataCols) {
@@ -728,46 +728,46 @@ namespace Jalbeno.Perso.Print {
             if (dataColumnWidth < 0.0)
                 dataColumnWidth = 5.0;
             // HeaderRowCount 2 repeats the title row and the caption row on each page.
-            TableElement container1 = new TableElement(this.m_document, fixCol + visibleDataCols + (addFillerColumn ? 1 : 0), 2) {
+            TableElement container = new TableElement(this.m_document, fixCol + visibleDataCols + (addFillerColumn ? 1 : 0), 2) {
                 Format = {Font = new Drawing.Font("Arial Narrow", rapportMatrix.Contract.ContractType.Rapport.IsLandscape ? 7.5f : 8f)},
                 HeaderRowCount = (ushort) 2
             };
-            container1.SetDefaultRowHeight(currentRapportPrintSettings.Landscape ? 3.2 : 4d, HeightRule.Minimum);
-            container1.Format.WordWrap = false;
-            TsDocumentTools.SetDefaultBorder(container1);
-            RowElement row1 = container1.Rows[0];
+            container.SetDefaultRowHeight(currentRapportPrintSettings.Landscape ? 3.2 : 4d, HeightRule.Minimum);
+            container.Format.WordWrap = false;
+            TsDocumentTools.SetDefaultBorder(container);
+            RowElement row1 = container.Rows[0];
             row1.SetRowHeight(10d, HeightRule.Minimum);
-            row1.Cells[0].ColSpan = container1.Cols.Count;
+            row1.Cells[0].ColSpan = container.Cols.Count;
             row1.Cells[0].Format.Font = new Drawing.Font("Arial Narrow", 12f, Drawing.FontStyle.Bold);
             row1.Cells[0].Tabstops.Add(new Tabstop((currentRapportPrintSettings.PaperWith - 20) / 3 - 2, TabstopAlignment.Left, FillCharacter.Whitespace));
             row1.Cells[0].Tabstops.Add(new Tabstop((currentRapportPrintSettings.PaperWith - 20) / 3 * 2 + 8, TabstopAlignment.Left, FillCharacter.Whitespace));
             row1.Cells[0].Tabstops.Add(new Tabstop(currentRapportPrintSettings.PaperWith - 1, TabstopAlignment.Right, FillCharacter.Whitespace));
             row1.Cells[0].Text = this.GetHeaderText(rapportMatrix, currentRapportPrintSettings);
-            RowElement row2 = container1.Rows[1];
+            RowElement row2 = container.Rows[1];
             if(!currentRapportPrintSettings.Landscape) {
                 row2.SetRowHeight(20.0, HeightRule.Minimum);
                 row2.TextAngle = 90;
             } else
                 row2.SetRowHeight(7.0, HeightRule.Minimum);
-            container1.Cols[0].ColWidth = 5.0;
+            container.Cols[0].ColWidth = 5.0;
             row2.Cells[0].Text = Properties.Resources.RapportPrint_DayColCaption;
-            container1.Cols[1].ColWidth = 8.0;
+            container.Cols[1].ColWidth = 8.0;
             row2.Cells[1].Text = Properties.Resources.RapportPrint_DateColCaption;
             bool isRegularTimeColumn = false;
             int regularTimeColumns = 0;
             for (int index = 0; index < currentRapportPrintSettings.ShiftColumnCount; ++index) {
                 if(currentRapportPrintSettings.IsArtisticContract) {
-                    container1.Cols[2 + index].ColWidth = shiftColumnWidth;
+                    container.Cols[2 + index].ColWidth = shiftColumnWidth;
                     row2.Cells[2 + index].Text = string.Format(Properties.Resources.RapportPrint_ShiftHeaderText, index + 1);
                 } else if (index == currentRapportPrintSettings.ShiftColumnWithNoteIndex && index > 2) {
-                    container1.Cols[2 + index].ColWidth = shiftColumnWidth;
+                    container.Cols[2 + index].ColWidth = shiftColumnWidth;
                     row2.Cells[2 + index].Text = Properties.Resources.RapportPrint_NoteHaederText;
                 } else if (index == currentRapportPrintSettings.ShiftColumnWithNoteIndex) {
-                    container1.Cols[2 + index].ColWidth = shiftColumnWidth + 0.9;
+                    container.Cols[2 + index].ColWidth = shiftColumnWidth + 0.9;
                     string format = currentRapportPrintSettings.PrintRegularWorkingTimeShiftColumns ? Properties.Resources.RapportPrint_LastActualShiftHeaderText : Properties.Resources.RapportPrint_LastShiftHeaderText;
                     row2.Cells[2 + index].Text = string.Format(format, index + 1 - regularTimeColumns);
                 } else {
-                    container1.Cols[2 + index].ColWidth = shiftColumnWidth;
+                    container.Cols[2 + index].ColWidth = shiftColumnWidth;
                     if (isRegularTimeColumn) {
                         row2.Cells[2 + index].Text = string.Format(Properties.Resources.RapportPrint_RegularShiftHeaderText, index - regularTimeColumns);
                         ++regularTimeColumns;
@@ -782,28 +782,28 @@ namespace Jalbeno.Perso.Print {
             }
             int index1 = fixCol - unpaidBreakColumnCount - paidBreakColumnCount;
             for (int index2 = 0; index2 < unpaidBreakColumnCount; ++index2) {
-                container1.Cols[index1].ColWidth = breakColumnWidth;
+                container.Cols[index1].ColWidth = breakColumnWidth;
                 row2.Cells[index1].Text = Properties.Resources.RapportPrint_UnpaidBreakColumnCaption.AddWithSpace(unpaidBreakColumnCount == 1 ? string.Empty : $"{index2 + 1}");
                 ++index1;
             }
             for (int index2 = 0; index2 < paidBreakColumnCount; ++index2) {
-                container1.Cols[index1].ColWidth = breakColumnWidth;
+                container.Cols[index1].ColWidth = breakColumnWidth;
                 row2.Cells[index1].Text = Properties.Resources.RapportPrint_PaidBreakColumnCaption.AddWithSpace(paidBreakColumnCount == 1 ? string.Empty : $"{index2 + 1}");
                 ++index1;
             }
             int startCol = fixCol;
             for (int index2 = 0; index2 < allDataCols; ++index2) {
                 if (rapportMatrix.IsVisible(index2)) {
-                    if (container1.Cols[startCol].ColWidth < 0.0 || container1.Cols[startCol].ColWidth > (double)byte.MaxValue)
-                        container1.Cols[startCol].ColWidth = 5.0;
+                    if (container.Cols[startCol].ColWidth < 0.0 || container.Cols[startCol].ColWidth > (double)byte.MaxValue)
+                        container.Cols[startCol].ColWidth = 5.0;
                     // The range check above is overwritten by this assignment in every case.
-                    container1.Cols[startCol].ColWidth = dataColumnWidth;
+                    container.Cols[startCol].ColWidth = dataColumnWidth;
                     SetValueAndFormatCell(rapportMatrix.GetCaption(index2, false), !(row2.TextAngle == 90), row2.Cells[startCol], null, HAlign.Left, VAlign.Top);
                     ++startCol;
                 }
             }
-            this.AdjustLastRowToFillPaperWith(container1, currentRapportPrintSettings);
-            return container1;
+            this.AdjustLastRowToFillPaperWith(container, currentRapportPrintSettings);
+            return container;
         }
 
         // The last column is widened to the remaining paper width (at least 5, at most 254),

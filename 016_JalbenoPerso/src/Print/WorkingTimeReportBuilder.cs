@@ -116,9 +116,7 @@ namespace Jalbeno.Perso.Print {
 
       var contractConverterData = new List<WorkingTimeMonthReportConverterData>();
       foreach (var data in workingTimeData) {
-        // Copies the loop variable so that each deferred Select captures its own data.
-        var data1 = data;
-        var converterData = m_parameter.Contracts.Select(contract => new WorkingTimeMonthReportConverterData(data1.SumTypeAccount, period, contract, data1.Forward, data1.MonthSumData));
+        var converterData = m_parameter.Contracts.Select(contract => new WorkingTimeMonthReportConverterData(data.SumTypeAccount, period, contract, data.Forward, data.MonthSumData));
         contractConverterData.AddRange(converterData);
       }
 

@@ -121,7 +121,7 @@ namespace Jalbeno.Perso.Rapport
         {
             foreach (var week in GetWeeks())
             {
-                int num = 0;
+                int freeDaysInRow = 0;
 
                 foreach (DutyDay reportDay in week.Entries.OfType<DutyDay>())
                 {
@@ -129,21 +129,21 @@ namespace Jalbeno.Perso.Rapport
                     {
                         if (reportDay.HasArbeitszeit())
                         {
-                            num = 0;
+                            freeDaysInRow = 0;
                         }
                         else if (reportDay.GetWorkShift(ts_Schicht.First).ShiftType != null && setting.AccountIds.Contains(reportDay.GetWorkShift(ts_Schicht.First).ShiftType.TimeAccountId))
                         {
-                            num++;
+                            freeDaysInRow++;
                         }
                     }
 
                     // Two consecutive free days satisfy the rule, so scanning the rest of the week
                     // is skipped.
-                    if (num == 2)
+                    if (freeDaysInRow == 2)
                         break;
                 }
 
-                if (num < 2)
+                if (freeDaysInRow < 2)
                 {
                     double wochenzulage = 1.0d;
 

@@ -97,7 +97,7 @@ namespace Jalbeno.Perso.Rapport
 
         private double GetAggregatAccountForward(ts_DataContractDepartment contract, ts_DataTimeAccount account, DateTime dateForContractWorkingTime)
         {
-            var s = ((AggregatAccountsSettings)(object)account.Settings);
+            var s = (AggregatAccountsSettings)account.Settings;
             double forward = 0;
             foreach (var item in s.AggregatAccount)
             {

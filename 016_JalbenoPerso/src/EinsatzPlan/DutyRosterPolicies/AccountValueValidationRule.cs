@@ -107,9 +107,9 @@ public partial class AccountValueValidationRule : DutyRosterEntryValidationRuleB
             case ts_DataTimeAccount.eFormula.AnzahlSchichten:
                 // Only needed as the ref argument of GetShiftsPerDayBonus; its value after the
                 // call is not used.
-                var result2 = 0d;
+                var forward = 0d;
                 var res = (Rapport.RapportFormelZulagenTaeglich.GetShiftsPerDayBonus(dutyRosterEntry,
-                    m_account.GetTimeAccountTarifSettings<TimeAccountSettings.ShiftsPerDayBonusSettings>(persoContract.Contract), true, ref result2));
+                    m_account.GetTimeAccountTarifSettings<TimeAccountSettings.ShiftsPerDayBonusSettings>(persoContract.Contract), true, ref forward));
                 // The raw result is passed through a RapportEntry together with IsMinute, so the
                 // compared value is the one the rapport would show.
                 value = new Rapport.RapportEntry(res, m_account.IsMinute).Value;

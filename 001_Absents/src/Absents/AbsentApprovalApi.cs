@@ -174,7 +174,7 @@ public static class AbsentApprovalApi
                 , Task<FSharpOption<HttpContext>>
                 >
               >
-            > handleAbsentCommandRequest => f.k.AbsentApprovalApi.AbsentApprovalCommandEndpoint;
+            > handleAbsentCommandRequest => Implementation.AbsentApprovalApi.AbsentApprovalCommandEndpoint;
 
     public static Tuple<
       ApiEndpoint
@@ -188,7 +188,7 @@ public static class AbsentApprovalApi
                 , Task<FSharpOption<HttpContext>>
                 >
               >
-            > getOutboxStatistic => f.k.AbsentApprovalApi.OutboxStatisticsEndpoint;
+            > getOutboxStatistic => Implementation.AbsentApprovalApi.OutboxStatisticsEndpoint;
 
     public static Tuple<
       ApiEndpoint
@@ -202,7 +202,7 @@ public static class AbsentApprovalApi
                 , Task<FSharpOption<HttpContext>>
                 >
               >
-            > getOutbox => f.k.AbsentApprovalApi.GetOutboxEndpoint;
+            > getOutbox => Implementation.AbsentApprovalApi.GetOutboxEndpoint;
 
     public static Tuple<
       ApiEndpoint
@@ -216,7 +216,7 @@ public static class AbsentApprovalApi
                 , Task<FSharpOption<HttpContext>>
                 >
               >
-            > previewWorkflow => f.k.AbsentApprovalApi.PreviewWorkflowEndpoint;
+            > previewWorkflow => Implementation.AbsentApprovalApi.PreviewWorkflowEndpoint;
 
     public static Tuple<
       ApiEndpoint
@@ -230,7 +230,7 @@ public static class AbsentApprovalApi
                 , Task<FSharpOption<HttpContext>>
                 >
               >
-            > getMyPossibleAndActualCasts => f.k.AbsentApprovalApi.PossibleAndActualCastsEndpoint;
+            > getMyPossibleAndActualCasts => Implementation.AbsentApprovalApi.PossibleAndActualCastsEndpoint;
 
     public static Tuple<
       ApiEndpoint
@@ -244,7 +244,7 @@ public static class AbsentApprovalApi
                 , Task<FSharpOption<HttpContext>>
                 >
               >
-            > retryOutboxItem => f.k.AbsentApprovalApi.RetryOutboxItemEndpoint;
+            > retryOutboxItem => Implementation.AbsentApprovalApi.RetryOutboxItemEndpoint;
 
     public static Tuple<
       ApiEndpoint
@@ -258,7 +258,7 @@ public static class AbsentApprovalApi
                 , Task<FSharpOption<HttpContext>>
                 >
               >
-            > getMyCasts => f.k.AbsentApprovalApi.GetMyCastEndpoint;
+            > getMyCasts => Implementation.AbsentApprovalApi.GetMyCastEndpoint;
 
     public static Tuple<
       ApiEndpoint
@@ -272,7 +272,7 @@ public static class AbsentApprovalApi
                 , Task<FSharpOption<HttpContext>>
                 >
               >
-            > getUpcomingActivities => f.k.AbsentApprovalApi.GeneralUpcomingActivitiesEndpoint;
+            > getUpcomingActivities => Implementation.AbsentApprovalApi.GeneralUpcomingActivitiesEndpoint;
 
     /// <summary>
     /// Gets the value out of an option, or throws a plain Exception carrying msg when there is

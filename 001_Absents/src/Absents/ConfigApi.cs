@@ -20,7 +20,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.modulesValue;
+      return global::Absents.Implementation.ConfigApi.modulesValue;
     }
   }
 
@@ -29,7 +29,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.moduleArrayValue;
+      return global::Absents.Implementation.ConfigApi.moduleArrayValue;
     }
   }
 
@@ -38,7 +38,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.allAdminNamesValue;
+      return global::Absents.Implementation.ConfigApi.allAdminNamesValue;
     }
   }
 
@@ -89,7 +89,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.createEndpoint;
+      return global::Absents.Implementation.ConfigApi.createEndpoint;
     }
   }
 
@@ -147,7 +147,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.updateEndpoint;
+      return global::Absents.Implementation.ConfigApi.updateEndpoint;
     }
   }
 
@@ -166,7 +166,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.validateConfigEndpoint;
+      return global::Absents.Implementation.ConfigApi.validateConfigEndpoint;
     }
   }
 
@@ -175,7 +175,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.setIsActiveEndpoint;
+      return global::Absents.Implementation.ConfigApi.setIsActiveEndpoint;
     }
   }
 
@@ -184,7 +184,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.deleteEndpoint;
+      return global::Absents.Implementation.ConfigApi.deleteEndpoint;
     }
   }
 
@@ -193,7 +193,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.cloneEndpoint;
+      return global::Absents.Implementation.ConfigApi.cloneEndpoint;
     }
   }
 
@@ -219,7 +219,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.listConfigsEndpoint;
+      return global::Absents.Implementation.ConfigApi.listConfigsEndpoint;
     }
   }
 
@@ -228,7 +228,7 @@ public static class ConfigApi
   {
     get
     {
-      return global::f.k.ConfigApi.getSingleConfigEndpoint;
+      return global::Absents.Implementation.ConfigApi.getSingleConfigEndpoint;
     }
   }
 
@@ -310,15 +310,15 @@ public static class ConfigApi
         {
           // (a > b) - (a < b) yields -1, 0 or 1 without subtracting the ids. Subtraction could
           // overflow: int.MinValue - 1 would wrap to a large positive number and invert the order.
-          int num = (this.approvalConfigId > obj.approvalConfigId ? 1 : 0) - (this.approvalConfigId < obj.approvalConfigId ? 1 : 0);
-          if (num < 0)
+          int comparison = (this.approvalConfigId > obj.approvalConfigId ? 1 : 0) - (this.approvalConfigId < obj.approvalConfigId ? 1 : 0);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           // A tie on the id falls through to the config's own structural comparison. A null Data
@@ -352,15 +352,15 @@ public static class ConfigApi
       {
         if (other != null)
         {
-          int num = (this.approvalConfigId > other.approvalConfigId ? 1 : 0) - (this.approvalConfigId < other.approvalConfigId ? 1 : 0);
-          if (num < 0)
+          int comparison = (this.approvalConfigId > other.approvalConfigId ? 1 : 0) - (this.approvalConfigId < other.approvalConfigId ? 1 : 0);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           return this.approvalConfigData.CompareTo((object)other.approvalConfigData, comp);
@@ -381,14 +381,14 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
+        int hash = 0;
         // The fields are folded in reverse declaration order, Data first and then the id. Each
         // step adds the field's hash to a shifted copy of the running total plus a fixed constant,
         // and unchecked int arithmetic lets it wrap silently. Equal records always produce equal
         // hashes, which dictionary lookups rely on.
-        num = -1640531527 + (this.approvalConfigData.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (this.approvalConfigId + ((num << 6) + (num >> 2)));
-        return num;
+        hash = -1640531527 + (this.approvalConfigData.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (this.approvalConfigId + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;
@@ -556,9 +556,9 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
-        num = -1640531527 + (this.deleteId + ((num << 6) + (num >> 2)));
-        return num;
+        int hash = 0;
+        hash = -1640531527 + (this.deleteId + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;
@@ -713,9 +713,9 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
-        num = -1640531527 + (this.cloneId + ((num << 6) + (num >> 2)));
-        return num;
+        int hash = 0;
+        hash = -1640531527 + (this.cloneId + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;
@@ -871,10 +871,10 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
+        int hash = 0;
         // The hash depends only on Data, so a null Data throws here.
-        num = -1640531527 + (this.createData.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-        return num;
+        hash = -1640531527 + (this.createData.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;
@@ -1121,39 +1121,39 @@ public static class ConfigApi
           // This uses the same field order as ComparePermissions, but here the lists use the
           // supplied comparer. If Permissions gains a field, both places must change together, or
           // the two orderings disagree.
-          int num = (this.isWebAdmin ? 1 : 0) - (other.isWebAdmin ? 1 : 0);
-          if (num < 0)
+          int comparison = (this.isWebAdmin ? 1 : 0) - (other.isWebAdmin ? 1 : 0);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           // The list comparison uses the supplied comparer, which may differ from the default
           // generic comparer used in ComparePermissions.
-          num = this.adminGroups2.CompareTo((object)other.adminGroups2, comp);
-          if (num < 0)
+          comparison = this.adminGroups2.CompareTo((object)other.adminGroups2, comp);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
-          num = this.modulesWhereUserIsAdmin.CompareTo((object)other.modulesWhereUserIsAdmin, comp);
-          if (num < 0)
+          comparison = this.modulesWhereUserIsAdmin.CompareTo((object)other.modulesWhereUserIsAdmin, comp);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           // Booleans subtract to -1, 0 or 1, as in ComparePermissions.
@@ -1175,14 +1175,14 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
+        int hash = 0;
         // Hashing runs in reverse field order, canVisitSettings first and isWebAdmin last. The
         // list hashes use the supplied comparer, so structurally equal lists hash the same.
-        num = -1640531527 + ((this.canVisitSettings ? 1 : 0) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (this.modulesWhereUserIsAdmin.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (this.adminGroups2.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + ((this.isWebAdmin ? 1 : 0) + ((num << 6) + (num >> 2)));
-        return num;
+        hash = -1640531527 + ((this.canVisitSettings ? 1 : 0) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (this.modulesWhereUserIsAdmin.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (this.adminGroups2.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + ((this.isWebAdmin ? 1 : 0) + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;
@@ -1639,7 +1639,7 @@ public static class ConfigApi
         if (this is Permission.Denied)
         {
           Permission.Denied denied = (Permission.Denied)this;
-          int num = 1;
+          int hash = 1;
           string reason = denied.reason;
           int reasonHash;
           if (reason == null)
@@ -1651,8 +1651,8 @@ public static class ConfigApi
             reasonHash = reason.GetHashCode();
           }
 
-          num = -1640531527 + (reasonHash + ((num << 6) + (num >> 2)));
-          return num;
+          hash = -1640531527 + (reasonHash + ((hash << 6) + (hash >> 2)));
+          return hash;
         }
 
         return 0;
@@ -2036,15 +2036,15 @@ public static class ConfigApi
         if (obj != null)
         {
           // Overflow-free id comparison; the flag breaks ties only when the ids match.
-          int num = (this.configId > obj.configId ? 1 : 0) - (this.configId < obj.configId ? 1 : 0);
-          if (num < 0)
+          int comparison = (this.configId > obj.configId ? 1 : 0) - (this.configId < obj.configId ? 1 : 0);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           // false sorts before true.
@@ -2074,15 +2074,15 @@ public static class ConfigApi
       {
         if (other != null)
         {
-          int num = (this.configId > other.configId ? 1 : 0) - (this.configId < other.configId ? 1 : 0);
-          if (num < 0)
+          int comparison = (this.configId > other.configId ? 1 : 0) - (this.configId < other.configId ? 1 : 0);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           return (this.isActiveFlag ? 1 : 0) - (other.isActiveFlag ? 1 : 0);
@@ -2103,11 +2103,11 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
+        int hash = 0;
         // IsActive is folded first, then the id.
-        num = -1640531527 + ((this.isActiveFlag ? 1 : 0) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (this.configId + ((num << 6) + (num >> 2)));
-        return num;
+        hash = -1640531527 + ((this.isActiveFlag ? 1 : 0) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (this.configId + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;
@@ -2267,28 +2267,28 @@ public static class ConfigApi
       {
         if (obj != null)
         {
-          int num = (this.listId > obj.listId ? 1 : 0) - (this.listId < obj.listId ? 1 : 0);
-          if (num < 0)
+          int comparison = (this.listId > obj.listId ? 1 : 0) - (this.listId < obj.listId ? 1 : 0);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           // CompareOrdinal compares raw char values, so "Z" sorts before "a" and null sorts before
           // any string.
-          num = string.CompareOrdinal(this.listName, obj.listName);
-          if (num < 0)
+          comparison = string.CompareOrdinal(this.listName, obj.listName);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           return string.CompareOrdinal(this.listActionName, obj.listActionName);
@@ -2317,26 +2317,26 @@ public static class ConfigApi
       {
         if (other != null)
         {
-          int num = (this.listId > other.listId ? 1 : 0) - (this.listId < other.listId ? 1 : 0);
-          if (num < 0)
+          int comparison = (this.listId > other.listId ? 1 : 0) - (this.listId < other.listId ? 1 : 0);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
-          num = string.CompareOrdinal(this.listName, other.listName);
-          if (num < 0)
+          comparison = string.CompareOrdinal(this.listName, other.listName);
+          if (comparison < 0)
           {
-            return num;
+            return comparison;
           }
 
-          if (num > 0)
+          if (comparison > 0)
           {
-            return num;
+            return comparison;
           }
 
           return string.CompareOrdinal(this.listActionName, other.listActionName);
@@ -2357,7 +2357,7 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
+        int hash = 0;
         // A null ActionName or Name hashes as 0. string.Equals treats two nulls as equal, which
         // keeps hashing consistent with Equals.
         string actionName = this.listActionName;
@@ -2371,7 +2371,7 @@ public static class ConfigApi
           actionNameHash = actionName.GetHashCode();
         }
 
-        num = -1640531527 + (actionNameHash + ((num << 6) + (num >> 2)));
+        hash = -1640531527 + (actionNameHash + ((hash << 6) + (hash >> 2)));
         string name = this.listName;
         int nameHash;
         if (name == null)
@@ -2383,10 +2383,10 @@ public static class ConfigApi
           nameHash = name.GetHashCode();
         }
 
-        num = -1640531527 + (nameHash + ((num << 6) + (num >> 2)));
+        hash = -1640531527 + (nameHash + ((hash << 6) + (hash >> 2)));
         // The id enters the hash last, after both strings.
-        num = -1640531527 + (this.listId + ((num << 6) + (num >> 2)));
-        return num;
+        hash = -1640531527 + (this.listId + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;
@@ -2562,9 +2562,9 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
-        num = -1640531527 + (this.getId + ((num << 6) + (num >> 2)));
-        return num;
+        int hash = 0;
+        hash = -1640531527 + (this.getId + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;
@@ -2720,9 +2720,9 @@ public static class ConfigApi
     {
       if (this != null)
       {
-        int num = 0;
-        num = -1640531527 + (this.getApprovalConfigId + ((num << 6) + (num >> 2)));
-        return num;
+        int hash = 0;
+        hash = -1640531527 + (this.getApprovalConfigId + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       return 0;

@@ -13,9 +13,9 @@ namespace Absents;
 
 public static class Endpoints
 {
-    public static FSharpList<Tuple<ApiEndpoint, HttpHandler>> authenticatedEndpoints { get => f.k.Endpoints.ApiRoutes; }
-    public static FSharpList<Tuple<ApiEndpoint, HttpHandler>> allEndpoints { get => f.k.Endpoints.AuthenticatedRoutes; }
-    public static FSharpList<HttpHandler> giraffeEndpoints { get => f.k.Endpoints.RouteHandlers; }
+    public static FSharpList<Tuple<ApiEndpoint, HttpHandler>> authenticatedEndpoints { get => Implementation.Endpoints.ApiRoutes; }
+    public static FSharpList<Tuple<ApiEndpoint, HttpHandler>> allEndpoints { get => Implementation.Endpoints.AuthenticatedRoutes; }
+    public static FSharpList<HttpHandler> giraffeEndpoints { get => Implementation.Endpoints.RouteHandlers; }
 
     /// <summary>
     /// requiresAuthentication reads ctx.User, so this must be added to the pipeline after the

@@ -19,22 +19,22 @@ namespace Absents;
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class GeneralQueries
 {
-    public static Tuple<ApiEndpoint, HttpHandler> searchUser => f.k.GeneralQueries.SearchUserEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getUser => f.k.GeneralQueries.GetUserEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getRoleTypes => f.k.GeneralQueries.RoleTypesEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getShiftTypes => f.k.GeneralQueries.ShiftTypesEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getAllShiftTypes => f.k.GeneralQueries.AllReasonsEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getRoleAndProductionName => f.k.GeneralQueries.ProductionAndRoleNameEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getUserNameEndpoint => f.k.GeneralQueries.GetUsernameEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getDepartments => f.k.GeneralQueries.DepartmentsEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getProfile => f.k.GeneralQueries.ProfileEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getAuthStatus => f.k.GeneralQueries.AuthStatusEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getPersonName => f.k.GeneralQueries.PersonNameEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getProduction => f.k.GeneralQueries.GetProductionEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getProductions => f.k.GeneralQueries.ProductionsEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getActivityTypes => f.k.GeneralQueries.ActivityTypesEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getPerson => f.k.GeneralQueries.GetPersonEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getActivities => f.k.GeneralQueries.ActivitiesEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> searchUser => Implementation.GeneralQueries.SearchUserEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getUser => Implementation.GeneralQueries.GetUserEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getRoleTypes => Implementation.GeneralQueries.RoleTypesEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getShiftTypes => Implementation.GeneralQueries.ShiftTypesEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getAllShiftTypes => Implementation.GeneralQueries.AllReasonsEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getRoleAndProductionName => Implementation.GeneralQueries.ProductionAndRoleNameEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getUserNameEndpoint => Implementation.GeneralQueries.GetUsernameEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getDepartments => Implementation.GeneralQueries.DepartmentsEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getProfile => Implementation.GeneralQueries.ProfileEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getAuthStatus => Implementation.GeneralQueries.AuthStatusEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getPersonName => Implementation.GeneralQueries.PersonNameEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getProduction => Implementation.GeneralQueries.GetProductionEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getProductions => Implementation.GeneralQueries.ProductionsEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getActivityTypes => Implementation.GeneralQueries.ActivityTypesEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getPerson => Implementation.GeneralQueries.GetPersonEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getActivities => Implementation.GeneralQueries.ActivitiesEndpoint;
 
     [CLIMutable] public sealed record UntypedSearchParams(int Page, int PageSize, string Search);
     [CLIMutable] public sealed record UserSearch(string Search);

@@ -22,11 +22,11 @@ namespace Absents;
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class Queries
 {
-    public static Tuple<ApiEndpoint, HttpHandler> getActivitiesAndBasicCastsInPeriod => f.k.Queries.ActivitiesAndBasicCastsEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> listMyRequests => f.k.Queries.MyRequestsEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> listMyApprovals => f.k.Queries.MyApprovalsEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getMyLeaveRequest => f.k.Queries.MyLeaveRequestEndpoint;
-    public static Tuple<ApiEndpoint, HttpHandler> getAbsentApprovalRequestForReview => f.k.Queries.ApprovalRequestForReviewEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getActivitiesAndBasicCastsInPeriod => Implementation.Queries.ActivitiesAndBasicCastsEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> listMyRequests => Implementation.Queries.MyRequestsEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> listMyApprovals => Implementation.Queries.MyApprovalsEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getMyLeaveRequest => Implementation.Queries.MyLeaveRequestEndpoint;
+    public static Tuple<ApiEndpoint, HttpHandler> getAbsentApprovalRequestForReview => Implementation.Queries.ApprovalRequestForReviewEndpoint;
 
     [CLIMutable] public sealed record GetApprovalWorkflow(int Id);
 
@@ -115,7 +115,7 @@ public static class Queries
 
     private static async Task<bool> IsAdminOf(HttpContext ctx, AbsentApprovalWorkflowDb db, AbsenceRequestApproval state)
     {
-        var permissions = await f.k.ConfigApi.getPermissions(ctx);
+        var permissions = await Implementation.ConfigApi.getPermissions(ctx);
         var ids = state.processParameters.ToList();
         var configs = await db.AbsenceConfigs.AsNoTracking().Where(c => ids.Contains(c.Id)).ToListAsync();
         return permissions.IsWebAdmin || configs.Any(c => ConfigApi.canModify(permissions, c.Data).IsGranted);

@@ -266,7 +266,7 @@ namespace Absents.CommandHandlers {
       }
     }
     /// <summary>
-    /// The properties below expose fixed Message values stored in f.k. Each property name states
+    /// The properties below expose fixed Message values stored in Absents.Implementation.CommandHandlers.MessageTexts. Each property name states
     /// the situation the message is meant for.
     /// </summary>
     [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Value)]
@@ -274,7 +274,7 @@ namespace Absents.CommandHandlers {
     {
       get
       {
-        return global::f.k.CommandHandlers.MessageTexts.ApprovedAgainstDecisionText;
+        return global::Absents.Implementation.CommandHandlers.MessageTexts.ApprovedAgainstDecisionText;
       }
     }
     
@@ -283,7 +283,7 @@ namespace Absents.CommandHandlers {
     {
       get
       {
-        return global::f.k.CommandHandlers.MessageTexts.RejectedAgainstDecisionText;
+        return global::Absents.Implementation.CommandHandlers.MessageTexts.RejectedAgainstDecisionText;
       }
     }
     
@@ -292,7 +292,7 @@ namespace Absents.CommandHandlers {
     {
       get
       {
-        return global::f.k.CommandHandlers.MessageTexts.ApprovalCancelledText;
+        return global::Absents.Implementation.CommandHandlers.MessageTexts.ApprovalCancelledText;
       }
     }
     
@@ -301,7 +301,7 @@ namespace Absents.CommandHandlers {
     {
       get
       {
-        return global::f.k.CommandHandlers.MessageTexts.RequestSubmittedText;
+        return global::Absents.Implementation.CommandHandlers.MessageTexts.RequestSubmittedText;
       }
     }
     
@@ -310,7 +310,7 @@ namespace Absents.CommandHandlers {
     {
       get
       {
-        return global::f.k.CommandHandlers.MessageTexts.RequestRejectedText;
+        return global::Absents.Implementation.CommandHandlers.MessageTexts.RequestRejectedText;
       }
     }
     
@@ -319,7 +319,7 @@ namespace Absents.CommandHandlers {
     {
       get
       {
-        return global::f.k.CommandHandlers.MessageTexts.RequestAcceptedText;
+        return global::Absents.Implementation.CommandHandlers.MessageTexts.RequestAcceptedText;
       }
     }
     
@@ -328,7 +328,7 @@ namespace Absents.CommandHandlers {
     {
       get
       {
-        return global::f.k.CommandHandlers.MessageTexts.PreviouslyRejectedNowAcceptedText;
+        return global::Absents.Implementation.CommandHandlers.MessageTexts.PreviouslyRejectedNowAcceptedText;
       }
     }
     
@@ -337,7 +337,7 @@ namespace Absents.CommandHandlers {
     {
       get
       {
-        return global::f.k.CommandHandlers.MessageTexts.PreviouslyAcceptedNowRejectedText;
+        return global::Absents.Implementation.CommandHandlers.MessageTexts.PreviouslyAcceptedNowRejectedText;
       }
     }
 

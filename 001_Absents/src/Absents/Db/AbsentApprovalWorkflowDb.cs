@@ -11,7 +11,7 @@ using Microsoft.EntityFrameworkCore;
 namespace Absents.Db;
 
 /// <summary>
-/// The absence workflow's own tables (PLAN.md Decision 5: same PostgreSQL database as JalbenoContext): the event store
+/// The absence workflow's own tables (in the same PostgreSQL database as JalbenoContext): the event store
 /// (Absence_Streams, Absence_Events), approval configurations (Absence_Config), the Outbox and the PersonStatus projection
 /// with its approvers. LC/LM/UC/UM are set on save from the current user, when there is one.
 /// </summary>
@@ -34,7 +34,7 @@ public class AbsentApprovalWorkflowDb : DbContext
         EntityConfigHelpers.OutboxItemConfiguration.Invoke(modelBuilder.Entity<OutboxItem>());
         EntityConfigHelpers.AbsenceConfigStorageConfiguration.Invoke(modelBuilder.Entity<AbsenceConfigStorageObject>());
         EntityConfigHelpers.PersonStatusConfiguration.Invoke(modelBuilder.Entity<PersonStatus>());
-        // PostgreSQL has no smalldatetime (PLAN.md Decision 5): the audit columns become timestamps as in JalbenoContext.
+        // PostgreSQL has no smalldatetime: the audit columns become timestamps as in JalbenoContext.
         modelBuilder.MapSqlServerTypes();
     }
 

@@ -36,7 +36,7 @@ public static class AbsenceEndpoints
         >
     > authenticatedEndpoints
     {
-        get { return d.l.Absences.AbsenceEndpoints.EndpointRoutes; }
+        get { return Implementation.AbsenceEndpoints.EndpointRoutes; }
     }
 
     /// <summary>
@@ -59,7 +59,7 @@ public static class AbsenceEndpoints
         >
     > allEndpoints
     {
-        get { return d.l.Absences.AbsenceEndpoints.AuthorizedRoutes; }
+        get { return Implementation.AbsenceEndpoints.AuthorizedRoutes; }
     }
 
     /// <summary>
@@ -80,7 +80,7 @@ public static class AbsenceEndpoints
         >
     > giraffeEndpoints
     {
-        get { return d.l.Absences.AbsenceEndpoints.CombinedRoutes; }
+        get { return Implementation.AbsenceEndpoints.CombinedRoutes; }
     }
 
     /// <summary>
@@ -113,12 +113,12 @@ public static class AbsenceEndpoints
         }
 
         public override System.Threading.Tasks.Task<FSharpOption<HttpContext>> Invoke(
-            HttpContext arg10
+            HttpContext ctx
         )
         {
             // The handler's task is returned as is, so its result, None or a context, and any
             // exception reach the caller unchanged.
-            return Handler.Invoke(arg10);
+            return Handler.Invoke(ctx);
         }
     }
 

@@ -22,7 +22,7 @@ namespace Jalbeno.Absences
       AbsenceRequestEventHeader,
       SideEffect,
       AbsentApprovalWorkflowDb> store =>
-      d.l.Absences.EventStore.Store;
+      Implementation.EventStore.Store;
 
     [Serializable]
     internal sealed class ApplyEventFunction : OptimizedClosures.FSharpFunc<
@@ -72,7 +72,7 @@ namespace Jalbeno.Absences
     }
   }
 }
-namespace d.l.Absences
+namespace Jalbeno.Absences.Implementation
 {
   internal static class EventStore
   {

@@ -126,7 +126,7 @@ public static class HandleCommand
     {
         var ctx = sp.GetService<IHttpContextAccessor>()?.HttpContext;
         if (ctx == null || userId == null) return new Permission(false, false);
-        var permissions = await f.k.ConfigApi.getPermissions(ctx);
+        var permissions = await Absents.Implementation.ConfigApi.getPermissions(ctx);
         var db = sp.GetRequiredService<AbsentApprovalWorkflowDb>();
         var configIds = state.processParameters.ToList();
         var configs = await db.AbsenceConfigs.AsNoTracking().Where(c => configIds.Contains(c.Id)).ToListAsync();

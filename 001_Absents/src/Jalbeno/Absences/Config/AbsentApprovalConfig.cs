@@ -1,7 +1,7 @@
 namespace Jalbeno.Absences.Config;
 using System;
 using System.Collections;
-using static global::f.l.Config;
+using static Jalbeno.Absences.Config.Implementation.Config;
 using global::Absents;
 using static Absents.AbstractWorkflow;
 using Microsoft.FSharp.Collections;

@@ -133,43 +133,34 @@ namespace Jalbeno.Absences.Config {
           return 1;
         }
         else {
-          int num;
           IComparer gcomp = LanguagePrimitives.GenericComparer;
           // Ordinal comparison sorts by character code and ignores culture, so "Zeta" sorts before
           // "alpha".
-          num = string.CompareOrdinal(this.name, obj.name);
-          if (num < 0) {
-            return num;
+          var comparison = string.CompareOrdinal(this.name, obj.name);
+          if (comparison < 0) {
+            return comparison;
           }
-          if (num > 0) {
-            return num;
+          if (comparison > 0) {
+            return comparison;
           }
-          gcomp = LanguagePrimitives.GenericComparer;
-          int num1;
-          FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> copyOfStruct = this.nodes;
-          FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> copyOfStruct1 = obj.nodes;
-          num1 = copyOfStruct.CompareTo(copyOfStruct1, gcomp);
-          if (num1 < 0) {
-            return num1;
+          comparison = this.nodes.CompareTo(obj.nodes, gcomp);
+          if (comparison < 0) {
+            return comparison;
           }
-          if (num1 > 0) {
-            return num1;
+          if (comparison > 0) {
+            return comparison;
           }
-          gcomp = LanguagePrimitives.GenericComparer;
-          int num2;
-          FSharpList<global::Absents.AbstractWorkflow.Edge> copyOfStruct2 = this.edges;
-          FSharpList<global::Absents.AbstractWorkflow.Edge> copyOfStruct3 = obj.edges;
-          num2 = copyOfStruct2.CompareTo(copyOfStruct3, gcomp);
-          if (num2 < 0) {
-            return num2;
+          comparison = this.edges.CompareTo(obj.edges, gcomp);
+          if (comparison < 0) {
+            return comparison;
           }
-          if (num2 > 0) {
-            return num2;
+          if (comparison > 0) {
+            return comparison;
           }
           // Name, nodes and edges are compared here field by field; the remaining fields are
           // compared by CompareConfigs. Changing the field order changes the sort order, which
           // must stay consistent with the comparer-taking overload.
-          return global::f.l.Config.CompareConfigs(this, obj, null);
+          return Implementation.Config.CompareConfigs(this, obj, null);
         }
       }
       else if (obj != null) {
@@ -189,44 +180,37 @@ namespace Jalbeno.Absences.Config {
     public int CompareTo(object obj, IComparer comp) {
       // A null obj casts to null and returns 1 below. An object of another type throws on this
       // cast.
-      AbsentApprovalConfigDto y = ((AbsentApprovalConfigDto)(obj));
+      var other = (AbsentApprovalConfigDto)obj;
       if (this != null) {
-        if ((AbsentApprovalConfigDto)(obj) == null) {
+        if (other == null) {
           return 1;
         }
         else {
-          int num;
-          num = string.CompareOrdinal(this.name, y.name);
-          if (num < 0) {
-            return num;
+          var comparison = string.CompareOrdinal(this.name, other.name);
+          if (comparison < 0) {
+            return comparison;
           }
-          if (num > 0) {
-            return num;
+          if (comparison > 0) {
+            return comparison;
           }
-          int num1;
-          FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> copyOfStruct = this.nodes;
-          FSharpList<GraphNode<AbsentApprovalConfigNodeDetails>> copyOfStruct1 = y.nodes;
-          num1 = copyOfStruct.CompareTo(copyOfStruct1, comp);
-          if (num1 < 0) {
-            return num1;
+          comparison = this.nodes.CompareTo(other.nodes, comp);
+          if (comparison < 0) {
+            return comparison;
           }
-          if (num1 > 0) {
-            return num1;
+          if (comparison > 0) {
+            return comparison;
           }
-          int num2;
-          FSharpList<global::Absents.AbstractWorkflow.Edge> copyOfStruct2 = this.edges;
-          FSharpList<global::Absents.AbstractWorkflow.Edge> copyOfStruct3 = y.edges;
-          num2 = ((IStructuralComparable)(copyOfStruct2)).CompareTo(copyOfStruct3, comp);
-          if (num2 < 0) {
-            return num2;
+          comparison = this.edges.CompareTo(other.edges, comp);
+          if (comparison < 0) {
+            return comparison;
           }
           // Unlike the other overload, this passes the edge result on instead of returning early
           // when it is positive. Any change to how the edge result is handled must keep the two
           // overloads ordering the same values alike.
-          return global::f.l.Config.CompareConfigsWithComparer(comp, this, y, num2, null);
+          return Implementation.Config.CompareConfigsWithComparer(comp, this, other, comparison, null);
         }
       }
-      else if ((AbsentApprovalConfigDto)(obj) != null) {
+      else if (other != null) {
         return -1;
       }
       else {
@@ -240,7 +224,7 @@ namespace Jalbeno.Absences.Config {
     /// </summary>
     public int GetHashCode(IEqualityComparer comp) {
       if (this != null) {
-        return global::f.l.Config.GetConfigHashCode(comp, this, null);
+        return Implementation.Config.GetConfigHashCode(comp, this, null);
       }
       else {
         return 0;
@@ -257,7 +241,7 @@ namespace Jalbeno.Absences.Config {
           return false;
         }
         else {
-          return global::f.l.Config.ConfigEquals(this, obj, comp, null);
+          return Implementation.Config.ConfigEquals(this, obj, comp, null);
         }
       }
       else {
@@ -343,7 +327,7 @@ namespace Jalbeno.Absences.Config {
     public AbsentApprovalConfig Convert() {
       FSharpList<global::Absents.ShiftTypeId> emptyReasons = FSharpList<global::Absents.ShiftTypeId>.Empty;
       RequestFormSettings defaultFormSettings = new RequestFormSettings(new DescriptionFieldSettings(false, null, null, null));
-      return new AbsentApprovalConfig(this.Name, this.Nodes, this.Edges, Skippable.defaultValue<FSharpList<global::Absents.ShiftTypeId>>(emptyReasons, this.reasons), this.Admins, Skippable.defaultValue<RequestFormSettings>(defaultFormSettings, Skippable.map<RequestFormSettingsDto, RequestFormSettings>(global::f.l.Config.RequestFormSettingsConverter.Instance, this.RequestFormSettings)), this.Modules);
+      return new AbsentApprovalConfig(this.Name, this.Nodes, this.Edges, Skippable.defaultValue<FSharpList<global::Absents.ShiftTypeId>>(emptyReasons, this.reasons), this.Admins, Skippable.defaultValue<RequestFormSettings>(defaultFormSettings, Skippable.map<RequestFormSettingsDto, RequestFormSettings>(Implementation.Config.RequestFormSettingsConverter.Instance, this.RequestFormSettings)), this.Modules);
     }
     
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using static Absents.CommandHandlers.MessageTexts;
 
-namespace f.k.CommandHandlers;
+namespace Absents.Implementation.CommandHandlers;
 
 /// <summary>
 /// Fixed German notification texts, one per absence-request event; each pairs a text with the

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Text.Json.Nodes;
 using Microsoft.FSharp.Core;
 
-namespace f.k {
+namespace Absents.Implementation {
   /// <summary>
   /// Each field pairs an ApiEndpoint with a Giraffe-style handler, a function that takes the next
   /// HttpContext handler and returns the wrapped one. The fields are static readonly, so each

@@ -1,5 +1,5 @@
 using System.Diagnostics;
-namespace d.l.Absences {
+namespace Jalbeno.Absences.Implementation {
   /// <summary>
   /// Each field pairs a German subject line with a shared body instance; the static constructor
   /// fills all of them before any field is first read.

@@ -15,11 +15,12 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using TsGen;
 using static Absents.ConfigApi;
-using Permissions = Absents.ConfigApi.Permissions;
 using static Jalbeno.Absences.ApiUtils;
 using HttpHandler = Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>;
 
-namespace f.k;
+namespace Absents.Implementation;
+
+using Permissions = Absents.ConfigApi.Permissions; // inside the namespace, so that it wins over the type Absents.Permissions
 
 /// <summary>The values and endpoints of Absents.ConfigApi: approval configurations are stored, changed and listed by their admins.</summary>
 internal static class ConfigApi

@@ -22,7 +22,7 @@ namespace Absents
 			
 			get
 			{
-				return f.k.QueryEventLog.AllEventsEndpoint;
+				return Implementation.QueryEventLog.AllEventsEndpoint;
 			}
 		}
 
@@ -32,16 +32,16 @@ namespace Absents
 			
 			get
 			{
-				return f.k.QueryEventLog.StreamEndpoint;
+				return Implementation.QueryEventLog.StreamEndpoint;
 			}
 		}
 
 		static QueryEventLog()
 		{
-			// Touching a static field of f.k.QueryEventLog runs that class's static initialiser,
+			// Touching a static field of Implementation.QueryEventLog runs that class's static initialiser,
 			// which builds both endpoint tuples before either property is read.
-			f.k.QueryEventLog.initFlag = 0;
-			_ = f.k.QueryEventLog.initFlag;
+			Implementation.QueryEventLog.initFlag = 0;
+			_ = Implementation.QueryEventLog.initFlag;
 		}
 
         [CompilationMapping(SourceConstructFlags.RecordType)]
@@ -95,12 +95,10 @@ namespace Absents
 				{
 					if (obj != null)
 					{
-						GetStream getStream = obj;
-						int num = StreamId;
-						int num2 = getStream.StreamId;
+						int otherStreamId = obj.StreamId;
 						// Returns only -1, 0 or 1 and never subtracts the ids, so extreme values
 						// cannot overflow. For example, 3 vs 7 gives -1 + 0 = -1.
-						return -(num < num2 ? 1 : 0) + (num > num2 ? 1 : 0);
+						return -(StreamId < otherStreamId ? 1 : 0) + (StreamId > otherStreamId ? 1 : 0);
 					}
 					return 1;
 				}
@@ -120,18 +118,17 @@ namespace Absents
 
 			public int CompareTo(object obj, System.Collections.IComparer comp)
 			{
-				GetStream y = (GetStream)obj;
+				GetStream other = (GetStream)obj;
 				if (this != null)
 				{
-					if ((GetStream)obj != null)
+					if (other != null)
 					{
-						int num = StreamId;
-						int num2 = y.StreamId;
-						return -(num < num2 ? 1 : 0) + (num > num2 ? 1 : 0);
+						int otherStreamId = other.StreamId;
+						return -(StreamId < otherStreamId ? 1 : 0) + (StreamId > otherStreamId ? 1 : 0);
 					}
 					return 1;
 				}
-				if ((GetStream)obj != null)
+				if (other != null)
 				{
 					return -1;
 				}
@@ -142,12 +139,12 @@ namespace Absents
 			{
 				if (this != null)
 				{
-					int num = 0;
-					// Since num starts at 0, this reduces to StreamId - 1640531527 and wraps
+					int hash = 0;
+					// Since hash starts at 0, this reduces to StreamId - 1640531527 and wraps
 					// silently on overflow. For example, StreamId 5 hashes to -1640531522. Equal
 					// ids always give equal hashes, which keeps this consistent with Equals.
-					num = -1640531527 + (StreamId + ((num << 6) + (num >> 2)));
-					return num;
+					hash = -1640531527 + (StreamId + ((hash << 6) + (hash >> 2)));
+					return hash;
 				}
 				return 0;
 			}
@@ -244,7 +241,7 @@ namespace Absents
 			/// <summary>Every stored event of every leave request, in the order they were written; for those who may visit the workflow settings.</summary>
 			public override async Task<FSharpResult<IEnumerable<EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>>, string>> Invoke(HttpContext ctx, Unit _)
 			{
-				var allowed = ConfigApi.requireCanVisitSettingsPage(await f.k.ConfigApi.getPermissions(ctx));
+				var allowed = ConfigApi.requireCanVisitSettingsPage(await Implementation.ConfigApi.getPermissions(ctx));
 				if (allowed.IsError) return FSharpResult<IEnumerable<EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>>, string>.NewError(allowed.ErrorValue.GetMessage());
 				var db = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetRequiredService<Absents.Db.AbsentApprovalWorkflowDb>(ctx.RequestServices);
 				return FSharpResult<IEnumerable<EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>>, string>.NewOk(await Jalbeno.Absences.EventStore.store.GetAllEvents(db));
@@ -304,7 +301,7 @@ namespace Absents
 			/// <summary>The state of one leave request, replayed from its events; for those who may visit the workflow settings.</summary>
 			public override async Task<FSharpResult<AbsenceRequestApproval, string>> Invoke(HttpContext ctx, GetStream request)
 			{
-				var allowed = ConfigApi.requireCanVisitSettingsPage(await f.k.ConfigApi.getPermissions(ctx));
+				var allowed = ConfigApi.requireCanVisitSettingsPage(await Implementation.ConfigApi.getPermissions(ctx));
 				if (allowed.IsError) return FSharpResult<AbsenceRequestApproval, string>.NewError(allowed.ErrorValue.GetMessage());
 				var db = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetRequiredService<Absents.Db.AbsentApprovalWorkflowDb>(ctx.RequestServices);
 				var stream = await Jalbeno.Absences.EventStore.store.LoadStream(db, request.StreamId);
@@ -318,7 +315,7 @@ namespace Absents
 	}
 }
 
-namespace f.k
+namespace Absents.Implementation
 {
 	internal static class QueryEventLog
 	{

@@ -1,4 +1,3 @@
-using f.l;
 namespace AbsenceApprovalHelpers {
   internal static partial class WorkflowComparers {
     /// <summary>
@@ -18,20 +17,16 @@ namespace AbsenceApprovalHelpers {
         this.userWorkareaIds = userWorkareaIds;
       }
 
-      public override bool Invoke ( global::Absents.DepartmentIdOrWorkAreaId _arg3 ) {
-        if (_arg3 is global::Absents.DepartmentIdOrWorkAreaId.WorkAreaId) {
-          var tempVar = (global::Absents.DepartmentIdOrWorkAreaId.WorkAreaId)_arg3;
-          var item = tempVar.item;
-          var exists = WorkflowComparers.ContainsWorkareaId<int> ( item, item, userWorkareaIds );
-          return exists;
+      public override bool Invoke ( global::Absents.DepartmentIdOrWorkAreaId configured ) {
+        if (configured is global::Absents.DepartmentIdOrWorkAreaId.WorkAreaId) {
+          var workAreaId = ((global::Absents.DepartmentIdOrWorkAreaId.WorkAreaId)configured).item;
+          return WorkflowComparers.ContainsWorkareaId<int> ( workAreaId, workAreaId, userWorkareaIds );
         }
         else {
           // Any value that is not WorkAreaId is cast to DepartmentId. A case of any other kind
           // makes the cast throw InvalidCastException.
-          var tempVar2 = (global::Absents.DepartmentIdOrWorkAreaId.DepartmentId)_arg3;
-          var item2 = tempVar2.item;
-          var exists2 = WorkflowComparers.ContainsDepartmentId<int> ( item2, item2, userDepartmentIds );
-          return exists2;
+          var departmentId = ((global::Absents.DepartmentIdOrWorkAreaId.DepartmentId)configured).item;
+          return WorkflowComparers.ContainsDepartmentId<int> ( departmentId, departmentId, userDepartmentIds );
         }
       }
     }

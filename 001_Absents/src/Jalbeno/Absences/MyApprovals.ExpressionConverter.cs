@@ -20,10 +20,9 @@ using global::Microsoft.FSharp.Core;
       }
 
       public override Expression<Func<t, bool>> Invoke(v x) {
-        Expression arg00 = func1.Invoke(x);
         // The cast throws InvalidCastException if the built expression is not an
         // Expression<Func<t, bool>>.
-        return (Expression<Func<t, bool>>)arg00;
+        return (Expression<Func<t, bool>>)func1.Invoke(x);
       }
     }
   }

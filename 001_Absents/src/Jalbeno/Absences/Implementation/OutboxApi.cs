@@ -12,7 +12,7 @@ using TsGen;
 using static Jalbeno.Absences.ApiUtils;
 using HttpHandler = Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>, Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>>;
 
-namespace d.l.Absences
+namespace Jalbeno.Absences.Implementation
 {
     /// <summary>The endpoints of Jalbeno.Absences.OutboxApi: the mails the absence workflow queued, and how their sending went.</summary>
     internal static class OutboxApi
@@ -20,7 +20,7 @@ namespace d.l.Absences
         private static async Task<FSharpResult<T, Absents.AbsenceError>> WithDb<T>(HttpContext ctx, Func<AbsentApprovalWorkflowDb, Task<T>> query)
         {
             // The outbox is the workflow's own administration: only users who may visit its settings see it.
-            var visit = Absents.ConfigApi.requireCanVisitSettingsPage(await f.k.ConfigApi.getPermissions(ctx));
+            var visit = Absents.ConfigApi.requireCanVisitSettingsPage(await Absents.Implementation.ConfigApi.getPermissions(ctx));
             if (visit.IsError) return FSharpResult<T, Absents.AbsenceError>.NewError(visit.ErrorValue);
             return FSharpResult<T, Absents.AbsenceError>.NewOk(await query(ctx.RequestServices.GetRequiredService<AbsentApprovalWorkflowDb>()));
         }

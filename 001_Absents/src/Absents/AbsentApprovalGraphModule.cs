@@ -11,8 +11,8 @@ using global::Microsoft.FSharp.Collections;
     /// the error.
     /// </summary>
     public static FSharpResult<Unit, string> validateAtLeastOneApprovalNode(AbsentApprovalGraph wf) {
-      FSharpList<global::Absents.AbsentApprovalNode> arg10 = ListModule.Choose<global::Absents.AbsentApprovalNode, global::Absents.AbsentApprovalNode>(ApprovalNodeFilter.Instance, wf.nodes);
-      if (SeqModule.IsEmpty<global::Absents.AbsentApprovalNode>(arg10)) {
+      FSharpList<global::Absents.AbsentApprovalNode> approvalNodes = ListModule.Choose<global::Absents.AbsentApprovalNode, global::Absents.AbsentApprovalNode>(ApprovalNodeFilter.Instance, wf.nodes);
+      if (SeqModule.IsEmpty<global::Absents.AbsentApprovalNode>(approvalNodes)) {
         // The error is a key string, not a display text, so callers can map it to a message.
         return Microsoft.FSharp.Core.FSharpResult<Unit, string>.NewError("ConfigurationInvalid_NoApprovalNodes");
       } else {

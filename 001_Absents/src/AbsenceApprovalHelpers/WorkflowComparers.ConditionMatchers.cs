@@ -1,4 +1,3 @@
-using f.l;
 namespace AbsenceApprovalHelpers {
   internal static partial class WorkflowComparers {
     /// <summary>
@@ -6,20 +5,12 @@ namespace AbsenceApprovalHelpers {
     /// for the empty list, so the loop ends there and an empty list gives false. Duplicates in the
     /// list do not change the result. The argument e is carried along but never compared.
     /// </summary>
-    internal static bool ContainsDepartmentId<_a> ( int configuredDepartmentId, _a e, global::Microsoft.FSharp.Collections.FSharpList<int> xs1 ) {
-      while (xs1.TailOrNull != null) {
-        var fSharpList = xs1;
-        var tailOrNull = fSharpList.TailOrNull;
-        var headOrDefault = fSharpList.HeadOrDefault;
-        if (configuredDepartmentId == headOrDefault)
+    internal static bool ContainsDepartmentId<_a> ( int configuredDepartmentId, _a e, global::Microsoft.FSharp.Collections.FSharpList<int> ids ) {
+      while (ids.TailOrNull != null) {
+        var tail = ids.TailOrNull;
+        if (configuredDepartmentId == ids.HeadOrDefault)
           return true;
-        // These reassignments leave configuredDepartmentId and e unchanged; only xs1 moves to the
-        // tail.
-        var tempVar = configuredDepartmentId;
-        var e2 = e;
-        xs1 = tailOrNull;
-        e = e2;
-        configuredDepartmentId = tempVar;
+        ids = tail;
       }
 
       return false;
@@ -29,19 +20,12 @@ namespace AbsenceApprovalHelpers {
     /// Scans the same way as ContainsDepartmentId, on the work area list. It stops at the first
     /// match, and an empty list gives false.
     /// </summary>
-    internal static bool ContainsWorkareaId<_a> ( int configuredWorkareaId, _a e, global::Microsoft.FSharp.Collections.FSharpList<int> xs1 ) {
-      while (xs1.TailOrNull != null) {
-        var fSharpList = xs1;
-        var tailOrNull = fSharpList.TailOrNull;
-        var headOrDefault = fSharpList.HeadOrDefault;
-        if (configuredWorkareaId == headOrDefault)
+    internal static bool ContainsWorkareaId<_a> ( int configuredWorkareaId, _a e, global::Microsoft.FSharp.Collections.FSharpList<int> ids ) {
+      while (ids.TailOrNull != null) {
+        var tail = ids.TailOrNull;
+        if (configuredWorkareaId == ids.HeadOrDefault)
           return true;
-        // Only xs1 advances here; configuredWorkareaId and e keep their values.
-        var tempVar = configuredWorkareaId;
-        var e2 = e;
-        xs1 = tailOrNull;
-        e = e2;
-        configuredWorkareaId = tempVar;
+        ids = tail;
       }
 
       return false;
@@ -109,22 +93,18 @@ namespace AbsenceApprovalHelpers {
         this.userContractTypeCategoryIds = userContractTypeCategoryIds;
       }
 
-      public override bool Invoke ( Jalbeno.Absences.Config.ContractTypeCategoryIdOrContractTypeId _arg1 ) {
-        if (_arg1 is Jalbeno.Absences.Config.ContractTypeCategoryIdOrContractTypeId.ContractTypeCategoryId) {
-          var tempVar = (Jalbeno.Absences.Config.ContractTypeCategoryIdOrContractTypeId.ContractTypeCategoryId)_arg1;
-          var item = tempVar.item;
+      public override bool Invoke ( Jalbeno.Absences.Config.ContractTypeCategoryIdOrContractTypeId configured ) {
+        if (configured is Jalbeno.Absences.Config.ContractTypeCategoryIdOrContractTypeId.ContractTypeCategoryId) {
+          var categoryId = ((Jalbeno.Absences.Config.ContractTypeCategoryIdOrContractTypeId.ContractTypeCategoryId)configured).item;
           // A new matcher is allocated on every call, and ListModule.Exists stops at the first
           // element that matches.
-          var exists = global::Microsoft.FSharp.Collections.ListModule.Exists<short> ( new ContractTypeCategoryIdMatcher ( item ), userContractTypeCategoryIds );
-          return exists;
+          return global::Microsoft.FSharp.Collections.ListModule.Exists<short> ( new ContractTypeCategoryIdMatcher ( categoryId ), userContractTypeCategoryIds );
         }
         else {
           // Any value that is not ContractTypeCategoryId is cast to ContractTypeId. The cast
           // throws InvalidCastException for a value of any other kind.
-          var tempVar2 = (Jalbeno.Absences.Config.ContractTypeCategoryIdOrContractTypeId.ContractTypeId)_arg1;
-          var item2 = tempVar2.item;
-          var exists2 = global::Microsoft.FSharp.Collections.ListModule.Exists<int> ( new ContractTypeIdMatcher ( item2 ), userContractTypeIds );
-          return exists2;
+          var contractTypeId = ((Jalbeno.Absences.Config.ContractTypeCategoryIdOrContractTypeId.ContractTypeId)configured).item;
+          return global::Microsoft.FSharp.Collections.ListModule.Exists<int> ( new ContractTypeIdMatcher ( contractTypeId ), userContractTypeIds );
         }
       }
     }

@@ -1,4 +1,4 @@
-namespace f.k;
+namespace Absents.Implementation;
 
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-namespace d.l.Absences
+namespace Jalbeno.Absences.Implementation
 {
 
     using Giraffe;

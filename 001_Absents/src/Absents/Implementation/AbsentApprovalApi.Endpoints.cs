@@ -19,7 +19,7 @@ using static Jalbeno.Absences.ApiUtils;
 using HttpFunc = Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>;
 using Request = Absents.AbsentApprovalApi;
 
-namespace f.k;
+namespace Absents.Implementation;
 
 /// <summary>The endpoints of Absents.AbsentApprovalApi: commands on leave requests, the preview of a request's approval graph, the requester's casts and the outbox.</summary>
 static partial class AbsentApprovalApi
@@ -87,9 +87,9 @@ static partial class AbsentApprovalApi
     internal static readonly Tuple<ApiEndpoint, FSharpFunc<HttpFunc, HttpFunc>> OutboxStatisticsEndpoint =
         queryEndpoint<Request.RequestOutboxStatistic, Tuple<List<OutboxItem>, List<OutboxItem>>>("/api/outbox/statistics",
             Handler<Request.RequestOutboxStatistic, Tuple<List<OutboxItem>, List<OutboxItem>>>((ctx, request) =>
-                d.l.Absences.OutboxApi.GetStatistic(ctx, new Jalbeno.Absences.OutboxApi.RequestOutboxStatistic(request.Since))));
+                Jalbeno.Absences.Implementation.OutboxApi.GetStatistic(ctx, new Jalbeno.Absences.OutboxApi.RequestOutboxStatistic(request.Since))));
 
-    internal static readonly Tuple<ApiEndpoint, FSharpFunc<HttpFunc, HttpFunc>> GetOutboxEndpoint = d.l.Absences.OutboxApi.getOutbox;
+    internal static readonly Tuple<ApiEndpoint, FSharpFunc<HttpFunc, HttpFunc>> GetOutboxEndpoint = Jalbeno.Absences.Implementation.OutboxApi.getOutbox;
 
-    internal static readonly Tuple<ApiEndpoint, FSharpFunc<HttpFunc, HttpFunc>> RetryOutboxItemEndpoint = d.l.Absences.OutboxApi.retryOutboxItem;
+    internal static readonly Tuple<ApiEndpoint, FSharpFunc<HttpFunc, HttpFunc>> RetryOutboxItemEndpoint = Jalbeno.Absences.Implementation.OutboxApi.retryOutboxItem;
 }

@@ -23,7 +23,7 @@ using static Jalbeno.FSharpCrossMapping.MapPrimitives;
 using static TsGenUtils.GeneratorUtils;
 using HttpFunc = Microsoft.FSharp.Core.FSharpFunc<Microsoft.AspNetCore.Http.HttpContext, System.Threading.Tasks.Task<Microsoft.FSharp.Core.FSharpOption<Microsoft.AspNetCore.Http.HttpContext>>>;
 
-namespace f.k;
+namespace Absents.Implementation;
 
 /// <summary>
 /// Endpoints of the absence approval api.

@@ -166,12 +166,12 @@ namespace Absents {
     /// helper. The cast has the same InvalidCastException behaviour.
     /// </summary>
     public int CompareTo(object obj, global::System.Collections.IComparer comp) {
-      AbsenceError obj2 = (AbsenceError) obj;
-      if ((object)this == null) return ((object)obj2 == null) ? 0 : -1;
+      AbsenceError other = (AbsenceError) obj;
+      if ((object)this == null) return ((object)other == null) ? 0 : -1;
       {
-        if ((object)obj2 == null) return 1;
+        if ((object)other == null) return 1;
       }
-      return global::AbsenceApprovalHelpers.AbsenceAndPermissionComparers.CompareAbsenceErrorsWith(comp, this, obj2, null);
+      return global::AbsenceApprovalHelpers.AbsenceAndPermissionComparers.CompareAbsenceErrorsWith(comp, this, other, null);
     }
 
     /// <summary>

@@ -48,14 +48,13 @@ namespace Jalbeno.Core.Commands
 				throw new InvalidOperationException("Command not configured properly.");
 			}
 
-			string fileName;
-			if (!m_configuration.Parameters.TryGetValue("folder", out fileName))
+			string filePath;
+			if (!m_configuration.Parameters.TryGetValue("folder", out filePath))
 			{
 				m_messageService.ShowError(Resources.OpenFolderCommand_MissingParameterFolder, null);
 				return;
 			}
 
-			string filePath = fileName;
 			// An empty folder value is ignored without a message, unlike a missing key.
 			if (string.IsNullOrEmpty(filePath))
 			{

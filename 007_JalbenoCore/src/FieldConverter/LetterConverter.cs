@@ -202,7 +202,7 @@ namespace Jalbeno.Core.FieldConverter
         private static void AddMeasureData(ts_DataBodyMeasurement measurement, ts_DataBodyMeasure measure, List<IMeasure> returnVal)
         {
             // Measures are matched by reference equality on BodyMeasure, not by key.
-            ts_DataBodyMeasurementData dataItemFromMeasurement = measurement.Data.FirstOrDefault((a => a.BodyMeasure == measure));
+            ts_DataBodyMeasurementData dataItemFromMeasurement = measurement.Data.FirstOrDefault(a => a.BodyMeasure == measure);
             if (dataItemFromMeasurement != null)
             {
                 returnVal.Add(dataItemFromMeasurement);

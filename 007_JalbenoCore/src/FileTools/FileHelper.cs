@@ -51,7 +51,7 @@ namespace Jalbeno.Core.FileTools
         {
             try
             {
-                ProcessStartInfo fileInfo2 = new ProcessStartInfo
+                ProcessStartInfo startInfo = new ProcessStartInfo
                                             {
                                                 Verb = "open",
                                                 UseShellExecute = true,
@@ -60,7 +60,7 @@ namespace Jalbeno.Core.FileTools
 
 
                 // Shell execution hands the file to the program registered for its extension.
-                Process.Start(fileInfo2);
+                Process.Start(startInfo);
             }
             catch (Exception exception)
             {

@@ -24,14 +24,14 @@ namespace Jalbeno.Core.Import
 
 		public static IList<string> ReadFieldNames(string fileName)
 		{
-			DataTableFileDataImporter source = new DataTableFileDataImporter();
+			DataTableFileDataImporter importer = new DataTableFileDataImporter();
 
 			var result = new FileImportResult();
 			
 			var importLog = new StringBuilder();
 			
 			// Reads the file only to get its columns; the result counters and log are discarded.
-			DataTable dataTable = source.GetTable(fileName, null, ref result, ref importLog);
+			DataTable dataTable = importer.GetTable(fileName, null, ref result, ref importLog);
 
 			IList<string> fieldNames = new List<string>(dataTable.Columns.Count);
 

@@ -31,15 +31,15 @@ namespace Jalbeno.Core.Import
         {
             // Identity mappings are grouped by rank, but only the presence of at least one
             // identity mapping is checked.
-            List<IGrouping<int, FieldMapping>> list = Mappings
-                .Where((m => m.IsIdentityMapping))
-                .GroupBy((m => m.IdentityRank)).ToList();
-            List<string> stringList = new List<string>();
-            if (list.Count == 0)
-                stringList.Add(Properties.Resources.DataImportSettings_Verify_IdentityColumnMissing);
-            if(stringList.Count == 0)
+            List<IGrouping<int, FieldMapping>> identityGroups = Mappings
+                .Where(m => m.IsIdentityMapping)
+                .GroupBy(m => m.IdentityRank).ToList();
+            List<string> errors = new List<string>();
+            if (identityGroups.Count == 0)
+                errors.Add(Properties.Resources.DataImportSettings_Verify_IdentityColumnMissing);
+            if(errors.Count == 0)
                 return ValidationResult.Succeeded();
-            return ValidationResult.Failed((IList<string>)stringList);
+            return ValidationResult.Failed(errors);
         }
     }
 }

@@ -24,10 +24,10 @@ namespace Jalbeno.Core.Settings
 		/// </summary>
 		static UserSettings()
 		{
-			DefaultOldSettingsFile = System.IO.Path.Combine(System.IO.Path.Combine((string)Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Jalbeno"), "settings.xml");
-			DefaultSettingsFile = System.IO.Path.Combine(System.IO.Path.Combine((string)Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Jalbeno"), "settings.xml");
-			QuickConnectionsSettingsFile = System.IO.Path.Combine(System.IO.Path.Combine((string)Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Jalbeno"), "QuickConnections.json");
-			ExceptionReportDialogSettingsFile = System.IO.Path.Combine(System.IO.Path.Combine((string)Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Jalbeno"), "ExceptionReport.json");
+			DefaultOldSettingsFile = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Jalbeno"), "settings.xml");
+			DefaultSettingsFile = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Jalbeno"), "settings.xml");
+			QuickConnectionsSettingsFile = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Jalbeno"), "QuickConnections.json");
+			ExceptionReportDialogSettingsFile = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Jalbeno"), "ExceptionReport.json");
 		}
 
 		public UserSettings()

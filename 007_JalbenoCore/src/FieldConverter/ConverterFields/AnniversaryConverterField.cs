@@ -35,8 +35,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             // GetAnniversary(false).
             if (parameter.Settings is AnniversaryConverterFieldInnerSettings settings)
             {
-                var converterFieldInnerSettings = settings;
-                return data.GetAnniversary(converterFieldInnerSettings.AnniverdariesInt);
+                return data.GetAnniversary(settings.AnniverdariesInt);
             }
 
             return data.GetAnniversary(false);

@@ -281,12 +281,12 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
 
             // Parsed with the invariant culture so the result does not depend on the machine
             // locale.
-            if (!int.TryParse(stringValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out int num) || num <= 0)
+            if (!int.TryParse(stringValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out int parsedValue) || parsedValue <= 0)
             {
                 return defaultValue;
             }
 
-            return num;
+            return parsedValue;
         }
 
         private static TEnum ParseEnumValueOrDefault<TEnum>([CanBeNull] string name, TEnum defaultValue)

@@ -191,16 +191,16 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             if (dateStart != null && dateStart != ts_DateTime.BaseDatePeriod.Start &&
                 dateEnd != null && dateEnd != ts_DateTime.BaseDatePeriod.Start)
             {
-                Zeitraum timeSpan = new Zeitraum(dateStart,
+                Zeitraum interval = new Zeitraum(dateStart,
                                                  dateEnd);
-                TimeSpan timeSpan2 = timeSpan.GetTimeSpan();
+                TimeSpan duration = interval.GetTimeSpan();
                 if (inHours)
                 {
-                    return timeSpan2.TotalMinutes.ToHourString();
+                    return duration.TotalMinutes.ToHourString();
                 }
 
                 // Uses the current culture; 90 minutes gives "90".
-                return timeSpan2.TotalMinutes.ToString();
+                return duration.TotalMinutes.ToString();
             }
 
             return string.Empty;

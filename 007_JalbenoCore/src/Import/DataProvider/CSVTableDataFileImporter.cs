@@ -53,13 +53,13 @@ public class CSVTableDataFileImporter : ITableDataFileImportProvider
         }
         else if (csvReader.HasMoreRecords)
         {
-            int num = 0;
+            int columnIndex = 0;
             DataRecord record = csvReader.ReadDataRecord();
             colCount = record.Count;
             foreach (string value in record)
             {
-                td.Columns.Add($"col{num}");
-                num++;
+                td.Columns.Add($"col{columnIndex}");
+                columnIndex++;
             }
 
             AddNewRecordToTable(td, record);

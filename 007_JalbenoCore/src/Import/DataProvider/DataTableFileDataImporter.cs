@@ -19,13 +19,13 @@ public class DataTableFileDataImporter
     /// </summary>
     public DataTableFileDataImporter()
     {
-        this.m_provider = (IList<ITableDataFileImportProvider>)Dependency.ResolveAll<ITableDataFileImportProvider>().ToList<ITableDataFileImportProvider>();
+        this.m_provider = Dependency.ResolveAll<ITableDataFileImportProvider>().ToList();
     }
 
     [CanBeNull]
     public ITableDataFileImportProvider GetProvider(string extension)
     {
-        return this.m_provider.FirstOrDefault<ITableDataFileImportProvider>((Func<ITableDataFileImportProvider, bool>) (n => n.SupportsFormat(this.GetExtensionWithOutDot(extension))));
+        return this.m_provider.FirstOrDefault(n => n.SupportsFormat(this.GetExtensionWithOutDot(extension)));
     }
 
     string GetExtensionWithOutDot(string extension)

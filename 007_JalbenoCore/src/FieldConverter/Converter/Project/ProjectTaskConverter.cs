@@ -255,13 +255,13 @@ public class ProjectTaskConverter : ConverterBase<ts_DataProjectTask>
         {
             // A new dictionary is built on every access, so callers can change it without
             // affecting the shared static table.
-            var list = new Dictionary<string, Func<ts_DataProjectTask, IConverter>>(StringComparer.OrdinalIgnoreCase);
+            var subConverters = new Dictionary<string, Func<ts_DataProjectTask, IConverter>>(StringComparer.OrdinalIgnoreCase);
             foreach (KeyValuePair<string, Func<ts_DataProjectTask, IConverter>> keyValuePair in SubConverterLookup)
             {
-                list.Add(keyValuePair.Key, keyValuePair.Value);
+                subConverters.Add(keyValuePair.Key, keyValuePair.Value);
             }
 
-            list.Add(
+            subConverters.Add(
                 "period.", p =>
                 {
                     IConverter converter = GetPeriodConverter(p);
@@ -269,7 +269,7 @@ public class ProjectTaskConverter : ConverterBase<ts_DataProjectTask>
                     return converter;
                 }
             );
-            return list;
+            return subConverters;
         }
     }
 

@@ -912,16 +912,16 @@ namespace Jalbeno.Dispo.Cast {
                     // not only m_period. Items are emitted only for activities inside m_period.
                     var casts = seasonCasts.Where(n => csr.EffectivPeriod.ContainsDate(n.Activity.Date, false)).GroupBy(n => n.Activity).OrderBy(n => n.Key.Start);
                     var unpaidNumbers = csr.NumberUnpaid;
-                    var num = 0;
+                    var performanceNumber = 0;
                     // The first NumberUnpaid performances in the season are unpaid. Example:
                     // NumberUnpaid 2 and 5 performances give 3 paid items. With ShowZeroFeeCast
                     // all 5 are listed and the first 2 carry 0.
                     foreach (var cast in casts.Skip(ShowZeroFeeCast ? 0 : unpaidNumbers)) {
-                        num++;
+                        performanceNumber++;
 
                         if (m_period.ContainsDate(cast.Key.Date, false) && IsInProductionByActivity(cast.Key)) {
 
-                            var feeValue = (ShowZeroFeeCast == false || num > unpaidNumbers) && csr.SalaryValue.HasValue && csr.SalaryValue.Value > 0;
+                            var feeValue = (ShowZeroFeeCast == false || performanceNumber > unpaidNumbers) && csr.SalaryValue.HasValue && csr.SalaryValue.Value > 0;
                             if (ShowZeroFeeCast || feeValue) {
                                 var limitBonusRule = new FeeCastItems(contract, cast.First().Role, cast.Key.Period, feeValue ? csr.SalaryValue.Value : 0, cast.ToList(), csr.Account) {
                                     IsCalculatory = csr.IsCalculatory

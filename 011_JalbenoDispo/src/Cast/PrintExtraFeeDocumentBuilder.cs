@@ -202,22 +202,21 @@ namespace Jalbeno.Dispo.Cast
             var stdFormat = new TsFormat { Font = ts_evt.DefaultFontTable, Border = border };
             var stdFormatBold = (TsFormat)stdFormat.Clone();
             stdFormatBold.Font = new Font(ts_evt.DefaultFontTable, FontStyle.Bold);
-            // Column count comes from lastCol; the widths and formats below use literal 7 and 8
-            // for the two money columns.
+            // Column count comes from lastCol.
             var table = new TableElement(m_document, lastCol + 1, rows) { Format = stdFormat };
             table.Format.Border.SetForAllDefault();
             table.DefaultColWidth = 18;
             table.Cols[Cname].ColWidth = 45;
             table.Rows[0].Format = stdFormatBold;
-            table.Cols[7].ColWidth = 20;
-            table.Cols[8].ColWidth = 20;
+            table.Cols[CCountBonusFee].ColWidth = 20;
+            table.Cols[CCountMinusFee].ColWidth = 20;
             // Cloned after the border is set, so numeric cells keep the table border and only
             // change alignment.
             numberFormat = (TsFormat)table.Format.Clone();
             numberFormat.HorizontalAlignment = HAlign.Right;
             table.Cols[Cfee].FormatString = currencyFormat;
-            table.Cols[7].FormatString = currencyFormat;
-            table.Cols[8].FormatString = currencyFormat;
+            table.Cols[CCountBonusFee].FormatString = currencyFormat;
+            table.Cols[CCountMinusFee].FormatString = currencyFormat;
             table.Rows[0].Cells[Cname].Text = Properties.Resources.PrintExtraFeeDocumentBuilder_CreateTable_Name;
             // The currency symbol comes from the current culture at print time, the same one the
             // N2 formatting uses.
@@ -227,12 +226,12 @@ namespace Jalbeno.Dispo.Cast
             table.Rows[0].Cells[ClimitBefore].Text = Properties.Resources.PrintExtraFeeDocumentBuilder_CreateTable_Übert_previous_year;
             table.Rows[0].Cells[CCountBonusPref].Text = Properties.Resources.PrintExtraFeeDocumentBuilder_CreateTable_OverPerfCount;
             table.Rows[0].Cells[CCountMinusPerf].Text = Properties.Resources.PrintExtraFeeDocumentBuilder_CreateTable_MinusPerfCount;
-            table.Rows[0].Cells[7].Text = string.Format(Properties.Resources.PrintExtraFeeDocumentBuilder_CreateTable_OverPerfValue, CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol);
-            table.Rows[0].Cells[8].Text = string.Format(Properties.Resources.PrintExtraFeeDocumentBuilder_CreateTable_MinusPerfValue, CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol);
+            table.Rows[0].Cells[CCountBonusFee].Text = string.Format(Properties.Resources.PrintExtraFeeDocumentBuilder_CreateTable_OverPerfValue, CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol);
+            table.Rows[0].Cells[CCountMinusFee].Text = string.Format(Properties.Resources.PrintExtraFeeDocumentBuilder_CreateTable_MinusPerfValue, CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol);
 
             // Every column except the name gets a sum; the name column shows the sum label
             // instead.
-            for (int col = 1; col <= 8; col++)
+            for (int col = Cfee; col <= lastCol; col++)
             {
                 table.Cols[col].Format = numberFormat;
                 table.Cols[col].WithSum = true;

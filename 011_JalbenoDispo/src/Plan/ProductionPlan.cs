@@ -272,10 +272,10 @@ namespace Jalbeno.Dispo.Plan
                     if (plan.PlanCols[j].PrintSum)
                     {
                         var el = newRow.Cells[j].ChildElements.FirstOrDefault();
-                        double num;
-                        if (double.TryParse(el == null ? newRow.Cells[j].Text : el.Text, out num))
+                        double parsedValue;
+                        if (double.TryParse(el == null ? newRow.Cells[j].Text : el.Text, out parsedValue))
                         {
-                            newRow.Cells[j].Value = num;
+                            newRow.Cells[j].Value = parsedValue;
                         }
                     }
                 }

@@ -234,7 +234,7 @@ namespace Jalbeno.Dispo.Productions
         {
             // AKT
             index = index + 1;
-            tab.Rows[index].Cells[COLName].Format.Font = new Font(tab.Rows[index].Cells[0].Format.Font, FontStyle.Bold);
+            tab.Rows[index].Cells[COLName].Format.Font = new Font(tab.Rows[index].Cells[COLName].Format.Font, FontStyle.Bold);
             tab.Rows[index].Cells[COLName].Text = act.NameOrContent;
             tab.Rows[index].Cells[COLDuration].Text = act.Duration2.ToString("g");
             // The act row's time cell spans to the table end, covering all role columns.

@@ -421,35 +421,35 @@ namespace Jalbeno.Dispo.Productions
 
             // These are relative widths that together make up the landscape page width. Changing
             // one shifts every column in all tables, because they all share this layout.
-            tab.Cols[0].ColWidth = 2;
-            tab.Cols[1].ColWidth = 2;
-            tab.Cols[2].ColWidth = 15;
-            tab.Cols[3].ColWidth = 11;
-            tab.Cols[4].ColWidth = 11;
-            tab.Cols[5].ColWidth = 7;
-            tab.Cols[6].ColWidth = 22;
-            tab.Cols[7].ColWidth = 7;
-            tab.Cols[8].ColWidth = 10;
-            tab.Cols[9].ColWidth = 12;
-            tab.Cols[10].ColWidth = 11;
-            tab.Cols[11].ColWidth = 7;
-            tab.Cols[12].ColWidth = 10;
-            tab.Cols[13].ColWidth = 11;
-            tab.Cols[14].ColWidth = 10;
-            tab.Cols[15].ColWidth = 6;
-            tab.Cols[16].ColWidth = 10;
-            tab.Cols[17].ColWidth = 10;
-            tab.Cols[18].ColWidth = 7;
-            tab.Cols[19].ColWidth = 10;
-            tab.Cols[20].ColWidth = 10;
-            tab.Cols[21].ColWidth = 10;
-            tab.Cols[22].ColWidth = 10;
-            tab.Cols[23].ColWidth = 10;
-            tab.Cols[24].ColWidth = 10;
-            tab.Cols[25].ColWidth = 11;
-            tab.Cols[26].ColWidth = 11;
-            tab.Cols[27].ColWidth = 11;
-            tab.Cols[28].ColWidth = 11;
+            tab.Cols[TitleColumnIndex].ColWidth = 2;
+            tab.Cols[TypeIndex].ColWidth = 2;
+            tab.Cols[RoleNameIndex].ColWidth = 15;
+            tab.Cols[GuestFeeIndex].ColWidth = 11;
+            tab.Cols[GuestFeeNoteIndex].ColWidth = 11;
+            tab.Cols[EnsembleCountIndex].ColWidth = 7;
+            tab.Cols[GuestNameIndex].ColWidth = 22;
+            tab.Cols[PerformanceCountIndex].ColWidth = 7;
+            tab.Cols[PerformanceFeeIndex].ColWidth = 10;
+            tab.Cols[PerformanceCountTypeIndex].ColWidth = 12;
+            tab.Cols[PerformanceFeeTotalIndex].ColWidth = 11;
+            tab.Cols[RehearsalCountIndex].ColWidth = 7;
+            tab.Cols[RehearsalFeeIndex].ColWidth = 10;
+            tab.Cols[RehearsalCountTypeIndex].ColWidth = 11;
+            tab.Cols[RehearsalFeeTotalIndex].ColWidth = 10;
+            tab.Cols[CoverCountIndex].ColWidth = 6;
+            tab.Cols[CoverFeeIndex].ColWidth = 10;
+            tab.Cols[CoverFeeTotalIndex].ColWidth = 10;
+            tab.Cols[AgencyPercentIndex].ColWidth = 7;
+            tab.Cols[AgencyFeeIndex].ColWidth = 10;
+            tab.Cols[HotelCostIndex].ColWidth = 10;
+            tab.Cols[OvernightCostFlatIndex].ColWidth = 10;
+            tab.Cols[TravelCostPerfIndex].ColWidth = 10;
+            tab.Cols[TravelCostFlatIndex].ColWidth = 10;
+            tab.Cols[DuesPercentIndex].ColWidth = 10;
+            tab.Cols[DuesIndex].ColWidth = 11;
+            tab.Cols[TotalPlan].ColWidth = 11;
+            tab.Cols[TotalIndex].ColWidth = 11;
+            tab.Cols[TotalDiff].ColWidth = 11;
 
             return tab;
         }

@@ -53,12 +53,11 @@ namespace Jalbeno.Framework.Aspose.Word
 
         void global::Aspose.Words.MailMerging.IFieldMergingCallback.FieldMerging(global::Aspose.Words.MailMerging.FieldMergingArgs args)
         {
-            global::Aspose.Words.MailMerging.FieldMergingArgs args2 = args;
             // Only fields whose displayed result contains '=' are treated as filters; others are
             // left for normal merging.
-            if (args2.Field.Result.Contains("="))
+            if (args.Field.Result.Contains("="))
             {
-                string strTest = args2.Field.Result;
+                string strTest = args.Field.Result;
                 int filterindex = strTest.LastIndexOf("=");
                 // The filter value is the text between the last '=' and the next '»'. If no '»'
                 // follows, the text runs to the end of the result.
@@ -67,7 +66,7 @@ namespace Jalbeno.Framework.Aspose.Word
                     closeIndex = strTest.Length;
                 string strFiltro = strTest.Substring(filterindex + 1, closeIndex - filterindex - 1).Trim();
                 // The field value is compared as text with the filter; a null value counts as empty.
-                if (!strFiltro.Equals((args2.FieldValue ?? string.Empty).ToString()))
+                if (!strFiltro.Equals((args.FieldValue ?? string.Empty).ToString()))
                 {
                     const string removeCommand = "%RowRemove%";
                     // This marker text is what ConverterFilterMergeFieldNodeChangingHandler looks

@@ -32,16 +32,15 @@ namespace Jalbeno.Framework.Aspose.Word
                 // visited too; this repeats the template row once per record.
                 for (int i = 0; i <table.Rows.Count; i++)
                 {
-                    Row row1=table.Rows[i];
-                    if (row1 != null)
+                    Row templateRow = table.Rows[i];
+                    if (templateRow != null)
                     {
                         // The clone is taken before the fields are filled, so the copy still holds
                         // unfilled fields for the next record.
-                        Row row = row1.Clone(true) as Row;
+                        Row row = templateRow.Clone(true) as Row;
                         bool doAdd = false;
-                        foreach (Cell cell1 in row1.Cells)
+                        foreach (Cell cell in templateRow.Cells)
                         {
-                            Cell cell =cell1;
                             if (FindMergeFields(cell, converter))
                             {
                                 doAdd = true;
@@ -83,9 +82,8 @@ namespace Jalbeno.Framework.Aspose.Word
                 for (int j = 0; j < clonedRows.Count; j++)
                 {
                     var clonedRow = clonedRows[j].Clone(true) as Paragraph;
-                    Paragraph row = clonedRow;
 
-                    FindMergeFields(row, converter);
+                    FindMergeFields(clonedRow, converter);
 
                     
                     paragraphParent.GetChildNodes(NodeType.Any, false).Insert(nodeindex+1, clonedRow);

@@ -118,7 +118,7 @@ namespace Jalbeno.Dispo.Productions.Models
 
                 // Bonus items are handed over as ICast, the same fee calculator is shared by all
                 // roles, and the season's activities are passed unchanged to each role.
-                roleContracts.Add(new ProductionRoleContracts(role, season, ((IEnumerable<FeeCastItems>)bonusItems).Cast<ICast>().ToList(), casts, prodFeeItems, activities, actors, contracts, roleOptions, helper));
+                roleContracts.Add(new ProductionRoleContracts(role, season, bonusItems.Cast<ICast>().ToList(), casts, prodFeeItems, activities, actors, contracts, roleOptions, helper));
             }
 
             return roleContracts;

@@ -24,7 +24,7 @@ namespace AbsenceApprovalHelpers
                     case 1:
                         return string.CompareOrdinal(((AbsenceError.DomainRuleViolation) left).item, ((AbsenceError.DomainRuleViolation) right).item);
                     case 2:
-                        return ((AbsenceError.WorkflowConfigurationProblem) left).item.CompareTo((object) ((AbsenceError.WorkflowConfigurationProblem) right).item, LanguagePrimitives.GenericComparer);
+                        return ((AbsenceError.WorkflowConfigurationProblem) left).item.CompareTo(((AbsenceError.WorkflowConfigurationProblem) right).item, LanguagePrimitives.GenericComparer);
                     case 3:
                         return string.CompareOrdinal(((AbsenceError.NotFound) left).item, ((AbsenceError.NotFound) right).item);
                     case 4:
@@ -53,7 +53,7 @@ namespace AbsenceApprovalHelpers
                     case 1:
                         return string.CompareOrdinal(((AbsenceError.DomainRuleViolation) left).item, ((AbsenceError.DomainRuleViolation) right).item);
                     case 2:
-                        return ((AbsenceError.WorkflowConfigurationProblem) left).item.CompareTo((object) ((AbsenceError.WorkflowConfigurationProblem) right).item, comp);
+                        return ((AbsenceError.WorkflowConfigurationProblem) left).item.CompareTo(((AbsenceError.WorkflowConfigurationProblem) right).item, comp);
                     case 3:
                         return string.CompareOrdinal(((AbsenceError.NotFound) left).item, ((AbsenceError.NotFound) right).item);
                     case 4:
@@ -79,26 +79,26 @@ namespace AbsenceApprovalHelpers
                     hash = 0;
                     // Seed 0 adds nothing, so Forbidden with a null item hashes to the bare
                     // constant.
-                    return -1640531527 + (((error as AbsenceError.Forbidden).item == (object) null ? 0 : (((error as AbsenceError.Forbidden).item as object).GetHashCode())) + ((hash << 6) + (hash >> 2)));
+                    return -1640531527 + (((error as AbsenceError.Forbidden).item == (object) null ? 0 : ((error as AbsenceError.Forbidden).item.GetHashCode())) + ((hash << 6) + (hash >> 2)));
                 case 1:
                     hash = 1;
                     // Seed 1 gives (1 << 6) + (1 >> 2) = 64 + 0 = 64, added to the item hash. The
                     // int sums may overflow and wrap around silently.
-                    return -1640531527 + (((error as AbsenceError.DomainRuleViolation).item == (object) null ? 0 : (((error as AbsenceError.DomainRuleViolation).item as object).GetHashCode())) + ((hash << 6) + (hash >> 2)));
+                    return -1640531527 + (((error as AbsenceError.DomainRuleViolation).item == (object) null ? 0 : ((error as AbsenceError.DomainRuleViolation).item.GetHashCode())) + ((hash << 6) + (hash >> 2)));
                 case 2:
                     hash = 2;
                     return -1640531527 + ((((AbsenceError.WorkflowConfigurationProblem) error).item.GetHashCode(comp)) + ((hash << 6) + (hash >> 2)));
                 case 3:
                     hash = 3;
-                    return -1640531527 + (((error as AbsenceError.NotFound).item == (object) null ? 0 : (((error as AbsenceError.NotFound).item as object).GetHashCode())) + ((hash << 6) + (hash >> 2)));
+                    return -1640531527 + (((error as AbsenceError.NotFound).item == (object) null ? 0 : ((error as AbsenceError.NotFound).item.GetHashCode())) + ((hash << 6) + (hash >> 2)));
                 case 4:
                     hash = 4;
                     // Seed 4 gives 256 + 1 = 257, and the default seed 5 gives 320 + 1 = 321.
                     // Equal texts under different cases therefore usually get different hashes.
-                    return -1640531527 + (((error as AbsenceError.InternalError).item == (object) null ? 0 : (((error as AbsenceError.InternalError).item as object).GetHashCode())) + ((hash << 6) + (hash >> 2)));
+                    return -1640531527 + (((error as AbsenceError.InternalError).item == (object) null ? 0 : ((error as AbsenceError.InternalError).item.GetHashCode())) + ((hash << 6) + (hash >> 2)));
                 default:
                     hash = 5;
-                    return -1640531527 + (((error as AbsenceError.BadRequest).item == (object) null ? 0 : (((error as AbsenceError.BadRequest).item as object).GetHashCode())) + ((hash << 6) + (hash >> 2)));
+                    return -1640531527 + (((error as AbsenceError.BadRequest).item == (object) null ? 0 : ((error as AbsenceError.BadRequest).item.GetHashCode())) + ((hash << 6) + (hash >> 2)));
             }
         }
         
@@ -124,27 +124,23 @@ namespace AbsenceApprovalHelpers
             int rightTag = right._tag;
             if (leftTag == rightTag)
                 if (left.Tag == 1)
-                    return ((ApprovalAddedReason.StaticalyDefinedByGroup) left).groupId.CompareTo((object) ((ApprovalAddedReason.StaticalyDefinedByGroup) right).groupId, LanguagePrimitives.GenericComparer);
+                    return ((ApprovalAddedReason.StaticalyDefinedByGroup) left).groupId.CompareTo(((ApprovalAddedReason.StaticalyDefinedByGroup) right).groupId, LanguagePrimitives.GenericComparer);
                 else if (left.Tag == 2)
                 {
-                    ApprovalAddedReason.PersonHasRoleInProduction personHasRoleInProduction = (ApprovalAddedReason.PersonHasRoleInProduction) left;
-                    ApprovalAddedReason.PersonHasRoleInProduction personHasRoleInProduction2 = (ApprovalAddedReason.PersonHasRoleInProduction) right;
-                    IComparer genericComparer = LanguagePrimitives.GenericComparer;
+                    ApprovalAddedReason.PersonHasRoleInProduction leftReason = (ApprovalAddedReason.PersonHasRoleInProduction) left;
+                    ApprovalAddedReason.PersonHasRoleInProduction rightReason = (ApprovalAddedReason.PersonHasRoleInProduction) right;
                     // The production decides first. roleTypeId only breaks ties within the same
                     // production.
-                    int productionComparison = personHasRoleInProduction.productionId.CompareTo((object) personHasRoleInProduction2.productionId, genericComparer);
+                    int productionComparison = leftReason.productionId.CompareTo(rightReason.productionId, LanguagePrimitives.GenericComparer);
                     if (productionComparison < 0)
                         return productionComparison;
                     else if (productionComparison > 0)
                         return productionComparison;
                     else
-                    {
-                        genericComparer = LanguagePrimitives.GenericComparer;
-                        return personHasRoleInProduction.roleTypeId.CompareTo((object) personHasRoleInProduction2.roleTypeId, genericComparer);
-                    }
+                        return leftReason.roleTypeId.CompareTo(rightReason.roleTypeId, LanguagePrimitives.GenericComparer);
                 }
                 else if (left.Tag == 4)
-                    return ((ApprovalAddedReason.ManuallyAdded) left).addedBy.CompareTo((object) ((ApprovalAddedReason.ManuallyAdded) right).addedBy, LanguagePrimitives.GenericComparer);
+                    return ((ApprovalAddedReason.ManuallyAdded) left).addedBy.CompareTo(((ApprovalAddedReason.ManuallyAdded) right).addedBy, LanguagePrimitives.GenericComparer);
                 else
                     return 0;
             return leftTag - rightTag;
@@ -156,16 +152,16 @@ namespace AbsenceApprovalHelpers
             int rightTag = right._tag;
             if (leftTag == rightTag)
                 if (left.Tag == 1)
-                    return ((ApprovalAddedReason.StaticalyDefinedByGroup) left).groupId.CompareTo((object) ((ApprovalAddedReason.StaticalyDefinedByGroup) right).groupId, comp);
+                    return ((ApprovalAddedReason.StaticalyDefinedByGroup) left).groupId.CompareTo(((ApprovalAddedReason.StaticalyDefinedByGroup) right).groupId, comp);
                 else if (left.Tag == 2)
                 {
-                    ApprovalAddedReason.PersonHasRoleInProduction personHasRoleInProduction = (ApprovalAddedReason.PersonHasRoleInProduction) left;
-                    ApprovalAddedReason.PersonHasRoleInProduction personHasRoleInProduction2 = (ApprovalAddedReason.PersonHasRoleInProduction) right;
-                    int productionComparison = personHasRoleInProduction.productionId.CompareTo((object) personHasRoleInProduction2.productionId, comp);
-                    return productionComparison < 0 ? productionComparison : (productionComparison > 0 ? productionComparison : personHasRoleInProduction.roleTypeId.CompareTo((object) personHasRoleInProduction2.roleTypeId, comp));
+                    ApprovalAddedReason.PersonHasRoleInProduction leftReason = (ApprovalAddedReason.PersonHasRoleInProduction) left;
+                    ApprovalAddedReason.PersonHasRoleInProduction rightReason = (ApprovalAddedReason.PersonHasRoleInProduction) right;
+                    int productionComparison = leftReason.productionId.CompareTo(rightReason.productionId, comp);
+                    return productionComparison < 0 ? productionComparison : (productionComparison > 0 ? productionComparison : leftReason.roleTypeId.CompareTo(rightReason.roleTypeId, comp));
                 }
                 else if (left.Tag == 4)
-                    return ((ApprovalAddedReason.ManuallyAdded) left).addedBy.CompareTo((object) ((ApprovalAddedReason.ManuallyAdded) right).addedBy, comp);
+                    return ((ApprovalAddedReason.ManuallyAdded) left).addedBy.CompareTo(((ApprovalAddedReason.ManuallyAdded) right).addedBy, comp);
                 else
                     return 0;
             return leftTag - rightTag;

@@ -18,19 +18,19 @@ namespace Absents;
 
 public static partial class AbsentApprovalWorkflowInstance
 {
-    internal static FSharpFunc<b, b> Identity<b>()
+    internal static FSharpFunc<T, T> Identity<T>()
     {
         // One shared instance per type argument.
-        return IdentityFunction<b>.Instance;
+        return IdentityFunction<T>.Instance;
     }
 
     /// <summary>
     /// Cross product: one edge from each source to each target. The result is empty if either list
     /// is empty.
     /// </summary>
-    internal static FSharpList<Edge> CollectEdges<b, c>(FSharpList<b> sources, FSharpList<c> targets) where b : INode where c : INode
+    internal static FSharpList<Edge> CollectEdges<TSource, TTarget>(FSharpList<TSource> sources, FSharpList<TTarget> targets) where TSource : INode where TTarget : INode
     {
-        return ListModule.Collect(new EdgesToTargetsMapper<b, c>(targets), sources);
+        return ListModule.Collect(new EdgesToTargetsMapper<TSource, TTarget>(targets), sources);
     }
 
     internal static IEnumerable<Edge> EdgesFromNode(List<Edge> edges, NodeId id)
@@ -43,7 +43,7 @@ public static partial class AbsentApprovalWorkflowInstance
         return SeqModule.Filter(new EdgeToIdFilter(id), edges);
     }
 
-    internal static bool ContainsIncomingEdge<a>(Edge x, a e, FSharpList<Edge> xs1)
+    internal static bool ContainsIncomingEdge<T>(Edge x, T e, FSharpList<Edge> xs1)
     {
         // Every cell of an F# list except the empty one has a non-null tail, so this visits each
         // element once.
@@ -60,7 +60,7 @@ public static partial class AbsentApprovalWorkflowInstance
         return false;
     }
 
-    internal static bool ContainsOutgoingEdge<a>(Edge x, a e, FSharpList<Edge> xs1)
+    internal static bool ContainsOutgoingEdge<T>(Edge x, T e, FSharpList<Edge> xs1)
     {
         // Same walk as above. Matching is structural equality on the whole edge.
         for (var rest = xs1; rest.TailOrNull != null; rest = rest.TailOrNull)
@@ -147,9 +147,7 @@ public static partial class AbsentApprovalWorkflowInstance
 
         public bool Equals(object obj, IEqualityComparer comp)
         {
-            var source = this;
-
-            return (obj is ProductionApprovers other) && source.Equals(other, comp);
+            return (obj is ProductionApprovers other) && this.Equals(other, comp);
         }
 
         /// <summary>
@@ -262,11 +260,11 @@ public static partial class AbsentApprovalWorkflowInstance
         var nodesToKeepDistinct = SeqModule.ToList(SeqModule.DistinctBy(NodeIdSelector.Instance, nodesToKeep));
         // Splicing can produce an edge that already exists, for example A→B directly and again via
         // A→C→B. Dedup by source and target keeps the first occurrence.
-        var edges2Distinct = SeqModule.ToList(SeqModule.DistinctBy(EdgeEndpointsSelector.Instance, edgesCallingAndCalledBy));
+        var edgesDistinct = SeqModule.ToList(SeqModule.DistinctBy(EdgeEndpointsSelector.Instance, edgesCallingAndCalledBy));
 
         // Nodes of unmatched conditions are absent here, but edges touching them can still be in
         // the list until the final filter below.
-        IGraph<AbsentApprovalNode> graphNew = new ApprovalGraph(nodesToKeepDistinct, edges2Distinct);
+        IGraph<AbsentApprovalNode> graphNew = new ApprovalGraph(nodesToKeepDistinct, edgesDistinct);
 
         // Reachability is judged from the trigger nodes of the rebuilt graph. A kept step that no
         // longer has a path from a trigger is dropped.
@@ -274,7 +272,7 @@ public static partial class AbsentApprovalWorkflowInstance
 
         // Keeps only edges with both ends among the reachable nodes. This also removes edges still
         // pointing at dropped conditional nodes.
-        return new Tuple<FSharpList<AbsentApprovalNode>, FSharpList<Edge>>(reachableNodes, ListModule.Filter(new EdgeEndpointFilter(reachableNodes), edges2Distinct));
+        return new Tuple<FSharpList<AbsentApprovalNode>, FSharpList<Edge>>(reachableNodes, ListModule.Filter(new EdgeEndpointFilter(reachableNodes), edgesDistinct));
     }
 
     internal static ApprovalAddedReason CreateApprovalReason(ProductionApprovers p, RoleTypeId roleTypeId)
@@ -393,19 +391,19 @@ public static partial class AbsentApprovalWorkflowInstance
     }
 
     [Serializable]
-    internal sealed class TaskArrayIndexer<a> : OptimizedClosures.FSharpFunc<FSharpFunc<Unit, Task<a>>[], int, FSharpFunc<Unit, Task<a>>>
+    internal sealed class TaskArrayIndexer<T> : OptimizedClosures.FSharpFunc<FSharpFunc<Unit, Task<T>>[], int, FSharpFunc<Unit, Task<T>>>
     {
         internal TaskArrayIndexer()
         {
         }
 
-        public override FSharpFunc<Unit, Task<a>> Invoke(FSharpFunc<Unit, Task<a>>[] source, int index)
+        public override FSharpFunc<Unit, Task<T>> Invoke(FSharpFunc<Unit, Task<T>>[] source, int index)
         {
             // Picks one deferred call by index. An index outside the array throws.
             return source[index];
         }
 
-        internal static readonly TaskArrayIndexer<a> Instance = new TaskArrayIndexer<a>();
+        internal static readonly TaskArrayIndexer<T> Instance = new TaskArrayIndexer<T>();
     }
 
     [Serializable]
@@ -465,15 +463,15 @@ public static partial class AbsentApprovalWorkflowInstance
     }
 
     [Serializable]
-    internal sealed class IdentityFunction<b> : FSharpFunc<b, b>
+    internal sealed class IdentityFunction<T> : FSharpFunc<T, T>
     {
         internal IdentityFunction()
         {
         }
 
-        public override b Invoke(b x) { return x; }
+        public override T Invoke(T x) { return x; }
 
-        internal static readonly IdentityFunction<b> Instance = new IdentityFunction<b>();
+        internal static readonly IdentityFunction<T> Instance = new IdentityFunction<T>();
     }
 
     [Serializable]
@@ -529,26 +527,26 @@ public static partial class AbsentApprovalWorkflowInstance
     }
 
     [Serializable]
-    internal sealed class EdgeFromSourceFactory<b, c> : FSharpFunc<c, Edge> where b : INode where c : INode
+    internal sealed class EdgeFromSourceFactory<TSource, TTarget> : FSharpFunc<TTarget, Edge> where TSource : INode where TTarget : INode
     {
-        public b src;
+        public TSource src;
 
-        internal EdgeFromSourceFactory(b src) { this.src = src; }
+        internal EdgeFromSourceFactory(TSource src) { this.src = src; }
 
-        public override Edge Invoke(c target) { return Edge.New(src.NodeId, target.NodeId); }
+        public override Edge Invoke(TTarget target) { return Edge.New(src.NodeId, target.NodeId); }
     }
 
     [Serializable]
-    internal sealed class EdgesToTargetsMapper<b, c> : FSharpFunc<b, FSharpList<Edge>> where b : INode where c : INode
+    internal sealed class EdgesToTargetsMapper<TSource, TTarget> : FSharpFunc<TSource, FSharpList<Edge>> where TSource : INode where TTarget : INode
     {
-        public FSharpList<c> targets;
+        public FSharpList<TTarget> targets;
 
-        internal EdgesToTargetsMapper(FSharpList<c> targets)
+        internal EdgesToTargetsMapper(FSharpList<TTarget> targets)
         {
             this.targets = targets;
         }
 
-        public override FSharpList<Edge> Invoke(b src) { return ListModule.Map(new EdgeFromSourceFactory<b, c>(src), this.targets); }
+        public override FSharpList<Edge> Invoke(TSource src) { return ListModule.Map(new EdgeFromSourceFactory<TSource, TTarget>(src), this.targets); }
     }
 
     [Serializable]
@@ -840,7 +838,7 @@ public static partial class AbsentApprovalWorkflowInstance
 
         internal EdgeSourceMatcher(Edge x) { this.x = x; }
 
-        public override bool Invoke(AbsentApprovalNode y) { NodeId left = y.NodeId; NodeId right = this.x.sourceNodeId; return left.Equals(right, LanguagePrimitives.GenericEqualityComparer); }
+        public override bool Invoke(AbsentApprovalNode y) { return y.NodeId.Equals(this.x.sourceNodeId, LanguagePrimitives.GenericEqualityComparer); }
     }
 
     [Serializable]
@@ -850,7 +848,7 @@ public static partial class AbsentApprovalWorkflowInstance
 
         internal EdgeTargetMatcher(Edge x) { this.x = x; }
 
-        public override bool Invoke(AbsentApprovalNode y) { NodeId left = y.NodeId; NodeId right = this.x.targetNodeId; return left.Equals(right, LanguagePrimitives.GenericEqualityComparer); }
+        public override bool Invoke(AbsentApprovalNode y) { return y.NodeId.Equals(this.x.targetNodeId, LanguagePrimitives.GenericEqualityComparer); }
     }
 
     [Serializable]

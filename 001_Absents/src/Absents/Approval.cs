@@ -136,62 +136,43 @@ namespace Absents {
       // handled so the null ordering stays symmetric.
       if (this != null) {
         if (obj != null) {
-          int num;
-          IComparer genericComparer = LanguagePrimitives.GenericComparer;
-          UserId uid = this.UserIdValue;
-          UserId id = obj.UserIdValue;
-
-          num = uid.CompareTo(id, genericComparer);
-          int num1 = num;
-          if (num1 >= 0) {
-            if (num1 > 0) {
-              return num;
+          int userComparison = this.UserIdValue.CompareTo(obj.UserIdValue, LanguagePrimitives.GenericComparer);
+          if (userComparison >= 0) {
+            if (userComparison > 0) {
+              return userComparison;
             }
           }
 
           else
-            return num;
-          genericComparer = LanguagePrimitives.GenericComparer;
-          int num2;
-          ApprovalAddedReason reason = this.ReasonValue;
-          ApprovalAddedReason reason1 = obj.ReasonValue;
-
-          num2 = reason.CompareTo(reason1, genericComparer);
-          int num3 = num2;
-          if (num3 >= 0) {
-            if (num3 > 0) {
-              return num2;
+            return userComparison;
+          int reasonComparison = this.ReasonValue.CompareTo(obj.ReasonValue, LanguagePrimitives.GenericComparer);
+          if (reasonComparison >= 0) {
+            if (reasonComparison > 0) {
+              return reasonComparison;
             }
           }
 
           else
-            return num2;
+            return reasonComparison;
           // Option comparison puts None before Some, so unreviewed steps sort ahead of reviewed
           // ones that share a user and reason.
-          int num4 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<DateTimeOffset>>(LanguagePrimitives.GenericComparer, this.ReviewedAtValue, obj.ReviewedAtValue);
-          int num5 = num4;
-          if (num5 >= 0) {
-            if (num5 > 0) {
-              return num4;
+          int reviewedAtComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<DateTimeOffset>>(LanguagePrimitives.GenericComparer, this.ReviewedAtValue, obj.ReviewedAtValue);
+          if (reviewedAtComparison >= 0) {
+            if (reviewedAtComparison > 0) {
+              return reviewedAtComparison;
             }
           }
           else
-            return num4;
-          genericComparer = LanguagePrimitives.GenericComparer;
-          int num6;
-          ApprovalResult result = this.ResultValue;
-          ApprovalResult result1 = obj.ResultValue;
-
-          num6 = result.CompareTo(result1, genericComparer);
-          int num7 = num6;
-          if (num7 >= 0) {
-            if (num7 > 0) {
-              return num6;
+            return reviewedAtComparison;
+          int resultComparison = this.ResultValue.CompareTo(obj.ResultValue, LanguagePrimitives.GenericComparer);
+          if (resultComparison >= 0) {
+            if (resultComparison > 0) {
+              return resultComparison;
             }
           }
 
           else
-            return num6;
+            return resultComparison;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.CommentValue, obj.CommentValue);
         }
         else
@@ -217,70 +198,52 @@ namespace Absents {
     /// the F# generic comparer.
     /// </summary>
     public int CompareTo(object obj, IComparer comp) {
-      Approval app = (Approval)obj;
+      Approval other = (Approval)obj;
 
       if (this != null) {
-        Approval x3 = (Approval)obj;
-
-        if (x3 != null) {
-          int num;
-          UserId uid = this.UserIdValue;
-          UserId id = app.UserIdValue;
-
-          num = uid.CompareTo(id, comp);
-          int num1 = num;
-          if (num1 >= 0) {
-            if (num1 > 0) {
-              return num;
+        if (other != null) {
+          int userComparison = this.UserIdValue.CompareTo(other.UserIdValue, comp);
+          if (userComparison >= 0) {
+            if (userComparison > 0) {
+              return userComparison;
             }
           }
 
           else
-            return num;
-          int num2;
-          ApprovalAddedReason reason = this.ReasonValue;
-          ApprovalAddedReason reason1 = app.ReasonValue;
-
-          num2 = reason.CompareTo(reason1, comp);
-          int num3 = num2;
-          if (num3 >= 0) {
-            if (num3 > 0) {
-              return num2;
+            return userComparison;
+          int reasonComparison = this.ReasonValue.CompareTo(other.ReasonValue, comp);
+          if (reasonComparison >= 0) {
+            if (reasonComparison > 0) {
+              return reasonComparison;
             }
           }
 
           else
-            return num2;
-          int num4 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<DateTimeOffset>>(comp, this.ReviewedAtValue, app.ReviewedAtValue);
-          int num5 = num4;
-          if (num5 >= 0) {
-            if (num5 > 0) {
-              return num4;
+            return reasonComparison;
+          int reviewedAtComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<DateTimeOffset>>(comp, this.ReviewedAtValue, other.ReviewedAtValue);
+          if (reviewedAtComparison >= 0) {
+            if (reviewedAtComparison > 0) {
+              return reviewedAtComparison;
             }
           }
           else
-            return num4;
-          int num6;
-          ApprovalResult result = this.ResultValue;
-          ApprovalResult result1 = app.ResultValue;
-
-          num6 = result.CompareTo(result1, comp);
-          int num7 = num6;
-          if (num7 >= 0) {
-            if (num7 > 0) {
-              return num6;
+            return reviewedAtComparison;
+          int resultComparison = this.ResultValue.CompareTo(other.ResultValue, comp);
+          if (resultComparison >= 0) {
+            if (resultComparison > 0) {
+              return resultComparison;
             }
           }
 
           else
-            return num6;
-          return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommentValue, app.CommentValue);
+            return resultComparison;
+          return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommentValue, other.CommentValue);
         }
         else
           return 1;
       }
 
-      else if ((Approval)obj == null)
+      else if (other == null)
         return 0;
       else
         return -1;
@@ -288,16 +251,16 @@ namespace Absents {
 
     public int GetHashCode(IEqualityComparer comp) {
       if (this != null) {
-        int num = 0;
+        int hash = 0;
         // Hash fields are folded in reverse declaration order, Comment first and UserId last, each
         // step mixing the running value with shifts before adding the constant. Any field that
         // Equals compares must also be folded in here, or equal records could hash differently.
-        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommentValue) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (this.ResultValue.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<DateTimeOffset>>(comp, this.ReviewedAtValue) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (this.ReasonValue.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (this.UserIdValue.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-        return num;
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommentValue) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (this.ResultValue.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<DateTimeOffset>>(comp, this.ReviewedAtValue) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (this.ReasonValue.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (this.UserIdValue.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
 
       else
@@ -318,19 +281,10 @@ namespace Absents {
     public bool Equals(Approval obj, IEqualityComparer comp) {
       if (this != null) {
         if (obj != null) {
-          UserId id = this.UserIdValue;
-          UserId id1 = obj.UserIdValue;
-
-          if (id.Equals(id1, comp)) {
-            ApprovalAddedReason reason = this.ReasonValue;
-            ApprovalAddedReason reason1 = obj.ReasonValue;
-
-            if (reason.Equals(reason1, comp)) {
+          if (this.UserIdValue.Equals(obj.UserIdValue, comp)) {
+            if (this.ReasonValue.Equals(obj.ReasonValue, comp)) {
               if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<DateTimeOffset>>(comp, this.ReviewedAtValue, obj.ReviewedAtValue)) {
-                ApprovalResult result = this.ResultValue;
-                ApprovalResult result1 = obj.ResultValue;
-
-                if (result.Equals(result1, comp))
+                if (this.ResultValue.Equals(obj.ResultValue, comp))
                   return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this.CommentValue, obj.CommentValue);
                 else
                   return false;
@@ -355,10 +309,8 @@ namespace Absents {
     /// Any argument that is not an Approval, including null, is unequal.
     /// </summary>
     public bool Equals(object obj, IEqualityComparer comp) {
-      object y = obj;
-
-      if (y is Approval)
-        return this.Equals((Approval)y, comp);
+      if (obj is Approval)
+        return this.Equals((Approval)obj, comp);
       else
         return false;
     }
@@ -405,10 +357,8 @@ namespace Absents {
     /// GetHashCode().
     /// </summary>
     public sealed override bool Equals(object obj) {
-      object y = obj;
-
-      if (y is Approval)
-        return this.Equals((Approval)y);
+      if (obj is Approval)
+        return this.Equals((Approval)obj);
       else
         return false;
     }

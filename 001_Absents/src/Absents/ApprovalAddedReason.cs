@@ -114,10 +114,10 @@ public class ApprovalAddedReason : System.IEquatable<ApprovalAddedReason>, IStru
     }
 
     public int CompareTo(object? obj, IComparer comp) {
-        ApprovalAddedReason? correctTypedRhs = (ApprovalAddedReason?)obj;
+        ApprovalAddedReason? other = (ApprovalAddedReason?)obj;
         // Same null rule as the typed overload, but the supplied comparer is passed on for the
         // nested values.
-        return this == null ? (correctTypedRhs == null ? 0 : -1) : (correctTypedRhs == null ? 1 : AbsenceApprovalHelpers.AbsenceAndPermissionComparers.CompareApprovalReasonsWith(comp, this, correctTypedRhs, null));
+        return this == null ? (other == null ? 0 : -1) : (other == null ? 1 : AbsenceApprovalHelpers.AbsenceAndPermissionComparers.CompareApprovalReasonsWith(comp, this, other, null));
     }
 
     public int GetHashCode(IEqualityComparer comp) {
@@ -128,24 +128,24 @@ public class ApprovalAddedReason : System.IEquatable<ApprovalAddedReason>, IStru
         else {
             int hash = 0;
             switch (Tag) {
-                case 1: { StaticalyDefinedByGroup tmp = (StaticalyDefinedByGroup)this;
+                case 1: { StaticalyDefinedByGroup reason = (StaticalyDefinedByGroup)this;
                         hash = 1;
                         // Starting from the tag keeps equal fields in different cases apart. With
                         // hash = 1, (1 << 6) + (1 >> 2) is 64, so the result is -1640531527 +
                         // groupId hash + 64, and the int addition wraps on overflow.
-                        hash = -1640531527 + (tmp.groupId.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                        hash = -1640531527 + (reason.groupId.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
                         return hash; }
-                case 2: { PersonHasRoleInProduction tmp = (PersonHasRoleInProduction)this;
+                case 2: { PersonHasRoleInProduction reason = (PersonHasRoleInProduction)this;
                         hash = 2;
                         // Role type is mixed in before production, so swapping these two lines
                         // changes every stored or compared hash for this case, though equality is
                         // unaffected.
-                        hash = -1640531527 + (tmp.roleTypeId.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
-                        hash = -1640531527 + (tmp.productionId.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                        hash = -1640531527 + (reason.roleTypeId.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                        hash = -1640531527 + (reason.productionId.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
                         return hash; }
-                case 4: { ManuallyAdded tmp = (ManuallyAdded)this;
+                case 4: { ManuallyAdded reason = (ManuallyAdded)this;
                         hash = 4;
-                        hash = -1640531527 + (tmp.addedBy.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                        hash = -1640531527 + (reason.addedBy.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
                         return hash; }
                 // Cases 0 and 3 carry no fields, so their hash is just the tag: StaticalyDefined
                 // hashes to 0 and AdminFallbackNoPersonsWithUsers to 3.
@@ -167,23 +167,23 @@ public class ApprovalAddedReason : System.IEquatable<ApprovalAddedReason>, IStru
         }
         else {
             if (obj != null) {
-                int tag1 = this._tag;
-                int tag2 = obj._tag;
+                int thisTag = this._tag;
+                int otherTag = obj._tag;
                 // Matching tags guarantee both sides are the same subclass, since each constructor
                 // passes a fixed tag to the base; the casts below depend on that.
-                if (tag1 == tag2) {
+                if (thisTag == otherTag) {
                     switch (Tag) {
-                        case 1: { StaticalyDefinedByGroup tmp1 = (StaticalyDefinedByGroup)this;
-                                StaticalyDefinedByGroup tmp2 = (StaticalyDefinedByGroup)obj;
-                                return ((UserId)tmp1.groupId).Equals(tmp2.groupId, comp); }
-                        case 2: { PersonHasRoleInProduction tmp1 = (PersonHasRoleInProduction)this;
-                                PersonHasRoleInProduction tmp2 = (PersonHasRoleInProduction)obj;
+                        case 1: { StaticalyDefinedByGroup left = (StaticalyDefinedByGroup)this;
+                                StaticalyDefinedByGroup right = (StaticalyDefinedByGroup)obj;
+                                return left.groupId.Equals(right.groupId, comp); }
+                        case 2: { PersonHasRoleInProduction left = (PersonHasRoleInProduction)this;
+                                PersonHasRoleInProduction right = (PersonHasRoleInProduction)obj;
                                 // Production is checked first and role type only when productions
                                 // match.
-                                return ((ProductionId)tmp1.productionId).Equals(tmp2.productionId, comp) ? ((RoleTypeId)tmp1.roleTypeId).Equals(tmp2.roleTypeId, comp) : false; }
-                        case 4: { ManuallyAdded tmp1 = (ManuallyAdded)this;
-                                ManuallyAdded tmp2 = (ManuallyAdded)obj;
-                                return ((UserId)tmp1.addedBy).Equals(tmp2.addedBy, comp); }
+                                return left.productionId.Equals(right.productionId, comp) ? left.roleTypeId.Equals(right.roleTypeId, comp) : false; }
+                        case 4: { ManuallyAdded left = (ManuallyAdded)this;
+                                ManuallyAdded right = (ManuallyAdded)obj;
+                                return left.addedBy.Equals(right.addedBy, comp); }
                         // Tags 0 and 3 have no fields, so a matching tag alone means equal.
                         default:
                             return true;
@@ -200,8 +200,7 @@ public class ApprovalAddedReason : System.IEquatable<ApprovalAddedReason>, IStru
     }
 
     public bool Equals(object? obj, IEqualityComparer comp) {
-        ApprovalAddedReason outerType = this;
-        return obj is ApprovalAddedReason ? outerType.Equals((ApprovalAddedReason)obj, comp) : false;
+        return obj is ApprovalAddedReason ? this.Equals((ApprovalAddedReason)obj, comp) : false;
     }
 
     public bool Equals(ApprovalAddedReason? obj) {

@@ -99,14 +99,14 @@ public sealed class Review : global::System.IEquatable<global::Absents.Review>, 
         {
             if (obj != null)
             {
-                int num = this.decision.CompareTo(obj.decision, global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
-                if (num < 0)
+                int decisionComparison = this.decision.CompareTo(obj.decision, global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
+                if (decisionComparison < 0)
                 {
-                    return num;
+                    return decisionComparison;
                 }
-                if (num > 0)
+                if (decisionComparison > 0)
                 {
-                    return num;
+                    return decisionComparison;
                 }
                 // Generic comparison treats None (null) as less than any Some, and compares Some
                 // values by their strings.
@@ -136,25 +136,25 @@ public sealed class Review : global::System.IEquatable<global::Absents.Review>, 
     /// </summary>
     public int CompareTo(object obj, global::System.Collections.IComparer comp)
     {
-        global::Absents.Review obj2 = (global::Absents.Review)obj;
+        global::Absents.Review other = (global::Absents.Review)obj;
         if (this != null)
         {
-            if (obj2 != null)
+            if (other != null)
             {
-                int num = this.decision.CompareTo(obj2.decision, comp);
-                if (num < 0)
+                int decisionComparison = this.decision.CompareTo(other.decision, comp);
+                if (decisionComparison < 0)
                 {
-                    return num;
+                    return decisionComparison;
                 }
-                if (num > 0)
+                if (decisionComparison > 0)
                 {
-                    return num;
+                    return decisionComparison;
                 }
-                return global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, this.comment, obj2.comment);
+                return global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, this.comment, other.comment);
             }
             return 1;
         }
-        if (obj2 != null)
+        if (other != null)
         {
             return -1;
         }
@@ -172,9 +172,9 @@ public sealed class Review : global::System.IEquatable<global::Absents.Review>, 
     {
         if (this != null)
         {
-            int num = 0;
-            num = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.comment) + ((num << 6) + (num >> 2)));
-            return -1640531527 + (this.decision.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            int hash = 0;
+            hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.comment) + ((hash << 6) + (hash >> 2)));
+            return -1640531527 + (this.decision.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
         }
         return 0;
     }
@@ -214,10 +214,10 @@ public sealed class Review : global::System.IEquatable<global::Absents.Review>, 
     /// </summary>
     public bool Equals(object obj, global::System.Collections.IEqualityComparer comp)
     {
-        global::Absents.Review obj2;
-        if ((obj2 = obj as global::Absents.Review) != null)
+        global::Absents.Review other;
+        if ((other = obj as global::Absents.Review) != null)
         {
-            return this.Equals(obj2, comp);
+            return this.Equals(other, comp);
         }
         return false;
     }
@@ -243,10 +243,10 @@ public sealed class Review : global::System.IEquatable<global::Absents.Review>, 
 
     public sealed override bool Equals(object obj)
     {
-        global::Absents.Review obj2;
-        if ((obj2 = obj as global::Absents.Review) != null)
+        global::Absents.Review other;
+        if ((other = obj as global::Absents.Review) != null)
         {
-            return this.Equals(obj2);
+            return this.Equals(other);
         }
         return false;
     }
@@ -309,14 +309,14 @@ public sealed class Reviewed : global::System.IEquatable<global::Absents.Reviewe
             if (obj != null)
             {
                 // Orders by Result, then by Comment, with None sorting before any Some.
-                int num = this.result.CompareTo(obj.result, global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
-                if (num < 0)
+                int resultComparison = this.result.CompareTo(obj.result, global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
+                if (resultComparison < 0)
                 {
-                    return num;
+                    return resultComparison;
                 }
-                if (num > 0)
+                if (resultComparison > 0)
                 {
-                    return num;
+                    return resultComparison;
                 }
                 return global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, this.comment, obj.comment);
             }
@@ -340,25 +340,25 @@ public sealed class Reviewed : global::System.IEquatable<global::Absents.Reviewe
 
     public int CompareTo(object obj, global::System.Collections.IComparer comp)
     {
-        global::Absents.Reviewed obj2 = (global::Absents.Reviewed)obj;
+        global::Absents.Reviewed other = (global::Absents.Reviewed)obj;
         if (this != null)
         {
-            if (obj2 != null)
+            if (other != null)
             {
-                int num = this.result.CompareTo(obj2.result, comp);
-                if (num < 0)
+                int resultComparison = this.result.CompareTo(other.result, comp);
+                if (resultComparison < 0)
                 {
-                    return num;
+                    return resultComparison;
                 }
-                if (num > 0)
+                if (resultComparison > 0)
                 {
-                    return num;
+                    return resultComparison;
                 }
-                return global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, this.comment, obj2.comment);
+                return global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, this.comment, other.comment);
             }
             return 1;
         }
-        if (obj2 != null)
+        if (other != null)
         {
             return -1;
         }
@@ -373,9 +373,9 @@ public sealed class Reviewed : global::System.IEquatable<global::Absents.Reviewe
     {
         if (this != null)
         {
-            int num = 0;
-            num = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.comment) + ((num << 6) + (num >> 2)));
-            return -1640531527 + (this.result.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            int hash = 0;
+            hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.comment) + ((hash << 6) + (hash >> 2)));
+            return -1640531527 + (this.result.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
         }
         return 0;
     }
@@ -404,10 +404,10 @@ public sealed class Reviewed : global::System.IEquatable<global::Absents.Reviewe
 
     public bool Equals(object obj, global::System.Collections.IEqualityComparer comp)
     {
-        global::Absents.Reviewed obj2;
-        if ((obj2 = obj as global::Absents.Reviewed) != null)
+        global::Absents.Reviewed other;
+        if ((other = obj as global::Absents.Reviewed) != null)
         {
-            return this.Equals(obj2, comp);
+            return this.Equals(other, comp);
         }
         return false;
     }
@@ -434,10 +434,10 @@ public sealed class Reviewed : global::System.IEquatable<global::Absents.Reviewe
 
     public sealed override bool Equals(object obj)
     {
-        global::Absents.Reviewed obj2;
-        if ((obj2 = obj as global::Absents.Reviewed) != null)
+        global::Absents.Reviewed other;
+        if ((other = obj as global::Absents.Reviewed) != null)
         {
-            return this.Equals(obj2);
+            return this.Equals(other);
         }
         return false;
     }

@@ -99,29 +99,29 @@ public sealed class CastDto : global::System.IEquatable<global::Absents.CastDto>
         {
             if (obj != null)
             {
-                int num = this.castId;
-                int num2 = obj.castId;
-                // A three-way test rather than subtraction. With num = int.MinValue and num2 = 1,
-                // subtraction would wrap to a positive value and reverse the order.
-                int num3 = ((num < num2) ? (-1) : ((num > num2) ? 1 : 0));
-                if (num3 < 0)
+                int leftCastId = this.castId;
+                int rightCastId = obj.castId;
+                // A three-way test rather than subtraction. With leftCastId = int.MinValue and
+                // rightCastId = 1, subtraction would wrap to a positive value and reverse the order.
+                int castIdComparison = ((leftCastId < rightCastId) ? (-1) : ((leftCastId > rightCastId) ? 1 : 0));
+                if (castIdComparison < 0)
                 {
-                    return num3;
+                    return castIdComparison;
                 }
-                if (num3 > 0)
+                if (castIdComparison > 0)
                 {
-                    return num3;
+                    return castIdComparison;
                 }
-                num2 = this.personId;
-                int num4 = obj.personId;
-                num = ((num2 < num4) ? (-1) : ((num2 > num4) ? 1 : 0));
-                if (num < 0)
+                int leftPersonId = this.personId;
+                int rightPersonId = obj.personId;
+                int personIdComparison = ((leftPersonId < rightPersonId) ? (-1) : ((leftPersonId > rightPersonId) ? 1 : 0));
+                if (personIdComparison < 0)
                 {
-                    return num;
+                    return personIdComparison;
                 }
-                if (num > 0)
+                if (personIdComparison > 0)
                 {
-                    return num;
+                    return personIdComparison;
                 }
                 // Ordinal comparison, so the result ignores culture and a null name sorts before
                 // any non-null one.
@@ -146,34 +146,34 @@ public sealed class CastDto : global::System.IEquatable<global::Absents.CastDto>
     /// </summary>
     public int CompareTo(object obj, global::System.Collections.IComparer comp)
     {
-        global::Absents.CastDto obj2 = (global::Absents.CastDto)obj;
+        global::Absents.CastDto other = (global::Absents.CastDto)obj;
         if (this != null)
         {
-            if (obj2 != null)
+            if (other != null)
             {
-                int num = ((this.castId < obj2.castId) ? (-1) : ((this.castId > obj2.castId) ? 1 : 0));
-                if (num < 0)
+                int comparison = ((this.castId < other.castId) ? (-1) : ((this.castId > other.castId) ? 1 : 0));
+                if (comparison < 0)
                 {
-                    return num;
+                    return comparison;
                 }
-                if (num > 0)
+                if (comparison > 0)
                 {
-                    return num;
+                    return comparison;
                 }
-                num = ((this.personId < obj2.personId) ? (-1) : ((this.personId > obj2.personId) ? 1 : 0));
-                if (num < 0)
+                comparison = ((this.personId < other.personId) ? (-1) : ((this.personId > other.personId) ? 1 : 0));
+                if (comparison < 0)
                 {
-                    return num;
+                    return comparison;
                 }
-                if (num > 0)
+                if (comparison > 0)
                 {
-                    return num;
+                    return comparison;
                 }
-                return global::System.String.CompareOrdinal(this.personName, obj2.personName);
+                return global::System.String.CompareOrdinal(this.personName, other.personName);
             }
             return 1;
         }
-        if (obj2 != null)
+        if (other != null)
         {
             return -1;
         }
@@ -190,11 +190,10 @@ public sealed class CastDto : global::System.IEquatable<global::Absents.CastDto>
     {
         if (this != null)
         {
-            int num = 0;
-            string text = this.personName;
-            num = -1640531527 + ((text?.GetHashCode() ?? 0) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (this.personId + ((num << 6) + (num >> 2)));
-            return -1640531527 + (this.castId + ((num << 6) + (num >> 2)));
+            int hash = 0;
+            hash = -1640531527 + ((this.personName?.GetHashCode() ?? 0) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (this.personId + ((hash << 6) + (hash >> 2)));
+            return -1640531527 + (this.castId + ((hash << 6) + (hash >> 2)));
         }
         return 0;
     }
@@ -234,11 +233,10 @@ public sealed class CastDto : global::System.IEquatable<global::Absents.CastDto>
     /// </summary>
     public bool Equals(object obj, global::System.Collections.IEqualityComparer comp)
     {
-        global::Absents.CastDto obj2 = this;
-        global::Absents.CastDto obj3;
-        if ((obj3 = obj as global::Absents.CastDto) != null)
+        global::Absents.CastDto other;
+        if ((other = obj as global::Absents.CastDto) != null)
         {
-            return obj2.Equals(obj3, comp);
+            return this.Equals(other, comp);
         }
         return false;
     }
@@ -266,10 +264,10 @@ public sealed class CastDto : global::System.IEquatable<global::Absents.CastDto>
 
     public sealed override bool Equals(object obj)
     {
-        global::Absents.CastDto obj2;
-        if ((obj2 = obj as global::Absents.CastDto) != null)
+        global::Absents.CastDto other;
+        if ((other = obj as global::Absents.CastDto) != null)
         {
-            return this.Equals(obj2);
+            return this.Equals(other);
         }
         return false;
     }

@@ -61,7 +61,7 @@ namespace Absents {
 
         public int CompareTo(Absents.ContractTypeCategoryOrContractType obj) {
             if (this != null) {
-                if (((object) obj) != null) {
+                if (obj != null) {
                     int thisTag = this is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0;
                     int objTag = obj is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0;
                     if (thisTag == objTag) {
@@ -93,7 +93,7 @@ namespace Absents {
             else {
                 // Null sorts before any value, and two nulls compare equal. This ordering matches
                 // the null checks in both CompareTo overloads.
-                if (((object) obj) != null) {
+                if (obj != null) {
                     return -1;
                 }
                 else {
@@ -113,18 +113,18 @@ namespace Absents {
         public int CompareTo(object obj, System.Collections.IComparer comp) {
             // Same cast rule as the untyped CompareTo: a value of another type throws, and null is
             // accepted.
-            Absents.ContractTypeCategoryOrContractType objTyped = (Absents.ContractTypeCategoryOrContractType) obj;
+            Absents.ContractTypeCategoryOrContractType other = (Absents.ContractTypeCategoryOrContractType) obj;
             if (this != null) {
-                if (((object) ((Absents.ContractTypeCategoryOrContractType) obj)) != null) {
-                    int tagCompare = (this is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0).CompareTo(objTyped is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0);
+                if (other != null) {
+                    int tagCompare = (this is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0).CompareTo(other is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0);
                     if (tagCompare == 0) {
                         if (this is Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) {
-                            return ((Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) this).item.CompareTo(((Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) objTyped).item, comp);
+                            return ((Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) this).item.CompareTo(((Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) other).item, comp);
                         }
                         else {
                             // The int item is compared directly and comp is not used. Only the
                             // category case passes comp down to its item.
-                            return ((Absents.ContractTypeCategoryOrContractType.ContractTypeId) this).item.CompareTo(((Absents.ContractTypeCategoryOrContractType.ContractTypeId) objTyped).item);
+                            return ((Absents.ContractTypeCategoryOrContractType.ContractTypeId) this).item.CompareTo(((Absents.ContractTypeCategoryOrContractType.ContractTypeId) other).item);
                         }
                     }
                     else {
@@ -136,7 +136,7 @@ namespace Absents {
                 }
             }
             else {
-                if (((object) ((Absents.ContractTypeCategoryOrContractType) obj)) != null) {
+                if (other != null) {
                     return -1;
                 }
                 else {
@@ -149,21 +149,21 @@ namespace Absents {
             if (this != null) {
                 int hashAccumulator;
                 if (this is Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) {
-                    Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId objTyped = (Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) this;
+                    Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId category = (Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) this;
                     hashAccumulator = 0;
                     // The seed is 0, so the shift term adds nothing and the hash is -1640531527
                     // plus the item's hash. The other case's seed of 1 adds 64, which keeps equal
                     // inner values in the two cases from hashing alike.
-                    hashAccumulator = ((-1640531527) + (objTyped.item.GetHashCode(comp) + ((hashAccumulator << 6) + (hashAccumulator >> 2))));
+                    hashAccumulator = ((-1640531527) + (category.item.GetHashCode(comp) + ((hashAccumulator << 6) + (hashAccumulator >> 2))));
                     return hashAccumulator;
                 }
                 else {
-                    Absents.ContractTypeCategoryOrContractType.ContractTypeId objTyped = (Absents.ContractTypeCategoryOrContractType.ContractTypeId) this;
+                    Absents.ContractTypeCategoryOrContractType.ContractTypeId contractType = (Absents.ContractTypeCategoryOrContractType.ContractTypeId) this;
                     hashAccumulator = 1;
                     // Worked example for item 5: the seed is 1, and (1 << 6) + (1 >> 2) = 64, so
                     // the hash is -1640531527 + 5 + 64 = -1640531458. Large items wrap around in
                     // unchecked arithmetic instead of throwing.
-                    hashAccumulator = ((-1640531527) + (objTyped.item + ((hashAccumulator << 6) + (hashAccumulator >> 2))));
+                    hashAccumulator = ((-1640531527) + (contractType.item + ((hashAccumulator << 6) + (hashAccumulator >> 2))));
                     return hashAccumulator;
                 }
             }
@@ -182,7 +182,7 @@ namespace Absents {
 
         public bool Equals(Absents.ContractTypeCategoryOrContractType obj, System.Collections.IEqualityComparer comp) {
             if (this != null) {
-                if (((object) obj) != null) {
+                if (obj != null) {
                     // A tag difference means the cases differ, and values of different cases are
                     // never equal, even when their items look alike.
                     int tagCompare = (this is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0) - (obj is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0);
@@ -207,16 +207,15 @@ namespace Absents {
                 }
             }
             else {
-                return ((object) obj) == null;
+                return obj == null;
             }
         }
 
         public bool Equals(object obj, System.Collections.IEqualityComparer comp) {
-            Absents.ContractTypeCategoryOrContractType dunionObj = this;
             // A non-matching type or null yields false here as well, before comp is ever
             // consulted.
-            if (obj is Absents.ContractTypeCategoryOrContractType dunionObj2) {
-                return dunionObj.Equals(dunionObj2, comp);
+            if (obj is Absents.ContractTypeCategoryOrContractType other) {
+                return this.Equals(other, comp);
             }
             else {
                 return false;
@@ -225,7 +224,7 @@ namespace Absents {
 
         public bool Equals(Absents.ContractTypeCategoryOrContractType obj) {
             if (this != null) {
-                if (((object) obj) != null) {
+                if (obj != null) {
                     int tagCompare = (this is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0) - (obj is Absents.ContractTypeCategoryOrContractType.ContractTypeId ? 1 : 0);
                     if (tagCompare == 0) {
                         if (this is Absents.ContractTypeCategoryOrContractType.ContractTypeCategoryId) {
@@ -244,7 +243,7 @@ namespace Absents {
                 }
             }
             else {
-                return ((object) obj) == null;
+                return obj == null;
             }
         }
 
@@ -253,9 +252,8 @@ namespace Absents {
         /// mismatch.
         /// </summary>
         public sealed override bool Equals(object obj) {
-            Absents.ContractTypeCategoryOrContractType dunionThisTyped = this;
-            if (obj is Absents.ContractTypeCategoryOrContractType dunionObjTyped) {
-                return dunionThisTyped.Equals(dunionObjTyped);
+            if (obj is Absents.ContractTypeCategoryOrContractType other) {
+                return this.Equals(other);
             }
             else {
                 return false;

@@ -82,30 +82,30 @@ namespace Absents {
       // -1, and two nulls give 0.
       if ((this != null)) {
         if ((obj != null)) {
-          int tag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          int tag2 = ((obj is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          if ((tag == tag2)) {
+          int thisTag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int otherTag = ((obj is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          if ((thisTag == otherTag)) {
             if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
-              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
-              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(obj));
-              int item = objTyped.item;
-              int item2 = objTyped2.item;
-              // This yields only -1, 0 or 1 instead of item - item2. The subtraction could
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId left = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId right = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(obj));
+              int leftItem = left.item;
+              int rightItem = right.item;
+              // This yields only -1, 0 or 1 instead of leftItem - rightItem. The subtraction could
               // overflow, e.g. int.MinValue - 1, and flip the sign.
-              return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
+              return (((leftItem > rightItem) ? 1 : 0) - ((leftItem < rightItem) ? 1 : 0));
             }
             else {
-              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped3 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
-              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(obj));
-              int item = objTyped3.item;
-              int item2 = objTyped4.item;
-              return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId left = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId right = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(obj));
+              int leftItem = left.item;
+              int rightItem = right.item;
+              return (((leftItem > rightItem) ? 1 : 0) - ((leftItem < rightItem) ? 1 : 0));
             }
           }
           else {
             // Cases differ, so the tag alone decides the order. Every DepartmentId sorts before
             // every WorkAreaId whatever the numbers, e.g. DepartmentId 100 < WorkAreaId 1.
-            return (tag - tag2);
+            return (thisTag - otherTag);
           }
         }
         else {
@@ -131,29 +131,29 @@ namespace Absents {
     }
     
     public int CompareTo(object obj, System.Collections.IComparer comp) {
-      Absents.DepartmentIdOrWorkAreaId objTyped = ((Absents.DepartmentIdOrWorkAreaId)(obj));
+      Absents.DepartmentIdOrWorkAreaId other = ((Absents.DepartmentIdOrWorkAreaId)(obj));
       if ((this != null)) {
-        if ((((Absents.DepartmentIdOrWorkAreaId)(obj)) != null)) {
-          int tag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          int tag2 = ((objTyped is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          if ((tag == tag2)) {
+        if ((other != null)) {
+          int thisTag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int otherTag = ((other is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          if ((thisTag == otherTag)) {
             if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
-              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
-              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(objTyped));
-              int item = objTyped2.item;
-              int item2 = objTyped3.item;
-              return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId left = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId right = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(other));
+              int leftItem = left.item;
+              int rightItem = right.item;
+              return (((leftItem > rightItem) ? 1 : 0) - ((leftItem < rightItem) ? 1 : 0));
             }
             else {
-              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
-              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(objTyped));
-              int item = objTyped4.item;
-              int item2 = objTyped5.item;
-              return (((item > item2) ? 1 : 0) - ((item < item2) ? 1 : 0));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId left = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId right = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(other));
+              int leftItem = left.item;
+              int rightItem = right.item;
+              return (((leftItem > rightItem) ? 1 : 0) - ((leftItem < rightItem) ? 1 : 0));
             }
           }
           else {
-            return (tag - tag2);
+            return (thisTag - otherTag);
           }
         }
         else {
@@ -161,7 +161,7 @@ namespace Absents {
         }
       }
       else {
-        if ((((Absents.DepartmentIdOrWorkAreaId)(obj)) != null)) {
+        if ((other != null)) {
           return -1;
         }
         else {
@@ -172,22 +172,22 @@ namespace Absents {
     
     public int GetHashCode(System.Collections.IEqualityComparer comp) {
       if ((this != null)) {
-        int num = 0;
+        int hash = 0;
         if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
-          Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
-          num = 0;
-          // The hash is -1640531527 + item + (num * 64 + num / 4), with num 0 for DepartmentId and
+          Absents.DepartmentIdOrWorkAreaId.DepartmentId department = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+          hash = 0;
+          // The hash is -1640531527 + item + (seed * 64 + seed / 4), with seed 0 for DepartmentId and
           // 1 for WorkAreaId (1 * 64 + 1 / 4 = 64). DepartmentId 5 gives -1640531522 and
           // WorkAreaId 5 gives -1640531458. DepartmentId 69 also gives -1640531458, so two cases
           // can share a hash. Equals still tells them apart by tag.
-          num = ((-1640531527 + objTyped.item) + (((num * 64) + (num / 4))));
-          return num;
+          hash = ((-1640531527 + department.item) + (((hash * 64) + (hash / 4))));
+          return hash;
         }
         else {
-          Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped2 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
-          num = 1;
-          num = ((-1640531527 + objTyped2.item) + (((num * 64) + (num / 4))));
-          return num;
+          Absents.DepartmentIdOrWorkAreaId.WorkAreaId workArea = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+          hash = 1;
+          hash = ((-1640531527 + workArea.item) + (((hash * 64) + (hash / 4))));
+          return hash;
         }
       }
       else {
@@ -205,20 +205,20 @@ namespace Absents {
     
     public bool Equals(object obj, System.Collections.IEqualityComparer comp) {
       if ((this != null)) {
-        Absents.DepartmentIdOrWorkAreaId objTyped = obj as Absents.DepartmentIdOrWorkAreaId;
-        if ((objTyped != null)) {
-          int tag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          int tag2 = ((objTyped is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          if ((tag == tag2)) {
+        Absents.DepartmentIdOrWorkAreaId other = obj as Absents.DepartmentIdOrWorkAreaId;
+        if ((other != null)) {
+          int thisTag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int otherTag = ((other is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          if ((thisTag == otherTag)) {
             if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
-              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped2 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
-              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(objTyped));
-              return (objTyped2.item == objTyped3.item);
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId left = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId right = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(other));
+              return (left.item == right.item);
             }
             else {
-              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped4 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
-              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(objTyped));
-              return (objTyped4.item == objTyped5.item);
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId left = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId right = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(other));
+              return (left.item == right.item);
             }
           }
           else {
@@ -237,18 +237,18 @@ namespace Absents {
     public bool Equals(Absents.DepartmentIdOrWorkAreaId obj) {
       if ((this != null)) {
         if ((obj != null)) {
-          int tag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          int tag2 = ((obj is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
-          if ((tag == tag2)) {
+          int thisTag = ((this is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          int otherTag = ((obj is Absents.DepartmentIdOrWorkAreaId.WorkAreaId) ? 1 : 0);
+          if ((thisTag == otherTag)) {
             if ((this is Absents.DepartmentIdOrWorkAreaId.DepartmentId)) {
-              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped3 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
-              Absents.DepartmentIdOrWorkAreaId.DepartmentId objTyped4 = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(obj));
-              return (objTyped3.item == objTyped4.item);
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId left = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(this));
+              Absents.DepartmentIdOrWorkAreaId.DepartmentId right = ((Absents.DepartmentIdOrWorkAreaId.DepartmentId)(obj));
+              return (left.item == right.item);
             }
             else {
-              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped5 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
-              Absents.DepartmentIdOrWorkAreaId.WorkAreaId objTyped6 = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(obj));
-              return (objTyped5.item == objTyped6.item);
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId left = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(this));
+              Absents.DepartmentIdOrWorkAreaId.WorkAreaId right = ((Absents.DepartmentIdOrWorkAreaId.WorkAreaId)(obj));
+              return (left.item == right.item);
             }
           }
           else {
@@ -270,9 +270,9 @@ namespace Absents {
     /// typed Equals.
     /// </summary>
     public sealed override bool Equals(object obj) {
-      Absents.DepartmentIdOrWorkAreaId objTyped = (obj as Absents.DepartmentIdOrWorkAreaId);
-      if ((objTyped != null)) {
-        return this.Equals(objTyped);
+      Absents.DepartmentIdOrWorkAreaId other = (obj as Absents.DepartmentIdOrWorkAreaId);
+      if ((other != null)) {
+        return this.Equals(other);
       }
       else {
         return false;

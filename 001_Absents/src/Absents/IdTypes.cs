@@ -51,30 +51,30 @@ public sealed class ContractId : global::System.IEquatable<ContractId>, global::
     public int CompareTo(ContractId obj)
     {
         // When both sides are the same reference, this returns 0 before reading any items.
-        if ((object)this == (object)obj)
+        if (this == obj)
         {
             return 0;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 return -1;
             }
             else
             {
-                if ((object)obj == null)
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    int num = this.item;
-                    int num2 = obj.item;
+                    int leftItem = this.item;
+                    int rightItem = obj.item;
                     // Items are ordered with > and < rather than by subtracting, so extremes still
                     // sort right. int.MinValue against 1 gives -1, where the difference would wrap
                     // to a positive value.
-                    return (num > num2) ? 1 : ((num < num2) ? -1 : 0);
+                    return (leftItem > rightItem) ? 1 : ((leftItem < rightItem) ? -1 : 0);
                 }
             }
         }
@@ -95,30 +95,28 @@ public sealed class ContractId : global::System.IEquatable<ContractId>, global::
     {
         // The cast runs first, so an argument of another type throws InvalidCastException. A null
         // argument casts to null and reaches the branch that returns 1.
-        var obj2 = (ContractId)obj;
+        var other = (ContractId)obj;
         if (object.ReferenceEquals(this, obj))
         {
             return 0;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 return -1;
             }
             else
             {
-                if ((obj == null ? 1 : 0) != 0)
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    var u = this;
-                    var obj3 = obj2;
-                    int num = u.item;
-                    int num2 = obj3.item;
-                    return (num > num2) ? 1 : ((num < num2) ? -1 : 0);
+                    int leftItem = this.item;
+                    int rightItem = other.item;
+                    return (leftItem > rightItem) ? 1 : ((leftItem < rightItem) ? -1 : 0);
                 }
             }
         }
@@ -127,20 +125,18 @@ public sealed class ContractId : global::System.IEquatable<ContractId>, global::
     public int GetHashCode(global::System.Collections.IEqualityComparer comp)
     {
         int result;
-        if ((object)this == null)
+        if (this == null)
         {
             result = 0;
         }
         else
         {
-            int num = 0;
-            var inst = this;
-            num = 0;
-            // With num fixed at 0 the shift terms add nothing, so the hash is item minus
+            int hash = 0;
+            // With hash fixed at 0 the shift terms add nothing, so the hash is item minus
             // 1640531527. For example, item 5 gives -1640531522. Equal items always hash equal,
             // which matches Equals.
-            num = -1640531527 + (inst.item + ((num << 6) + (num >> 2)));
-            result = num;
+            hash = -1640531527 + (this.item + ((hash << 6) + (hash >> 2)));
+            result = hash;
         }
         return result;
     }
@@ -157,11 +153,11 @@ public sealed class ContractId : global::System.IEquatable<ContractId>, global::
     /// </summary>
     public bool Equals(ContractId obj, global::System.Collections.IEqualityComparer comp)
     {
-        if ((object)this == null)
+        if (this == null)
         {
             return obj == null;
         }
-        if ((object)obj == null)
+        if (obj == null)
         {
             return false;
         }
@@ -170,40 +166,35 @@ public sealed class ContractId : global::System.IEquatable<ContractId>, global::
 
     public bool Equals(object obj, global::System.Collections.IEqualityComparer comp)
     {
-        var y = this;
-        var obj2 = obj as ContractId;
+        var other = obj as ContractId;
         // This uses as rather than a cast, so null or a different id type yields false instead of
         // throwing. A RoleId of 3 never equals a ContractId of 3.
-        return (obj2 != null) && y.Equals(obj2, comp);
+        return (other != null) && this.Equals(other, comp);
     }
 
     public bool Equals(ContractId obj)
     {
         bool result;
         // When both sides are the same reference, this returns true without reading item.
-        if ((object)this == (object)obj)
+        if (this == obj)
         {
             result = true;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 result = (obj == null);
             }
             else
             {
-                if ((obj == null ? 1 : 0) != 0)
+                if (obj == null)
                 {
                     result = false;
                 }
                 else
                 {
-                    var u = this;
-                    var obj3 = obj;
-                    int num = u.item;
-                    int num2 = obj3.item;
-                    result = (num == num2);
+                    result = (this.item == obj.item);
                 }
             }
         }
@@ -212,9 +203,9 @@ public sealed class ContractId : global::System.IEquatable<ContractId>, global::
 
     public sealed override bool Equals(object obj)
     {
-        var obj2 = obj as ContractId;
+        var other = obj as ContractId;
         // Only another ContractId with the same item is equal, and null gives false.
-        return (obj2 != null) && this.Equals(obj2);
+        return (other != null) && this.Equals(other);
     }
 
     [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0, 0)]
@@ -279,27 +270,27 @@ public sealed class RoleId : global::System.IEquatable<RoleId>, global::System.C
 }
     public int CompareTo(RoleId obj)
     {
-        if ((object)this == (object)obj)
+        if (this == obj)
         {
             return 0;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 return -1;
             }
             else
             {
-                if ((object)obj == null)
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    int num = this.item;
-                    int num2 = obj.item;
-                    return (num > num2) ? 1 : ((num < num2) ? -1 : 0);
+                    int leftItem = this.item;
+                    int rightItem = obj.item;
+                    return (leftItem > rightItem) ? 1 : ((leftItem < rightItem) ? -1 : 0);
                 }
             }
         }
@@ -313,30 +304,28 @@ public sealed class RoleId : global::System.IEquatable<RoleId>, global::System.C
 
     public int CompareTo(object obj, global::System.Collections.IComparer comp)
     {
-        var obj2 = (RoleId)obj;
+        var other = (RoleId)obj;
         if (object.ReferenceEquals(this, obj))
         {
             return 0;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 return -1;
             }
             else
             {
-                if ((obj == null ? 1 : 0) != 0)
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    var u = this;
-                    var obj3 = obj2;
-                    int num = u.item;
-                    int num2 = obj3.item;
-                    return (num > num2) ? 1 : ((num < num2) ? -1 : 0);
+                    int leftItem = this.item;
+                    int rightItem = other.item;
+                    return (leftItem > rightItem) ? 1 : ((leftItem < rightItem) ? -1 : 0);
                 }
             }
         }
@@ -345,19 +334,17 @@ public sealed class RoleId : global::System.IEquatable<RoleId>, global::System.C
     public int GetHashCode(global::System.Collections.IEqualityComparer comp)
     {
         int result;
-        if ((object)this == null)
+        if (this == null)
         {
             result = 0;
         }
         else
         {
-            int num = 0;
-            var inst = this;
-            num = 0;
+            int hash = 0;
             // This is the same formula as the other id types, so a RoleId and a ContractId holding
             // the same number share a hash. Equals still keeps them apart.
-            num = -1640531527 + (inst.item + ((num << 6) + (num >> 2)));
-            result = num;
+            hash = -1640531527 + (this.item + ((hash << 6) + (hash >> 2)));
+            result = hash;
         }
         return result;
     }
@@ -369,11 +356,11 @@ public sealed class RoleId : global::System.IEquatable<RoleId>, global::System.C
 
     public bool Equals(RoleId obj, global::System.Collections.IEqualityComparer comp)
     {
-        if ((object)this == null)
+        if (this == null)
         {
             return obj == null;
         }
-        if ((object)obj == null)
+        if (obj == null)
         {
             return false;
         }
@@ -382,37 +369,32 @@ public sealed class RoleId : global::System.IEquatable<RoleId>, global::System.C
 
     public bool Equals(object obj, global::System.Collections.IEqualityComparer comp)
     {
-        var y = this;
-        var obj2 = obj as RoleId;
-        return (obj2 != null) && y.Equals(obj2, comp);
+        var other = obj as RoleId;
+        return (other != null) && this.Equals(other, comp);
     }
 
     public bool Equals(RoleId obj)
     {
         bool result;
-        if ((object)this == (object)obj)
+        if (this == obj)
         {
             result = true;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 result = (obj == null);
             }
             else
             {
-                if ((obj == null ? 1 : 0) != 0)
+                if (obj == null)
                 {
                     result = false;
                 }
                 else
                 {
-                    var u = this;
-                    var obj3 = obj;
-                    int num = u.item;
-                    int num2 = obj3.item;
-                    result = (num == num2);
+                    result = (this.item == obj.item);
                 }
             }
         }
@@ -421,8 +403,8 @@ public sealed class RoleId : global::System.IEquatable<RoleId>, global::System.C
 
     public sealed override bool Equals(object obj)
     {
-        var obj2 = obj as RoleId;
-        return (obj2 != null) && this.Equals(obj2);
+        var other = obj as RoleId;
+        return (other != null) && this.Equals(other);
     }
 
     /// <summary>
@@ -501,27 +483,27 @@ public sealed class RoleTypeId : global::System.IEquatable<RoleTypeId>, global::
 }
     public int CompareTo(RoleTypeId obj)
     {
-        if ((object)this == (object)obj)
+        if (this == obj)
         {
             return 0;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 return -1;
             }
             else
             {
-                if ((object)obj == null)
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    int num = this.item;
-                    int num2 = obj.item;
-                    return (num > num2) ? 1 : ((num < num2) ? -1 : 0);
+                    int leftItem = this.item;
+                    int rightItem = obj.item;
+                    return (leftItem > rightItem) ? 1 : ((leftItem < rightItem) ? -1 : 0);
                 }
             }
         }
@@ -534,30 +516,28 @@ public sealed class RoleTypeId : global::System.IEquatable<RoleTypeId>, global::
 
     public int CompareTo(object obj, global::System.Collections.IComparer comp)
     {
-        var obj2 = (RoleTypeId)obj;
+        var other = (RoleTypeId)obj;
         if (object.ReferenceEquals(this, obj))
         {
             return 0;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 return -1;
             }
             else
             {
-                if ((obj == null ? 1 : 0) != 0)
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    var u = this;
-                    var obj3 = obj2;
-                    int num = u.item;
-                    int num2 = obj3.item;
-                    return (num > num2) ? 1 : ((num < num2) ? -1 : 0);
+                    int leftItem = this.item;
+                    int rightItem = other.item;
+                    return (leftItem > rightItem) ? 1 : ((leftItem < rightItem) ? -1 : 0);
                 }
             }
         }
@@ -566,19 +546,17 @@ public sealed class RoleTypeId : global::System.IEquatable<RoleTypeId>, global::
     public int GetHashCode(global::System.Collections.IEqualityComparer comp)
     {
         int result;
-        if ((object)this == null)
+        if (this == null)
         {
             result = 0;
         }
         else
         {
-            int num = 0;
-            var inst = this;
-            num = 0;
+            int hash = 0;
             // An item near int.MinValue pushes the sum below int.MinValue. Under the default
             // unchecked arithmetic it wraps to a positive hash instead of throwing.
-            num = -1640531527 + (inst.item + ((num << 6) + (num >> 2)));
-            result = num;
+            hash = -1640531527 + (this.item + ((hash << 6) + (hash >> 2)));
+            result = hash;
         }
         return result;
     }
@@ -590,11 +568,11 @@ public sealed class RoleTypeId : global::System.IEquatable<RoleTypeId>, global::
 
     public bool Equals(RoleTypeId obj, global::System.Collections.IEqualityComparer comp)
     {
-        if ((object)this == null)
+        if (this == null)
         {
             return obj == null;
         }
-        if ((object)obj == null)
+        if (obj == null)
         {
             return false;
         }
@@ -603,37 +581,32 @@ public sealed class RoleTypeId : global::System.IEquatable<RoleTypeId>, global::
 
     public bool Equals(object obj, global::System.Collections.IEqualityComparer comp)
     {
-        var y = this;
-        var obj2 = obj as RoleTypeId;
-        return (obj2 != null) && y.Equals(obj2, comp);
+        var other = obj as RoleTypeId;
+        return (other != null) && this.Equals(other, comp);
     }
 
     public bool Equals(RoleTypeId obj)
     {
         bool result;
-        if ((object)this == (object)obj)
+        if (this == obj)
         {
             result = true;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 result = (obj == null);
             }
             else
             {
-                if ((obj == null ? 1 : 0) != 0)
+                if (obj == null)
                 {
                     result = false;
                 }
                 else
                 {
-                    var u = this;
-                    var obj3 = obj;
-                    int num = u.item;
-                    int num2 = obj3.item;
-                    result = (num == num2);
+                    result = (this.item == obj.item);
                 }
             }
         }
@@ -642,8 +615,8 @@ public sealed class RoleTypeId : global::System.IEquatable<RoleTypeId>, global::
 
     public sealed override bool Equals(object obj)
     {
-        var obj2 = obj as RoleTypeId;
-        return (obj2 != null) && this.Equals(obj2);
+        var other = obj as RoleTypeId;
+        return (other != null) && this.Equals(other);
     }
 
     /// <summary>
@@ -709,27 +682,27 @@ public sealed class OutboxId : global::System.IEquatable<OutboxId>, global::Syst
 }
     public int CompareTo(OutboxId obj)
     {
-        if ((object)this == (object)obj)
+        if (this == obj)
         {
             return 0;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 return -1;
             }
             else
             {
-                if ((object)obj == null)
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    int num = this.item;
-                    int num2 = obj.item;
-                    return (num > num2) ? 1 : ((num < num2) ? -1 : 0);
+                    int leftItem = this.item;
+                    int rightItem = obj.item;
+                    return (leftItem > rightItem) ? 1 : ((leftItem < rightItem) ? -1 : 0);
                 }
             }
         }
@@ -742,30 +715,28 @@ public sealed class OutboxId : global::System.IEquatable<OutboxId>, global::Syst
 
     public int CompareTo(object obj, global::System.Collections.IComparer comp)
     {
-        var obj2 = (OutboxId)obj;
+        var other = (OutboxId)obj;
         if (object.ReferenceEquals(this, obj))
         {
             return 0;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 return -1;
             }
             else
             {
-                if ((obj == null ? 1 : 0) != 0)
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    var u = this;
-                    var obj3 = obj2;
-                    int num = u.item;
-                    int num2 = obj3.item;
-                    return (num > num2) ? 1 : ((num < num2) ? -1 : 0);
+                    int leftItem = this.item;
+                    int rightItem = other.item;
+                    return (leftItem > rightItem) ? 1 : ((leftItem < rightItem) ? -1 : 0);
                 }
             }
         }
@@ -774,19 +745,17 @@ public sealed class OutboxId : global::System.IEquatable<OutboxId>, global::Syst
     public int GetHashCode(global::System.Collections.IEqualityComparer comp)
     {
         int result;
-        if ((object)this == null)
+        if (this == null)
         {
             result = 0;
         }
         else
         {
-            int num = 0;
-            var inst = this;
-            num = 0;
+            int hash = 0;
             // The hash depends only on item, which is readonly, so an OutboxId used as a
             // dictionary key keeps its bucket for life.
-            num = -1640531527 + (inst.item + ((num << 6) + (num >> 2)));
-            result = num;
+            hash = -1640531527 + (this.item + ((hash << 6) + (hash >> 2)));
+            result = hash;
         }
         return result;
     }
@@ -798,11 +767,11 @@ public sealed class OutboxId : global::System.IEquatable<OutboxId>, global::Syst
 
     public bool Equals(OutboxId obj, global::System.Collections.IEqualityComparer comp)
     {
-        if ((object)this == null)
+        if (this == null)
         {
             return obj == null;
         }
-        if ((object)obj == null)
+        if (obj == null)
         {
             return false;
         }
@@ -811,37 +780,32 @@ public sealed class OutboxId : global::System.IEquatable<OutboxId>, global::Syst
 
     public bool Equals(object obj, global::System.Collections.IEqualityComparer comp)
     {
-        var y = this;
-        var obj2 = obj as OutboxId;
-        return (obj2 != null) && y.Equals(obj2, comp);
+        var other = obj as OutboxId;
+        return (other != null) && this.Equals(other, comp);
     }
 
     public bool Equals(OutboxId obj)
     {
         bool result;
-        if ((object)this == (object)obj)
+        if (this == obj)
         {
             result = true;
         }
         else
         {
-            if ((object)this == null)
+            if (this == null)
             {
                 result = (obj == null);
             }
             else
             {
-                if ((obj == null ? 1 : 0) != 0)
+                if (obj == null)
                 {
                     result = false;
                 }
                 else
                 {
-                    var u = this;
-                    var obj3 = obj;
-                    int num = u.item;
-                    int num2 = obj3.item;
-                    result = (num == num2);
+                    result = (this.item == obj.item);
                 }
             }
         }
@@ -850,8 +814,8 @@ public sealed class OutboxId : global::System.IEquatable<OutboxId>, global::Syst
 
     public sealed override bool Equals(object obj)
     {
-        var obj2 = obj as OutboxId;
-        return (obj2 != null) && this.Equals(obj2);
+        var other = obj as OutboxId;
+        return (other != null) && this.Equals(other);
     }
 
     /// <summary>
@@ -867,9 +831,9 @@ public sealed class OutboxId : global::System.IEquatable<OutboxId>, global::Syst
     /// This is the inverse of FromRawValue: FromRawValue(42) gives an id whose ToRawValue is 42. A
     /// null argument throws NullReferenceException.
     /// </summary>
-    public static int ToRawValue(global::Absents.OutboxId _arg1)
+    public static int ToRawValue(global::Absents.OutboxId outboxId)
     {
-        return _arg1.item;
+        return outboxId.item;
     }
 
     /// <summary>

@@ -49,7 +49,7 @@ public abstract class SideEffect : IStructuralEquatable, IComparable<SideEffect>
         var sideEffect = (SideEffect)obj;
         // The supplied comparer applies only to the Email payload. Record numbers always compare
         // as plain integers.
-        return this == null ? sideEffect == null ? 0 : -1 : sideEffect == null ? 1 : (Tag == sideEffect.Tag ? this is SendEmail ? ((SendEmail)this).item.CompareTo((object)((SendEmail)sideEffect).item, comp) : ((RunAbsenceApprovalWorkflow)this).item.CompareTo(((RunAbsenceApprovalWorkflow)sideEffect).item) : Tag - sideEffect.Tag);
+        return this == null ? sideEffect == null ? 0 : -1 : sideEffect == null ? 1 : (Tag == sideEffect.Tag ? this is SendEmail ? ((SendEmail)this).item.CompareTo(((SendEmail)sideEffect).item, comp) : ((RunAbsenceApprovalWorkflow)this).item.CompareTo(((RunAbsenceApprovalWorkflow)sideEffect).item) : Tag - sideEffect.Tag);
     }
     public int GetHashCode(IEqualityComparer comp)
     {

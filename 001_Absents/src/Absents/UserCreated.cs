@@ -40,10 +40,7 @@ namespace Absents
             {
               // Without a caller's comparer, the F# generic comparer decides how UserId values
               // order.
-              IComparer gCmp = global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
-              UserId local = this.userId;
-              UserId other = obj.userId;
-              return local.CompareTo((object)other, gCmp);
+              return this.userId.CompareTo(obj.userId, global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
             }
             else
               return 1;
@@ -60,17 +57,13 @@ namespace Absents
         {
           // The cast runs before the null checks. Null passes it, and any other type throws
           // InvalidCastException.
-          UserCreated rhs = (UserCreated) obj;
+          UserCreated other = (UserCreated) obj;
           if (this != null)
-            if ((UserCreated) obj != null)
-            {
-              UserId local = this.userId;
-              UserId other = rhs.userId;
-              return local.CompareTo((object) other, comp);
-            }
+            if (other != null)
+              return this.userId.CompareTo(other.userId, comp);
             else
               return 1;
-          else if ((UserCreated) obj != null)
+          else if (other != null)
             return -1;
           else
             return 0;

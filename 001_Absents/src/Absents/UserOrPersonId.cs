@@ -74,9 +74,9 @@ public abstract class UserOrPersonId : System.IEquatable<UserOrPersonId>, System
         }
         // The tags match at this point, so other is the same case as this.
         if (this is PersonId person) {
-            return person.item.CompareTo((object)((PersonId)other).item, comp);
+            return person.item.CompareTo(((PersonId)other).item, comp);
         }
-        return ((UserId)this).item.CompareTo((object)((UserId)other).item, comp);
+        return ((UserId)this).item.CompareTo(((UserId)other).item, comp);
     }
 
     public int GetHashCode(System.Collections.IEqualityComparer comp) {

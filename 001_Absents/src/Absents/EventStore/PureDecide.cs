@@ -237,62 +237,62 @@ public static partial class PureDecide {
         var notFoundMessage = $"Node '{nodeId.item}' not found";
         // Only an Ok node is passed on. ValidateApprovalStep reads ResultValue without checking
         // IsError.
-        FSharpResult<AbsentApprovalNode, string> node_1;
+        FSharpResult<AbsentApprovalNode, string> nodeResult;
         if (foundNode != null) {
-            node_1 = FSharpResult<AbsentApprovalNode, string>.NewOk(foundNode.Value);
+            nodeResult = FSharpResult<AbsentApprovalNode, string>.NewOk(foundNode.Value);
         } else {
-            node_1 = FSharpResult<AbsentApprovalNode, string>.NewError(notFoundMessage);
+            nodeResult = FSharpResult<AbsentApprovalNode, string>.NewError(notFoundMessage);
         }
-        if (node_1.IsError) {
-            return FSharpResult<Unit, string>.NewError(node_1.ErrorValue);
+        if (nodeResult.IsError) {
+            return FSharpResult<Unit, string>.NewError(nodeResult.ErrorValue);
         } else {
-            return ValidateApprovalStep(userId, node_1, null);
+            return ValidateApprovalStep(userId, nodeResult, null);
         }
     }
 
     /// <summary>
-    /// Precondition: input_1 must be Ok. Non-approval nodes and users not listed on the step give
+    /// Precondition: input must be Ok. Non-approval nodes and users not listed on the step give
     /// Error, not an exception.
     /// </summary>
-    internal static FSharpResult<Unit, string> ValidateApprovalStep(UserId userId, FSharpResult<AbsentApprovalNode, string> input_1, Unit unitVar_1)
+    internal static FSharpResult<Unit, string> ValidateApprovalStep(UserId userId, FSharpResult<AbsentApprovalNode, string> input, Unit unitVar)
     {
-        var node_1 = input_1.ResultValue;
-        var details = node_1.details;
-        FSharpOption<ApprovalStep> step_2;
+        var node = input.ResultValue;
+        var details = node.details;
+        FSharpOption<ApprovalStep> stepOption;
         if (details.IsApproval) {
             var approval = (AbsentApprovalNodeDetails.Approval)details;
-            step_2 = FSharpOption<ApprovalStep>.Some(approval.item);
+            stepOption = FSharpOption<ApprovalStep>.Some(approval.item);
         } else {
-            step_2 = null;
+            stepOption = null;
         }
-        FSharpResult<ApprovalStep, string> step_3;
-        if (step_2 != null) {
-            step_3 = FSharpResult<ApprovalStep, string>.NewOk(step_2.Value);
+        FSharpResult<ApprovalStep, string> stepResult;
+        if (stepOption != null) {
+            stepResult = FSharpResult<ApprovalStep, string>.NewOk(stepOption.Value);
         } else {
-            step_3 = FSharpResult<ApprovalStep, string>.NewError("Not an approval node");
+            stepResult = FSharpResult<ApprovalStep, string>.NewError("Not an approval node");
         }
-        if (step_3.IsError) {
-            return FSharpResult<Unit, string>.NewError(step_3.ErrorValue);
+        if (stepResult.IsError) {
+            return FSharpResult<Unit, string>.NewError(stepResult.ErrorValue);
         } else {
-            var step_5 = step_3.ResultValue;
+            var step = stepResult.ResultValue;
             // If the same user appears more than once on a step, only the first entry is checked.
-            var foundApproval = ListModule.TryFind(FuncConvert.FromFunc<Approval, bool>(item => item.UserIdValue.Equals(userId)), step_5.approvals);
-            FSharpResult<Approval, string> approval_1;
+            var foundApproval = ListModule.TryFind(FuncConvert.FromFunc<Approval, bool>(item => item.UserIdValue.Equals(userId)), step.approvals);
+            FSharpResult<Approval, string> approvalResult;
             if (foundApproval != null) {
-                approval_1 = FSharpResult<Approval, string>.NewOk(foundApproval.Value);
+                approvalResult = FSharpResult<Approval, string>.NewOk(foundApproval.Value);
             } else {
-                approval_1 = FSharpResult<Approval, string>.NewError("Approval not found");
+                approvalResult = FSharpResult<Approval, string>.NewError("Approval not found");
             }
-            if (approval_1.IsError) {
-                return FSharpResult<Unit, string>.NewError(approval_1.ErrorValue);
+            if (approvalResult.IsError) {
+                return FSharpResult<Unit, string>.NewError(approvalResult.ErrorValue);
             } else {
-                var approval_3 = approval_1.ResultValue;
+                var userApproval = approvalResult.ResultValue;
                 FSharpResult<Unit, string> pending;
-                var currentResult = approval_3.ResultValue;
-                ApprovalResult pending_1 = ApprovalResult.Pending;
+                var currentResult = userApproval.ResultValue;
+                ApprovalResult pendingResult = ApprovalResult.Pending;
                 // Any result other than Pending counts as already decided, so each approver can
                 // review a step only once.
-                if (Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer.Equals(currentResult, pending_1)) {
+                if (Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer.Equals(currentResult, pendingResult)) {
                     pending = FSharpResult<Unit, string>.NewOk(null);
                 } else {
                     pending = FSharpResult<Unit, string>.NewError("Approval already given");
@@ -310,26 +310,26 @@ public static partial class PureDecide {
     /// Decides whether this review also ends the whole request. It returns the extra events to emit
     /// and an always-empty list of side effects; the type parameter only shapes that empty list.
     /// </summary>
-    public static Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<a>> nodeReviewedPolicy<a>(AbsenceRequestApproval state, Tuple<AbsentApprovalNode, ApprovalStep> _arg1, Tuple<AbstractWorkflow.NodeId, Reviewed> _arg2) {
-        var step = _arg1.Item2;
-        var reviewed = _arg2.Item2;
-        var nodeId = _arg2.Item1;
-        Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<a>> evts;
+    public static Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<TSideEffect>> nodeReviewedPolicy<TSideEffect>(AbsenceRequestApproval state, Tuple<AbsentApprovalNode, ApprovalStep> nodeAndStep, Tuple<AbstractWorkflow.NodeId, Reviewed> nodeIdAndReviewed) {
+        var step = nodeAndStep.Item2;
+        var reviewed = nodeIdAndReviewed.Item2;
+        var nodeId = nodeIdAndReviewed.Item1;
+        Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<TSideEffect>> evts;
         // A rejection ends the request immediately when the step's canImmediatelyChangeDecision is
         // Include(true). Skip and Include(false) both fall through to the next check.
         if (reviewed.result.IsRejected) {
             if (step.canImmediatelyChangeDecision.Equals(Skippable<bool>.NewInclude(true)))
             {
-                evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<a>>(FSharpList<AbsenceRequestEvent>.Cons(AbsenceRequestEvent.NewFinallyReviewed(new Reviewed(ReviewResult.Rejected, reviewed.comment)), FSharpList<AbsenceRequestEvent>.Empty), FSharpList<a>.Empty);
+                evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<TSideEffect>>(FSharpList<AbsenceRequestEvent>.Cons(AbsenceRequestEvent.NewFinallyReviewed(new Reviewed(ReviewResult.Rejected, reviewed.comment)), FSharpList<AbsenceRequestEvent>.Empty), FSharpList<TSideEffect>.Empty);
             } else if (state.IsSinglePendingOrActiveNode(nodeId)) {
-                evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<a>>(FSharpList<AbsenceRequestEvent>.Cons(AbsenceRequestEvent.NewFinallyReviewed(new Reviewed(ReviewResult.Rejected, reviewed.comment)), FSharpList<AbsenceRequestEvent>.Empty), FSharpList<a>.Empty);
+                evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<TSideEffect>>(FSharpList<AbsenceRequestEvent>.Cons(AbsenceRequestEvent.NewFinallyReviewed(new Reviewed(ReviewResult.Rejected, reviewed.comment)), FSharpList<AbsenceRequestEvent>.Empty), FSharpList<TSideEffect>.Empty);
             } else {
-                evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<a>>(FSharpList<AbsenceRequestEvent>.Empty, FSharpList<a>.Empty);
+                evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<TSideEffect>>(FSharpList<AbsenceRequestEvent>.Empty, FSharpList<TSideEffect>.Empty);
             }
         } else if (state.AllApprovedBut(nodeId) || state.IsSinglePendingOrActiveNode(nodeId)) {
-            evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<a>>(FSharpList<AbsenceRequestEvent>.Cons(AbsenceRequestEvent.NewFinallyReviewed(new Reviewed(ReviewResult.Approved, reviewed.comment)), FSharpList<AbsenceRequestEvent>.Empty), FSharpList<a>.Empty);
+            evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<TSideEffect>>(FSharpList<AbsenceRequestEvent>.Cons(AbsenceRequestEvent.NewFinallyReviewed(new Reviewed(ReviewResult.Approved, reviewed.comment)), FSharpList<AbsenceRequestEvent>.Empty), FSharpList<TSideEffect>.Empty);
         } else {
-            evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<a>>(FSharpList<AbsenceRequestEvent>.Empty, FSharpList<a>.Empty);
+            evts = new Tuple<FSharpList<AbsenceRequestEvent>, FSharpList<TSideEffect>>(FSharpList<AbsenceRequestEvent>.Empty, FSharpList<TSideEffect>.Empty);
         }
         return evts;
     }
@@ -347,33 +347,33 @@ public static partial class PureDecide {
         if (nodeTriggered.IsError) {
             return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(nodeTriggered.ErrorValue);
         } else {
-            var nodeTriggered_1 = nodeTriggered.ResultValue;
+            var triggerEvents = nodeTriggered.ResultValue;
             // Creation events come before the trigger events, in the order they were decided, so
             // replaying them rebuilds the same workflow state.
-            var events_1 = ListModule.Map<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(FuncConvert.FromFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(Item => AbsenceRequestEvent.NewWorkflowEvent(Item)), Operators.op_Append(events, nodeTriggered_1));
+            var workflowEvents = ListModule.Map<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(FuncConvert.FromFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(workflowEvent => AbsenceRequestEvent.NewWorkflowEvent(workflowEvent)), Operators.op_Append(events, triggerEvents));
             var workflowStartNodesFound = ListModule.Choose<AbsentApprovalNode, AbsentApprovalNode>(FuncConvert.FromFunc<AbsentApprovalNode, FSharpOption<AbsentApprovalNode>>(x => {
                     if (x.details.IsApproval) {
                         return FSharpOption<AbsentApprovalNode>.Some(x);
                     }
                     return null;
                 }), wf.nodes);
-            FSharpResult<Unit, string> workflowStartNodesFound_1;
+            FSharpResult<Unit, string> startNodesCheck;
             // A workflow with no approval node at all is rejected, because nothing could ever
             // approve the request.
             if (SeqModule.IsEmpty(workflowStartNodesFound)) {
-                workflowStartNodesFound_1 = FSharpResult<Unit, string>.NewError("No nodes found");
+                startNodesCheck = FSharpResult<Unit, string>.NewError("No nodes found");
             } else {
-                workflowStartNodesFound_1 = FSharpResult<Unit, string>.NewOk(null);
+                startNodesCheck = FSharpResult<Unit, string>.NewOk(null);
             }
-            if (workflowStartNodesFound_1.IsError) {
-                return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(workflowStartNodesFound_1.ErrorValue);
+            if (startNodesCheck.IsError) {
+                return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(startNodesCheck.ErrorValue);
             } else {
                 // Every event of this command shares one header, which attributes it to the
                 // requesting user.
                 AbsenceRequestEventHeader header = new AbsenceRequestEventHeader(PrincipalId.NewUserId(userId));
                 // ApprovalWorkflowCreated is emitted first, ahead of all workflow events, and
                 // carries the config id as a one-element list.
-                return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewOk(new Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>(ListModule.Map<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(FuncConvert.FromFunc<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(x => new Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>(x, header)), Operators.op_Append(FSharpList<AbsenceRequestEvent>.Cons(AbsenceRequestEvent.NewApprovalWorkflowCreated(new AbsentApprovalWorkflowCreated(-1, request.requestId, userId, personId, new Period(request.startDate, request.startDayPart, request.endDate, request.endDayPart), wf.nodes, wf.edges, request.comment, FSharpList<int>.Cons(configId, FSharpList<int>.Empty))), FSharpList<AbsenceRequestEvent>.Empty), events_1)), FSharpList<SideEffect>.Empty));
+                return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewOk(new Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>(ListModule.Map<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(FuncConvert.FromFunc<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(x => new Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>(x, header)), Operators.op_Append(FSharpList<AbsenceRequestEvent>.Cons(AbsenceRequestEvent.NewApprovalWorkflowCreated(new AbsentApprovalWorkflowCreated(-1, request.requestId, userId, personId, new Period(request.startDate, request.startDayPart, request.endDate, request.endDayPart), wf.nodes, wf.edges, request.comment, FSharpList<int>.Cons(configId, FSharpList<int>.Empty))), FSharpList<AbsenceRequestEvent>.Empty), workflowEvents)), FSharpList<SideEffect>.Empty));
             }
         }
     }
@@ -395,7 +395,7 @@ public static partial class PureDecide {
         if (personId.IsError) {
             return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(personId.ErrorValue);
         } else {
-            var personId_10 = personId.ResultValue;
+            var requesterPersonId = personId.ResultValue;
             FSharpList<AbstractWorkflow.Node> nodes = ListModule.Map<AbsentApprovalNode, AbstractWorkflow.Node>(FuncConvert.FromFunc<AbsentApprovalNode, AbstractWorkflow.Node>(x => {
                         AbstractWorkflow.NodeId id = x.id;
                         // Trigger and transform nodes are marked skippable. Every other node kind
@@ -415,25 +415,25 @@ public static partial class PureDecide {
                         }
                         return null;
                     }), wf.nodes));
-            FSharpResult<AbsentApprovalNode, string> triggerNode_1;
-            if ((object)triggerNode != null) {
-                triggerNode_1 = FSharpResult<AbsentApprovalNode, string>.NewOk(triggerNode.Value);
+            FSharpResult<AbsentApprovalNode, string> triggerNodeResult;
+            if (triggerNode != null) {
+                triggerNodeResult = FSharpResult<AbsentApprovalNode, string>.NewOk(triggerNode.Value);
             } else {
-                triggerNode_1 = FSharpResult<AbsentApprovalNode, string>.NewError("No trigger found");
+                triggerNodeResult = FSharpResult<AbsentApprovalNode, string>.NewError("No trigger found");
             }
-            if (triggerNode_1.IsError) {
-                return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(triggerNode_1.ErrorValue);
+            if (triggerNodeResult.IsError) {
+                return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(triggerNodeResult.ErrorValue);
             } else {
-                var triggerNode_3 = triggerNode_1.ResultValue;
+                var trigger = triggerNodeResult.ResultValue;
                 // The graph has exactly one start node: the trigger found above.
-                var workflow = new AbstractWorkflow.Graph(wf.edges, nodes, FSharpList<AbstractWorkflow.NodeId>.Cons(triggerNode_3.id, FSharpList<AbstractWorkflow.NodeId>.Empty));
+                var workflow = new AbstractWorkflow.Graph(wf.edges, nodes, FSharpList<AbstractWorkflow.NodeId>.Cons(trigger.id, FSharpList<AbstractWorkflow.NodeId>.Empty));
                 // Creation is decided on the zero state, so this path builds a new workflow and
                 // never extends an existing one.
                 var workflowCreated = AbstractWorkflow.decide(AbstractWorkflow.WorkflowState.zero, AbstractWorkflow.WorkflowEngineCommand.NewWorkflowCommand(AbstractWorkflow.WorkflowCommand.NewCreate(workflow)));
                 if (workflowCreated.IsError) {
                     return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(workflowCreated.ErrorValue);
                 } else {
-                    return CreateApprovalWorkflow(wf, request, configId, userId, personId_10, triggerNode_3, workflowCreated, null);
+                    return CreateApprovalWorkflow(wf, request, configId, userId, requesterPersonId, trigger, workflowCreated, null);
                 }
             }
         }
@@ -482,8 +482,8 @@ public static partial class PureDecide {
                 // review is rejected and no events are emitted.
                 var decided = AbstractWorkflow.decide(state.workflowState, AbstractWorkflow.WorkflowEngineCommand.NewNodeCommand(AbstractWorkflow.NodeCommand.NewComplete(nodeId)));
                 FSharpFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>> mapping;
-                FSharpFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent> mapping_1 = FuncConvert.FromFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(Item => AbsenceRequestEvent.NewWorkflowEvent(Item));
-                mapping = FuncConvert.FromFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>>(list => ListModule.Map(mapping_1, list));
+                FSharpFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent> eventMapping = FuncConvert.FromFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(workflowEvent => AbsenceRequestEvent.NewWorkflowEvent(workflowEvent));
+                mapping = FuncConvert.FromFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>>(list => ListModule.Map(eventMapping, list));
                 if (decided.IsError) {
                     workflowIsEvolved = FSharpResult<FSharpList<AbsenceRequestEvent>, string>.NewError(decided.ErrorValue);
                 } else {
@@ -493,21 +493,21 @@ public static partial class PureDecide {
                 if (workflowIsEvolved.IsError) {
                     return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(workflowIsEvolved.ErrorValue);
                 } else {
-                    var events_1 = workflowIsEvolved.ResultValue;
+                    var workflowEvents = workflowIsEvolved.ResultValue;
                     // Event order: ApprovalStepReviewed, then any final review from the policy,
                     // then the workflow completion events. All share the caller's header.
-                    return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewOk(new Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>(ListModule.Map<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(FuncConvert.FromFunc<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(x => new Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>(x, header)), Operators.op_Append(FSharpList<AbsenceRequestEvent>.Cons(evt, addedEvents), events_1)), sideEffect));
+                    return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewOk(new Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>(ListModule.Map<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(FuncConvert.FromFunc<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(x => new Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>(x, header)), Operators.op_Append(FSharpList<AbsenceRequestEvent>.Cons(evt, addedEvents), workflowEvents)), sideEffect));
                 }
             }
         }
     }
 
     /// <summary>
-    /// matchValue must be a RemoveApprover command; any other case fails the cast.
+    /// command must be a RemoveApprover command; any other case fails the cast.
     /// </summary>
-    internal static FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string> RemoveApprover(AbsenceRequestApproval state, AbsenceRequestEventHeader header, PureAbsentApprovalCommand matchValue, Unit unitVar)
+    internal static FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string> RemoveApprover(AbsenceRequestApproval state, AbsenceRequestEventHeader header, PureAbsentApprovalCommand command, Unit unitVar)
     {
-        var removeApprover = (PureAbsentApprovalCommand.RemoveApprover)matchValue;
+        var removeApprover = (PureAbsentApprovalCommand.RemoveApprover)command;
         var userId = removeApprover.userId;
         Permission permissions = removeApprover.item3;
         AbstractWorkflow.NodeId nodeId = removeApprover.nodeId;
@@ -529,16 +529,16 @@ public static partial class PureDecide {
             var approval = ListModule.Find<Approval>(FuncConvert.FromFunc<Approval, bool>(x => x.UserIdValue.Equals(userId)), approvals);
             var currentResult = approval.ResultValue;
             ApprovalResult pending = ApprovalResult.Pending;
-            FSharpResult<Unit, string> pending_1;
+            FSharpResult<Unit, string> pendingCheck;
             // Approvers who have already reviewed stay on the step; only a Pending entry can be
             // removed.
             if (Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer.Equals(currentResult, pending)) {
-                pending_1 = FSharpResult<Unit, string>.NewOk(null);
+                pendingCheck = FSharpResult<Unit, string>.NewOk(null);
             } else {
-                pending_1 = FSharpResult<Unit, string>.NewError("Only pending approvers can be removed");
+                pendingCheck = FSharpResult<Unit, string>.NewError("Only pending approvers can be removed");
             }
-            if (pending_1.IsError) {
-                return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(pending_1.ErrorValue);
+            if (pendingCheck.IsError) {
+                return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(pendingCheck.ErrorValue);
             } else {
                 // Only ApprovalRemoved is emitted. No workflow engine command is issued for the
                 // node.
@@ -559,11 +559,11 @@ public static partial class PureDecide {
         // Duplicate ids are not merged, and an empty list yields a step with no approvers. The
         // step starts as Pending.
         ApprovalStep step = new ApprovalStep(ListModule.Map<UserId, Approval>(FuncConvert.FromFunc<UserId, Approval>(userId => Approval.New(userId, ApprovalAddedReason.NewManuallyAdded(currentUserId))), userIds), noteForApprovers, FSharpList<Tuple<PersonId, ApprovalAddedReason>>.Empty, Skippable<bool>.NewInclude(canChangeFinalDecision), Skippable<bool>.NewInclude(rejectionIsFinal), ApprovalResult.Pending);
-        AbsentApprovalNode getTriggerNode = state.GetTriggerNode();
+        AbsentApprovalNode triggerNode = state.GetTriggerNode();
         // A new Guid id keeps the node distinct from every node already in the workflow. Its
         // timestamp is the command's timestamp.
         AbsentApprovalNode approvalNode = new AbsentApprovalNode(AbstractWorkflow.NodeId.NewNodeId(Guid.NewGuid()), AbsentApprovalNodeDetails.NewApproval(step), command.Timestamp, null);
-        FSharpList<AbstractWorkflow.Edge> edges = FSharpList<AbstractWorkflow.Edge>.Cons(AbstractWorkflow.Edge.New(getTriggerNode.id, approvalNode.id), FSharpList<AbstractWorkflow.Edge>.Empty);
+        FSharpList<AbstractWorkflow.Edge> edges = FSharpList<AbstractWorkflow.Edge>.Cons(AbstractWorkflow.Edge.New(triggerNode.id, approvalNode.id), FSharpList<AbstractWorkflow.Edge>.Empty);
         // The domain event carries Skip for edges. The trigger-to-node edge is recorded through
         // the workflow AddNode events that follow.
         AbsenceRequestEvent addedApprovalNode = AbsenceRequestEvent.NewApprovalNodeAdded(approvalNode, Skippable<FSharpList<AbstractWorkflow.Edge>>.Skip);
@@ -571,22 +571,22 @@ public static partial class PureDecide {
         // The engine decides on the current workflow state. If it refuses the node, nothing is
         // emitted, not even ApprovalNodeAdded.
         var decided = AbstractWorkflow.decide(state.workflowState, AbstractWorkflow.WorkflowEngineCommand.NewWorkflowCommand(AbstractWorkflow.WorkflowCommand.NewAddNode(approvalNode.id, edges)));
-        FSharpFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>> mapping_2;
-        FSharpFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent> mapping_3 = FuncConvert.FromFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(Item => AbsenceRequestEvent.NewWorkflowEvent(Item));
-        mapping_2 = FuncConvert.FromFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>>(list => ListModule.Map(mapping_3, list));
+        FSharpFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>> mapping;
+        FSharpFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent> eventMapping = FuncConvert.FromFunc<AbstractWorkflow.WorkflowEngineEvent, AbsenceRequestEvent>(workflowEvent => AbsenceRequestEvent.NewWorkflowEvent(workflowEvent));
+        mapping = FuncConvert.FromFunc<FSharpList<AbstractWorkflow.WorkflowEngineEvent>, FSharpList<AbsenceRequestEvent>>(list => ListModule.Map(eventMapping, list));
         if (decided.IsError) {
             workflowResult = FSharpResult<FSharpList<AbsenceRequestEvent>, string>.NewError(decided.ErrorValue);
         } else {
             var events = decided.ResultValue;
-            workflowResult = FSharpResult<FSharpList<AbsenceRequestEvent>, string>.NewOk(mapping_2.Invoke(events));
+            workflowResult = FSharpResult<FSharpList<AbsenceRequestEvent>, string>.NewOk(mapping.Invoke(events));
         }
         if (workflowResult.IsError) {
             return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewError(workflowResult.ErrorValue);
         } else {
-            var workflowResult_1 = workflowResult.ResultValue;
+            var workflowEvents = workflowResult.ResultValue;
             // ApprovalNodeAdded comes before the workflow events, so on replay the node exists
             // before the engine refers to it.
-            return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewOk(new Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>(ListModule.Map<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(FuncConvert.FromFunc<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(x => new Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>(x, header)), FSharpList<AbsenceRequestEvent>.Cons(addedApprovalNode, workflowResult_1)), FSharpList<SideEffect>.Empty));
+            return FSharpResult<Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>, string>.NewOk(new Tuple<FSharpList<Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>, FSharpList<SideEffect>>(ListModule.Map<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(FuncConvert.FromFunc<AbsenceRequestEvent, Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>>(x => new Tuple<AbsenceRequestEvent, AbsenceRequestEventHeader>(x, header)), FSharpList<AbsenceRequestEvent>.Cons(addedApprovalNode, workflowEvents)), FSharpList<SideEffect>.Empty));
         }
     }
 }

@@ -50,8 +50,7 @@ namespace Jalbeno.Absences
             // found" instead of returning a null body.
             if (result == null)
             {
-                NotFoundException notFoundException = new NotFoundException("Workflow not found", false);
-                throw notFoundException;
+                throw new NotFoundException("Workflow not found", false);
             }
             return result;
         }
@@ -142,11 +141,11 @@ namespace Jalbeno.Absences
             }
             public override IEnumerable<short> Invoke(Jalbeno.Data.Models.Contract x)
             {
-                ICollection<ContractDepartment> a = x.ContractDepartments;
+                ICollection<ContractDepartment> departments = x.ContractDepartments;
                 // Map is lazy, so this yields one module per department only when enumerated; a
                 // contract with several departments in the same module yields that module more
                 // than once.
-                return SeqModule.Map<ContractDepartment, short>(DepartmentModuleSelector.Instance, a);
+                return SeqModule.Map<ContractDepartment, short>(DepartmentModuleSelector.Instance, departments);
             }
 
             internal static readonly ContractModulesSelector Instance = new ContractModulesSelector();
@@ -250,13 +249,13 @@ namespace Jalbeno.Absences
                 {
                     if (obj != null)
                     {
-                        int num = workflowId;
-                        int num2 = obj.workflowId;
+                        int leftId = workflowId;
+                        int rightId = obj.workflowId;
                         // Yields -1, 0 or 1 without subtraction, so no overflow at the int
                         // extremes: for 5 vs 3, true.CompareTo(false) is 1; for 3 vs 5,
                         // false.CompareTo(true) is -1; equal ids compare false to false and give
                         // 0.
-                        return (num > num2).CompareTo(num < num2);
+                        return (leftId > rightId).CompareTo(leftId < rightId);
                     }
                     return 1;
                 }
@@ -276,20 +275,20 @@ namespace Jalbeno.Absences
             {
                 // A non-GetWorkflowById argument makes this cast throw InvalidCastException, while
                 // a null argument passes the cast and sorts below this instance.
-                GetWorkflowById obj2 = (GetWorkflowById)obj;
+                GetWorkflowById other = (GetWorkflowById)obj;
                 if (this != null)
                 {
-                    if ((GetWorkflowById)obj != null)
+                    if (other != null)
                     {
-                        int num = workflowId;
-                        int num2 = obj2.workflowId;
+                        int leftId = workflowId;
+                        int rightId = other.workflowId;
                         // Same overflow-free three-way compare as the typed overload; the passed
                         // comparer is ignored because the only field is an int.
-                        return (num > num2).CompareTo(num < num2);
+                        return (leftId > rightId).CompareTo(leftId < rightId);
                     }
                     return 1;
                 }
-                if ((GetWorkflowById)obj != null)
+                if (other != null)
                 {
                     return -1;
                 }
@@ -300,12 +299,12 @@ namespace Jalbeno.Absences
             {
                 if (this != null)
                 {
-                    int num = 0;
-                    // With num starting at 0 the shift terms vanish, so the hash is just
+                    int hash = 0;
+                    // With hash starting at 0 the shift terms vanish, so the hash is just
                     // workflowId - 1640531527; for id 7 that is -1640531520, and equal ids always
                     // hash alike, matching Equals.
-                    num = -1640531527 + (workflowId + ((num << 6) + (num >> 2)));
-                    return num;
+                    hash = -1640531527 + (workflowId + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
                 return 0;
             }
@@ -330,11 +329,10 @@ namespace Jalbeno.Absences
 
             public bool Equals(object obj, System.Collections.IEqualityComparer comp)
             {
-                GetWorkflowById obj2 = this;
                 GetWorkflowById getWorkflowById = obj as GetWorkflowById;
                 if (getWorkflowById != null)
                 {
-                    return obj2.Equals(getWorkflowById, comp);
+                    return this.Equals(getWorkflowById, comp);
                 }
                 return false;
             }
@@ -357,8 +355,7 @@ namespace Jalbeno.Absences
                 GetWorkflowById getWorkflowById = obj as GetWorkflowById;
                 if (getWorkflowById != null)
                 {
-                    bool equals = Equals(getWorkflowById);
-                    return equals;
+                    return Equals(getWorkflowById);
                 }
                 return false;
             }

@@ -119,9 +119,7 @@ public static class ProjectionHandler
 
     public override Tuple<LeaveRequestApprover, EfUtils.DbSideEffect> Invoke(LeaveRequestApprover x)
     {
-      LeaveRequestApprover item = x;
-      EfUtils.DbSideEffect item2 = EfUtils.DbSideEffect.Create;
-      return new Tuple<LeaveRequestApprover, EfUtils.DbSideEffect>(item, item2);
+      return new Tuple<LeaveRequestApprover, EfUtils.DbSideEffect>(x, EfUtils.DbSideEffect.Create);
     }
   }
 
@@ -164,9 +162,7 @@ public static class ProjectionHandler
 
     public override Tuple<AbsentApprovalNode, Approval> Invoke(Approval x)
     {
-      AbsentApprovalNode item = node;
-      Approval item2 = x;
-      return new Tuple<AbsentApprovalNode, Approval>(item, item2);
+      return new Tuple<AbsentApprovalNode, Approval>(node, x);
     }
   }
 
@@ -186,9 +182,9 @@ public static class ProjectionHandler
 
     public override FSharpList<Tuple<AbsentApprovalNode, Approval>> Invoke(Tuple<AbsentApprovalNode, ApprovalStep> tupledArg)
     {
-      AbsentApprovalNode x = tupledArg.Item1;
-      ApprovalStep y = tupledArg.Item2;
-      return ListModule.Map(new PairNodeWithApprovalFunction(x), y.approvals);
+      AbsentApprovalNode node = tupledArg.Item1;
+      ApprovalStep step = tupledArg.Item2;
+      return ListModule.Map(new PairNodeWithApprovalFunction(node), step.approvals);
     }
   }
 
@@ -213,8 +209,8 @@ public static class ProjectionHandler
         return FSharpOption<Tuple<AbsentApprovalNode, ApprovalStep>>.None;
       }
 
-      ApprovalStep item = ((AbsentApprovalNodeDetails.Approval)details).item;
-      return FSharpOption<Tuple<AbsentApprovalNode, ApprovalStep>>.Some(new Tuple<AbsentApprovalNode, ApprovalStep>(x, item));
+      ApprovalStep step = ((AbsentApprovalNodeDetails.Approval)details).item;
+      return FSharpOption<Tuple<AbsentApprovalNode, ApprovalStep>>.Some(new Tuple<AbsentApprovalNode, ApprovalStep>(x, step));
     }
   }
 
@@ -257,9 +253,8 @@ public static class ProjectionHandler
 
     public override LeaveRequestApprover Invoke(UserId userId)
     {
-      PersonApproverStatus item = PersonApproverStatus.Notified;
       NodeId nodeId = x.id;
-      return new LeaveRequestApprover(0, userId, nodeId, 0, null, item);
+      return new LeaveRequestApprover(0, userId, nodeId, 0, null, PersonApproverStatus.Notified);
     }
   }
 
@@ -282,14 +277,14 @@ public static class ProjectionHandler
       // nothing.
       if (details is AbsentApprovalNodeDetails.Approval)
       {
-        ApprovalStep item = ((AbsentApprovalNodeDetails.Approval)details).item;
-        return ListModule.Map(new ApproverForNodeFunction(state, x), item.approvals);
+        ApprovalStep step = ((AbsentApprovalNodeDetails.Approval)details).item;
+        return ListModule.Map(new ApproverForNodeFunction(state, x), step.approvals);
       }
 
       if (details is AbsentApprovalNodeDetails.NotifyUsers)
       {
-        NotifyUsers obj = ((AbsentApprovalNodeDetails.NotifyUsers)details).item;
-        return ListModule.Map(new NotifiedUserApproverFunction(x), obj.userIds);
+        NotifyUsers notifyUsers = ((AbsentApprovalNodeDetails.NotifyUsers)details).item;
+        return ListModule.Map(new NotifiedUserApproverFunction(x), notifyUsers.userIds);
       }
 
       return FSharpList<LeaveRequestApprover>.Empty;
@@ -313,13 +308,13 @@ public static class ProjectionHandler
     /// </summary>
     public override bool Invoke(LeaveRequestApprover x)
     {
-      UserId item = x.UserId;
-      UserId item2 = existingApprover.UserId;
-      if (item.Equals(item2, LanguagePrimitives.GenericEqualityComparer))
+      UserId userId = x.UserId;
+      UserId existingUserId = existingApprover.UserId;
+      if (userId.Equals(existingUserId, LanguagePrimitives.GenericEqualityComparer))
       {
         NodeId nodeId = x.StageNodeId;
-        NodeId nodeId2 = existingApprover.StageNodeId;
-        return nodeId.Equals(nodeId2, LanguagePrimitives.GenericEqualityComparer);
+        NodeId existingNodeId = existingApprover.StageNodeId;
+        return nodeId.Equals(existingNodeId, LanguagePrimitives.GenericEqualityComparer);
       }
 
       return false;

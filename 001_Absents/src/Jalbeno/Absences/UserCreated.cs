@@ -30,7 +30,7 @@ namespace Jalbeno.Absences
             if (obj != null)
             {
                 IComparer comparer = LanguagePrimitives.GenericComparer;
-                return userId.CompareTo((object)obj.userId, comparer);
+                return userId.CompareTo(obj.userId, comparer);
             }
             // A null argument sorts before any instance.
             return 1;
@@ -47,7 +47,7 @@ namespace Jalbeno.Absences
             UserCreated other = (UserCreated)obj;
             if (other != null)
             {
-                return userId.CompareTo((object)other.userId, comp);
+                return userId.CompareTo(other.userId, comp);
             }
             return 1;
         }

@@ -188,13 +188,13 @@ namespace Jalbeno.Absences.Config
         /// </summary>
         public int CompareTo(AbsentApprovalConfigNodeDetails obj)
         {
-            if ((object)this != null)
+            if (this != null)
             {
                 if (obj != null)
                 {
-                    int num = _tag;
-                    int num2 = obj._tag;
-                    if (num == num2)
+                    int thisTag = _tag;
+                    int otherTag = obj._tag;
+                    if (thisTag == otherTag)
                     {
                         // Equal tags guarantee both sides are the same nested subclass, so the
                         // downcasts below cannot fail.
@@ -202,36 +202,36 @@ namespace Jalbeno.Absences.Config
                         {
                             case 1:
                                 {
-                                    AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
-                                    AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition2 = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)obj;
+                                    AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition left = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
+                                    AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition right = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)obj;
                                     // This overload always compares items with the generic
                                     // comparer. The overload that takes an IComparer passes the
                                     // caller's comparer through instead.
-                                    return departmentOrWorkareaCondition.item.CompareTo(departmentOrWorkareaCondition2.item, LanguagePrimitives.GenericComparer);
+                                    return left.item.CompareTo(right.item, LanguagePrimitives.GenericComparer);
                                 }
                             case 2:
                                 {
-                                    AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
-                                    AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition2 = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)obj;
-                                    return contractTypeOrContractTypeCategoryCondition.item.CompareTo(contractTypeOrContractTypeCategoryCondition2.item, LanguagePrimitives.GenericComparer);
+                                    AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition left = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
+                                    AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition right = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)obj;
+                                    return left.item.CompareTo(right.item, LanguagePrimitives.GenericComparer);
                                 }
                             case 3:
                                 {
-                                    AbsentApprovalConfigNodeDetails.StaticApproval staticApproval = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
-                                    AbsentApprovalConfigNodeDetails.StaticApproval staticApproval2 = (AbsentApprovalConfigNodeDetails.StaticApproval)obj;
-                                    return staticApproval.item.CompareTo(staticApproval2.item, LanguagePrimitives.GenericComparer);
+                                    AbsentApprovalConfigNodeDetails.StaticApproval left = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
+                                    AbsentApprovalConfigNodeDetails.StaticApproval right = (AbsentApprovalConfigNodeDetails.StaticApproval)obj;
+                                    return left.item.CompareTo(right.item, LanguagePrimitives.GenericComparer);
                                 }
                             case 4:
                                 {
-                                    AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
-                                    AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval2 = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)obj;
-                                    return productionRoleApproval.item.CompareTo(productionRoleApproval2.item, LanguagePrimitives.GenericComparer);
+                                    AbsentApprovalConfigNodeDetails.ProductionRoleApproval left = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
+                                    AbsentApprovalConfigNodeDetails.ProductionRoleApproval right = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)obj;
+                                    return left.item.CompareTo(right.item, LanguagePrimitives.GenericComparer);
                                 }
                             case 5:
                                 {
-                                    AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
-                                    AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers2 = (AbsentApprovalConfigNodeDetails.NotifyUsers)obj;
-                                    return notifyUsers.item.CompareTo(notifyUsers2.item, LanguagePrimitives.GenericComparer);
+                                    AbsentApprovalConfigNodeDetails.NotifyUsers left = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
+                                    AbsentApprovalConfigNodeDetails.NotifyUsers right = (AbsentApprovalConfigNodeDetails.NotifyUsers)obj;
+                                    return left.item.CompareTo(right.item, LanguagePrimitives.GenericComparer);
                                 }
                             default:
                                 // Only Trigger reaches here. It has no payload, so equal tags
@@ -242,7 +242,7 @@ namespace Jalbeno.Absences.Config
 
                     // Tags lie in 0 to 5, so this difference cannot overflow. It only gives the
                     // sign and rank gap, e.g. Trigger vs NotifyUsers gives 0 - 5 = -5.
-                    return num - num2;
+                    return thisTag - otherTag;
                 }
 
                 // A non-null step sorts after null.
@@ -266,17 +266,17 @@ namespace Jalbeno.Absences.Config
         {
             // The cast runs before the null check, so an argument of the wrong type throws even
             // though a null one is handled below.
-            Config.AbsentApprovalConfigNodeDetails absentApprovalConfigNodeDetails = (Config.AbsentApprovalConfigNodeDetails)obj;
-            if ((object)this != null)
+            Config.AbsentApprovalConfigNodeDetails other = (Config.AbsentApprovalConfigNodeDetails)obj;
+            if (this != null)
             {
-                if ((object)((Config.AbsentApprovalConfigNodeDetails)obj) == null)
+                if (other == null)
                 {
                     return 1;
                 }
 
-                int num = _tag;
-                int num2 = absentApprovalConfigNodeDetails._tag;
-                if (num == num2)
+                int thisTag = _tag;
+                int otherTag = other._tag;
+                if (thisTag == otherTag)
                 {
                     // Same ordering rule as the typed CompareTo. The only difference is that items
                     // are compared with the supplied comparer.
@@ -284,43 +284,43 @@ namespace Jalbeno.Absences.Config
                     {
                         case 1:
                             {
-                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
-                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition2 = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)absentApprovalConfigNodeDetails;
-                                return departmentOrWorkareaCondition.item.CompareTo(departmentOrWorkareaCondition2.item, comp);
+                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition left = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
+                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition right = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)other;
+                                return left.item.CompareTo(right.item, comp);
                             }
                         case 2:
                             {
-                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
-                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition2 = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)absentApprovalConfigNodeDetails;
-                                return contractTypeOrContractTypeCategoryCondition.item.CompareTo(contractTypeOrContractTypeCategoryCondition2.item, comp);
+                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition left = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
+                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition right = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)other;
+                                return left.item.CompareTo(right.item, comp);
                             }
                         case 3:
                             {
-                                AbsentApprovalConfigNodeDetails.StaticApproval staticApproval = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
-                                AbsentApprovalConfigNodeDetails.StaticApproval staticApproval2 = (AbsentApprovalConfigNodeDetails.StaticApproval)absentApprovalConfigNodeDetails;
-                                return staticApproval.item.CompareTo(staticApproval2.item, comp);
+                                AbsentApprovalConfigNodeDetails.StaticApproval left = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
+                                AbsentApprovalConfigNodeDetails.StaticApproval right = (AbsentApprovalConfigNodeDetails.StaticApproval)other;
+                                return left.item.CompareTo(right.item, comp);
                             }
                         case 4:
                             {
-                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
-                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval2 = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)absentApprovalConfigNodeDetails;
-                                return productionRoleApproval.item.CompareTo(productionRoleApproval2.item, comp);
+                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval left = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
+                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval right = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)other;
+                                return left.item.CompareTo(right.item, comp);
                             }
                         case 5:
                             {
-                                AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
-                                AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers2 = (AbsentApprovalConfigNodeDetails.NotifyUsers)absentApprovalConfigNodeDetails;
-                                return notifyUsers.item.CompareTo(notifyUsers2.item, comp);
+                                AbsentApprovalConfigNodeDetails.NotifyUsers left = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
+                                AbsentApprovalConfigNodeDetails.NotifyUsers right = (AbsentApprovalConfigNodeDetails.NotifyUsers)other;
+                                return left.item.CompareTo(right.item, comp);
                             }
                         default:
                             return 0;
                     }
                 }
 
-                return num - num2;
+                return thisTag - otherTag;
             }
 
-            if ((object)((Config.AbsentApprovalConfigNodeDetails)obj) != null)
+            if (other != null)
             {
                 return -1;
             }
@@ -334,48 +334,48 @@ namespace Jalbeno.Absences.Config
         /// </summary>
         public int GetHashCode(IEqualityComparer comp)
         {
-            if ((object)this != null)
+            if (this != null)
             {
-                int num = 0;
+                int hash = 0;
                 switch (Tag)
                 {
                     case 1:
                         {
                             AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
-                            num = 1;
+                            hash = 1;
                             // For case 1 the mixing term is (1 << 6) + (1 >> 2) = 64 + 0 = 64, so
                             // the hash is -1640531527 + itemHash + 64.
-                            num = -1640531527 + (departmentOrWorkareaCondition.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                            return num;
+                            hash = -1640531527 + (departmentOrWorkareaCondition.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                            return hash;
                         }
                     case 2:
                         {
                             AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
-                            num = 2;
-                            num = -1640531527 + (contractTypeOrContractTypeCategoryCondition.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                            return num;
+                            hash = 2;
+                            hash = -1640531527 + (contractTypeOrContractTypeCategoryCondition.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                            return hash;
                         }
                     case 3:
                         {
                             AbsentApprovalConfigNodeDetails.StaticApproval staticApproval = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
-                            num = 3;
-                            num = -1640531527 + (staticApproval.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                            return num;
+                            hash = 3;
+                            hash = -1640531527 + (staticApproval.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                            return hash;
                         }
                     case 4:
                         {
                             AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
-                            num = 4;
-                            num = -1640531527 + (productionRoleApproval.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                            return num;
+                            hash = 4;
+                            hash = -1640531527 + (productionRoleApproval.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                            return hash;
                         }
                     case 5:
                         {
                             AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
-                            num = 5;
+                            hash = 5;
                             // For case 5 the mixing term is (5 << 6) + (5 >> 2) = 320 + 1 = 321.
-                            num = -1640531527 + (notifyUsers.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                            return num;
+                            hash = -1640531527 + (notifyUsers.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                            return hash;
                         }
                     default:
                         // Only Trigger gets here, and its hash is its tag, 0. That is the same
@@ -402,13 +402,13 @@ namespace Jalbeno.Absences.Config
         /// </summary>
         public bool Equals(AbsentApprovalConfigNodeDetails obj, IEqualityComparer comp)
         {
-            if ((object)this != null)
+            if (this != null)
             {
                 if (obj != null)
                 {
-                    int num = _tag;
-                    int num2 = obj._tag;
-                    if (num != num2)
+                    int thisTag = _tag;
+                    int otherTag = obj._tag;
+                    if (thisTag != otherTag)
                     {
                         return false;
                     }
@@ -420,33 +420,33 @@ namespace Jalbeno.Absences.Config
                     {
                         case 1:
                             {
-                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
-                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition2 = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)obj;
-                                return departmentOrWorkareaCondition.item.Equals(departmentOrWorkareaCondition2.item, comp);
+                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition left = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
+                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition right = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)obj;
+                                return left.item.Equals(right.item, comp);
                             }
                         case 2:
                             {
-                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
-                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition2 = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)obj;
-                                return contractTypeOrContractTypeCategoryCondition.item.Equals(contractTypeOrContractTypeCategoryCondition2.item, comp);
+                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition left = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
+                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition right = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)obj;
+                                return left.item.Equals(right.item, comp);
                             }
                         case 3:
                             {
-                                AbsentApprovalConfigNodeDetails.StaticApproval staticApproval = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
-                                AbsentApprovalConfigNodeDetails.StaticApproval staticApproval2 = (AbsentApprovalConfigNodeDetails.StaticApproval)obj;
-                                return staticApproval.item.Equals(staticApproval2.item, comp);
+                                AbsentApprovalConfigNodeDetails.StaticApproval left = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
+                                AbsentApprovalConfigNodeDetails.StaticApproval right = (AbsentApprovalConfigNodeDetails.StaticApproval)obj;
+                                return left.item.Equals(right.item, comp);
                             }
                         case 4:
                             {
-                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
-                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval2 = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)obj;
-                                return productionRoleApproval.item.Equals(productionRoleApproval2.item, comp);
+                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval left = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
+                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval right = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)obj;
+                                return left.item.Equals(right.item, comp);
                             }
                         case 5:
                             {
-                                AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
-                                AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers2 = (AbsentApprovalConfigNodeDetails.NotifyUsers)obj;
-                                return notifyUsers.item.Equals(notifyUsers2.item, comp);
+                                AbsentApprovalConfigNodeDetails.NotifyUsers left = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
+                                AbsentApprovalConfigNodeDetails.NotifyUsers right = (AbsentApprovalConfigNodeDetails.NotifyUsers)obj;
+                                return left.item.Equals(right.item, comp);
                             }
                     }
                 }
@@ -468,10 +468,10 @@ namespace Jalbeno.Absences.Config
         /// </summary>
         public bool Equals(object obj, IEqualityComparer comp)
         {
-            var obj2 = obj as Config.AbsentApprovalConfigNodeDetails;
-            if (obj2 != null)
+            var other = obj as Config.AbsentApprovalConfigNodeDetails;
+            if (other != null)
             {
-                return Equals(obj2, comp);
+                return Equals(other, comp);
             }
 
             return false;
@@ -482,13 +482,13 @@ namespace Jalbeno.Absences.Config
         /// </summary>
         public bool Equals(AbsentApprovalConfigNodeDetails obj)
         {
-            if ((object)this != null)
+            if (this != null)
             {
                 if (obj != null)
                 {
-                    int num = _tag;
-                    int num2 = obj._tag;
-                    if (num != num2)
+                    int thisTag = _tag;
+                    int otherTag = obj._tag;
+                    if (thisTag != otherTag)
                     {
                         return false;
                     }
@@ -499,33 +499,33 @@ namespace Jalbeno.Absences.Config
                     {
                         case 1:
                             {
-                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
-                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition departmentOrWorkareaCondition2 = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)obj;
-                                return departmentOrWorkareaCondition.item.Equals(departmentOrWorkareaCondition2.item);
+                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition left = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)this;
+                                AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition right = (AbsentApprovalConfigNodeDetails.DepartmentOrWorkareaCondition)obj;
+                                return left.item.Equals(right.item);
                             }
                         case 2:
                             {
-                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
-                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition contractTypeOrContractTypeCategoryCondition2 = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)obj;
-                                return contractTypeOrContractTypeCategoryCondition.item.Equals(contractTypeOrContractTypeCategoryCondition2.item);
+                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition left = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)this;
+                                AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition right = (AbsentApprovalConfigNodeDetails.ContractTypeOrContractTypeCategoryCondition)obj;
+                                return left.item.Equals(right.item);
                             }
                         case 3:
                             {
-                                AbsentApprovalConfigNodeDetails.StaticApproval staticApproval = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
-                                AbsentApprovalConfigNodeDetails.StaticApproval staticApproval2 = (AbsentApprovalConfigNodeDetails.StaticApproval)obj;
-                                return staticApproval.item.Equals(staticApproval2.item);
+                                AbsentApprovalConfigNodeDetails.StaticApproval left = (AbsentApprovalConfigNodeDetails.StaticApproval)this;
+                                AbsentApprovalConfigNodeDetails.StaticApproval right = (AbsentApprovalConfigNodeDetails.StaticApproval)obj;
+                                return left.item.Equals(right.item);
                             }
                         case 4:
                             {
-                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
-                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval productionRoleApproval2 = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)obj;
-                                return productionRoleApproval.item.Equals(productionRoleApproval2.item);
+                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval left = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)this;
+                                AbsentApprovalConfigNodeDetails.ProductionRoleApproval right = (AbsentApprovalConfigNodeDetails.ProductionRoleApproval)obj;
+                                return left.item.Equals(right.item);
                             }
                         case 5:
                             {
-                                AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
-                                AbsentApprovalConfigNodeDetails.NotifyUsers notifyUsers2 = (AbsentApprovalConfigNodeDetails.NotifyUsers)obj;
-                                return notifyUsers.item.Equals(notifyUsers2.item);
+                                AbsentApprovalConfigNodeDetails.NotifyUsers left = (AbsentApprovalConfigNodeDetails.NotifyUsers)this;
+                                AbsentApprovalConfigNodeDetails.NotifyUsers right = (AbsentApprovalConfigNodeDetails.NotifyUsers)obj;
+                                return left.item.Equals(right.item);
                             }
                     }
                 }
@@ -547,10 +547,10 @@ namespace Jalbeno.Absences.Config
         /// </summary>
         public sealed override bool Equals(object obj)
         {
-            var obj2 = obj as Config.AbsentApprovalConfigNodeDetails;
-            if (obj2 != null)
+            var other = obj as Config.AbsentApprovalConfigNodeDetails;
+            if (other != null)
             {
-                return Equals(obj2);
+                return Equals(other);
             }
 
             return false;

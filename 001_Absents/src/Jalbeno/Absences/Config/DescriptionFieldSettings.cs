@@ -54,39 +54,37 @@ public sealed class DescriptionFieldSettings : IEquatable<DescriptionFieldSettin
     {
       if (obj != null)
       {
-        int num;
-        IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        bool flag = this.isRequired;
-        bool flag2 = obj.isRequired;
+        bool leftRequired = this.isRequired;
+        bool rightRequired = obj.isRequired;
         // Gives -1, 0 or 1, so false sorts before true.
-        num = (flag ? 1 : 0) - (flag2 ? 1 : 0);
-        if (num < 0)
+        int requiredComparison = (leftRequired ? 1 : 0) - (rightRequired ? 1 : 0);
+        if (requiredComparison < 0)
         {
-          return num;
+          return requiredComparison;
         }
-        if (num > 0)
+        if (requiredComparison > 0)
         {
-          return num;
+          return requiredComparison;
         }
         // Fields are compared in declaration order, and the first non-zero result decides. Label
         // is therefore only reached when IsRequired is equal.
-        int num2 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.label, obj.label);
-        if (num2 < 0)
+        int labelComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.label, obj.label);
+        if (labelComparison < 0)
         {
-          return num2;
+          return labelComparison;
         }
-        if (num2 > 0)
+        if (labelComparison > 0)
         {
-          return num2;
+          return labelComparison;
         }
-        int num3 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.placeholder, obj.placeholder);
-        if (num3 < 0)
+        int placeholderComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.placeholder, obj.placeholder);
+        if (placeholderComparison < 0)
         {
-          return num3;
+          return placeholderComparison;
         }
-        if (num3 > 0)
+        if (placeholderComparison > 0)
         {
-          return num3;
+          return placeholderComparison;
         }
         return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, this.description, obj.description);
       }
@@ -108,44 +106,43 @@ public sealed class DescriptionFieldSettings : IEquatable<DescriptionFieldSettin
     DescriptionFieldSettings other = (DescriptionFieldSettings)obj;
     if (this != null)
     {
-      if ((DescriptionFieldSettings)obj != null)
+      if (other != null)
       {
-        int num;
-        bool flag = this.isRequired;
-        bool flag2 = other.isRequired;
+        bool leftRequired = this.isRequired;
+        bool rightRequired = other.isRequired;
         // The supplied comparer is not used for IsRequired. Only the option fields go through it.
-        num = (flag ? 1 : 0) - (flag2 ? 1 : 0);
-        if (num < 0)
+        int requiredComparison = (leftRequired ? 1 : 0) - (rightRequired ? 1 : 0);
+        if (requiredComparison < 0)
         {
-          return num;
+          return requiredComparison;
         }
-        if (num > 0)
+        if (requiredComparison > 0)
         {
-          return num;
+          return requiredComparison;
         }
-        int num2 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.label, other.label);
-        if (num2 < 0)
+        int labelComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.label, other.label);
+        if (labelComparison < 0)
         {
-          return num2;
+          return labelComparison;
         }
-        if (num2 > 0)
+        if (labelComparison > 0)
         {
-          return num2;
+          return labelComparison;
         }
-        int num3 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.placeholder, other.placeholder);
-        if (num3 < 0)
+        int placeholderComparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.placeholder, other.placeholder);
+        if (placeholderComparison < 0)
         {
-          return num3;
+          return placeholderComparison;
         }
-        if (num3 > 0)
+        if (placeholderComparison > 0)
         {
-          return num3;
+          return placeholderComparison;
         }
         return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this.description, other.description);
       }
       return 1;
     }
-    if ((DescriptionFieldSettings)obj != null)
+    if (other != null)
     {
       return -1;
     }
@@ -155,14 +152,14 @@ public sealed class DescriptionFieldSettings : IEquatable<DescriptionFieldSettin
     if (this != null)
     {
       // Fields are mixed in reverse declaration order, with IsRequired last. Each step adds the
-      // field hash and (num << 6) + (num >> 2) to the constant. For example, num = 4 contributes
+      // field hash and (hash << 6) + (hash >> 2) to the constant. For example, hash = 4 contributes
       // 256 + 1 = 257.
-      int num = 0;
-      num = (-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.description) + ((num << 6) + (num >> 2))));
-      num = (-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.placeholder) + ((num << 6) + (num >> 2))));
-      num = (-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.label) + ((num << 6) + (num >> 2))));
-      num = (-1640531527 + ((this.isRequired ? 1 : 0) + ((num << 6) + (num >> 2))));
-      return num;
+      int hash = 0;
+      hash = (-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.description) + ((hash << 6) + (hash >> 2))));
+      hash = (-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.placeholder) + ((hash << 6) + (hash >> 2))));
+      hash = (-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.label) + ((hash << 6) + (hash >> 2))));
+      hash = (-1640531527 + ((this.isRequired ? 1 : 0) + ((hash << 6) + (hash >> 2))));
+      return hash;
     }
     return 0;
   }

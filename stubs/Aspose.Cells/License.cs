@@ -1,5 +1,5 @@
-// Stand-in for Aspose.Cells.License (paid library, not served). The tree holds no licence file and none is made:
-// every licence is refused, as the library refuses one it cannot read.
+// Stand-in for Aspose.Cells.License (paid library, not served). The tree holds no licence file and none is made
+// (PLAN.md Decision 6): every licence is refused, as the library refuses one it cannot read.
 using System;
 using System.IO;
 

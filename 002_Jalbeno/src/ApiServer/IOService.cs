@@ -54,23 +54,13 @@ public class IOService
         {
             await _semaphoreSlim.WaitAsync();
             
-            var extension = Path.GetExtension(path);
-            // A path without an extension is treated as a directory, so a file with no extension
-            // is not deleted here.
-            if (extension.IsNullOrEmpty())
+            if (File.Exists(path)) 
             {
-                // assume directory
-                if (Directory.Exists(path)) 
-                {
-                    Directory.Delete(path, recursive);
-                }
+                File.Delete(path);
             }
-            else
+            else if (Directory.Exists(path)) 
             {
-                if (File.Exists(path)) 
-                {
-                    File.Delete(path);
-                }
+                Directory.Delete(path, recursive);
             }
         }
         finally
@@ -85,13 +75,7 @@ public class IOService
         {
             var data = new byte[stream.Length];
             await _semaphoreSlim.WaitAsync();
-            var totalRead = 0;
-            while (totalRead < data.Length)
-            {
-                var read = await stream.ReadAsync(data, totalRead, data.Length - totalRead);
-                if (read == 0) break;
-                totalRead += read;
-            }
+            await stream.ReadAtLeastAsync(data, data.Length, throwOnEndOfStream: false);
             return data;
         }
         finally

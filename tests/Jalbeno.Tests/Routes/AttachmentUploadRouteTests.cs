@@ -48,6 +48,8 @@ public class AttachmentUploadRouteTests(ServerFactory factory)
         }
 
         Assert.Equal(string.Concat(chunks), File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(basePath, "files")))));
+        // The joined chunks' temporary file, named by the guid alone, is deleted.
+        Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), guid)));
         Directory.Delete(basePath, true);
     }
 

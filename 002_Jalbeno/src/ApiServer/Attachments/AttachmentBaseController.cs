@@ -139,7 +139,8 @@ namespace Jalbeno.ApiServer.Attachments
             return query;
         }
 
-        private async Task<TAttachmentMetadata> GetAttachmentMetadataFromRequest()
+        /// <summary>The request's attachment metadata; throws Forbidden when the user may not read it, or write it when asked.</summary>
+        private async Task<TAttachmentMetadata> GetAttachmentMetadataFromRequest(bool write)
         {
             var attachmentId = this.Request.TryReadFromRequestHeaderOrQueryParameter("AttachmentId");
 
@@ -148,10 +149,16 @@ namespace Jalbeno.ApiServer.Attachments
                 throw new BadRequestException("AttachmentId not found in request");
             }
 
-            return await this.IncludeForPermissions(this._jalbenoContext
+            var attachmentMetadata = await this.IncludeForPermissions(this._jalbenoContext
                 .Set<TAttachmentMetadata>()
                 .Include((TAttachmentMetadata v) => v.Attachment))
                 .SingleAsync((TAttachmentMetadata v) => v.Attachment.AttachmentId == attachmentId);
+            if (!(write ? CanWrite(attachmentMetadata) : CanRead(attachmentMetadata)))
+            {
+                throw new ForbiddenException();
+            }
+
+            return attachmentMetadata;
         }
 
 
@@ -160,11 +167,7 @@ namespace Jalbeno.ApiServer.Attachments
         {
             this.Request.LogHeaders(Logger);
 
-            var attachmentMetadata = await GetAttachmentMetadataFromRequest();
-            if (!CanWrite(attachmentMetadata))
-            {
-                throw new ForbiddenException();
-            }
+            var attachmentMetadata = await GetAttachmentMetadataFromRequest(write: true);
 
 
 
@@ -187,11 +190,7 @@ namespace Jalbeno.ApiServer.Attachments
             {
                 Request.LogHeaders(Logger);
 
-                var attachmentMetadata = await GetAttachmentMetadataFromRequest();
-                if (!CanRead(attachmentMetadata))
-                {
-                    throw new ForbiddenException();
-                }
+                var attachmentMetadata = await GetAttachmentMetadataFromRequest(write: false);
                 var fileInfo = await _fileService.GetFileStreamForAttachmentId(
                     attachmentMetadata.Attachment.AttachmentId);
 
@@ -220,11 +219,7 @@ namespace Jalbeno.ApiServer.Attachments
             [HttpGet("thumbnail")]
             public async Task<ActionResult> GetThumbnailFile(int attachmentId, int pixelSize, bool portrait)
             {
-                TAttachmentMetadata attachmentMetadata = await this.GetAttachmentMetadataFromRequest();
-                if (!this.CanRead(attachmentMetadata))
-                {
-                    throw new ForbiddenException();
-                }
+                TAttachmentMetadata attachmentMetadata = await this.GetAttachmentMetadataFromRequest(write: false);
 
                 try
                 {
@@ -246,11 +241,7 @@ namespace Jalbeno.ApiServer.Attachments
                 var partialMetadata =
                     Newtonsoft.Json.JsonConvert.DeserializeObject<TPartialAttachmentMetadata>(requestMetadata);
 
-                var metadata = await GetAttachmentMetadataFromRequest();
-                if (!CanWrite(metadata))
-                {
-                    throw new ForbiddenException();
-                }
+                var metadata = await GetAttachmentMetadataFromRequest(write: true);
 
                 await _fileService.UpdateAttachment(metadata.Attachment, requestFile.OpenReadStream());
                 ApplyUpdatesFromPartial(metadata, partialMetadata);
@@ -263,11 +254,7 @@ namespace Jalbeno.ApiServer.Attachments
             public async Task<ActionResult> UpdateFile()
             {
                 var formFile = this.HttpContext.Request.Form.Files.First();
-                var metadata = await GetAttachmentMetadataFromRequest();
-                if (!CanWrite(metadata))
-                {
-                    throw new ForbiddenException();
-                }
+                var metadata = await GetAttachmentMetadataFromRequest(write: true);
 
                 metadata.Attachment.AttachmentName = formFile.FileName;
 
@@ -280,11 +267,7 @@ namespace Jalbeno.ApiServer.Attachments
             [HttpPost("update-attachment-metadata")]
             public async Task<ActionResult> UpdateMetadata([FromBody] TPartialAttachmentMetadata newMetadata)
             {
-                TAttachmentMetadata metadata = await GetAttachmentMetadataFromRequest();
-                if (!CanWrite(metadata))
-                {
-                    throw new ForbiddenException();
-                }
+                TAttachmentMetadata metadata = await GetAttachmentMetadataFromRequest(write: true);
 
                 if (!ModelState.IsValid)
                 {

@@ -17,10 +17,8 @@ public static class ConfigureHangfireService
                 config
                     .SetDataCompatibilityLevel(CompatibilityLevel.Version_110)
                     .UseSimpleAssemblyNameTypeSerializer()
-                    .UseRecommendedSerializerSettings();
-
-                if (featureFlags.Hangfire.UseSqlServer && !string.IsNullOrEmpty(connectionString))
-                    config.UsePostgreSqlStorage(c => c.UseNpgsqlConnection(connectionString));
+                    .UseRecommendedSerializerSettings()
+                    .UsePostgreSqlStorage(c => c.UseNpgsqlConnection(connectionString));
             });
             services.AddHangfireServer();
 

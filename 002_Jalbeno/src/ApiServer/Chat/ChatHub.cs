@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.SignalR;
 using Jalbeno.ApiServer.PushNotificationService;
 using Jalbeno.Data.Models;
+using Jalbeno.Data.Identity;
 using System.Collections.Concurrent;
 using System.Security.Claims;
 
@@ -152,8 +153,7 @@ public class ChatHub : Hub
     /// </summary>
     public async Task NotifyChatMembers(int chatId)
     {
-        string? userIdClaim = Context.User?.FindFirst(ClaimTypes.NameIdentifier)?.Value;
-        if (userIdClaim == null || !int.TryParse(userIdClaim, out int userId))
+        if (Context.User.GetJalbenoUserId() is not int userId)
         {
             return;
         }

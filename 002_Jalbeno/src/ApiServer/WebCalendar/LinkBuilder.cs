@@ -23,8 +23,8 @@ public class LinkBuilder
         WebCalendarProfile calendarProfile,
         WebCalendarSettings webCalendarSettings)
     {
-        // Host, port and scheme come from the Referer header rather than this request, so the
-        // external links point at the address the caller saw.
+        // Host, port and scheme come from an absolute Referer header, else from this request, so
+        // the external links point at the address the caller saw.
         var referer = new Referer(m_request);
 
         // Relative link built from routing alone, with no scheme or host.

@@ -192,24 +192,26 @@ public class ExchangeCalendarSynchronizer
 
         if (sslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors)
         {
-            if (chain != null && chain.ChainStatus != null)
+            if (chain == null || chain.ChainStatus == null)
             {
-                foreach (X509ChainStatus status in chain.ChainStatus)
-                {
-                    if (certificate.Subject == certificate.Issuer &&
-                        status.Status       == X509ChainStatusFlags.UntrustedRoot)
-                    {
-                        continue;
-                    }
+                return false;
+            }
 
-                    if (status.Status != X509ChainStatusFlags.NoError)
-                    {
-                        return false;
-                    }
+            foreach (X509ChainStatus status in chain.ChainStatus)
+            {
+                if (certificate.Subject == certificate.Issuer &&
+                    status.Status       == X509ChainStatusFlags.UntrustedRoot)
+                {
+                    continue;
+                }
+
+                if (status.Status != X509ChainStatusFlags.NoError)
+                {
+                    return false;
                 }
             }
 
-            return chain != null && chain.ChainStatus != null;
+            return true;
         }
 
         return false;

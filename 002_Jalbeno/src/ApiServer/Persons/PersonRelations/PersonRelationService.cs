@@ -90,12 +90,11 @@ public class PersonRelationService
 
     private async Task<PersonRelationDto> MapPersonRelationToDtoAsync(PersonRelation pr, bool isContactPerson, HashSet<int> path)
     {
-        var xPersonRelations = await GetPersonRelationsAsync(pr.ChildPersonId, false);
-
         List<PersonRelationDto> contactPersons = new List<PersonRelationDto>();
 
         if (isContactPerson)
         {
+            var xPersonRelations = await GetPersonRelationsAsync(pr.ChildPersonId, false);
             foreach (var xPersonRelation in xPersonRelations)
             {
                 bool isNew = path.Add(xPersonRelation.ChildPersonId);

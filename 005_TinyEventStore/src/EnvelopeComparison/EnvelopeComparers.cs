@@ -17,51 +17,6 @@ namespace EnvelopeComparison
         /// Timestamp, then the Header; the first nonzero result wins. A None option sorts before
         /// any Some value under F# generic comparison.
         /// </summary>
-        internal static int CompareEventMetadata<streamId, @event, header>(EventEnvelope<streamId, @event, header> @this, EventEnvelope<streamId, @event, header> obj)
-        {
-            int comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<CausationId>>(LanguagePrimitives.GenericComparer, @this.CausationId, obj.CausationId);
-            if (comparison != 0)
-                return comparison;
-            comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<CorrelationId>>(LanguagePrimitives.GenericComparer, @this.CorrelationId, obj.CorrelationId);
-            if (comparison != 0)
-                return comparison;
-            comparison = ((@this.Version > obj.Version) ? 1 : 0) - ((@this.Version < obj.Version) ? 1 : 0);
-            if (comparison != 0)
-                return comparison;
-            comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTimeOffset>(LanguagePrimitives.GenericComparer, @this.Timestamp, obj.Timestamp);
-            if (comparison != 0)
-                return comparison;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<header>(LanguagePrimitives.GenericComparer, @this.Header, obj.Header);
-        }
-
-        /// <summary>
-        /// Orders event envelopes by SchemaVersion first, so envelopes with different schema
-        /// versions never reach the payload or header comparison. Then StreamId, Payload and
-        /// EventId are compared, and the remaining fields fall through to CompareEventMetadata.
-        /// Every step uses LanguagePrimitives.GenericComparer rather than a caller-supplied
-        /// comparer.
-        /// </summary>
-        internal static int CompareEventEnvelopes<streamId, @event, header>(EventEnvelope<streamId, @event, header> @this, EventEnvelope<streamId, @event, header> obj)
-        {
-            int comparison = ((@this.SchemaVersion > obj.SchemaVersion) ? 1 : 0) - ((@this.SchemaVersion < obj.SchemaVersion) ? 1 : 0);
-            if (comparison != 0)
-                return comparison;
-            comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<streamId>(LanguagePrimitives.GenericComparer, @this.StreamId, obj.StreamId);
-            if (comparison != 0)
-                return comparison;
-            comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<@event>(LanguagePrimitives.GenericComparer, @this.Payload, obj.Payload);
-            if (comparison != 0)
-                return comparison;
-            comparison = @this.EventId.CompareTo(obj.EventId, LanguagePrimitives.GenericComparer);
-            if (comparison != 0)
-                return comparison;
-            return CompareEventMetadata(@this, obj);
-        }
-
-        /// <summary>
-        /// Same field order as CompareEventMetadata, but every step uses the caller's comparer.
-        /// Keep the two in step, or sorting with and without a custom comparer would disagree.
-        /// </summary>
         internal static int CompareEventMetadataWith<streamId, @event, header>(IComparer comp, EventEnvelope<streamId, @event, header> @this, EventEnvelope<streamId, @event, header> obj)
         {
             int comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<CausationId>>(comp, @this.CausationId, obj.CausationId);
@@ -80,8 +35,10 @@ namespace EnvelopeComparison
         }
 
         /// <summary>
-        /// Comparer-taking twin of CompareEventEnvelopes, with the same field order. Here comp is
-        /// passed through to EventId.CompareTo and to the metadata tie-breaker.
+        /// Orders event envelopes by SchemaVersion first, so envelopes with different schema
+        /// versions never reach the payload or header comparison. Then StreamId, Payload and
+        /// EventId are compared, and the remaining fields fall through to CompareEventMetadataWith.
+        /// Every step uses comp (CompareTo(EventEnvelope) passes LanguagePrimitives.GenericComparer).
         /// </summary>
         internal static int CompareEventEnvelopesWith<streamId, @event, header>(IComparer comp, EventEnvelope<streamId, @event, header> @this, EventEnvelope<streamId, @event, header> obj)
         {
@@ -156,29 +113,9 @@ namespace EnvelopeComparison
 
         /// <summary>
         /// Orders command envelopes by CorrelationId, then CausationId, then CommandId, then
-        /// ExpectedVersion, then the Timestamp. The StreamId, Header and Command never take part,
-        /// so two commands differing only in those fields compare as 0.
-        /// </summary>
-        internal static int CompareCommandEnvelopes<TId, TCommand, commandHeader>(CommandEnvelope<TId, TCommand, commandHeader> @this, CommandEnvelope<TId, TCommand, commandHeader> obj)
-        {
-            int comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<CorrelationId>>(LanguagePrimitives.GenericComparer, @this.CorrelationId, obj.CorrelationId);
-            if (comparison != 0)
-                return comparison;
-            comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<EventId>>(LanguagePrimitives.GenericComparer, @this.CausationId, obj.CausationId);
-            if (comparison != 0)
-                return comparison;
-            comparison = @this.CommandId.CompareTo(obj.CommandId, LanguagePrimitives.GenericComparer);
-            if (comparison != 0)
-                return comparison;
-            comparison = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<uint>>(LanguagePrimitives.GenericComparer, @this.ExpectedVersion, obj.ExpectedVersion);
-            if (comparison != 0)
-                return comparison;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTimeOffset>(LanguagePrimitives.GenericComparer, @this.Timestamp, obj.Timestamp);
-        }
-
-        /// <summary>
-        /// Same order as CompareCommandEnvelopes, with the caller's comparer used throughout,
-        /// including inside CommandId.CompareTo.
+        /// ExpectedVersion, then the Timestamp, with comp used throughout, including inside
+        /// CommandId.CompareTo. The StreamId, Header and Command never take part, so two commands
+        /// differing only in those fields compare as 0.
         /// </summary>
         internal static int CompareCommandEnvelopesWith<TId, TCommand, commandHeader>(IComparer comp, CommandEnvelope<TId, TCommand, commandHeader> @this, CommandEnvelope<TId, TCommand, commandHeader> obj)
         {

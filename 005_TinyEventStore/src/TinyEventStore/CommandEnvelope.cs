@@ -41,7 +41,7 @@ namespace TinyEventStore
             new(streamId, header, command, FSharpOption<CorrelationId>.Some(TinyEventStore.CorrelationId.New()), null, CommandId.New(), null, DateTimeOffset.UtcNow);
 
         public int CompareTo(CommandEnvelope<TId, TCommand, commandHeader> obj) =>
-            obj == null ? 1 : EnvelopeComparers.CompareCommandEnvelopes(this, obj);
+            obj == null ? 1 : EnvelopeComparers.CompareCommandEnvelopesWith(LanguagePrimitives.GenericComparer, this, obj);
 
         public int CompareTo(object obj) => CompareTo((CommandEnvelope<TId, TCommand, commandHeader>)obj);
 

@@ -50,7 +50,7 @@ namespace TinyEventStore
                 correlationId, version, DateTimeOffset.UtcNow, header);
 
         public int CompareTo(EventEnvelope<streamId, @event, header> obj) =>
-            obj == null ? 1 : EnvelopeComparers.CompareEventEnvelopes(this, obj);
+            obj == null ? 1 : EnvelopeComparers.CompareEventEnvelopesWith(LanguagePrimitives.GenericComparer, this, obj);
 
         public int CompareTo(object obj) => CompareTo((EventEnvelope<streamId, @event, header>)obj);
 

@@ -47,12 +47,12 @@ namespace TinyEventStore
                 }
             }
             var initialState = result.Item1;
-            var eventsToEvolve = result.Item2;
+            var eventsToEvolve = SeqModule.ToList(result.Item2);
             // The sequence to evolve is empty when a snapshot is already at the newest version, or
             // when the stream holds exactly one event. Then the event passed to create is returned,
             // or the default when there is none.
-            var lastEvolved = SeqModule.TryLast(eventsToEvolve);
-            return new Tuple<state, EventEnvelope<id, @event, header>>(ListModule.Fold(evolve, initialState, SeqModule.ToList(eventsToEvolve)), lastEvolved != null ? lastEvolved.Value : lastFolded);
+            var lastEvolved = ListModule.TryLast(eventsToEvolve);
+            return new Tuple<state, EventEnvelope<id, @event, header>>(ListModule.Fold(evolve, initialState, eventsToEvolve), lastEvolved != null ? lastEvolved.Value : lastFolded);
         }
 
         /// <summary>

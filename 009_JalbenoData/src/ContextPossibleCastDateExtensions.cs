@@ -26,8 +26,11 @@ public static class ContextPossibleCastDateExtensions
         var productionIds = productions.Select(n => n.ProductionId).ToList();
         // The ThenInclude filter keeps only links with a child production id, so the
         // null-forgiving Value cannot fail here.
-        var childProductionIds = productions.SelectMany(n => n.ProductionTimeFlowChildProductions).Select(n2 => n2.ChildProductionId!.Value)
-            .ToList();
+        var childProductionIdsByParent = productions
+            .SelectMany(p => p.ProductionTimeFlowChildProductions.Select(c => (Parent: p.ProductionId, Child: c.ChildProductionId!.Value)))
+            .Distinct()
+            .ToLookup(n => n.Parent, n => n.Child);
+        var childProductionIds = childProductionIdsByParent.SelectMany(g => g).ToList();
 
         // Roles in child productions count as well, so a standing role in a child production also
         // makes the parent's activities candidates.
@@ -40,11 +43,7 @@ public static class ContextPossibleCastDateExtensions
             .AsNoTracking()
             .ToListAsync();
         var roleIds = basicCastOfPerson.Select(n => n.Role.RoleId).Distinct();
-        var productionWithCastIds = basicCastOfPerson.Select(n => n.Role.ProductionId).Distinct().ToList();
-        var childProductionIdsByParent = productions
-            .SelectMany(p => p.ProductionTimeFlowChildProductions.Select(c => (Parent: p.ProductionId, Child: c.ChildProductionId!.Value)))
-            .Distinct()
-            .ToLookup(n => n.Parent, n => n.Child);
+        var productionWithCastIds = basicCastOfPerson.Select(n => n.Role.ProductionId).ToHashSet();
         var activityProductionIds = productionWithCastIds
             .Union(childProductionIdsByParent.Where(g => g.Any(productionWithCastIds.Contains)).Select(g => g.Key))
             .ToList();

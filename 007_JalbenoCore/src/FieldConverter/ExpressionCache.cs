@@ -35,20 +35,11 @@ namespace Jalbeno.Core.FieldConverter
         /// <returns></returns>
         public Expression GetOrAddExpression(string expressionText)
         {
-            // Wiederholter Aufruf der Methode (siehe DCL)
-            Expression expression;
+            // The dictionary is read and written under the lock only: two threads that both missed
+            // the lookup would otherwise both call Add, and the second Add throws on the duplicate key.
             lock (m_expressionsSync)
             {
-                if (m_expressions.TryGetValue(expressionText, out expression))
-                    return expression;
-            }
-
-            // The lookup is repeated inside the lock. Without it, two threads that both missed the
-            // first check would both call Add, and the second Add throws on the duplicate key.
-            lock (m_expressionsSync)
-            {
-                // Doppelparse wahrscheinlich (siehe DCL)
-                if (m_expressions.TryGetValue(expressionText, out expression))
+                if (m_expressions.TryGetValue(expressionText, out Expression expression))
                     return expression;
 
                 // Parsing happens while the lock is held, so threads that miss the cache wait for

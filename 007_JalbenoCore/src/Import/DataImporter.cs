@@ -106,12 +106,9 @@ namespace Jalbeno.Core.Import
                     // A failed status code throws, so the caller logs it and adds no file to
                     // the list of files to import.
                     response.EnsureSuccessStatusCode();
-                    if (response.IsSuccessStatusCode)
+                    using (var stream = File.Open(targetFile, FileMode.Create, FileAccess.Write))
                     {
-                        using (var stream = File.Open(targetFile, FileMode.Create, FileAccess.Write))
-                        {
-                            response.Content.CopyToAsync(stream).GetAwaiter().GetResult();
-                        }
+                        response.Content.CopyToAsync(stream).GetAwaiter().GetResult();
                     }
                 }
             }

@@ -463,28 +463,19 @@ namespace Jalbeno.Core.Import
             out string resultDescription)
         {
             resultDescription = string.Empty;
-            foreach (var group in values.GroupBy(n => n.Item2.Mapping.IdentityRank).OrderBy(n => n.Key))
+            foreach (var group in values.Where(v => !string.IsNullOrEmpty(v.Item1))
+                         .GroupBy(n => n.Item2.Mapping.IdentityRank).OrderBy(n => n.Key))
             {
                 IEnumerable<TData> datas = m_dataRepository;
-                bool filtered = false;
 
                 foreach (var value in group)
                 {
-                    if (!string.IsNullOrEmpty(value.Item1))
-                    {
-                        var identityField = value.Item2;
-                        filtered = true;
-                        datas = datas.Where(p => identityField.Field.Matches(p, value.Item1));
-                        // The description accumulates across groups that found nothing, and is
-                        // reset to null when no group matches.
-                        resultDescription = resultDescription.Add(string.Format(ImportLogPhraseImportingData,
-                            identityField.Mapping.FieldNameInFile, value.Item1), ", ");
-                    }
-                }
-
-                if (!filtered)
-                {
-                    continue;
+                    var identityField = value.Item2;
+                    datas = datas.Where(p => identityField.Field.Matches(p, value.Item1));
+                    // The description accumulates across groups that found nothing, and is
+                    // reset to null when no group matches.
+                    resultDescription = resultDescription.Add(string.Format(ImportLogPhraseImportingData,
+                        identityField.Mapping.FieldNameInFile, value.Item1), ", ");
                 }
 
                 var first = datas.FirstOrDefault();

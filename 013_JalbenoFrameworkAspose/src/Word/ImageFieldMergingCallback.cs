@@ -55,13 +55,11 @@ namespace Jalbeno.Framework.Aspose.Word
 
             // The merge engine reads the stream and closes it after the image is inserted.
             var stream = new MemoryStream();
-            {
-                // Saved in the source image's own format, so that format must be one the image can
-                // be saved to.
-                data.Image.Save(stream, image.RawFormat);
-                stream.Position = 0;
-                args.ImageStream = stream;
-            }
+            // Saved in the source image's own format, so that format must be one the image can
+            // be saved to.
+            data.Image.Save(stream, image.RawFormat);
+            stream.Position = 0;
+            args.ImageStream = stream;
             
             // Width and height are passed in points, so TransformImage must return sizes in
             // points.

@@ -125,7 +125,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 					if (IsPrimitiveOrDateTime(cell.Type) || cell.Formula != null)
 					{
 						if (cell.Formula != null)
-							wCell.Formula = ParseFormula(cell.Formula, startIndex, 0);
+							wCell.Formula = ParseFormula(cell.Formula, startIndex);
 						else
 							wCell.PutValue(Convert.ChangeType(cell.Value, Nullable.GetUnderlyingType(cell.Type) ?? cell.Type));
 
@@ -315,11 +315,11 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 		#region Parse Formula from CellElement
 
 		/// <summary>
-		/// Converts table-relative RnCm references into A1 references shifted by the given offsets.
+		/// Converts table-relative RnCm references into A1 references, rows shifted by the given offset.
 		/// Row indices are zero-based, so R0C0 with no offset becomes A1, and a "$" before R or C
 		/// is kept as absolute. On a parse failure it returns an "ERROR:" text instead of throwing.
 		/// </summary>
-		private static string ParseFormula(string input, int offsetRowIndex, int offsetColumnIndex)
+		private static string ParseFormula(string input, int offsetRowIndex)
 		{
 			const string pattern = @"[$]?R[0-9]+[$]?C[0-9]+";
 
@@ -350,7 +350,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 					return "ERROR: " + input + " :  Can't parse rowIndex";
 
 				string excelResult =
-					(absoluteColumns == 1 ? "$" : string.Empty) + CellsHelper.ColumnIndexToName(colIndex + offsetColumnIndex) + 
+					(absoluteColumns == 1 ? "$" : string.Empty) + CellsHelper.ColumnIndexToName(colIndex) + 
 					(absoluteRows == 1 ? "$" : string.Empty) + (rowIndexValue + offsetRowIndex + 1);
 
 				result = result.Remove(match.Index, match.Length).Insert(match.Index, excelResult);

@@ -30,13 +30,14 @@ namespace Jalbeno.Framework.Aspose.Word.Fields
             var rTime = new Regex(@"TIME\s*(\\@\s*""(?<picture>[^""]+)"")?(?<switches>(\\[lhs]\s*)+)*"
                 , RegexOptions.IgnoreCase | RegexOptions.Multiline);
 
-            if (!rTime.IsMatch(txtCampo))
+            var match = rTime.Match(txtCampo);
+            if (!match.Success)
                 throw new System.InvalidOperationException("Espressione non riconosciuta:" + this.RunText());
 
             string dataFormattata;
             
             // formato ora secondo il picture del campo, altrimenti ora breve della cultura
-            var picture = rTime.Match(txtCampo).Groups["picture"];
+            var picture = match.Groups["picture"];
             if (picture.Success)
                 dataFormattata = DateTime.Now.ToString(Regex.Replace(picture.Value, "am/pm", "tt", RegexOptions.IgnoreCase), culture);
             else

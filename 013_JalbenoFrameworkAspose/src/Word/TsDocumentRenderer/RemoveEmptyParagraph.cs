@@ -14,9 +14,10 @@ namespace Jalbeno.Framework.Aspose.Word.TsDocumentRenderer
             // or page breaks. The end mark is left out of the page break test, as a body's last
             // paragraph ends in a section break, the same character. The visitor continues after
             // each removal.
-            if (!paragraph.HasChildNodes || (string.IsNullOrEmpty(paragraph.GetText().Trim())
+            string text = paragraph.GetText();
+            if (!paragraph.HasChildNodes || (string.IsNullOrEmpty(text.Trim())
                 && paragraph.GetChildNodes(NodeType.Shape, true).Count == 0
-                && !paragraph.GetText().Remove(paragraph.GetText().Length - 1).Contains(ControlChar.PageBreak)))
+                && !text.Remove(text.Length - 1).Contains(ControlChar.PageBreak)))
             {
                 paragraph.Remove();
             }

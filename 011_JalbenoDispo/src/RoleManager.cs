@@ -159,7 +159,7 @@ namespace Jalbeno.Dispo
             };
             check.PerformApply += delegate(object sender, PerformActionEventArgs<List<ts_DataCast>> args)
             {
-                return args.Data.Aggregate(true, (success, d) => d.Delete() && success);
+                return DeleteAll(args.Data);
             };
             check.Collapsed = true;
             deleatableCast.ForEach(c => check.Messages.Add(new Message(MessageType.Question, true, FormatCast(c))));
@@ -171,6 +171,15 @@ namespace Jalbeno.Dispo
             // Example: the person's key name, the activity short name, then the start date
             // followed by the time as HH:mm.
             return $@"{c.Person.KeyName} {c.Activity.ActivityType.ShortName} {c.Start:d} - {c.Start:HH:mm}";
+        }
+
+        /// <summary>
+        /// Deletes every record, also after a failed delete, and returns true only if all deletes
+        /// succeeded.
+        /// </summary>
+        private static bool DeleteAll(IEnumerable<ts_DataBase> records)
+        {
+            return records.Aggregate(true, (success, d) => d.Delete() && success);
         }
 
         private static CheckObject<List<ts_DataCast>> GetUndeleatableCastsChecks(List<ts_DataCast> undeleatableCast)
@@ -209,7 +218,7 @@ namespace Jalbeno.Dispo
 
             check.PerformApply += delegate(object sender, PerformActionEventArgs<List<ts_DataCast>> args)
             {
-                return args.Data.Aggregate(true, (success, d) => d.Delete() && success);
+                return DeleteAll(args.Data);
             };
 
             // Unlike the task check, a count mismatch does not return early; the casts are still
@@ -240,7 +249,7 @@ namespace Jalbeno.Dispo
             };
             check.PerformApply += delegate(object sender, PerformActionEventArgs<List<ts_DataCast>> args)
             {
-                return args.Data.Aggregate(true, (success, d) => d.Delete() && success);
+                return DeleteAll(args.Data);
             };
             // Each cast held by a cash-desk position is shown as an error line.
             commandPositions.ForEach(c => check.Messages.Add(new Message(MessageType.Error, false, FormatCast(c.Key))));
@@ -265,7 +274,7 @@ namespace Jalbeno.Dispo
             };
             check.PerformApply += delegate(object sender, PerformActionEventArgs<List<ts_DataContractEngagement>> args)
             {
-                return args.Data.Aggregate(true, (success, d) => d.Delete() && success);
+                return DeleteAll(args.Data);
             };
             check.Collapsed = true;
             // A difference between the loaded contracts and the reported count adds a permission

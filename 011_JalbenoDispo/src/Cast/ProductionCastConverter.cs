@@ -67,48 +67,14 @@ public class ProductionCastConverter : ConverterBase<ProductionCast>
     {
       if (fieldName.StartsWith($"cast{i + 1}.", StringComparison.OrdinalIgnoreCase))
       {
-        var cast = data.GetCastByIndex(i);
-        // A missing cast, or a secret one while locked cast is not requested, yields an empty
-        // value but still counts as handled, so the field does not fall through to later checks.
-        if (cast != null && (!cast.IsSecret || m_outputLockedCast))
-        {
-          if (fieldName.EqualsIC($"cast{i + 1}.periodText"))
-          {
-            fieldValue = cast.GetSpecialPeriodText(data.Season, "d");
-            return true;
-          }
-
-          if (fieldName.EqualsIC($"cast{i + 1}.note"))
-          {
-            fieldValue = cast.Note;
-            return true;
-          }
-
-          // Any other cast field goes to the person's contact fields with the "castN." prefix
-          // removed, so "cast1.name" is asked for as "name".
-          var contactConverter = new ContactConverter(data.GetPersonByIndex(i));
-          // The contact converter has to be moved to its item before GetValue can read from it.
-          contactConverter.MoveNext();
-          return contactConverter.GetValue(fieldName.ToLower().Replace($"cast{i + 1}.", string.Empty), out fieldValue, pattern, parameters);
-        }
-
-        fieldValue = string.Empty;
-        return true;
+        return GetCastValue(data, i, $"cast{i + 1}.", true, fieldName, out fieldValue, pattern, parameters);
       }
     }
 
+    // "person." reads the person of the first cast; all its fields are contact fields.
     if (fieldName.StartsWith("person.", StringComparison.OrdinalIgnoreCase))
     {
-      var cast = data.GetCastByIndex(0);
-      if (cast != null && (!cast.IsSecret || m_outputLockedCast))
-      {
-        var contactConverter = new ContactConverter(data.GetPersonByIndex(0));
-        contactConverter.MoveNext();
-        return contactConverter.GetValue(fieldName.ToLower().Replace("person.", string.Empty), out fieldValue, pattern, parameters);
-      }
-
-      fieldValue = string.Empty;
-      return true;
+      return GetCastValue(data, 0, "person.", false, fieldName, out fieldValue, pattern, parameters);
     }
 
     if (fieldName.StartsWith("role.", StringComparison.OrdinalIgnoreCase))
@@ -127,6 +93,40 @@ public class ProductionCastConverter : ConverterBase<ProductionCast>
     // Returning false marks the field as unknown to this converter.
     fieldValue = string.Empty;
     return false;
+  }
+
+  /// <summary>
+  /// Reads a field of the cast at the given index. A missing cast, or a secret one while locked
+  /// cast is not requested, yields an empty value but still counts as handled, so the field does
+  /// not fall through to later checks. With castFields, "periodText" and "note" are read from the
+  /// cast; any other field goes to the person's contact fields with the prefix removed, so
+  /// "cast1.name" is asked for as "name".
+  /// </summary>
+  private bool GetCastValue(ProductionCast data, int index, string prefix, bool castFields, string fieldName, out string fieldValue, string pattern, object parameters)
+  {
+    var cast = data.GetCastByIndex(index);
+    if (cast != null && (!cast.IsSecret || m_outputLockedCast))
+    {
+      if (castFields && fieldName.EqualsIC($"{prefix}periodText"))
+      {
+        fieldValue = cast.GetSpecialPeriodText(data.Season, "d");
+        return true;
+      }
+
+      if (castFields && fieldName.EqualsIC($"{prefix}note"))
+      {
+        fieldValue = cast.Note;
+        return true;
+      }
+
+      var contactConverter = new ContactConverter(data.GetPersonByIndex(index));
+      // The contact converter has to be moved to its item before GetValue can read from it.
+      contactConverter.MoveNext();
+      return contactConverter.GetValue(fieldName.ToLower().Replace(prefix, string.Empty), out fieldValue, pattern, parameters);
+    }
+
+    fieldValue = string.Empty;
+    return true;
   }
 
   /// <summary>

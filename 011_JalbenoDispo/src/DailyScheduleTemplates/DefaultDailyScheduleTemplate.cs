@@ -147,9 +147,8 @@ namespace Jalbeno.Dispo.DailyScheduleTemplates
 
         private void CreateAbsenceTableLayout(ActivityListCreator creator, ts_DataPlanLayout plan)
         {
-            // A single column of 185 equals 35 + 110 + 40, so the absence table is as wide as the
-            // three-column tables.
-            var column = creator.CreateColumn(plan, string.Empty, 185);
+            // A single column as wide as the three-column tables.
+            var column = creator.CreateColumn(plan, string.Empty, FirstColumnWidth + SecondColumnWidth + ThirdColumnWidth);
 
             var content = creator.CreateContent(column, "persStatusList");
             content.ConverterSettings = GetAbsenceSettings();

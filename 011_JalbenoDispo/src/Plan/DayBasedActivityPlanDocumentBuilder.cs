@@ -735,7 +735,8 @@ namespace Jalbeno.Dispo.Plan
 
             // Activities of other productions are compared by production id against the selected
             // production and its parts.
-            var otherActivities = activities.Where(n => !settings.Settings.Production.ProductionIds.Contains(n.Activity.Production.ProductionId)).ToList();
+            var productionIds = new HashSet<int>(settings.Settings.Production.ProductionIds);
+            var otherActivities = activities.Where(n => !productionIds.Contains(n.Activity.Production.ProductionId)).ToList();
             var overlappingCastDic = LoadProductionPlanOverlapping(settings, otherActivities.Select(am => am.Activity).ToList());
 
             var personFilter = new HashSet<int>(settings.Settings.Persons.Select(n => n.PersonId));
@@ -755,7 +756,7 @@ namespace Jalbeno.Dispo.Plan
             // all activities on that day.
             var overlappingCastGroupedByDate = overlappingCastDic.GroupBy(n => n.Key.Date, n => n.Key).ToDictionary(n => n.Key, n => n.SelectMany(n2 => overlappingCastDic[n2]).ToList());
 
-            var productionActivities = activities.Where(n => settings.Settings.Production.ProductionIds.Contains(n.Activity.Production.ProductionId)).ToList();
+            var productionActivities = activities.Where(n => productionIds.Contains(n.Activity.Production.ProductionId)).ToList();
 
             SetAvailablePersons(settings, personStatusByDate, otherActivities, productionActivities);
 

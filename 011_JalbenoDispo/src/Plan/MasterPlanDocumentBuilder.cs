@@ -132,13 +132,14 @@ namespace Jalbeno.Dispo.Plan
             var dayPeriods = CreatePeriodsDictionary(appointments, settings, firstTime, lastTime);
             var content = new List<IElement>();
 
-            var groups = dayPeriods == null ? null : CreateGroups(dayPeriods, settings);
-            // CreateGroups always returns a list, so this null result only comes from an earlier
-            // cancel. Like a later cancel, it returns an empty array.
-            if (groups == null)
+            // A null dictionary only comes from a cancel. Like a later cancel, it returns an
+            // empty array.
+            if (dayPeriods == null)
             {
                 return Array.Empty<IElement>();
             }
+
+            var groups = CreateGroups(dayPeriods, settings);
 
             var sum = groups.Select(gg => gg.Count()).Sum();
             int i = 1;
@@ -261,6 +262,11 @@ namespace Jalbeno.Dispo.Plan
                 dayPeriods.Add(period, new List<IAppointment>());
             }
 
+            // The filtered production's ids are only needed when days without it are dropped.
+            // Without a production none match.
+            var productionIds = settings.Settings.OnlyProductionFilter && settings.Plan.DayBasedActivityPlanSettings.OnlyProductionRows && settings.Settings.Production != null
+                ? new HashSet<int>(settings.Settings.Production.ProductionIds)
+                : null;
             foreach (var period in dayPeriods.Keys.ToList())
             {
                 if (m_cancel)
@@ -279,7 +285,7 @@ namespace Jalbeno.Dispo.Plan
                     // This branch drops days that contain no activity of the filtered production.
                     // The dictionary keys are copied with ToList first, so removing entries here
                     // does not break the enumeration.
-                    if (!acts.Any(a => (a is MasterPlanActivityModel x) && settings.Settings.Production != null && settings.Settings.Production.ProductionIds.Contains(x.Activity.Production.ProductionId)))
+                    if (!acts.Any(a => (a is MasterPlanActivityModel x) && productionIds != null && productionIds.Contains(x.Activity.Production.ProductionId)))
                     {
                         dayPeriods.Remove(period);
                         continue;

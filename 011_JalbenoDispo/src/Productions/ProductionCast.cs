@@ -35,9 +35,6 @@ namespace Jalbeno.Dispo.Productions
             int castCount = cast.BasicCastsByRoleGroupPosition.Count > 0 ? cast.BasicCastsByRoleGroupPosition.Max(n => n.GroupPosition) : 0;
             if (value < castCount)
             {
-                // This figure counts the basic cast records that lie outside the loaded group
-                // positions.
-                int lastBasicCastcountBefore = Role.BasicCast.Count - cast.BasicCastsByRoleGroupPosition.Count;
                 // This keeps the first `value` groups and removes the rest. For example, with 5
                 // groups and a new size of 3, groups 4 and 5 are deleted.
                 foreach (var item in cast.BasicCastsByRoleGroupPosition.Skip(value).ToList())
@@ -47,7 +44,7 @@ namespace Jalbeno.Dispo.Productions
                         if (basic.Delete())
                         {
                             // A record leaves the in-memory list only when its delete succeeds. A
-                            // record whose delete fails stays listed and is still counted below.
+                            // record whose delete fails stays listed.
                             Role.BasicCast.Remove(basic);
                         }
                     } 

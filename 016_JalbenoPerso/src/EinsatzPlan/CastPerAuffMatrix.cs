@@ -15,7 +15,7 @@ namespace Jalbeno.Perso.EinsatzPlan
 		private readonly IActivityDepartmentInformationService m_activityDepartmentInformationService;
 		private readonly Jalbeno.DataClasses.Perso.ts_DataDepartment m_department;
 
-		public int NumPersonen => m_data.ColumnKeys.Count();
+		public int NumPersonen => m_data.NumColumns;
 
 		public ICollection<ts_DataActivity> Activities => m_data.RowKeys;
 

@@ -26,6 +26,11 @@ namespace Jalbeno.Perso.EinsatzPlan
             m_dataRosterType = rosterType == null ? ts_DataRosterType_C.GetArbeitsplan() : rosterType;
         }
 
+        /// <summary>
+        /// The user context, or the globally logged-in user when there is none.
+        /// </summary>
+        private ts_DataUser User => m_userContext ?? ts_evt.Security.User;
+
         [NotNull]
         public static Dictionary<Zeitraum, ts_DataDutyRosterPeriod> LoadDutyRosterPeriods([NotNull] ts_DataDepartment department, Zeitraum period)
         {
@@ -90,8 +95,7 @@ namespace Jalbeno.Perso.EinsatzPlan
         /// </summary>
         public GroupRight GetPermissionByOwnContract(DateTime day, [NotNull] ts_DataContract contract)
         {
-            // With no user context the globally logged-in user is compared instead.
-            var isDataOfCurrentUserPerson = m_userContext == null ? ts_evt.Security.User.PersonId == contract.PersonId : m_userContext.PersonId == contract.PersonId;
+            var isDataOfCurrentUserPerson = User.PersonId == contract.PersonId;
             if (!isDataOfCurrentUserPerson)
             {
                 // -1 means no right at all and ranks below every named GroupRight.
@@ -136,7 +140,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             {
                 // Without an editable roster type the plan is locked, unless the user may edit
                 // locked shift plans and the category is ES.
-                if (!(m_userContext ?? ts_evt.Security.User).CanEditLockedShiftDayPlan(department) || m_dataRosterType?.DutyRosterTypeCategory != ts_DataRosterType_C.eNamedArt.ES)
+                if (!User.CanEditLockedShiftDayPlan(department) || m_dataRosterType?.DutyRosterTypeCategory != ts_DataRosterType_C.eNamedArt.ES)
                 {
                     return true;
                 }
@@ -167,8 +171,7 @@ namespace Jalbeno.Perso.EinsatzPlan
 
         private GroupRight GetDepartmentPermission(DateTime day, ts_DataDepartment department)
         {
-            // With no user context the globally logged-in user is evaluated instead.
-            var user = m_userContext ?? ts_evt.Security.User;
+            var user = User;
             // Departments in this list may only see rosters from the last Monday before today
             // onward.
             if (user.DepartmentWithoutReadPastRosterRights.Contains(department) &&

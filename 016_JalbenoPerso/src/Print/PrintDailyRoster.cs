@@ -106,12 +106,12 @@ namespace Jalbeno.Perso.Print
                     }
                 case OrderTypes.WorkingCellPos:
                     {
-                        var data = GroupDataByBlockNo();
+                        var data = GroupDataByBlockNo().ToList();
                         CreateTSDocTableMultiColumn(data);
                         return;
                     }
                 case OrderTypes.Note:
-                    var data2 = GroupDataByNote();
+                    var data2 = GroupDataByNote().ToList();
                     CreateTsDocTableNote(data2);
                     return;
                 default:

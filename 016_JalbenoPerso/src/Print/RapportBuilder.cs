@@ -506,15 +506,11 @@ namespace Jalbeno.Perso.Print {
                 DateTime key = pair.Key;
                 // In landscape, days outside the report month are skipped. Such a day still ends
                 // its week when it is a Sunday or the last index, so a week-sum row can follow.
-                if (rapportMatrix.YearMonth.Year != 0 && currentRapportPrintSettings.Landscape && !rapportMatrix.YearMonth.GetZeitraum().ContainsDate(key, false)) {
-                    if (key.DayOfWeek == DayOfWeek.Sunday || lastIndex == index)
-                        tabRowIndex = this.SetWeekSum(rapportMatrix, tab, currentRapportPrintSettings, fixCol, allDataCols, tabRowIndex, key, index);
-                    continue;
-                }
+                bool isSkippedDay = rapportMatrix.YearMonth.Year != 0 && currentRapportPrintSettings.Landscape && !rapportMatrix.YearMonth.GetZeitraum().ContainsDate(key, false);
                 int col = 0;
-                // Days outside the visible period get no row, but the week-sum check below still
-                // runs for them.
-                if (rapportMatrix.VisiblePeriod.ContainsDate(key, false)) {
+                // Skipped days and days outside the visible period get no row, but the week-sum
+                // check below still runs for them.
+                if (!isSkippedDay && rapportMatrix.VisiblePeriod.ContainsDate(key, false)) {
                     tabRowIndex++;
                     tab.AddNewRow();
                     if (rapportMatrix.IsHoliday(key)) {

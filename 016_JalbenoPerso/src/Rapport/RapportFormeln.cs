@@ -69,40 +69,13 @@ namespace Jalbeno.Perso.Rapport
 
         /// <summary>
         /// An empty or null filter matches everything. Any excluded account that is present rejects
-        /// the entry at once, and any included account that is present accepts it. If include rules
-        /// exist but none of their accounts are present, the entry is rejected.
+        /// the entry, even when an included account is present too. Otherwise any included account
+        /// that is present accepts it. If include rules exist but none of their accounts are
+        /// present, the entry is rejected.
         /// </summary>
         protected static bool IsTimeAccountFilterMatching([CanBeNull] List<TimeAccountFilterRule> timeAccountFilterRules, IDataDienstplanEintrag e)
         {
-            if (timeAccountFilterRules == null || timeAccountFilterRules.Count == 0)
-            {
-                return true;
-            }
-
-            bool isMatching = false;
-            bool isIncluded = false;
-            foreach (var item in timeAccountFilterRules)
-            {
-                // Rules with no time account never count as present, but an include rule without
-                // one still makes the filter require an include match.
-                bool contains = item.TimeAccount != null && e.ContainsTimeAccount(item.TimeAccount);
-                if (item.Inclusion == Inclusion.Exclude && contains)
-                {
-                    return false;
-                }
-
-                if (item.Inclusion == Inclusion.Include)
-                {
-                    if (contains)
-                    {
-                        isIncluded = true;
-                    }
-
-                    isMatching = true;
-                }
-            }
-
-            return isIncluded || !isMatching;
+            return IsTimeAccountFilterMatching(timeAccountFilterRules, (timeAccount, _) => e.ContainsTimeAccount(timeAccount));
         }
 
         /// <summary>
@@ -120,6 +93,8 @@ namespace Jalbeno.Perso.Rapport
             bool isIncluded = false;
             foreach (var item in timeAccountFilterRules)
             {
+                // Rules with no time account never count as present, but an include rule without
+                // one still makes the filter require an include match.
                 bool contains = item.TimeAccount != null && hasTimeAccountFunc(item.TimeAccount, true);
                 if (item.Inclusion == Inclusion.Exclude && contains)
                 {

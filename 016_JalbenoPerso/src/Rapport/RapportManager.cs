@@ -312,7 +312,7 @@ namespace Jalbeno.Perso.Rapport
 
             // Columns without a TimeAccount are skipped. No overtime column at all means
             // there is nothing to extend.
-            if (!RaportLayout.SelectMany(n => n.RapportColumns).Any(n => n.TimeAccount != null && n.TimeAccount.Formula == ts_DataTimeAccount.eFormula.ab1183_1253_Ueberstunden))
+            if (!AllTimeAccounts.Any(n => n.Formula == ts_DataTimeAccount.eFormula.ab1183_1253_Ueberstunden))
             {
                 return period;
             }
@@ -382,7 +382,7 @@ namespace Jalbeno.Perso.Rapport
                 return (periods.Cast<object>().ToArray(), totalPeriod);
             }
 
-            totalPeriod = ExpandPeriod(m_contracts.SelectMany(n => n.ContractType.Rapport.RapportColumns).Where(n => n.TimeAccount != null).Select(n => n.TimeAccount).Distinct().ToList(), default, totalPeriod, totalPeriod);
+            totalPeriod = ExpandPeriod(AllTimeAccounts, default, totalPeriod, totalPeriod);
             return (m_reportPeriod.Periods.Cast<object>().ToArray(), totalPeriod);
         }
 

@@ -272,9 +272,6 @@ namespace Jalbeno.Perso.Export.Telvalix
                // final 100 is sent after the loop.
                var percent = ++numSoFar*100/numTotal;
                OnExportProgressChanged(null, percent);
-               // A fresh record is started for each shift of the day, so no fields set for an
-               // earlier shift carry over to the next one.
-               var data = new DienstDatensatz { Personalnummer = person.PersonId.Value, Date = dpe.Date };
                if (dpe.CountWorkShifts > 1)
                {
                   var azMitPause = 0;
@@ -289,7 +286,7 @@ namespace Jalbeno.Perso.Export.Telvalix
                   }
                   foreach (var schicht in schichten)
                   {
-                     data = new DienstDatensatz { Personalnummer = person.PersonId.Value, Date = dpe.Date };
+                     var data = new DienstDatensatz { Personalnummer = person.PersonId.Value, Date = dpe.Date };
                      // addRest is true only when the counter, lowered by one for each shift slot,
                      // shows a single counted shift left.
                      var res = FetchSchichtDataGt(dpe, schicht, ref data, numAzSchichten == 1, ref azMitPause);
@@ -304,7 +301,7 @@ namespace Jalbeno.Perso.Export.Telvalix
                {
                   foreach (var schicht in schichten)
                   {
-                     data = new DienstDatensatz { Personalnummer = person.PersonId.Value, Date = dpe.Date };
+                     var data = new DienstDatensatz { Personalnummer = person.PersonId.Value, Date = dpe.Date };
                      var res = FetchSchichtData(dpe, schicht, ref data);
                      if (!res)
                      {

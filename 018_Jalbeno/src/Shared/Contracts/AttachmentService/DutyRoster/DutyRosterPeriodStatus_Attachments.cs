@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.Serialization;
-using System.ServiceModel;
 
 
 // ReSharper disable once CheckNamespace, makes control over build-in 

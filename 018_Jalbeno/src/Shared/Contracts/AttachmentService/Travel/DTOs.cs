@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.Serialization;
-using System.ServiceModel;
 
 namespace Jalbeno.Shared.Contracts.AttachmentService.Travel
 {

@@ -152,7 +152,7 @@ namespace Absents
                                                 step.Item.canImmediatelyChangeDecision,
                                                 step.Item.rejectionIsFinal,
                                                 reviewResultToApprovalResult(reviewResult.result))),
-                                        evt.Timestamp, node.ConfigNodeId)
+                                        node.createdAt, node.ConfigNodeId)
                                     : node)),
                         state.edges, state.processParameters, state.workflowState);
                 }

@@ -282,6 +282,47 @@ public class AbsenceWorkflowTests : IClassFixture<AbsenceWorkflowDatabase>
         Assert.Equal("Approval already given", body.GetProperty("detail").GetString());
     }
 
+    [Fact]
+    public void A_review_keeps_the_time_the_approval_node_was_created()
+    {
+        var created = new DateTimeOffset(2027, 1, 4, 8, 0, 0, TimeSpan.Zero);
+        var nodeId = NodeId.NewNodeId(Guid.NewGuid());
+        var approver = UserId.NewUserId(_db.ApproverId);
+        var step = new ApprovalStep(ListModule.OfSeq(new[] { new Approval(approver, ApprovalAddedReason.StaticalyDefined, null, ApprovalResult.Pending, null) }),
+            null, FSharpList<Tuple<PersonId, ApprovalAddedReason>>.Empty, Skippable<bool>.Skip, Skippable<bool>.Skip, ApprovalResult.Pending);
+        var s = Projections.DefaultApproval;
+        var state = new AbsenceRequestApproval(s.userId, s.absentTypeId, s.description, s.createdByUserId, s.createdForPersonId, s.createdAt, s.period, s.result,
+            ListModule.OfSeq(new[] { new AbsentApprovalNode(nodeId, AbsentApprovalNodeDetails.NewApproval(step), created, null) }), s.edges, s.processParameters, s.workflowState);
+        var reviewed = new TinyEventStore.EventEnvelope<int, AbsenceRequestEvent, AbsenceRequestEventHeader>(1u, 0,
+            AbsenceRequestEvent.NewApprovalStepReviewed(nodeId, new Reviewed(ReviewResult.Approved, null)), TinyEventStore.EventId.New(), null, null, 2u,
+            created.AddDays(3), new AbsenceRequestEventHeader(PrincipalId.NewUserId(approver)));
+
+        var node = Assert.Single(Projections.apply(state, reviewed).nodes);
+
+        Assert.Equal(created, node.createdAt);
+        Assert.True(Assert.Single(((AbsentApprovalNodeDetails.Approval)node.details).Item.approvals).ResultValue.IsApproved);
+    }
+
+    [Fact]
+    public async Task Rejecting_a_request_tells_the_notified_users_it_was_rejected()
+    {
+        var approval = Node(AbsentApprovalConfigNodeDetails.NewStaticApproval(new StaticApprovalStep(FSharpOption<string>.Some("Leitung"),
+            ListModule.OfSeq(new[] { UserId.NewUserId(_db.ApproverId) }), Skippable<bool>.Skip, Skippable<bool>.Skip)));
+        var notify = Node(AbsentApprovalConfigNodeDetails.NewNotifyUsers(new NotifyUsersStep(null, ListModule.OfSeq(new[] { UserId.NewUserId(_db.DispoAdminId) }))));
+        var (status, body) = await Send(_db.AdminId, "POST", "/api/absent-approval/config/create",
+            new ConfigApi.CreateApprovalConfigRequest(Config([], Node(AbsentApprovalConfigNodeDetails.Trigger), approval, notify)));
+        Assert.Equal(200, status);
+        var requestId = await FileRequest(body.GetInt32());
+        var before = await Outbox();
+
+        Assert.Equal(200, (await Send(_db.ApproverId, "POST", "/api/absent-approval/command", new AbsentApprovalApi.AbsentApprovalRequest(
+            AbsentApprovalCommand.NewReview(requestId, approval.Id, new Review(ApprovalDecision.Reject, null))))).Status);
+
+        var notified = (await Outbox()).Skip(before.Count).Where(m => m.Contains($"{{\"Case\":\"UserId\",\"Fields\":[{_db.DispoAdminId}]}}")).ToList();
+        Assert.Contains(notified, m => m.Contains("Ein Abwesenheitsantrag wurde abgelehnt"));
+        Assert.DoesNotContain(notified, m => m.Contains("Ein Abwesenheitsantrag wurde angenommen"));
+    }
+
     /// <summary>
     /// 003's OutboxService sends a queued row through the program's mailing service (the Development one, which only
     /// logs) to the recipient's primary e-mail, with $$BaseUrl$$ replaced, and marks it; a recipient without an address

@@ -87,9 +87,8 @@ public static partial class SideEffects
         string reviewUrl)
     {
         // Every user of every notify-users node is mailed, and a user listed in two nodes gets two
-        // mails. The text is always the "finally accepted" info, even when the result is a
-        // rejection.
-        var xf = ListModule.Map(FuncConvert.FromFunc<UserId, SideEffect>(userId => SideEffect.NewSendEmail(infoFinallyAcceptedEmail(userId, reviewUrl))), ListModule.Collect(FuncConvert.FromFunc<NotifyUsers, FSharpList<UserId>>(_ => _.userIds), ListModule.Map(FuncConvert.FromFunc<Tuple<AbsentApprovalNode, NotifyUsers>, NotifyUsers>(_ => _.Item2), commandResult.NewState.GetNotifyUsersNodes())));
+        // mails. The text is the "finally accepted" or "finally rejected" info, by the result.
+        var xf = ListModule.Map(FuncConvert.FromFunc<UserId, SideEffect>(userId => SideEffect.NewSendEmail(result.IsAccepted ? infoFinallyAcceptedEmail(userId, reviewUrl) : infoFinallyRejectedEmail(userId, reviewUrl))), ListModule.Collect(FuncConvert.FromFunc<NotifyUsers, FSharpList<UserId>>(_ => _.userIds), ListModule.Map(FuncConvert.FromFunc<Tuple<AbsentApprovalNode, NotifyUsers>, NotifyUsers>(_ => _.Item2), commandResult.NewState.GetNotifyUsersNodes())));
         // Any result other than Accepted, not only Rejected, picks the rejected text for the
         // requester.
         var message = result == ReviewResult.Accepted ? yourApprovalRequestWasAccepted : yourApprovalRequestWasRejected;

@@ -58,8 +58,9 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
 
     /// <summary>
     /// The request headers must contain an AttachmentId that corresponds to the IHasAttachmentAndAttachmentId instance within the database.
+    /// Throws Forbidden when the user may not read the links of its parent, or write them when asked.
     /// </summary>
-    private async Task<TAttachmentMetadata> GetAttachmentMetadataFromRequest()
+    private async Task<TAttachmentMetadata> GetAttachmentMetadataFromRequest(bool write)
     {
         var attachmentId = Request.TryReadFromRequestHeaderOrQueryParameter("AttachmentId");
 
@@ -71,8 +72,22 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
         var metadata = await _jalbenoContext.Set<TAttachmentMetadata>()
             .Include(v => v.Attachment)
             .SingleAsync(v => v.Attachment.AttachmentId == attachmentId);
+        var parent = await GetAttachmentParentOf(metadata);
+        if (!(write ? CanWriteAttachmentLinks(parent, null) : CanReadAttachmentLinks(parent)))
+        {
+            throw new ForbiddenException();
+        }
 
         return metadata;
+    }
+
+    /// <summary>The entity the link belongs to, by the link's foreign key to it; null for a link without one.</summary>
+    private async Task<TEntityToAttachTo?> GetAttachmentParentOf(TAttachmentMetadata metadata)
+    {
+        var foreignKey = _jalbenoContext.Model.FindEntityType(typeof(TAttachmentMetadata))!.GetForeignKeys()
+            .Single(v => v.PrincipalEntityType.ClrType == typeof(TEntityToAttachTo));
+        var parentId = (int?)_jalbenoContext.Entry(metadata).Property(foreignKey.Properties[0].Name).CurrentValue;
+        return parentId == null ? null : await GetAttachmentParent(parentId.Value);
     }
 
 
@@ -84,7 +99,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     {
         Request.LogHeaders(Logger);
 
-        var metadata = await GetAttachmentMetadataFromRequest();
+        var metadata = await GetAttachmentMetadataFromRequest(write: true);
 
         _jalbenoContext.Set<TAttachmentMetadata>().Remove(metadata);
 
@@ -103,7 +118,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     {
         Request.LogHeaders(Logger);
 
-        var metadata = await GetAttachmentMetadataFromRequest();
+        var metadata = await GetAttachmentMetadataFromRequest(write: false);
 
         var stream = await _fileService.GetFileStreamForAttachmentId(metadata.Attachment.AttachmentId);
 
@@ -134,7 +149,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     {
         Request.LogHeaders(Logger);
 
-        var metadata = await GetAttachmentMetadataFromRequest();
+        var metadata = await GetAttachmentMetadataFromRequest(write: false);
 
         try
         {
@@ -156,7 +171,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     {
         var partialMetadata = JsonConvert.DeserializeObject<TPartialAttachmentMetadata>(requestMetadata);
 
-        var metadata = await GetAttachmentMetadataFromRequest();
+        var metadata = await GetAttachmentMetadataFromRequest(write: true);
 
         await _fileService.UpdateAttachment(metadata.Attachment, requestFile.OpenReadStream());
 
@@ -172,7 +187,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     )
     {
         var newFile = HttpContext.Request.Form.Files.First();
-        var metadata = await GetAttachmentMetadataFromRequest();
+        var metadata = await GetAttachmentMetadataFromRequest(write: true);
 
         metadata.Attachment.AttachmentName = newFile.FileName;
 
@@ -187,7 +202,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     public async Task<ActionResult> UpdateMetadatadata(
         [FromBody] TPartialAttachmentMetadata newmetadata)
     {
-        var metadata = await GetAttachmentMetadataFromRequest();
+        var metadata = await GetAttachmentMetadataFromRequest(write: true);
 
         if (!ModelState.IsValid)
         {
@@ -213,6 +228,11 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     {
 
         var partialMetadata = JsonConvert.DeserializeObject<TPartialAttachmentMetadata>(metadata);
+        var parent = await GetAttachmentParentOf(ApplyUpdatesFromPartial(new TAttachmentMetadata(), partialMetadata));
+        if (!CanWriteAttachmentLinks(parent, partialMetadata.Attachment?.OwnerGroupId))
+        {
+            throw new ForbiddenException();
+        }
 
         await CreateAttachmentAndFileWithTransactionAsync(file, partialMetadata, fileName);
 
@@ -230,7 +250,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
         await file.CopyToAsync(stream);
 
         var attachment = await _fileService.CreateAttachmentAndFile(stream, fileName,
-            AttachmentStorageCategory, partialMetadata.Attachment.OwnerGroupId);
+            AttachmentStorageCategory, partialMetadata.Attachment?.OwnerGroupId);
 
         await stream.DisposeAsync();
 
@@ -270,6 +290,10 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
         [FromForm] string? displayName = null
         )
     {
+        if (!Guid.TryParse(guid, out _))
+        {
+            throw new BadRequestException("Invalid guid");
+        }
         var tempPath = Path.Combine(Path.GetTempPath(), Path.GetFileName(guid));
         Data.Models.Attachment fileInstance = null;
 
@@ -333,7 +357,7 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     public async Task<ActionResult> DeleteTempFiles(string guid)
     {
         var tempName = Path.GetFileName(guid);
-        if (!string.IsNullOrEmpty(tempName))
+        if (Guid.TryParse(tempName, out _))
         {
             await IOService.DeleteIfExists(Path.Combine(Path.GetTempPath(), tempName), true);
         }
@@ -346,6 +370,10 @@ public abstract class AbstractAttachmentController<TEntityToAttachTo, TAttachmen
     public async Task<ActionResult<IEnumerable<TAttachmentMetadata>>> GetAttachments([FromQuery] int AttachmentContainerId)
     {
         var entity = await GetAttachmentParent(AttachmentContainerId);
+        if (!CanReadAttachmentLinks(entity))
+        {
+            throw new ForbiddenException();
+        }
 
         var res = entity.GetAttachments();
 

@@ -8,6 +8,7 @@ using Microsoft.EntityFrameworkCore;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
+using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.ApiServer.Attachments
 {
@@ -26,12 +27,14 @@ namespace Jalbeno.ApiServer.Attachments
 
         protected override bool CanReadAttachmentLinks(Activity attachmentParent)
         {
-            return true;
+            return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.ActivityData,
+                _jalbenoContext.Productions.Find(attachmentParent.ProductionId)!.OwnerGroupId) != UserPermissions.PermissionType.None;
         }
 
         protected override bool CanWriteAttachmentLinks(Activity attachmentParent, int? newAttachmentLinkOwnerId)
         {
-            return true;
+            return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.ActivityData,
+                _jalbenoContext.Productions.Find(attachmentParent.ProductionId)!.OwnerGroupId) == UserPermissions.PermissionType.Write;
         }
 
         protected override async Task<Activity> GetAttachmentParent(int attachmentParentId)

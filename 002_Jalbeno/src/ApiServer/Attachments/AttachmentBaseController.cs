@@ -479,7 +479,7 @@ namespace Jalbeno.ApiServer.Attachments
 
                 string tempRoot = Path.GetFullPath(Path.GetTempPath());
                 string fullPath = Path.GetFullPath(Path.Combine(tempRoot, guid));
-                if (!fullPath.StartsWith(tempRoot, StringComparison.Ordinal) || fullPath.Length <= tempRoot.Length)
+                if (!Guid.TryParse(guid, out _) || !fullPath.StartsWith(tempRoot, StringComparison.Ordinal) || fullPath.Length <= tempRoot.Length)
                 {
                     throw new BadRequestException("Invalid guid");
                 }

@@ -4,6 +4,7 @@ using Jalbeno.ApiServer.Attachments;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
+using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.ApiServer.TravelSteps;
 
@@ -22,12 +23,14 @@ public class TravelStepsAttachmentController: AbstractAttachmentController<Trave
 
     protected override bool CanReadAttachmentLinks(TravelStep attachmentParent)
     {
-        return true;
+        return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.Tours, _jalbenoContext.Travels.Find(attachmentParent.TravelId)!.OwnerGroupId,
+            (int)ToursDataPermission.ReadAttachments) != UserPermissions.PermissionType.None;
     }
 
     protected override bool CanWriteAttachmentLinks(TravelStep attachmentParent, int? newAttachmentLinkOwnerId)
     {
-        return true;
+        return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.Tours, _jalbenoContext.Travels.Find(attachmentParent.TravelId)!.OwnerGroupId,
+            (int)ToursDataPermission.WriteAttachments) != UserPermissions.PermissionType.None;
     }
 
     protected override async Task<TravelStep> GetAttachmentParent(int attachmentParentId)

@@ -4,6 +4,7 @@ using Jalbeno.ApiServer.Attachments;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
+using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.ApiServer.Tours.Attachments;
 
@@ -22,12 +23,14 @@ public partial class TourAttachmentController: AbstractAttachmentController<Tour
 
     protected override bool CanReadAttachmentLinks(Tour attachmentParent)
     {
-        return true;
+        return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.Tours, attachmentParent.OwnerGroupId,
+            (int)ToursDataPermission.ReadAttachments) != UserPermissions.PermissionType.None;
     }
 
     protected override bool CanWriteAttachmentLinks(Tour attachmentParent, int? newAttachmentLinkOwnerId)
     {
-        return true;
+        return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.Tours, attachmentParent.OwnerGroupId,
+            (int)ToursDataPermission.WriteAttachments) != UserPermissions.PermissionType.None;
     }
 
     protected override async Task<Tour> GetAttachmentParent(int attachmentParentId)

@@ -49,14 +49,14 @@ public static class ConfigureJalbenoContextAndPermissionManager
             }
         );
         services.AddScoped<JalbenoContextRepository>();
-        services.AddDbContext<JalbenoContext>(options =>
+        services.AddDbContext<JalbenoContext>((provider, options) =>
             {
                 options.UseNpgsql(connectionString,
                     b =>
                     {
                         b.MigrationsAssembly("Db");
                     });
-                options.EnableSensitiveDataLogging();
+                options.EnableSensitiveDataLogging(provider.GetRequiredService<IHostEnvironment>().IsDevelopment());
             }
         );
     }

@@ -1,4 +1,3 @@
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
@@ -6,7 +5,7 @@ using Jalbeno.Data;
 
 namespace Jalbeno.ApiServer.SystemService;
 
-[ApiController, Route("api/diagnostics"), AllowAnonymous]
+[ApiController, Route("api/diagnostics")]
 public class CheckDatabaseSchemaController : ControllerBase
 {
     private JalbenoContext ctx;

@@ -122,6 +122,8 @@ public class BodyMeasurementController : ControllerBase
     public async Task<ActionResult<BodyMeasurementService.BodyMeasurementsTable>> GetBodyMeasurementTable(
         [FromQuery] GetPermissionsRequest request)
     {
+        bodyMeasurementService.CheckReadPermission(request.PersonId);
+
         var table = await bodyMeasurementService.GetBodyMeasurementTable(request.PersonId);
 
         return Ok(table);

@@ -80,4 +80,31 @@ public class MasterDataReadControllerTests : IAsyncLifetime
         Assert.Null(await controller.Single(new GetSingle { Id = id + 1000 }));
         Assert.Equal(new SimpleCountry(id, "Österreich", "AT"), await controller.ProjectedSingle(id));
     }
+
+    [Fact]
+    public async Task TheExpandedContractListCarriesEachContractsPerson()
+    {
+        await using (var ctx = new JalbenoContext(_options))
+        {
+            var status = new ActivityStatus { Name = "a", PrintName = "a" };
+            var castStatus = new CastStatus { Name = "a" };
+            var salutation = new Salutation { Name = "Frau" };
+            ctx.AddRange(status, castStatus, salutation);
+            await ctx.SaveChangesAsync();
+            var group = new OwnerGroup { Name = "Haus", DefaultActivityStatusId = status.ActivityStatusId, DefaultPerformanceCastStatusId = castStatus.CastStatusId };
+            ctx.Add(group);
+            await ctx.SaveChangesAsync();
+            var person = new Person { FirstName = "Vera", LastName = "Vertrag", KeyName = "vertrag", MatchCode = "vertrag", CompanyName = "", SalutationId = salutation.SalutationId, OwnerGroupId = group.OwnerGroupId };
+            ctx.Add(new Jalbeno.Data.Models.Contract { Person = person, OwnerGroupId = group.OwnerGroupId,
+                ContractType = new ContractType { Name = "Fest", Note = "", CastWorkingHoursSettings = "", InfoCode = "",
+                    Rapport = new Rapport { Name = "Rapport" },
+                    PersoParameter = new PersoParameter { HolidayCompensationRuleSet = new HolidayCompensationRuleSet { Name = "Regel", Description = "" } } } });
+            await ctx.SaveChangesAsync();
+        }
+
+        await using var read = new JalbenoContext(_options);
+        var contract = Assert.Single(await new ContractsReadController(read, null!).List());
+
+        Assert.Equal("vertrag", contract.Person?.KeyName);
+    }
 }

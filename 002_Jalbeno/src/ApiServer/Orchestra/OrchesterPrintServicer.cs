@@ -16,14 +16,16 @@ public class OrchesterPrintServicer
     private readonly IActivityDepartmentInformationService _activityDepartmentInformationService;
     private readonly ICastService _castService;
     private readonly IDocumentOutputService _documentOutputService;
+    private readonly DepartmentTimePlanPrinter _printer;
 
     public OrchesterPrintServicer(IColorService colorService, IActivityDepartmentInformationService activityDepartmentInformationService,
-        ICastService castService, IDocumentOutputService documentOutputService)
+        ICastService castService, IDocumentOutputService documentOutputService, DepartmentTimePlanPrinter printer)
     {
         _colorService = colorService;
         _activityDepartmentInformationService = activityDepartmentInformationService;
         _castService = castService;
         _documentOutputService = documentOutputService;
+        _printer = printer;
     }
 
     /// <summary>
@@ -56,11 +58,11 @@ public class OrchesterPrintServicer
                 _activityDepartmentInformationService);
 
         var outputStream = new MemoryStream();
-        DepartmentTimePlanPrinter? printer = null;
         EnsembleCastPrintSettings? printSettings = null;
-        printer!.CreateDocument(manager, printSettings);
+        var doc = _printer.CreateDocument(manager, printSettings);
 
         var compatibilityMode = _documentOutputService.GetCurrentCompatibilityMode();
+        compatibilityMode.GetSupportedExporter(ts_FileTools.FileFormat.Pdf).First().Save(doc, outputStream);
         
         // Rewinding lets the caller read the stream from the beginning.
         outputStream.Seek(0, SeekOrigin.Begin);

@@ -77,9 +77,9 @@ public class ContractsReadController : GenericReadController<Contract, SimpleCon
     /// <summary>
     /// Called by the base controller so that each contract can be returned with its person.
     /// </summary>
-    protected override void Includes(DbSet<Contract> ctx)
+    protected override IQueryable<Contract> Includes(DbSet<Contract> ctx)
     {
-        ctx.Include(v => v.Person);
+        return ctx.Include(v => v.Person);
     }
 
     /// <summary>

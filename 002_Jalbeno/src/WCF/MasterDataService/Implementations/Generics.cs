@@ -25,7 +25,7 @@ public abstract class GenericReadController<T> : ControllerBase
 		_ctx = ctx;
 	}
 
-	protected virtual void Includes(DbSet<T> a) { }
+	protected virtual IQueryable<T> Includes(DbSet<T> a) => a;
 
 	protected virtual Task Load(EntityEntry<T> entry)
 	{
@@ -36,8 +36,7 @@ public abstract class GenericReadController<T> : ControllerBase
 	public Task<List<T>> List()
 	{
 		var set = _ctx.Set<T>();
-		Includes(set);
-		return set.ToListAsync();
+		return Includes(set).ToListAsync();
 	}
 
 	[HttpPost("id/expanded")]

@@ -41,8 +41,8 @@ public class WorkAreaReadController : GenericReadController<WorkArea, SimpleWork
     /// <summary>
     /// Called by the base controller so that each work area can be returned with its department.
     /// </summary>
-    protected override void Includes(DbSet<WorkArea> ctx)
+    protected override IQueryable<WorkArea> Includes(DbSet<WorkArea> ctx)
     {
-        ctx.Include(v => v.Department);
+        return ctx.Include(v => v.Department);
     }
 }

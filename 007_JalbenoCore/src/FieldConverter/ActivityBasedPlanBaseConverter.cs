@@ -157,5 +157,7 @@ namespace Jalbeno.Core.FieldConverter
         public override string FieldNamePrefix => "plan.";
 
         public override Dictionary<string, IConverterField> Fields => m_fieldsLookup;
+
+        public override Dictionary<string, Func<Tuple<ts_DataActivityBasedPlanBase, Zeitraum>, IConverter>> SubConverter => m_subConverterLookup;
     }
 }

@@ -22,23 +22,21 @@ namespace Jalbeno.Core.FieldConverter
     public class PersStatusConverter : ConverterBase<ts_DataPersStatus>
     {
         /// <summary>
-        /// Built once in the static constructor and shared by every instance, so field lambdas read
-        /// the static state below rather than per-instance state.
+        /// Built by each instance, so the field lambdas read that instance's state below.
         /// </summary>
-        private static Dictionary<string, IConverterField> m_fields;
+        private Dictionary<string, IConverterField> m_fields;
 
-        private static Dictionary<string, Func<ts_DataPersStatus, IConverter>> m_subConverter;
+        private Dictionary<string, Func<ts_DataPersStatus, IConverter>> m_subConverter;
 
         [CanBeNull]
-        private static IEnumerable<ts_DataPersStatus> m_allPersStatus;
+        private IEnumerable<ts_DataPersStatus> m_allPersStatus;
 
-        private static Lazy<IPersStateService> m_persStateConverter;
+        private Lazy<IPersStateService> m_persStateConverter;
 
         /// <summary>
-        /// These three statics are overwritten by every constructor, so each field lambda uses
-        /// whatever the most recently constructed converter set, not its own instance's values.
+        /// These three are set by each constructor for its own instance.
         /// </summary>
-        private static Zeitraum m_dateTimePeriod;
+        private Zeitraum m_dateTimePeriod;
 
         public PersStatusConverter([CanBeNull]ts_DataPersStatus data) : base(data)
         {
@@ -50,6 +48,7 @@ namespace Jalbeno.Core.FieldConverter
             // With no explicit period, the base date period is used, so the period-bound time
             // fields and overlap counts are computed against that range.
             m_dateTimePeriod = ts_DateTime.BaseDatePeriod;
+            CreateFieldsAndSubConverters();
         }
 
         public PersStatusConverter([CanBeNull]IList<ts_DataPersStatus> persStatusList, Zeitraum dateTimePeriod, [CanBeNull]IEnumerable<ts_DataPersStatus> allPersStatus) : base(persStatusList)
@@ -61,6 +60,7 @@ namespace Jalbeno.Core.FieldConverter
             // string.
             m_allPersStatus = allPersStatus;
             m_dateTimePeriod = dateTimePeriod;
+            CreateFieldsAndSubConverters();
         }
 
         public PersStatusConverter([CanBeNull]IList<ts_DataPersStatus> persStatusList, Zeitraum dateTimePeriod) : base(persStatusList)
@@ -72,9 +72,10 @@ namespace Jalbeno.Core.FieldConverter
             m_allPersStatus = ts_DateTime.BaseDatePeriod.ContainsPeriod(dateTimePeriod) && (ts_evt.aktConnection != null) ?
                 new ts_DataPersStatus_C(ts_evt.aktConnection, new PersStatusFilter { Period = dateTimePeriod }, null) : null;
             m_dateTimePeriod = dateTimePeriod;
+            CreateFieldsAndSubConverters();
         }
 
-        static PersStatusConverter()
+        private void CreateFieldsAndSubConverters()
         {
             m_fields = new List<IConverterField>
                 {

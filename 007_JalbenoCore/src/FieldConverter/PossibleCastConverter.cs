@@ -77,9 +77,9 @@ namespace Jalbeno.Core.FieldConverter
 
 			var res = base.InternalGetValue(data, fieldName, out fieldValue, pattern, parameters);
 
-			// Upper-casing applies only when the cast's activity is a performance. Data, its
-			// Activity and ActivityType must be non-null here.
-			if (performanceUpperCase && data.Activity.ActivityType.IsPerformance)
+			// Upper-casing applies only when the cast's activity is a performance. Without data,
+			// an activity or its type, or without a value, the value is left as it is.
+			if (performanceUpperCase && !string.IsNullOrEmpty(fieldValue) && data?.Activity?.ActivityType?.IsPerformance == true)
 				fieldValue = fieldValue.ToUpper();
 
 			return res;

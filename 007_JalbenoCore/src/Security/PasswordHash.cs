@@ -10,7 +10,9 @@ namespace Jalbeno.Core.Security
 	{
 		public const int SALT_BYTES = 24;
 		public const int HASH_BYTES = 24;
-		public const int PBKDF2_ITERATIONS = 3333;
+		// The count is stored with each hash, so raising it leaves stored hashes valid; SHA1 stays
+		// because the stored form does not name the algorithm.
+		public const int PBKDF2_ITERATIONS = 1300000;
 
 		public const int ITERATION_INDEX = 0;
 		public const int SALT_INDEX = 1;

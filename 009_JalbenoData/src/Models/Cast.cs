@@ -46,9 +46,8 @@ namespace Jalbeno.Data.Models
             }
             if (arrivalTravelMinutes.HasValue)
             {
-                // The return-travel time is added with the same OutwardTravel reason as the
-                // departure, so the two entries differ only by time.
-                result.Add(new(activity.Start.AddMinutes(arrivalTravelMinutes.Value), DutyTimeReason.DepartureTime, true));
+                // The return-travel time counts from the end of the activity.
+                result.Add(new(activity.End.AddMinutes(arrivalTravelMinutes.Value), DutyTimeReason.ArrivalTime, true));
             }
 
             var mm = csr.GetLeadTimesMinutes(activity.ActivityTypeId, role.RoleTypeId);

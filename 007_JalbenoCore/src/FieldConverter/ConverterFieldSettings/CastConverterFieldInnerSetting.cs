@@ -131,13 +131,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 		[LocalizedDisplayName("CastConverterFieldInnerSetting_Grouping_Caption")]
 		[LocalizedDescription("CastConverterFieldInnerSetting_Grouping_Desc")]
 		[LocalizedCategory("Grouping")]
+		[XmlIgnore]
 		public CastGrouping Grouping
 		{
 			get => m_grouping;
 			// Choosing ProductionPartStartEndForced always clears HideFirstPeriod. Setting
-			// HideFirstPeriod to true afterwards turns it back on. When loading, the value that
-			// ends up in HideFirstPeriod depends on whether Grouping is assigned before or after
-			// HideFirstPeriod.
+			// HideFirstPeriod to true afterwards turns it back on. Loading goes through
+			// XmlGrouping, so a stored HideFirstPeriod is kept.
 			set
 			{
 				m_grouping = value;
@@ -146,6 +146,17 @@ namespace Jalbeno.Core.FieldConverter.ConverterFieldSettings
 					HideFirstPeriod = false;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Grouping as stored in the "Grouping" element; setting it leaves HideFirstPeriod as it is.
+		/// </summary>
+		[Browsable(false)]
+		[XmlElement("Grouping")]
+		public CastGrouping XmlGrouping
+		{
+			get => m_grouping;
+			set => m_grouping = value;
 		}
 
 		[LocalizedDisplayName("CastConverterFieldInnerSetting_GroupSeperator_Caption")]

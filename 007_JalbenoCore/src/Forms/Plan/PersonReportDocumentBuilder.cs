@@ -333,7 +333,7 @@ public class PersonReportDocumentBuilder : IDocumentBuilder<ts_DataPersonReport>
                     newId = currentId != roleBonusGroup.Contract.PersonId;
                     break;
                 case ts_DataPersonReport.SortingBy.ActivityTimeRetp:
-                    newId = currentId != roleBonusGroup.ActivityId;
+                    newId = ptTable == null || currentId != roleBonusGroup.ActivityId.GetValueOrDefault();
                     // Rows are only grouped correctly when the input is sorted by the same key
                     // that is compared here. ApplySorting in GetData orders by those keys, so
                     // changing a sort order also changes where group breaks fall.

@@ -495,9 +495,8 @@ namespace Jalbeno.Contract.Budget
             switch (abv)
             {
                 case ts_DataContractEngagement.eVAbrechnung.Tagessatzwerte:
-                    // The fee is scaled by the period's week count, so the stored fee is read as a
-                    // weekly amount despite the enum name.
-                    return period.GetTotalWeeks() * fee;
+                    // The fee is a daily rate, paid for each calendar day of the period.
+                    return period.NumDays * fee;
                 case ts_DataContractEngagement.eVAbrechnung.Pauschale:
                     return fee;
                 case ts_DataContractEngagement.eVAbrechnung.Monatsgagen:

@@ -27,9 +27,9 @@ namespace Jalbeno.Dispo.Activities
 
         private void CreateBody()
         {
-            // The header names rehearsals only when Performance is set, and then adds performances
-            // with a " / " separator.
-            string categories = m_settings.Performance ? ActivityTypeCategory.Rehearsal.ConvertToString() : string.Empty;
+            // The header names rehearsals, and when Performance is set adds performances with a
+            // " / " separator.
+            string categories = ActivityTypeCategory.Rehearsal.ConvertToString();
             if (m_settings.Performance)
             {
                 categories = categories.Add(ActivityTypeCategory.Performance.ConvertToString(), " / ");

@@ -19,7 +19,7 @@ namespace Jalbeno.Export.Csv1_1
 					new Tuple < string, Func<ts_DataGenre, object>>("GenreId", data => data.GenreId),
 					new Tuple<string, Func<ts_DataGenre, object>>("Name", data => ExportHelper.ConvertLineBreaks(data.Name)),
 					new Tuple<string, Func<ts_DataGenre, object>>("BranchId", data => data.MainGenreId),
-					new Tuple<string, Func<ts_DataGenre, object>>("IsSpecial", data => data.IsSpezialEvent),
+					new Tuple<string, Func<ts_DataGenre, object>>("IsSpecial", data => ExportHelper.ConvertBoolToString(data.IsSpezialEvent)),
 					new Tuple<string, Func<ts_DataGenre, object>>("LastModifiedOn", data => ExportHelper.GetInvariantLongDate(data.LastModified)),
 					new Tuple<string, Func<ts_DataGenre, object>>("LastModifiedBy", data => ExportHelper.GetUserName(data.UserModified)),
 				};

@@ -43,7 +43,7 @@ namespace Jalbeno.Export.Csv2_1
         }
 
         /// <summary>
-        /// Unlike the other builders, DisplayFormat here is the bare column name without brackets.
+        /// As in most builders, DisplayFormat here is the bare column name, which names the column.
         /// </summary>
         public csv2CsvFile GetMetaData(params CultureInfo[] cultures)
         {

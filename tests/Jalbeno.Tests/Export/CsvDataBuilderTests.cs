@@ -42,4 +42,12 @@ public class CsvDataBuilderTests
         Same(new Jalbeno.Export.Csv2_0.PersonDataBuilder());
         Same(new Jalbeno.Export.Csv2_1.PersonDataBuilder());
     }
+
+    [Fact]
+    public void GenresWriteIsSpecialAsTheFlagTextOfTheOtherFiles()
+    {
+        var genre = new ts_DataGenre { IsSpezialEvent = true };
+        Assert.Equal("1", new Jalbeno.Export.Csv1_0.GenreDataBuilder().GetData(genre).ElementAt(3));
+        Assert.Equal("1", new Jalbeno.Export.Csv1_1.GenreDataBuilder().GetData(genre).ElementAt(3));
+    }
 }

@@ -259,6 +259,12 @@ public class UserPermissions
     public bool HasSecretAddressPermission(int ownerGroupId)
         => GetPermissionType(ts_PermissionArea.LogicContactData, ownerGroupId, (int)ContactDataPermission.SecretAddress) != PermissionType.No;
 
+    public bool CanReadTourAttachments(int ownerGroupId)
+        => GetPermissionType(ts_PermissionArea.Tours, ownerGroupId, (int)ToursDataPermission.ReadAttachments) != PermissionType.No;
+
+    public bool CanWriteTourAttachments(int ownerGroupId)
+        => GetPermissionType(ts_PermissionArea.Tours, ownerGroupId, (int)ToursDataPermission.WriteAttachments) != PermissionType.No;
+
     /// <summary>
     /// Returns null when the user has no DutyRoster row for the group. Otherwise the raw options
     /// flag is cast to the roster flags unchecked.

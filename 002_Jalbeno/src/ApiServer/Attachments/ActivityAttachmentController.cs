@@ -27,14 +27,19 @@ namespace Jalbeno.ApiServer.Attachments
 
         protected override bool CanReadAttachmentLinks(Activity attachmentParent)
         {
-            return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.ActivityData,
-                _jalbenoContext.Productions.Find(attachmentParent.ProductionId)!.OwnerGroupId) != UserPermissions.PermissionType.None;
+            return GetActivityDataPermission(attachmentParent) != UserPermissions.PermissionType.None;
         }
 
         protected override bool CanWriteAttachmentLinks(Activity attachmentParent, int? newAttachmentLinkOwnerId)
         {
+            return GetActivityDataPermission(attachmentParent) == UserPermissions.PermissionType.Write;
+        }
+
+        /// <summary>The user's ActivityData permission on the owner group of the activity's production.</summary>
+        private UserPermissions.PermissionType GetActivityDataPermission(Activity activity)
+        {
             return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.ActivityData,
-                _jalbenoContext.Productions.Find(attachmentParent.ProductionId)!.OwnerGroupId) == UserPermissions.PermissionType.Write;
+                _jalbenoContext.Productions.Find(activity.ProductionId)!.OwnerGroupId);
         }
 
         protected override async Task<Activity> GetAttachmentParent(int attachmentParentId)

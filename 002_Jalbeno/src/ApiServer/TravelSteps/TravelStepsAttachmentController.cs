@@ -4,7 +4,6 @@ using Jalbeno.ApiServer.Attachments;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
-using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.ApiServer.TravelSteps;
 
@@ -23,14 +22,12 @@ public class TravelStepsAttachmentController: AbstractAttachmentController<Trave
 
     protected override bool CanReadAttachmentLinks(TravelStep attachmentParent)
     {
-        return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.Tours, _jalbenoContext.Travels.Find(attachmentParent.TravelId)!.OwnerGroupId,
-            (int)ToursDataPermission.ReadAttachments) != UserPermissions.PermissionType.None;
+        return m_pm.CanReadTourAttachments(_jalbenoContext.Travels.Find(attachmentParent.TravelId)!.OwnerGroupId);
     }
 
     protected override bool CanWriteAttachmentLinks(TravelStep attachmentParent, int? newAttachmentLinkOwnerId)
     {
-        return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.Tours, _jalbenoContext.Travels.Find(attachmentParent.TravelId)!.OwnerGroupId,
-            (int)ToursDataPermission.WriteAttachments) != UserPermissions.PermissionType.None;
+        return m_pm.CanWriteTourAttachments(_jalbenoContext.Travels.Find(attachmentParent.TravelId)!.OwnerGroupId);
     }
 
     protected override async Task<TravelStep> GetAttachmentParent(int attachmentParentId)

@@ -4,7 +4,6 @@ using Jalbeno.ApiServer.Attachments;
 using Jalbeno.Data;
 using Jalbeno.Data.Models;
 using Jalbeno.Data.Permissions;
-using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.ApiServer.Tours.Attachments;
 
@@ -23,14 +22,12 @@ public partial class TourAttachmentController: AbstractAttachmentController<Tour
 
     protected override bool CanReadAttachmentLinks(Tour attachmentParent)
     {
-        return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.Tours, attachmentParent.OwnerGroupId,
-            (int)ToursDataPermission.ReadAttachments) != UserPermissions.PermissionType.None;
+        return m_pm.CanReadTourAttachments(attachmentParent.OwnerGroupId);
     }
 
     protected override bool CanWriteAttachmentLinks(Tour attachmentParent, int? newAttachmentLinkOwnerId)
     {
-        return m_pm.GetPermissionType(ts_DataPermission.ts_PermissionArea.Tours, attachmentParent.OwnerGroupId,
-            (int)ToursDataPermission.WriteAttachments) != UserPermissions.PermissionType.None;
+        return m_pm.CanWriteTourAttachments(attachmentParent.OwnerGroupId);
     }
 
     protected override async Task<Tour> GetAttachmentParent(int attachmentParentId)

@@ -106,15 +106,14 @@ public class SettingService : ISettingsService
 			return cacheValue;
 		}
 
-		var taskvalue = GetUserSettingsFromDatabase<T>(settingsInfo.Section, settingsInfo.Key);
+		var taskvalue = GetUserSettingsFromDatabase(typeof(T), settingsInfo.Section, settingsInfo.Key);
 		// A missing row removes any cached user entry so a stale value is not served.
 		SyncUserCache(settingsInfo.Section, settingsInfo.Key, taskvalue.Result);
 
-		// Any non-null value is returned, so for value types a stored default still counts as
-		// found.
+		// Null only when no user row (or an empty value) is stored, also for value types.
 		if (taskvalue.Result != null)
 		{ 
-			return taskvalue.Result;
+			return (T)taskvalue.Result;
 		}
 				
 		//look for system wide if not found
@@ -138,8 +137,7 @@ public class SettingService : ISettingsService
 			return cacheValue;
 		}
 
-		// This overload caches and returns the raw database row, not a deserialized value.
-		var taskvalue = GetSettingModelFromDatabase(settingsInfo.Section, settingsInfo.Key, _userId); //dont fallback to global
+		var taskvalue = GetUserSettingsFromDatabase(settingsType, settingsInfo.Section, settingsInfo.Key); //dont fallback to global
 		SyncUserCache(settingsInfo.Section, settingsInfo.Key, taskvalue.Result);
 				
 		if (taskvalue.Result != null)
@@ -150,7 +148,7 @@ public class SettingService : ISettingsService
 		//look for system wide if not found
 		if (!noFallback)
 		{
-			return GetGlobalSetting<object>(settingsInfo, defaultValue);
+			return GetGlobalSetting(settingsType, settingsInfo, defaultValue);
 		}
 
 		return defaultValue;
@@ -167,22 +165,23 @@ public class SettingService : ISettingsService
 		}
 		
 		//database	
-		var res = GetSettingModelFromDatabase(settingsInfo.Section, settingsInfo.Key);
-		SyncGlobalCache(settingsInfo.Section, settingsInfo.Key, res.Result);
+		var setting = GetSettingModelFromDatabase(settingsInfo.Section, settingsInfo.Key).Result;
+		var res = setting is null ? null : Serialization.Deserialize(settingsType, setting.DataValue);
+		SyncGlobalCache(settingsInfo.Section, settingsInfo.Key, res);
 
-		// The default value passed in is not used; with no row the result is null.
-		return res.Result;
+		// With no row (or an empty value) the default value passed in is returned, but not cached.
+		return res ?? defaultValue;
 	}
 
-	private async Task<T> GetUserSettingsFromDatabase<T>(string section, string key)
+	private async Task<object> GetUserSettingsFromDatabase(Type settingsType, string section, string key)
 	{ 
 		var setting = await GetSettingModelFromDatabase(section, key, _userId);
 		if (setting is not null)
 		{
-			return Serialization.Deserialize<T>(setting.DataValue);
+			return Serialization.Deserialize(settingsType, setting.DataValue);
 		}
 						
-		return default(T); 
+		return null; 
 	}
 
 	private async Task<T> GetGlobalSettingsFromDatabase<T>(string section, string key)

@@ -14,6 +14,7 @@ namespace Jalbeno.Tests.Routes;
 /// <summary>
 /// A request without its optional texts (here the search string) passes model validation.
 /// The production table leaves out a bool field type's values as it leaves out its column.
+/// The production list answers the page asked for; a table column without a render type sends none.
 /// </summary>
 [Collection(ServerFactory.Collection)]
 public class ListRequestRouteTests(ServerFactory factory)
@@ -57,5 +58,39 @@ public class ListRequestRouteTests(ServerFactory factory)
             + "&sorting=[]&columnFilters=[]&columnVisibility={}&columnSizing={}&columnOrder=[]&density=xs"))!;
         var column = (string)table["columns"]!.AsArray().Single(c => (string)c!["header"]! == "server-note")!["accessorKey"]!;
         Assert.Equal(tag, (string)Assert.Single(table["data"]!.AsArray())!["productionFields"]![int.Parse(column.Split('.')[1])]!);
+    }
+
+    [Fact]
+    public async Task TheProductionListAnswersTheRequestedPage()
+    {
+        var client = await RouteClient.SignIn(factory, ServerFactory.AdminName);
+        using (var scope = factory.Services.CreateScope())
+        {
+            var ctx = scope.ServiceProvider.GetRequiredService<JalbenoContext>();
+            var groupId = ctx.OwnerGroups.Single(g => g.Name == "server-Haus").OwnerGroupId;
+            var adminId = ctx.Users.Single(u => u.UserName == ServerFactory.AdminName).UserId;
+            const int productions = (int)ts_DataPermission.ts_PermissionArea.Production;
+            if (!ctx.Permissions.Any(p => p.UserId == adminId && p.OwnerGroupId == groupId && p.PermissionArea == productions))
+                ctx.Add(new Permission { UserId = adminId, OwnerGroupId = groupId, PermissionArea = productions });
+            foreach (var tag in new[] { "server-pl-a", "server-pl-b" }.Where(t => !ctx.Productions.Any(p => p.Title == t)))
+                ctx.Add(new Production { Title = tag, OriginalTitle = tag, OwnerGroupId = groupId,
+                    Genre = new Genre { Name = tag, MainGenre = new MainGenre { Name = tag } }, DailyScheduleRehearsalSection = new DailyScheduleSection { Name = tag } });
+            await ctx.SaveChangesAsync();
+            UserPermissionsManager.RemoveFromCache(scope.ServiceProvider.GetRequiredService<LazyCache.IAppCache>(), adminId);
+        }
+
+        var page = JsonNode.Parse(await client.GetStringAsync("api/productions/list?page=2&pageSize=1"))!;
+        Assert.Single(page["items"]!.AsArray());
+        Assert.True((int)page["totalPages"]! >= 2);
+    }
+
+    [Fact]
+    public async Task AColumnWithoutARenderTypeHasNone()
+    {
+        var client = await RouteClient.SignIn(factory, ServerFactory.AdminName);
+
+        var table = JsonNode.Parse(await client.GetStringAsync("api/productions/table?pageSize=10"
+            + "&sorting=[]&columnFilters=[]&columnVisibility={}&columnSizing={}&columnOrder=[]&density=xs"))!;
+        Assert.Null(table["columns"]!.AsArray().Single(c => (string)c!["accessorKey"]! == "title")!["renderType"]);
     }
 }

@@ -298,16 +298,15 @@ namespace Jalbeno.ApiServer.Attachments
             var containerId = GetAttachmentContainerId();
             var attachmentId = GetAttachmentId();
 
-            var d = await Ctx.Set<TAttachmentDomainMetadata>()
-                .Include(v => v.Attachment)
-                .SingleAsync(v => v.AttachmentId == attachmentId);
+            var d = (await GetAttachmentParent(containerId)).GetAttachments()
+                .Single(v => v.AttachmentId == attachmentId);
 
             return d;
         }
 
         protected async Task DeleteAttachmentAndFileAsync(TAttachmentDomainMetadata attachment)
         {
-            DeleteFile(attachment.Attachment);
+            await DeleteFile(attachment.Attachment);
             Ctx.Set<TAttachmentDomainMetadata>().Remove(attachment);
             Ctx.Attachments.Remove(attachment.Attachment);
             await Ctx.SaveChangesAsync();

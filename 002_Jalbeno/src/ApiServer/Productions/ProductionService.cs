@@ -84,14 +84,14 @@ namespace Jalbeno.ApiServer.Productions
     public async Task<PaginatedList<ProductionListDto>> GetList(ProductionListRequest request)
     {
       var authorizedGroups = GetAuthorizedProductionOwnerGroupIds().ToList();
-      var list = await ctx.Productions
+      var list = ctx.Productions
         .Include(v => v.ProductionInSeasons)!.ThenInclude(v => v.Season)
         .Where(v => authorizedGroups.Any(x => x == v.OwnerGroupId))
         .Where(v => request.SeasonIds.Count == 0
                     || v.ProductionInSeasons!.Any(x => request.SeasonIds.Contains(x.SeasonId)))
-        .Select(v => new ProductionListDto { ProductionId = v.ProductionId, Title = v.Title })
-        .ToListAsync();
-      return new PaginatedList<ProductionListDto>(list, list.Count, 1, list.Count);
+        .OrderBy(v => v.Title)
+        .Select(v => new ProductionListDto { ProductionId = v.ProductionId, Title = v.Title });
+      return await PaginatedList<ProductionListDto>.CreateAsync(list, request.Page, request.PageSize);
     }
 
     public async Task<VirtualTable<ProductionTableRow>> GetTable(ProductionTableRequest request)

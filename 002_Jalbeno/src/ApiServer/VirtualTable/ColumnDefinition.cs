@@ -10,7 +10,7 @@ public class ColumnDefinition
     
     public string Header { get; set; }
 
-    public RenderType RenderType { get; set; }
+    public RenderType? RenderType { get; set; }
     
     public bool EnableSorting { get; set; } = true;
     

@@ -61,19 +61,26 @@ namespace Jalbeno.Core.FieldConverter
 				}
 			};
 
+		/// <summary>
+		/// The shared fields plus the further fields of this instance.
+		/// </summary>
+		[NotNull]
+		private readonly Dictionary<string, IConverterField> m_fields;
+
 		public PlanFieldConverter(Tuple<ts_DataPlanLayout, Zeitraum> data, IEnumerable<IConverterField> furtherFields)
 			: base(data)
 		{
-			// FieldsLookup is static, so added fields stay for every later instance; names already
+			// Each instance adds its further fields to its own copy of FieldsLookup; names already
 			// present are skipped, so the first registration wins and Add never throws on
 			// duplicates.
-			foreach (var converterField in furtherFields.Where(converterField => !FieldsLookup.ContainsKey(converterField.Name)))
-				FieldsLookup.Add(converterField.Name, converterField);
+			m_fields = new Dictionary<string, IConverterField>(FieldsLookup, StringComparer.OrdinalIgnoreCase);
+			foreach (var converterField in furtherFields.Where(converterField => !m_fields.ContainsKey(converterField.Name)))
+				m_fields.Add(converterField.Name, converterField);
 		}
 
 		public override string FieldNamePrefix => "Plan.";
 
-		public override Dictionary<string, IConverterField> Fields => FieldsLookup;
+		public override Dictionary<string, IConverterField> Fields => m_fields;
 		public override Dictionary<string, Func<Tuple<ts_DataPlanLayout, Zeitraum>, IConverter>> SubConverter => SubConverterLookup;
 	}
 }

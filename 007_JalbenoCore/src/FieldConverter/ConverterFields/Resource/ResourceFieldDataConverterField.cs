@@ -93,24 +93,33 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
         private string GetValueViaConverterFieldSetting(T data, ResourceFieldDataConverterFieldSetting setting, IDictionary<string, object> settingsDictionary)
         {
             var inner = setting.XmlSetting;
-            // The settings dictionary is not used on this path.
+            // The settings dictionary is not used on this path. Without inner settings every entry
+            // is output.
             IEnumerable<IResourceFieldData> items = this.getEntriesFunc(data);
 
             // The group filter must match the field type group name exactly, including case. Empty
             // or null means no group filtering.
-            if (!string.IsNullOrEmpty(inner.GroupFilter))
+            if (!string.IsNullOrEmpty(inner?.GroupFilter))
             {
                 items = items.Where(ad => ad.ResourceFieldType.GroupName == inner.GroupFilter);
             }
 
-            // Count is taken after the group filter, so it counts only the entries of the chosen
-            // group.
-            if (inner.OutputFunction == OutputFunction.Count)
+            // Selected field type ids keep only entries of those types; none selected means no
+            // type filtering.
+            if (inner?.ResourceFieldTypeIds != null && inner.ResourceFieldTypeIds.Count > 0)
+            {
+                var typeIds = inner.ResourceFieldTypeIds.ToHashSet();
+                items = items.Where(ad => typeIds.Contains(ad.ResourceFieldType.ResourceFieldTypeId));
+            }
+
+            // Count is taken after the group and type filters, so it counts only the chosen
+            // entries.
+            if (inner?.OutputFunction == OutputFunction.Count)
             {
                 return items.Count().ToString("N0");
             }
 
-            if (inner.OutputFunction == OutputFunction.First)
+            if (inner?.OutputFunction == OutputFunction.First)
             {
                 // With no entries First and Last return an empty string before any converter is
                 // built.
@@ -124,7 +133,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields.Resource
                 items = new[] { items.OrderBy(a => a.DataValue).FirstOrDefault() };
             }
 
-            if (inner.OutputFunction == OutputFunction.Last)
+            if (inner?.OutputFunction == OutputFunction.Last)
             {
                 if (!items.Any())
                 {

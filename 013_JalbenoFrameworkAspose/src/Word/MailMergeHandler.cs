@@ -309,46 +309,39 @@ namespace Jalbeno.Framework.Aspose.Word
                 //dati estratti da db in base ad esempio ad una
                 //chiave, contenuta nel documento come testo [chiave]
                 var name = args.DocumentFieldName.ToLower().Replace("tablestart", "");
-                try
+                if (args.Field.End.ParentNode == null)
                 {
-                    if (args.Field.End.ParentNode == null)
-                    {
-                        return;
-                    }
-                    var node = args.Field.End.ParentNode.NextSibling;
-                    bool found = false;
-                    // Walks forward until a real table or a paragraph containing "tablestop"; a
-                    // real table is filled row by row, otherwise paragraphs are repeated.
-                    while (!(node is Table) && !found)
-                    {
-                        if (node == null)
-                        {
-                            throw new ApplicationException("TableStop missing for " + args.DocumentFieldName);
-                        }
-                        found = node.GetText().Contains("tablestop", StringComparison.OrdinalIgnoreCase);
-                        if (!found)
-                        {
-                            node = node.NextSibling;
-                        }
-                    }
-                    var converter = m_regionConverterFactory.CreateConverter(name);
-                    if (converter != null)
-                    {
-                        if (!found)
-                        {
-                            var table = node as Table;
-                            FillTable(table, converter);
-                        }
-                        else
-                        {
-                            var end = args.Field.End;
-                            FillFakeTable2(end, converter);
-                        }
-                    }
-
+                    return;
                 }
-                catch (Exception)
+                var node = args.Field.End.ParentNode.NextSibling;
+                bool found = false;
+                // Walks forward until a real table or a paragraph containing "tablestop"; a
+                // real table is filled row by row, otherwise paragraphs are repeated.
+                while (!(node is Table) && !found)
                 {
+                    if (node == null)
+                    {
+                        throw new ApplicationException("TableStop missing for " + args.DocumentFieldName);
+                    }
+                    found = node.GetText().Contains("tablestop", StringComparison.OrdinalIgnoreCase);
+                    if (!found)
+                    {
+                        node = node.NextSibling;
+                    }
+                }
+                var converter = m_regionConverterFactory.CreateConverter(name);
+                if (converter != null)
+                {
+                    if (!found)
+                    {
+                        var table = node as Table;
+                        FillTable(table, converter);
+                    }
+                    else
+                    {
+                        var end = args.Field.End;
+                        FillFakeTable2(end, converter);
+                    }
                 }
             }
         }

@@ -38,7 +38,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
             Style s = c.GetStyle();
 
             RendererFactory.PutValue(element, c, s);
-            RendererFactory.SetStyle(((IElement)imageElement).Format, s, ((IElement)imageElement).Doc, true);
+            RendererFactory.SetStyle(m_wBook, ((IElement)imageElement).Format, s, ((IElement)imageElement).Doc, true);
             c.SetStyle(s);
 
             System.Drawing.Image image = imageElement.Image;

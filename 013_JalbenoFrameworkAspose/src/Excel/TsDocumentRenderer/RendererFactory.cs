@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Aspose.Cells;
 using Aspose.Cells.Drawing;
 using Jalbeno.Framework.Document;
@@ -13,16 +14,12 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 {
     internal class RendererFactory : IRendererFactory
     {
+        private readonly Workbook m_wBook;
         /// <summary>
-        /// Static so the static style helpers can reach it; each new factory replaces it, so all
-        /// factories write into the last workbook passed in.
+        /// Next palette slot to overwrite per workbook, counting down from the last entry; shared by
+        /// every factory of the same workbook.
         /// </summary>
-        private static Workbook m_wBook;
-        /// <summary>
-        /// Next palette slot to overwrite, counting down from the last entry; shared by every
-        /// factory instance.
-        /// </summary>
-        private static int m_colorIndex;
+        private static readonly ConditionalWeakTable<Workbook, StrongBox<int>> m_colorIndex = new ConditionalWeakTable<Workbook, StrongBox<int>>();
 
         private TableElementRenderer m_tableRenderer;
         private TextElementRenderer m_textRenderer;
@@ -35,8 +32,6 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
         public RendererFactory(Workbook wBook)
         {
             m_wBook = wBook;
-            // Custom colours fill the palette from the top down, leaving the low entries alone.
-            m_colorIndex = m_wBook.Colors.Length - 1;
         }
 
         /// <summary>
@@ -90,7 +85,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
         /// The fill pattern is always set to solid, but the foreground is only set for a real
         /// colour, so an empty or transparent back colour keeps the existing foreground.
         /// </summary>
-        public static void SetStyle(TsFormat format, Style s, TsDocument doc, bool withFont)
+        public static void SetStyle(Workbook wBook, TsFormat format, Style s, TsDocument doc, bool withFont)
         {
             if (withFont)
             {
@@ -100,7 +95,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 
             // This is called before the empty or transparent check; it only throws once the
             // palette is full and a new colour would be added.
-            CheckAndAddColor(format.BackColor);
+            CheckAndAddColor(wBook, format.BackColor);
 
             s.Pattern = BackgroundType.Solid;
             if (!format.BackColor.ARGBEquals(Color.Empty) && !format.BackColor.ARGBEquals(Color.Transparent))
@@ -121,10 +116,10 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
             font.Size = (int)(format.Font.SizeInPoints);
         }
 
-        public static void TSBorderToBorder(TsBorderLine line, Border b)
+        public static void TSBorderToBorder(Workbook wBook, TsBorderLine line, Border b)
         {
             b.LineStyle = CreateCellBorderTypeFromStyleAndWidth(line);
-            CheckAndAddColor(line.Color);
+            CheckAndAddColor(wBook, line.Color);
             b.Color = line.Color;
         }
 
@@ -188,23 +183,25 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
         /// Adds a colour to the workbook palette if it is not already there. Empty, transparent and
         /// duplicate colours leave the index unchanged.
         /// </summary>
-        private static void CheckAndAddColor(Color color)
+        private static void CheckAndAddColor(Workbook wBook, Color color)
         {
             {
                 if (color.ARGBEquals(Color.Empty) || color.ARGBEquals(Color.Transparent))
                     return;
 
-                if (m_wBook.Colors.Any(c => c.ARGBEquals(color)))
+                if (wBook.Colors.Any(c => c.ARGBEquals(color)))
                     return;
 
+                // Custom colours fill the palette from the top down, leaving the low entries alone.
+                StrongBox<int> colorIndex = m_colorIndex.GetValue(wBook, w => new StrongBox<int>(w.Colors.Length - 1));
                 // The check runs only when a colour must be added, so the call throws once the
                 // index reaches slot 0.
-                if (m_colorIndex <= 0)
+                if (colorIndex.Value <= 0)
                     throw new IndexOutOfRangeException(Properties.Resources.RendererFactory_CheckAndAddColor_ToMuchColorsError);
 
-                m_wBook.ChangePalette(color, m_colorIndex);
-                m_wBook.Colors[m_colorIndex] = color;
-                m_colorIndex--;
+                wBook.ChangePalette(color, colorIndex.Value);
+                wBook.Colors[colorIndex.Value] = color;
+                colorIndex.Value--;
             }
         }
 

@@ -25,8 +25,6 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
             if (string.IsNullOrEmpty(sheetName) == false && m_wBook.Worksheets.OfType<Worksheet>().All(w => w.Name != sheetName))
                 m_wBook.Worksheets.Add(sheetName);
 
-            // A new factory resets the shared static workbook and palette index, so the palette
-            // count restarts at the top and can overwrite colours added before.
             RendererFactory factory = new RendererFactory(m_wBook);
             foreach (IElement childElement in el.ChildElements)
             {

@@ -183,7 +183,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 							format = format.Clone(cell.Format.BackColor);
 					}
 
-					RendererFactory.SetStyle(format, style, table.Doc, cell.ChildElements.Count == 0);
+					RendererFactory.SetStyle(m_wBook, format, style, table.Doc, cell.ChildElements.Count == 0);
 					style.HorizontalAlignment = RendererFactory.ConvertHorizontalAlignment(cell.Format.HorizontalAlignment);
                     // Text rotated by 90 degrees is always top-aligned, whatever vertical
                     // alignment the cell asks for.
@@ -425,7 +425,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 		/// Table-level borders override the edges on the table's outer boundary unless their style
 		/// is None. When a merged range is passed, its outline gets the same lines.
 		/// </summary>
-		private static void SetBorders(TableElement table, CellElement cellE, Style style, Range rng = null)
+		private void SetBorders(TableElement table, CellElement cellE, Style style, Range rng = null)
 		{
 			TsBorderLine bottomLine = table.Rows[cellE.Row.Index + cellE.RowSpan - 1].Cells[cellE.ColIndex].Format.Border.Bottom;
 			TsBorderLine topLine = cellE.Format.Border.Top;
@@ -444,10 +444,10 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 			    table.Format.Border.Right.BorderStyle != TsBorder.TsBorderStyle.None)
 				rightLine = table.Format.Border.Right;
 
-			RendererFactory.TSBorderToBorder(bottomLine, style.Borders[BorderType.BottomBorder]);
-			RendererFactory.TSBorderToBorder(topLine, style.Borders[BorderType.TopBorder]);
-			RendererFactory.TSBorderToBorder(leftLine, style.Borders[BorderType.LeftBorder]);
-			RendererFactory.TSBorderToBorder(rightLine, style.Borders[BorderType.RightBorder]);
+			RendererFactory.TSBorderToBorder(m_wBook, bottomLine, style.Borders[BorderType.BottomBorder]);
+			RendererFactory.TSBorderToBorder(m_wBook, topLine, style.Borders[BorderType.TopBorder]);
+			RendererFactory.TSBorderToBorder(m_wBook, leftLine, style.Borders[BorderType.LeftBorder]);
+			RendererFactory.TSBorderToBorder(m_wBook, rightLine, style.Borders[BorderType.RightBorder]);
             if (rng != null)
             {
                 rng.SetOutlineBorder(BorderType.BottomBorder,

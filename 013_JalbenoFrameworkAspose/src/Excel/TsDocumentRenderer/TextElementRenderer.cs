@@ -36,7 +36,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 
             Style style = wCell.GetStyle();
             RendererFactory.PutValue(element, wCell, style);
-            RendererFactory.SetStyle(textE.Format, style, textE.Doc, true);
+            RendererFactory.SetStyle(m_wBook, textE.Format, style, textE.Doc, true);
             wCell.SetStyle(style);
 
             wSheet.ActiveCell = CellsHelper.CellIndexToName(rowIndex + 1, columnIndex);

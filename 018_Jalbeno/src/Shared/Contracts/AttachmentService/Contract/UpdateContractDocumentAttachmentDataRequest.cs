@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Runtime.Serialization;
 
 namespace Jalbeno.Shared.Contracts.AttachmentService.Contract
@@ -15,16 +14,12 @@ namespace Jalbeno.Shared.Contracts.AttachmentService.Contract
         [DataMember(Order = 2)]
         public string FileName { get; set; }
         [DataMember(Order = 3)]
-        public Stream? Stream { get; set; }
+        public byte[]? Stream { get; set; }
         /// <summary>
-        /// Disposing the request also closes the stream it holds, so the caller must not use that
-        /// stream afterwards.
+        /// Disposing the request drops the file content it holds.
         /// </summary>
         public void Dispose()
         {
-            Stream?.Dispose();
-            // Clearing the reference makes a second Dispose a no-op and stops reuse of a closed
-            // stream.
             Stream = null;
         }
     }

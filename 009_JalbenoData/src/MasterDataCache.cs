@@ -38,7 +38,7 @@ public class MasterDataCache
         }
         else
         {
-            locationDict = GetDictionary<T>(_jalbenoContext);
+            locationDict = GetData<T>(_jalbenoContext);
             AddToCache(_cache, locationDict);
         }
 

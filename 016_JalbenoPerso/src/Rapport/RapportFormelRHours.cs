@@ -29,10 +29,13 @@ namespace Jalbeno.Perso.Rapport
                 // entry. Zero-minute days are skipped.
                 if (data != null && data.ContainsTimeAccount(m_zeitkonto, true) && m_zeitkonto.Formula == ts_DataTimeAccount.eFormula.RequestHours && data.WorkingMinutes != 0)
                 {
-                    // The day's working minutes are reported unchanged and summed for every day in
-                    // the array, with no accounting-period filter.
+                    // The day's working minutes are reported unchanged; only days inside the exact
+                    // accounting period count to the monthly sum.
                     m_ZulageProTag[d] = new RapportEntry(data.WorkingMinutes, data.Date, m_zeitkonto.IsMinute);
-                    m_ZulageMoSumme.AddCostUnitValues(m_ZulageProTag[d], 1);
+                    if (m_AbrZeitraum.ContainsDate(data.Date))
+                    {
+                        m_ZulageMoSumme.AddCostUnitValues(m_ZulageProTag[d], 1);
+                    }
                 }
             }
         }

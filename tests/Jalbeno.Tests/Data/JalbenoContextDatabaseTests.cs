@@ -5,6 +5,7 @@ using Jalbeno.Data.Services;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.DataTypes.Enums;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Logging.Abstractions;
 using Npgsql;
 using Xunit;
@@ -139,6 +140,22 @@ public class JalbenoContextDatabaseTests : IClassFixture<JalbenoTestDatabase>
 
         await using var read = _db.NewContext();
         Assert.Equal("Case.User", await read.Users.Where(u => u.UserName == "CASE.user").Select(u => u.UserName).SingleAsync());
+    }
+
+    [Fact]
+    public async Task MasterDataCacheFindsAnActivityTypeWithItsCastRules()
+    {
+        var data = await CreateBaseDataAsync("cache");
+        await using (var ctx = _db.NewContext())
+        {
+            var roleType = new RoleType { Name = "cache", RoleTypeCategory = new RoleTypeCategory { Name = "cache" } };
+            ctx.Add(new CastRule { ActivityTypeId = data.ActivityTypeId, RoleType = roleType });
+            await ctx.SaveChangesAsync();
+        }
+
+        var cache = new MasterDataCache(_db.NewContext(), new MemoryCache(new MemoryCacheOptions()));
+
+        Assert.Single(cache.GetObjectByPrimaryKey<ActivityType>(data.ActivityTypeId)!.CastRules);
     }
 
     record BaseData(int OwnerGroupId, int ProductionId, int OtherProductionId, int ActivityTypeId, int ActivityStatusId, int LocationId, int VariantId);

@@ -77,4 +77,22 @@ public class AbsenceExportRowsDatabaseTests : IClassFixture<AbsenceExportTestDat
         Assert.Equal(100, person.Vetrag.ContractId);
         Assert.Equal(new[] { ("krank", 3.0), ("krank", 0.5) }, person.Eintraege.Select(n => (((ts_DataAZTypen)n.Aztyp1).Name, n.Anzahl1)).ToArray());
     }
+
+    [Fact]
+    // An entry whose absence sits in its third slot (third shift of the day) still gives its row in the file.
+    public void TheThirdSlotOfAnEntryIsExported()
+    {
+        var contract = new ts_DataContract_C(ts_evt.aktConnection, new ContractFilter { Period = March }).Single(n => n.ContractId == 100);
+        var entry = new UrlaubsReportData.Eintrag { Von = March.Start, Bis = March.Start, Aztyp3 = new ts_DataAZTypen_C(ts_evt.aktConnection, 10).Single(), Anzahl3 = 1 };
+        var person = new UrlaubsReportData.Person { Vetrag = contract, Eintraege = { entry } };
+        string file = Path.GetTempFileName();
+
+        typeof(Jalbeno.Perso.Export.Provider.AbsentData.v_1_1.AbsentDataExportProvider)
+            .GetMethod("ExportDataToFile", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!
+            .Invoke(new Jalbeno.Perso.Export.Provider.AbsentData.v_1_1.AbsentDataExportProvider(), new object[] { new List<UrlaubsReportData.Person> { person }, file });
+
+        var row = Assert.Single(File.ReadAllLines(file));
+        File.Delete(file);
+        Assert.StartsWith("4711;krank;", row);
+    }
 }

@@ -254,4 +254,28 @@ public class MonthReportDatabaseTests : IClassFixture<MonthReportTestDatabase>
 
         Assert.Equal(1500, formula.GetZulageSum().Value);
     }
+
+    [Fact]
+    // The request hours formula reports each day's minutes, but its month sum takes only the days of the accounting
+    // period (March): the April day at the end of the report's days does not count.
+    public void RequestHoursSumOnlyTheDaysOfTheAccountingPeriod()
+    {
+        Load(new MonthlyOvertimeSettings());
+        AddAccount(4, ts_DataTimeAccount.eFormula.RHours, null);
+        var account = new ts_DataTimeAccount_C(_db.Connection, 4).Single();
+        var entries = new IDataDienstplanEintrag[32];
+        foreach (var (index, minutes) in new[] { (30, 120), (31, 300) })
+        {
+            var day = new DutyDay(new ts_DataDutyRoster { Date = March.Start.AddDays(index) });
+            var shift = day.GetWorkShift(ts_Schicht.ts_S1);
+            shift.ShiftType = new ts_DataAZTypen { TimeAccountId = 4 };
+            shift.WorkingMinutes = minutes;
+            entries[index] = day;
+        }
+
+        var formula = new RapportFormelRHours(account, new Zeitraum(March.Start, new DateTime(2024, 4, 1)), March, null, entries);
+        formula.ComputeZulagen(new Dictionary<string, object>());
+
+        Assert.Equal(120, formula.GetZulageSum().Value);
+    }
 }

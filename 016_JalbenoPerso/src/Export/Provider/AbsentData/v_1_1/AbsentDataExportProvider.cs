@@ -18,7 +18,7 @@ using Jalbeno.Perso.Report;
 namespace Jalbeno.Perso.Export.Provider.AbsentData.v_1_1
 {
     /// <summary>
-    /// Exports absence days per selected time account, with up to two rows per report entry.
+    /// Exports absence days per selected time account, with up to three rows per report entry.
     /// </summary>
     [ExportSettingsPage("Jalbeno.Perso.Forms.Export.GeneralSettingsPage, RalviVia.Forms", 0),
      ExportSettingsPage("Jalbeno.Perso.Forms.Export.Provider.AbsentData.v_1_1.AccountSelectionPage, RalviVia.Forms", 10),
@@ -121,7 +121,7 @@ namespace Jalbeno.Perso.Export.Provider.AbsentData.v_1_1
                     {
                         foreach (var entry in person.Eintraege)
                         {
-                            // Type 1 is written before type 2 for each entry. Either one is
+                            // Types 1, 2 and 3 are written in order for each entry. Each one is
                             // skipped when Create returns null.
                             AbsentExportData first = AbsentExportData.FromAzt1(person.Vetrag.Person, entry);
                             if (first != null)
@@ -133,6 +133,12 @@ namespace Jalbeno.Perso.Export.Provider.AbsentData.v_1_1
                             if (second != null)
                             {
                                 writer.WriteRecord(builder.GetData(second));
+                            }
+
+                            AbsentExportData third = AbsentExportData.FromAzt3(person.Vetrag.Person, entry);
+                            if (third != null)
+                            {
+                                writer.WriteRecord(builder.GetData(third));
                             }
                         }
                     }

@@ -119,8 +119,6 @@ public class SettingService : ISettingsService
 		//look for system wide if not found
 		if (!noGlobalFallback)
 		{
-			// The global lookup returns null or the type default when nothing is stored;
-			// defaultValue does not come back from this path.
 			return GetGlobalSetting(settingsInfo, defaultValue);
 		}
 
@@ -259,9 +257,8 @@ public class SettingService : ISettingsService
 		//database
 		var res = GetGlobalSettingsFromDatabase<T>(settingsInfo.Section, settingsInfo.Key);
 		SyncGlobalCache(settingsInfo.Section, settingsInfo.Key, res.Result);
-		// Null or default(T) comes back when nothing is stored; defaultValue is only used through
-		// the user path.
-		return res.Result;
+		// With no row (or an empty value) a reference or nullable setting returns the default value passed in, uncached.
+		return res.Result ?? defaultValue;
 	}
 
 	public void SetGlobalSetting<T>(T setting)

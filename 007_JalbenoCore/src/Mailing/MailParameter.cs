@@ -34,7 +34,7 @@ namespace Jalbeno.Core.Mailing
         public string AttachmentFileName { get; set; }
 
         /// <summary>
-        /// Derived from MailProvider: only SmtpServer maps to the SMTP service, and every other
+        /// Derived from MailProvider: only Smtp maps to the SMTP service, and every other
         /// transport maps to the client. Setting any name other than the SMTP one selects the mail
         /// client.
         /// </summary>

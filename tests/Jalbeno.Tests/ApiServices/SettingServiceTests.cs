@@ -73,6 +73,15 @@ public class SettingServiceTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task AGlobalLookupWithoutARowReturnsTheDefaultValuePassedIn()
+    {
+        var service = await ServiceOver();
+
+        Assert.Equal("fallback", service.GetGlobalSetting(new SettingsInfo("Test", "Missing"), "fallback"));
+        Assert.Equal("fallback", service.GetUserSetting(new SettingsInfo("Test", "Missing"), "fallback"));
+    }
+
+    [Fact]
     public async Task TheTypeBasedGlobalLookupReturnsTheStoredValue()
     {
         var service = await ServiceOver(new Setting { Section = "Test", KeyName = "Shared", DataValue = "34", IsGlobalSetting = true });

@@ -1,7 +1,7 @@
 namespace Jalbeno.ApiServer.Orchestra;
 
 /// <summary>
-/// Department, time range and output format for a cast printout.
+/// Department, time range, output format and, where given, the work areas for a cast printout.
 /// </summary>
 public class PrintCastRequest
 {
@@ -9,4 +9,5 @@ public class PrintCastRequest
     public DateTime Start { get; set; }
     public DateTime End { get; set; }
     public PrintFileFormat FileFormat { get; set; }
+    public List<int>? WorkAreaIds { get; set; }
 }

@@ -70,6 +70,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 			}
 
 		    var mergedCells = new List<CellElement>();
+		    var rowStartIndexes = new Dictionary<RowElement, int>();
 
             foreach (IElement trE in table.Rows)
 			{
@@ -96,6 +97,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
                     continue;
 			    }
 
+			    rowStartIndexes[rowE] = startIndex;
 			    foreach (CellElement cell in rowE.Cells)
 				{
 					// The sheet row is the table-relative row index plus the start row, and the
@@ -219,7 +221,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 				}
 			}
 
-            SetRowHeights(wSheet, table, startIndex);
+            SetRowHeights(wSheet, table, rowStartIndexes);
 
 		    wSheet.ActiveCell = CellsHelper.CellIndexToName(startIndex + table.Rows.Count, startColumn);
             // startIndex is reset to the table's original start row, which the formula and header
@@ -275,7 +277,7 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 
         /// <summary>
         /// Calculates the worksheet and copies formula results back into the model. Returns the
-        /// start row advanced by the row counts of nested tables.
+        /// start row shifted past nested tables, as Render shifts it.
         /// </summary>
         private static int CalculateFormulaAndWriteResultInCell(Worksheet wSheet, TableElement table, int startRowIndex)
         {
@@ -294,6 +296,8 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
                     {
                         startRowIndex += childTableE.Rows.Count;
                     }
+                    // The first child table stands on the nested-table row itself, as Render places it.
+                    startRowIndex--;
                     continue;
                 }
 
@@ -365,11 +369,14 @@ namespace Jalbeno.Framework.Aspose.Excel.TsDocumentRenderer
 
 		#region RowHeights
 
-		private static void SetRowHeights(Worksheet wSheet, TableElement table, int startRowIndex)
+		private static void SetRowHeights(Worksheet wSheet, TableElement table, Dictionary<RowElement, int> rowStartIndexes)
 		{
 			foreach (IElement rE in table.Rows)
 			{
 				RowElement row = (RowElement) rE;
+				// Each row uses the start row it was written with; nested-table rows are left to the child tables.
+				if (!rowStartIndexes.TryGetValue(row, out int startRowIndex))
+					continue;
 				int wbRowIndex = row.Index + startRowIndex;
 				switch (row.RowHeightRule)
 				{
